@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class DamageDownBuff : MonoBehaviour {
+
+	public float BuffTime;
+    public float InitValue;
+	public bool IsStart;
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(IsStart)
+		{
+			BuffTime -= Time.deltaTime;
+			
+			if(BuffTime < 0f)
+			{
+				// Writes back the value saved by InitBuff, so removing the component restores the
+				// pre-buff multiplier.
+				GetComponent<AttackTarget>().battleUnit.DamageExtra = InitValue;
+				Destroy(this);
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Stores the current DamageExtra and scales it by addAttackValue; for example 1.0 with 0.8
+	/// gives 0.8 until the timer runs out.
+	/// </summary>
+	public void InitBuff(float bufftime,float addAttackValue)
+	{
+        BuffTime = bufftime;
+        InitValue = GetComponent<AttackTarget>().battleUnit.DamageExtra;
+        GetComponent<AttackTarget>().battleUnit.DamageExtra = GetComponent<AttackTarget>().battleUnit.DamageExtra * addAttackValue;
+		IsStart = true;
+	}
+}

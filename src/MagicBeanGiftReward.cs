@@ -1,0 +1,6 @@
+public class MagicBeanGiftReward
+{
+    public int count;
+    public int type;
+    public bool hide;
+}

@@ -1,0 +1,82 @@
+using System;
+
+/// <summary>
+/// Reply carrying one sender ID string, stored under the same key the heart messages use for the
+/// sender.
+/// </summary>
+public class SC_GetNotReceiveFriendsInfo : MSerialize
+{
+	public string SenderFB = string.Empty;
+	public SC_GetNotReceiveFriendsInfo(byte[] buff)
+	{
+		this.Deco(buff);
+	}
+
+	public SC_GetNotReceiveFriendsInfo()
+	{
+	}
+
+	/// <summary>
+	/// Only key 15198 is read. If it repeats, the last entry's string is kept.
+	/// </summary>
+	public override void Deco(byte[] buff)
+	{
+		int num = 0;
+		while (num < buff.Length)
+		{
+			keyLen keyLen = MSerialize.ParseKL(buff, num);
+			num += 4;
+			byte[] array = new byte[(int)keyLen.Vlen];
+			Array.Copy(buff, num, array, 0, (int)keyLen.Vlen);
+			short key = keyLen.key;
+			if (key == 15198)
+			{
+				this.SenderFB = MSerialize.ParseString(array);
+			}
+			num += (int)keyLen.Vlen;
+		}
+	}
+
+	/// <summary>
+	/// An empty SenderFB is not written, and a reader then keeps its empty default.
+	/// </summary>
+	public override byte[] Enco(byte[] header)
+	{
+		keyLen keyLen = default(keyLen);
+		byte[] array = new byte[0];
+		if (header != null && header.Length > 0)
+		{
+			array = MSerialize.AppendByte(array, header);
+		}
+		if (this.SenderFB.Length > 0)
+		{
+			keyLen.key = 15198;
+			byte[] array2 = MSerialize.ByteOfString(this.SenderFB);
+			keyLen.Vlen = (short)array2.Length;
+			array = MSerialize.AppendByte(array, MSerialize.ByteOfKL(keyLen));
+			array = MSerialize.AppendByte(array, array2);
+		}
+		return array;
+	}
+
+	/// <summary>
+	/// The size is SenderFB's Length plus 4 when present, otherwise 0. The header is not counted.
+	/// </summary>
+	public override int EncoSize()
+	{
+		int num = 0;
+		if (this.SenderFB.Length > 0)
+		{
+			num += this.SenderFB.Length + 4;
+		}
+		return num;
+	}
+
+	public override string ToString()
+	{
+		string text = "{";
+		text = text + "SenderFB=\"" + this.SenderFB + "\",";
+		text += "}";
+		return text;
+	}
+}

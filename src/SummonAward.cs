@@ -1,0 +1,10 @@
+public class SummonAward
+{
+    public ECurrencyType mCurrencyType;
+
+    public int mNumber;
+
+    public EHeroType mHeroType;
+
+    public int ItemTemplateID;
+}
