@@ -8,7 +8,7 @@ import os, re, subprocess, sys
 
 ROOT = os.path.dirname(os.path.dirname(os.path.abspath(__file__)))
 PROJ = os.path.join(ROOT, "src", "Game.csproj")
-BEGIN = "  <!-- Files that do not compile yet: one line each; the list only shrinks. -->\n  <ItemGroup Label=\"NotYetCompiling\">\n"
+BEGIN = "  <!-- Files that do not compile yet: one line each; the list only shrinks. -->\n  <ItemGroup Label=\"NotYetCompiling\" Condition=\"'$(AllFiles)' != 'true'\">\n"
 END = "  </ItemGroup>\n"
 ERR = re.compile(r"^(.*?)\((\d+),\d+\): error (CS\d+)", re.M)
 
