@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SprotoType;
-using SprotoType.common;
+using static SprotoType.common;
 
 public class AchievementSystem : KernelSystem
 {

@@ -2,7 +2,6 @@ using System;
 
 using UnityEngine;
 
-using XFacade.SimpleUI;
 
 /// <summary>
 /// World boss event screen: shows the declare-war, fight and cooldown phases, the boss health, and

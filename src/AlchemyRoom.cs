@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using SprotoType;
-using SprotoType.town;
-using SprotoType.common;
-using SprotoType.stat;
+using static SprotoType.town;
+using static SprotoType.common;
+using static SprotoType.stat;
 using UnityEngine;
 using System.Linq;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Mars_Framework.Core;
 //单个战斗单位的数据管理
 public class AttackTarget : MonoBehaviour {
 

@@ -1,17 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Module.WorldObject;
 using UnityEngine;
 using SprotoType;
 using Sproto;
-using GameDefine;
-using XUI;
-using ClientServiceUtils;
-using Game.Tools;
-using XmlConfig;
-using Game;
-using Activity;
-using Logic;
 
 public class Barracks : Building
 {

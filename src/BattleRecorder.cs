@@ -1,6 +1,5 @@
 using System;
 using XDataExchange;
-using TableTool;
 using UnityEngine;
 
 using System.Collections.Generic;

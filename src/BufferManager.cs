@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using XmlData;
 using Random = UnityEngine.Random;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Classes.Hero;
 using UnityEngine;
 
 public class BuildFunctionController : GuiController {

@@ -135,13 +135,13 @@ public class BuildingTech : Tech {
             { 
                 bid = mTown.GetWorkerIdFromFacilityId(mFacilityId) 
             }
-                , (int)MessageID.MSG_FINISHNOW_UPGRADE_BUILDING_TECH);
+                , (int)Protocol.FinishnowBuildingTech.Tag);
         }
         GameApp.SendToServer(new SprotoType.FinishBuildingTech.request
         {
             bid = mTown.GetWorkerIdFromFacilityId(mFacilityId)
         }
-            , (int)MessageID.MSG_FINISH_UPGRADE_BUILDING_TECH);
+            , (int)Protocol.FinishBuildingTech.Tag);
 
         // If the upgraded building is selected, its placement is saved and the arrow and function
         // panels are closed so they do not show stale state.
@@ -191,7 +191,7 @@ public class BuildingTech : Tech {
         {
             bid = mFacilityId,
             tech_type = tech
-        }, (int)MessageID.MSG_USE_BULIDING_TECH);
+        }, (int)Protocol.UseBuildingTech.Tag);
     }
 
     /// <summary>
@@ -247,7 +247,7 @@ public class BuildingTech : Tech {
                     bid = wh.FacilityId,
                     working_bid = f.FacilityId,
                     tech_type = techType
-                }, (int)MessageID.MSG_UPGRADE_BUILDING_TECH);
+                }, (int)Protocol.UpgradeBuildingTech.Tag);
 
                 // 更改UI状态
                 GameApp.GameGui.CloseUI(EUiPanel.Weapon);

@@ -60,7 +60,7 @@ public class CastleIntrude
 		GameApp.SendServerXtable(_msg, ECaslteProtoID.PT_CS_CHALLENGE);
 
         SprotoType.StartChallenge.request _request = new SprotoType.StartChallenge.request();
-        GameApp.SendToServer(_request, (int)ClientToCenter.CS_StartChallenge);
+        GameApp.SendToServer(_request, (int)Protocol.StartChallenge.Tag);
 	}
 
     public void OnSC_CHALLENGE(Sproto.SprotoTypeBase msg)
@@ -102,7 +102,7 @@ public class CastleIntrude
             op_id = GameWorld.NetOpId
         };
 
-        GameApp.SendToServer(request, (int)ClientToCenter.CS_EndChallenge);
+        GameApp.SendToServer(request, (int)Protocol.EndChallenge.Tag);
     }
 
 	/// <summary>

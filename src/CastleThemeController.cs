@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ProtoBuf;
 
 /// <summary>
 /// Preview panel for one castle theme. The theme comes from the "TemplateId" attribute, and every

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using IXDEBEX.Database;
-using MMORPG;
 using UnityEngine;
 
 

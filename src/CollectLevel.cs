@@ -1,5 +1,4 @@
 using UnityEngine;
-using LANDERA.Framework.Utility;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using ModelCommon;
 using UnityEngine;
 
 public class CombatEndController : GuiController

@@ -1,14 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Core;
 using UnityEngine;
-using Core.Gfx;
-using Core.Native;
-using Core.Sound;
 using LitJson;
-using Core.IO;
-using Game.Framework;
-using Game.Gui;
 using Object = UnityEngine.Object;
 
 /// <summary>

@@ -86,7 +86,7 @@ public class DailyCheckIn7Controller : GuiController
             {
                 checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum(),
             },
-            (int)ClientNetDefine.EMsgDefine.ClaimContinueSign
+            (int)Protocol.ClaimContinueSign.Tag
         ); 
         ButtonGet.gameObject.SetActive(false);
         // The next claim opens 24 hours after RefreshTime. Example: RefreshTime 1000 and

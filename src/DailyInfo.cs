@@ -118,7 +118,7 @@ public class DailyInfo : MonoBehaviour
 		if(mDaily.mReward.HasReward())
 		{
 			town.AddNpcResource(mDaily.mReward,"unknow");
-			GameApp.SendToServer<SprotoType.ClaimDailyMedal.request>
+			GameApp.SendToServer
 				(
 					new SprotoType.ClaimDailyMedal.request()
 					{

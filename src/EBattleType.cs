@@ -21,6 +21,24 @@ public enum EBattleType
 	WorldBoss=12,
     AttackFriend=13, //攻打好友
     FriendRevenge=14, //好友被复仇
+    /// <summary>
+    /// The values below go to the Curtain and CurtainMap panels as their "BattleType". Where a caller
+    /// passes a plain number for the same step, the value is that number (16 leaves a map, 18 opens the
+    /// guild map); the others are numbers no other code of that key uses.
+    /// </summary>
+    GuildSingleBattle = 16,
+    UnionActivity = 18,
+    GoHome = 21,
+    GuildBattle = 22,
+    GuildInternalChallengeBuild = 23,
+    NGBattle = 24,
+    PveLevel = 25,
+    VisitCity = 26,
+    VisitMember = 27,
+    /// <summary>
+    /// Null gathers the player's army like an attack and then counts as NGAttack (Town.3).
+    /// </summary>
+    Null = 28,
 	/// <summary>
 	/// Test is listed last but its value is 0, so declaration order is not numeric order.
 	/// </summary>

@@ -58,8 +58,43 @@ public enum EBufferType
     SkillAddAllHeroExpBuff = 42,
     SkillAddAllResourceBuff = 43,
     /// <summary>
-    /// TechBuffSlowDownAttack is the highest value; new buffs should continue from 45 so existing
-    /// numbers keep their meaning.
+    /// New buffs continue from 45 (below) so existing numbers keep their meaning.
     /// </summary>
     TechBuffSlowDownAttack = 44,	//陨石
+    /// <summary>
+    /// Names BufferManager tests; each is the buff of the same meaning above (the TarBuff value it
+    /// reads, and the buffTypeId_N comments there: 9 splash range, 10 splash damage, 20 max mana,
+    /// 27 health to damage). The two with no such buff take the next numbers.
+    /// </summary>
+    SkillCoolDownTime = SkillCoolDownBuff,
+    SkillSplashRange = SkillSplashRangeBuff,
+    SkillSplashDamagePercent = SkillSplashDamageBuff,
+    SkillGlodAdd = SkillGlodBuff,
+    SkillMeatAdd = SkillMeatBuff,
+    SkillResourceAdd = SkillResourceBuff,
+    SkillResMagicBuff = SkillResInfo,
+    SkillMaxManaNum = SkillMaxManaBuff,
+    SkillMagicCrystalDropBuff = SkillManaInfo,
+    SkillIgnoreDamagePercent = SkillIgnoreDamageBuff,
+    SkillIgnoreDamagePercentN = SkillIgnoreDamagePercentNBuff,
+    SkillIgnoreDamagePercentM = SkillIgnoreDamagePercentMBuff,
+    SkillSplashIngoreDamagePercent = SkillReduceDamagePercentBuff,
+    SkillResumeHelth = SkillResumeHelthBuff,
+    SkillHpChangeToDamage = SkillHpChangeToDamageBuff,
+    SkillCounterattackPercent = SkillCounterattackPercentBuff,
+    SkillCounterattackDamagePercent = SkillCounterattackDamagePercentBuff,
+    SkillInvincibleTime = SkillInvincibleTimeBuff,
+    SkillTreatPercent = SkillTreatPercentBuff,
+    SkillTreatRangePercent = SkillTreatRangePercentBuff,
+    SkillTreatRangeHelth = SkillTreatRangeHelthBuff,
+    SkillExtraHitTime = SkillAttackTimeBuff,
+    SkillExtraHitDamage = SkillAttackDamageAddBuff,
+    SkillDoubleDamagePercent = SkillDoubleDamagePercentBuff,
+    SkillDeathDamage = SkillDeathDamageBuff,
+    SkillDeathForHelth = SkillDeathForHelthBuff,
+    SkillLifeSteal = SkillLifeStealBuff,
+    SkillAddAllHeroExp = SkillAddAllHeroExpBuff,
+    SkillAddAllResource = SkillAddAllResourceBuff,
+    SkillAttackSpeedStillPercent = 45,
+    SkillExperience = 46,
 }

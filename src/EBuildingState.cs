@@ -1,8 +1,10 @@
 public enum EBuildingState
 {
     /// <summary>
-    /// Values start at 1, so default(EBuildingState) is 0 and names no state.
+    /// Default is 0, default(EBuildingState); server state 0 loads as Free (InitBuildingState) and
+    /// BuildingUpdate treats Default as Free.
     /// </summary>
+    Default = 0,
     Free = 1,
     Work = 2,
     Upgrade = 3,

@@ -58,6 +58,7 @@ public enum EBuildingType
     //随机分布建筑
     //防守布局主建筑
     Staircase = 121,           //玩家上楼梯
+    STAIR = Staircase,         //楼梯 (BuildingDock tests a facility's Type against it)
     StaircaseOut = 122,        //战斗统一出上楼梯(玩家上楼梯)
     DragonLair = 123,          //DragonLair
     MagicBean = 124,           //MagicBean

@@ -812,6 +812,9 @@ public class FacilityTemplate :IConfigTemplate
     }
    
 }
+// A second EBuildingType, left out: the built one is EBuildingType.cs, whose numbers and names
+// (Palace 1, GoldMine 2, ... Staircase 121) are the ones the code uses; nothing uses these.
+#if false
 //enum
 public enum EBuildingType 
 {
@@ -830,6 +833,7 @@ public enum EBuildingType
 	Market = 60,
 	Stone = 70,
 }
+#endif
 public enum EFacilityCase
 {
 	/// <summary>
@@ -840,4 +844,7 @@ public enum EFacilityCase
 	Barrier = 1,
 	Resource = 2,
 	Tank = 3,
+	Chest = 4,
+	Decorate = 5,
+	Stair = 6,
 }

@@ -1,7 +1,6 @@
 using Sproto;
 using System;
 using System.Collections.Generic;
-using kakao;
 using UnityEngine;
 
 /// <summary>
@@ -158,6 +157,19 @@ public partial class GameApp : MonoBehaviour
         GameApp.Client.AddMessageHandler(190, GameWorld.OnCreatePayOrder);
         GameApp.Client.AddMessageHandler(191, GameWorld.OnPayProduct);
         GameApp.Client.AddMessageHandler(21, AccountSystem.OnBind);
+
+        // Messages of the MSerialize path (legacy NetClient), by ECaslteProtoID.
+        GameApp.Client.AddMessageHandler(ECaslteProtoID.PT_SC_EXCHANGEGIFTCODE, MailSystem.OnSC_ExchangeGiftCode);
+        GameApp.Client.AddMessageHandler(ECaslteProtoID.PT_SC_GIVEFRIENDHEART, FriendSystem.OnSC_GiveFriendHeart);
+        GameApp.Client.AddMessageHandler(ECaslteProtoID.PT_SC_NOTIFYGUILDAPPLY, GuildSystem.OnSC_NOTIFYGUILDAPPLY);
+        GameApp.Client.AddMessageHandler(ECaslteProtoID.PT_SC_NOTIFYGUILDAPPLYCHANGE, GuildSystem.OnSC_NOTIFYGUILDAPPLYCHANGE);
+        GameApp.Client.AddMessageHandler(ECaslteProtoID.PT_SC_NOTIFYPLAYERJOIN, GuildSystem.OnSC_NOTIFYPLAYERJOIN);
+        GameApp.Client.AddMessageHandler(ECaslteProtoID.PT_SC_NOTIFYPLAYERJOINFAILUE, GuildSystem.OnSC_NOTIFYPLAYERJOINFAILUE);
+        GameApp.Client.AddMessageHandler(ECaslteProtoID.PT_SC_NOTIFYGUILDNEWMEMBER, GuildSystem.OnSC_NOTIFYGUILDNEWMEMBER);
+        GameApp.Client.AddMessageHandler(ECaslteProtoID.PT_SC_NOTIFYGUILDMEMBERLEAVE, GuildSystem.OnSC_NOTIFYGUILDMEMBERLEAVE);
+        GameApp.Client.AddMessageHandler(ECaslteProtoID.PT_SC_NOTIFYGUILDPOSITIONCHANGE, GuildSystem.OnSC_NOTIFYGUILDPOSITIONCHANGE);
+        GameApp.Client.AddMessageHandler(ECaslteProtoID.PT_SC_NOTIFYGUILDBASECHANGE, GuildSystem.OnSC_NOTIFYGUILDBASECHANGE);
+        GameApp.Client.AddMessageHandler(ECaslteProtoID.PT_SC_NOTIFYGUILDTECHCHANGE, GuildSystem.OnSC_NOTIFYGUILDTECHCHANGE);
     }
 
     /// <summary>

@@ -1,23 +1,18 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using XLua.LuaDLL;
 using System.Collections.Generic;
 using LitJson;
-using kakao;
 using Sproto;
 using SprotoType;
 using System.IO;
 using System.Text;
 using BestHTTP;
-using GameFramework;
 using UnityEngine.SceneManagement;
 #if UNITY_IOS
 using ReplayKitBinding;
 #endif
 #if !UNITY_IOS
-using GooglePlayGames;
-using GooglePlayGames.BasicApi;       //导入GooglePlay的类
 #endif
 
 /// <summary>
@@ -36,6 +31,7 @@ public partial class GameApp : MonoBehaviour
     {
         if (message != null && msClient != null)
         {
+            msClient.Send(message, id);
         }
     }
 
@@ -515,19 +511,19 @@ public partial class GameApp : MonoBehaviour
 				return;
             }
             //增加的是否显示公告
-            if(node.ContainKey("notice_url"))
+            if(node.ContainsKey("notice_url"))
             {
                 string url = (string)node["notice_url"];
                 CommonSettings.NoticeURL = url;
                 StartCoroutine(LoadNotice());
             }
-            int serverStatus = node.ContainKey("server_status") ? (int)node["server_status"] : 0;
+            int serverStatus = node.ContainsKey("server_status") ? (int)node["server_status"] : 0;
             if (serverStatus != 0)
 			{
                 GameGui.LoadingController.ShowServerMaintain(serverStatus.ToString());
 				return;
 			}
-			int isClose = node.ContainKey("client_status") ? (int)node["client_status"] : 0;
+			int isClose = node.ContainsKey("client_status") ? (int)node["client_status"] : 0;
             if (isClose == 1 && !mIsJump)
             {
                 mIsJump = true;
@@ -536,7 +532,7 @@ public partial class GameApp : MonoBehaviour
                 GameApp.ReloadLevel();
                 return;
             }
-            int updateClient = node.ContainKey("update_client") ? (int)node["update_client"] : 0;
+            int updateClient = node.ContainsKey("update_client") ? (int)node["update_client"] : 0;
             if (updateClient == 1)
             {
                 string url = (string)node["client_url"];
@@ -548,7 +544,7 @@ public partial class GameApp : MonoBehaviour
             string dataVer = (string)node["data_ver"];
             mIsNewVersion = true;
             Debug.Log("GameApp.GameWorld.ConfigList.version" + GameWorld.ConfigList.version);
-            if (node.ContainKey("data_list_url"))
+            if (node.ContainsKey("data_list_url"))
             {
                 string dataUrl = (string)node["data_list_url"];
                 string dataRootUrl = (string)node["data_root_url"];

@@ -6,14 +6,11 @@ using System.Collections;
 using Sproto;
 using LitJson;
 using System.Text;
-using GameFramework;
 
 #if UNITY_IOS
 using ReplayKitBinding;
 #endif
 #if !UNITY_IOS
-using GooglePlayGames;
-using GooglePlayGames.BasicApi;       //导入GooglePlay的类
 #endif
 
 // GameApp作为游戏主程序，负责管理游戏的所有系统
@@ -811,7 +808,7 @@ public partial class GameApp : MonoBehaviour
                 if (content.Length > 0)
                 {
                     JsonData node = JsonMapper.ToObject(content);
-                    if (node.ContainKey("notices"))
+                    if (node.ContainsKey("notices"))
                     {
                         JsonData tempNode = node["notices"];
                         CommonSettings.NoticeCDN = (string)node["root"];

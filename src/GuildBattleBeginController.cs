@@ -1,6 +1,4 @@
 using UnityEngine;
-using Game.UserInformation;
-using Game.Guild;
 
 public class GuildBattleBeginController : GuiController {
 

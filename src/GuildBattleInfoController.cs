@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using RalvaVia.Data;
 /// <summary>
 /// Scoreboard for the four guilds in a guild war; slot N (1 to 4) holds the head and member list
 /// for orientation id N-1.

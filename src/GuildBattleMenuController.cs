@@ -1,7 +1,4 @@
 using UnityEngine;
-using RalvaVia.Data;
-using RalvaVia.Core;
-using RalvaVia.FSM;
 using System.Collections.Generic;
 /// <summary>
 /// Guild-war menu that shows army size, countdowns, remaining attempts and the four guild icons.

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using RalvaVia.Data;
 
 /// <summary>
 /// Guild home panel: shows join or create when the player has no guild, and the guild main panel

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ObveLio;
 
 /// <summary>
 /// Create/edit panel for a guild. Init must run before OpenGuildSetting, since the Set* helpers

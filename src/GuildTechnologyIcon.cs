@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ObveLio;
 
 /// <summary>
 /// One guild technology card: level, progress, upgrade cost, lock state and cooldown skip.

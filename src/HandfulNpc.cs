@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using LANDERA.Framework.EventSystems;
-using LANDERA.Framework.Utility;
 
 /// <summary>
 /// One spawn group in a battle, parsed from "monsterId,count,startTime,interval[,tipsKey]".

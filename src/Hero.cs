@@ -1,9 +1,8 @@
 using SprotoType;
 using System;
 using System.Collections.Generic;
-using town;
+using static SprotoType.town;
 using UnityEngine;
-using XMLDataTable;
 
 public class Hero
 {

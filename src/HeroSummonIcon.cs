@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using Net;
-using TGA;
 
 /// <summary>
 /// Recruit button that counts down to its next free use for its summon type.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CommonCommandEnum;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Sproto;
-using XPNet;
 
 public delegate void LevelUpFinish();
 /// <summary>

@@ -134,7 +134,7 @@ public class LevelPackage
         {
             pay_tid = (int)payTemplate.TemplateID,
             pay_vp_type = 2,
-        }, (int)ClientToCenter.CS_RefeshVp);
+        }, (int)Protocol.RefeshVp.Tag);
 
         mVpId = payTemplate.TemplateID;
         mStartTime = GameApp.GameSystemTime;

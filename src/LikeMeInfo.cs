@@ -1,7 +1,7 @@
 using UnityEngine;
 using SprotoType;
 using System.Collections.Generic;
-using SprotoType.common;
+using static SprotoType.common;
 
 public class LikeMeInfo : MonoBehaviour {
 

@@ -8,6 +8,11 @@ using UnityEngine;
 public abstract class MSerialize
 {
     /// <summary>
+    /// Bytes of a key/length header (keyLen): a 2-byte key and a 2-byte value length.
+    /// </summary>
+    public const int KEY_LEN_WIDTH = 4;
+
+    /// <summary>
     /// Reads a 32-bit int from the first 4 bytes in machine byte order. It throws if the array is
     /// shorter than 4 bytes.
     /// </summary>

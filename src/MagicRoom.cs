@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Sproto;
-using XPNet;
 /// <summary>
 /// 魔法室建筑
 /// </summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using SprotoType;
 
 /// <summary>
 /// A battle report stored as one line of 21 "^"-separated fields. Units are joined by "+" with "-"

@@ -4,7 +4,6 @@ using Sproto;
 using SprotoType;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using GameUtils;
 
 /// <summary>
 /// Holds the player's system mail and attack, defense and friend war logs, keeps them saved

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Solvotia.Template;
 
 /// <summary>
 /// Screen listing every medal rank tier with its threshold, loot and daily rewards, plus the

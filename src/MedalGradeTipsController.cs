@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Solvotia.Template;
 
 /// <summary>
 /// Tooltip showing only the player's current medal tier, its range and its rewards.

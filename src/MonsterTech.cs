@@ -140,7 +140,7 @@ public class MonsterTech : Tech
         {
             troop_type = (int)(this.mMonsterType),
             tech_type = techType
-        }, (int)MessageID.MSG_USE_TROOP_TECH);
+        }, (int)Protocol.UseTroopTech.Tag);
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class MonthCard
@@ -83,7 +82,7 @@ public class MonthCard
 		{
 			type = id,
 			time = GameApp.GameSystemTime
-		}, 191);
+		}, 2100);
 	}
 
 	/// <summary>

@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class MovementAgent : MonoBehaviour
 {
-    public enum MoveMode { Landing, Flying }
-    public enum Orientation { Left, Right }
+    public enum MoveMode { Landing, Flying, Walk = Landing, Fly = Flying }
+    public enum Orientation { Left, Right, left = Left, EToLeft = Left, oTowardLeft = Left, RIGHT = Right, EToRight = Right }
 
     public delegate void Handler(int r, int c, GameObject o);
     public delegate void HandlerRoomChange(Room oldRoom, Room newRoom, GameObject o);

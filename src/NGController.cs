@@ -5,7 +5,6 @@ using System.Linq;
 using System.Xml.Linq;
 using UnityEngine;
 
-using TPMobilePlatform;
 
 
 /// <summary>

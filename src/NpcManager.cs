@@ -1146,7 +1146,7 @@ public class NpcManager
 	
 		startPve.sec_round = secRound;
 
-		GameApp.SendToServer(startPve, (int)SprotoType.StartPve.tag.ID);
+		GameApp.SendToServer(startPve, (int)Protocol.StartPve.Tag);
 	}
 
 	/// <summary>
@@ -1156,7 +1156,7 @@ public class NpcManager
 	{
 		SprotoType.EndPve.request endPve = new SprotoType.EndPve.request();
 		endPve.pve = GetProcessString();
-		GameApp.SendToServer(endPve, (int)SprotoType.EndPve.tag.ID);
+		GameApp.SendToServer(endPve, (int)Protocol.EndPve.Tag);
 	}
 
 	/// <summary>
@@ -1179,7 +1179,7 @@ public class NpcManager
 			refreshPve.loot = loot;
 		}
 
-		GameApp.SendToServer(refreshPve, (int)SprotoType.RefeshPve.tag.ID);
+		GameApp.SendToServer(refreshPve, (int)Protocol.RefeshPve.Tag);
 	}
 
 	#endregion

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using XUGUI;
 
 public class ParticleShow : UnityEngine.MonoBehaviour
 {

@@ -69,7 +69,7 @@ public class Pay : MonoBehaviour
     public IEnumerator CheckCrystalQuery(int time)
     {
         yield return new WaitForSeconds(time);
-        GameApp.SendToServer(null, (int)ClientToCenter.CS_RefeshPayInfo);
+        GameApp.SendToServer(null, (int)Protocol.CrystalQuery.Tag);
     }
 
     public void PurchaseMSDK()
@@ -99,7 +99,7 @@ public class Pay : MonoBehaviour
 
     public void CreatePayOrder(int paytemplate_id)
     {
-        GameApp.SendToServer(new SprotoType.CreatePayOrder.request { product_id = paytemplate_id + "" }, REQ.CS_CREATE_ORDER);
+        GameApp.SendToServer(new SprotoType.CreatePayOrder.request { product_id = paytemplate_id + "" }, Protocol.CreatePayOrder.Tag);
         // Only one order id is kept, so a second order before the reply replaces the first.
         m_pre_paytemplate_id = paytemplate_id;
     }
@@ -116,7 +116,7 @@ public class Pay : MonoBehaviour
         {
             GameApp.SendToServer(new SprotoType.PayProduct.request { product_id = paytemplate_id + "",
                                                                      receipt = data
-            }, REQ.CS_PAY_PRODUCT);
+            }, Protocol.PayProduct.Tag);
         }
         else
         {

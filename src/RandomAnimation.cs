@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using XUGUI;
 
 public class RandomAnimation : UnityEngine.MonoBehaviour
 {

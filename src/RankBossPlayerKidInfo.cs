@@ -1,5 +1,3 @@
-using Sanguo.GameApp;
-using SoyEngine;
 using UnityEngine;
 
 /// <summary>

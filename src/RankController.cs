@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ProtoBuf;
-using Module.Log;
 using System.Linq;
 using System.Security.Cryptography;
 /// <summary>

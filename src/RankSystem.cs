@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Sproto;
 using SprotoType;
-using ResData;
 using UnityEngine;
 
 public class RankGuildKid

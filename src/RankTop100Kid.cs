@@ -1,6 +1,3 @@
-using Sanguo.GameApp;
-using SoyEngine;
-using SoyEngine.Proto35;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Result screen after a replay: final stars and percentage, replay again, go home, and an optional

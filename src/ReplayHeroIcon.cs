@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SoyEngine;
 using UnityEngine;
 
 /// <summary>

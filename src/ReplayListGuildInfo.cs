@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using SoyEngine;
-using Sanguo.GameApp;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SoyEngine;
-using Sanguo.GameApp;
 using UnityEngine;
 
 /// <summary>

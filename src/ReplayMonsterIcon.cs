@@ -1,6 +1,3 @@
-using SoyEngine;
-using Sanguo.GameApp;
-using SoyEngine.Proto35;
 using UnityEngine;
 
 public class ReplayMonsterIcon : MonoBehaviour

@@ -1,5 +1,3 @@
-using SoyEngine;
-using Sanguo.GameApp;
 using UnityEngine;
 
 public class ReplaySkillIcon : MonoBehaviour

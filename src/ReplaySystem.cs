@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ResData;
 using System.Collections.Generic;
 
 public class Replay

@@ -1,4 +1,3 @@
-using Proto;
 using SprotoType;
 using System;
 using System.Collections;
@@ -452,7 +451,7 @@ public class SettingController : GuiController
             // Set locally before sending, so a second change in the same session is refused by
             // OnClickCountryFlagButton.
             GameApp.GameWorld.PlayerTown.FlagChangeTime = 1;
-            GameApp.SendToServer(tmpRequest);
+            GameApp.SendToServer(tmpRequest, 175);
             if (CountryListObj.activeSelf)
             {
                 CountryListObj.SetActive(false);
@@ -534,7 +533,7 @@ public class SettingController : GuiController
     {
         SprotoType.ClaimCdkey.request cdkeyrequest = new SprotoType.ClaimCdkey.request();
         cdkeyrequest.cdkey = Code;
-        GameApp.SendToServer(cdkeyrequest);
+        GameApp.SendToServer(cdkeyrequest, 326);
     }
 
     /// <summary>

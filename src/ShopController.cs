@@ -1,4 +1,3 @@
-using Proto;
 using System;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Data.Script.SOAResUtil;
-using FunctionUtility;
 using SprotoType;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using ProtoBuf;
 using System.Collections.Generic;
 
   /// <summary>

@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
-using quicksdk;
-using XLua;
 using Facebook.Unity;
 using zalsatra;
 

@@ -3,9 +3,7 @@ using System;
 using System.Xml.Serialization;
 
 using UnityEngine;
-using Defines;
 using BlockingMessageBoxType = MessageBox.BlockingMessageBoxType;
-using Gui;
 
 public partial class Town
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WhiteCat;
 using System.Collections.Generic;
 using System.Text;
 

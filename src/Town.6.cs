@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using SprotoType;
-using ProtocolBuff;
 
 public partial class Town
 {

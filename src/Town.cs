@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ProtoBuf;
 using System;
-using Holoville.HOTween;
-using Holoville.HOTween.Core;
 using Facebook.Unity;
 
 

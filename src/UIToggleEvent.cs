@@ -1,5 +1,4 @@
 using System;
-using XUGUI;
 
 public class UIToggleEvent : UnityEngine.MonoBehaviour
 {

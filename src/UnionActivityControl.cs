@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Architecture;
-using Config;
-using SysUtils;
 
 public class UnionActivityControl : MonoBehaviour
 {

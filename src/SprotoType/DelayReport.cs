@@ -2,7 +2,7 @@ namespace SprotoType
 {
     using System.Collections.Generic;
     using Sproto;
-    using debug;
+    using static debug;
     //00000000
     public class DelayReport
     {

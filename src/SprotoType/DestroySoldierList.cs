@@ -2,7 +2,7 @@ namespace SprotoType
 {
     using System.Collections.Generic;
     using Sproto;
-    using common;
+    using static common;
     //00000000
     public class DestroySoldierList
     {

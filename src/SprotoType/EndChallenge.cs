@@ -1,7 +1,7 @@
 namespace SprotoType
 {
     using Sproto;
-    using common;
+    using static common;
     //00000000
     public class EndChallenge
     {

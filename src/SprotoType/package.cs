@@ -3,15 +3,16 @@ using Sproto;
 namespace SprotoType
 {
 	/// <summary>
-	/// Packet header with message type and session. Unlike the town types, tags here start at 0:
-	/// tag 0 is type and tag 1 is session, matching the has_field indices directly.
+	/// Packet header with message type, session and timestamp. Unlike the town types, tags here start at 0:
+	/// tag 0 is type, tag 1 is session and tag 2 is timestamp, matching the has_field indices directly.
 	/// </summary>
-	public class Package : Sproto.SprotoTypeBase
+	public class package : Sproto.SprotoTypeBase
 	{
 	    #region Data
-	    private static int max_field_count = 2;
+	    private static int max_field_count = 3;
 	    private long _type;
 	    private long _session;
+	    private long _timestamp;
 	    #endregion
 	    #region property define.
 	    public long type
@@ -38,6 +39,18 @@ namespace SprotoType
 	            _session = value;
 	        }
 	    }
+	    public long timestamp
+	    {
+	        get
+	        {
+	            return _timestamp;
+	        }
+	        set
+	        {
+	            has_field.set_field(2, true);
+	            _timestamp = value;
+	        }
+	    }
 	    #endregion
 	    #region property help function.
 	    public bool HasType
@@ -56,18 +69,18 @@ namespace SprotoType
 	    }
 	    #endregion
 	    #region Ctor.
-	    public Package():base(max_field_count)
+	    public package():base(max_field_count)
 	    {
 	    }
-	    public Package(byte[] buffer):base(max_field_count, buffer)
+	    public package(byte[] buffer):base(max_field_count, buffer)
 	    {
 	        decode();
 	    }
 	    #endregion
 	    #region Decode
 	    /// <summary>
-	    /// Unknown tags are skipped, so a header carrying extra fields still yields type and
-	    /// session.
+	    /// Unknown tags are skipped, so a header carrying extra fields still yields type, session
+	    /// and timestamp.
 	    /// </summary>
 	    protected override void decode()
 	    {
@@ -81,6 +94,9 @@ namespace SprotoType
 	                break;
 	            case 1:
 	                this.session = this.deserialize.read_integer();
+	                break;
+	            case 2:
+	                this.timestamp = this.deserialize.read_integer();
 	                break;
 	            default:
 	                this.deserialize.read_unknow_data();
@@ -104,6 +120,10 @@ namespace SprotoType
 	        if (this.has_field.has_field(1))
 	        {
 	            this.serialize.write_integer(this.session, 1);
+	        }
+	        if (this.has_field.has_field(2))
+	        {
+	            this.serialize.write_integer(this.timestamp, 2);
 	        }
 	        return this.serialize.close();
 	    }

@@ -1,0 +1,8 @@
+/// <summary>
+/// State of GameApp.
+/// </summary>
+public enum EGameState
+{
+    Initial = 0,
+    Quiting = 1,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Scene nodes GameWorld.SetNode puts objects under.
+/// </summary>
+public enum EGameWorldNode
+{
+    Town = 0,
+    Monster = 1,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// What an ornament decorates (OrnamentTargetTypeID): the castle or the background.
+/// </summary>
+public enum EOrnamentTargetType
+{
+    Castle = 1,
+    Build = 2,
+}

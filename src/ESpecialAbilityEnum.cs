@@ -1,0 +1,7 @@
+/// <summary>
+/// Special abilities passed as the type to BufferManager.GetDamageAddPercent.
+/// </summary>
+public enum ESpecialAbilityEnum
+{
+    ShortDamage = 0,
+}

@@ -1,0 +1,36 @@
+/// <summary>
+/// Task and daily quest kinds (Type of the task and daily quest sheets).
+/// </summary>
+public enum ETaskType
+{
+    BindAccount = 1,
+    CollectResource = 2,
+    CrossBuilding = 3,
+    DestroyAnyBuilding = 4,
+    DestroyBuilding = 5,
+    EvolutionHeroTo = 6,
+    FeedDragon = 7,
+    GetPVPStar = 8,
+    GetStarByPVE = 9,
+    GetStarByPVP = 10,
+    HasHero = 11,
+    HeroExpAdd = 12,
+    IviteFriend = 13,
+    JoinGuild = 14,
+    PassPVELevel = 15,
+    PlaySPVE = 16,
+    Rename = 17,
+    ReplacePassiveSkill = 18,
+    ShareFB = 19,
+    StorageResources = 20,
+    TrainingMonster = 21,
+    TriggerTrap = 22,
+    UpgradeBuildingCount = 23,
+    UpgradeBuildingTo = 24,
+    UpgradeHeroTo = 25,
+    UpgradePassiveSkill = 26,
+    UseMagicAny = 27,
+    UseMagicPVE = 28,
+    UseMagicPVP = 29,
+    WaterMagicBean = 30,
+}

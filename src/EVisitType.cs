@@ -1,0 +1,7 @@
+/// <summary>
+/// "VisitType" of a visit through the Curtain: 1 is a member of my own guild.
+/// </summary>
+public enum EVisitType
+{
+    VisitGuildMember = 1,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Effect a BufferExtend component shows.
+/// </summary>
+public enum EnumExtendBuff
+{
+    Resume = 0,
+    Immortal = 1,
+    Hit = 2,
+}

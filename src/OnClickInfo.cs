@@ -1,0 +1,4 @@
+/// <summary>
+/// Info button of a monster icon.
+/// </summary>
+public delegate void OnClickInfo(MonsterTemplate template);

@@ -1,0 +1,4 @@
+/// <summary>
+/// Cancel callback of a screen (GuiController.OnClickNo).
+/// </summary>
+public delegate void OnClickNo();

@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback AccountSystem holds for a finished payment.
+/// </summary>
+public delegate void OnPayed();

@@ -1,0 +1,4 @@
+/// <summary>
+/// Raised when a hero is stationed in the throne.
+/// </summary>
+public delegate void OnStationHero();

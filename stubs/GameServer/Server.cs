@@ -1,0 +1,212 @@
+// The game server stand-in: accepts the client's connections, decodes each sproto request with the game's own
+// Protocol table, logs it and answers it. CheckVersion, Create, PlatformLogin and LoadTown get real answers, a
+// chat line goes back to the players as a MsgNotify push, and every other request whose id has a response
+// type gets that response with the fields whose names match the request's copied over. No game rule is
+// rebuilt here: resources, timers and results stay the client's business.
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using Sproto;
+using SprotoType;
+
+namespace GameServer
+{
+    public class Server
+    {
+        private readonly Players mPlayers;
+        private readonly List<Connection> mConnections = new List<Connection>();
+        private readonly List<guild.MsgData> mChat = new List<guild.MsgData>();
+        private TcpListener mListener;
+
+        public Server(string dataFolder)
+        {
+            mPlayers = new Players(new StartingTown(new Sheets(dataFolder)));
+        }
+
+        /// <summary>The port listened on (useful after Start(0)).</summary>
+        public int Port { get; private set; }
+
+        public static long Now
+        {
+            get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+        }
+
+        public static void Log(string text)
+        {
+            Console.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff") + " " + text);
+        }
+
+        /// <summary>Listens on 127.0.0.1 at port (0: any free port) and accepts on a background thread.</summary>
+        public void Start(int port)
+        {
+            mListener = new TcpListener(IPAddress.Loopback, port);
+            mListener.Start();
+            Port = ((IPEndPoint)mListener.LocalEndpoint).Port;
+            Thread accept = new Thread(Accept);
+            accept.IsBackground = true;
+            accept.Start();
+        }
+
+        public void Stop()
+        {
+            mListener.Stop();
+            lock (mConnections)
+            {
+                foreach (Connection connection in mConnections)
+                    connection.Close();
+            }
+        }
+
+        private void Accept()
+        {
+            try
+            {
+                while (true)
+                {
+                    Connection connection = new Connection(this, mListener.AcceptTcpClient());
+                    lock (mConnections)
+                        mConnections.Add(connection);
+                    Thread thread = new Thread(connection.Run);
+                    thread.IsBackground = true;
+                    thread.Start();
+                }
+            }
+            catch (SocketException)
+            {
+                // Stopped.
+            }
+        }
+
+        public void Closed(Connection connection)
+        {
+            lock (mConnections)
+                mConnections.Remove(connection);
+        }
+
+        /// <summary>One sproto request (the packed bytes of a frame) from a connection.</summary>
+        public void Receive(Connection connection, byte[] packed)
+        {
+            byte[] data = new SprotoPack().unpack(packed, 0);
+            package head = new package();
+            int index = head.init(data, 0);
+            int id = (int)head.type;
+            long session = head.HasSession ? head.session : 0;
+            ProtocolFunctionDictionary.MetaInfo meta = Protocol.Instance.Protocol[id];
+            if (meta == null)
+            {
+                Log(connection + " unknown message id " + id);
+                return;
+            }
+            SprotoTypeBase request = null;
+            if (meta.Request != null && data.Length > index)
+            {
+                byte[] body = new byte[data.Length - index];
+                Buffer.BlockCopy(data, index, body, 0, body.Length);
+                request = Protocol.Instance.Protocol.GenRequest(id, body, 0);
+            }
+            Log(connection + " " + id + " " + meta.ProtocolType.Name + (session > 0 ? " session " + session : "") +
+                (request != null ? " " + request : ""));
+            SprotoTypeBase response = Handle(connection, id, request);
+            if (response == null && meta.Response != null)
+            {
+                response = Copy(request, meta.Response.Value.Key);
+            }
+            if (response != null && session > 0)
+            {
+                connection.Send(id, session, response);
+            }
+        }
+
+        private SprotoTypeBase Handle(Connection connection, int id, SprotoTypeBase request)
+        {
+            Player player;
+            switch (id)
+            {
+                case Protocol.CheckVersion.Tag:
+                    string version = request != null ? ((CheckVersion.request)request).client_version ?? "" : "";
+                    return new CheckVersion.response { code = 0, version = version, client_ver = version,
+                        salt = "", url = "", lua_conf = "", datasheet_conf = "" };
+                case Protocol.Create.Tag:
+                    player = mPlayers.Create();
+                    return new Create.response { uid = player.Uid, token = player.Token, result = 0 };
+                case Protocol.PlatformLogin.Tag:
+                    PlatformLogin.request login = (PlatformLogin.request)request ?? new PlatformLogin.request();
+                    player = mPlayers.Login(login.account_type, login.account_id);
+                    connection.Uid = player.Uid;
+                    return new PlatformLogin.response { errcode = 0, uid = player.Uid, timestamp = Now, war_time = 0 };
+                case Protocol.LoadTown.Tag:
+                    long uid = request != null && ((LoadTown.request)request).uid != 0 ? ((LoadTown.request)request).uid : connection.Uid;
+                    player = mPlayers.Get(uid);
+                    return new LoadTown.response { town = player.Town, timestamp = Now };
+                case Protocol.SetTownName.Tag:
+                    if (request != null)
+                        mPlayers.Get(connection.Uid).Town.profile.name = ((SetTownName.request)request).name ?? "";
+                    return null;
+                case Protocol.UpdateCountry.Tag:
+                    if (request != null)
+                        mPlayers.Get(connection.Uid).Town.profile.country = ((UpdateCountry.request)request).country;
+                    return null;
+                case Protocol.Speak.Tag:
+                    if (request != null)
+                        Chat(mPlayers.Get(connection.Uid), (Speak.request)request);
+                    return null;
+                case Protocol.LoadDelayedMsg.Tag:
+                    long since = request != null ? ((LoadDelayedMsg.request)request).timestamp : 0;
+                    lock (mChat)
+                        return new LoadDelayedMsg.response { msgs = mChat.FindAll(line => line.timestamp > since) };
+            }
+            return null;
+        }
+
+        /// <summary>A chat line: kept for LoadDelayedMsg and pushed to every player connected (MsgNotify).</summary>
+        private void Chat(Player player, Speak.request speak)
+        {
+            town.TownProfile profile = player.Town.profile;
+            guild.MsgData line = new guild.MsgData
+            {
+                timestamp = Now, uid = player.Uid, name = profile.name ?? "", guildid = profile.guild_id,
+                type = speak.type, msg = speak.msg ?? "", op = speak.op, op_data = speak.op_data ?? "",
+                country = profile.country,
+            };
+            lock (mChat)
+            {
+                line.msg_id = mChat.Count + 1;
+                mChat.Add(line);
+            }
+            MsgNotify.request push = new MsgNotify.request { msgs = new List<guild.MsgData> { line } };
+            lock (mConnections)
+            {
+                foreach (Connection connection in mConnections)
+                {
+                    if (connection.Uid != 0)
+                        connection.Send(Protocol.MsgNotify.Tag, 0, push);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new response of the given type with every field the request also has (same name and type, and
+        /// set in the request) copied over.
+        /// </summary>
+        private static SprotoTypeBase Copy(SprotoTypeBase request, Type responseType)
+        {
+            SprotoTypeBase response = (SprotoTypeBase)Activator.CreateInstance(responseType);
+            if (request == null)
+                return response;
+            Type requestType = request.GetType();
+            foreach (PropertyInfo to in responseType.GetProperties())
+            {
+                PropertyInfo from = requestType.GetProperty(to.Name);
+                if (from == null || !to.CanWrite || from.PropertyType != to.PropertyType)
+                    continue;
+                PropertyInfo has = requestType.GetProperty("Has" + char.ToUpper(to.Name[0]) + to.Name.Substring(1));
+                if (has == null || (bool)has.GetValue(request))
+                    to.SetValue(response, from.GetValue(request));
+            }
+            return response;
+        }
+    }
+}

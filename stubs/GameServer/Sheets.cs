@@ -1,0 +1,55 @@
+// The game server stand-in: reads the config sheets the client ships (XSheet text: a line of column names, then
+// rows of cells each ending in ':'), found by file name under a data folder, with the game's own XSheet.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace GameServer
+{
+    public class Sheets
+    {
+        private readonly string mFolder;
+
+        public Sheets(string folder)
+        {
+            mFolder = folder;
+        }
+
+        /// <summary>The repository's src/ folder, looked for above the working folder and the program.</summary>
+        public static string FindDataFolder()
+        {
+            foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+            {
+                for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+                {
+                    if (File.Exists(Path.Combine(dir.FullName, "src", "Game.csproj")))
+                        return Path.Combine(dir.FullName, "src");
+                }
+            }
+            return null;
+        }
+
+        /// <summary>The rows of a sheet (e.g. "CastleTemplate"), or null when the sheet is not there.</summary>
+        public List<XSheetRow> Rows(string name)
+        {
+            if (mFolder == null || !Directory.Exists(mFolder))
+                return null;
+            string sep = Path.DirectorySeparatorChar.ToString();
+            string path = Directory.EnumerateFiles(mFolder, "*", SearchOption.AllDirectories)
+                .Where(file => !file.Contains(sep + "bin" + sep) && !file.Contains(sep + "obj" + sep))
+                .FirstOrDefault(file => Path.GetFileName(file) == name + ".dat" || Path.GetFileName(file) == name + ".txt");
+            if (path == null)
+                return null;
+            try
+            {
+                return XSheet.ParseString(File.ReadAllText(path)).Rows;
+            }
+            catch (Exception e)
+            {
+                Server.Log("can not read " + path + ": " + e.Message);
+                return null;
+            }
+        }
+    }
+}
