@@ -5,6 +5,14 @@ using SprotoType;
 
 public class BattleExpand : MonoBehaviour
 {
+    /// <summary>
+    /// Where the Curtain goes after a replay. Worldmap and Domain are "BackType" values (2 the world
+    /// map, 3 the domain, as CombatEndController passes them); the others are "BattleType" values:
+    /// HomeIsland goes home after the end (4, as CombatEndController), Replay plays the battle again
+    /// (8, as CombatEndController.StartReplay), ReplayHome leaves a running replay.
+    /// </summary>
+    public enum GoBackTypes { Worldmap = 2, Domain = 3, HomeIsland = 4, Replay = 8, ReplayHome = 32 }
+
     public bool StopShake;
 
     public bool IsOptimization = true;
@@ -395,10 +403,10 @@ public class BattleExpand : MonoBehaviour
                            GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss)
                                     {
                                         //统计任务目标: 摧毁XX建筑物
-                                        GameApp.TaskSystem.AddPoint(ETaskType.DestroyBuilding, tempBuidling.FacilityTemplate.Type);
+                                        GameApp.TaskSystem.AddPoint(ETaskType.DestroyBuilding, tempBuidling.FacilityTemplate.Type, 1);
 
                                         //统计任务目标: 摧毁任意一座建筑物
-                                        GameApp.TaskSystem.AddPoint(ETaskType.DestroyAnyBuilding, 0);
+                                        GameApp.TaskSystem.AddPoint(ETaskType.DestroyAnyBuilding, 0, 1);
                                     }
                                 }
 

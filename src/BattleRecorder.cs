@@ -1,5 +1,5 @@
 using System;
-using XDataExchange;
+using static XDataExchange;
 using UnityEngine;
 
 using System.Collections.Generic;
@@ -352,7 +352,7 @@ public class BattleRecorder
 
         // The compressed output is binary, so it is base64 encoded to keep the report as plain
         // text.
-        byte[] zipBytes = XDataExchange.CLZF2.Compress(bytes);
+        byte[] zipBytes = CLZF2.Compress(bytes);
         //string 转换 base64
         string zipStr = Convert.ToBase64String(zipBytes);
         mResult = string.Empty;

@@ -1238,7 +1238,7 @@ public class BufferManager
     /// <summary>
     /// 英雄经验加成
     /// </summary>
-    public float GetHeroExpUpPercent(EHeroType et, bool IsAttack)
+    public float GetHeroExpUpPercent(EHeroType et, bool IsAttack = true)
     {
         if (IsAttack)
         {

@@ -139,7 +139,7 @@ public class CastleIntrude
 	/// </summary>
 	public void UpdateLevel(int star)
 	{
-        GameApp.TaskSystem.AddPoint(ETaskType.PlaySPVE, star);
+        GameApp.TaskSystem.AddPoint(ETaskType.PlaySPVE, star, 1);
 		SetReward(star, mCurrentStar);
 		if (star > mCurrentStar)
 		{

@@ -52,14 +52,18 @@ public class CurtainController : GuiController
     {
         yield return null;
         int type = mBattleType;
+        bool wasInBattle = GameApp.BattleSystem.CurrentStage != null;
+        LeaveBattle();
+        LeaveTown();
         if (type == (int)EBattleType.GoHome || type == (int)BattleExpand.GoBackTypes.HomeIsland
             || type == (int)BattleExpand.GoBackTypes.ReplayHome || type == TypeGoHome || type == TypeBattleEndHome)
         {
-            GoHome(Attribute.Contains("BackType") ? Attribute.Int("BackType") : BackTown);
+            GoHome(Attribute.Contains("BackType") ? Attribute.Int("BackType") : BackTown, wasInBattle);
         }
         else if (type == (int)BattleExpand.GoBackTypes.Replay || type == TypeReplay || type == TypeReplayCurrent)
         {
-            PlayReplay(type == TypeReplayCurrent ? GameApp.ReplaySystem.mCurrentReplay : GameApp.ReplaySystem.mPlayReplay);
+            // ReplaySystem.Play sets both; after a battle mCurrentReplay is that battle's record.
+            PlayReplay(GameApp.ReplaySystem.mCurrentReplay ?? GameApp.ReplaySystem.mPlayReplay);
         }
         else if (type == (int)EBattleType.VisitCity || type == (int)EBattleType.VisitMember || type == TypeVisit)
         {
@@ -90,7 +94,6 @@ public class CurtainController : GuiController
         else if (type == (int)EBattleType.GuildInternalChallengeBuild)
         {
             // The challenge was accepted before: its town is already the enemy town.
-            LeaveTown();
             StartBattle(EBattleType.GuildInternalChallenge, GameApp.GameWorld.mEnemyTown, null);
         }
         else if (type == (int)EBattleType.NGBattle || type == (int)BattleType.eNGBattle)
@@ -118,7 +121,6 @@ public class CurtainController : GuiController
     /// </summary>
     private IEnumerator Search()
     {
-        LeaveTown();
         int playerId = Attribute.Int("PlayerId");
         bool? found = null;
         if (Attribute.Contains("RevengeId"))
@@ -144,7 +146,7 @@ public class CurtainController : GuiController
             XTable table = new XTable();
             table["Type"] = 1;
             GameApp.GameGui.OpenUI(EUiPanel.WindowOneButton, table);
-            GoHome(BackTown);
+            GoHome(BackWorldMap);
             yield break;
         }
         XTable combat = new XTable();
@@ -157,7 +159,6 @@ public class CurtainController : GuiController
 
     private IEnumerator Visit()
     {
-        LeaveTown();
         bool? found = null;
         GameApp.GameWorld.SendVisitTown(Attribute.Int("PlayerId"), ok => found = ok);
         while (found == null)
@@ -182,7 +183,6 @@ public class CurtainController : GuiController
     /// </summary>
     private IEnumerator Challenge(System.Action<System.Action<bool>> request, EBattleType battleType)
     {
-        LeaveTown();
         bool? found = null;
         request(ok => found = ok);
         while (found == null)
@@ -203,7 +203,6 @@ public class CurtainController : GuiController
     /// </summary>
     private void StartNpcBattle(int templateId, EBattleType attackType)
     {
-        LeaveTown();
         NpcManager npcManager = GameApp.GameWorld.PlayerTown.mNpcManager;
         if (attackType == EBattleType.NGAttack)
         {
@@ -235,12 +234,6 @@ public class CurtainController : GuiController
             GoHome(BackTown);
             return;
         }
-        // Someone else started it already.
-        if (GameApp.BattleSystem.CurrentStage != null || GameApp.GameGui.IsOpenUi(EUiPanel.Combat))
-        {
-            Finish();
-            return;
-        }
         Town myTown = GameApp.GameWorld.PlayerTown;
         myTown.StartForBattle(battleType);
         if (GameApp.GameWorld.CurrentTown != enemyTown)
@@ -254,8 +247,6 @@ public class CurtainController : GuiController
 
     private void PlayReplay(Replay replay)
     {
-        LeaveBattle();
-        LeaveTown();
         if (replay == null)
         {
             GoHome(BackTown);
@@ -268,13 +259,10 @@ public class CurtainController : GuiController
     }
 
     /// <summary>
-    /// Ends what is on (battle, replay, visit) and shows the place given by backType.
+    /// Shows the place given by backType; the player's town is built again after a battle.
     /// </summary>
-    private void GoHome(int backType)
+    private void GoHome(int backType, bool wasInBattle = false)
     {
-        bool wasInBattle = GameApp.BattleSystem.CurrentStage != null;
-        LeaveBattle();
-        LeaveTown();
         GameWorld world = GameApp.GameWorld;
         world.mEnemyTown = null;
         // The player's town is built again after a battle, which may have been fought in it.

@@ -1307,6 +1307,15 @@ public partial class GameApp : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// A statistics event: its code and one value. No statistics service is here, so the event is
+    /// only written to the log.
+    /// </summary>
+    public static void SendEventAction(int eventId, int value)
+    {
+        MCLog.Log("EventAction " + eventId + ": " + value);
+    }
+
     #endregion
 
     #region 协成回调（延迟调用）

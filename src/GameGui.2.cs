@@ -49,6 +49,8 @@ public partial class GameGui
 
     private bool mIsCameraMoved;
 
+    private bool mIsCancellingBuild;
+
     private readonly List<Renderer> mChoisedRenderers = new List<Renderer>();
 
     private readonly List<Shader> mChoisedShaders = new List<Shader>();
@@ -503,8 +505,14 @@ public partial class GameGui
         }
         if (IsBuild)
         {
-            GameApp.GameWorld.CurrentTown.CancelBuild();
-            CancelVirtualBuilding();
+            // The town's cancel may come back here; the building is cancelled once.
+            if (!mIsCancellingBuild)
+            {
+                mIsCancellingBuild = true;
+                GameApp.GameWorld.CurrentTown.CancelBuild();
+                CancelVirtualBuilding();
+                mIsCancellingBuild = false;
+            }
             return;
         }
         mIsMovingFacility = false;
@@ -607,6 +615,12 @@ public partial class GameGui
         else if (IsLocationMoved(facility))
         {
             facility.SaveLocation(mChoisedLocation);
+            // A facility that keeps its place (the magic bean) goes back to it.
+            Room room = GameApp.GameWorld.CurrentTown.GetRoomByLocation(facility.LocationRows, facility.LocationColumns);
+            if (IsLocationMoved(facility) && room != null)
+            {
+                facility.SetPosition(room.Position);
+            }
         }
         mChoisedLocation = new FacilityLocation(facility.LocationRows, facility.LocationColumns);
         ShowChoiseFacilityRange();

@@ -328,7 +328,7 @@ public partial class GameGui : KernelSystem
     {
         get
         {
-            GameObject root = GameObject.Find(PanelRootPath);
+            GameObject root = FindPanelRoot();
             if (root == null)
             {
                 return null;
@@ -476,7 +476,7 @@ public partial class GameGui : KernelSystem
         {
             return;
         }
-        GameObject root = GameObject.Find(PanelRootPath);
+        GameObject root = FindPanelRoot();
         if (root == null)
         {
             return;
@@ -489,6 +489,15 @@ public partial class GameGui : KernelSystem
         panel.transform.localRotation = rotation;
         panel.transform.localScale = scale;
         panel.layer = root.layer;
+    }
+
+    /// <summary>
+    /// The UIPanel object, under "UI Root" once the loading screen has put it there.
+    /// </summary>
+    private static GameObject FindPanelRoot()
+    {
+        GameObject root = GameObject.Find(PanelRootPath);
+        return root != null ? root : GameObject.Find("UIPanel");
     }
 
     private bool TryGetPanel(GameObject panel, out EUiPanel name)

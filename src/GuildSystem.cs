@@ -599,7 +599,7 @@ public class GuildSystem : KernelSystem
         GameApp.SendToServer( arg, 522 );
 
         // Adds a JoinGuild task point on every base query, including refreshes.
-        GameApp.TaskSystem.AddPoint( ETaskType.JoinGuild, 1 );
+        GameApp.TaskSystem.AddPoint( ETaskType.JoinGuild, 1, 1 );
     }
 
     public void OnSC_QUERYGUILDBASE( SprotoTypeBase body )

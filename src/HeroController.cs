@@ -672,7 +672,7 @@ public class HeroController : GuiController
     /// </summary>
     public void InitSkillsInfo()
     {
-        IconActiveSkill.InitInfo(true, true, mHero.mMonsterTemplate.ActiveSkill);
+        IconActiveSkill.InitInfo(true, true, mHero.mMonsterTemplate.ActiveSkill, 0);
         HeroEvolution hEvolution = CommonSettings.HeroEvolutions[mHero.EvolutionLevel];
         if (mIsHasHero)
         {

@@ -289,7 +289,7 @@ public class Magic : MonoBehaviour
                     {
                         // A SubType 1 facility fires its default attack once as it is revealed.
                         // Only this case counts toward UseMagicNum5.
-                        f.GameObject.GetComponent<AttackCaster>().CastDefaultAttack();
+                        f.GameObject.GetComponent<AttackCaster>().CastDefaultAttack(null, null);
 
                         if (GameApp.BattleSystem.Context.Settlement != null)  //【Add】消灭隐藏怪统计
                         {

@@ -364,7 +364,7 @@ public class MagicBeanSystem : KernelSystem
         if (WaterDataChanged != null)
             WaterDataChanged(oldLevel, oldValue, newLevel, newValue);
         
-        GameApp.TaskSystem.AddPoint(ETaskType.WaterMagicBean,0);
+        GameApp.TaskSystem.AddPoint(ETaskType.WaterMagicBean,0, 1);
     }
     
    

@@ -17,7 +17,7 @@ public class MailToAndroid : MonoBehaviour
 
     void OnClick()
     {
-        string subject = WWW.EscapeURL(mPlayerName + " (" + mPlayerId + ")");
+        string subject = System.Uri.EscapeDataString(mPlayerName + " (" + mPlayerId + ")");
         Application.OpenURL("mailto:?subject=" + subject);
     }
 }

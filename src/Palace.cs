@@ -90,7 +90,7 @@ public class Palace : Building
         // in every case.
         if (isLevelUp)
         {
-            GameUIManager temp = GameApp.GameGui;
+            GameGui temp = GameApp.GameGui;
 
             //如果升级的时候 还在主堡界面的话
             if(temp.IsOpenUi(EUiPanel.PveMenu))

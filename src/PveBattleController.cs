@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameResource;
-using Attribute = GameResource.Attribute;    //安卓在引用UnityEngine是出现这个报错
 using Random = UnityEngine.Random;
 
 /// <summary>

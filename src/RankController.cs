@@ -1110,7 +1110,7 @@ public class RankController : GuiController
     }
     private void OnclickFriendIvite()
     {
-        FBController.Invite();
+        FBController.Invite(null);
     }
     private void OnChangeToggleTop100()
     {

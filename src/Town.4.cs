@@ -3,7 +3,6 @@ using System;
 using System.Xml.Serialization;
 
 using UnityEngine;
-using BlockingMessageBoxType = MessageBox.BlockingMessageBoxType;
 
 public partial class Town
 {

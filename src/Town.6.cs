@@ -822,6 +822,7 @@ public partial class Town
         GameApp.GameWorld.InitDailyMedalGift(info.daily_medal);
         GameApp.DailyQuestSystem.InitDailyQuestSend(info.daily_quests);
         GameApp.ActivitiesSystem.PayManager.InitPurchasePayed(info.bought_products);
+        MonthCardManager.Ins.Load(info.month_cards);
 
         GameApp.ShopSystem.InitPucharseCount(info.res_exchanges);
         GameApp.BlackMarketSystem.InitGoodsInfo(info.black_market);
@@ -941,7 +942,7 @@ public partial class Town
     /// Only the active window is loaded here. VipPoint and VIPLevel are left as they are and only
     /// clamped.
     /// </summary>
-    private void LoadVIP(SprotoType.town.Vip vip)
+    private void LoadVIP(Vip vip)
     {
         mActiveStartTime = vip.vipStartTime;
         mActiveEndTime = vip.vipEndTime;

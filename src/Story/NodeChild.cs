@@ -29,7 +29,7 @@ namespace Story
         /// "Strs" holds the whole array as given, not a copy, so later changes to the caller's
         /// array show up here.
         /// </summary>
-        public static NodeChild Hidden(string[] objs)
+        public static NodeChild Hidden(params string[] objs)
         {
             NodeChild nodeChild = new NodeChild();
             nodeChild.mType = NodeType.Hidden;
@@ -38,7 +38,7 @@ namespace Story
             return nodeChild;
         }
 
-        public static NodeChild Show(string[] objs)
+        public static NodeChild Show(params string[] objs)
         {
             NodeChild nodeChild = new NodeChild();
             nodeChild.mType = NodeType.Show;

@@ -15,13 +15,7 @@ namespace UnityEngine
     {
         public float orthographicSize = 5f;
         public bool orthographic;
-        public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float depth;
-        public int cullingMask = -1;
-        public Color backgroundColor = Color.black;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
+        float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
         public Rect rect = new Rect(0, 0, 1, 1);
         public RenderTexture targetTexture;
 
@@ -31,24 +25,19 @@ namespace UnityEngine
             get
             {
                 foreach (Object o in FindObjectsOfType(typeof(Camera)))
-                    if (((Camera)o).CompareTag("MainCamera")) return (Camera)o;
+                    if (((Camera)o).enabled && ((Camera)o).gameObject.tag == "MainCamera") return (Camera)o;
                 return null;
             }
         }
-        public static Camera current => main;
-        public static Camera[] allCameras => Array.ConvertAll(FindObjectsOfType(typeof(Camera)), o => (Camera)o);
-        public static int allCamerasCount => allCameras.Length;
 
-        public Rect pixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
-        public int pixelWidth => (int)pixelRect.width;
-        public int pixelHeight => (int)pixelRect.height;
-        public float aspect => pixelHeight > 0 ? pixelRect.width / pixelRect.height : 1f;
+        Rect pixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
+        float aspect => pixelRect.height > 0 ? pixelRect.width / pixelRect.height : 1f;
         public void Render() { }
 
         // Camera space: x right, y up, z forward (the view direction), without the transform's scale.
         Vector3 ToView(Vector3 world) => Quaternion.Inverse(transform.rotation) * (world - transform.position);
         Vector3 FromView(Vector3 view) => transform.position + transform.rotation * view;
-        float HalfHeightAt(float z) => orthographic ? orthographicSize : Math.Abs(z) * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+        float HalfHeightAt(float z) => orthographic ? orthographicSize : Math.Abs(z) * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
@@ -69,17 +58,12 @@ namespace UnityEngine
             return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z);
         }
         public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
-        public Vector3 ScreenToViewportPoint(Vector3 position)
+        Vector3 ScreenToViewportPoint(Vector3 position)
         {
             Rect r = pixelRect;
             return new Vector3(r.width != 0 ? (position.x - r.x) / r.width : 0, r.height != 0 ? (position.y - r.y) / r.height : 0, position.z);
         }
-        public Vector3 ViewportToScreenPoint(Vector3 position)
-        {
-            Rect r = pixelRect;
-            return new Vector3(r.x + position.x * r.width, r.y + position.y * r.height, position.z);
-        }
-        public Ray ViewportPointToRay(Vector3 position)
+        Ray ViewportPointToRay(Vector3 position)
         {
             Vector3 near = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
             Vector3 far = ViewportToWorldPoint(new Vector3(position.x, position.y, farClipPlane));
@@ -91,9 +75,7 @@ namespace UnityEngine
     public sealed class AnimationClip : Object
     {
         public float length;
-        public float frameRate = 30f;
         public WrapMode wrapMode;
-        public bool legacy = true;
     }
 
     [Serializable]
@@ -106,10 +88,7 @@ namespace UnityEngine
         public bool enabled;
         public WrapMode wrapMode;
         public float time;
-        public int layer;
-        public AnimationBlendMode blendMode;
         public float length => clip != null ? clip.length : 0f;
-        public float normalizedTime { get => length > 0 ? time / length : 0f; set => time = value * length; }
     }
 
     /// <summary>Legacy animation: a played state runs for its clip length (scaled by speed) in game time;
@@ -119,7 +98,6 @@ namespace UnityEngine
         public AnimationClip clip;
         public bool playAutomatically = true;
         public WrapMode wrapMode;
-        public bool animatePhysics;
         public AnimationCullingType cullingType;
         public List<AnimationState> states = new List<AnimationState>();
         [NonSerialized] List<string> queue = new List<string>();
@@ -136,7 +114,6 @@ namespace UnityEngine
             return st;
         }
         public IEnumerator GetEnumerator() => states.ToArray().GetEnumerator();
-        public int GetClipCount() => states.Count;
         public AnimationClip GetClip(string name) => this[name]?.clip;
         public void AddClip(AnimationClip clip, string newName)
         {
@@ -147,7 +124,7 @@ namespace UnityEngine
         public void RemoveClip(string clipName) => states.RemoveAll(s => s.name == clipName);
 
         WrapMode ModeOf(AnimationState s) => s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode != WrapMode.Default ? wrapMode : s.clip != null ? s.clip.wrapMode : WrapMode.Default;
-        bool Ends(AnimationState s) { WrapMode m = ModeOf(s); return m != WrapMode.Loop && m != WrapMode.PingPong && m != WrapMode.ClampForever; }
+        bool Ends(AnimationState s) { WrapMode m = ModeOf(s); return m != WrapMode.Loop && m != WrapMode.ClampForever; }
 
         /// <summary>Moves the playing states on to the current game time; an ended state stops and the next queued one starts.</summary>
         void Tick()
@@ -216,70 +193,39 @@ namespace UnityEngine
         public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue, PlayMode mode) => PlayQueued(animation, queue, mode);
         public void Stop() { queue.Clear(); foreach (AnimationState s in states) { s.enabled = false; s.weight = 0; s.time = 0; } }
         public void Stop(string name) { AnimationState s = State(name, false); if (s != null) { s.enabled = false; s.weight = 0; s.time = 0; } }
-        public void Rewind() { foreach (AnimationState s in states) s.time = 0; stateStart = Time.time; }
-        public void Sample() { }
     }
 
-    /// <summary>Keeps its parameters and the state it was told to play.</summary>
+    /// <summary>Keeps its bool parameters and the state it was told to play.</summary>
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed { get; set; } = 1f;
-        public string currentState { get; private set; }
-        public void Play(string stateName) => currentState = stateName;
-        public void Play(string stateName, int layer) => currentState = stateName;
-        public void Play(string stateName, int layer, float normalizedTime) => currentState = stateName;
-        public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public void SetTrigger(string name) => parameters[name] = true;
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        internal string state;
+        public void Play(string stateName) => state = stateName;
+        public void SetBool(string name, bool value) => bools[name] = value;
     }
 
     public sealed class AudioClip : Object
     {
         public float length;
-        public int samples;
-        public int frequency = 44100;
-        public int channels = 1;
     }
 
-    /// <summary>Nothing is heard; a played clip counts as playing for its length in game time (a looping one until stopped).</summary>
+    /// <summary>Nothing is heard.</summary>
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
         public bool loop;
-        public bool mute;
-        public bool playOnAwake = true;
-        [NonSerialized] bool playing;
-        [NonSerialized] float startTime;
-        public bool isPlaying => playing && clip != null && (loop || Time.time - startTime < clip.length);
-        public float time => playing ? Time.time - startTime : 0f;
-        public void Play() { playing = true; startTime = Time.time; }
-        public void Play(ulong delay) => Play();
+        [NonSerialized] internal bool playing;
+        public void Play() => playing = true;
         public void Stop() => playing = false;
-        public void Pause() => playing = false;
         public void PlayOneShot(AudioClip clip) { }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-    }
-
-    public sealed class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public Material sharedMaterial;
-        public Material[] sharedMaterials = new Material[0];
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public bool castShadows, receiveShadows;
         [NonSerialized] bool ownMaterial;
         /// <summary>The renderer's own copy of its material (made on first use, as the engine does).</summary>
         public Material material
@@ -295,9 +241,7 @@ namespace UnityEngine
             }
             set { sharedMaterial = value; ownMaterial = true; }
         }
-        public Material[] materials { get { if (sharedMaterials.Length == 0) sharedMaterials = new[] { material }; return sharedMaterials; } set => sharedMaterials = value; }
         public bool isVisible => enabled && gameObject != null && gameObject.activeInHierarchy;
-        public Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer
@@ -315,39 +259,21 @@ namespace UnityEngine
     public sealed class SpriteRenderer : Renderer
     {
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
-    public sealed class MeshFilter : Component
-    {
-        public Mesh sharedMesh;
-        public Mesh mesh { get => sharedMesh ?? (sharedMesh = new Mesh()); set => sharedMesh = value; }
-    }
-
     public sealed class Mesh : Object
     {
         public Vector3[] vertices = new Vector3[0];
         public Vector3[] normals = new Vector3[0];
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
-        public Color[] colors = new Color[0];
-        public int vertexCount => vertices.Length;
-        public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; colors = new Color[0]; }
-        public void RecalculateBounds() { }
-        public void RecalculateNormals() { }
+        public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; }
     }
 
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
-        public Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
-    public sealed class Rigidbody : Component
-    {
-        public bool isKinematic;
-        public bool useGravity = true;
-        public Vector3 velocity;
-    }
+    public sealed class Rigidbody : Component { }
     public sealed class BoxCollider : Collider
     {
         public Vector3 center;
@@ -356,43 +282,21 @@ namespace UnityEngine
     public sealed class MeshCollider : Collider
     {
         public Mesh sharedMesh;
-        public bool convex;
     }
-    public sealed class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-    }
-
     /// <summary>Keeps its settings; no particles are drawn.</summary>
     public sealed class ParticleSystem : Component
     {
         public float emissionRate = 10f;
         public Color startColor = Color.white;
         public float startSize = 1f;
-        public float startSpeed = 5f;
-        public float startLifetime = 5f;
-        public float duration = 5f;
-        public bool loop = true;
-        public float playbackSpeed = 1f;
         bool playing = true;
         public bool isPlaying => playing;
-        public bool isStopped => !playing;
         public void Play() => playing = true;
-        public void Play(bool withChildren) => playing = true;
         public void Stop() => playing = false;
-        public void Stop(bool withChildren) => playing = false;
-        public void Pause() => playing = false;
-        public void Clear() { }
-        public void Simulate(float t) { }
-        public void Emit(int count) { }
     }
     public class ParticleEmitter : Component
     {
         public bool emit = true;
-        public bool enabled = true;
-        public void Emit() { }
-        public void ClearParticles() { }
     }
 
     public class Shader : Object
@@ -405,9 +309,6 @@ namespace UnityEngine
             if (!shaders.TryGetValue(name, out Shader s)) shaders[name] = s = new Shader { name = name };
             return s;
         }
-        public static int PropertyToID(string name) => name.GetHashCode();
-        public int renderQueue = 2000;
-        public bool isSupported => true;
     }
 
     /// <summary>Keeps its shader, colours, floats and textures by property name.</summary>
@@ -415,46 +316,28 @@ namespace UnityEngine
     {
         public Shader shader;
         public int renderQueue = -1;
-        public string[] shaderKeywords = new string[0];
-        public Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        public Dictionary<string, float> floats = new Dictionary<string, float>();
-        public Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-        public Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-        public Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
+        Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        Dictionary<string, float> floats = new Dictionary<string, float>();
+        Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
         public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
         public Material(Material source)
         {
             if (source == null) return;
             name = source.name; shader = source.shader; renderQueue = source.renderQueue;
-            shaderKeywords = (string[])source.shaderKeywords.Clone();
             colors = new Dictionary<string, Color>(source.colors);
             floats = new Dictionary<string, float>(source.floats);
             textures = new Dictionary<string, Texture>(source.textures);
-            offsets = new Dictionary<string, Vector2>(source.offsets);
-            scales = new Dictionary<string, Vector2>(source.scales);
         }
-        public Material() : this((Shader)null) { }
+        Material() : this((Shader)null) { }
 
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
-        public Vector2 mainTextureScale { get => GetTextureScale("_MainTex"); set => SetTextureScale("_MainTex", value); }
         public Color GetColor(string propertyName) => colors.TryGetValue(propertyName, out Color c) ? c : Color.white;
         public void SetColor(string propertyName, Color color) => colors[propertyName] = color;
-        public float GetFloat(string propertyName) => floats.TryGetValue(propertyName, out float f) ? f : 0f;
         public void SetFloat(string propertyName, float value) => floats[propertyName] = value;
-        public void SetInt(string propertyName, int value) => floats[propertyName] = value;
-        public Texture GetTexture(string propertyName) => textures.TryGetValue(propertyName, out Texture t) ? t : null;
-        public void SetTexture(string propertyName, Texture texture) => textures[propertyName] = texture;
-        public Vector2 GetTextureOffset(string propertyName) => offsets.TryGetValue(propertyName, out Vector2 v) ? v : Vector2.zero;
-        public void SetTextureOffset(string propertyName, Vector2 offset) => offsets[propertyName] = offset;
-        public Vector2 GetTextureScale(string propertyName) => scales.TryGetValue(propertyName, out Vector2 v) ? v : Vector2.one;
-        public void SetTextureScale(string propertyName, Vector2 scale) => scales[propertyName] = scale;
-        public bool HasProperty(string propertyName) => true;
-        public void EnableKeyword(string keyword) { }
-        public void DisableKeyword(string keyword) { }
-        public void CopyPropertiesFromMaterial(Material mat) { if (mat != null) { colors = new Dictionary<string, Color>(mat.colors); floats = new Dictionary<string, float>(mat.floats); textures = new Dictionary<string, Texture>(mat.textures); } }
+        Texture GetTexture(string propertyName) => textures.TryGetValue(propertyName, out Texture t) ? t : null;
+        void SetTexture(string propertyName, Texture texture) => textures[propertyName] = texture;
     }
 
     public class Texture : Object
@@ -462,10 +345,6 @@ namespace UnityEngine
         internal int w, h;
         public virtual int width { get => w; set => w = value; }
         public virtual int height { get => h; set => h = value; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; }
-        public Vector2 texelSize => new Vector2(w > 0 ? 1f / w : 0, h > 0 ? 1f / h : 0);
     }
 
     /// <summary>Keeps its pixels; LoadImage takes the size from a PNG or JPEG header; EncodeToPNG writes a real PNG.</summary>
@@ -481,23 +360,13 @@ namespace UnityEngine
             w = width; h = height; this.format = format;
             pixels = new Color32[Math.Max(0, width * height)];
         }
-        public static Texture2D whiteTexture { get { Texture2D t = new Texture2D(4, 4); t.SetPixels32(Fill(16, new Color32(255, 255, 255, 255))); return t; } }
-        public static Texture2D blackTexture { get { Texture2D t = new Texture2D(4, 4); t.SetPixels32(Fill(16, new Color32(0, 0, 0, 255))); return t; } }
-        static Color32[] Fill(int n, Color32 c) { Color32[] a = new Color32[n]; for (int i = 0; i < n; i++) a[i] = c; return a; }
 
         public Color32[] GetPixels32() => (Color32[])pixels.Clone();
-        public Color32[] GetPixels32(int miplevel) => GetPixels32();
         public void SetPixels32(Color32[] colors) { if (colors != null && colors.Length == pixels.Length) pixels = (Color32[])colors.Clone(); }
-        public void SetPixels32(Color32[] colors, int miplevel) => SetPixels32(colors);
-        public Color GetPixel(int x, int y) => pixels.Length == 0 ? Color.clear : (Color)pixels[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)];
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = color; }
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-        public bool Resize(int width, int height) { w = width; h = height; pixels = new Color32[width * height]; return true; }
         /// <summary>Reads screen pixels: nothing is drawn, so the block reads as black.</summary>
-        public void ReadPixels(Rect source, int destX, int destY) => ReadPixels(source, destX, destY, true);
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
+        public void ReadPixels(Rect source, int destX, int destY)
         {
             for (int y = 0; y < (int)source.height; y++)
                 for (int x = 0; x < (int)source.width; x++)
@@ -575,52 +444,21 @@ namespace UnityEngine
         public static RenderTexture active { get; set; }
         public int depth;
         public RenderTexture(int width, int height, int depth) { w = width; h = height; this.depth = depth; }
-        public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { }
-        public bool Create() => true;
-        public void Release() { }
-        public static RenderTexture GetTemporary(int width, int height) => new RenderTexture(width, height, 0);
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => new RenderTexture(width, height, depthBuffer);
-        public static void ReleaseTemporary(RenderTexture temp) { }
     }
 
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset() : this(new byte[0]) { }
-        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text ?? "")) { }
+        TextAsset() : this(new byte[0]) { }
         internal TextAsset(byte[] bytes) { data = bytes; }
         public byte[] bytes => (byte[])data.Clone();
         public string text => Encoding.UTF8.GetString(data);
         public override string ToString() => text;
     }
 
-    public class Sprite : Object
-    {
-        public Texture2D texture;
-        public Rect rect;
-    }
-
-    public class Font : Object
-    {
-        public Material material;
-        public int fontSize = 16;
-        public bool dynamic = true;
-    }
-
-    public class Light : Behaviour
-    {
-        public Color color = Color.white;
-        public float intensity = 1f;
-    }
-
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2, ClampForever = 8 }
     public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum AnimationBlendMode { Blend = 0, Additive = 1 }
-    public enum AnimationCullingType { AlwaysAnimate = 0, BasedOnRenderers = 1, BasedOnClipBounds = 2, BasedOnUserBounds = 3 }
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, RGBA4444 = 13, ETC_RGB4 = 34 }
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
+    public enum AnimationCullingType { AlwaysAnimate = 0, BasedOnRenderers = 1 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 }

@@ -15,10 +15,13 @@ namespace UnityEngine
         public static string DataFolder { get; set; } = ".";
         /// <summary>The save folder: Application.persistentDataPath and the PlayerPrefs file.</summary>
         public static string SaveFolder { get; set; } = "save";
-        /// <summary>The length of one frame in unscaled seconds (Time.unscaledDeltaTime).</summary>
+        /// <summary>The length of one frame in unscaled seconds (Time.deltaTime is this times Time.timeScale).</summary>
         public static float FrameLength { get; set; } = 1f / 30f;
         /// <summary>Errors and exceptions logged so far (Debug.LogError / LogException, exceptions thrown by messages).</summary>
         public static int ErrorCount { get; internal set; }
+        /// <summary>Raised with the scene's name after a scene load has put its blank root object in place
+        /// (the host builds there what that scene holds, e.g. the main scene's GameApp object).</summary>
+        public static event Action<string> SceneLoaded;
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
 
@@ -33,11 +36,9 @@ namespace UnityEngine
         /// <summary>Runs one frame.</summary>
         public static void RunFrame()
         {
-            Time.unscaledDeltaTime = FrameLength;
             Time.deltaTime = FrameLength * Time.timeScale;
             Time.frameCount++;
             Time.realtimeSinceStartup += FrameLength;
-            Time.unscaledTime += FrameLength;
 
             // FixedUpdate at the fixed step, as often as the scaled time asks.
             fixedAccumulator += Time.deltaTime;
@@ -46,9 +47,8 @@ namespace UnityEngine
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
-                Time.fixedTime += Time.fixedDeltaTime;
                 foreach (MonoBehaviour b in behaviours.ToArray())
-                    if (Running(b)) Messages.Call(b, "FixedUpdate");
+                    if (Running(b)) Messages.Call(b, "FixedUpdate", null, true);
             }
             Time.deltaTime = dt;
             Time.time += dt;
@@ -58,13 +58,13 @@ namespace UnityEngine
                 if (Active(b) && b.enabled && !b.started)
                 {
                     b.started = true;
-                    Messages.Call(b, "Start");
+                    Messages.Call(b, "Start", null, true);
                 }
             foreach (MonoBehaviour b in behaviours.ToArray())
-                if (Running(b)) Messages.Call(b, "Update");
+                if (Running(b)) Messages.Call(b, "Update", null, true);
             RunCoroutines(false);
             foreach (MonoBehaviour b in behaviours.ToArray())
-                if (Running(b)) Messages.Call(b, "LateUpdate");
+                if (Running(b)) Messages.Call(b, "LateUpdate", null, true);
 
             inEndOfFrame = true;
             RunCoroutines(true);
@@ -99,13 +99,12 @@ namespace UnityEngine
             pendingScenes.Clear();
             Resources.ClearCache();
             PlayerPrefs.Forget();
-            Time.time = Time.unscaledTime = Time.realtimeSinceStartup = Time.fixedTime = 0;
+            Time.time = Time.realtimeSinceStartup = 0;
             Time.frameCount = 0;
             Time.timeScale = 1;
             fixedAccumulator = 0;
             ErrorCount = 0;
             QuitRequested = false;
-            Application.loadedLevelName = "";
         }
 
         static bool Active(MonoBehaviour b) => !b.destroyed && b.go != null && b.go.live && b.awoken;
@@ -120,15 +119,15 @@ namespace UnityEngine
             if (!b.awoken)
             {
                 b.awoken = true;
-                Messages.Call(b, "Awake");
+                Messages.Call(b, "Awake", null, true);
             }
-            if (b.enabled && !b.destroyed && b.go.live) Messages.Call(b, "OnEnable");
+            if (b.enabled && !b.destroyed && b.go.live) Messages.Call(b, "OnEnable", null, true);
         }
 
         internal static void EnabledChanged(MonoBehaviour b)
         {
             if (b.go == null || !b.go.live || !b.awoken) return;
-            Messages.Call(b, b.enabled ? "OnEnable" : "OnDisable");
+            Messages.Call(b, b.enabled ? "OnEnable" : "OnDisable", null, true);
         }
 
         /// <summary>Applies a change that may switch objects of the subtree on or off, and fires Awake/OnEnable/OnDisable.</summary>
@@ -148,7 +147,7 @@ namespace UnityEngine
                     if (now) { if (g.live) Awaken(b); }
                     else
                     {
-                        if (b.awoken && b.enabled) Messages.Call(b, "OnDisable");
+                        if (b.awoken && b.enabled) Messages.Call(b, "OnDisable", null, true);
                         StopCoroutines(b, x => true);
                     }
                 }
@@ -172,7 +171,7 @@ namespace UnityEngine
                     foreach (Component c in x.comps.ToArray())
                         if (c is MonoBehaviour b && !b.destroyed)
                         {
-                            if (x.live && b.awoken && b.enabled) Messages.Call(b, "OnDisable");
+                            if (x.live && b.awoken && b.enabled) Messages.Call(b, "OnDisable", null, true);
                             StopCoroutines(b, y => true);
                         }
                 if (g.tr.parentT != null) g.tr.parentT.children.Remove(g.tr);
@@ -181,7 +180,7 @@ namespace UnityEngine
                 {
                     foreach (Component c in x.comps.ToArray())
                     {
-                        if (c is MonoBehaviour b && b.awoken && !b.destroyed) Messages.Call(b, "OnDestroy");
+                        if (c is MonoBehaviour b && b.awoken && !b.destroyed) Messages.Call(b, "OnDestroy", null, true);
                         c.destroyed = true;
                     }
                     x.destroyed = true;
@@ -196,9 +195,9 @@ namespace UnityEngine
                 }
                 if (c is MonoBehaviour b)
                 {
-                    if (b.go != null && b.go.live && b.awoken && b.enabled) Messages.Call(b, "OnDisable");
+                    if (b.go != null && b.go.live && b.awoken && b.enabled) Messages.Call(b, "OnDisable", null, true);
                     StopCoroutines(b, y => true);
-                    if (b.awoken) Messages.Call(b, "OnDestroy");
+                    if (b.awoken) Messages.Call(b, "OnDestroy", null, true);
                 }
                 c.go?.comps.Remove(c);
                 c.destroyed = true;
@@ -221,23 +220,19 @@ namespace UnityEngine
             return c;
         }
 
-        internal static void Invoke(MonoBehaviour owner, string methodName, float time, float repeatRate)
+        internal static void Invoke(MonoBehaviour owner, string methodName, float time)
         {
             Coroutine c = new Coroutine { owner = owner, methodName = methodName, isInvoke = true };
-            c.routine = InvokeRoutine(owner, methodName, time, repeatRate);
+            c.routine = InvokeRoutine(owner, methodName, time);
             coroutines.Add(c);
             Step(c);
         }
-        static IEnumerator InvokeRoutine(MonoBehaviour owner, string methodName, float time, float repeatRate)
+        static IEnumerator InvokeRoutine(MonoBehaviour owner, string methodName, float time)
         {
             yield return new WaitForSeconds(time);
-            do
-            {
-                MethodInfo m = Messages.Find(owner.GetType(), methodName, null);
-                if (m != null) Messages.Invoke(owner, m, null);
-                else Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + methodName + " couldn't be called.");
-                if (repeatRate >= 0) yield return new WaitForSeconds(repeatRate);
-            } while (repeatRate >= 0);
+            MethodInfo m = Messages.Find(owner.GetType(), methodName, null, true);
+            if (m != null) Messages.Invoke(owner, m, null);
+            else Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + methodName + " couldn't be called.");
         }
 
         internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
@@ -245,8 +240,6 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines)
                 if (c.owner == (object)owner && !c.done && which(c)) c.done = true;
         }
-        internal static bool HasCoroutine(MonoBehaviour owner, Predicate<Coroutine> which) =>
-            coroutines.Exists(c => c.owner == (object)owner && !c.done && which(c));
 
         static void Step(Coroutine c)
         {
@@ -318,10 +311,10 @@ namespace UnityEngine
                 {
                     foreach (GameObject g in roots.ToArray())
                         if (!g.keepOnLoad) DestroyNow(g);
-                    Application.loadedLevelName = scene;
                 }
                 // The scene itself is not in the repository: it stands as one blank object named after it.
                 new GameObject(scene, true, true);
+                SceneLoaded?.Invoke(scene);
                 if (load.Value != null) load.Value.done = true;
                 else
                     foreach (MonoBehaviour b in behaviours.ToArray())
@@ -332,7 +325,7 @@ namespace UnityEngine
         internal static void SendToAll(string message, object arg)
         {
             foreach (MonoBehaviour b in behaviours.ToArray())
-                if (Active(b)) Messages.Call(b, message, arg);
+                if (Active(b)) Messages.Call(b, message, arg, arg == null);
         }
     }
 
@@ -366,23 +359,16 @@ namespace UnityEngine
         internal bool done;
         bool IWaitable.Done => done;
         public bool isDone => done;
-        public float progress => done ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 
     public class Time
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float smoothDeltaTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
-        public static float fixedTime { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float timeSinceLevelLoad => time;
-        public static int frameCount { get; internal set; }
+        internal static float fixedDeltaTime = 0.02f;
+        internal static int frameCount;
         public static float timeScale { get; set; } = 1f;
     }
 
@@ -404,17 +390,19 @@ namespace UnityEngine
             return cache[(t, name)] = list.ToArray();
         }
 
-        /// <summary>The method to call with the argument (or none): one parameter that takes it, else none.</summary>
-        internal static MethodInfo Find(Type t, string name, object arg)
+        /// <summary>The method to call: with an argument, one parameter that takes it, else none; without one, none,
+        /// else one parameter that takes null. Lifecycle messages (noArgOnly) take no parameter.</summary>
+        internal static MethodInfo Find(Type t, string name, object arg, bool noArgOnly = false)
         {
-            MethodInfo none = null;
+            MethodInfo none = null, one = null;
             foreach (MethodInfo m in Candidates(t, name))
             {
                 ParameterInfo[] ps = m.GetParameters();
                 if (ps.Length == 0) { if (none == null) none = m; }
-                else if (arg == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(arg)) return m;
+                else if (one == null && (arg == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(arg))) one = m;
             }
-            return none;
+            if (noArgOnly) return none;
+            return arg != null ? one ?? none : none ?? one;
         }
 
         internal static object Invoke(Component target, MethodInfo m, object arg)
@@ -432,9 +420,9 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the message on the behaviour if it has it; an IEnumerator one runs as a coroutine.</summary>
-        internal static bool Call(MonoBehaviour b, string name, object arg = null)
+        internal static bool Call(MonoBehaviour b, string name, object arg = null, bool noArgOnly = false)
         {
-            MethodInfo m = Find(b.GetType(), name, arg);
+            MethodInfo m = Find(b.GetType(), name, arg, noArgOnly);
             if (m == null) return false;
             object r = Invoke(b, m, arg);
             if (r is IEnumerator e) EngineLoop.StartCoroutine(b, e, null);
@@ -445,6 +433,7 @@ namespace UnityEngine
         internal static bool Send(GameObject g, string name, object arg)
         {
             bool any = false;
+            if (!g.activeInHierarchy || g.destroyed) return false;
             foreach (Component c in g.comps.ToArray())
                 if (c is MonoBehaviour b && !b.destroyed) any |= Call(b, name, arg);
             return any;
@@ -541,7 +530,7 @@ namespace UnityEngine
             return t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && !(t.Namespace ?? "").StartsWith("System") && !t.IsGenericType;
         }
 
-        internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -555,23 +544,11 @@ namespace UnityEngine
             Dictionary<object, object> map = new Dictionary<object, object>();
             GameObject root = CopyTree(srcGo, map);
             root.name = srcGo.name + "(Clone)";
-            Transform rt = root.tr;
-            if (parent == null)
-            {
-                rt.localPosition = position ?? srcGo.tr.position;
-                rt.localRotation = rotation ?? srcGo.tr.rotation;
-                rt.localScale = srcGo.tr.localScale;
-            }
-            else
-            {
-                rt.parentT = parent;
-                parent.children.Add(rt);
-                if (position.HasValue) { rt.position = position.Value; rt.rotation = rotation.Value; }
-                else if (worldSpace) { rt.position = srcGo.tr.position; rt.rotation = srcGo.tr.rotation; }
-            }
+            root.tr.localPosition = position ?? srcGo.tr.position;
+            root.tr.localRotation = rotation ?? srcGo.tr.rotation;
             List<GameObject> all = new List<GameObject>(root.Subtree());
-            foreach (GameObject g in all) g.inWorld = parent == null || parent.go.inWorld;
-            if (rt.parentT == null && root.inWorld) EngineLoop.roots.Add(root);
+            foreach (GameObject g in all) g.inWorld = true;
+            EngineLoop.roots.Add(root);
             foreach (object key in new List<object>(map.Keys))
                 if (key is Component src && !(src is Transform)) CopyFields(src, (Component)map[key], map);
             foreach (GameObject g in all)
@@ -587,7 +564,7 @@ namespace UnityEngine
         {
             GameObject g = new GameObject(src.name, false, src.blank)
             {
-                activeFlag = src.activeFlag, layer = src.layer, tag = src.tag, isStatic = src.isStatic
+                activeFlag = src.activeFlag, layer = src.layer, tag = src.tag
             };
             map[src] = g;
             map[src.tr] = g.tr;

@@ -41,18 +41,13 @@ namespace UnityEngine
         }
 
         public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
-        public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) => new WWW(url);
-        public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "");
-        public static string UnEscapeURL(string s) => Uri.UnescapeDataString(s ?? "");
 
         public string url { get; }
         public bool isDone => Time.frameCount > startFrame;
         bool IWaitable.Done => isDone;
         public float progress => isDone ? 1f : 0f;
-        public float uploadProgress => isDone ? 1f : 0f;
         public string error => isDone ? err : null;
         public byte[] bytes => isDone && data != null ? data : new byte[0];
-        public int bytesDownloaded => bytes.Length;
         public string text
         {
             get
@@ -62,7 +57,6 @@ namespace UnityEngine
                 return Encoding.UTF8.GetString(b, skip, b.Length - skip);
             }
         }
-        public Dictionary<string, string> responseHeaders => new Dictionary<string, string>();
         public Texture2D texture
         {
             get
@@ -80,10 +74,7 @@ namespace UnityEngine
     {
         readonly List<KeyValuePair<string, byte[]>> fields = new List<KeyValuePair<string, byte[]>>();
         public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, byte[]>(fieldName, Encoding.UTF8.GetBytes(value ?? "")));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-        public void AddBinaryData(string fieldName, byte[] contents) => AddBinaryData(fieldName, contents, fieldName);
         public void AddBinaryData(string fieldName, byte[] contents, string fileName) => fields.Add(new KeyValuePair<string, byte[]>(fieldName, contents ?? new byte[0]));
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) => AddBinaryData(fieldName, contents, fileName);
         public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } };
         /// <summary>The fields url-encoded, as the engine posts a form without binary parts.</summary>
         public byte[] data
@@ -108,7 +99,6 @@ namespace UnityEngine
         public Object mainAsset => LoadAsset(name, typeof(GameObject));
         public bool Contains(string name) => !string.IsNullOrEmpty(name);
         public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
-        public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
         public Object LoadAsset(string name, Type type)
         {
             if (!Contains(name)) return null;
@@ -117,7 +107,6 @@ namespace UnityEngine
                 loaded[(name, type)] = o = Resources.Blank(type, name.Substring(name.LastIndexOf('/') + 1));
             return o;
         }
-        public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, typeof(Object));
         public AssetBundleRequest LoadAssetAsync(string name, Type type) => new AssetBundleRequest { asset = LoadAsset(name, type), done = true };
         public Object[] LoadAllAssets() => new List<Object>(loaded.Values).ToArray();
         public void Unload(bool unloadAllLoadedObjects)
@@ -127,13 +116,11 @@ namespace UnityEngine
         }
         public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) =>
             new AssetBundleCreateRequest { assetBundle = binary == null ? null : new AssetBundle(), done = true };
-        public static AssetBundle LoadFromMemory(byte[] binary) => binary == null ? null : new AssetBundle();
     }
 
     public sealed class AssetBundleRequest : AsyncOperation
     {
         public Object asset { get; internal set; }
-        public Object[] allAssets => asset != null ? new[] { asset } : new Object[0];
     }
 
     public sealed class AssetBundleCreateRequest : AsyncOperation
@@ -155,10 +142,7 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args) => Empty<T>();
         public void CallStatic(string methodName, params object[] args) { }
         public T CallStatic<T>(string methodName, params object[] args) => Empty<T>();
-        public T Get<T>(string fieldName) => Empty<T>();
-        public void Set<T>(string fieldName, T val) { }
         public T GetStatic<T>(string fieldName) => Empty<T>();
-        public void SetStatic<T>(string fieldName, T val) { }
         internal static T Empty<T>()
         {
             if (typeof(T) == typeof(string)) return (T)(object)"";

@@ -1,0 +1,251 @@
+// The host: does the engine's part for the game. It starts the first scene (Splash), builds in each loaded
+// scene the objects the code finds there by name (the main scene's "UI Root" and "GameApp" object, the loading
+// scene's camera), runs the frames at a fixed length kept to the clock, and takes the user's input from
+// standard input, one command a line:
+//   click PATH        the object's OnClick (refused when there is no active object at PATH)
+//   type PATH TEXT    sets the UIInput's value to TEXT and submits it
+//   wait SECONDS      runs the frames for that many seconds
+//   show [PATH]       each active object under PATH (default: the open screens under "UI Root") with the
+//                     text, sprite and value of its widgets; [click] marks what takes a click
+//   quit              (also at the end of the input)
+// PATH is the object's path as GameObject.Find takes it ("UI Root/UIPanel/MainMenu/..." or a name).
+// Options: --work DIR (the save folder: persistentDataPath and PlayerPrefs; default ./work).
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace GameHost
+{
+    public static class Program
+    {
+        /// <summary>Frames run after each command so that the game moves on.</summary>
+        const float SettleSeconds = 0.5f;
+
+        static readonly Stopwatch clock = Stopwatch.StartNew();
+
+        public static int Main(string[] args)
+        {
+            string work = "work";
+            for (int i = 0; i + 1 < args.Length; i++)
+                if (args[i] == "--work") work = args[++i];
+
+            EngineLoop.DataFolder = Path.Combine(AppContext.BaseDirectory, "Data");
+            EngineLoop.SaveFolder = Path.GetFullPath(work);
+            EngineLoop.FrameLength = 1f / 30f;
+            EngineLoop.SceneLoaded += BuildScene;
+
+            Application.LoadLevel("Splash");
+            RunFor(SettleSeconds);
+
+            string line;
+            while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0) continue;
+                int space = line.IndexOf(' ');
+                string command = space < 0 ? line : line.Substring(0, space);
+                string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+                if (command == "quit") break;
+                try
+                {
+                    switch (command)
+                    {
+                        case "click": Click(rest); break;
+                        case "type": TypeText(rest); break;
+                        case "wait":
+                            float seconds;
+                            if (float.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+                                RunFor(seconds);
+                            else
+                                Console.WriteLine("wait SECONDS");
+                            continue;
+                        case "show": Show(rest); continue;
+                        default: Console.WriteLine("commands: click PATH | type PATH TEXT | wait SECONDS | show [PATH] | quit"); continue;
+                    }
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(e);
+                }
+                RunFor(SettleSeconds);
+            }
+
+            Application.Quit();
+            EngineLoop.Reset();
+            Environment.Exit(0);
+            return 0;
+        }
+
+        /// <summary>Builds what a scene holds that the code finds by name; the rest of a scene is its blank root.</summary>
+        static void BuildScene(string scene)
+        {
+            switch (scene)
+            {
+                case "Splash":
+                    SceneRoot(scene).AddComponent<SplashController>();
+                    break;
+                case "main":
+                    // The widgets' root, a scene object the repository does not hold: the scene's blank child.
+                    SceneRoot(scene).transform.Find("UI Root").parent = null;
+                    // The GameApp object is built inactive and then switched on, as a scene wakes: every component is
+                    // there when GameApp.Awake takes them, and GameApp.Awake runs first, because it sets msLanguage
+                    // (LoadLanguage) and ResLoader.Awake then registers the localization file of that language.
+                    GameObject app = new GameObject("GameApp");
+                    app.SetActive(false);
+                    new GameObject("Sound").transform.parent = app.transform;
+                    app.AddComponent<GameApp>();
+                    app.AddComponent<ResLoader>();
+                    app.AddComponent<WWWFileHandle>();
+                    app.AddComponent<FireBaseController>();
+                    app.AddComponent<Pay>();
+                    app.AddComponent<NGController>();
+                    app.SetActive(true);
+                    break;
+                case "LoadingSD":
+                    SceneRoot(scene).transform.Find("LoadingSceneCamera").gameObject.AddComponent<LodingSceneControl>();
+                    break;
+            }
+        }
+
+        /// <summary>The newest root object named after the scene (the scene's blank stand-in).</summary>
+        static GameObject SceneRoot(string scene)
+        {
+            List<Transform> roots = Roots();
+            return roots.FindLast(t => t.name == scene).gameObject;
+        }
+
+        /// <summary>Runs the frames for the given seconds, each frame kept to the clock so that replies from the server arrive.</summary>
+        static void RunFor(float seconds)
+        {
+            int frames = Math.Max(1, (int)Math.Round(seconds / EngineLoop.FrameLength));
+            double start = clock.Elapsed.TotalSeconds;
+            for (int i = 0; i < frames && !EngineLoop.QuitRequested; i++)
+            {
+                EngineLoop.RunFrame();
+                int ms = (int)((start + (i + 1) * EngineLoop.FrameLength - clock.Elapsed.TotalSeconds) * 1000);
+                if (ms > 0) Thread.Sleep(ms);
+            }
+        }
+
+        static void Click(string path)
+        {
+            GameObject go = Lookup(path);
+            if (go == null) Console.WriteLine("no active object at " + path);
+            else go.SendMessage("OnClick");
+        }
+
+        /// <summary>PATH may hold spaces: the first split whose left part is an active object with a UIInput is taken.</summary>
+        static void TypeText(string rest)
+        {
+            for (int i = rest.IndexOf(' '); ; i = rest.IndexOf(' ', i + 1))
+            {
+                string path = i < 0 ? rest : rest.Substring(0, i);
+                GameObject go = Lookup(path);
+                UIInput[] inputs = go == null ? new UIInput[0] : go.GetComponents<UIInput>();
+                if (inputs.Length > 0)
+                {
+                    inputs[0].value = i < 0 ? "" : rest.Substring(i + 1);
+                    inputs[0].Submit();
+                    return;
+                }
+                if (i < 0) break;
+            }
+            Console.WriteLine("no active input in: " + rest);
+        }
+
+        static void Show(string path)
+        {
+            GameObject top = Lookup(path.Length > 0 ? path : "UI Root");
+            if (top != null) Show(top);
+            else if (path.Length > 0) Console.WriteLine("no active object at " + path);
+            else foreach (Transform root in Roots()) Show(root.gameObject);
+        }
+
+        static void Show(GameObject go)
+        {
+            string widgets = Describe(go);
+            if (widgets.Length > 0) Console.WriteLine(PathOf(go.transform) + widgets);
+            foreach (Transform child in Children(go)) Show(child.gameObject);
+        }
+
+        /// <summary>The active children, in the order a grid or table lays them out.</summary>
+        static List<Transform> Children(GameObject go)
+        {
+            UIGrid[] grids = go.GetComponents<UIGrid>();
+            if (grids.Length > 0) return grids[0].GetChildList();
+            UITable[] tables = go.GetComponents<UITable>();
+            if (tables.Length > 0) return tables[0].GetChildList();
+            List<Transform> list = new List<Transform>();
+            foreach (Transform child in go.transform)
+                if (child.gameObject.activeSelf) list.Add(child);
+            return list;
+        }
+
+        static string Describe(GameObject go)
+        {
+            StringBuilder sb = new StringBuilder();
+            bool clickable = false;
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (c is UILabel label && !string.IsNullOrEmpty(label.text)) sb.Append(" text=").Append(Quote(label.text));
+                else if (c is UISprite sprite && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" sprite=").Append(sprite.spriteName);
+                else if (c is UIToggle toggle) sb.Append(" value=").Append(toggle.value);
+                else if (c is UISlider slider) sb.Append(" value=").Append(slider.value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                else if (c is UIInput input) sb.Append(" value=").Append(Quote(input.value));
+                else if (c is UIPopupList popup) sb.Append(" value=").Append(Quote(popup.value));
+                clickable |= c is MonoBehaviour && HasOnClick(c.GetType());
+            }
+            return clickable ? " [click]" + sb : sb.ToString();
+        }
+
+        static bool HasOnClick(System.Type type)
+        {
+            for (System.Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                if (t.GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) != null)
+                    return true;
+            return false;
+        }
+
+        static string Quote(string s) => "\"" + (s ?? "").Replace("\r", "").Replace("\n", "\\n") + "\"";
+
+        static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+
+        /// <summary>The active root objects, oldest first.</summary>
+        static List<Transform> Roots()
+        {
+            List<Transform> roots = new List<Transform>();
+            foreach (Transform t in Object.FindObjectsOfType<Transform>())
+                if (t.parent == null) roots.Add(t);
+            return roots;
+        }
+
+        /// <summary>The active object at PATH as GameObject.Find reads it, found among the objects there are:
+        /// looking does not make the blank children that a lookup by the code makes.</summary>
+        static GameObject Lookup(string path)
+        {
+            if (path.IndexOf('/') < 0) return GameObject.Find(path);
+            string[] parts = path.Trim('/').Split('/');
+            foreach (Transform root in Roots())
+            {
+                if (root.name != parts[0]) continue;
+                Transform t = root;
+                for (int i = 1; i < parts.Length && t != null; i++)
+                {
+                    if (parts[i].Length == 0) continue;
+                    Transform next = null;
+                    foreach (Transform child in t)
+                        if (child.name == parts[i]) { next = child; break; }
+                    t = next;
+                }
+                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,3 @@
+function GetVersion()
+  return "1"
+end
