@@ -709,15 +709,15 @@ public class AttackObject
     /// <param name='hitForceOriginPoint'>
     /// The hit force origin point.
     /// </param>
-    protected void DamageOnTarget(AttackTarget target, Vector2 hitForceOriginPoint, AttackCaster Caster = null, bool isHaveSplashDamage = false, float Percent = 1) {
-        // The caster's damage is scaled by Percent, e.g. 0.5 for half damage. The optional Caster
+    protected void DamageOnTarget(AttackTarget target, Vector2 hitForceOriginPoint, AttackCaster Caster = null, bool isHaveSplashDamage = false, float percent = 1) {
+        // The caster's damage is scaled by percent, e.g. 0.5 for half damage. The optional Caster
         // parameter hides the property; the body uses this.Caster through the property.
         if (!IsValidTargetBattleUnit(target)) {
             return;
         }
         Damage newDamage = new Damage();
-        newDamage.PhysicalDamage = mCaster.PhysicalDamage * Percent;
-        newDamage.MagicalDamage = mCaster.MagicalDamage * Percent;
+        newDamage.PhysicalDamage = mCaster.PhysicalDamage * percent;
+        newDamage.MagicalDamage = mCaster.MagicalDamage * percent;
         newDamage.DeathAnim = Template.DeathAnim;
         newDamage.DamageCaster = mCaster;
         // Adds the flat splash values on top of the scaled base. The ranged-hurt reduction uses
@@ -779,7 +779,7 @@ public class AttackObject
     /// <param name='hitForceOriginPoint'>
     /// The hit force origin point.
     /// </param>
-    protected void DamageOnSplashTargets(Vector3 hitForceOriginPoint, float radius, float AoeDamage = 0.0f, AttackTarget target = null, Room room = null) {
+    protected void DamageOnSplashTargets(Vector3 hitForceOriginPoint, float radius, float AoeDamage = 0.0f, AttackTarget target = null, Room toRoom = null) {
 
         // A radius of 0 or less skips everything, including the reset of
         // CommonSettings.SplashDamagePercent at the end.
@@ -791,14 +791,14 @@ public class AttackObject
         // Priority order: an explicit target, then a room, then a circle around the origin.
         if (target == null)
         {
-            if (room == null)
+            if (toRoom == null)
             {
                 targets = this.SelectSplashTargets(hitForceOriginPoint, radius);
             }
             else
             {
                 // The room path assumes the caster has an AIAgent.
-                targets = Caster.GetComponent<AIAgent>().SelectSplashTargets(room);
+                targets = Caster.GetComponent<AIAgent>().SelectSplashTargets(toRoom);
             }
         }
         else

@@ -194,7 +194,7 @@ public class FloorRangerAI : AIAgent
 			|| (GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.AttackFriend))) {
 			// Only enemy targets trigger the skill; the unit first turns to face the target along
 			// x.
-			if (u.Group == EGroupType.Enemy) {
+			if (u.Side != AiBattleUnit.Side) {
 				if (t.transform.position.x > gameObject.transform.position.x) {
 					GetComponent<MovementAgent>().orientation = MovementAgent.Orientation.Right;
 				} else {
@@ -220,7 +220,7 @@ public class FloorRangerAI : AIAgent
 			|| (GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss)
 			|| (GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.GuildInternalChallenge)
 			|| (GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.AttackFriend))) {
-			if (u.Group == EGroupType.Enemy) {
+			if (u.Side != AiBattleUnit.Side) {
 				if (t.transform.position.x > gameObject.transform.position.x) {
 					GetComponent<MovementAgent>().orientation = MovementAgent.Orientation.Right;
 				} else {

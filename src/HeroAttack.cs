@@ -663,11 +663,11 @@ public class HeroAttack : MonoBehaviour
             float pd = PhysicalDamage;
             float pa = at.PhysicalDefense;
             float md = MagicDamage;
-            float ma = at.MagicalDefense;
+            float mdef = at.MagicalDefense;
             //物理伤害
             float damageP = PhysicalDamage > 0 ? Mathf.Max(0, pd - pa) : pd;
             //魔法伤害
-            float damageM = MagicDamage > 0 ? Mathf.Max(0, md - ma) : md;
+            float damageM = MagicDamage > 0 ? Mathf.Max(0, md - mdef) : md;
             // 总的伤害 = 物理伤害 + 魔法伤害
             float damageSum = damageP + damageM;
             // 收到的伤害值(Extra值可以用来处理一些伤害增强和伤害减免计算)
@@ -876,7 +876,7 @@ public class HeroAttack : MonoBehaviour
                         }
                         if (m != null)
                         {
-                            m.PlayDeathFx("Death1");
+                            m.PlayDeathFx("Death1", false);
                             m.PlayDeathSound("Death1");
                             // The Horror1..Horror5 children are searched on the dead monster. The
                             // Swirl1..Swirl7 children are searched on this caster's own object.

@@ -314,7 +314,7 @@ public class HeroAttackEpicMonkeyKing : HeroAttack
 		float num7 = (2f * num4 + 2f * num6 + 4f * Mathf.Sqrt(num4 * num6)) / (num5 * num5);
 		float num8 = Mathf.Sqrt(2f * num6 / num7);
 		monster.gameObject.transform.position = position;
-		mFlyAgent = new ParabolaFlyAgent(num4, num6, num8, num5, vector2, vector, monster.gameObject, isAutoRotate: true);
+		mFlyAgent = new ParabolaFlyAgent(num4, num6, num8, num5, vector2, vector, monster.gameObject, IgnoreRotate: true);
 	}
 
 	public void MokeyFlyB(GameObject monster, Vector3 targetPos)
@@ -340,7 +340,7 @@ public class HeroAttackEpicMonkeyKing : HeroAttack
 		float num7 = (2f * num4 + 2f * num6 + 4f * Mathf.Sqrt(num4 * num6)) / (num5 * num5);
 		float num8 = Mathf.Sqrt(2f * num6 / num7);
 		monster.gameObject.transform.position = position;
-		mFlyAgent1 = new ParabolaFlyAgent(num4, num6, num8, num5, vector2, vector, monster.gameObject, isAutoRotate: true);
+		mFlyAgent1 = new ParabolaFlyAgent(num4, num6, num8, num5, vector2, vector, monster.gameObject, IgnoreRotate: true);
 	}
 
 	public void MokeyFlyC(GameObject monster, Vector3 targetPos)
@@ -366,7 +366,7 @@ public class HeroAttackEpicMonkeyKing : HeroAttack
 		float num7 = (2f * num4 + 2f * num6 + 4f * Mathf.Sqrt(num4 * num6)) / (num5 * num5);
 		float num8 = Mathf.Sqrt(2f * num6 / num7);
 		monster.gameObject.transform.position = position;
-		mFlyAgent2 = new ParabolaFlyAgent(num4, num6, num8, num5, vector2, vector, monster.gameObject, isAutoRotate: true);
+		mFlyAgent2 = new ParabolaFlyAgent(num4, num6, num8, num5, vector2, vector, monster.gameObject, IgnoreRotate: true);
 	}
 
 	/// <summary>

@@ -200,6 +200,8 @@ public class Monster : MonoBehaviour
 		}
 
 		monsterComp.AIAgentComp = aiAgent;
+		// A hero's model carries no attack class here, so the hero gets its skill class by name.
+		if (template.IsItHero) GameApp.BattleSystem.AddHeroAttack(monsterComp);
 
 		//影子
 		if (battleUnitComp.Group == BattleUnitGroup.Floor)

@@ -188,7 +188,7 @@ class RollingStoneAttack : AttackObject
                 // same agent that later rolls the stone.
                 Vector3 flyEndPoint = mStoneMovementAgent.StandAt(mStartRollingRoom.Rows, mStartRollingRoom.Columns, 75);
                 flyEndPoint.z = -350;
-                mFlyAgent = new LineFlyAgent(Time.time, flyStart, flyEndPoint, AttackParam.Float("StartSpeed"), AttackParam.Float("StartAcceleration"), mFlyingEffect);
+                mFlyAgent = new LineFlyAgent(Time.time, flyStart, flyEndPoint, AttackParam.Float("StartSpeed"), AttackParam.Float("StartAcceleration"), mFlyingEffect, ERotationType.None, null);
                 mUndestroyGameObjects.Add(mFlyingEffect);
                 GoToStage(AttackStage.Fly);
             }

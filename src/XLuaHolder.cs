@@ -52,15 +52,15 @@ public class XLuaHolder
     }
 
     /// <summary>
-    /// Calls a function of the held script named in its enum; null when it has none such.
+    /// Calls a function of the held script: one named in its enum, else any global function of
+    /// that name (the code also calls plain names such as "RateCrystal"); null when it has none.
     /// </summary>
     public static object InvokeMember(string funcName, params object[] args)
     {
         DynValue function;
         if (!msMembers.TryGetValue(funcName, out function))
         {
-            Debug.LogError("XLuaHolder: the held script has no function " + funcName);
-            return null;
+            return Invoke(funcName, args);
         }
         return Call(function, args);
     }
