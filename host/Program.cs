@@ -1,7 +1,7 @@
 // The host: does the engine's part for the game. It starts the first scene (Splash), builds in each loaded
-// scene the objects the code finds there by name (the main scene's "UI Root" and "GameApp" object, the loading
-// scene's camera), runs the frames at a fixed length kept to the clock, and takes the user's input from
-// standard input, one command a line:
+// scene the objects the code expects there (the splash controller; the main scene's "UI Root", main camera,
+// "PveLevel", battle singletons and the "GameApp" object; the loading scene's camera), runs the frames at a
+// fixed length (1/30 s) kept to the clock, and takes the user's input from standard input, one command a line:
 //   click PATH        the object's OnClick (refused when there is no active object at PATH)
 //   type PATH TEXT    sets the UIInput's value to TEXT and submits it
 //   wait SECONDS      runs the frames for that many seconds
@@ -82,7 +82,8 @@ namespace GameHost
             return 0;
         }
 
-        /// <summary>Builds what a scene holds that the code finds by name; the rest of a scene is its blank root.</summary>
+        /// <summary>Builds what a scene holds that the code finds by name, by tag or by the Instance an Awake sets;
+        /// the rest of a scene is its blank root.</summary>
         static void BuildScene(string scene)
         {
             switch (scene)
@@ -91,8 +92,14 @@ namespace GameHost
                     SceneRoot(scene).AddComponent<SplashController>();
                     break;
                 case "main":
-                    // The widgets' root, a scene object the repository does not hold: the scene's blank child.
-                    SceneRoot(scene).transform.Find("UI Root").parent = null;
+                    Transform main = SceneRoot(scene).transform;
+                    // The scene's objects that the code reaches by name, by the MainCamera tag or by the Instance
+                    // their Awake sets; as scene objects the repository does not hold, they are the scene's blank
+                    // children. The widgets' root is a root object ("UI Root/..." paths).
+                    main.Find("UI Root").parent = null;
+                    Build(main, "Main Camera", "MainCamera", typeof(Camera));
+                    Build(main, "PveLevel", null, typeof(PveLevelManager), typeof(UnionActivityControl), typeof(GuildActivityInfo));
+                    Build(main, "Battle", null, typeof(BattleFactory), typeof(BattleExpand), typeof(EffectControl));
                     // The GameApp object is built inactive and then switched on, as a scene wakes: every component is
                     // there when GameApp.Awake takes them, and GameApp.Awake runs first, because it sets msLanguage
                     // (LoadLanguage) and ResLoader.Awake then registers the localization file of that language.
@@ -108,9 +115,17 @@ namespace GameHost
                     app.SetActive(true);
                     break;
                 case "LoadingSD":
-                    SceneRoot(scene).transform.Find("LoadingSceneCamera").gameObject.AddComponent<LodingSceneControl>();
+                    Build(SceneRoot(scene).transform, "LoadingSceneCamera", null, typeof(LodingSceneControl));
                     break;
             }
+        }
+
+        /// <summary>The scene's blank child of that name, with the tag and the components.</summary>
+        static void Build(Transform scene, string name, string tag, params System.Type[] components)
+        {
+            GameObject go = scene.Find(name).gameObject;
+            if (tag != null) go.tag = tag;
+            foreach (System.Type type in components) go.AddComponent(type);
         }
 
         /// <summary>The newest root object named after the scene (the scene's blank stand-in).</summary>

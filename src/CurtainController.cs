@@ -254,6 +254,15 @@ public class CurtainController : GuiController
         }
         GameApp.ReplaySystem.mPlayReplay = replay;
         GameApp.BattleSystem.PlayReplay(replay);
+        if (GameApp.BattleSystem.CurrentStage == null)
+        {
+            // The record could not be read.
+            XTable table = new XTable();
+            table["Type"] = 5;
+            GameApp.GameGui.OpenUI(EUiPanel.WindowOneButton, table);
+            GoHome(BackTown);
+            return;
+        }
         GameApp.GameGui.OpenUI(EUiPanel.Replay);
         Finish();
     }
@@ -330,7 +339,8 @@ public class CurtainController : GuiController
     /// </summary>
     private static void LeaveBattle()
     {
-        if (GameApp.BattleSystem.CurrentStage != null)
+        // Before its end a battle is first given up (it finishes), then left.
+        for (int i = 0; i < 2 && GameApp.BattleSystem.CurrentStage != null; i++)
         {
             GameApp.BattleSystem.ExitBattle();
         }

@@ -313,7 +313,7 @@ public partial class GameGui : KernelSystem
                 }
             }
             loading = GetPanel("Loading", typeof(LoadingController)) as LoadingController;
-            if (loading != null && root != null && loading.transform.parent == null)
+            if (loading != null && root != null)
             {
                 loading.transform.parent = root.transform;
             }
