@@ -84,7 +84,7 @@ namespace GameHost
 
         /// <summary>Builds what a scene holds that the code finds by name, by tag or by the Instance an Awake sets;
         /// the rest of a scene is its blank root.</summary>
-        static void BuildScene(string scene)
+        public static void BuildScene(string scene)
         {
             switch (scene)
             {

@@ -1,0 +1,52 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The game as the host starts it: the server stand-in on a free port of 127.0.0.1, the scenes built by the
+/// host, frames kept to the clock. One run is shared by the tests of the "game" collection.
+/// </summary>
+public class GameRun : IDisposable
+{
+    public readonly GameServer.Server Server;
+
+    public GameRun()
+    {
+        string data = Path.Combine(AppContext.BaseDirectory, "Data");
+        Server = new GameServer.Server(data);
+        Server.Start(0);
+        EngineLoop.Reset();
+        EngineLoop.DataFolder = data;
+        EngineLoop.SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        EngineLoop.SceneLoaded += GameHost.Program.BuildScene;
+        CommonSettings.Port = Server.Port;
+        Application.LoadLevel("main");
+        RunUntil(() => GameApp.GameWorld != null && GameApp.GameWorld.PlayerTown != null, 60);
+    }
+
+    /// <summary>Runs frames, each kept to the clock so that the server's replies arrive, until the condition holds.</summary>
+    public static bool RunUntil(Func<bool> done, double seconds)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (clock.Elapsed.TotalSeconds < seconds)
+        {
+            EngineLoop.RunFrame();
+            if (done()) return true;
+            Thread.Sleep(5);
+        }
+        return false;
+    }
+
+    public void Dispose()
+    {
+        EngineLoop.SceneLoaded -= GameHost.Program.BuildScene;
+        EngineLoop.Reset();
+        Server.Stop();
+    }
+}
+
+[CollectionDefinition("game")]
+public class GameCollection : ICollectionFixture<GameRun> { }

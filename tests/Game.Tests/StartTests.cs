@@ -1,0 +1,30 @@
+using Xunit;
+
+// J01, J05, J07, J14: the game starts, loads its sheets, creates a guest account, logs in and loads its town.
+[Collection("game")]
+public class StartTests
+{
+    readonly GameRun mRun;
+
+    public StartTests(GameRun run)
+    {
+        mRun = run;
+    }
+
+    [Fact]
+    public void GuestLoginLoadsTheTownTheServerSent()
+    {
+        Assert.True(GameApp.AccountSystem.mAccountId > 0);
+        Town town = GameApp.GameWorld.PlayerTown;
+        Assert.NotNull(town);
+        Assert.Equal(GameApp.AccountSystem.mAccountId, town.PlayerId);
+        Assert.NotEmpty(town.Facilities);
+    }
+
+    [Fact]
+    public void SheetsAndFormulasAreLoaded()
+    {
+        Assert.NotNull(CastleTemplate.GetTemplateByLevel(1));
+        Assert.IsType<double>(GameApp.InvokeFunction(EClientConfig_FuncName.HeartNumberTime.ToString()));
+    }
+}
