@@ -39,6 +39,7 @@ namespace GameHost
             EngineLoop.SaveFolder = Path.GetFullPath(work);
             EngineLoop.FrameLength = 1f / 30f;
             EngineLoop.SceneLoaded += BuildScene;
+            EngineLoop.PrefabLoaded += BuildPrefab;
 
             Application.LoadLevel("Splash");
             RunFor(SettleSeconds);
@@ -99,6 +100,11 @@ namespace GameHost
                     main.Find("UI Root").parent = null;
                     Build(main, "Main Camera", "MainCamera", typeof(Camera));
                     Build(main, "PveLevel", null, typeof(PveLevelManager), typeof(UnionActivityControl), typeof(GuildActivityInfo));
+                    // The map, wired in the scene: the five road segments ShowProcessRoad turns on (RoadList) and the
+                    // level anchors under PosList, one per level of the five chapters of 40 (ShowBossPicture).
+                    PveLevelManager pve = main.Find("PveLevel").GetComponent<PveLevelManager>();
+                    for (int i = 1; i <= 5; i++) pve.RoadList.Add(pve.transform.Find("Road" + i).gameObject);
+                    for (int i = 1; i <= 200; i++) pve.PosList.transform.Find(i.ToString());
                     Build(main, "Battle", null, typeof(BattleFactory), typeof(BattleExpand), typeof(EffectControl));
                     // The GameApp object is built inactive and then switched on, as a scene wakes: every component is
                     // there when GameApp.Awake takes them, and GameApp.Awake runs first, because it sets msLanguage
@@ -117,6 +123,20 @@ namespace GameHost
                 case "LoadingSD":
                     Build(SceneRoot(scene).transform, "LoadingSceneCamera", null, typeof(LodingSceneControl));
                     break;
+            }
+        }
+
+        /// <summary>Gives a blank prefab what it holds that the code finds by walking its children: a mine's or a
+        /// storage's model holds "Stock" with one child per fill level, "0" to "4" (Mine/Storage.UpdateLevel).</summary>
+        static void BuildPrefab(string path, GameObject prefab)
+        {
+            foreach (FacilityTemplate t in FacilityTemplate.msTemplates.Values)
+            {
+                if (t.Model != path) continue;
+                EBuildingType type = t.BuildType;
+                if (type == EBuildingType.GoldMine || type == EBuildingType.MeatMine || type == EBuildingType.GoldStorage || type == EBuildingType.MeatStorage)
+                    for (int i = 0; i <= 4; i++) prefab.transform.Find("Stock/" + i);
+                return;
             }
         }
 

@@ -26,6 +26,9 @@ namespace GameServer
             mPlayers = new Players(new StartingTown(new Sheets(dataFolder)));
         }
 
+        /// <summary>Raised on the connection's thread with each request's id and body (null without one), after it is logged.</summary>
+        public event Action<int, SprotoTypeBase> Received;
+
         /// <summary>The port listened on (useful after Start(0)).</summary>
         public int Port { get; private set; }
 
@@ -109,6 +112,7 @@ namespace GameServer
             }
             Log(connection + " " + id + " " + meta.ProtocolType.Name + (session > 0 ? " session " + session : "") +
                 (request != null ? " " + request : ""));
+            if (Received != null) Received(id, request);
             SprotoTypeBase response = Handle(connection, id, request);
             if (response == null && meta.Response != null)
             {

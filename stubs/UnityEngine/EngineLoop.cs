@@ -22,6 +22,10 @@ namespace UnityEngine
         /// <summary>Raised with the scene's name after a scene load has put its blank root object in place
         /// (the host builds there what that scene holds, e.g. the main scene's GameApp object).</summary>
         public static event Action<string> SceneLoaded;
+        /// <summary>Raised with the path and the blank prefab when Resources.Load first makes a blank GameObject
+        /// (the host gives it there what that prefab holds and the code finds by name).</summary>
+        public static event Action<string, GameObject> PrefabLoaded;
+        internal static void OnPrefabLoaded(string path, GameObject prefab) => PrefabLoaded?.Invoke(path, prefab);
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
 

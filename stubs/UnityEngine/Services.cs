@@ -111,7 +111,8 @@ namespace UnityEngine
                 string file = FindFile(path);
                 if (file != null) result = new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
             }
-            if (result == null) result = Blank(type, path.Substring(path.LastIndexOf('/') + 1));
+            if (result == null && (result = Blank(type, path.Substring(path.LastIndexOf('/') + 1))) is GameObject prefab)
+                EngineLoop.OnPrefabLoaded(path, prefab);
             cache[(path, type)] = result;
             return result;
         }

@@ -12,11 +12,14 @@ using Xunit;
 public class GameRun : IDisposable
 {
     public readonly GameServer.Server Server;
+    readonly System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<int, Sproto.SprotoTypeBase>> mRequests =
+        new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<int, Sproto.SprotoTypeBase>>();
 
     public GameRun()
     {
         string data = Path.Combine(AppContext.BaseDirectory, "Data");
         Server = new GameServer.Server(data);
+        Server.Received += (id, body) => { lock (mRequests) mRequests.Add(new System.Collections.Generic.KeyValuePair<int, Sproto.SprotoTypeBase>(id, body)); };
         Server.Start(0);
         EngineLoop.Reset();
         EngineLoop.DataFolder = data;
@@ -38,6 +41,27 @@ public class GameRun : IDisposable
             Thread.Sleep(5);
         }
         return false;
+    }
+
+    /// <summary>How many requests the server has received so far (take it before the action that sends).</summary>
+    public int Mark()
+    {
+        lock (mRequests) return mRequests.Count;
+    }
+
+    /// <summary>Runs frames until the server has received a request with this id since the mark; its body (or null).</summary>
+    public T WaitForRequest<T>(int id, int start, double seconds = 10) where T : Sproto.SprotoTypeBase
+    {
+        Sproto.SprotoTypeBase found = null;
+        bool seen = RunUntil(() =>
+        {
+            lock (mRequests)
+                for (int i = start; i < mRequests.Count; i++)
+                    if (mRequests[i].Key == id) { found = mRequests[i].Value; return true; }
+            return false;
+        }, seconds);
+        Assert.True(seen, "the server received no request " + id);
+        return (T)found;
     }
 
     public void Dispose()
