@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.UI;
 using Facebook.Unity;
 using zalsatra;
 

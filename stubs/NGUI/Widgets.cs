@@ -13,13 +13,17 @@ public class UIRect : MonoBehaviour
 
 	public virtual float alpha { get { return mAlpha; } set { mAlpha = value; } }
 
-	/// <summary>The first widget or panel on the objects above this one; null when there is none.</summary>
+	/// <summary>The first widget or panel on the objects above this one (a blank object answers with a new one); null when there is none.</summary>
 	public UIRect parent
 	{
 		get
 		{
-			Transform p = transform.parent;
-			return p != null ? p.GetComponentInParent<UIRect>() : null;
+			for (Transform p = transform.parent; p != null; p = p.parent)
+			{
+				UIRect rect = p.GetComponent<UIRect>();
+				if (rect != null) return rect;
+			}
+			return null;
 		}
 	}
 }

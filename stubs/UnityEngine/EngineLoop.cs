@@ -486,7 +486,9 @@ namespace UnityEngine
                     if (f.GetValue(c) != null) continue;
                     if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !filling.Contains(ft)))
                     {
-                        Transform child = c.transform.Find(f.Name);
+                        // A wired component sits in a blank holder of its own, as in a prefab it sits in the part of
+                        // the screen it belongs to (so that what it does to its parent stays there).
+                        Transform child = ft == typeof(GameObject) ? c.transform.Find(f.Name) : MakeChild(MakeChild(c.transform, f.Name), f.Name);
                         object v = ft == typeof(GameObject) ? child.go : (object)child.go.GetOrBlank(ft);
                         if (v != null) f.SetValue(c, v);
                     }

@@ -158,20 +158,7 @@ namespace UnityEngine
     }
 }
 
-namespace UnityEngine.UI
-{
-    public class Button : MonoBehaviour { }
-}
 
-namespace UnityEngine.SocialPlatforms
-{
-    public interface ILocalUser
-    {
-        string userName { get; }
-        string id { get; }
-        bool authenticated { get; }
-    }
-}
 
 /// <summary>Marks a static method that native code calls back (ahead-of-time compiled runtimes); nothing to do here.</summary>
 [AttributeUsage(AttributeTargets.Method)]

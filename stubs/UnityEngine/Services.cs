@@ -283,8 +283,3 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName) => Application.LoadLevel(sceneName);
     }
 }
-
-namespace UnityEngine.Events
-{
-    public delegate void UnityAction();
-}
