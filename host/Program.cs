@@ -128,7 +128,7 @@ namespace GameHost
 
         /// <summary>Gives a blank prefab what it holds that the code finds by walking its children: a mine's or a
         /// storage's model holds "Stock" with one child per fill level, "0" to "4" (Mine/Storage.UpdateLevel).</summary>
-        static void BuildPrefab(string path, GameObject prefab)
+        public static void BuildPrefab(string path, GameObject prefab)
         {
             foreach (FacilityTemplate t in FacilityTemplate.msTemplates.Values)
             {

@@ -69,8 +69,9 @@ public class BattlePlayer
         {
             text = Unpack(info);
         }
-        catch (FormatException)
+        catch (Exception)
         {
+            // Not base 64, or not a packed text.
             return false;
         }
         string[] parts = text.Split('^');
@@ -207,51 +208,52 @@ public class BattlePlayer
                 GameObject caster = Actor(body, 0);
                 GameObject target = Actor(body, 2);
                 AttackTemplate template = AttackTemplate.GetTemplate(Coding.To10Coding(body.Substring(4)));
-                if (caster != null && template != null)
+                AttackCaster attackCaster = caster != null ? BattleSystem.FindComponent<AttackCaster>(caster) : null;
+                if (attackCaster != null && template != null)
                 {
-                    GameApp.BattleSystem.CreateAttackObject(caster.GetComponent<AttackCaster>(),
-                        target != null ? target.GetComponent<AttackTarget>() : null, template, null);
+                    GameApp.BattleSystem.CreateAttackObject(attackCaster,
+                        target != null ? BattleSystem.FindComponent<AttackTarget>(target) : null, template, null);
                 }
                 break;
             }
             case '5':
             {
-                GameObject go = Actor(body, 0);
-                if (go != null && body.Length >= 4)
+                MovementAgent agent = Part<MovementAgent>(body);
+                if (agent != null && body.Length >= 4)
                 {
-                    go.GetComponent<MovementAgent>().StartMove(Coding.To10Coding(body.Substring(2, 1)), Coding.To10Coding(body.Substring(3, 1)));
+                    agent.StartMove(Coding.To10Coding(body.Substring(2, 1)), Coding.To10Coding(body.Substring(3, 1)));
                 }
                 break;
             }
             case '6':
             {
-                GameObject go = Actor(body, 0);
-                if (go != null && body.Length >= 11)
+                MovementAgent agent = Part<MovementAgent>(body);
+                if (agent != null && body.Length >= 11)
                 {
-                    go.GetComponent<MovementAgent>().StopMove();
-                    go.transform.position = new Vector3(Coding.To10Coding(body.Substring(2, 3)) / 100f,
+                    agent.StopMove();
+                    agent.transform.position = new Vector3(Coding.To10Coding(body.Substring(2, 3)) / 100f,
                         Coding.To10Coding(body.Substring(5, 3)) / 100f, Coding.To10Coding(body.Substring(8)) / 100f);
                 }
                 break;
             }
             case '7':
             {
-                GameObject go = Actor(body, 0);
-                if (go != null)
+                AttackTarget target = Part<AttackTarget>(body);
+                if (target != null)
                 {
-                    go.GetComponent<AttackTarget>().CastDamageForPlayback(Coding.To10Coding(body.Substring(2)));
+                    target.CastDamageForPlayback(Coding.To10Coding(body.Substring(2)));
                 }
                 break;
             }
             case '8':
             {
-                GameObject go = Actor(body, 0);
-                if (go != null && body.Length >= 4)
+                AttackTarget target = Part<AttackTarget>(body);
+                if (target != null && body.Length >= 4)
                 {
                     string names = GameApp.BattleSystem.Recorder.AnimationStr;
                     int index = Coding.To10Coding(body.Substring(2, 1));
                     int length = int.Parse(body.Substring(3));
-                    go.GetComponent<AttackTarget>().CastDeathForPlayback(index >= 0 && index + length <= names.Length ? names.Substring(index, length) : "Death1");
+                    target.CastDeathForPlayback(index >= 0 && index + length <= names.Length ? names.Substring(index, length) : "Death1");
                 }
                 break;
             }
@@ -284,17 +286,17 @@ public class BattlePlayer
             }
             case 'j':
             {
-                GameObject go = Actor(body, 0);
-                if (go != null)
+                AttackTarget target = Part<AttackTarget>(body);
+                if (target != null)
                 {
-                    go.GetComponent<AttackTarget>().Health = Coding.To10Coding(body.Substring(2));
+                    target.Health = Coding.To10Coding(body.Substring(2));
                 }
                 break;
             }
             case 'n':
             {
                 GameObject go = Actor(body, 0);
-                ShieldBuff shield = go != null ? go.GetComponent<ShieldBuff>() : null;
+                ShieldBuff shield = go != null ? BattleSystem.FindComponent<ShieldBuff>(go) : null;
                 if (shield != null && shield.EffectShield != null)
                 {
                     shield.EffectShield.SetActive(body.Substring(2) == "1");
@@ -306,15 +308,17 @@ public class BattlePlayer
 
     /// <summary>
     /// Body: who made it (2), spirit (1), star (1), blood percent (2), monster template, the new
-    /// monster's index (2), side, bigger, tech, row and column (1 each).
+    /// monster's index (2), side, bigger, tech, row and column (1 each; the column is "-1" at the
+    /// town's gate).
     /// </summary>
     private void PlayCreateMonster(string body)
     {
-        if (body.Length < 14)
+        int columnLength = body.Length >= 2 && body[body.Length - 2] == '-' ? 2 : 1;
+        int tail = body.Length - 6 - columnLength;
+        if (tail < 7)
         {
             return;
         }
-        int tail = body.Length - 7;
         int ownerId = Coding.To10Coding(body.Substring(0, 2));
         bool isHaveSprite = body[2] == '1';
         int star = body[3] - '0';
@@ -325,7 +329,7 @@ public class BattlePlayer
         bool isBigger = body[tail + 3] == '1';
         bool isUseTech = body[tail + 4] == '1';
         int row = Coding.To10Coding(body.Substring(tail + 5, 1));
-        int column = Coding.To10Coding(body.Substring(tail + 6, 1));
+        int column = Coding.To10Coding(body.Substring(tail + 6));
         Monster monster = Monster.Create(templateId, side, CommonSettings.MonsterPosz, row, column, ownerId, star, null, isHaveSprite, true, isBigger, isUseTech);
         if (monster == null)
         {
@@ -348,15 +352,25 @@ public class BattlePlayer
         return go;
     }
 
+    /// <summary>
+    /// The component of the actor the body begins with, or null.
+    /// </summary>
+    private T Part<T>(string body) where T : Component
+    {
+        GameObject go = Actor(body, 0);
+        return go != null ? BattleSystem.FindComponent<T>(go) : null;
+    }
+
     private List<AttackTarget> Targets(string body)
     {
         List<AttackTarget> targets = new List<AttackTarget>();
         for (int i = 0; i + 2 <= body.Length; i += 2)
         {
             GameObject go = Actor(body, i);
-            if (go != null)
+            AttackTarget target = go != null ? BattleSystem.FindComponent<AttackTarget>(go) : null;
+            if (target != null)
             {
-                targets.Add(go.GetComponent<AttackTarget>());
+                targets.Add(target);
             }
         }
         return targets;

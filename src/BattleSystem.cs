@@ -206,16 +206,17 @@ public class BattleSystem : KernelSystem
         }
         foreach (Building building in town.Buildings)
         {
-            AIAgent ai = building.GameObject != null ? building.GameObject.GetComponent<AIAgent>() : null;
+            AIAgent ai = building.GameObject != null ? FindComponent<AIAgent>(building.GameObject) : null;
             // Hidden traps are not seen until they strike.
             if (ai != null && ai.HiddenInBattle)
             {
                 XUtility.SetVisibleRecursively(building.GameObject, false);
             }
             // The boss's own row stays closed until an attacker comes near it.
-            if (battleType == EBattleType.WorldBoss && building.LocationRows >= town.RowsNumber - 1 && building.GameObject != null)
+            BattleUnit unit = building.GameObject != null ? FindComponent<BattleUnit>(building.GameObject) : null;
+            if (battleType == EBattleType.WorldBoss && building.LocationRows >= town.RowsNumber - 1 && unit != null)
             {
-                building.GameObject.GetComponent<BattleUnit>().isProtected = true;
+                unit.isProtected = true;
             }
         }
         if (battleType == EBattleType.WorldBoss)
@@ -295,7 +296,7 @@ public class BattleSystem : KernelSystem
     {
         foreach (Building building in GameApp.GameWorld.CurrentTown.Buildings)
         {
-            Animation animation = building.GameObject != null ? building.GameObject.GetComponent<Animation>() : null;
+            Animation animation = building.GameObject != null ? FindComponent<Animation>(building.GameObject) : null;
             if (animation != null)
             {
                 animation.wrapMode = WrapMode.Loop;
@@ -380,7 +381,7 @@ public class BattleSystem : KernelSystem
             {
                 continue;
             }
-            AIAgent ai = building.GameObject.GetComponent<AIAgent>();
+            AIAgent ai = FindComponent<AIAgent>(building.GameObject);
             if (ai != null)
             {
                 ai.enabled = true;
@@ -441,7 +442,7 @@ public class BattleSystem : KernelSystem
         float lootRatio = ratio == null ? 0f : (float)(double)ratio;
         foreach (Building building in town.Buildings)
         {
-            AttackTarget target = building.GameObject != null ? building.GameObject.GetComponent<AttackTarget>() : null;
+            AttackTarget target = building.GameObject != null ? FindComponent<AttackTarget>(building.GameObject) : null;
             if (target == null)
             {
                 continue;
@@ -902,7 +903,7 @@ public class BattleSystem : KernelSystem
         }
         if (facility.GameObject != null)
         {
-            Plunder(facility.GameObject.GetComponent<AttackTarget>());
+            Plunder(FindComponent<AttackTarget>(facility.GameObject));
         }
     }
 
@@ -966,13 +967,23 @@ public class BattleSystem : KernelSystem
             {
                 continue;
             }
-            AttackTarget target = door.GameObject.GetComponent<AttackTarget>();
+            AttackTarget target = FindComponent<AttackTarget>(door.GameObject);
             if (target != null && target.Health > 0)
             {
                 return door.GameObject;
             }
         }
         return null;
+    }
+
+    /// <summary>
+    /// The component of that kind the object has, or null. (GetComponent would give an object that
+    /// stands in for a missing prefab a new one.)
+    /// </summary>
+    internal static T FindComponent<T>(GameObject go) where T : Component
+    {
+        T[] found = go.GetComponents<T>();
+        return found.Length > 0 ? found[0] : null;
     }
 
     #endregion

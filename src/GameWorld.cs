@@ -264,6 +264,7 @@ public partial class GameWorld : KernelSystem
         GameApp.ChatSystem.LoadOutlineMsg();
         GameApp.ActivitiesSystem.InitNoticeRequest();
         GameApp.AccountSystem.StatPlayerInfo();
+        GameApp.SignSystem.InitSignInfo(town.DailySignLastIndex, town.DailySignLastTime, town.PalaceLevel);
     }
 
     #endregion

@@ -472,7 +472,7 @@ namespace UnityEngine
             return g.tr;
         }
 
-        /// <summary>Fills each null public or [SerializeField] field of an engine or widget type with a blank child named after it.</summary>
+        /// <summary>Fills each null public or [SerializeField] field of an engine or widget type with a blank child named after it (a string with "").</summary>
         internal static void FillFields(Component c)
         {
             Type type = c.GetType();
@@ -484,7 +484,8 @@ namespace UnityEngine
                 {
                     Type ft = f.FieldType;
                     if (f.GetValue(c) != null) continue;
-                    if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !filling.Contains(ft)))
+                    if (ft == typeof(string)) f.SetValue(c, "");   // the engine gives a serialized string ""
+                    else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !filling.Contains(ft)))
                     {
                         // A wired component sits in a blank holder of its own, as in a prefab it sits in the part of
                         // the screen it belongs to (so that what it does to its parent stays there).

@@ -18,13 +18,14 @@ public class GameRun : IDisposable
     public GameRun()
     {
         string data = Path.Combine(AppContext.BaseDirectory, "Data");
-        Server = new GameServer.Server(data);
+        Server = new GameServer.Server(GameServer.Sheets.FindDataFolder());
         Server.Received += (id, body) => { lock (mRequests) mRequests.Add(new System.Collections.Generic.KeyValuePair<int, Sproto.SprotoTypeBase>(id, body)); };
         Server.Start(0);
         EngineLoop.Reset();
         EngineLoop.DataFolder = data;
         EngineLoop.SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         EngineLoop.SceneLoaded += GameHost.Program.BuildScene;
+        EngineLoop.PrefabLoaded += GameHost.Program.BuildPrefab;
         CommonSettings.Port = Server.Port;
         Application.LoadLevel("main");
         RunUntil(() => GameApp.GameWorld != null && GameApp.GameWorld.PlayerTown != null, 60);
@@ -52,12 +53,18 @@ public class GameRun : IDisposable
     /// <summary>Runs frames until the server has received a request with this id since the mark; its body (or null).</summary>
     public T WaitForRequest<T>(int id, int start, double seconds = 10) where T : Sproto.SprotoTypeBase
     {
+        return WaitForRequest<T>(id, start, body => true, seconds);
+    }
+
+    /// <summary>The same, for the first such request whose body matches.</summary>
+    public T WaitForRequest<T>(int id, int start, Func<T, bool> match, double seconds = 10) where T : Sproto.SprotoTypeBase
+    {
         Sproto.SprotoTypeBase found = null;
         bool seen = RunUntil(() =>
         {
             lock (mRequests)
                 for (int i = start; i < mRequests.Count; i++)
-                    if (mRequests[i].Key == id) { found = mRequests[i].Value; return true; }
+                    if (mRequests[i].Key == id && match((T)mRequests[i].Value)) { found = mRequests[i].Value; return true; }
             return false;
         }, seconds);
         Assert.True(seen, "the server received no request " + id);
@@ -67,6 +74,7 @@ public class GameRun : IDisposable
     public void Dispose()
     {
         EngineLoop.SceneLoaded -= GameHost.Program.BuildScene;
+        EngineLoop.PrefabLoaded -= GameHost.Program.BuildPrefab;
         EngineLoop.Reset();
         Server.Stop();
     }

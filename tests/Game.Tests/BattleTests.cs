@@ -1,0 +1,106 @@
+using Sproto;
+using SprotoType;
+using Xunit;
+
+// J39 (PvP: the search pays, matches and enters the enemy town; Next leaves it for another match) and J46 (the
+// battle's record decodes back to its kind and town).
+// The server stand-in answers Match with the player's own town, so the enemy town is the player's town loaded again.
+[Collection("game")]
+public class BattleTests
+{
+    readonly GameRun mRun;
+
+    public BattleTests(GameRun run)
+    {
+        mRun = run;
+    }
+
+    /// <summary>What PveMenu SureFind and MainMenu SureSearchTarget open: the Curtain with BattleType 1.</summary>
+    Town Search(out int mark)
+    {
+        XTable search = new XTable();
+        search["BattleType"] = 1;
+        mark = mRun.Mark();
+        GameApp.GameGui.OpenUI(EUiPanel.Curtain, search);
+        mRun.WaitForRequest<SprotoTypeBase>(Protocol.Match.Tag, mark);
+        Assert.True(GameRun.RunUntil(() => GameApp.GameGui.IsOpenUi(EUiPanel.Combat), 10));
+        return GameApp.GameWorld.CurrentTown;
+    }
+
+    [Fact]
+    public void SearchPaysGoldAndEntersTheMatchedTownAndNextLeavesItForAnotherMatch()
+    {
+        GameGui gui = GameApp.GameGui;
+        BattleSystem battle = GameApp.BattleSystem;
+        Town home = GameApp.GameWorld.PlayerTown;
+        int cost = GameWorld.FindMachCost(home.PalaceLevel);
+        int gold = home.GetResourcesNumber(ECurrencyType.Gold);
+        try
+        {
+            int mark;
+            Town enemy = Search(out mark);
+
+            Assert.NotSame(home, enemy);
+            Assert.Equal(gold - cost, home.GetResourcesNumber(ECurrencyType.Gold));
+            Assert.Equal(BattleStageNames.Ready, battle.CurrentStage.Name);
+            Assert.Equal(EBattleType.Online, battle.Context.Settlement.BattleType);
+            Assert.Same(home, battle.Context.MyTown);
+
+            // Combat's Next before the fight: the castle is left and the next opponent is matched.
+            CombatController combat = Assert.IsType<CombatController>(gui.GetUI(EUiPanel.Combat));
+            mark = mRun.Mark();
+            combat.ButtonNext.gameObject.SendMessage("OnClick");
+            LeaveCastle.request leave = mRun.WaitForRequest<LeaveCastle.request>(Protocol.LeaveCastle.Tag, mark);
+            Assert.Equal(enemy.PlayerId, leave.uid);
+            Assert.False(battle.Context.IsStarted);
+            mRun.WaitForRequest<SprotoTypeBase>(Protocol.Match.Tag, mark);
+            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat) && GameApp.GameWorld.CurrentTown != enemy, 10));
+            Assert.Equal(BattleStageNames.Ready, battle.CurrentStage.Name);
+            Assert.Equal(gold - 2 * cost, home.GetResourcesNumber(ECurrencyType.Gold));
+        }
+        finally
+        {
+            GoHome();
+        }
+    }
+
+    [Fact]
+    public void TheRecordOfABattleDecodesBackToItsKindAndTown()
+    {
+        BattleSystem battle = GameApp.BattleSystem;
+        try
+        {
+            int mark;
+            Town enemy = Search(out mark);
+            battle.ExitBattle();
+
+            Assert.True(battle.Recorder.IsRecordOver);
+            string record = battle.Recorder.Result;
+            Assert.StartsWith(battle.Recorder.RecordVersion, record);
+            BattlePlayer player = new BattlePlayer();
+            Assert.True(player.Load(record));
+            Assert.Equal(EBattleType.Online, player.BattleType);
+            SCTOWN town = Town.GetSCTownByXTable(XDataExchange.Lua.GetTable(player.TownText));
+            Assert.Equal(enemy.PlayerId, town.PlayerId);
+            Assert.Equal(enemy.Facilities.Count, town.Facilities.Count);
+
+        }
+        finally
+        {
+            GoHome();
+        }
+    }
+
+    /// <summary>Leaves whatever battle is still on through the Curtain's way home.</summary>
+    static void GoHome()
+    {
+        GameGui gui = GameApp.GameGui;
+        if (GameApp.BattleSystem.CurrentStage == null && GameApp.GameWorld.CurrentTown == GameApp.GameWorld.PlayerTown)
+            return;
+        XTable home = new XTable();
+        home["BattleType"] = 3;
+        home["BackType"] = 1;
+        gui.OpenUI(EUiPanel.Curtain, home);
+        GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.Curtain), 10);
+    }
+}

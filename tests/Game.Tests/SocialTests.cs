@@ -1,0 +1,247 @@
+using System.Collections.Generic;
+using SprotoType;
+using UnityEngine;
+using Xunit;
+
+// J10 rename, J13 push binding, J53 chat, J56 system-mail reward, J64 black market, J66 achievements,
+// J67 main quests, J68 daily quests, J80 settings.
+[Collection("game")]
+public class SocialTests
+{
+    readonly GameRun mRun;
+
+    public SocialTests(GameRun run)
+    {
+        mRun = run;
+    }
+
+    static Town PlayerTown
+    {
+        get { return GameApp.GameWorld.PlayerTown; }
+    }
+
+    static void Frame()
+    {
+        GameRun.RunUntil(() => true, 1);
+    }
+
+    static void Click(Component button)
+    {
+        button.gameObject.SendMessage("OnClick");
+    }
+
+    [Fact]
+    public void RenameSendsSetTownNameAndTheReplySetsTheNickName()
+    {
+        int changes = GameApp.AccountSystem.ChangeNameNum;
+        int m = mRun.Mark();
+        GameApp.AccountSystem.ChangeName("Lord Tester");
+        SetTownName.request req = mRun.WaitForRequest<SetTownName.request>(102, m);
+        Assert.Equal("Lord Tester", req.name);
+        Assert.True(GameRun.RunUntil(() => PlayerTown.NickName == "Lord Tester", 10));
+        Assert.Equal(changes + 1, GameApp.AccountSystem.ChangeNameNum);
+    }
+
+    [Fact]
+    public void ALanguageChatLineGoesToTheServerAndComesBackIntoTheChatList()
+    {
+        ChatController chat = (ChatController)GameApp.GameGui.GetUI(EUiPanel.Chat);
+        // The prefab's nesting, which the blank stand-in of the screen lacks: the tips label sits in its
+        // bubble (BeforeShow hides the bubble), the language lines in their table.
+        chat.LabelTips.transform.parent = chat.transform.Find("TipsBubble");
+        chat.ChatLangueIconModel.transform.parent = chat.TableLangue.transform;
+        GameApp.GameGui.OpenUI(EUiPanel.Chat);
+        try
+        {
+            Frame();
+            chat.ToggleWorld.value = false;
+            chat.ToggleLangue.value = true;
+            chat.LalbelContent.text = "hello language channel";
+            int m = mRun.Mark();
+            Click(chat.ButtonSend);
+            Speak.request req = mRun.WaitForRequest<Speak.request>(530, m);
+            Assert.Equal((long)EMessageType.Language, req.type);
+            Assert.Equal("hello language channel", req.msg);
+            // The server sends the line back to the channel (MsgNotify 550); it shows as a line of the list.
+            Assert.True(GameRun.RunUntil(() =>
+            {
+                foreach (ChatIcon icon in chat.TableLangue.GetComponentsInChildren<ChatIcon>())
+                    if (icon.gameObject.activeSelf && icon.mChatMessage != null && icon.mChatMessage.Content == "hello language channel")
+                        return true;
+                return false;
+            }, 10));
+        }
+        finally
+        {
+            GameApp.GameGui.CloseUI(EUiPanel.Chat);
+        }
+    }
+
+    [Fact]
+    public void ClaimingASystemMailGivesItsCrystalsAndSendsClaimMail()
+    {
+        stat.Mail sent = new stat.Mail
+        {
+            mail_id = 7001, timestamp = GameApp.GameSystemTime, sender = "GM", title = "Gift", content = "For you",
+            expire_time = GameApp.GameSystemTime + 86400,
+            gifts = new List<common.GiftReward> { new common.GiftReward { type = (long)ECurrencyType.Crystal, amount = 25 } },
+        };
+        // The server's MailNotify push (380) with one system mail.
+        GameApp.MailSystem.OnMailNotify(new MailNotify.request { mails = new List<stat.Mail> { sent } });
+        Mail mail = GameApp.MailSystem.mMails[7001];
+
+        GameApp.GameGui.OpenUI(EUiPanel.Mail);
+        try
+        {
+            // A system-mail row of the screen (src has no code that lists the rows: it stands for the prefab's).
+            MailSystemInfo info = GameApp.GameGui.GetUI(EUiPanel.Mail).transform.Find("SystemMailInfo").GetComponent<MailSystemInfo>();
+            info.InitInfo(mail);
+            Frame();
+            int crystal = PlayerTown.CrystalNumber;
+            int m = mRun.Mark();
+            Click(info.ButtonGet);
+            ClaimMail.request req = mRun.WaitForRequest<ClaimMail.request>(351, m);
+            Assert.Equal(new List<long> { 7001 }, req.mail_ids);
+            Assert.Equal(crystal + 25, PlayerTown.CrystalNumber);
+            Assert.False(mail.Rewards.HasReward());
+        }
+        finally
+        {
+            GameApp.GameGui.CloseUI(EUiPanel.Mail);
+        }
+    }
+
+    [Fact]
+    public void BuyingFromTheBlackMarketPaysGivesTheItemAndSendsBuyBlackMarket()
+    {
+        // The market snapshot as the town load or the daily reset hands it over.
+        GameApp.BlackMarketSystem.InitGoodsInfo(new stat.BlackMarket
+        {
+            refresh_time = GameApp.GameSystemTime + 3600,
+            items = new List<stat.BlackMarketItem>
+            {
+                new stat.BlackMarketItem { box_id = 1, item_id = 20001, item_amount = 2, res_id = (long)ECurrencyType.Gold,
+                    res_amount = 100, buy_rate = 50, buy_count = 0, buy_limit = 3, buy_discount = 0 },
+            },
+        });
+        int gold = PlayerTown.GoldStockTotal;
+        int bands = GameApp.ItemSystem.GetItemCount(20001);
+        int m = mRun.Mark();
+        GameApp.BlackMarketSystem.BuyGoods(20001);
+        BuyBlackMarket.request req = mRun.WaitForRequest<BuyBlackMarket.request>(330, m);
+        Assert.Equal(20001, req.item_id);
+        Assert.Equal(gold - 100, PlayerTown.GoldStockTotal);
+        Assert.Equal(bands + 2, GameApp.ItemSystem.GetItemCount(20001));
+        Assert.Equal(150, GameApp.BlackMarketSystem.GoodsList[0].ResCount);
+    }
+
+    [Fact]
+    public void ClaimingAnAchievementTierGivesItsCrystalsAndSendsClaimAchieve()
+    {
+        GameApp.AchievementSystem.AddPoint(EAchievementType.KillThemAll, 0);
+        AchievementPoint point = GameApp.AchievementSystem.mAchievementPointList[EAchievementType.KillThemAll];
+        int level = point.mReceiveLevel;
+        AchievementTemplate tier = AchievementTemplate.AchievementDic[EAchievementType.KillThemAll][level + 1];
+        GameApp.AchievementSystem.AddPoint(EAchievementType.KillThemAll, tier.Condition - point.mPoint);
+        int crystal = PlayerTown.CrystalNumber;
+        int m = mRun.Mark();
+        GameApp.AchievementSystem.ReceiveReward(point);
+        ClaimAchieve.request req = mRun.WaitForRequest<ClaimAchieve.request>(303, m);
+        Assert.Equal(level + 1, point.mReceiveLevel);
+        Assert.Equal(crystal + tier.Crystals, PlayerTown.CrystalNumber);
+        Assert.Equal(tier.TemplateID, req.ach_id);
+        Assert.Equal(tier.Crystals, req.gifts[0].amount);
+    }
+
+    [Fact]
+    public void ClaimingAFinishedQuestGroupGivesItsRewardAndMovesToTheNextGroup()
+    {
+        // The quest string the town load hands over (the server stand-in's new town carries none).
+        if (!GameApp.TaskSystem.mTaskGroups.ContainsKey(1))
+            GameApp.TaskSystem.InitInfo("1;5,0;2,0");
+        GameApp.TaskSystem.AddPoint(ETaskType.Rename, 1, 1);
+        GameApp.TaskSystem.AddPoint(ETaskType.CollectResource, (int)ECurrencyType.Gold, 500);
+        Assert.True(GameApp.TaskSystem.mTaskGroups[1].mIsFinish);
+        int crystal = PlayerTown.CrystalNumber;
+        int m = mRun.Mark();
+        GameApp.TaskSystem.GetReward(1);
+        ClaimTask.request req = mRun.WaitForRequest<ClaimTask.request>(301, m);
+        Assert.Equal(crystal + 10, PlayerTown.CrystalNumber);
+        Assert.False(GameApp.TaskSystem.mTaskGroups.ContainsKey(1));
+        Assert.True(GameApp.TaskSystem.mTaskGroups.ContainsKey(2));
+        Assert.Equal(1, req.task_id);
+        Assert.StartsWith("2;", req.task);
+    }
+
+    [Fact]
+    public void ClaimingADailyQuestRewardGivesItAndSendsTheClaimedState()
+    {
+        // The day's quests as the town load or the daily reset gives them: the first reward tier is finished.
+        GameApp.DailyQuestSystem.InitDailyQuestSend(new stat.DailyQuests
+        {
+            quests = new List<long> { 1, 2, 3, 4, 101, 102, 103 }, recv_time = GameApp.GameSystemTime,
+            refresh_time = 3600, status = "1,0,0;1,1000;2,20;3,0;4,0;101,0;102,0;103,0",
+        });
+        DailyQuestReward reward = GameApp.DailyQuestSystem.Reward_1;
+        Assert.Equal(EDailyQuestState.UnGet, reward.State);
+        int crystal = PlayerTown.CrystalNumber;
+        int m = mRun.Mark();
+        GameApp.DailyQuestSystem.GetReward(reward);
+        ClaimDailyQuest.request req = mRun.WaitForRequest<ClaimDailyQuest.request>(307, m);
+        Assert.Equal(EDailyQuestState.WasGet, reward.State);
+        Assert.Equal(crystal + 5, PlayerTown.CrystalNumber);
+        Assert.Equal(1, req.task_num);
+        Assert.StartsWith("2,0,0;", req.status);
+    }
+
+    [Fact]
+    public void TheSettingsSlidersSaveTheVolumes()
+    {
+        GameApp.GameGui.OpenUI(EUiPanel.Setting);
+        try
+        {
+            SettingController setting = (SettingController)GameApp.GameGui.GetUI(EUiPanel.Setting);
+            Frame();
+            setting.MusicSlider.value = 0.3f;
+            setting.SoundSlider.value = 0.75f;
+        }
+        finally
+        {
+            GameApp.GameGui.CloseUI(EUiPanel.Setting);
+        }
+        LocalSaved saved = new LocalSaved();
+        saved.LoadFile();
+        Assert.Equal(30, saved.MusicVolume);
+        Assert.Equal(75, saved.SoundVolume);
+    }
+
+    [Fact]
+    public void TheNotificationsToggleBindsAndUnbindsThePushAddress()
+    {
+        PlayerPrefs.SetString("firebase_token", "device-token-1");
+        GameApp.GameGui.OpenUI(EUiPanel.Setting);
+        try
+        {
+            SettingController setting = (SettingController)GameApp.GameGui.GetUI(EUiPanel.Setting);
+            Frame();
+            int m = mRun.Mark();
+            bool wasOn = setting.ToggleNotifications.value;
+            setting.ToggleNotifications.value = true;
+            if (!wasOn) mRun.WaitForRequest<PushBind.request>(10, m);
+            m = mRun.Mark();
+            Click(setting.ToggleNotifications);
+            PushBind.request off = mRun.WaitForRequest<PushBind.request>(10, m);
+            Assert.Equal("", off.device_addr);
+            Assert.Equal(1, LocalSaved.Instance.IsOpenPush);
+            m = mRun.Mark();
+            Click(setting.ToggleNotifications);
+            PushBind.request on = mRun.WaitForRequest<PushBind.request>(10, m);
+            Assert.Equal("device-token-1", on.device_addr);
+            Assert.Equal(0, LocalSaved.Instance.IsOpenPush);
+        }
+        finally
+        {
+            GameApp.GameGui.CloseUI(EUiPanel.Setting);
+        }
+    }
+}
