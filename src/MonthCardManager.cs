@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 /// <summary>
@@ -98,41 +99,30 @@ public class MonthCardManager
 
     public float BuildingProduceRateAddition
     {
-        get
-        {
-            int sum = 0;
-            foreach (MonthCardTemplate template in OwnedTemplates())
-            {
-                sum += template.BuildingProduceRateAddition;
-            }
-            return sum / 100f;
-        }
+        get { return OwnedPercent(template => template.BuildingProduceRateAddition); }
     }
 
     public float MonsterTrainingAddition
     {
-        get
-        {
-            int sum = 0;
-            foreach (MonthCardTemplate template in OwnedTemplates())
-            {
-                sum += template.MonsterTrainingAddition;
-            }
-            return sum / 100f;
-        }
+        get { return OwnedPercent(template => template.MonsterTrainingAddition); }
     }
 
     public float BattleRewardAddition
     {
-        get
+        get { return OwnedPercent(template => template.BattleRewardAddition); }
+    }
+
+    /// <summary>
+    /// The owned cards' sheet values of one kind, added up, as a fraction (20 gives 0.2).
+    /// </summary>
+    private float OwnedPercent(Func<MonthCardTemplate, int> value)
+    {
+        int sum = 0;
+        foreach (MonthCardTemplate template in OwnedTemplates())
         {
-            int sum = 0;
-            foreach (MonthCardTemplate template in OwnedTemplates())
-            {
-                sum += template.BattleRewardAddition;
-            }
-            return sum / 100f;
+            sum += value(template);
         }
+        return sum / 100f;
     }
 
     private List<MonthCardTemplate> OwnedTemplates()
