@@ -44,6 +44,18 @@ public class GameRun : IDisposable
         return false;
     }
 
+    /// <summary>Runs one frame (RunUntil runs at least one).</summary>
+    public static void Frame()
+    {
+        RunUntil(() => true, 1);
+    }
+
+    /// <summary>Clicks a widget as the host does.</summary>
+    public static void Click(Component button)
+    {
+        button.gameObject.SendMessage("OnClick");
+    }
+
     /// <summary>How many requests the server has received so far (take it before the action that sends).</summary>
     public int Mark()
     {

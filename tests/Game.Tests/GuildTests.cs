@@ -24,16 +24,6 @@ public class GuildTests
         get { return GameApp.GameWorld.PlayerTown; }
     }
 
-    static void Frame()
-    {
-        GameRun.RunUntil(() => true, 1);
-    }
-
-    static void Click(Component button)
-    {
-        button.gameObject.SendMessage("OnClick");
-    }
-
     /// <summary>The guild the player would have after the server's GuildView: the player is its King.</summary>
     static Guild MyGuild()
     {
@@ -53,7 +43,7 @@ public class GuildTests
     static GuildController OpenGuild()
     {
         GameApp.GameGui.OpenUI(EUiPanel.Guild);
-        Frame();
+        GameRun.Frame();
         return (GuildController)GameApp.GameGui.GetUI(EUiPanel.Guild);
     }
 
@@ -83,7 +73,7 @@ public class GuildTests
             guild.GuildSettingInfo.LabelDescription.value = "we test";
             int crystal = PlayerTown.CrystalNumber;
             int m = mRun.Mark();
-            Click(guild.GuildSettingInfo.ButtonCreate);
+            GameRun.Click(guild.GuildSettingInfo.ButtonCreate);
             GuildCreate.request req = mRun.WaitForRequest<GuildCreate.request>(500, m);
             Assert.Equal("Testers", req.name);
             Assert.Equal("we test", req.desc);
@@ -113,7 +103,7 @@ public class GuildTests
             Assert.Equal("old words", guild.GuildSettingInfo.LabelDescription.value);
             guild.GuildSettingInfo.LabelDescription.value = "new words";
             int m = mRun.Mark();
-            Click(guild.GuildSettingInfo.ButtonOK);
+            GameRun.Click(guild.GuildSettingInfo.ButtonOK);
             GuildModify.request req = mRun.WaitForRequest<GuildModify.request>(501, m);
             Assert.Equal((1 << 1) | (1 << 8), req.flag);
             Assert.Equal("new words", req.desc);
@@ -156,10 +146,10 @@ public class GuildTests
             GameApp.GuildSystem.MyGuild = mine;
             int kicked = 0;
             guild.GuildFunction.InitInfo(Vector3.zero, mine.Members[OtherPlayer], mine, () => kicked++);
-            Frame();
+            GameRun.Frame();
             Assert.True(guild.GuildFunction.ButtonFire.gameObject.activeSelf);
             int m = mRun.Mark();
-            Click(guild.GuildFunction.ButtonFire);
+            GameRun.Click(guild.GuildFunction.ButtonFire);
             GuildKick.request req = mRun.WaitForRequest<GuildKick.request>(504, m);
             Assert.Equal(OtherPlayer, req.kick_uid);
             Assert.Equal("GuildKick_2", WaitForTip());
@@ -261,7 +251,7 @@ public class GuildTests
     {
         GameApp.GameGui.OpenUI(EUiPanel.Chat);
         ChatController chat = (ChatController)GameApp.GameGui.GetUI(EUiPanel.Chat);
-        Frame();
+        GameRun.Frame();
         XTable cost = (XTable)GameApp.InvokeFunction(EClientConfig_FuncName.GetTableFriendshipWar.ToString());
         ECurrencyType type = cost.Enum<ECurrencyType>("CostType");
         PlayerTown.AddResources(type, cost.Int("CostNumber"), false);
@@ -270,7 +260,7 @@ public class GuildTests
         {
             int before = PlayerTown.GetResourcesNumber(type);
             int m = mRun.Mark();
-            Click(chat.internalChallengeButton);
+            GameRun.Click(chat.internalChallengeButton);
             mRun.WaitForRequest<Sproto.SprotoTypeBase>(540, m);
             Assert.Equal(before - cost.Int("CostNumber"), PlayerTown.GetResourcesNumber(type));
             Assert.False(chat.internalChallengeButton.gameObject.activeSelf);

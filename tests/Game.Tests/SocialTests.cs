@@ -20,16 +20,6 @@ public class SocialTests
         get { return GameApp.GameWorld.PlayerTown; }
     }
 
-    static void Frame()
-    {
-        GameRun.RunUntil(() => true, 1);
-    }
-
-    static void Click(Component button)
-    {
-        button.gameObject.SendMessage("OnClick");
-    }
-
     [Fact]
     public void RenameSendsSetTownNameAndTheReplySetsTheNickName()
     {
@@ -53,12 +43,12 @@ public class SocialTests
         GameApp.GameGui.OpenUI(EUiPanel.Chat);
         try
         {
-            Frame();
+            GameRun.Frame();
             chat.ToggleWorld.value = false;
             chat.ToggleLangue.value = true;
             chat.LalbelContent.text = "hello language channel";
             int m = mRun.Mark();
-            Click(chat.ButtonSend);
+            GameRun.Click(chat.ButtonSend);
             Speak.request req = mRun.WaitForRequest<Speak.request>(530, m);
             Assert.Equal((long)EMessageType.Language, req.type);
             Assert.Equal("hello language channel", req.msg);
@@ -96,10 +86,10 @@ public class SocialTests
             // A system-mail row of the screen (src has no code that lists the rows: it stands for the prefab's).
             MailSystemInfo info = GameApp.GameGui.GetUI(EUiPanel.Mail).transform.Find("SystemMailInfo").GetComponent<MailSystemInfo>();
             info.InitInfo(mail);
-            Frame();
+            GameRun.Frame();
             int crystal = PlayerTown.CrystalNumber;
             int m = mRun.Mark();
-            Click(info.ButtonGet);
+            GameRun.Click(info.ButtonGet);
             ClaimMail.request req = mRun.WaitForRequest<ClaimMail.request>(351, m);
             Assert.Equal(new List<long> { 7001 }, req.mail_ids);
             Assert.Equal(crystal + 25, PlayerTown.CrystalNumber);
@@ -201,7 +191,7 @@ public class SocialTests
         try
         {
             SettingController setting = (SettingController)GameApp.GameGui.GetUI(EUiPanel.Setting);
-            Frame();
+            GameRun.Frame();
             setting.MusicSlider.value = 0.3f;
             setting.SoundSlider.value = 0.75f;
         }
@@ -223,18 +213,18 @@ public class SocialTests
         try
         {
             SettingController setting = (SettingController)GameApp.GameGui.GetUI(EUiPanel.Setting);
-            Frame();
+            GameRun.Frame();
             int m = mRun.Mark();
             bool wasOn = setting.ToggleNotifications.value;
             setting.ToggleNotifications.value = true;
             if (!wasOn) mRun.WaitForRequest<PushBind.request>(10, m);
             m = mRun.Mark();
-            Click(setting.ToggleNotifications);
+            GameRun.Click(setting.ToggleNotifications);
             PushBind.request off = mRun.WaitForRequest<PushBind.request>(10, m);
             Assert.Equal("", off.device_addr);
             Assert.Equal(1, LocalSaved.Instance.IsOpenPush);
             m = mRun.Mark();
-            Click(setting.ToggleNotifications);
+            GameRun.Click(setting.ToggleNotifications);
             PushBind.request on = mRun.WaitForRequest<PushBind.request>(10, m);
             Assert.Equal("device-token-1", on.device_addr);
             Assert.Equal(0, LocalSaved.Instance.IsOpenPush);
