@@ -109,7 +109,11 @@ namespace GameHost
                     // The GameApp object is built inactive and then switched on, as a scene wakes: every component is
                     // there when GameApp.Awake takes them, and GameApp.Awake runs first, because it sets msLanguage
                     // (LoadLanguage) and ResLoader.Awake then registers the localization file of that language.
+                    // Units are made under it (Monster.Create) and strike a building only when their height under it
+                    // stands a unit above the floor (MovableAttackerAI.TargetAttackable), while they walk half a unit
+                    // above it (MovementAgent): the object sits a unit below the town.
                     GameObject app = new GameObject("GameApp");
+                    app.transform.position = new Vector3(0, -1, 0);
                     app.SetActive(false);
                     new GameObject("Sound").transform.parent = app.transform;
                     app.AddComponent<GameApp>();
@@ -127,9 +131,17 @@ namespace GameHost
         }
 
         /// <summary>Gives a blank prefab what it holds that the code finds by walking its children: a mine's or a
-        /// storage's model holds "Stock" with one child per fill level, "0" to "4" (Mine/Storage.UpdateLevel).</summary>
+        /// storage's model holds "Stock" with one child per fill level, "0" to "4" (Mine/Storage.UpdateLevel); a unit's
+        /// model holds its "HeadPoint" and its "StandPoint" (MonsterFree).</summary>
         public static void BuildPrefab(string path, GameObject prefab)
         {
+            foreach (MonsterTemplate m in MonsterTemplate.msTemplates.Values)
+            {
+                if (m.Model != path) continue;
+                prefab.transform.Find("HeadPoint");
+                prefab.transform.Find("StandPoint");
+                return;
+            }
             foreach (FacilityTemplate t in FacilityTemplate.msTemplates.Values)
             {
                 if (t.Model != path) continue;

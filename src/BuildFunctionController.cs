@@ -794,9 +794,9 @@ public class BuildFunctionController : GuiController {
     }
 
     public void OnclickUpgradeCancel() {
-        // Cancel only opens the speed-up window when BuidingCase is 1, and does nothing for other
+        // Cancel only opens the speed-up window for a building, and does nothing for other
         // cases.
-        if (this.facility.FacilityTemplate.BuidingCase == 1) {
+        if (this.facility.FacilityTemplate.FacilityCase == EFacilityCase.Building) {
             GameApp.GameGui.OpenUI(EUiPanel.BuildSpeedy);
         }
     }

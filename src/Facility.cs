@@ -152,8 +152,8 @@ public class Facility
 
     public void InitGameObject()
     {
-        // BuidingCase 1 uses the new model path, which skips layer, node and name setup here.
-        if (FacilityTemplate.BuidingCase == 1)
+        // A building uses the new model path, which skips layer, node and name setup here.
+        if (FacilityTemplate.FacilityCase == EFacilityCase.Building)
         {
             Building building = (Building)this;
             building.CreateGameobjctWithNewModel(true);

@@ -472,8 +472,9 @@ namespace UnityEngine
             return g.tr;
         }
 
-        /// <summary>Fills each null public or [SerializeField] field of an engine or widget type with a blank child named after it (a string with "").</summary>
-        internal static void FillFields(Component c)
+        /// <summary>Fills each null public or [SerializeField] field of an engine or widget type with a blank child named after it (a string with "");
+        /// a field of a type from the component's own assembly only when own (the blank made the component itself).</summary>
+        internal static void FillFields(Component c, bool own)
         {
             Type type = c.GetType();
             if (filling.Contains(type) || filling.Count > 6) return;
@@ -485,7 +486,7 @@ namespace UnityEngine
                     Type ft = f.FieldType;
                     if (f.GetValue(c) != null) continue;
                     if (ft == typeof(string)) f.SetValue(c, "");   // the engine gives a serialized string ""
-                    else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !filling.Contains(ft)))
+                    else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !filling.Contains(ft) && (own || ft.Assembly != c.GetType().Assembly || ft.Assembly == typeof(Object).Assembly)))
                     {
                         // A wired component sits in a blank holder of its own, as in a prefab it sits in the part of
                         // the screen it belongs to (so that what it does to its parent stays there).

@@ -150,6 +150,9 @@ namespace UnityEngine
         internal bool blank;      // a stand-in for a prefab or scene object that is not in the repository
         internal bool inWorld;    // false for assets (prefabs loaded from Resources), which get no lifecycle
         internal bool keepOnLoad;
+        // the assemblies (besides the engine's) whose components the code added to this blank object itself: it builds
+        // them in code, so a lookup of another of their kinds finds none rather than making a blank one
+        internal HashSet<System.Reflection.Assembly> built;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true, false) { }
@@ -190,21 +193,26 @@ namespace UnityEngine
 
         // ---- components ----
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-        public Component AddComponent(Type type)
+        public Component AddComponent(Type type) => AddComponent(type, false);
+        /// <summary>made: the blank object makes the component itself (a lookup, a loaded asset), as a prefab would
+        /// hold it wired; on an explicit add the game's own component fields stay null, as the code wires them.</summary>
+        internal Component AddComponent(Type type, bool made)
         {
             if (type == typeof(Transform)) return tr;
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && GetComponentNoBlank(req) == null && CanCreate(req)) AddComponent(req);
+                    if (req != null && GetComponentNoBlank(req) == null && CanCreate(req)) AddComponent(req, made);
             Component c = (Component)Activator.CreateInstance(type, true);
+            if (blank && !made && type.Assembly != typeof(Object).Assembly) (built ??= new HashSet<System.Reflection.Assembly>()).Add(type.Assembly);
             c.go = this;
             comps.Add(c);
-            if (blank) Placeholders.FillFields(c);
+            if (blank) Placeholders.FillFields(c, made);
             if (c is MonoBehaviour mb) EngineLoop.Register(mb);
             if (live) EngineLoop.Awaken(c);
             return c;
         }
 
+        bool Makes(Type t) => blank && CanCreate(t) && (built == null || !built.Contains(t.Assembly));
         internal static bool CanCreate(Type t) =>
             t != null && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && !t.ContainsGenericParameters;
 
@@ -217,7 +225,7 @@ namespace UnityEngine
         internal Component GetOrBlank(Type type)
         {
             Component c = GetComponentNoBlank(type);
-            if (c == null && blank && CanCreate(type)) c = AddComponent(type);
+            if (c == null && Makes(type)) c = AddComponent(type, true);
             return c;
         }
         public T GetComponent<T>() => (T)(object)GetOrBlank(typeof(T));
@@ -235,7 +243,7 @@ namespace UnityEngine
         {
             Component[] all = GetComponentsInChildren(type, includeInactive);
             if (all.Length > 0) return all[0];
-            return blank && CanCreate(type) ? AddComponent(type) : null;
+            return Makes(type) ? AddComponent(type, true) : null;
         }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) =>
@@ -261,7 +269,7 @@ namespace UnityEngine
                 Component c = t.go.GetComponentNoBlank(type);
                 if (c != null) return c;
             }
-            return blank && CanCreate(type) ? AddComponent(type) : null;
+            return Makes(type) ? AddComponent(type, true) : null;
         }
 
         // ---- messages ----

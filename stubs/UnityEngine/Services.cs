@@ -134,7 +134,7 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(type))
             {
                 GameObject g = new GameObject(name, false, true);
-                return GameObject.CanCreate(type) ? g.AddComponent(type) : null;
+                return GameObject.CanCreate(type) ? g.AddComponent(type, true) : null;
             }
             if (type.IsAbstract || type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
                 | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Sproto;
 using SprotoType;
 using Xunit;
@@ -87,6 +88,39 @@ public class BattleTests
         }
         finally
         {
+            GoHome();
+        }
+    }
+
+    [Fact]
+    public void AUnitSentFromTheCombatScreenFightsThroughTheStagesAndTheResultCountsIt()
+    {
+        BattleSystem battle = GameApp.BattleSystem;
+        Town home = GameApp.GameWorld.PlayerTown;
+        home.Monsters[EMonsterType.Orc] = 1;
+        try
+        {
+            int mark;
+            Search(out mark);
+            BattleSettlement settlement = battle.Context.Settlement;
+            MonsterTemplate orc = GameWorld.GetMonsterTemplateByType(EMonsterType.Orc, home);
+            Assert.True(settlement.SendAUnit(ECombatUnitType.Monster, orc, 1));
+            Assert.Equal(BattleStageNames.Fight, battle.CurrentStage.Name);
+            Assert.Equal(0, settlement.ExpeditionsArmy[ECombatUnitType.Monster][orc.TemplateID].Count);
+
+            // The fight runs over frames until its time is up; then the end screen counts the result and sends it.
+            mark = mRun.Mark();
+            Assert.True(GameRun.RunUntil(() => battle.CurrentStage.Name == BattleStageNames.Finish, 120));
+            mRun.WaitForRequest<EndWar.request>(Protocol.EndWar.Tag, mark);
+            Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.CombatEnd));
+            Replay replay = GameApp.ReplaySystem.mCurrentReplay;
+            Assert.Contains(orc.TemplateID + "", replay.AttackUnits);
+            Assert.Equal((int)(battle.DestoryPercent * 100), replay.DestroyPercent);
+            Assert.Equal(settlement.StarGrade, replay.Star);
+        }
+        finally
+        {
+            home.Monsters.Remove(EMonsterType.Orc);
             GoHome();
         }
     }
