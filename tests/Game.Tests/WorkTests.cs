@@ -1,0 +1,220 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// J17, J19, J20: buying an extra worker slot, the palace level-up and collecting a mine, as the screens drive them.
+// Each test puts the town back as it found it (the bought hut is taken out, the palace level is put back).
+[Collection("game")]
+public class WorkTests : IDisposable
+{
+    readonly GameRun mRun;
+    Building mAdded;    // a building the test put into the town, taken out again at its end
+
+    public WorkTests(GameRun run)
+    {
+        mRun = run;
+    }
+
+    public void Dispose()
+    {
+        if (mAdded != null)
+            TakeOut(mAdded);
+    }
+
+    static Town Town
+    {
+        get { return GameApp.GameWorld.PlayerTown; }
+    }
+
+    // J17: an empty card of the builder screen is bought after the confirmation: the crystals are paid, a worker hut
+    // stands in the town and the server gets Build 110 for it with worker 0.
+    [Fact]
+    public void BoughtWorkerSlotIsPaidAddsAHutAndIsSent()
+    {
+        BuildTemplate worker = BuildTemplate.BuildDic[EBuildingType.Worker];
+        int palaceLevel = Town.PalaceLevel;
+        int huts = Town.WorkerMaxNumber;
+        // The screen offers as many empty cards as the palace level allows more huts.
+        while (worker.GetMaxNumber(Town.PalaceLevel) <= huts && Town.PalaceLevel < worker.NumberMaxs.Count)
+            Town.PalaceLevel++;
+        int price = (int)(double)GameApp.InvokeFunction(EClientConfig_FuncName.WorkerHurtCrystal.ToString(), huts, worker.Price);
+        if (Town.CrystalNumber < price)
+            Town.AddResources(ECurrencyType.Crystal, price - Town.CrystalNumber, false);
+        int crystals = Town.CrystalNumber;
+        GameApp.GameGui.OpenUI(EUiPanel.Builder);
+        try
+        {
+            GameRun.Frame();
+            BuilderController screen = (BuilderController)GameApp.GameGui.GetUI(EUiPanel.Builder);
+            Builder empty = screen.GetComponentsInChildren<Builder>().First(b => b != screen.BuilderModel && b.ObjHasNot.activeSelf);
+            GameRun.Click(empty.ButtonBuy);
+            GameRun.Frame();
+            WindowTwoButtonController confirm = (WindowTwoButtonController)GameApp.GameGui.GetUI(EUiPanel.WindowTwoButton);
+            int m = mRun.Mark();
+            GameRun.Click(confirm.ButtonYes);
+
+            var req = mRun.WaitForRequest<SprotoType.Build.request>(110, m);
+            WorkerHut hut = Town.GetFacilityByID((int)req.bid) as WorkerHut;
+            Assert.NotNull(hut);
+            mAdded = hut;
+            Assert.Equal(0, req.worker_id);
+            Assert.Equal(hut.LocationRows, req.x);
+            Assert.Equal(hut.LocationColumns, req.y);
+            Assert.Equal(crystals - price, Town.CrystalNumber);
+            Assert.Equal(huts + 1, Town.WorkerMaxNumber);
+            Assert.Equal(hut.FacilityId, Town.GetRoomByLocation(hut.LocationRows, hut.LocationColumns).Floor);
+        }
+        finally
+        {
+            GameApp.GameGui.CloseUI(EUiPanel.WindowTwoButton);
+            GameApp.GameGui.CloseUI(EUiPanel.Builder);
+            Town.PalaceLevel = palaceLevel;
+        }
+    }
+
+    // J19: the palace's finished upgrade raises the town to the next palace level: the castle gets the floors of
+    // that level, the level is saved, the server gets FinishUpgrade 113 and the LevelUP screen shows the new level.
+    // Afterwards the palace, the level, the VIP start it gave, the camera and the screens are put back; the castle
+    // keeps its new floors (rooms are only ever added).
+    [Fact]
+    public void FinishedPalaceUpgradeRaisesThePalaceLevelAndShowsIt()
+    {
+        Palace palace = Town.Palace;
+        FacilityTemplate before = palace.FacilityTemplate;
+        Assert.True(before.UpdateTo > 0);
+        FacilityTemplate next = FacilityTemplate.GetTemplate(before.UpdateTo);
+        int saved = LocalSaved.Instance.PalaceLevel;
+        int vipLevel = Town.VIPLevel, vipPoint = Town.VipPoint, loginPoint = Town.CurrentLoginPoint;
+        GameObject vip = Town.mVIPGameObject;
+        Vector3 camera = Camera.main.transform.position;
+        float size = Camera.main.orthographicSize;
+        EUiPanel[] open = Enum.GetValues(typeof(EUiPanel)).Cast<EUiPanel>().Where(GameApp.GameGui.IsOpenUi).ToArray();
+        int m = mRun.Mark();
+        try
+        {
+            palace.FinishUpGrade(true);
+
+            mRun.WaitForRequest<SprotoType.FinishUpgrade.request>(113, m);
+            Assert.Same(next, palace.FacilityTemplate);
+            Assert.Equal(next.Level, Town.PalaceLevel);
+            Assert.Equal(next.Level, LocalSaved.Instance.PalaceLevel);
+            Assert.Equal(CastleTemplate.GetTemplateByLevel(next.Level).FloorsQuantity, Town.RowsNumber);
+            Assert.True(GameRun.RunUntil(() => GameApp.GameGui.IsOpenUi(EUiPanel.LevelUP), 5));
+            Assert.Equal(next.Level, GameApp.GameGui.GetUI(EUiPanel.LevelUP).Attribute.Int("level"));
+        }
+        finally
+        {
+            GameApp.GameGui.CloseUI(EUiPanel.LevelUP);
+            foreach (EUiPanel panel in Enum.GetValues(typeof(EUiPanel)))
+                if (GameApp.GameGui.IsOpenUi(panel) && !open.Contains(panel))
+                    GameApp.GameGui.CloseUI(panel);
+            palace.FacilityTemplate = before;
+            Town.PalaceLevel = before.Level;
+            Town.CountGoldAndMeatMax();
+            LocalSaved.Instance.PalaceLevel = saved;
+            LocalSaved.Instance.SavedFile();
+            GameApp.msInstance.GetNGController().UpdatePalaceRule(before.Level);
+            Town.VIPLevel = vipLevel;
+            Town.VipPoint = vipPoint;
+            Town.CurrentLoginPoint = loginPoint;
+            if (Town.mVIPGameObject != vip)
+            {
+                UnityEngine.Object.Destroy(Town.mVIPGameObject);
+                Town.mVIPGameObject = vip;
+            }
+            // The screen moved the camera to its own scene; its closing animation would have put it back.
+            Camera.main.transform.position = camera;
+            Camera.main.orthographicSize = size;
+        }
+    }
+
+    // J20: the Collect button of a chosen gold mine moves its stock into the storages and the server gets Collect 130.
+    [Fact]
+    public void CollectedGoldMovesIntoStorageAndIsSent()
+    {
+        Mine mine = GoldMine();
+        int gold = Town.GoldStockTotal;
+        if (Town.GoldMax - gold < 500)
+            Town.ReductResources(ECurrencyType.Gold, 500 - (Town.GoldMax - gold));
+        gold = Town.GoldStockTotal;
+
+        var req = Collect(mine, 500, out _);
+        Assert.Equal(mine.FacilityId, req.ubid);
+        Assert.Equal(500, req.count);
+        Assert.Equal(0, req.amount);
+        Assert.Equal(gold + 500, Town.GoldStockTotal);
+        Assert.Equal(0f, (float)mine.GoldStock);
+    }
+
+    // J20, storage full: only what fits is collected, the rest stays in the mine and the StorageFull tip shows.
+    [Fact]
+    public void GoldThatDoesNotFitStaysInTheMineWithATip()
+    {
+        Mine mine = GoldMine();
+        if (Town.GoldStockTotal < Town.GoldMax - 200)
+            Town.AddResources(ECurrencyType.Gold, Town.GoldMax - 200 - Town.GoldStockTotal, false);
+        else
+            Town.ReductResources(ECurrencyType.Gold, Town.GoldStockTotal - (Town.GoldMax - 200));
+        string tip;
+        var req = Collect(mine, 500, out tip);
+        Assert.Equal(200, req.count);
+        Assert.Equal(300, req.amount);
+        Assert.Equal(300f, (float)mine.GoldStock);
+        Assert.Equal(Town.GoldMax, Town.GoldStockTotal);
+        Assert.Equal("Alert" + (int)ETipsType.StorageFull, tip);
+    }
+
+    /// <summary>The town's gold mine; a town without one is given one for the test.</summary>
+    Mine GoldMine()
+    {
+        Facility mine = Town.Facilities.Values.FirstOrDefault(f => f.FacilityTemplate.FacilityCase == EFacilityCase.Building
+            && f.FacilityTemplate.BuildType == EBuildingType.GoldMine);
+        if (mine == null)
+            mine = mAdded = Town.AddBuilding(FacilityTemplate.BuildingDic[EBuildingType.GoldMine][1]);
+        Assert.NotNull(mine);
+        return (Mine)mine;
+    }
+
+    /// <summary>The mine is chosen in the town, holds this much gold, and its Collect button is tapped; the request
+    /// sent and the tip shown at the tap (a tip goes at the next frame, once its animation has played).</summary>
+    SprotoType.Collect.request Collect(Mine mine, int stock, out string tip)
+    {
+        GameApp.GameGui.SetCholiseFacilityActive(mine);
+        try
+        {
+            GameRun.Frame();
+            BuildFunctionController panel = (BuildFunctionController)GameApp.GameGui.GetUI(EUiPanel.BuildFunction);
+            mine.GoldStock = stock;
+            int m = mRun.Mark();
+            GameRun.Click(panel.Collect);
+            AlertController alert = (AlertController)GameApp.GameGui.GetUI(EUiPanel.Alert);
+            TipsInfo shown = alert.GetComponentsInChildren<TipsInfo>().LastOrDefault(t => t != alert.ModelTipsInfo);
+            tip = shown != null ? shown.LocalizeRed.key : null;
+            return mRun.WaitForRequest<SprotoType.Collect.request>(130, m);
+        }
+        finally
+        {
+            GameApp.GameGui.OnSaveFacilityNewLocation();
+            GameApp.GameGui.CloseUI(EUiPanel.Alert);
+            GameApp.GameGui.CloseUI(EUiPanel.BuildFunction);
+            GameApp.GameGui.CloseUI(EUiPanel.Arrows);
+        }
+    }
+
+    /// <summary>Takes a building out of the town again: its rooms, its objects, its id and the counts.</summary>
+    static void TakeOut(Building building)
+    {
+        if (building is WorkerHut)
+            ((WorkerHut)building).CloseWorker();
+        building.ClearRoomId();
+        Town.Facilities.Remove(building.FacilityId);
+        if (building.GameObject != null)
+        {
+            Town.RemoveFacilityGameObjects(building);
+            UnityEngine.Object.Destroy(building.GameObject);
+        }
+        Town.ResetFacilityId(building.FacilityId);
+        Town.CheckChangeBuilding(building);
+    }
+}
