@@ -130,6 +130,25 @@ namespace GameHost
         /// storage's model holds "Stock" with one child per fill level, "0" to "4" (Mine/Storage.UpdateLevel).</summary>
         public static void BuildPrefab(string path, GameObject prefab)
         {
+            // The alchemy screen holds its controller with, per page, the list item it copies (under the page's grid)
+            // and the page's toggle (AlchemyController.Awake).
+            if (path == "Gui/Prefabs/AlchemyRoom")
+            {
+                AlchemyController screen = prefab.AddComponent<AlchemyController>();
+                for (int i = 0; i < screen.template.Length; i++)
+                {
+                    screen.template[i] = prefab.transform.Find("Page" + i + "/Grid/Item").GetComponent<AlchemyItem>();
+                    screen.toggles[i] = prefab.transform.Find("Toggle" + i).GetComponent<UIToggleEvent>();
+                }
+                return;
+            }
+            // The magic bean's model holds the road its hunter walks up the tree, "Road0" on (Worker.GetTreePath).
+            foreach (ExtendFacilityTemplate t in ExtendFacilityTemplate.msTemplates.Values)
+            {
+                if (t.Model != path || t.BuildingType != (int)EBuildingType.MagicBean) continue;
+                for (int i = 0; i < 3; i++) prefab.transform.Find("Road" + i);
+                return;
+            }
             foreach (FacilityTemplate t in FacilityTemplate.msTemplates.Values)
             {
                 if (t.Model != path) continue;

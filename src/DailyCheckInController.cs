@@ -230,13 +230,16 @@ public class DailyCheckInController : GuiController
                         GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % 30 + 1].State = IconState.GetAble;
                     }
                 }
-                // On a remainder-0 day the calendar is rebuilt before ProcessID is incremented, so
-                // it is seeded with the day just claimed.
+                // On a remainder-0 day the calendar is rebuilt, seeded with the day just claimed, which
+                // already moves ProcessID on to the next cycle's day 1.
                 if (GameApp.SignSystem.ProcessID % 30 == 0)
                 {
                     GameApp.SignSystem.InitSignInfo(GameApp.SignSystem.ProcessID, GameApp.GameSystemTime, GameApp.GameWorld.PlayerTown.PalaceLevel);
                 }
-                GameApp.SignSystem.ProcessID++;
+                else
+                {
+                    GameApp.SignSystem.ProcessID++;
+                }
                
                 UpdateAllShowInfo();
             }
