@@ -132,6 +132,7 @@ public class FriendSystem : KernelSystem
                 Friend friend = new Friend();
                 friend.mFBid = FBId;
                 friend.mPlayerId = playerId;
+                FBController.mFriends.TryGetValue(FBId, out friend.mPlayer);
                 friend.mPlayerName = name;
                 friend.mLevel = level;
                 friend.mMedal = medal;
