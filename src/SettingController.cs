@@ -481,6 +481,7 @@ public class SettingController : GuiController
         LocalSaved.Instance.Clear();
         LocalSaved.Instance.IP = Info.text;
         LocalSaved.Instance.SavedFile();
+        GameApp.IP = string.Empty; // the start reads the address anew, from LocalSaved.IP
         GameApp.ReloadLevel();
     }
 

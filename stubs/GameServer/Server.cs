@@ -146,6 +146,10 @@ namespace GameServer
                     long uid = request != null && ((LoadTown.request)request).uid != 0 ? ((LoadTown.request)request).uid : connection.Uid;
                     player = mPlayers.Get(uid);
                     return new LoadTown.response { town = player.Town, timestamp = Now };
+                case Protocol.VisitRawTown.Tag:
+                    // The stored record of the town asked for (a GM dump): the town's fields that a record has.
+                    player = mPlayers.Get(request != null ? ((VisitRawTown.request)request).uid : connection.Uid);
+                    return new VisitRawTown.response { town = (town.SvrTown)Copy(player.Town, typeof(town.SvrTown)) };
                 case Protocol.Match.Tag:
                     // No other player to match with here: the opponent is the player's own town.
                     return new Match.response { ok = 0, town = mPlayers.Get(connection.Uid).Town };

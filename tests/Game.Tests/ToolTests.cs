@@ -1,0 +1,273 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using SprotoType;
+using UnityEngine;
+using Xunit;
+
+// J75 activity notices and the events panel, J81 the hidden developer options (server address, replay by id), J84 the
+// GM console and switches, J85 the GM dump of raw towns, J58 the feedback form (its send is unjoined: only the check
+// and the cooldown are there).
+[Collection("game")]
+public class ToolTests
+{
+    readonly GameRun mRun;
+
+    public ToolTests(GameRun run)
+    {
+        mRun = run;
+    }
+
+    /// <summary>The GM panel as the server's GmNotify (1022) opens it (gm_panel 1).</summary>
+    static GMController OpenGmPanel(GmNotify.request notify)
+    {
+        notify.gm_panel = 1;
+        GameApp.GameGui.OnSC_GMNotify(notify);
+        GMController gm = UnityEngine.Object.FindObjectOfType<GMController>();
+        Assert.True(gm != null && gm.IsOpen);
+        GameRun.Frame();
+        return gm;
+    }
+
+    static void CloseGmPanel()
+    {
+        GameApp.GameGui.OnSC_GMNotify(new GmNotify.request { gm_panel = 0 });
+    }
+
+    // J84: the main menu's GM command goes out as GmDebug 1020 with the typed text; the server's GmNotify sets the
+    // panel's switches, a switch tapped sends its toggled state ("switch_sam 0"), the server's LuaOut line (1021)
+    // shows in the panel's list, and GmNotify gm_panel 0 closes the panel.
+    [Fact]
+    public void GmCommandAndSwitchesGoToTheServerAndItsOutputShows()
+    {
+        MainMenuController menu = (MainMenuController)GameApp.GameGui.GetUI(EUiPanel.MainMenu);
+        GameRun.Frame(); // the menu's Start has wired its buttons
+        menu.InputGMCommand.value = "add_gold 100";
+        int m = mRun.Mark();
+        GameRun.Click(menu.ButtonGMCommand);
+        Assert.Equal("add_gold 100", mRun.WaitForRequest<GmDebug.request>(Protocol.GmDebug.Tag, m).args);
+
+        int lines = GameApp.GMSystem.ListStr.Count;
+        try
+        {
+            GMController gm = OpenGmPanel(new GmNotify.request { sam = 1, jim = 0 });
+            Assert.True(gm.SamChallengeEnable);
+            Assert.False(gm.JimChallengeEnable);
+            m = mRun.Mark();
+            GameRun.Click(gm.samChallengeButton);
+            Assert.Equal("switch_sam 0", mRun.WaitForRequest<GmDebug.request>(Protocol.GmDebug.Tag, m).args);
+            Assert.False(gm.SamChallengeEnable);
+
+            GameApp.GMSystem.OnSC_LuaOut(new LuaOut.request { otype = 1, out_str = "done" });
+            Assert.EndsWith("Type:1 str:done", gm.TextList.textLabel.text);
+
+            CloseGmPanel();
+            Assert.False(gm.IsOpen);
+        }
+        finally
+        {
+            CloseGmPanel();
+            GameApp.GMSystem.ListStr.RemoveRange(lines, GameApp.GMSystem.ListStr.Count - lines);
+        }
+    }
+
+    // J85: the GM panel's load-town button asks VisitRawTown 1013 for each id of the list in turn (the next when the
+    // answer came) and writes each town as JSON {uid, data: Base64 of the town's bytes} to a file named by the uid.
+    [Fact]
+    public void GmDumpAsksEachTownInTurnAndWritesItsBytes()
+    {
+        Town home = GameApp.GameWorld.PlayerTown;
+        string file = Path.Combine(Application.persistentDataPath, "town", home.PlayerId.ToString());
+        if (File.Exists(file)) File.Delete(file);
+        int asked = 0;
+        Action<int, Sproto.SprotoTypeBase> count = (id, body) =>
+        {
+            if (id == Protocol.VisitRawTown.Tag && ((VisitRawTown.request)body).uid == home.PlayerId) Interlocked.Increment(ref asked);
+        };
+        mRun.Server.Received += count;
+        try
+        {
+            GMController gm = OpenGmPanel(new GmNotify.request());
+            gm.LoadTownID.value = home.PlayerId + "," + home.PlayerId;
+            GameRun.Click(gm.LoadTownButton);
+            Assert.True(GameRun.RunUntil(() => asked == 2 && File.Exists(file), 10));
+            GameRun.RunUntil(() => false, 0.3); // the second answer is written too
+
+            LitJson.JsonData json = LitJson.JsonMapper.ToObject(File.ReadAllText(file));
+            Assert.Equal(home.PlayerId, (int)json["uid"]);
+            town.SvrTown dumped = new town.SvrTown(Convert.FromBase64String((string)json["data"]));
+            Assert.Equal(home.PlayerId, dumped.uid);
+            Assert.Equal(home.NickName, dumped.profile.name);
+        }
+        finally
+        {
+            mRun.Server.Received -= count;
+            CloseGmPanel();
+            if (File.Exists(file)) File.Delete(file);
+        }
+    }
+
+    // J58: the feedback form refuses an empty text (its tip shows); a text is taken (the input is cleared) and starts
+    // the 10 s cooldown, during which the send button takes nothing.
+    [Fact]
+    public void FeedbackRefusesEmptyTextAndCoolsDownAfterASend()
+    {
+        GameGui gui = GameApp.GameGui;
+        gui.OpenUI(EUiPanel.Feedback);
+        try
+        {
+            FeedbackController screen = (FeedbackController)gui.GetUI(EUiPanel.Feedback);
+            GameRun.Frame();
+            Assert.True(screen.TextSend.activeSelf);
+            screen.InputValue.value = "";
+            GameRun.Click(screen.ButtonSend);
+            Assert.True(screen.Tips.activeSelf);
+
+            screen.InputValue.value = "The bridge is too narrow";
+            Assert.False(screen.Tips.activeSelf); // typing hides the tip
+            GameRun.Click(screen.ButtonSend);
+            Assert.Equal("", screen.InputValue.value);
+            GameRun.Frame();
+            Assert.False(screen.TextSend.activeSelf);
+            Assert.True(screen.TextTime.transform.parent.gameObject.activeSelf);
+
+            screen.InputValue.value = "Once more";
+            GameRun.Click(screen.ButtonSend);
+            Assert.Equal("Once more", screen.InputValue.value);
+        }
+        finally
+        {
+            gui.CloseUI(EUiPanel.Alert);
+            gui.CloseUI(EUiPanel.Feedback);
+        }
+    }
+
+    // J75: the notice query (QueryBulletin 341) carries the language; its answer builds the notices, fetches their
+    // pictures from the activity image address, shows the banner (whose tap opens the events board with the notice)
+    // and the board's OK follows the notice's "mc://store/..." link to the shop. A city buff change (180) is taken
+    // and confirmed with its session (ConfirmCityFactorChange 103).
+    [Fact]
+    public void NoticesShowOnTheEventsBoardAndItsLinkOpensTheShop()
+    {
+        GameGui gui = GameApp.GameGui;
+        ActivitiesSystem activities = GameApp.ActivitiesSystem;
+        MainMenuController menu = (MainMenuController)gui.GetUI(EUiPanel.MainMenu);
+        ActivityInfo notices = activities.ActivityInfo;
+        string imageUrl = CommonSettings.ActivityImageUrl;
+        string automatic = LocalSaved.Instance.ActivityAutomaticTime;
+        bool banner = menu.TextureEvent.gameObject.activeSelf;
+        string folder = Path.Combine(Path.GetTempPath(), "notices-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        try
+        {
+            int m = mRun.Mark();
+            activities.InitNoticeRequest();
+            Assert.Equal(LocalSaved.Instance.Language, mRun.WaitForRequest<QueryBulletin.request>(Protocol.QueryBulletin.Tag, m).lang);
+            Assert.True(GameRun.RunUntil(() => activities.ActivityInfo != notices, 10)); // the server's answer: no notice
+
+            string big = "big" + Guid.NewGuid().ToString("N") + ".png", small = "small" + Guid.NewGuid().ToString("N") + ".png";
+            File.WriteAllBytes(Path.Combine(folder, big), new Texture2D(8, 4).EncodeToPNG());
+            File.WriteAllBytes(Path.Combine(folder, small), new Texture2D(2, 2).EncodeToPNG());
+            CommonSettings.ActivityImageUrl = "file://" + folder + "/";
+            int now = GameApp.GameSystemTime;
+            activities.OnSC_InitNotice(new QueryBulletin.response { bulletins = new List<stat.Bulletin> { new stat.Bulletin {
+                id = 7, title = "Harvest week", content = "Double gold", img_big = big, img_small = small, link = "mc://store/crystal",
+                countdown_visible = 1, start_time = now - 60, end_time = now + 3600, actids = new List<long> { 3 } } } });
+            ActivityNotice notice = Assert.Single(activities.ActivityInfo.Data);
+            Assert.Equal("Harvest week", notice.Title);
+            Assert.True(menu.TextureEvent.gameObject.activeSelf);
+            Assert.True(GameRun.RunUntil(() => notice.TextureBig != null && notice.TextureSmall != null, 10));
+            Assert.Equal(8, notice.TextureBig.width);
+
+            m = mRun.Mark();
+            GameRun.Click(menu.TextureEvent);
+            EventController board = (EventController)gui.GetUI(EUiPanel.Event);
+            Assert.True(board.IsOpen);
+            Assert.Equal("Harvest week", board.LabelTitle.text);
+            mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.QueryTxActivity.Tag, m);
+            GameRun.Click(board.ButtonOK);
+            Assert.True(gui.IsOpenUi(EUiPanel.Build));
+            Assert.False(board.IsOpen);
+
+            ActivityBuff buff = activities.ActivityBuff;
+            float production = buff.GetBuffValue(EPlayerBuffType.ResourceAddition);
+            m = mRun.Mark();
+            buff.OnCityFactorChangeNotify(new CityFactorChangeNotify.request { factors = new town.Factors { session = 41,
+                factor = new town.TownFactor { res_addition = 25 } } });
+            Assert.Equal(41, mRun.WaitForRequest<ConfirmCityFactorChange.request>(Protocol.ConfirmCityFactorChange.Tag, m).session);
+            Assert.Equal(production + 0.25f, buff.GetBuffValue(EPlayerBuffType.ResourceAddition), 4);
+            buff.InitBuff(new town.Factors { session = 0, factor = new town.TownFactor() });
+        }
+        finally
+        {
+            gui.CloseUI(EUiPanel.Build);
+            gui.CloseUI(EUiPanel.Event);
+            activities.ActivityInfo = notices;
+            menu.TextureEvent.gameObject.SetActive(banner);
+            CommonSettings.ActivityImageUrl = imageUrl;
+            LocalSaved.Instance.ActivityAutomaticTime = automatic;
+            Directory.Delete(folder, true);
+        }
+    }
+
+    // J81: ten taps on the settings' hidden entry show the server view; its OK drops the account and the saved
+    // settings, keeps the typed "ip*port*version" as LocalSaved.IP and starts the game again on that address (here a
+    // second server stand-in on this machine), as a new guest. The run is put back on its server and account after.
+    [Fact]
+    public void TheHiddenServerViewStartsTheGameOnTheTypedAddress()
+    {
+        string accountFile = Path.Combine(Application.persistentDataPath, "Account/AccountInfo.data");
+        string account = File.ReadAllText(accountFile);
+        FieldInfo[] fields = typeof(LocalSaved).GetFields(BindingFlags.Public | BindingFlags.Instance);
+        object[] saved = fields.Select(f => f.GetValue(LocalSaved.Instance)).ToArray();
+        string ip = GameApp.IP;
+        int port = GameApp.Port;
+        GameServer.Server other = new GameServer.Server(GameServer.Sheets.FindDataFolder());
+        other.Start(0);
+        List<int> otherIds = new List<int>();
+        other.Received += (id, body) => { lock (otherIds) otherIds.Add(id); };
+        GameWorld world = GameApp.GameWorld;
+        try
+        {
+            GameApp.GameGui.OpenUI(EUiPanel.Setting);
+            SettingController screen = (SettingController)GameApp.GameGui.GetUI(EUiPanel.Setting);
+            GameRun.Frame();
+            for (int i = 0; i < 9; i++) GameRun.Click(screen.EnterChangeView);
+            GameRun.Frame();
+            Assert.False(screen.View.activeSelf);
+            GameRun.Click(screen.EnterChangeView);
+            GameRun.Frame();
+            Assert.True(screen.View.activeSelf);
+
+            string address = "127.0.0.1*" + other.Port + "*" + CommonSettings.ClientVer;
+            screen.Info.text = address;
+            GameRun.Click(screen.ClickOK);
+            Assert.Equal(address, LocalSaved.Instance.IP);
+            Assert.True(GameRun.RunUntil(() => GameApp.GameWorld != world && GameApp.GameWorld.PlayerTown != null, 60));
+            Assert.Equal(other.Port, GameApp.Port);
+            lock (otherIds)
+            {
+                Assert.Contains(Protocol.Create.Tag, otherIds);
+                Assert.Contains(Protocol.LoadTown.Tag, otherIds);
+            }
+        }
+        finally
+        {
+            File.WriteAllText(accountFile, account);
+            for (int i = 0; i < fields.Length; i++) fields[i].SetValue(LocalSaved.Instance, saved[i]);
+            LocalSaved.Instance.SavedFile();
+            GameApp.IP = ip;
+            GameApp.Port = port;
+            world = GameApp.GameWorld;
+            int m = mRun.Mark();
+            GameApp.ReloadLevel();
+            mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.LoadTown.Tag, m, 60);
+            Assert.True(GameRun.RunUntil(() => GameApp.GameWorld != world && GameApp.GameWorld.PlayerTown != null, 60));
+            GameRun.Frame();
+            other.Stop();
+        }
+    }
+}
