@@ -270,4 +270,82 @@ public class ToolTests
             other.Stop();
         }
     }
+
+    // J81: ten taps on the settings' other hidden entry show the replay view; its play button asks the replay
+    // address for the typed id (with the record version) and plays the record it gets: the recorded town becomes
+    // the current town of a replay battle.
+    [Fact]
+    public void TheHiddenReplayViewDownloadsAndPlaysTheReplayOfTheTypedId()
+    {
+        GameGui gui = GameApp.GameGui;
+        BattleSystem battle = GameApp.BattleSystem;
+        string downloadUrl = CommonSettings.ReplayDownloadURL;
+        System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        free.Start();
+        int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        System.Net.HttpListener web = new System.Net.HttpListener();
+        web.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        web.Start();
+        try
+        {
+            // A record of a battle: the search's enemy town (the player's own, as the server stand-in matches).
+            XTable search = new XTable();
+            search["BattleType"] = 1;
+            gui.OpenUI(EUiPanel.Curtain, search);
+            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat), 10));
+            Town enemy = GameApp.GameWorld.CurrentTown;
+            battle.ExitBattle();
+            XTable replay = new XTable();
+            replay["RId"] = "r77";
+            replay["RInfo"] = battle.Recorder.Result;
+            replay["AttackName"] = "Tester";
+            GoHome();
+
+            string query = null;
+            System.Threading.Tasks.Task serve = web.GetContextAsync().ContinueWith(t =>
+            {
+                query = t.Result.Request.Url.Query;
+                byte[] body = System.Text.Encoding.UTF8.GetBytes(XDataExchange.Lua.GetString(replay));
+                t.Result.Response.OutputStream.Write(body, 0, body.Length);
+                t.Result.Response.Close();
+            });
+            CommonSettings.ReplayDownloadURL = "http://127.0.0.1:" + port + "/replay";
+            gui.OpenUI(EUiPanel.Setting);
+            SettingController screen = (SettingController)gui.GetUI(EUiPanel.Setting);
+            GameRun.Frame();
+            for (int i = 0; i < 10; i++) GameRun.Click(screen.EnterReplayView);
+            GameRun.Frame();
+            Assert.True(screen.ReplayView.activeSelf);
+            screen.ReplayId.text = "r77";
+            GameRun.Click(screen.ClickPlay);
+
+            Assert.True(GameRun.RunUntil(() => battle.Context != null && battle.Context.Settlement.BattleType == EBattleType.Replay
+                && GameApp.GameWorld.CurrentTown != GameApp.GameWorld.PlayerTown, 20));
+            Assert.Equal("?Version=" + battle.Recorder.RecordVersion + "&Id=r77", query);
+            Assert.Equal("r77", GameApp.ReplaySystem.mPlayReplay.ReplayId);
+            Assert.Equal("Tester", GameApp.ReplaySystem.mPlayReplay.AttackName);
+            Assert.Equal(enemy.PlayerId, GameApp.GameWorld.CurrentTown.PlayerId);
+        }
+        finally
+        {
+            GoHome();
+            gui.CloseUI(EUiPanel.Setting);
+            CommonSettings.ReplayDownloadURL = downloadUrl;
+            web.Close();
+        }
+    }
+
+    /// <summary>Leaves whatever battle is still on through the Curtain's way home.</summary>
+    static void GoHome()
+    {
+        GameGui gui = GameApp.GameGui;
+        if (GameApp.BattleSystem.CurrentStage == null && GameApp.GameWorld.CurrentTown == GameApp.GameWorld.PlayerTown)
+            return;
+        XTable home = new XTable();
+        home["BattleType"] = 3;
+        home["BackType"] = 1;
+        gui.OpenUI(EUiPanel.Curtain, home);
+        GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.Curtain), 10);
+    }
 }
