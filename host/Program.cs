@@ -146,7 +146,7 @@ namespace GameHost
             // and the page's toggle (AlchemyController.Awake).
             if (path == "Gui/Prefabs/AlchemyRoom")
             {
-                AlchemyController screen = prefab.AddComponent<AlchemyController>();
+                AlchemyController screen = prefab.GetComponent<AlchemyController>();
                 for (int i = 0; i < screen.template.Length; i++)
                 {
                     screen.template[i] = prefab.transform.Find("Page" + i + "/Grid/Item").GetComponent<AlchemyItem>();
