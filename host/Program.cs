@@ -132,7 +132,7 @@ namespace GameHost
 
         /// <summary>Gives a blank prefab what it holds that the code finds by walking its children: a mine's or a
         /// storage's model holds "Stock" with one child per fill level, "0" to "4" (Mine/Storage.UpdateLevel); a unit's
-        /// model holds its "HeadPoint" and its "StandPoint" (MonsterFree).</summary>
+        /// model holds its "HeadPoint" and its "StandPoint" (MonsterFree). A unit's or a defence's model strikes.</summary>
         public static void BuildPrefab(string path, GameObject prefab)
         {
             foreach (MonsterTemplate m in MonsterTemplate.msTemplates.Values)
@@ -140,6 +140,7 @@ namespace GameHost
                 if (m.Model != path) continue;
                 prefab.transform.Find("HeadPoint");
                 prefab.transform.Find("StandPoint");
+                Strikes(prefab);
                 return;
             }
             // The alchemy screen holds its controller with, per page, the list item it copies (under the page's grid)
@@ -167,7 +168,21 @@ namespace GameHost
                 EBuildingType type = t.BuildType;
                 if (type == EBuildingType.GoldMine || type == EBuildingType.MeatMine || type == EBuildingType.GoldStorage || type == EBuildingType.MeatStorage)
                     for (int i = 0; i <= 4; i++) prefab.transform.Find("Stock/" + i);
+                if (t.AI.Length > 1) Strikes(prefab);
                 return;
+            }
+        }
+
+        /// <summary>The model's attack clips (AttackObject.PlayAttackAnim and PlayAttackTechAnim) last a second and
+        /// land the blow half way: the focus event its AnimationController hands to the attack.</summary>
+        static void Strikes(GameObject prefab)
+        {
+            prefab.GetComponent<AnimationController>();
+            foreach (string name in new[] { "Attack1", "Attack2", "Attack3", "Attack4" })
+            {
+                AnimationClip clip = new AnimationClip { name = name, length = 1f };
+                clip.AddEvent(new AnimationEvent { time = 0.5f, functionName = "AnimFocus", stringParameter = name });
+                prefab.GetComponent<Animation>().AddClip(clip, name);
             }
         }
 

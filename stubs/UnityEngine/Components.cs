@@ -76,6 +76,17 @@ namespace UnityEngine
     {
         public float length;
         public WrapMode wrapMode;
+        readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
+        public AnimationEvent[] events => eventList.ToArray();
+        public void AddEvent(AnimationEvent evt) => eventList.Add(evt);
+    }
+
+    /// <summary>A call the clip makes on its object's behaviours when its time passes.</summary>
+    public sealed class AnimationEvent
+    {
+        public float time;
+        public string functionName;
+        public string stringParameter;
     }
 
     [Serializable]
@@ -126,16 +137,30 @@ namespace UnityEngine
         WrapMode ModeOf(AnimationState s) => s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode != WrapMode.Default ? wrapMode : s.clip != null ? s.clip.wrapMode : WrapMode.Default;
         bool Ends(AnimationState s) { WrapMode m = ModeOf(s); return m != WrapMode.Loop && m != WrapMode.ClampForever; }
 
-        /// <summary>Moves the playing states on to the current game time; an ended state stops and the next queued one starts.</summary>
+        /// <summary>The animations that play a clip with events, moved on every frame so that the events come.</summary>
+        static readonly List<Animation> withEvents = new List<Animation>();
+        internal static void TickAll()
+        {
+            foreach (Animation a in withEvents.ToArray())
+                if (a == null || !a.isPlaying) withEvents.Remove(a);
+        }
+
+        /// <summary>Moves the playing states on to the current game time, calling the events the time passes; an ended
+        /// state stops and the next queued one starts.</summary>
         void Tick()
         {
             float now = Time.time;
             if (lastTick == now) return;
             lastTick = now;
-            foreach (AnimationState s in states)
+            foreach (AnimationState s in states.ToArray())
                 if (s.enabled)
                 {
+                    float before = s.time;
                     s.time = (now - stateStart) * s.speed;
+                    if (s.clip != null && gameObject != null)
+                        foreach (AnimationEvent e in s.clip.events)
+                            if (e.time > before && e.time <= s.time)
+                                gameObject.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.DontRequireReceiver);
                     if (Ends(s) && Math.Abs(s.time) >= s.length)
                     {
                         s.enabled = false; s.weight = 0; s.time = 0;
@@ -157,8 +182,9 @@ namespace UnityEngine
             AnimationState s = this[name];
             foreach (AnimationState o in states) { o.enabled = false; o.weight = 0; }
             if (s == null) return;
-            s.enabled = true; s.weight = 1; s.time = 0;
+            s.enabled = true; s.weight = 1; s.time = -1e-6f;
             stateStart = at;
+            if (s.clip != null && s.clip.events.Length > 0 && !withEvents.Contains(this)) withEvents.Add(this);
         }
 
         public bool isPlaying { get { Tick(); return states.Exists(s => s.enabled); } }

@@ -66,6 +66,7 @@ namespace UnityEngine
                 }
             foreach (MonoBehaviour b in behaviours.ToArray())
                 if (Running(b)) Messages.Call(b, "Update", null, true);
+            Animation.TickAll();
             RunCoroutines(false);
             foreach (MonoBehaviour b in behaviours.ToArray())
                 if (Running(b)) Messages.Call(b, "LateUpdate", null, true);

@@ -3,8 +3,9 @@ using Sproto;
 using SprotoType;
 using Xunit;
 
-// J39 (PvP: the search pays, matches and enters the enemy town; Next leaves it for another match) and J46 (the
-// battle's record decodes back to its kind and town).
+// J39 (PvP: the search pays, matches and enters the enemy town; Next leaves it for another match), J40 (the units
+// sent fight through the stages, the settlement's result goes to the server) and J46 (the battle's record decodes
+// back to its kind and town).
 // The server stand-in answers Match with the player's own town, so the enemy town is the player's town loaded again.
 [Collection("game")]
 public class BattleTests
@@ -93,30 +94,34 @@ public class BattleTests
     }
 
     [Fact]
-    public void AUnitSentFromTheCombatScreenFightsThroughTheStagesAndTheResultCountsIt()
+    public void UnitsSentFromTheCombatScreenRazeTheTownAndTheResultCountsIt()
     {
         BattleSystem battle = GameApp.BattleSystem;
         Town home = GameApp.GameWorld.PlayerTown;
-        home.Monsters[EMonsterType.Orc] = 1;
+        home.Monsters[EMonsterType.Orc] = 4;   // the army: four orcs
         try
         {
             int mark;
             Search(out mark);
             BattleSettlement settlement = battle.Context.Settlement;
             MonsterTemplate orc = GameWorld.GetMonsterTemplateByType(EMonsterType.Orc, home);
-            Assert.True(settlement.SendAUnit(ECombatUnitType.Monster, orc, 1));
+            for (int i = 0; i < 4; i++)
+                Assert.True(settlement.SendAUnit(ECombatUnitType.Monster, orc, 1));
             Assert.Equal(BattleStageNames.Fight, battle.CurrentStage.Name);
             Assert.Equal(0, settlement.ExpeditionsArmy[ECombatUnitType.Monster][orc.TemplateID].Count);
 
-            // The fight runs over frames until its time is up; then the end screen counts the result and sends it.
+            // The orcs strike over frames until the palace falls and the town is razed; the end screen then counts
+            // the result and sends it.
             mark = mRun.Mark();
-            Assert.True(GameRun.RunUntil(() => battle.CurrentStage.Name == BattleStageNames.Finish, 120));
+            Assert.True(GameRun.RunUntil(() => battle.CurrentStage.Name == BattleStageNames.Finish, 90));
+            Assert.True(battle.IsEnemyPalaceDestroyed);
+            Assert.Equal(3, settlement.StarGrade);
             mRun.WaitForRequest<EndWar.request>(Protocol.EndWar.Tag, mark);
             Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.CombatEnd));
             Replay replay = GameApp.ReplaySystem.mCurrentReplay;
             Assert.Contains(orc.TemplateID + "", replay.AttackUnits);
-            Assert.Equal((int)(battle.DestoryPercent * 100), replay.DestroyPercent);
-            Assert.Equal(settlement.StarGrade, replay.Star);
+            Assert.Equal(100, replay.DestroyPercent);
+            Assert.Equal(3, replay.Star);
         }
         finally
         {
