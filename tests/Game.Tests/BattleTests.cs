@@ -130,6 +130,33 @@ public class BattleTests
         }
     }
 
+    /// <summary>A hero's model carries no attack class: each hero kind gets its own by name, those kept in a
+    /// namespace of their own too.</summary>
+    [Fact]
+    public void EveryHeroKindGetsItsOwnAttackClass()
+    {
+        List<Monster> made = new List<Monster>();
+        try
+        {
+            int mark;
+            Search(out mark);
+            foreach (KeyValuePair<EHeroType, Dictionary<int, MonsterTemplate>> hero in MonsterTemplate.HeroDic)
+            {
+                MonsterTemplate template = new List<MonsterTemplate>(hero.Value.Values)[0];
+                Monster monster = Monster.Create(template, BattleUnitSide.SideB, CommonSettings.MonsterPosz);
+                made.Add(monster);
+                HeroAttack attack = monster.GetComponent<HeroAttack>();
+                Assert.True(attack != null && attack.GetType() != typeof(HeroAttack), hero.Key + " has no attack class");
+            }
+        }
+        finally
+        {
+            foreach (Monster monster in made)
+                UnityEngine.Object.Destroy(monster.gameObject);
+            GoHome();
+        }
+    }
+
     /// <summary>Leaves whatever battle is still on through the Curtain's way home.</summary>
     static void GoHome()
     {
