@@ -62,7 +62,7 @@ public class BattleTests
         }
         finally
         {
-            GoHome();
+            GameRun.GoHome();
         }
     }
 
@@ -89,7 +89,7 @@ public class BattleTests
         }
         finally
         {
-            GoHome();
+            GameRun.GoHome();
         }
     }
 
@@ -126,7 +126,7 @@ public class BattleTests
         finally
         {
             home.Monsters.Remove(EMonsterType.Orc);
-            GoHome();
+            GameRun.GoHome();
         }
     }
 
@@ -153,20 +153,7 @@ public class BattleTests
         {
             foreach (Monster monster in made)
                 UnityEngine.Object.Destroy(monster.gameObject);
-            GoHome();
+            GameRun.GoHome();
         }
-    }
-
-    /// <summary>Leaves whatever battle is still on through the Curtain's way home.</summary>
-    static void GoHome()
-    {
-        GameGui gui = GameApp.GameGui;
-        if (GameApp.BattleSystem.CurrentStage == null && GameApp.GameWorld.CurrentTown == GameApp.GameWorld.PlayerTown)
-            return;
-        XTable home = new XTable();
-        home["BattleType"] = 3;
-        home["BackType"] = 1;
-        gui.OpenUI(EUiPanel.Curtain, home);
-        GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.Curtain), 10);
     }
 }

@@ -56,6 +56,19 @@ public class GameRun : IDisposable
         button.gameObject.SendMessage("OnClick");
     }
 
+    /// <summary>Leaves whatever battle is still on through the Curtain's way home.</summary>
+    public static void GoHome()
+    {
+        GameGui gui = GameApp.GameGui;
+        if (GameApp.BattleSystem.CurrentStage == null && GameApp.GameWorld.CurrentTown == GameApp.GameWorld.PlayerTown)
+            return;
+        XTable home = new XTable();
+        home["BattleType"] = 3;
+        home["BackType"] = 1;
+        gui.OpenUI(EUiPanel.Curtain, home);
+        RunUntil(() => !gui.IsOpenUi(EUiPanel.Curtain), 10);
+    }
+
     /// <summary>How many requests the server has received so far (take it before the action that sends).</summary>
     public int Mark()
     {

@@ -300,7 +300,7 @@ public class ToolTests
             replay["RId"] = "r77";
             replay["RInfo"] = battle.Recorder.Result;
             replay["AttackName"] = "Tester";
-            GoHome();
+            GameRun.GoHome();
 
             string query = null;
             System.Threading.Tasks.Task serve = web.GetContextAsync().ContinueWith(t =>
@@ -329,23 +329,10 @@ public class ToolTests
         }
         finally
         {
-            GoHome();
+            GameRun.GoHome();
             gui.CloseUI(EUiPanel.Setting);
             CommonSettings.ReplayDownloadURL = downloadUrl;
             web.Close();
         }
-    }
-
-    /// <summary>Leaves whatever battle is still on through the Curtain's way home.</summary>
-    static void GoHome()
-    {
-        GameGui gui = GameApp.GameGui;
-        if (GameApp.BattleSystem.CurrentStage == null && GameApp.GameWorld.CurrentTown == GameApp.GameWorld.PlayerTown)
-            return;
-        XTable home = new XTable();
-        home["BattleType"] = 3;
-        home["BackType"] = 1;
-        gui.OpenUI(EUiPanel.Curtain, home);
-        GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.Curtain), 10);
     }
 }
