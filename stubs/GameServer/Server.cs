@@ -1,8 +1,8 @@
 // The game server stand-in: accepts the client's connections, decodes each sproto request with the game's own
 // Protocol table, logs it and answers it. CheckVersion, Create, PlatformLogin and LoadTown get real answers, Match
-// gets the player's own town (there is no one else to match with), a chat line goes back to the players as a
-// MsgNotify push, and every other request whose id has a response type gets that response with the fields whose
-// names match the request's copied over. No game rule is rebuilt here: resources, timers and results stay the
+// gets the player's own town (there is no one else to match with), VisitTown and Revenge the town of the uid asked
+// for, a chat line goes back to the players as a MsgNotify push, and every other request whose id has a response
+// type gets that response with the fields whose names match the request's copied over. No game rule is rebuilt here: resources, timers and results stay the
 // client's business.
 using System;
 using System.Collections.Generic;
@@ -153,6 +153,14 @@ namespace GameServer
                 case Protocol.Match.Tag:
                     // No other player to match with here: the opponent is the player's own town.
                     return new Match.response { ok = 0, town = mPlayers.Get(connection.Uid).Town };
+                case Protocol.VisitTown.Tag:
+                    // The town of the player asked for, to look at.
+                    player = mPlayers.Get(request != null ? ((VisitTown.request)request).uid : connection.Uid);
+                    return new VisitTown.response { town = player.Town };
+                case Protocol.Revenge.Tag:
+                    // The town of the attacker named by the defence log, to attack back.
+                    Revenge.request revenge = (Revenge.request)request ?? new Revenge.request();
+                    return new Revenge.response { ok = 0, lid = revenge.lid, town = mPlayers.Get(revenge.uid != 0 ? revenge.uid : connection.Uid).Town };
                 case Protocol.SetTownName.Tag:
                     if (request != null)
                         mPlayers.Get(connection.Uid).Town.profile.name = ((SetTownName.request)request).name ?? "";
