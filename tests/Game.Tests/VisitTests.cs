@@ -143,10 +143,10 @@ public class VisitTests
         sam.HeroList = new List<int> { (int)type };
         float hp = hero.mHpLife;
         hero.mHpLife = 0.5f;
+        SamHeroPreparController screen = PrepareScreen();
         gui.OpenUI(EUiPanel.ActivityCastleIntrude3);
         try
         {
-            SamHeroPreparController screen = (SamHeroPreparController)gui.GetUI(EUiPanel.ActivityCastleIntrude3);
             GameRun.Frame();
             Assert.True(screen.ButtonHeal.gameObject.activeSelf);
             int cost = sam.GetHealCost();
@@ -167,6 +167,15 @@ public class VisitTests
             PlayerTown.CrystalNumber = crystal;
             sam.HeroList = chosen;
         }
+    }
+
+    /// <summary>The hero adventure screen with its three stars (the prefab's; a blank screen has none).</summary>
+    static SamHeroPreparController PrepareScreen()
+    {
+        SamHeroPreparController screen = (SamHeroPreparController)GameApp.GameGui.GetUI(EUiPanel.ActivityCastleIntrude3);
+        if (screen.Stars.Length == 0)
+            screen.Stars = new[] { new UnityEngine.GameObject("Star1"), new UnityEngine.GameObject("Star2"), new UnityEngine.GameObject("Star3") };
+        return screen;
     }
 
     /// <summary>Leaves a visit or battle still on through the Curtain's way home.</summary>
