@@ -52,7 +52,7 @@ public class VisitTests
         }
         finally
         {
-            GoHome();
+            GameRun.GoHome();
         }
     }
 
@@ -87,7 +87,7 @@ public class VisitTests
             home.Monsters.Remove(EMonsterType.Orc);
             home.CountMonsterPopula();
             home.ProtectStartTime = shield;
-            GoHome();
+            GameRun.GoHome();
         }
     }
 
@@ -176,17 +176,5 @@ public class VisitTests
         if (screen.Stars.Length == 0)
             screen.Stars = new[] { new UnityEngine.GameObject("Star1"), new UnityEngine.GameObject("Star2"), new UnityEngine.GameObject("Star3") };
         return screen;
-    }
-
-    /// <summary>Leaves a visit or battle still on through the Curtain's way home.</summary>
-    static void GoHome()
-    {
-        GameGui gui = GameApp.GameGui;
-        if (GameApp.BattleSystem.CurrentStage == null && GameApp.GameWorld.IsPlayersTown)
-            return;
-        XTable home = new XTable();
-        home["BattleType"] = (int)EBattleType.GoHome;
-        gui.OpenUI(EUiPanel.Curtain, home);
-        GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.Curtain), 10);
     }
 }
