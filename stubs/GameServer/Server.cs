@@ -1,9 +1,9 @@
 // The game server stand-in: accepts the client's connections, decodes each sproto request with the game's own
-// Protocol table, logs it and answers it. CheckVersion, Create, PlatformLogin and LoadTown get real answers, Match
-// gets the player's own town (there is no one else to match with), a chat line goes back to the players as a
-// MsgNotify push, and every other request whose id has a response type gets that response with the fields whose
-// names match the request's copied over. No game rule is rebuilt here: resources, timers and results stay the
-// client's business.
+// Protocol table, logs it and answers it. CheckVersion, Create, PlatformLogin and LoadTown get real answers; Match,
+// StartChallenge and StartJim get the player's own town (there is no one else to match with); a chat line goes back
+// to the players as a MsgNotify push, and every other request whose id has a response type gets that response with
+// the fields whose names match the request's copied over. No game rule is rebuilt here: resources, timers and
+// results stay the client's business.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -153,6 +153,11 @@ namespace GameServer
                 case Protocol.Match.Tag:
                     // No other player to match with here: the opponent is the player's own town.
                     return new Match.response { ok = 0, town = mPlayers.Get(connection.Uid).Town };
+                case Protocol.StartChallenge.Tag:
+                    // An expedition level's castle: as with Match, the only stored town is the player's own.
+                    return new StartChallenge.response { town = mPlayers.Get(connection.Uid).Town };
+                case Protocol.StartJim.Tag:
+                    return new StartJim.response { town = mPlayers.Get(connection.Uid).Town };
                 case Protocol.SetTownName.Tag:
                     if (request != null)
                         mPlayers.Get(connection.Uid).Town.profile.name = ((SetTownName.request)request).name ?? "";
