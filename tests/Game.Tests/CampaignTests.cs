@@ -77,7 +77,7 @@ public class CampaignTests
             GameApp.ActivitiesSystem.SharePVEMaxId = shareMax;
             guide.mIsBattleAttackEnd = guideAttackEnd;
             GameApp.GameGui.CloseUI(EUiPanel.PveBattle);
-            GoHome();
+            GameRun.GoHome();
         }
     }
 
@@ -169,20 +169,7 @@ public class CampaignTests
                 GameApp.ItemSystem.DeleteItem(OrcBand, left.mCount - bands);
             gui.CloseUI(EUiPanel.CombatPlus);
             gui.CloseUI(EUiPanel.PveBattle);
-            GoHome();
+            GameRun.GoHome();
         }
-    }
-
-    /// <summary>Leaves whatever battle is still on through the Curtain's way home.</summary>
-    static void GoHome()
-    {
-        GameGui gui = GameApp.GameGui;
-        if (GameApp.BattleSystem.CurrentStage == null && GameApp.GameWorld.CurrentTown == GameApp.GameWorld.PlayerTown)
-            return;
-        XTable home = new XTable();
-        home["BattleType"] = 3;
-        home["BackType"] = 1;
-        gui.OpenUI(EUiPanel.Curtain, home);
-        GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.Curtain), 10);
     }
 }
