@@ -220,13 +220,12 @@ public class SocialTests
             if (!wasOn) mRun.WaitForRequest<PushBind.request>(10, m);
             m = mRun.Mark();
             GameRun.Click(setting.ToggleNotifications);
-            PushBind.request off = mRun.WaitForRequest<PushBind.request>(10, m);
-            Assert.Equal("", off.device_addr);
+            // A bind sent before the mark may still be on its way, so the one looked for is the one with the address.
+            mRun.WaitForRequest<PushBind.request>(10, m, r => r.device_addr == "");
             Assert.Equal(1, LocalSaved.Instance.IsOpenPush);
             m = mRun.Mark();
             GameRun.Click(setting.ToggleNotifications);
-            PushBind.request on = mRun.WaitForRequest<PushBind.request>(10, m);
-            Assert.Equal("device-token-1", on.device_addr);
+            mRun.WaitForRequest<PushBind.request>(10, m, r => r.device_addr == "device-token-1");
             Assert.Equal(0, LocalSaved.Instance.IsOpenPush);
         }
         finally
