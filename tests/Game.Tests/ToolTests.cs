@@ -163,6 +163,9 @@ public class ToolTests
         Directory.CreateDirectory(folder);
         try
         {
+            // The login's own notice request may still be answered: its answer, which replaces the notices, comes first.
+            GameRun.RunUntil(() => false, 1);
+            notices = activities.ActivityInfo;
             int m = mRun.Mark();
             activities.InitNoticeRequest();
             Assert.Equal(LocalSaved.Instance.Language, mRun.WaitForRequest<QueryBulletin.request>(Protocol.QueryBulletin.Tag, m).lang);
