@@ -199,6 +199,8 @@ public partial class GameWorld : KernelSystem
             return;
         }
         SprotoType.CheckVersion.response response = (SprotoType.CheckVersion.response)body;
+        // The settings screen shows the text after the colon of each of these three lines.
+        GameApp.VersionInfo = "Data:" + ConfigList.version + "\nDeploy:" + response.version + "\nVersion:" + CommonSettings.ClientVer;
         GameApp.ResLoader.SetServerConfigInfo(response);
         mLoadingState = ELodingState.LoadResources;
         GameApp.ResLoader.LoadAsyc();

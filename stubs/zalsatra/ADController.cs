@@ -1,5 +1,6 @@
 // Stands in for the SDK wrapper's ADController (rewarded video ads): an ad is ready once the
-// controller is initialised, and every ad shown reports that it was watched.
+// controller is initialised; an ad shown reports that it was not watched, unless the caller has set
+// NextAdWatched for it.
 namespace zalsatra
 {
     public static class ADController
@@ -7,6 +8,9 @@ namespace zalsatra
         public delegate void adDelegate(bool result);
 
         static bool initialised;
+
+        /// <summary>What the next ad shown reports; it goes back to "not watched" once reported.</summary>
+        public static bool NextAdWatched;
 
         public static void init()
         {
@@ -20,7 +24,9 @@ namespace zalsatra
 
         public static void showRewardAd(string placement, adDelegate cb)
         {
-            cb(true);
+            bool watched = NextAdWatched;
+            NextAdWatched = false;
+            cb(watched);
         }
     }
 }

@@ -1,0 +1,200 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using SprotoType;
+using UnityEngine;
+using Xunit;
+
+// J08 third-party login and account bind (Facebook, Google Play), J09 back to login / clearing the bindings, J23 hearts
+// and free crystals by video ad. J11 (deactivate, account lock) is unjoined: nothing sends Deactivate and nothing
+// opens the lock screen, so it has no test.
+[Collection("game")]
+public class AccountTests
+{
+    readonly GameRun mRun;
+
+    public AccountTests(GameRun run)
+    {
+        mRun = run;
+    }
+
+    // J08: the settings' Facebook and Google Play buttons sign in (the stand-ins' local user) and send Bind 21 with
+    // the account type and the platform id; the server's answer shows the bound tip and turns the Facebook button
+    // into its logout, and a guest account takes the first bound platform as its login type.
+    [Fact]
+    public void BindingFacebookAndGooglePlayInTheSettingsSendsBind()
+    {
+        GameGui gui = GameApp.GameGui;
+        LocalSaved saved = LocalSaved.Instance;
+        int type = saved.AccountType, fb = saved.LoginFB, gp = saved.LoginGP;
+        try
+        {
+            saved.AccountType = 0;
+            gui.OpenUI(EUiPanel.Setting);
+            SettingController screen = (SettingController)gui.GetUI(EUiPanel.Setting);
+            GameRun.Frame();
+            Assert.True(screen.ButtonFBLogin.gameObject.activeSelf);
+
+            int m = mRun.Mark();
+            GameRun.Click(screen.ButtonFBLogin);
+            Bind.request bind = mRun.WaitForRequest<Bind.request>(Protocol.Bind.Tag, m);
+            Assert.Equal(1, bind.account_type);
+            Assert.Equal(Facebook.Unity.FB.UserId, bind.account_id);
+            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.WindowOneButton), 10));
+            WindowOneButtonController tip = (WindowOneButtonController)gui.GetUI(EUiPanel.WindowOneButton);
+            Assert.Equal("Bind_Tip_1", tip.LocalizeContent.key);
+            Assert.True(screen.ButtonFBLogout.gameObject.activeSelf);
+            Assert.False(screen.ButtonFBLogin.gameObject.activeSelf);
+            Assert.Equal(1, saved.AccountType);
+            gui.CloseUI(EUiPanel.WindowOneButton);
+
+            m = mRun.Mark();
+            GameRun.Click(screen.ButtonGPGSLogin);
+            bind = mRun.WaitForRequest<Bind.request>(Protocol.Bind.Tag, m);
+            Assert.Equal(2, bind.account_type);
+            Assert.Equal(zalsatra.GooglePlayGameController.LocalPlayerId, bind.account_id);
+            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.WindowOneButton), 10));
+            Assert.Equal(1, saved.LoginGP);
+            Assert.Equal(1, saved.AccountType);
+        }
+        finally
+        {
+            FBController.Logout();
+            ThridManager.Ins.GPLogout();
+            saved.AccountType = type;
+            saved.LoginFB = fb;
+            saved.LoginGP = gp;
+            saved.SavedFile();
+            gui.CloseUI(EUiPanel.WindowOneButton);
+            gui.CloseUI(EUiPanel.BoxColliderWaitting);
+            gui.CloseUI(EUiPanel.Setting);
+        }
+    }
+
+    // J09 and J08: "back to login" in the settings drops the login type and the Facebook binding (signing out of it)
+    // and starts the game again; with no login type the loading screen offers the login buttons, and its Facebook
+    // button logs in as that platform account (PlatformLogin 6, type 1) into that account's town. The run is put
+    // back on its guest account after.
+    [Fact]
+    public void BackToLoginClearsTheBindingsAndFacebookLogsInAgain()
+    {
+        string accountFile = Path.Combine(Application.persistentDataPath, "Account/AccountInfo.data");
+        string account = File.ReadAllText(accountFile);
+        FieldInfo[] fields = typeof(LocalSaved).GetFields(BindingFlags.Public | BindingFlags.Instance);
+        object[] saved = fields.Select(f => f.GetValue(LocalSaved.Instance)).ToArray();
+        GameWorld world = GameApp.GameWorld;
+        long guest = world.PlayerTown.PlayerId;
+        try
+        {
+            LocalSaved.Instance.LoginFB = 1;
+            bool signedIn = false;
+            FBController.Login(id => signedIn = id.Length > 0);
+            Assert.True(GameRun.RunUntil(() => signedIn, 10));
+            GameApp.GameGui.OpenUI(EUiPanel.Setting);
+            SettingController screen = (SettingController)GameApp.GameGui.GetUI(EUiPanel.Setting);
+            GameRun.Frame();
+            Assert.False(screen.ButtonFBLogin.gameObject.activeSelf); // a bound account is offered the logout
+            GameRun.Click(screen.ButtonBackLogin);
+            Assert.Equal(-1, LocalSaved.Instance.AccountType);
+            Assert.Equal(0, LocalSaved.Instance.LoginFB);
+            Assert.False(Facebook.Unity.FB.IsLoggedIn);
+
+            LoadingController loading = null;
+            Assert.True(GameRun.RunUntil(() => GameApp.GameWorld != world
+                && (loading = UnityEngine.Object.FindObjectOfType<LoadingController>()) != null && loading.ObjLoginSelf.activeSelf, 60));
+            int m = mRun.Mark();
+            GameRun.Click(loading.m_button_facebook);
+            PlatformLogin.request login = mRun.WaitForRequest<PlatformLogin.request>(Protocol.PlatformLogin.Tag, m);
+            Assert.Equal(1, login.account_type);
+            Assert.Equal(Facebook.Unity.FB.UserId, login.account_id);
+            Assert.True(GameRun.RunUntil(() => GameApp.GameWorld.PlayerTown != null, 60));
+            Assert.NotEqual(guest, GameApp.GameWorld.PlayerTown.PlayerId);
+            Assert.Equal(1, LocalSaved.Instance.LoginFB);
+        }
+        finally
+        {
+            FBController.Logout();
+            File.WriteAllText(accountFile, account);
+            for (int i = 0; i < fields.Length; i++) fields[i].SetValue(LocalSaved.Instance, saved[i]);
+            LocalSaved.Instance.SavedFile();
+            world = GameApp.GameWorld;
+            int m = mRun.Mark();
+            GameApp.ReloadLevel();
+            mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.LoadTown.Tag, m, 60);
+            Assert.True(GameRun.RunUntil(() => GameApp.GameWorld != world && GameApp.GameWorld.PlayerTown != null, 60));
+            GameRun.Frame();
+            Assert.Equal(guest, GameApp.GameWorld.PlayerTown.PlayerId);
+        }
+    }
+
+    // J23: with ads switched on by the server (icon switch 1) the crystal window offers the free crystals; a tap plays
+    // the ad between StartVideoAds 318 and EndVideoAds 319. An ad not watched to the end (the stand-in's default)
+    // gives nothing; one watched gives the sheet's 5 crystals and counts toward the day's limit.
+    [Fact]
+    public void FreeCrystalsByVideoAdComeOnlyForAnAdWatched()
+    {
+        GameGui gui = GameApp.GameGui;
+        Town home = GameApp.GameWorld.PlayerTown;
+        bool enabled = GameApp.EnableFreeResourceFromAD;
+        ushort count = GameApp.GetFreeCrystalCount;
+        int crystals = home.CrystalNumber;
+        try
+        {
+            GameApp.GameWorld.OnSC_ReceiveToCloseIcon(new IconSwitchNofity.request { icon_id = 1, status = 1 });
+            gui.OpenUI(EUiPanel.WindowGetCrystal);
+            WindowGetCrystalController window = (WindowGetCrystalController)gui.GetUI(EUiPanel.WindowGetCrystal);
+            GameRun.Frame();
+            Assert.True(window.freeButton.gameObject.activeSelf);
+            int m = mRun.Mark();
+            GameRun.Click(window.freeButton);
+            Assert.Equal(1, mRun.WaitForRequest<StartVideoAds.request>(Protocol.StartVideoAds.Tag, m).vtype);
+            Assert.Equal(0, mRun.WaitForRequest<EndVideoAds.request>(Protocol.EndVideoAds.Tag, m).finish);
+            Assert.False(gui.IsOpenUi(EUiPanel.WindowGetCrystal));
+            Assert.Equal(crystals, home.CrystalNumber);
+            Assert.Equal(count, GameApp.GetFreeCrystalCount);
+
+            gui.OpenUI(EUiPanel.WindowGetCrystal);
+            GameRun.Frame();
+            zalsatra.ADController.NextAdWatched = true;
+            m = mRun.Mark();
+            GameRun.Click(window.freeButton);
+            EndVideoAds.request end = mRun.WaitForRequest<EndVideoAds.request>(Protocol.EndVideoAds.Tag, m);
+            Assert.Equal(1, end.vtype);
+            Assert.Equal(1, end.finish);
+            Assert.Equal(crystals + 5, home.CrystalNumber);
+            Assert.Equal(count + 1, GameApp.GetFreeCrystalCount);
+        }
+        finally
+        {
+            zalsatra.ADController.NextAdWatched = false;
+            gui.CloseUI(EUiPanel.WindowGetCrystal);
+            GameApp.EnableFreeResourceFromAD = enabled;
+            GameApp.GetFreeCrystalCount = count;
+            home.CrystalNumber = crystals;
+        }
+    }
+
+    // J23: below 5 hearts a heart comes back once the refill time has passed since the refill start; the town tells
+    // the server the new count and start (FinishHeart 150).
+    [Fact]
+    public void AHeartComesBackWhenItsRefillTimeHasPassed()
+    {
+        Town home = GameApp.GameWorld.PlayerTown;
+        int hearts = home.HeartNumber, start = home.HeartStartTime;
+        try
+        {
+            home.HeartNumber = 3;
+            home.HeartStartTime = GameApp.GameSystemTime - (int)CommonSettings.HeartTime - 1;
+            int m = mRun.Mark();
+            FinishHeart.request finish = mRun.WaitForRequest<FinishHeart.request>(Protocol.FinishHeart.Tag, m);
+            Assert.Equal(4, home.HeartNumber);
+            Assert.Equal(4, finish.point);
+            Assert.Equal(home.HeartStartTime, finish.start_ts);
+        }
+        finally
+        {
+            home.HeartNumber = hearts;
+            home.HeartStartTime = start;
+        }
+    }
+}
