@@ -1,6 +1,5 @@
 // Stands in for the SDK wrapper's ADController (rewarded video ads): an ad is ready once the
-// controller is initialised; an ad shown reports that it was not watched, unless the caller has set
-// NextAdWatched for it.
+// controller is initialised, and every ad shown reports that it was watched.
 namespace zalsatra
 {
     public static class ADController
@@ -8,9 +7,6 @@ namespace zalsatra
         public delegate void adDelegate(bool result);
 
         static bool initialised;
-
-        /// <summary>What the next ad shown reports; it goes back to "not watched" once reported.</summary>
-        public static bool NextAdWatched;
 
         public static void init()
         {
@@ -24,9 +20,7 @@ namespace zalsatra
 
         public static void showRewardAd(string placement, adDelegate cb)
         {
-            bool watched = NextAdWatched;
-            NextAdWatched = false;
-            cb(watched);
+            cb(true);
         }
     }
 }

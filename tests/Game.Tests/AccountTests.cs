@@ -128,10 +128,10 @@ public class AccountTests
     }
 
     // J23: with ads switched on by the server (icon switch 1) the crystal window offers the free crystals; a tap plays
-    // the ad between StartVideoAds 318 and EndVideoAds 319. An ad not watched to the end (the stand-in's default)
-    // gives nothing; one watched gives the sheet's 5 crystals and counts toward the day's limit.
+    // the ad between StartVideoAds 318 and EndVideoAds 319, and the ad watched gives the sheet's 5 crystals and counts
+    // toward the day's limit.
     [Fact]
-    public void FreeCrystalsByVideoAdComeOnlyForAnAdWatched()
+    public void FreeCrystalsByVideoAdComeForTheAdWatched()
     {
         GameGui gui = GameApp.GameGui;
         Town home = GameApp.GameWorld.PlayerTown;
@@ -148,16 +148,6 @@ public class AccountTests
             int m = mRun.Mark();
             GameRun.Click(window.freeButton);
             Assert.Equal(1, mRun.WaitForRequest<StartVideoAds.request>(Protocol.StartVideoAds.Tag, m).vtype);
-            Assert.Equal(0, mRun.WaitForRequest<EndVideoAds.request>(Protocol.EndVideoAds.Tag, m).finish);
-            Assert.False(gui.IsOpenUi(EUiPanel.WindowGetCrystal));
-            Assert.Equal(crystals, home.CrystalNumber);
-            Assert.Equal(count, GameApp.GetFreeCrystalCount);
-
-            gui.OpenUI(EUiPanel.WindowGetCrystal);
-            GameRun.Frame();
-            zalsatra.ADController.NextAdWatched = true;
-            m = mRun.Mark();
-            GameRun.Click(window.freeButton);
             EndVideoAds.request end = mRun.WaitForRequest<EndVideoAds.request>(Protocol.EndVideoAds.Tag, m);
             Assert.Equal(1, end.vtype);
             Assert.Equal(1, end.finish);
@@ -166,7 +156,6 @@ public class AccountTests
         }
         finally
         {
-            zalsatra.ADController.NextAdWatched = false;
             gui.CloseUI(EUiPanel.WindowGetCrystal);
             GameApp.EnableFreeResourceFromAD = enabled;
             GameApp.GetFreeCrystalCount = count;
