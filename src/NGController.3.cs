@@ -10,6 +10,7 @@ using NG;
 /// </summary>
 public partial class NGController : MonoBehaviour
 {
+    private const string NgStory = "UI Root/UIPanel/Story";
     private const string NgBlack = "UI Root/UIPanel/Story/NPCBlack";
     private const string NgTalk = "UI Root/UIPanel/Story/NPCtalk";
     private const string NgTalkLabel = "UI Root/UIPanel/Story/NPCtalk/Sprite/Label";
@@ -96,7 +97,7 @@ public partial class NGController : MonoBehaviour
     /// </summary>
     private static void AddTalk(Node step, params string[] lines)
     {
-        step.Add(NodeChild.Show(new string[] { NgBlack, NgTalk }));
+        step.Add(NodeChild.Show(new string[] { NgStory, NgBlack, NgTalk }));
         foreach (string line in lines)
         {
             step.Add(NodeChild.Say(NgTalkLabel, line));
@@ -110,7 +111,7 @@ public partial class NGController : MonoBehaviour
     /// </summary>
     private static void AddPoint(Node step, string button, string line)
     {
-        step.Add(NodeChild.Show(new string[] { NgTalk }));
+        step.Add(NodeChild.Show(new string[] { NgStory, NgTalk }));
         step.Add(NodeChild.Say(NgTalkLabel, line));
         step.Add(NodeChild.Show(new string[] { NgArrows }));
         step.Add(NodeChild.Move(NgArrows, button, Vector3.zero, Vector3.zero));
