@@ -213,7 +213,7 @@ public class SocialTests
         try
         {
             SettingController setting = (SettingController)GameApp.GameGui.GetUI(EUiPanel.Setting);
-            GameRun.Frame();
+            GameRun.RunUntil(() => false, 0.2); // the bind the screen's first showing may send reaches the server before the mark
             int m = mRun.Mark();
             bool wasOn = setting.ToggleNotifications.value;
             setting.ToggleNotifications.value = true;
