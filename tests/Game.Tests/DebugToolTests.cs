@@ -1,0 +1,120 @@
+using Sproto;
+using SprotoType;
+using Xunit;
+
+// J86 the NPC wave editor (the main menu's NPC button opens it; Yes, YesAdd and Delete edit the list, Export writes
+// "tid,count,start,interval;..." and the time points above 0, Import reads the same back) and J87 the main menu's test
+// button (the Curtain with BattleType 9, which is the Jim treasure challenge: StartJim 207, then its battle).
+[Collection("game")]
+public class DebugToolTests
+{
+    readonly GameRun mRun;
+
+    public DebugToolTests(GameRun run)
+    {
+        mRun = run;
+    }
+
+    static MainMenuController Menu()
+    {
+        MainMenuController menu = (MainMenuController)GameApp.GameGui.GetUI(EUiPanel.MainMenu);
+        GameRun.Frame(); // the menu's Start has wired its buttons
+        return menu;
+    }
+
+    static void Edit(NpcToolController tool, string count, string start, string interval)
+    {
+        tool.MonsterNumber.text = count;
+        tool.SendStartTime.text = start;
+        tool.SendIntervalTime.text = interval;
+    }
+
+    // J86: an orc group (YesAdd) and a level 2 hero group (Yes) export as two entries and the time points 10 and 25;
+    // Delete takes the selected group out of the list; Import of the first text brings both back, and exports alike.
+    [Fact]
+    public void NpcWaveExportsItsGroupsAndImportReadsThemBack()
+    {
+        GameGui gui = GameApp.GameGui;
+        GameRun.Click(Menu().ButtonNpcTools);
+        try
+        {
+            NpcToolController tool = (NpcToolController)gui.GetUI(EUiPanel.NpcTool);
+            Assert.True(tool.IsOpen);
+            GameRun.Frame();
+            Edit(tool, "3", "2", "0.5");
+            GameRun.Click(tool.ButtonYesAdd);
+
+            tool.IsHero.value = true;
+            string heroName = tool.MosterNameList.items[0];
+            MonsterTemplate hero = null;
+            foreach (var levels in MonsterTemplate.HeroDic.Values)
+                if (levels[1].ExtendTemplate.NameKey == heroName) hero = levels[2];
+            tool.CurrentLevel.text = "2";
+            Edit(tool, "1", "10", "4");
+            GameRun.Click(tool.ButtonYes);
+
+            tool.TimePoint_1.text = "10";
+            tool.TimePoint_2.text = "0";
+            tool.TimePoint_3.text = "25";
+            tool.TimePoint_4.text = "0";
+            tool.TimePoint_5.text = "0";
+            GameRun.Click(tool.ButtonExport);
+            string orcs = MonsterTemplate.MonsterDic[EMonsterType.Orc][1].TemplateID + ",3,2,0.5";
+            string wave = orcs + ";" + hero.TemplateID + ",1,10,4";
+            Assert.Equal(wave, tool.InfoString.text);
+            Assert.Equal("10,25", tool.PointTimeString.text);
+
+            GameRun.Click(tool.ButtonDelete); // the hero group, still selected
+            GameRun.Click(tool.ButtonExport);
+            Assert.Equal(orcs, tool.InfoString.text);
+
+            tool.InfoString.text = wave;
+            tool.PointTimeString.text = "10,25";
+            GameRun.Click(tool.ButtonImport);
+            Assert.Equal("10", tool.TimePoint_1.text);
+            Assert.Equal("25", tool.TimePoint_2.text);
+            Assert.Equal("", tool.TimePoint_3.text);
+            tool.TimePoint_3.text = tool.TimePoint_4.text = tool.TimePoint_5.text = "0";
+            tool.InfoString.text = "";
+            GameRun.Click(tool.ButtonExport);
+            Assert.Equal(wave, tool.InfoString.text);
+        }
+        finally
+        {
+            gui.CloseUI(EUiPanel.NpcTool);
+        }
+    }
+
+    // J87: the test button leaves the town for the Jim challenge's castle: StartJim goes out, the level's cost is
+    // paid, and the battle is a Jim challenge in the level's castle, named after it.
+    [Fact]
+    public void TestButtonFightsTheJimChallengeCastle()
+    {
+        GameGui gui = GameApp.GameGui;
+        Town home = GameApp.GameWorld.PlayerTown;
+        ChallengeJim jim = GameApp.ActivitiesSystem.ChallengeJim;
+        int[] before = { jim.mCurrentLevel, jim.mMaxLevel, jim.mCurrentStar };
+        // The level as the JimNotify push (385) gives it; without one there is no level 0 and no castle.
+        jim.OnStartJimChallenge(new JimNotify.request { end_time = GameApp.GameSystemTime + 3600, level = 1, max_level = 3 });
+        JimTreasureTemplate level = JimTreasureTemplate.GetTemplate(1);
+        int gold = home.GetResourcesNumber(ECurrencyType.Gold);
+        try
+        {
+            int mark = mRun.Mark();
+            GameRun.Click(Menu().ButtonTest);
+            mRun.WaitForRequest<SprotoTypeBase>(Protocol.StartJim.Tag, mark);
+            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat) && !gui.IsOpenUi(EUiPanel.Curtain), 10));
+            Assert.Equal(EBattleType.ChallengeJim, GameApp.BattleSystem.Context.Settlement.BattleType);
+            Assert.Equal(gold - level.GetCost().mGold, home.GetResourcesNumber(ECurrencyType.Gold));
+            Town castle = GameApp.GameWorld.CurrentTown;
+            Assert.NotSame(home, castle);
+            Assert.Equal(string.Format(Localization.Get(level.CastleName), home.NickName), castle.NickName);
+        }
+        finally
+        {
+            GameRun.GoHome();
+            home.AddNpcResource(level.GetCost());
+            jim.OnStartJimChallenge(new JimNotify.request { level = before[0], max_level = before[1], star = before[2] });
+        }
+    }
+}
