@@ -1,9 +1,9 @@
 // The game server stand-in: accepts the client's connections, decodes each sproto request with the game's own
 // Protocol table, logs it and answers it. CheckVersion, Create, PlatformLogin and LoadTown get real answers; Match,
-// StartChallenge and StartJim get the player's own town (there is no one else to match with), VisitTown and Revenge
-// the town of the uid asked for; a chat line goes back to the players as a MsgNotify push, and every other request
-// whose id has a response type gets that response with the fields whose names match the request's copied over. No
-// game rule is rebuilt here: resources, timers and results stay the client's business.
+// StartChallenge, StartJim and StartHeroSam get the player's own town (there is no one else to match with),
+// VisitTown and Revenge the town of the uid asked for; a chat line goes back to the players as a MsgNotify push, and
+// every other request whose id has a response type gets that response with the fields whose names match the
+// request's copied over. No game rule is rebuilt here: resources, timers and results stay the client's business.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -166,6 +166,8 @@ namespace GameServer
                     return new StartChallenge.response { town = mPlayers.Get(connection.Uid).Town };
                 case Protocol.StartJim.Tag:
                     return new StartJim.response { town = mPlayers.Get(connection.Uid).Town };
+                case Protocol.StartHeroSam.Tag:
+                    return new StartHeroSam.response { town = mPlayers.Get(connection.Uid).Town };
                 case Protocol.SetTownName.Tag:
                     if (request != null)
                         mPlayers.Get(connection.Uid).Town.profile.name = ((SetTownName.request)request).name ?? "";
