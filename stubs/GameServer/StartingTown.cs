@@ -1,9 +1,10 @@
 // The game server stand-in: the town a new player starts with, made from the shipped config sheets. Castle level
 // 1 (CastleTemplate: its floors and rooms), the level-1 buildings of the types below that FacilityTemplate has,
 // placed left to right floor by floor with a stair first on each floor (FacilityTemplate: type, level, tile),
-// the VIP points of the lowest VIP level (VIPTemplate) and the first level-1 hero (MonsterTemplate with the hero
-// type from MonsterExtendTemplate). Without the sheets the town holds only castle level 1, a stair and the
-// palace on one floor. The starting resources are plain numbers of this stand-in.
+// the VIP points of the lowest VIP level (VIPTemplate), the first level-1 hero (MonsterTemplate with the hero
+// type from MonsterExtendTemplate) and the dragon's egg, when ExtendFacilityTemplate has a level-0 dragon row.
+// Without the sheets the town holds only castle level 1, a stair and the palace on one floor. The starting
+// resources are plain numbers of this stand-in.
 using System;
 using System.Collections.Generic;
 using SprotoType;
@@ -13,7 +14,7 @@ namespace GameServer
     public class StartingTown
     {
         private const int Palace = 1, GoldMine = 2, MeatMine = 3, MeatStorage = 4, GoldStorage = 5, Worker = 6, Barracks = 7;
-        private const int Staircase = 121;
+        private const int Staircase = 121, DragonLair = 123;
         private static readonly int[] BuildingTypes = { Palace, Worker, GoldMine, MeatMine, GoldStorage, MeatStorage, Barracks };
 
         private int mFloors = 1;
@@ -22,6 +23,7 @@ namespace GameServer
         private readonly Dictionary<int, int> mTiles = new Dictionary<int, int>();
         private long mVipPoint;
         private town.Hero mHero;
+        private bool mDragonEgg;
 
         public StartingTown(Sheets sheets)
         {
@@ -66,6 +68,8 @@ namespace GameServer
                         mHero.star = int.Parse(hero[20]);
                     }
                 }
+                List<XSheetRow> dragons = sheets.Rows("ExtendFacilityTemplate");
+                mDragonEgg = dragons != null && dragons.Exists(row => int.Parse(row[3]) == DragonLair && int.Parse(row[7]) == 0);
                 Server.Log(string.Format("starting town: {0} floor(s) of {1} rooms, buildings {2}, hero {3}{4}",
                     mFloors, mRooms, string.Join(",", mTypes), mHero != null ? mHero.hero_type.ToString() : "none",
                     facilities == null ? " (no FacilityTemplate sheet: the smallest town)" : ""));
@@ -99,6 +103,14 @@ namespace GameServer
                     room = Place(result, indices, Staircase, floor, 0);
                 }
                 room = Place(result, indices, type, floor, room);
+            }
+
+            if (mDragonEgg)
+            {
+                town.Dragon egg = new town.Dragon();
+                egg.bid = 256 + DragonLair;
+                egg.level = 0;
+                result.buildings.dragons = new Dictionary<long, town.Dragon> { { egg.bid, egg } };
             }
 
             town.TownProfile profile = new town.TownProfile();
