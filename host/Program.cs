@@ -143,6 +143,14 @@ namespace GameHost
                 Strikes(prefab);
                 return;
             }
+            // The level-up screen comes in and goes out by clips of a second; it closes when the going out ends
+            // (LevelUpController.PresentData).
+            if (path == "Gui/Prefabs/LevelUP")
+            {
+                foreach (string name in new[] { "LevelUPin", "LevelUPout" })
+                    prefab.GetComponent<Animation>().AddClip(new AnimationClip { name = name, length = 1f }, name);
+                return;
+            }
             // The alchemy screen holds its controller with, per page, the list item it copies (under the page's grid)
             // and the page's toggle (AlchemyController.Awake).
             if (path == "Gui/Prefabs/AlchemyRoom")

@@ -74,9 +74,9 @@ public class WorkTests : IDisposable
     }
 
     // J19: the palace's finished upgrade raises the town to the next palace level: the castle gets the floors of
-    // that level, the level is saved, the server gets FinishUpgrade 113 and the LevelUP screen shows the new level.
-    // Afterwards the palace, the level, the VIP start it gave, the camera and the screens are put back; the castle
-    // keeps its new floors (rooms are only ever added).
+    // that level, the level is saved, the server gets FinishUpgrade 113 and the LevelUP screen shows the new level;
+    // its Go home closes it and gives back the camera. Afterwards the palace, the level, the VIP start it gave and the
+    // screens are put back; the castle keeps its new floors (rooms are only ever added).
     [Fact]
     public void FinishedPalaceUpgradeRaisesThePalaceLevelAndShowsIt()
     {
@@ -101,7 +101,13 @@ public class WorkTests : IDisposable
             Assert.Equal(next.Level, LocalSaved.Instance.PalaceLevel);
             Assert.Equal(CastleTemplate.GetTemplateByLevel(next.Level).FloorsQuantity, Town.RowsNumber);
             Assert.True(GameRun.RunUntil(() => GameApp.GameGui.IsOpenUi(EUiPanel.LevelUP), 5));
-            Assert.Equal(next.Level, GameApp.GameGui.GetUI(EUiPanel.LevelUP).Attribute.Int("level"));
+            LevelUpController screen = (LevelUpController)GameApp.GameGui.GetUI(EUiPanel.LevelUP);
+            Assert.Equal(next.Level, screen.Attribute.Int("level"));
+
+            // Go home: the screen goes out, closes and gives the town its camera back.
+            GameRun.Click(screen.ButtonGoHome);
+            Assert.True(GameRun.RunUntil(() => !GameApp.GameGui.IsOpenUi(EUiPanel.LevelUP), 5));
+            Assert.Equal(camera, Camera.main.transform.position);
         }
         finally
         {
@@ -123,7 +129,7 @@ public class WorkTests : IDisposable
                 UnityEngine.Object.Destroy(Town.mVIPGameObject);
                 Town.mVIPGameObject = vip;
             }
-            // The screen moved the camera to its own scene; its closing animation would have put it back.
+            // The screen moved the camera to its own scene; if it did not close, the camera is put back here.
             Camera.main.transform.position = camera;
             Camera.main.orthographicSize = size;
         }
