@@ -98,8 +98,8 @@ public class GMSystem : KernelSystem
     }
 
     /// <summary>
-    /// Writes the encoded town as JSON with uid and Base64 data to a file named by uid in the save
-    /// folder's "town" folder, replacing any older file.
+    /// Writes the encoded town as JSON with uid and Base64 data to a file named by uid, replacing
+    /// any older file.
     /// </summary>
     public void  SerializeTown(SprotoType.VisitRawTown.response sc)
     {
@@ -107,9 +107,7 @@ public class GMSystem : KernelSystem
         
         byte[] townBinary = sc.town.encode();
 
-        string folder = Path.Combine(Application.persistentDataPath, "town");
-        Directory.CreateDirectory(folder);
-        TextWriter tw = new StreamWriter(Path.Combine(folder, sc.town.uid.ToString()), false, Encoding.UTF8);
+        TextWriter tw = new StreamWriter("d:\\town\\" + sc.town.uid, false, Encoding.UTF8);
         TownData data = new TownData();
         data.uid = sc.town.uid;
         data.data = System.Convert.ToBase64String(townBinary, Base64FormattingOptions.None);

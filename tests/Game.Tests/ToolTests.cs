@@ -80,7 +80,9 @@ public class ToolTests
     public void GmDumpAsksEachTownInTurnAndWritesItsBytes()
     {
         Town home = GameApp.GameWorld.PlayerTown;
-        string file = Path.Combine(Application.persistentDataPath, "town", home.PlayerId.ToString());
+        // The tool writes to the developer's fixed path "d:\town\<uid>"; where that is no drive, it is a file of that name
+        // in the working folder.
+        string file = Path.Combine(Environment.CurrentDirectory, "d:\\town\\" + home.PlayerId);
         if (File.Exists(file)) File.Delete(file);
         int asked = 0;
         Action<int, Sproto.SprotoTypeBase> count = (id, body) =>
