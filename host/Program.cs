@@ -151,6 +151,16 @@ namespace GameHost
                     prefab.GetComponent<Animation>().AddClip(new AnimationClip { name = name, length = 1f }, name);
                 return;
             }
+            // The building screen's price labels sit in their buttons, so a hidden button hides its price
+            // (BuildFunctionController.PresentData reads a price while it shows).
+            if (path == "Gui/Prefabs/BuildFunction")
+            {
+                BuildFunctionController screen = prefab.GetComponent<BuildFunctionController>();
+                screen.UpgradeFinishNowPrice.transform.parent = screen.UpgradeFinishNow.transform;
+                screen.FullNowPrice.transform.parent = screen.FullNow.transform;
+                screen.HuntFinishNowPrice.transform.parent = screen.ButtonHuntFinishNow.transform;
+                return;
+            }
             // The alchemy screen holds its controller with, per page, the list item it copies (under the page's grid)
             // and the page's toggle (AlchemyController.Awake).
             if (path == "Gui/Prefabs/AlchemyRoom")
