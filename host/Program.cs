@@ -196,11 +196,12 @@ namespace GameHost
         static void Strikes(GameObject prefab)
         {
             prefab.GetComponent<AnimationController>();
+            Animation animation = prefab.GetComponent<Animation>();
             foreach (string name in new[] { "Attack1", "Attack2", "Attack3", "Attack4" })
             {
                 AnimationClip clip = new AnimationClip { name = name, length = 1f };
                 clip.AddEvent(new AnimationEvent { time = 0.5f, functionName = "AnimFocus", stringParameter = name });
-                prefab.GetComponent<Animation>().AddClip(clip, name);
+                animation.AddClip(clip, name);
             }
         }
 

@@ -76,8 +76,7 @@ namespace UnityEngine
     {
         public float length;
         public WrapMode wrapMode;
-        readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
-        public AnimationEvent[] events => eventList.ToArray();
+        internal readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
         public void AddEvent(AnimationEvent evt) => eventList.Add(evt);
     }
 
@@ -158,7 +157,7 @@ namespace UnityEngine
                     float before = s.time;
                     s.time = (now - stateStart) * s.speed;
                     if (s.clip != null && gameObject != null)
-                        foreach (AnimationEvent e in s.clip.events)
+                        foreach (AnimationEvent e in s.clip.eventList)
                             if (e.time > before && e.time <= s.time)
                                 gameObject.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.DontRequireReceiver);
                     if (Ends(s) && Math.Abs(s.time) >= s.length)
@@ -182,9 +181,9 @@ namespace UnityEngine
             AnimationState s = this[name];
             foreach (AnimationState o in states) { o.enabled = false; o.weight = 0; }
             if (s == null) return;
-            s.enabled = true; s.weight = 1; s.time = -1e-6f;
+            s.enabled = true; s.weight = 1; s.time = -1e-6f;   // just before 0, so that an event at 0 comes on the first tick
             stateStart = at;
-            if (s.clip != null && s.clip.events.Length > 0 && !withEvents.Contains(this)) withEvents.Add(this);
+            if (s.clip != null && s.clip.eventList.Count > 0 && !withEvents.Contains(this)) withEvents.Add(this);
         }
 
         public bool isPlaying { get { Tick(); return states.Exists(s => s.enabled); } }
