@@ -15,7 +15,7 @@ using SprotoType;
 
 namespace GameServer
 {
-    public class Server
+    public partial class Server
     {
         private readonly Players mPlayers;
         private readonly List<Connection> mConnections = new List<Connection>();

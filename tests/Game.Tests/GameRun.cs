@@ -9,7 +9,7 @@ using Xunit;
 /// The game as the host starts it: the server stand-in on a free port of 127.0.0.1, the scenes built by the
 /// host, frames kept to the clock. One run is shared by the tests of the "game" collection.
 /// </summary>
-public class GameRun : IDisposable
+public partial class GameRun : IDisposable
 {
     public readonly GameServer.Server Server;
     readonly System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<int, Sproto.SprotoTypeBase>> mRequests =
