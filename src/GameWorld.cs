@@ -267,6 +267,7 @@ public partial class GameWorld : KernelSystem
         GameApp.ActivitiesSystem.InitNoticeRequest();
         GameApp.AccountSystem.StatPlayerInfo();
         GameApp.SignSystem.InitSignInfo(town.DailySignLastIndex, town.DailySignLastTime, town.PalaceLevel);
+        GameApp.SignSystem.InitSign7DayInfo(town.Sign7DayIndex, town.GetSign7DayIndex, town.Sign7DayLastTime);
     }
 
     #endregion

@@ -3,7 +3,8 @@
 // StartChallenge, StartJim and StartHeroSam get the player's own town (there is no one else to match with),
 // VisitTown and Revenge the town of the uid asked for; a chat line goes back to the players as a MsgNotify push, and
 // every other request whose id has a response type gets that response with the fields whose names match the
-// request's copied over. No game rule is rebuilt here: resources, timers and results stay the client's business.
+// request's copied over. The town is kept as the client reports it (TownKeeping.cs). No game rule is rebuilt here:
+// resources, timers and results stay the client's business.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -18,13 +19,16 @@ namespace GameServer
     public partial class Server
     {
         private readonly Players mPlayers;
+        private readonly TownKeeping mKeeping;
         private readonly List<Connection> mConnections = new List<Connection>();
         private readonly List<guild.MsgData> mChat = new List<guild.MsgData>();
         private TcpListener mListener;
 
         public Server(string dataFolder)
         {
-            mPlayers = new Players(new StartingTown(new Sheets(dataFolder)));
+            Sheets sheets = new Sheets(dataFolder);
+            mPlayers = new Players(new StartingTown(sheets));
+            mKeeping = new TownKeeping(sheets);
         }
 
         /// <summary>Raised on the connection's thread with each request's id and body (null without one), after it is logged.</summary>
@@ -128,6 +132,7 @@ namespace GameServer
         private SprotoTypeBase Handle(Connection connection, int id, SprotoTypeBase request)
         {
             Player player;
+            if (connection.Uid != 0) mKeeping.Keep(mPlayers.Get(connection.Uid).Town, id, request);
             switch (id)
             {
                 case Protocol.CheckVersion.Tag:

@@ -1,10 +1,14 @@
 // The game server stand-in: the town a new player starts with, made from the shipped config sheets. Castle level
-// 1 (CastleTemplate: its floors and rooms), the level-1 buildings of the types below that FacilityTemplate has,
-// placed left to right floor by floor with a stair first on each floor (FacilityTemplate: type, level, tile),
-// the VIP points of the lowest VIP level (VIPTemplate), the first level-1 hero (MonsterTemplate with the hero
-// type from MonsterExtendTemplate) and the dragon's egg, when ExtendFacilityTemplate has a level-0 dragon row.
-// Without the sheets the town holds only castle level 1, a stair and the palace on one floor. The starting
-// resources are plain numbers of this stand-in.
+// 1 (CastleTemplate: its floors and rooms), the level-1 buildings of the types below that FacilityTemplate has (the
+// alchemy room too, which no shop sells), placed left to right floor by floor with a stair first on each floor
+// (FacilityTemplate: type, level, tile), the VIP points of the lowest VIP level (VIPTemplate), the first level-1 hero
+// (MonsterTemplate with the hero type from MonsterExtendTemplate), the dragon's egg, when ExtendFacilityTemplate has a
+// level-0 dragon row, and the magic bean at its lowest level there. The player's records: the main quest groups that
+// follow none (TaskGroupTemplate, every task at 0), the day's quests of the castle level (DailyQuestTemplate), the
+// daily medal gift of the medal rank (MedalDanTemplate: DailyBonus), the 30-day and 7-day sign-ins at their first
+// day, the level and gift packages open (pay_vp_status 1) and the black market's goods (the hero potions and ores of
+// ClientItemTemplate). Without the sheets the town holds only castle level 1, a stair and the palace on one floor.
+// The starting resources, potions, hero pieces and the black market's prices are plain numbers of this stand-in.
 using System;
 using System.Collections.Generic;
 using SprotoType;
@@ -14,8 +18,12 @@ namespace GameServer
     public class StartingTown
     {
         private const int Palace = 1, GoldMine = 2, MeatMine = 3, MeatStorage = 4, GoldStorage = 5, Worker = 6, Barracks = 7;
-        private const int Staircase = 121, DragonLair = 123;
-        private static readonly int[] BuildingTypes = { Palace, Worker, GoldMine, MeatMine, GoldStorage, MeatStorage, Barracks };
+        private const int Staircase = 121, DragonLair = 123, Day = 86400;
+        private static readonly int[] BuildingTypes = { Palace, Worker, GoldMine, MeatMine, GoldStorage, MeatStorage, Barracks, TownKeeping.AlchemyRoom };
+        // The black market's goods: the resource kind (ClientItemTemplate's sub-type), a lot, its price's currency and
+        // its price; each price rises 10 % a lot bought, for at most 5 lots a day.
+        private static readonly int[,] Goods = { { 28, 5, 3, 500 }, { 29, 5, 3, 1000 }, { 30, 5, 1, 50 }, { 31, 10, 3, 300 }, { 33, 10, 4, 300 } };
+        private const int HeroExpPotion1 = 28, HeroExpPotion3 = 30;
 
         private int mFloors = 1;
         private int mRooms = 8;
@@ -24,6 +32,11 @@ namespace GameServer
         private long mVipPoint;
         private town.Hero mHero;
         private bool mDragonEgg;
+        private long mBeanLevel = -1;
+        private string mTasks = "";
+        private readonly List<long> mDailyQuests = new List<long>();
+        private readonly List<common.GiftReward> mMedalGifts = new List<common.GiftReward>();
+        private readonly Dictionary<int, long> mResourceItems = new Dictionary<int, long>();
 
         public StartingTown(Sheets sheets)
         {
@@ -70,6 +83,32 @@ namespace GameServer
                 }
                 List<XSheetRow> dragons = sheets.Rows("ExtendFacilityTemplate");
                 mDragonEgg = dragons != null && dragons.Exists(row => int.Parse(row[3]) == DragonLair && int.Parse(row[7]) == 0);
+                foreach (XSheetRow row in dragons ?? new List<XSheetRow>())
+                {
+                    if (int.Parse(row[3]) == TownKeeping.MagicBean && (mBeanLevel < 0 || int.Parse(row[7]) < mBeanLevel))
+                        mBeanLevel = int.Parse(row[7]);
+                }
+                List<string> groups = new List<string>();
+                foreach (XSheetRow row in sheets.Rows("TaskGroupTemplate") ?? new List<XSheetRow>())
+                {
+                    if (row[1] == "")
+                        groups.Add(row[0] + ";" + string.Join(";", Array.ConvertAll(row[3].Split(','), task => task + ",0")));
+                }
+                mTasks = string.Join("+", groups);
+                foreach (XSheetRow row in sheets.Rows("DailyQuestTemplate") ?? new List<XSheetRow>())
+                {
+                    if (int.Parse(row[2]) <= 1)
+                        mDailyQuests.Add(long.Parse(row[0]));
+                }
+                XSheetRow rank = (sheets.Rows("MedalDanTemplate") ?? new List<XSheetRow>()).Find(row => int.Parse(row[3]) <= 0 && 0 <= int.Parse(row[4]));
+                string[] bonus = rank == null || rank[5] == "" ? new string[0] : rank[5].Split(',');
+                for (int i = 0; i + 1 < bonus.Length; i += 2)
+                    mMedalGifts.Add(new common.GiftReward { type = long.Parse(bonus[i]), amount = long.Parse(bonus[i + 1]) });
+                foreach (XSheetRow row in sheets.Rows("ClientItemTemplate") ?? new List<XSheetRow>())
+                {
+                    if (row[2] == "1")
+                        mResourceItems[int.Parse(row[3])] = long.Parse(row[0]);
+                }
                 Server.Log(string.Format("starting town: {0} floor(s) of {1} rooms, buildings {2}, hero {3}{4}",
                     mFloors, mRooms, string.Join(",", mTypes), mHero != null ? mHero.hero_type.ToString() : "none",
                     facilities == null ? " (no FacilityTemplate sheet: the smallest town)" : ""));
@@ -105,6 +144,8 @@ namespace GameServer
                 room = Place(result, indices, type, floor, room);
             }
 
+            if (mBeanLevel >= 0)
+                result.buildings.magic_bean = new town.MagicBean { bid = 256 + TownKeeping.MagicBean, level = mBeanLevel, exp = 0, task_id = 0 };
             if (mDragonEgg)
             {
                 town.Dragon egg = new town.Dragon();
@@ -121,13 +162,33 @@ namespace GameServer
             profile.meat = 5000;
             profile.crystal = 500;
             profile.vip_point = mVipPoint;
+            profile.hero_piece = 100;
+            for (int kind = HeroExpPotion1; kind <= HeroExpPotion3; kind++)
+            {
+                if (mResourceItems.ContainsKey(kind))
+                    TownKeeping.AddItem(profile, mResourceItems[kind], 50);
+            }
             if (mHero != null)
                 profile.heroes = new Dictionary<long, town.Hero> { { mHero.hero_type, mHero } };
             result.profile = profile;
 
             town.Personal personal = new town.Personal();
             personal.last_login_num = 1;
-            personal.continue_sign = new stat.ContinueSign();
+            personal.continue_sign = new stat.ContinueSign { status = 0, refresh_ts = Server.Now, last_sign_ts = 0, now_index = 0, max_index = 0 };
+            personal.task = mTasks;
+            personal.achivement = "";
+            long tomorrow = (Server.Now / Day + 1) * Day;
+            personal.daily_quests = new stat.DailyQuests { recv_time = Server.Now, refresh_time = tomorrow, quests = new List<long>(mDailyQuests), status = "" };
+            personal.daily_medal = new stat.DailyMedal { medal = 0, gifts = new List<common.GiftReward>(mMedalGifts), can_get = 1, next_time = tomorrow };
+            personal.black_market = new stat.BlackMarket { refresh_time = tomorrow, items = new List<stat.BlackMarketItem>() };
+            for (int i = 0; i < Goods.GetLength(0); i++)
+            {
+                if (mResourceItems.ContainsKey(Goods[i, 0]))
+                    personal.black_market.items.Add(new stat.BlackMarketItem { box_id = i + 1, item_id = mResourceItems[Goods[i, 0]],
+                        item_amount = Goods[i, 1], res_id = Goods[i, 2], res_amount = Goods[i, 3], buy_rate = 10, buy_count = 0,
+                        buy_limit = 5, buy_discount = 100 });
+            }
+            personal.pay_vp_status = 1;
             result.personal = personal;
             return result;
         }
@@ -144,32 +205,7 @@ namespace GameServer
             int index;
             indices.TryGetValue(type, out index);
             indices[type] = ++index;
-            long bid = index * 256 + type;
-            town.BuildingProfile profile = new town.BuildingProfile();
-            profile.bid = bid;
-            profile.level = 1;
-            profile.x = floor;
-            profile.y = room;
-            result.layout.Add(bid, profile);
-            if (type == GoldMine || type == MeatMine)
-            {
-                town.Mine mine = new town.Mine();
-                mine.bid = bid;
-                mine.timestamp = Server.Now;
-                result.buildings.mines.Add(bid, mine);
-            }
-            else if (type == Worker)
-            {
-                town.WorkerDorm dorm = new town.WorkerDorm();
-                dorm.bid = bid;
-                result.buildings.worker_dorms.Add(bid, dorm);
-            }
-            else if (type == Barracks)
-            {
-                town.Barrack barrack = new town.Barrack();
-                barrack.bid = bid;
-                result.buildings.barracks.Add(bid, barrack);
-            }
+            TownKeeping.AddBuilding(result, index * 256 + type, 1, floor, room);
             return room + Tile(type);
         }
     }
