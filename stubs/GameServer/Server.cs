@@ -26,9 +26,8 @@ namespace GameServer
 
         public Server(string dataFolder)
         {
-            Sheets sheets = new Sheets(dataFolder);
-            mPlayers = new Players(new StartingTown(sheets));
-            mKeeping = new TownKeeping(sheets);
+            mPlayers = new Players(new StartingTown(new Sheets(dataFolder)));
+            mKeeping = new TownKeeping(new Sheets(dataFolder));
         }
 
         /// <summary>Raised on the connection's thread with each request's id and body (null without one), after it is logged.</summary>
