@@ -2,11 +2,11 @@
 // gives it back after a relaunch. It takes the resources of every request's checksum; the buildings built, moved,
 // upgraded, cancelled and finished (a worker hut's job ends after the UpgradeTime FacilityTemplate gives the level; a
 // bought building starts at the level of its BuildTemplate row; the palace's level is the castle level); the mines'
-// collections; the magic bean's watering and hunts (ExtendFacilityTemplate: growth, hunting times); the alchemy room's
-// crafting (AlchemistTemplate: CostTime) and the day's crafted counts; the items used or bought at the black market;
-// and the records the claims and refreshes carry: main quests, achievements, daily quests, the 30-day and 7-day
-// sign-ins, the daily medal gift and the level and gift packages (PayTemplate: VPLifeTime). No game rule is rebuilt:
-// the values are the client's, or the sheets'.
+// collections; the heroes recruited and stationed on a throne; the magic bean's watering and hunts
+// (ExtendFacilityTemplate: growth, hunting times); the alchemy room's crafting (AlchemistTemplate: CostTime) and the
+// day's crafted counts; the items used or bought at the black market; and the records the claims and refreshes
+// carry: main quests, achievements, daily quests, the 30-day and 7-day sign-ins, the daily medal gift and the level
+// and gift packages (PayTemplate: VPLifeTime). No game rule is rebuilt: the values are the client's, or the sheets'.
 using System.Collections.Generic;
 using System.Reflection;
 using Sproto;
@@ -180,6 +180,23 @@ namespace GameServer
                     case Protocol.FinishnowSynthesis.Tag:
                         if (home.buildings.alchemist_hut != null)
                             home.buildings.alchemist_hut = new town.AlchemistHut { bid = home.buildings.alchemist_hut.bid };
+                        break;
+                    case Protocol.UnlockHero.Tag:
+                        // A recruited hero stands as a new one does: level 1, whole, no star yet.
+                        long recruit = ((UnlockHero.request)request).hero_type;
+                        if (home.profile.heroes == null)
+                            home.profile.heroes = new Dictionary<long, town.Hero>();
+                        if (!home.profile.heroes.ContainsKey(recruit))
+                            home.profile.heroes[recruit] = new town.Hero { hero_type = recruit, level = 1, hp = 100, star = 0 };
+                        break;
+                    case Protocol.StationedHero.Tag:
+                        // The hero on the throne (0: none).
+                        StationedHero.request station = (StationedHero.request)request;
+                        foreach (town.Hero hero in (home.profile.heroes ?? new Dictionary<long, town.Hero>()).Values)
+                        {
+                            if (hero.throne_tid == station.ubid || hero.hero_type == station.hero_type)
+                                hero.throne_tid = hero.hero_type == station.hero_type ? station.ubid : 0;
+                        }
                         break;
                     case Protocol.UseItem.Tag:
                         foreach (common.Item used in ((UseItem.request)request).items ?? new List<common.Item>())
