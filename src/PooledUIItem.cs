@@ -135,6 +135,7 @@ public class PooledUIItemContainer<T> where T:PooledUIItem
             m_cached.Remove(item);
 
             item.Reset();
+            item.gameObject.SetActive(false);
             GameObject.Destroy(item.gameObject);
         }
         m_cached.Clear();

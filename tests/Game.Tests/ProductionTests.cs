@@ -210,8 +210,9 @@ public class ProductionTests
         return Town.CurrentAlchemyRoom;
     }
 
-    // J74: the alchemy room's screen shows the first recipe; its start button sends StartSynthesis 127 and takes the
-    // materials, and finishing now (crystal window) sends FinishnowSynthesis 129, gives the made item and frees the room.
+    // J74: the alchemy room's screen shows the first recipe; its start button sends StartSynthesis 127, takes the
+    // materials and their rows, and finishing now (crystal window) sends FinishnowSynthesis 129, gives the made item and
+    // frees the room.
     [Fact]
     public void TheAlchemyRoomMakesAnItemAndFinishesItForCrystals()
     {
@@ -235,6 +236,7 @@ public class ProductionTests
 
             int m = mRun.Mark();
             Tap(screen.alchemyStartButton);
+            Assert.Empty(screen.GetComponentsInChildren<AlchemyMaterialItem>()); // the materials' rows are taken off at once
             StartSynthesis.request start = mRun.WaitForRequest<StartSynthesis.request>(127, m);
             Assert.Equal(room.FacilityId, start.bid);
             Assert.Equal(recipe.TemplateID, start.tid);
