@@ -8,7 +8,7 @@
 // daily medal gift of the medal rank (MedalDanTemplate: DailyBonus), the 30-day and 7-day sign-ins at their first
 // day, the level and gift packages open (pay_vp_status 1) and the black market's goods (the hero potions and ores of
 // ClientItemTemplate). Without the sheets the town holds only castle level 1, a stair and the palace on one floor.
-// The starting resources, potions, hero pieces and the black market's prices are plain numbers of this stand-in.
+// The starting resources, potions, ores, hero pieces and the black market's prices are plain numbers of this stand-in.
 using System;
 using System.Collections.Generic;
 using SprotoType;
@@ -23,7 +23,8 @@ namespace GameServer
         // The black market's goods: the resource kind (ClientItemTemplate's sub-type), a lot, its price's currency and
         // its price; each price rises 10 % a lot bought, for at most 5 lots a day.
         private static readonly int[,] Goods = { { 28, 5, 3, 500 }, { 29, 5, 3, 1000 }, { 30, 5, 1, 50 }, { 31, 10, 3, 300 }, { 33, 10, 4, 300 } };
-        private const int HeroExpPotion1 = 28, HeroExpPotion3 = 30;
+        // The hero potions (1-3) and the ores the alchemy room makes ingots of, 50 of each.
+        private static readonly int[] StartingItems = { 28, 29, 30, 31, 33 };
 
         private int mFloors = 1;
         private int mRooms = 8;
@@ -163,7 +164,7 @@ namespace GameServer
             profile.crystal = 500;
             profile.vip_point = mVipPoint;
             profile.hero_piece = 100;
-            for (int kind = HeroExpPotion1; kind <= HeroExpPotion3; kind++)
+            foreach (int kind in StartingItems)
             {
                 if (mResourceItems.ContainsKey(kind))
                     TownKeeping.AddItem(profile, mResourceItems[kind], 50);

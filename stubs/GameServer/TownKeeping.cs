@@ -2,11 +2,12 @@
 // gives it back after a relaunch. It takes the resources of every request's checksum; the buildings built, moved,
 // upgraded, cancelled and finished (a worker hut's job ends after the UpgradeTime FacilityTemplate gives the level; a
 // bought building starts at the level of its BuildTemplate row; the palace's level is the castle level); the mines'
-// collections; the heroes recruited and stationed on a throne; the magic bean's watering and hunts
-// (ExtendFacilityTemplate: growth, hunting times); the alchemy room's crafting (AlchemistTemplate: CostTime) and the
-// day's crafted counts; the items used or bought at the black market; and the records the claims and refreshes
-// carry: main quests, achievements, daily quests, the 30-day and 7-day sign-ins, the daily medal gift and the level
-// and gift packages (PayTemplate: VPLifeTime). No game rule is rebuilt: the values are the client's, or the sheets'.
+// collections; the heroes recruited and stationed on a throne and the pieces a star step took; the magic bean's
+// watering and hunts (ExtendFacilityTemplate: growth, hunting times); the alchemy room's crafting (AlchemistTemplate:
+// CostTime) and the day's crafted counts; the items used or bought at the black market; and the records the claims
+// and refreshes carry: main quests, achievements, daily quests, the 30-day and 7-day sign-ins, the daily medal gift
+// and the level and gift packages (PayTemplate: VPLifeTime). No game rule is rebuilt: the values are the client's,
+// or the sheets'.
 using System.Collections.Generic;
 using System.Reflection;
 using Sproto;
@@ -197,6 +198,10 @@ namespace GameServer
                             if (hero.throne_tid == station.ubid || hero.hero_type == station.hero_type)
                                 hero.throne_tid = hero.hero_type == station.hero_type ? station.ubid : 0;
                         }
+                        break;
+                    case Protocol.UpgradeHeroStar.Tag:
+                        // The hero pieces a star step took (the request holds no checksum).
+                        home.profile.hero_piece = System.Math.Max(0, home.profile.hero_piece - ((UpgradeHeroStar.request)request).count);
                         break;
                     case Protocol.UseItem.Tag:
                         foreach (common.Item used in ((UseItem.request)request).items ?? new List<common.Item>())
