@@ -90,23 +90,28 @@ public class CommonSettings
 
     #region URLs
 
-    public static string CheckVersionUrl = string.Empty;
+    /// <summary>
+    /// The game server's web side: on the server's address, at the port after the game port.
+    /// </summary>
+    private static string WebRoot = "http://" + IP + ":" + (Port + 1) + "/";
+
+    public static string CheckVersionUrl = WebRoot + "check_version";
 
     /// <summary>
     /// Format string; {0} is the language number.
     /// </summary>
-    public static string NoticeURL = string.Empty;
+    public static string NoticeURL = WebRoot + "notice/{0}";
 
     public static string NoticeCDN = string.Empty;
 
     /// <summary>
     /// One or more upload addresses joined by '*'.
     /// </summary>
-    public static string ReplayUploadURL = string.Empty;
+    public static string ReplayUploadURL = WebRoot + "replay/upload";
 
-    public static string ReplayDownloadURL = string.Empty;
+    public static string ReplayDownloadURL = WebRoot + "replay/download";
 
-    public static string FeedBackURL = string.Empty;
+    public static string FeedBackURL = WebRoot + "feedback";
 
     public static string PrivacyPolicyURL = string.Empty;
 
@@ -114,7 +119,7 @@ public class CommonSettings
 
     public static string ShareImgUrl = string.Empty;
 
-    public static string ActivityImageUrl = string.Empty;
+    public static string ActivityImageUrl = WebRoot + "image/";
 
     #endregion
 

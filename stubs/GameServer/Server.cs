@@ -25,6 +25,7 @@ namespace GameServer
         public Server(string dataFolder)
         {
             mPlayers = new Players(new StartingTown(new Sheets(dataFolder)));
+            mDataFolder = dataFolder;
         }
 
         /// <summary>Raised on the connection's thread with each request's id and body (null without one), after it is logged.</summary>
@@ -43,12 +44,14 @@ namespace GameServer
             Console.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff") + " " + text);
         }
 
-        /// <summary>Listens on 127.0.0.1 at port (0: any free port) and accepts on a background thread.</summary>
+        /// <summary>Listens on 127.0.0.1 at port (0: any free port) and accepts on a background thread; the web side
+        /// listens at the port after it (any free one with port 0).</summary>
         public void Start(int port)
         {
             mListener = new TcpListener(IPAddress.Loopback, port);
             mListener.Start();
             Port = ((IPEndPoint)mListener.LocalEndpoint).Port;
+            StartWeb(port == 0 ? 0 : port + 1);
             Thread accept = new Thread(Accept);
             accept.IsBackground = true;
             accept.Start();
@@ -57,6 +60,7 @@ namespace GameServer
         public void Stop()
         {
             mListener.Stop();
+            mWeb.Close();
             lock (mConnections)
             {
                 foreach (Connection connection in mConnections)

@@ -1,19 +1,24 @@
 // Stand-in for the Unity engine's WWW (reads file:// and the app's jar:file://<dataPath>!/assets/ URLs from
-// the data folder; there is no network, so any other URL ends with an error), WWWForm, AssetBundle (the bundles
+// the data folder; fetches http(s):// with the framework's HttpClient, a POST when it has data; any other URL ends
+// with an error), WWWForm, AssetBundle (the bundles
 // are not in the repository: a bundle answers every asset name with a blank placeholder), the Android Java bridge
 // (no Java here: calls do nothing, runOnUiThread runs its runnable), and the few other names the code uses.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net.Http;
 using System.Text;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
     public sealed class WWW : IDisposable, IWaitable
     {
+        static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(60) };
         readonly int startFrame;
-        readonly byte[] data;
-        readonly string err;
+        readonly Task fetch;
+        byte[] data;
+        string err;
         Texture2D tex;
         AssetBundle bundle;
 
@@ -24,6 +29,11 @@ namespace UnityEngine
         {
             this.url = url;
             startFrame = Time.frameCount;
+            if (url != null && (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase)))
+            {
+                fetch = Fetch(postData, headers);
+                return;
+            }
             string file = LocalFile(url);
             if (file == null) err = "Could not resolve host: no network in this build (" + url + ")";
             else if (!File.Exists(file)) err = "File not found: " + file;
@@ -40,10 +50,37 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>The body, whatever the status; an error for a status other than 2xx (as "404 Not Found") or no answer.</summary>
+        async Task Fetch(byte[] postData, Dictionary<string, string> headers)
+        {
+            try
+            {
+                using (HttpRequestMessage message = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url))
+                {
+                    if (postData != null)
+                    {
+                        message.Content = new ByteArrayContent(postData);
+                        if (headers != null)
+                            foreach (KeyValuePair<string, string> h in headers)
+                                if (!message.Headers.TryAddWithoutValidation(h.Key, h.Value)) message.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                    }
+                    using (HttpResponseMessage answer = await Client.SendAsync(message).ConfigureAwait(false))
+                    {
+                        data = await answer.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                        if (!answer.IsSuccessStatusCode) err = (int)answer.StatusCode + " " + answer.ReasonPhrase;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                err = e.Message;
+            }
+        }
+
         public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
 
         public string url { get; }
-        public bool isDone => Time.frameCount > startFrame;
+        public bool isDone => Time.frameCount > startFrame && (fetch == null || fetch.IsCompleted);
         bool IWaitable.Done => isDone;
         public float progress => isDone ? 1f : 0f;
         public string error => isDone ? err : null;

@@ -6,8 +6,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The game as the host starts it: the server stand-in on a free port of 127.0.0.1, the scenes built by the
-/// host, frames kept to the clock. One run is shared by the tests of the "game" collection.
+/// The game as the host starts it: the server stand-in on a free port of 127.0.0.1 (its web side on another, which the
+/// game's URLs point at), the scenes built by the host, frames kept to the clock. One run is shared by the tests of the
+/// "game" collection.
 /// </summary>
 public partial class GameRun : IDisposable
 {
@@ -27,6 +28,13 @@ public partial class GameRun : IDisposable
         EngineLoop.SceneLoaded += GameHost.Program.BuildScene;
         EngineLoop.PrefabLoaded += GameHost.Program.BuildPrefab;
         CommonSettings.Port = Server.Port;
+        string web = "http://127.0.0.1:" + Server.WebPort + "/";
+        CommonSettings.CheckVersionUrl = web + "check_version";
+        CommonSettings.NoticeURL = web + "notice/{0}";
+        CommonSettings.ReplayUploadURL = web + "replay/upload";
+        CommonSettings.ReplayDownloadURL = web + "replay/download";
+        CommonSettings.FeedBackURL = web + "feedback";
+        CommonSettings.ActivityImageUrl = web + "image/";
         Application.LoadLevel("main");
         RunUntil(() => GameApp.GameWorld != null && GameApp.GameWorld.PlayerTown != null, 60);
     }

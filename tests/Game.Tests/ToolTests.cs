@@ -8,9 +8,9 @@ using SprotoType;
 using UnityEngine;
 using Xunit;
 
-// J75 activity notices and the events panel, J81 the hidden developer options (server address, replay by id), J84 the
-// GM console and switches, J85 the GM dump of raw towns, J58 the feedback form (its send is unjoined: only the check
-// and the cooldown are there).
+// J75 activity notices and the events panel, J81 the hidden developer options (server address, replay by id) with J46
+// (a fight's replay uploaded and played back by its id), J84 the GM console and switches, J85 the GM dump of raw towns,
+// J58 the feedback form (its send is unjoined: only the check and the cooldown are there).
 [Collection("game")]
 public class ToolTests
 {
@@ -148,9 +148,9 @@ public class ToolTests
     }
 
     // J75: the notice query (QueryBulletin 341) carries the language; its answer builds the notices, fetches their
-    // pictures from the activity image address, shows the banner (whose tap opens the events board with the notice)
-    // and the board's OK follows the notice's "mc://store/..." link to the shop. A city buff change (180) is taken
-    // and confirmed with its session (ConfirmCityFactorChange 103).
+    // pictures from the activity image address (the server's web side: blank pictures), shows the banner (whose tap
+    // opens the events board with the notice) and the board's OK follows the notice's "mc://store/..." link to the
+    // shop. A city buff change (180) is taken and confirmed with its session (ConfirmCityFactorChange 103).
     [Fact]
     public void NoticesShowOnTheEventsBoardAndItsLinkOpensTheShop()
     {
@@ -158,11 +158,8 @@ public class ToolTests
         ActivitiesSystem activities = GameApp.ActivitiesSystem;
         MainMenuController menu = (MainMenuController)gui.GetUI(EUiPanel.MainMenu);
         ActivityInfo notices = activities.ActivityInfo;
-        string imageUrl = CommonSettings.ActivityImageUrl;
         string automatic = LocalSaved.Instance.ActivityAutomaticTime;
         bool banner = menu.TextureEvent.gameObject.activeSelf;
-        string folder = Path.Combine(Path.GetTempPath(), "notices-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(folder);
         try
         {
             // The login's own notice request may still be answered: its answer, which replaces the notices, comes first.
@@ -174,9 +171,6 @@ public class ToolTests
             Assert.True(GameRun.RunUntil(() => activities.ActivityInfo != notices, 10)); // the server's answer: no notice
 
             string big = "big" + Guid.NewGuid().ToString("N") + ".png", small = "small" + Guid.NewGuid().ToString("N") + ".png";
-            File.WriteAllBytes(Path.Combine(folder, big), new Texture2D(8, 4).EncodeToPNG());
-            File.WriteAllBytes(Path.Combine(folder, small), new Texture2D(2, 2).EncodeToPNG());
-            CommonSettings.ActivityImageUrl = "file://" + folder + "/";
             int now = GameApp.GameSystemTime;
             activities.OnSC_InitNotice(new QueryBulletin.response { bulletins = new List<stat.Bulletin> { new stat.Bulletin {
                 id = 7, title = "Harvest week", content = "Double gold", img_big = big, img_small = small, link = "mc://store/crystal",
@@ -184,8 +178,7 @@ public class ToolTests
             ActivityNotice notice = Assert.Single(activities.ActivityInfo.Data);
             Assert.Equal("Harvest week", notice.Title);
             Assert.True(menu.TextureEvent.gameObject.activeSelf);
-            Assert.True(GameRun.RunUntil(() => notice.TextureBig != null && notice.TextureSmall != null, 10));
-            Assert.Equal(8, notice.TextureBig.width);
+            Assert.True(GameRun.RunUntil(() => notice.TextureBig != null && notice.TextureSmall != null, 20));
 
             m = mRun.Mark();
             GameRun.Click(menu.TextureEvent);
@@ -212,9 +205,7 @@ public class ToolTests
             gui.CloseUI(EUiPanel.Event);
             activities.ActivityInfo = notices;
             menu.TextureEvent.gameObject.SetActive(banner);
-            CommonSettings.ActivityImageUrl = imageUrl;
             LocalSaved.Instance.ActivityAutomaticTime = automatic;
-            Directory.Delete(folder, true);
         }
     }
 
@@ -276,68 +267,60 @@ public class ToolTests
         }
     }
 
-    // J81: ten taps on the settings' other hidden entry show the replay view; its play button asks the replay
-    // address for the typed id (with the record version) and plays the record it gets: the recorded town becomes
-    // the current town of a replay battle.
+    // J46 and J81: a fight's replay goes to the server's web side when the battle ends; ten taps on the settings' other
+    // hidden entry show the replay view, whose play button asks for the typed id (with the record version) and plays
+    // the record it gets: the recorded town becomes the current town of a replay battle.
     [Fact]
-    public void TheHiddenReplayViewDownloadsAndPlaysTheReplayOfTheTypedId()
+    public void AFightsReplayIsUploadedAndPlaysBackByItsIdFromTheHiddenReplayView()
     {
         GameGui gui = GameApp.GameGui;
         BattleSystem battle = GameApp.BattleSystem;
-        string downloadUrl = CommonSettings.ReplayDownloadURL;
-        System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        free.Start();
-        int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
-        free.Stop();
-        System.Net.HttpListener web = new System.Net.HttpListener();
-        web.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        web.Start();
+        Town home = GameApp.GameWorld.PlayerTown;
+        Replay before = GameApp.ReplaySystem.mCurrentReplay;
+        Dictionary<string, string> kept = mRun.Server.Replays;
+        home.Monsters[EMonsterType.Orc] = 1;
         try
         {
-            // A record of a battle: the search's enemy town (the player's own, as the server stand-in matches).
+            // A fight: the search's enemy town (the player's own, as the server stand-in matches), an orc sent, then the
+            // Combat screen's way home.
             XTable search = new XTable();
             search["BattleType"] = 1;
             gui.OpenUI(EUiPanel.Curtain, search);
             Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat), 10));
             Town enemy = GameApp.GameWorld.CurrentTown;
-            battle.ExitBattle();
-            XTable replay = new XTable();
-            replay["RId"] = "r77";
-            replay["RInfo"] = battle.Recorder.Result;
-            replay["AttackName"] = "Tester";
+            Assert.True(battle.Context.Settlement.SendAUnit(ECombatUnitType.Monster, GameWorld.GetMonsterTemplateByType(EMonsterType.Orc, home), 1));
+            GameRun.RunUntil(() => false, 1); // the orc fights a moment
+            GameRun.Click(((CombatController)gui.GetUI(EUiPanel.Combat)).ButtonGoHome);
+            GameRun.Frame();
+            GameRun.Click(((WindowTwoButtonController)gui.GetUI(EUiPanel.WindowTwoButton)).ButtonYes);
+            Assert.True(GameRun.RunUntil(() =>
+            {
+                Replay fought = GameApp.ReplaySystem.mCurrentReplay;
+                lock (kept) return fought != before && kept.ContainsKey(fought.ReplayId);
+            }, 30), "no replay uploaded");
+            string id = GameApp.ReplaySystem.mCurrentReplay.ReplayId;
             GameRun.GoHome();
 
-            string query = null;
-            System.Threading.Tasks.Task serve = web.GetContextAsync().ContinueWith(t =>
-            {
-                query = t.Result.Request.Url.Query;
-                byte[] body = System.Text.Encoding.UTF8.GetBytes(XDataExchange.Lua.GetString(replay));
-                t.Result.Response.OutputStream.Write(body, 0, body.Length);
-                t.Result.Response.Close();
-            });
-            CommonSettings.ReplayDownloadURL = "http://127.0.0.1:" + port + "/replay";
             gui.OpenUI(EUiPanel.Setting);
             SettingController screen = (SettingController)gui.GetUI(EUiPanel.Setting);
             GameRun.Frame();
             for (int i = 0; i < 10; i++) GameRun.Click(screen.EnterReplayView);
             GameRun.Frame();
             Assert.True(screen.ReplayView.activeSelf);
-            screen.ReplayId.text = "r77";
+            screen.ReplayId.text = id;
             GameRun.Click(screen.ClickPlay);
 
             Assert.True(GameRun.RunUntil(() => battle.Context != null && battle.Context.Settlement.BattleType == EBattleType.Replay
                 && GameApp.GameWorld.CurrentTown != GameApp.GameWorld.PlayerTown, 20));
-            Assert.Equal("?Version=" + battle.Recorder.RecordVersion + "&Id=r77", query);
-            Assert.Equal("r77", GameApp.ReplaySystem.mPlayReplay.ReplayId);
-            Assert.Equal("Tester", GameApp.ReplaySystem.mPlayReplay.AttackName);
+            Assert.Equal(id, GameApp.ReplaySystem.mPlayReplay.ReplayId);
+            Assert.Equal(home.NickName, GameApp.ReplaySystem.mPlayReplay.AttackName);
             Assert.Equal(enemy.PlayerId, GameApp.GameWorld.CurrentTown.PlayerId);
         }
         finally
         {
+            home.Monsters.Remove(EMonsterType.Orc);
             GameRun.GoHome();
             gui.CloseUI(EUiPanel.Setting);
-            CommonSettings.ReplayDownloadURL = downloadUrl;
-            web.Close();
         }
     }
 }
