@@ -380,7 +380,7 @@ public class AchievementController : GuiController
     #region InitDaily
     void InitDaily()
     {
-
+        DailyInfo.Show(GameApp.GameWorld.mDaily);
     }
     #endregion
 

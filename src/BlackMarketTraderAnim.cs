@@ -4,7 +4,7 @@ using System.Collections;
 
 /// <summary>
 /// Loops the trader's idle animation and, at random intervals, plays one special stand animation
-/// before returning to Stand1.
+/// before returning to Stand1. Tapped, the trader opens the black market.
 /// </summary>
 public class BlackMarketTraderAnim : MonoBehaviour
 {
@@ -42,6 +42,11 @@ public class BlackMarketTraderAnim : MonoBehaviour
     {
         yield return new WaitForSeconds(waitTime);
         mAnim.CrossFade("Stand1");
+    }
+
+    void OnClick()
+    {
+        GameApp.GameGui.OpenUI(EUiPanel.BlackMarket);
     }
 
 	void Update ()

@@ -21,6 +21,7 @@ public class BuildSpeedyController : GuiController
     public UILabel LabelSpeedTimes;
     public UIButton ButtonUse;
     public UnityEngine.GameObject ObjGray;
+    public UIButton ButtonCancel;
 
     private Building mBuilding;
     private ECurrencyType mUseType;
@@ -41,6 +42,7 @@ public class BuildSpeedyController : GuiController
 
         SliderUseCount.onChange.Add(new EventDelegate(OnChangeUserSlider));
         ButtonUse.onClick.Add(new EventDelegate(OnclickUse));
+        ButtonCancel.onClick.Add(new EventDelegate(OnclickCancel));
     }
 
     public override void BeforeShow()
@@ -310,6 +312,21 @@ public class BuildSpeedyController : GuiController
                 SliderUseCount.value = (mUseCount / (float)mTotalCount);
             }
         }
+    }
+
+    /// <summary>
+    /// Asks first (type 4 for a construction, level 0; type 3 for an upgrade), then the worker
+    /// leaves the work unfinished.
+    /// </summary>
+    private void OnclickCancel()
+    {
+        XTable table = new XTable();
+        table["Type"] = mBuilding.FacilityTemplate.Level == 0 ? 4 : 3;
+        GameApp.GameGui.OpenUI(EUiPanel.WindowTwoButton, table, () =>
+        {
+            GameApp.GameWorld.PlayerTown.CancelUpGradeBuilding(mBuilding);
+            GameApp.GameGui.CloseUI(EUiPanel.BuildSpeedy);
+        });
     }
     #endregion
 }

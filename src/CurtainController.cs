@@ -91,6 +91,11 @@ public class CurtainController : GuiController
             int playerId = Attribute.Int("PlayerId");
             yield return StartCoroutine(Challenge(action => GameApp.GuildSystem.SearchPlayerTown(warId, playerId, action), EBattleType.DomainBattle));
         }
+        else if (type == (int)EBattleType.AttackFriend)
+        {
+            int playerId = Attribute.Int("PlayerId");
+            yield return StartCoroutine(Challenge(action => GameApp.GameWorld.SendAttackFriend(playerId, action), EBattleType.AttackFriend));
+        }
         else if (type == (int)EBattleType.GuildInternalChallengeBuild)
         {
             // The challenge was accepted before: its town is already the enemy town.
@@ -178,8 +183,8 @@ public class CurtainController : GuiController
     }
 
     /// <summary>
-    /// Activity and guild battles: the activity asks for its town and calls back when it is the
-    /// enemy town. Back on failure goes to the map the battle was chosen from.
+    /// Activity, guild and friend battles: the request asks for the town and calls back when it is
+    /// the enemy town. Back on failure goes to the map (or the town) the battle was chosen from.
     /// </summary>
     private IEnumerator Challenge(System.Action<System.Action<bool>> request, EBattleType battleType)
     {
@@ -191,7 +196,7 @@ public class CurtainController : GuiController
         }
         if (!found.Value)
         {
-            GoHome(battleType == EBattleType.DomainBattle ? BackDomain : BackWorldMap);
+            GoHome(battleType == EBattleType.DomainBattle ? BackDomain : battleType == EBattleType.AttackFriend ? BackTown : BackWorldMap);
             yield break;
         }
         StartBattle(battleType, GameApp.GameWorld.mEnemyTown, null);

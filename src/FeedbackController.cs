@@ -108,6 +108,7 @@ public class FeedbackController : GuiController
 				Tips.SetActive (true);
 				return;
 			}
+			GameApp.WWWFileHandle.UploadFeedback (PlayerName.text, GameApp.AccountSystem.mAccountId.ToString (), InputValue.value);
 			// Starts the cooldown; the animations play the send effect.
 			mSendTime = GameApp.GameSystemTime;
 			foreach (UIPlayAnimation animation in mAnimations) {

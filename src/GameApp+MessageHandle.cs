@@ -50,6 +50,7 @@ public partial class GameApp : MonoBehaviour
         GameApp.Client.AddMessageHandler(250, GameWorld.OnSC_SearchAttack);
 		GameApp.Client.AddMessageHandler(101, GameWorld.OnSC_Visit);
         GameApp.Client.AddMessageHandler(213, GameWorld.OnSC_Revenge);
+        GameApp.Client.AddMessageHandler(240, GameWorld.OnSC_AttackFriend);
         GameApp.Client.AddMessageHandler(381, GameWorld.OnSC_PayCheck);
 
         GameApp.Client.AddMessageHandler(70, GameWorld.OnSC_Quit);

@@ -696,10 +696,13 @@ public partial class GameApp : MonoBehaviour
 
     private void InitPush()
 	{
+		// The push service hands this device's token to FireBaseController, on this object.
+		PushService.Push.Register(gameObject);
 	}
 
 	public void InitializePush()
 	{
+		ThridManager.Ins.InitPush();
 	}
 
     private void SendDeviceToken(string token)

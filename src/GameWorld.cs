@@ -266,6 +266,7 @@ public partial class GameWorld : KernelSystem
         GameApp.ChatSystem.LoadOutlineMsg();
         GameApp.ActivitiesSystem.InitNoticeRequest();
         GameApp.AccountSystem.StatPlayerInfo();
+        GameApp.msInstance.InitializePush();
         GameApp.SignSystem.InitSignInfo(town.DailySignLastIndex, town.DailySignLastTime, town.PalaceLevel);
     }
 
@@ -304,6 +305,15 @@ public partial class GameWorld : KernelSystem
     }
 
     /// <summary>
+    /// Asks for the town of a friend to attack (AttackFriend).
+    /// </summary>
+    public void SendAttackFriend(int uid, Action<bool> action)
+    {
+        mActionEnemyTown = action;
+        GameApp.SendToServer(new SprotoType.AttackFriend.request { uid = uid }, 240);
+    }
+
+    /// <summary>
     /// Asks for another player's town to look at (VisitTown).
     /// </summary>
     public void SendVisitTown(int uid, Action<bool> action)
@@ -333,6 +343,12 @@ public partial class GameWorld : KernelSystem
     public void OnSC_SearchAttack(SprotoTypeBase body)
     {
         SprotoType.Attack.response response = body as SprotoType.Attack.response;
+        OnEnemyTown(response != null && response.ok == 0 ? response.town : null, 0, false);
+    }
+
+    public void OnSC_AttackFriend(SprotoTypeBase body)
+    {
+        SprotoType.AttackFriend.response response = body as SprotoType.AttackFriend.response;
         OnEnemyTown(response != null && response.ok == 0 ? response.town : null, 0, false);
     }
 

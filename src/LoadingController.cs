@@ -157,6 +157,7 @@ public class LoadingController : MonoBehaviour
         }
 
         GuiController.SetUILabelContent(this.feedbackMail, Localization.Get("LoadingUI_Feedback"));
+        UIEventListener.Get(this.feedbackMail.gameObject).onClick = OnclickFeedback;
 
         ObjLoginSelf.SetActive(false);
         m_button_guest.onClick.Add(new EventDelegate(OnclickGuest));
@@ -586,6 +587,11 @@ public class LoadingController : MonoBehaviour
         {
             this.kakaoEulaObject2.SetActive(true);
         }
+    }
+
+    private void OnclickFeedback(GameObject go)
+    {
+        GameApp.GameGui.OpenUI(EUiPanel.Feedback);
     }
 
     private void OnclickGuest()

@@ -43,6 +43,8 @@ public class MainMenuController : GuiController
 
     public UIButton ButtonMail;
 
+    public UIButton ButtonSetting;
+
     public UIButton ButtonRank;
 
     public UIButton ButtonBattle;
@@ -256,6 +258,9 @@ public class MainMenuController : GuiController
 
         ButtonRank.onClick.Add(new EventDelegate(OnClickRank));
         ButtonMail.onClick.Add(new EventDelegate(OnClickSystemMail));
+        MailNew.GetComponent<UIButton>().onClick.Add(new EventDelegate(OnclickMail));
+        ButtonSetting.onClick.Add(new EventDelegate(OnclickSetting));
+        VipIcon.GetComponent<UIButton>().onClick.Add(new EventDelegate(OnclickVip));
 
         ButtonBattle.onClick.Add(new EventDelegate(OnClickBattle));
         ButtonCrystalBackground.onClick.Add(new EventDelegate(OnclickCrystal));
@@ -975,6 +980,21 @@ public class MainMenuController : GuiController
         GameApp.GameGui.OpenUI(EUiPanel.SentMail);
     }
 
+    void OnclickMail()
+    {
+        GameApp.GameGui.OpenUI(EUiPanel.Mail);
+    }
+
+    void OnclickSetting()
+    {
+        GameApp.GameGui.OpenUI(EUiPanel.Setting);
+    }
+
+    void OnclickVip()
+    {
+        GameApp.GameGui.OpenUI(EUiPanel.VIP);
+    }
+
     void OnClickBuilder()
     {
         GameApp.GameGui.OpenUI(EUiPanel.Builder);
@@ -1049,7 +1069,8 @@ public class MainMenuController : GuiController
 
         GameApp.StopMusic();
 
-        StartScene s = StartScene.LoadScene(true);
+        // Kept where the story's skip button stops it.
+        StartScene s = GameApp.msInstance.GetNGController().mStartScene = StartScene.LoadScene(true);
         s.mActionPlayOver = delegate()
         {
             Debug.Log("Over!!!");
@@ -1144,6 +1165,7 @@ public class MainMenuController : GuiController
         Dictionary<string, string> data = new Dictionary<string, string>();
         data.Add("Tips", AchievementNew.activeInHierarchy ? "1" : "0");
         data.Add("PalaceLevel", GameApp.GameWorld.PlayerTown.PalaceLevel.ToString("00"));
+        GameApp.GameGui.OpenUI(EUiPanel.Achievement);
     }
 
     public void OnclickShot()
@@ -1165,6 +1187,7 @@ public class MainMenuController : GuiController
     {
         GameApp.GameGui.CloseUI(EUiPanel.MainMenu);
         GameApp.GameGui.CloseUI(EUiPanel.Chat);
+        GameApp.GameGui.OpenUI(EUiPanel.Formation);
     }
 
     /// <summary>

@@ -147,6 +147,11 @@ public class RankFriendKidInfo : MonoBehaviour
 
     private void OnclickBattle()
     {
+        GameApp.FriendSystem.AttackFriend(mKid.mPlayerId);
         SendMessageUpwards("RefreshBattleCount", SendMessageOptions.DontRequireReceiver);
+        XTable data = new XTable();
+        data["BattleType"] = (int)EBattleType.AttackFriend;
+        data["PlayerId"] = mKid.mPlayerId;
+        GameApp.GameGui.OpenUI(EUiPanel.Curtain, data);
     }
 }

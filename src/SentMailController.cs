@@ -58,7 +58,8 @@ public class SentMailController : GuiController
 		// The Heat label is stored under the key "Heart".
 		data["Heart"] = heatStr.Length > 0 ? int.Parse(heatStr) : 0;
 		// monsters
-		data["Monsters"] = string.Empty;
-		data["Sender"] = SendName.text;
+		data["Monsters0"] = string.Empty;
+		data["Sender1"] = SendName.text;
+		GameApp.SendServerXtable(data.ToObject<CS_MAIL>(), ECaslteProtoID.PT_CS_MAIL);
 	}
 }

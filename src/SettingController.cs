@@ -122,6 +122,7 @@ public class SettingController : GuiController
         SoundSlider.onChange.Add(new EventDelegate(OnchangeSound));
         CountryFlagButton.onClick.Add(new EventDelegate(OnClickCountryFlagButton));
         ComfireButton.onClick.Add(new EventDelegate(OnClickComfireButton));
+        Sign7DayObj.GetComponent<UIButton>().onClick.Add(new EventDelegate(OnclickSign7Day));
 
         // Searches inactive children too, since the gift button may start hidden. The name match
         // ignores case, and only the first match is switched.
@@ -338,6 +339,12 @@ public class SettingController : GuiController
     
     public void OnclickLanguage()
     {
+        ObjLanguageRoot.SetActive(true);
+    }
+
+    private void OnclickSign7Day()
+    {
+        GameApp.GameGui.OpenUI(EUiPanel.DailyCheckIn7);
     }
 
     public void OnclickPrivacyPolicy()

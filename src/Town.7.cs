@@ -685,7 +685,7 @@ public partial class Town
 					current3.SetWorkerVisible(visible);
 				}
 			}
-			using (List<HeroThrone>.Enumerator enumerator5 = this.mHeroThrones.GetEnumerator())
+			using (List<HeroThrone>.Enumerator enumerator5 = this.HeroThrones.GetEnumerator())
 			{
 				while (enumerator5.MoveNext())
 				{

@@ -322,6 +322,35 @@ public partial class Town
     }
 
     /// <summary>
+    /// The worker leaves the building's upgrade unfinished and is free again; the server is told
+    /// (CancelUpgrade). A building cancelled in its construction (level 0) is taken down. Nothing
+    /// paid comes back.
+    /// </summary>
+    public void CancelUpGradeBuilding(Building building)
+    {
+        if (!UpGradeBuildings.Contains(building))
+        {
+            return;
+        }
+        UpGradeBuildings.Remove(building);
+        bool construction = building.FacilityTemplate.Level == 0;
+        building.FinishUpGrade(false);
+        FreeWorker(building.FacilityId);
+        CountWorker();
+        if (construction)
+        {
+            GameApp.GameGui.CloseUI(EUiPanel.Arrows);
+            GameApp.GameGui.CloseUI(EUiPanel.BuildFunction);
+            GameApp.GameGui.ChoisedFacility = null;
+            building.ClearRoomId();
+            Facilities.Remove(building.FacilityId);
+            RemoveFacilityGameObjects(building);
+            UnityEngine.Object.Destroy(building.GameObject);
+            CheckChangeBuilding(building);
+        }
+    }
+
+    /// <summary>
     /// Ends the worker's job on this building at once for the crystals its time left costs: an
     /// upgrade or a tech upgrade (FinishnowUpgrade, then the usual finish), the dragon's hatching
     /// (FinishnowHatchDragon), or the magic bean hunt.
