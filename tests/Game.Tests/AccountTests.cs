@@ -5,9 +5,9 @@ using SprotoType;
 using UnityEngine;
 using Xunit;
 
-// J08 third-party login and account bind (Facebook, Google Play), J09 back to login / clearing the bindings, J23 hearts
-// and free crystals by video ad. J11 (deactivate, account lock) is unjoined: nothing sends Deactivate and nothing
-// opens the lock screen, so it has no test.
+// J08 third-party login and account bind (Facebook, Google Play), J09 back to login / clearing the bindings (with the
+// way in to J58, the loading screen's feedback), J23 hearts and free crystals by video ad. J11 (deactivate, account
+// lock) is unjoined: nothing sends Deactivate and nothing opens the lock screen, so it has no test.
 [Collection("game")]
 public class AccountTests
 {
@@ -30,9 +30,7 @@ public class AccountTests
         try
         {
             saved.AccountType = 0;
-            gui.OpenUI(EUiPanel.Setting);
-            SettingController screen = (SettingController)gui.GetUI(EUiPanel.Setting);
-            GameRun.Frame();
+            SettingController screen = GameRun.OpenSettings();
             Assert.True(screen.ButtonFBLogin.gameObject.activeSelf);
 
             int m = mRun.Mark();
@@ -90,9 +88,7 @@ public class AccountTests
             bool signedIn = false;
             FBController.Login(id => signedIn = id.Length > 0);
             Assert.True(GameRun.RunUntil(() => signedIn, 10));
-            GameApp.GameGui.OpenUI(EUiPanel.Setting);
-            SettingController screen = (SettingController)GameApp.GameGui.GetUI(EUiPanel.Setting);
-            GameRun.Frame();
+            SettingController screen = GameRun.OpenSettings();
             Assert.False(screen.ButtonFBLogin.gameObject.activeSelf); // a bound account is offered the logout
             GameRun.Click(screen.ButtonBackLogin);
             Assert.Equal(-1, LocalSaved.Instance.AccountType);
@@ -102,6 +98,12 @@ public class AccountTests
             LoadingController loading = null;
             Assert.True(GameRun.RunUntil(() => GameApp.GameWorld != world
                 && (loading = UnityEngine.Object.FindObjectOfType<LoadingController>()) != null && loading.ObjLoginSelf.activeSelf, 60));
+            // J58: waiting for the login, the loading screen's feedback label opens the feedback form, for a player
+            // with no town yet.
+            GameRun.Click(loading.feedbackMail);
+            Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.Feedback));
+            Assert.Equal("Anonymous", ((FeedbackController)GameApp.GameGui.GetUI(EUiPanel.Feedback)).PlayerName.text);
+            GameApp.GameGui.CloseUI(EUiPanel.Feedback);
             int m = mRun.Mark();
             GameRun.Click(loading.m_button_facebook);
             PlatformLogin.request login = mRun.WaitForRequest<PlatformLogin.request>(Protocol.PlatformLogin.Tag, m);

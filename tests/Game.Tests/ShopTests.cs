@@ -102,9 +102,9 @@ public class ShopTests
         }
     }
 
-    // J62: the VIP screen's 1-day button, confirmed, charges its crystals, adds the day of VIP time and sends
-    // ActiveVip 323 (act_type 1); a point pack, confirmed, charges its price, adds its points and sends UpgradeVip
-    // 322 with the pack's id.
+    // J62: from palace level 2 the main menu shows the VIP icon, which opens the VIP screen; its 1-day button,
+    // confirmed, charges its crystals, adds the day of VIP time and sends ActiveVip 323 (act_type 1); a point pack,
+    // confirmed, charges its price, adds its points and sends UpgradeVip 322 with the pack's id.
     [Fact]
     public void VipIsActivatedAndPointsAreBoughtForCrystals()
     {
@@ -115,10 +115,17 @@ public class ShopTests
         int crystals = Town.CrystalNumber;
         int left = Town.ActiveTimeLeft;
         int points = Town.VipPoint;
-        GameObject panel = gui.OpenUI(EUiPanel.VIP);
+        int palace = Town.PalaceLevel;
         try
         {
+            Town.PalaceLevel = vip.OpenPalaceLevel;
+            MainMenuController menu = GameRun.Menu();
+            GameRun.Frame();
+            Assert.True(menu.VipIcon.gameObject.activeSelf);
+            GameRun.Click(menu.VipIcon.GetComponent<UIButton>());
+            Assert.True(gui.IsOpenUi(EUiPanel.VIP));
             VIPController screen = (VIPController)gui.GetUI(EUiPanel.VIP);
+            GameObject panel = screen.gameObject;
             EngineLoop.RunFrame();
             int m = mRun.Mark();
             screen.ButtonActive_1.gameObject.SendMessage("OnClick");
@@ -143,6 +150,7 @@ public class ShopTests
         {
             gui.CloseUI(EUiPanel.WindowUseCrystal);
             gui.CloseUI(EUiPanel.VIP);
+            Town.PalaceLevel = palace;
         }
     }
 
@@ -192,8 +200,9 @@ public class ShopTests
         }
     }
 
-    // J70: the 7-day track as the town loaded it; the claim button gives day 1's reward, sends ClaimContinueSign
-    // 308, counts the day signed and claimed and starts the 24 h countdown from the refresh time.
+    // J70: the 7-day track as the town loaded it, opened from its place in the settings; the claim button gives day
+    // 1's reward, sends ClaimContinueSign 308, counts the day signed and claimed and starts the 24 h countdown from
+    // the refresh time.
     [Fact]
     public void SevenDayLoginRewardIsClaimedForTheDay()
     {
@@ -201,7 +210,8 @@ public class ShopTests
         SignSystem sign = GameApp.SignSystem;
         try
         {
-            gui.OpenUI(EUiPanel.DailyCheckIn7);
+            GameRun.Click(GameRun.OpenSettings().Sign7DayObj.GetComponent<UIButton>());
+            Assert.True(gui.IsOpenUi(EUiPanel.DailyCheckIn7));
             DailyCheckIn7Controller screen = (DailyCheckIn7Controller)gui.GetUI(EUiPanel.DailyCheckIn7);
             if (screen.Sign7InfoList.Count == 0) // the screen's seven day slots, as its prefab holds them
                 for (int i = 1; i <= 7; i++)
@@ -227,11 +237,12 @@ public class ShopTests
         finally
         {
             gui.CloseUI(EUiPanel.DailyCheckIn7);
+            gui.CloseUI(EUiPanel.Setting);
         }
     }
 
-    // J71: the daily medal gift the server sent (can_get 1): its get button adds the gift to the town, sends
-    // ClaimDailyMedal 305 with the gifts, and the gift is claimed once.
+    // J71: the daily medal gift the server sent (can_get 1) shows on the achievement screen the main menu opens: its
+    // get button adds the gift to the town, sends ClaimDailyMedal 305 with the gifts, and the gift is claimed once.
     [Fact]
     public void DailyMedalGiftIsClaimedOnce()
     {
@@ -244,10 +255,12 @@ public class ShopTests
         world.InitDailyMedalGift(new SprotoType.stat.DailyMedal { medal = 100, gifts = gifts, can_get = 1, next_time = GameApp.GameSystemTime + 3600 });
         try
         {
-            gui.OpenUI(EUiPanel.Achievement);
+            GameRun.Click(GameRun.Menu().ButtonAchievement);
+            Assert.True(gui.IsOpenUi(EUiPanel.Achievement));
             AchievementController screen = (AchievementController)gui.GetUI(EUiPanel.Achievement);
             EngineLoop.RunFrame();
-            Assert.True(screen.DailyInfo.Show(world.mDaily)); // the screen's InitDaily is empty
+            Assert.True(screen.DailyInfo.ButtonGet.gameObject.activeSelf);
+            Assert.Equal("100", screen.DailyInfo.MedalValue.text);
             int crystals = Town.CrystalNumber;
 
             int m = mRun.Mark();

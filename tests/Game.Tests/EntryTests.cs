@@ -1,0 +1,381 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using SprotoType;
+using UnityEngine;
+using Xunit;
+
+// The ways in that the screens and requests had none of (issue 20): the layouts (J30), the mail list (J38, J56), the
+// black market (J64), the GM mail form (J57), cancelling an upgrade (J16), attacking a friend (J45), the start
+// scene from the main menu and its skip (J83, J87), the language choice (J06) and the push service's token (J13).
+[Collection("game")]
+public class EntryTests
+{
+    readonly GameRun mRun;
+
+    public EntryTests(GameRun run)
+    {
+        mRun = run;
+    }
+
+    static Town Town
+    {
+        get { return GameApp.GameWorld.PlayerTown; }
+    }
+
+    // J30: the main menu's formation button gives its place to the layouts screen, whose back button brings the
+    // menu back.
+    [Fact]
+    public void FormationButtonOpensTheLayoutsAndBackBringsTheMenu()
+    {
+        GameGui gui = GameApp.GameGui;
+        MainMenuController menu = GameRun.Menu();
+        try
+        {
+            GameRun.Click(menu.ButtonFormation);
+            Assert.True(gui.IsOpenUi(EUiPanel.Formation));
+            Assert.False(gui.IsOpenUi(EUiPanel.MainMenu));
+            FormationController screen = (FormationController)gui.GetUI(EUiPanel.Formation);
+            Assert.Equal(FormationController.EFormationState.Normal, screen.State);
+            GameRun.Frame();
+            GameRun.Click(screen.ButtonBack);
+            Assert.True(gui.IsOpenUi(EUiPanel.MainMenu));
+        }
+        finally
+        {
+            gui.CloseUI(EUiPanel.Formation);
+            GameRun.Menu();
+        }
+    }
+
+    // J38, J56: a system mail (the server's MailNotify) and a defence log (GetDefenceLog's answer) show the main
+    // menu's new-mail badge; tapped, it opens the mail list with a row for each; the mail's get button claims it
+    // (ClaimMail 351).
+    [Fact]
+    public void NewMailBadgeOpensTheListWhoseMailIsClaimed()
+    {
+        GameGui gui = GameApp.GameGui;
+        MailSystem mails = GameApp.MailSystem;
+        int news = mails.mSystemNewMails, defenceNews = mails.mDefenseNewMails;
+        stat.Mail sent = new stat.Mail
+        {
+            mail_id = 7101, timestamp = GameApp.GameSystemTime, sender = "GM", title = "Welcome gift", content = "For you",
+            expire_time = GameApp.GameSystemTime + 86400,
+            gifts = new List<common.GiftReward> { new common.GiftReward { type = (long)ECurrencyType.Crystal, amount = 15 } },
+        };
+        try
+        {
+            mails.OnMailNotify(new MailNotify.request { mails = new List<stat.Mail> { sent } });
+            mails.OnSC_DefenseMail(new GetDefenceLog.response
+            {
+                logs = new List<fight.WarLog>
+                {
+                    new fight.WarLog { lid = 7102, type = 1, timestamp = GameApp.GameSystemTime - 60, replay_id = "", country = 1,
+                        attacker = new fight.Fighter { uid = 30200, name = "Raider", level = 4, medal = 12 }, defender = new fight.Fighter(),
+                        loot = new fight.LootLog { win = 1, damage = 40, gold = 10, meat = 20, star = 1 } },
+                },
+            });
+            MainMenuController menu = GameRun.Menu();
+            Assert.True(menu.MailNew.activeSelf);
+            GameRun.Click(menu.MailNew.GetComponent<UIButton>());
+            Assert.True(gui.IsOpenUi(EUiPanel.Mail));
+            MailController screen = (MailController)gui.GetUI(EUiPanel.Mail);
+            GameRun.Frame();
+            MailSystemInfo mail = screen.GetComponentsInChildren<MailSystemInfo>().Single(r => r.Tile.text == "Welcome gift");
+            Assert.Contains(screen.GetComponentsInChildren<MailNormalInfo>(), r => r.Name.text == "Raider" && r.LevelValue.text == "4");
+
+            int crystals = Town.CrystalNumber;
+            int m = mRun.Mark();
+            GameRun.Click(mail.ButtonGet);
+            Assert.Equal(new List<long> { 7101 }, mRun.WaitForRequest<ClaimMail.request>(351, m).mail_ids);
+            Assert.Equal(crystals + 15, Town.CrystalNumber);
+        }
+        finally
+        {
+            gui.CloseUI(EUiPanel.Mail);
+            mails.mSystemMails.Remove(7101);
+            mails.mMails.Remove(7101);
+            mails.mDefenseMails.Remove(7102);
+            mails.mMailLogs.Remove(7102);
+            mails.MailsPop.RemoveAll(l => l.Id == 7102);
+            mails.mSystemNewMails = news;
+            mails.mDefenseNewMails = defenceNews;
+            mails.SaveMails();
+        }
+    }
+
+    // J64: the trader who stands in the town from palace level 3 opens the black market when tapped; it lists the
+    // goods, and a tap on a goods bar buys it (BuyBlackMarket 330).
+    [Fact]
+    public void TraderOpensTheBlackMarketWhoseGoodsAreBought()
+    {
+        GameGui gui = GameApp.GameGui;
+        GameObject trader = (GameObject)typeof(Town).GetField("mBlackMargetGameObject", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Town);
+        bool shown = trader.activeSelf;
+        int gold = Town.GoldStockTotal;
+        if (trader.transform.Find("Trader") == null) // the model's trader, as the prefab holds it
+            new GameObject("Trader").transform.parent = trader.transform;
+        GameApp.BlackMarketSystem.InitGoodsInfo(new stat.BlackMarket
+        {
+            refresh_time = GameApp.GameSystemTime + 3600,
+            items = new List<stat.BlackMarketItem>
+            {
+                new stat.BlackMarketItem { box_id = 1, item_id = 20001, item_amount = 3, res_id = (long)ECurrencyType.Gold,
+                    res_amount = 100, buy_rate = 50, buy_count = 0, buy_limit = 3, buy_discount = 0 },
+            },
+        });
+        try
+        {
+            trader.SetActive(true); // as the palace's level 3 shows it
+            GameRun.Frame();
+            trader.SendMessage("OnClick");
+            Assert.True(gui.IsOpenUi(EUiPanel.BlackMarket));
+            BlackMarketController screen = (BlackMarketController)gui.GetUI(EUiPanel.BlackMarket);
+            GameRun.Frame();
+            BlackMarketGoodsBar bar = screen.GetComponentsInChildren<BlackMarketGoodsBar>().Single();
+            Assert.Equal("3", bar.Count.text);
+            Assert.Equal("100", bar.PriceLabel.text);
+
+            int m = mRun.Mark();
+            bar.SendMessage("OnClick");
+            Assert.Equal(20001, mRun.WaitForRequest<BuyBlackMarket.request>(330, m).item_id);
+            Assert.Equal(gold - 100, Town.GoldStockTotal);
+        }
+        finally
+        {
+            gui.CloseUI(EUiPanel.BlackMarket);
+            trader.SetActive(shown);
+            GameApp.BlackMarketSystem.InitGoodsInfo(null);
+            Town.AddResources(ECurrencyType.Gold, gold - Town.GoldStockTotal, false);
+        }
+    }
+
+    // J57: the main menu's mail button opens the GM send form; its send button sends the mail written in it on the
+    // legacy connection (CS_MAIL), which the server stand-in logs.
+    [Fact]
+    public void GmMailFormSendsTheMail()
+    {
+        GameGui gui = GameApp.GameGui;
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        try
+        {
+            GameRun.Click(GameRun.Menu().ButtonMail);
+            Assert.True(gui.IsOpenUi(EUiPanel.SentMail));
+            SentMailController form = (SentMailController)gui.GetUI(EUiPanel.SentMail);
+            GameRun.Frame();
+            form.Receiver.text = Town.PlayerId.ToString(); // the form's inputs, as typed
+            form.Title.text = "Hello";
+            form.Crystal.text = "7";
+            Console.SetOut(log);
+            GameRun.Click(form.ButtonSend);
+            Assert.True(GameRun.RunUntil(() => log.ToString().Contains("legacy PT_CS_MAIL"), 10), "the server got the mail");
+        }
+        finally
+        {
+            Console.SetOut(console);
+            gui.CloseUI(EUiPanel.SentMail);
+        }
+    }
+
+    // J16: an upgrade under way is cancelled from the speed-up window its building's cancel button opens: asked to
+    // confirm (TextCancelUp), the worker leaves it (CancelUpgrade 112 with the worker) and is free again; the
+    // building stays at its level.
+    [Fact]
+    public void UpgradeIsCancelledFromItsBuildingsMenu()
+    {
+        GameGui gui = GameApp.GameGui;
+        Building storage = Town.Facilities.Values.OfType<Building>().First(b => b.FacilityTemplate.BuildType == EBuildingType.GoldStorage && b.FacilityTemplate.UpdateTo > 0);
+        FacilityTemplate level = storage.FacilityTemplate;
+        int gold = Town.GoldStockTotal, meat = Town.MeatStockTotal, crystals = Town.CrystalNumber, stone = Town.Blood1;
+        int workers = Town.WorkerNumber;
+        Town.AddResources(level.UpGradeCurrencyType, level.UpgradeCosts, false);
+        Town.AddResources(ECurrencyType.Blood1, level.UpgradeStone, false);
+        try
+        {
+            Town.StartUpGradeBuilding(storage);
+            Assert.Equal(EBuildingState.Upgrade, storage.BuildingState);
+            int hut = Town.GetWorkerIdFromFacilityId(storage.FacilityId);
+            gui.SetCholiseFacilityActive(storage);
+            BuildFunctionController menu = (BuildFunctionController)gui.GetUI(EUiPanel.BuildFunction);
+            GameRun.Frame();
+            Assert.True(menu.UpgradeCancel.gameObject.activeSelf);
+            GameRun.Click(menu.UpgradeCancel);
+            BuildSpeedyController speedUp = (BuildSpeedyController)gui.GetUI(EUiPanel.BuildSpeedy);
+            GameRun.Frame();
+            GameRun.Click(speedUp.ButtonCancel);
+            WindowTwoButtonController confirm = (WindowTwoButtonController)gui.GetUI(EUiPanel.WindowTwoButton);
+            GameRun.Frame();
+            Assert.Equal("TextCancelUp", confirm.LocalizeText.key);
+
+            int m = mRun.Mark();
+            GameRun.Click(confirm.ButtonYes);
+            Assert.Equal(hut, mRun.WaitForRequest<CancelUpgrade.request>(112, m).ubid);
+            Assert.Equal(EBuildingState.Free, storage.BuildingState);
+            Assert.Same(level, storage.FacilityTemplate);
+            Assert.Equal(workers, Town.WorkerNumber);
+            Assert.False(gui.IsOpenUi(EUiPanel.BuildSpeedy));
+        }
+        finally
+        {
+            gui.CloseUI(EUiPanel.WindowTwoButton);
+            gui.CloseUI(EUiPanel.BuildSpeedy);
+            gui.OnSaveFacilityNewLocation();
+            gui.CloseUI(EUiPanel.Arrows);
+            gui.CloseUI(EUiPanel.BuildFunction);
+            Town.AddResources(ECurrencyType.Gold, gold - Town.GoldStockTotal, false);
+            Town.AddResources(ECurrencyType.Meat, meat - Town.MeatStockTotal, false);
+            Town.AddResources(ECurrencyType.Crystal, crystals - Town.CrystalNumber, false);
+            Town.AddResources(ECurrencyType.Blood1, stone - Town.Blood1, false);
+        }
+    }
+
+    // J45: a friend's battle button on the rank screen's friend tab marks the friend attacked for the day and asks
+    // the server for the friend's town (AttackFriend 240 with the friend's id); with no town in the answer the
+    // game goes back home.
+    [Fact]
+    public void FriendsBattleButtonAsksForTheFriendsTown()
+    {
+        GameGui gui = GameApp.GameGui;
+        EChannelType channel = CommonSettings.ServerType;
+        RankFriendInfo ranks = GameApp.RankSystem.mRankFriendInfo;
+        int attacks = Town.DailyAttackCount;
+        string[] ids = { "fb_friend_1", "fb_friend_2" }; // as FriendTests knows them: the rank screen keeps its rows
+        foreach (string id in ids) // the network's friend list (its stand-in has none)
+            FBController.mFriends[id] = new FBPlayer(id, "FB " + id, string.Empty, string.Empty);
+        try
+        {
+            bool signedIn = false;
+            FBController.isConnect = false;
+            FBController.Login(id => signedIn = id.Length > 0);
+            Assert.True(GameRun.RunUntil(() => signedIn, 10));
+            GameApp.RankSystem.mRankFriendInfo = null;
+            GameApp.FriendSystem.OnGetFriends(new QueryFrdFriend.response
+            {
+                friends = new List<stat.Friend>
+                {
+                    new stat.Friend { id = ids[0], uid = 20001, name = "Ann", level = 3, medal = 50, pve = "", last_present_ts = GameApp.GameSystemTime - 2 * 86400 },
+                    new stat.Friend { id = ids[1], uid = 20002, name = "Bob", level = 2, medal = 40, pve = "", last_present_ts = GameApp.GameSystemTime - 3600 },
+                },
+            });
+            GameApp.FriendSystem.OnGetCanReceiveHeart(new QueryFrdPresent.response { friends = new List<string> { ids[0] } });
+            CommonSettings.ServerType = EChannelType.Self_Android; // the channel with the social network
+            XTable data = new XTable();
+            data["Type"] = 2;
+            GameObject screen = gui.OpenUI(EUiPanel.Rank, data);
+            RankFriendKidInfo bob = null;
+            Assert.True(GameRun.RunUntil(() => (bob = screen.GetComponentsInChildren<RankFriendKidInfo>().FirstOrDefault(r => r.PlayerName.text == "Bob")) != null, 10));
+            GameRun.Frame();
+            Assert.True(bob.ButtonBattle.gameObject.activeSelf);
+
+            int m = mRun.Mark();
+            GameRun.Click(bob.ButtonBattle);
+            Assert.Equal(20002, mRun.WaitForRequest<AttackFriend.request>(240, m).uid);
+            Assert.True(GameApp.FriendSystem.mFriends[ids[1]].attacked);
+            Assert.Equal(attacks + 1, Town.DailyAttackCount);
+            Assert.True(GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.Curtain), 10));
+        }
+        finally
+        {
+            GameRun.GoHome();
+            gui.CloseUI(EUiPanel.Rank);
+            CommonSettings.ServerType = channel;
+            FBController.Logout();
+            FBController.isConnect = false;
+            foreach (string id in ids)
+            {
+                FBController.mFriends.Remove(id);
+                Friend friend;
+                if (GameApp.FriendSystem.mFriends.TryGetValue(id, out friend))
+                    GameApp.FriendSystem.mLevelDic[friend.mLevelTemplateId].Remove(friend);
+                GameApp.FriendSystem.mFriends.Remove(id);
+            }
+            GameApp.RankSystem.mRankFriendInfo = ranks;
+            Town.DailyAttackCount = attacks;
+            GameRun.Menu();
+        }
+    }
+
+    // J87, J83: the main menu's second test button plays the start scene (the opening narration); its skip button
+    // ends it and the main menu comes back.
+    [Fact]
+    public void StartSceneFromTheMenuIsSkippedBackToTheMenu()
+    {
+        GameGui gui = GameApp.GameGui;
+        StoryController story = gui.StoryController;
+        GameObject panel = GameObject.Find("UI Root/UIPanel");
+        UIButton next = panel.transform.Find("Story/NPCtalk/Black").GetComponent<UIButton>();
+        Assert.True(GameRun.RunUntil(() => LocalSaved.Instance.LNG >= 1 && next.onClick.Count > 0, 120), "the guide is past the opening, at its talk");
+        string[] names = { "Story", "Story/NPCBlack", "Story/NPCtalk", "Story/NPCtalk2", "Story/NPCtalk3" };
+        GameObject[] parts = names.Select(n => panel.transform.Find(n).gameObject).ToArray();
+        bool[] shown = parts.Select(p => p.activeSelf).ToArray();
+        UILocalize line = panel.transform.Find("Story/NPCtalk/Sprite/Label").GetComponent<UILocalize>();
+        string said = line.key;
+        var taps = next.onClick.ToList();
+        try
+        {
+            GameRun.Click(GameRun.Menu().ButtonTest2);
+            Assert.False(gui.IsOpenUi(EUiPanel.MainMenu));
+            Assert.True(GameRun.RunUntil(() => story.ButtonSkip.gameObject.activeInHierarchy, 10), "the narration offers its skip");
+            Assert.NotNull(GameApp.msInstance.GetNGController().mStartScene);
+            GameRun.Click(story.ButtonSkip);
+            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.MainMenu), 10), "the menu is back");
+        }
+        finally
+        {
+            next.onClick.Clear();
+            next.onClick.AddRange(taps);
+            for (int i = 0; i < parts.Length; i++) parts[i].SetActive(shown[i]);
+            line.SetKey(said);
+            GameRun.Menu();
+        }
+    }
+
+    // J06: the settings' language button shows the languages; a tap on one saves it and the game starts again in
+    // it (its localization file); the same way back to English.
+    [Fact]
+    public void ChosenLanguageIsSavedAndTheGameStartsInIt()
+    {
+        Assert.Equal(LanguageType.English, GameApp.msLanguage);
+        try
+        {
+            ChooseLanguage(LanguageType.Spanish);
+            Assert.Equal(LanguageType.Spanish, GameApp.msLanguage);
+            Assert.Equal((int)LanguageType.Spanish, LocalSaved.Instance.Language);
+        }
+        finally
+        {
+            ChooseLanguage(LanguageType.English);
+        }
+        Assert.Equal(LanguageType.English, GameApp.msLanguage);
+        Assert.Equal("Feedback", Localization.Get("LoadingUI_Feedback"));
+    }
+
+    /// <summary>Taps the language in the settings' list (its options as the screen's prefab holds them) and waits
+    /// for the game to start again with its town.</summary>
+    void ChooseLanguage(LanguageType language)
+    {
+        SettingController settings = GameRun.OpenSettings();
+        GameRun.Click(settings.ButtonLanguage);
+        Assert.True(settings.ObjLanguageRoot.activeInHierarchy);
+        foreach (LanguageType type in new[] { LanguageType.English, LanguageType.Spanish })
+            if (!settings.ObjLanguageRoot.GetComponentsInChildren<LanguageChange>(true).Any(o => o.Type == type))
+                settings.ObjLanguageRoot.transform.Find(type.ToString()).gameObject.AddComponent<LanguageChange>().Type = type;
+        GameWorld world = GameApp.GameWorld;
+        int m = mRun.Mark();
+        settings.ObjLanguageRoot.GetComponentsInChildren<LanguageChange>().Single(o => o.Type == language).SendMessage("OnClick");
+        mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.LoadTown.Tag, m, 60);
+        Assert.True(GameRun.RunUntil(() => GameApp.GameWorld != world && GameApp.GameWorld.PlayerTown != null, 60));
+        GameRun.Frame();
+    }
+
+    // J13: the push service hands the game this device's token, which the login binds (PushBind 10).
+    [Fact]
+    public void PushServiceTokenIsBoundAtLogin()
+    {
+        PushBind.request bind = mRun.WaitForRequest<PushBind.request>(10, 0, r => r.device_addr == PushService.Push.Token);
+        Assert.Equal(((int)CommonSettings.ServerType).ToString(), bind.platform);
+    }
+}
