@@ -348,6 +348,10 @@ public partial class Town
             UnityEngine.Object.Destroy(building.GameObject);
             CheckChangeBuilding(building);
         }
+        else if (GameApp.GameGui.ChoisedFacility == building)
+        {
+            GameApp.GameGui.ReOpen(EUiPanel.BuildFunction);
+        }
     }
 
     /// <summary>

@@ -182,14 +182,13 @@ public class EntryTests
 
     // J16: an upgrade under way is cancelled from the speed-up window its building's cancel button opens: asked to
     // confirm (TextCancelUp), the worker leaves it (CancelUpgrade 112 with the worker) and is free again; the
-    // building stays at its level.
+    // building stays at its level, its menu as for a building at rest.
     [Fact]
     public void UpgradeIsCancelledFromItsBuildingsMenu()
     {
-        GameGui gui = GameApp.GameGui;
         Building storage = Town.Facilities.Values.OfType<Building>().First(b => b.FacilityTemplate.BuildType == EBuildingType.GoldStorage && b.FacilityTemplate.UpdateTo > 0);
         FacilityTemplate level = storage.FacilityTemplate;
-        int gold = Town.GoldStockTotal, meat = Town.MeatStockTotal, crystals = Town.CrystalNumber, stone = Town.Blood1;
+        int[] resources = Stock();
         int workers = Town.WorkerNumber;
         Town.AddResources(level.UpGradeCurrencyType, level.UpgradeCosts, false);
         Town.AddResources(ECurrencyType.Blood1, level.UpgradeStone, false);
@@ -198,38 +197,92 @@ public class EntryTests
             Town.StartUpGradeBuilding(storage);
             Assert.Equal(EBuildingState.Upgrade, storage.BuildingState);
             int hut = Town.GetWorkerIdFromFacilityId(storage.FacilityId);
-            gui.SetCholiseFacilityActive(storage);
-            BuildFunctionController menu = (BuildFunctionController)gui.GetUI(EUiPanel.BuildFunction);
-            GameRun.Frame();
-            Assert.True(menu.UpgradeCancel.gameObject.activeSelf);
-            GameRun.Click(menu.UpgradeCancel);
-            BuildSpeedyController speedUp = (BuildSpeedyController)gui.GetUI(EUiPanel.BuildSpeedy);
-            GameRun.Frame();
-            GameRun.Click(speedUp.ButtonCancel);
-            WindowTwoButtonController confirm = (WindowTwoButtonController)gui.GetUI(EUiPanel.WindowTwoButton);
-            GameRun.Frame();
-            Assert.Equal("TextCancelUp", confirm.LocalizeText.key);
-
-            int m = mRun.Mark();
-            GameRun.Click(confirm.ButtonYes);
-            Assert.Equal(hut, mRun.WaitForRequest<CancelUpgrade.request>(112, m).ubid);
+            Assert.Equal(hut, CancelFromItsMenu(storage, "TextCancelUp").ubid);
             Assert.Equal(EBuildingState.Free, storage.BuildingState);
             Assert.Same(level, storage.FacilityTemplate);
             Assert.Equal(workers, Town.WorkerNumber);
-            Assert.False(gui.IsOpenUi(EUiPanel.BuildSpeedy));
+            BuildFunctionController menu = (BuildFunctionController)GameApp.GameGui.GetUI(EUiPanel.BuildFunction);
+            Assert.True(menu.Upgrade.gameObject.activeSelf);
+            Assert.False(menu.UpgradeCancel.gameObject.activeSelf);
         }
         finally
         {
-            gui.CloseUI(EUiPanel.WindowTwoButton);
-            gui.CloseUI(EUiPanel.BuildSpeedy);
-            gui.OnSaveFacilityNewLocation();
-            gui.CloseUI(EUiPanel.Arrows);
-            gui.CloseUI(EUiPanel.BuildFunction);
-            Town.AddResources(ECurrencyType.Gold, gold - Town.GoldStockTotal, false);
-            Town.AddResources(ECurrencyType.Meat, meat - Town.MeatStockTotal, false);
-            Town.AddResources(ECurrencyType.Crystal, crystals - Town.CrystalNumber, false);
-            Town.AddResources(ECurrencyType.Blood1, stone - Town.Blood1, false);
+            LeaveBuilding(resources);
         }
+    }
+
+    // J16: a building cancelled in its construction (TextCancelBuilt) is taken down: its place is free, the worker
+    // too.
+    [Fact]
+    public void CancelledConstructionTakesTheBuildingDown()
+    {
+        BuildTemplate lab = BuildTemplate.BuildDic[EBuildingType.Laboratory];
+        int[] resources = Stock();
+        int workers = Town.WorkerNumber;
+        Town.AddResources(lab.CurrencyType, lab.Price, false);
+        try
+        {
+            int m = mRun.Mark();
+            Town.CreateVirtualBuilding(lab);
+            Town.ConfirmBuild();
+            Building building = (Building)Town.GetFacilityByID((int)mRun.WaitForRequest<Build.request>(110, m).bid);
+            Assert.Equal(0, building.FacilityTemplate.Level);
+            Room room = Town.GetRoomByLocation(building.LocationRows, building.LocationColumns);
+            Assert.Equal(building.FacilityId, room.Floor);
+
+            CancelFromItsMenu(building, "TextCancelBuilt");
+            Assert.False(Town.Facilities.ContainsKey(building.FacilityId));
+            Assert.Equal(0, room.Floor);
+            Assert.Equal(workers, Town.WorkerNumber);
+            Assert.False(GameApp.GameGui.IsOpenUi(EUiPanel.BuildFunction));
+        }
+        finally
+        {
+            LeaveBuilding(resources);
+        }
+    }
+
+    /// <summary>Chooses the building as a tap does, and cancels its work from its menu: the cancel button, the
+    /// speed-up window's cancel, the question (its key) answered yes. The CancelUpgrade request sent.</summary>
+    CancelUpgrade.request CancelFromItsMenu(Building building, string question)
+    {
+        GameGui gui = GameApp.GameGui;
+        gui.SetCholiseFacilityActive(building);
+        BuildFunctionController menu = (BuildFunctionController)gui.GetUI(EUiPanel.BuildFunction);
+        GameRun.Frame();
+        Assert.True(menu.UpgradeCancel.gameObject.activeSelf);
+        GameRun.Click(menu.UpgradeCancel);
+        BuildSpeedyController speedUp = (BuildSpeedyController)gui.GetUI(EUiPanel.BuildSpeedy);
+        GameRun.Frame();
+        GameRun.Click(speedUp.ButtonCancel);
+        WindowTwoButtonController confirm = (WindowTwoButtonController)gui.GetUI(EUiPanel.WindowTwoButton);
+        GameRun.Frame();
+        Assert.Equal(question, confirm.LocalizeText.key);
+        int m = mRun.Mark();
+        GameRun.Click(confirm.ButtonYes);
+        CancelUpgrade.request cancel = mRun.WaitForRequest<CancelUpgrade.request>(112, m);
+        Assert.False(gui.IsOpenUi(EUiPanel.BuildSpeedy));
+        return cancel;
+    }
+
+    static int[] Stock()
+    {
+        return new[] { Town.GoldStockTotal, Town.MeatStockTotal, Town.CrystalNumber, Town.Blood1 };
+    }
+
+    /// <summary>Closes the building's windows and puts the resources back.</summary>
+    static void LeaveBuilding(int[] resources)
+    {
+        GameGui gui = GameApp.GameGui;
+        gui.CloseUI(EUiPanel.WindowTwoButton);
+        gui.CloseUI(EUiPanel.BuildSpeedy);
+        gui.OnSaveFacilityNewLocation();
+        gui.CloseUI(EUiPanel.Arrows);
+        gui.CloseUI(EUiPanel.BuildFunction);
+        Town.AddResources(ECurrencyType.Gold, resources[0] - Town.GoldStockTotal, false);
+        Town.AddResources(ECurrencyType.Meat, resources[1] - Town.MeatStockTotal, false);
+        Town.AddResources(ECurrencyType.Crystal, resources[2] - Town.CrystalNumber, false);
+        Town.AddResources(ECurrencyType.Blood1, resources[3] - Town.Blood1, false);
     }
 
     // J45: a friend's battle button on the rank screen's friend tab marks the friend attacked for the day and asks
