@@ -116,6 +116,17 @@ namespace UnityEngine
             cache[(path, type)] = result;
             return result;
         }
+        /// <summary>The text assets of the files in the folder DataFolder/Resources/path (MoonSharp's script loader on this
+        /// engine asks for its scripts so); of other kinds, none.</summary>
+        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        {
+            List<Object> all = new List<Object>();
+            string dir = Path.Combine(EngineLoop.DataFolder, "Resources", path);
+            if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) && Directory.Exists(dir))
+                foreach (string file in Directory.GetFiles(dir))
+                    all.Add(Load(path + "/" + Path.GetFileNameWithoutExtension(file), typeof(TextAsset)));
+            return all.ToArray();
+        }
         static string FindFile(string path)
         {
             string full = Path.Combine(EngineLoop.DataFolder, "Resources", path);
