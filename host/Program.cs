@@ -9,7 +9,8 @@
 //                     text, sprite and value of its widgets; [click] marks what takes a click
 //   quit              (also at the end of the input)
 // PATH is the object's path as GameObject.Find takes it ("UI Root/UIPanel/MainMenu/..." or a name).
-// Options: --work DIR (the save folder: persistentDataPath and PlayerPrefs; default ./work).
+// Options: --work DIR (the save folder: persistentDataPath and PlayerPrefs; default ./work); --channel NAME (the
+// build's channel, CommonSettings.ServerType, as EChannelType names it, e.g. Self_Android; default PC).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -34,6 +35,7 @@ namespace GameHost
             string work = "work";
             for (int i = 0; i + 1 < args.Length; i++)
                 if (args[i] == "--work") work = args[++i];
+                else if (args[i] == "--channel") CommonSettings.ServerType = (EChannelType)Enum.Parse(typeof(EChannelType), args[++i], true);
 
             EngineLoop.DataFolder = Path.Combine(AppContext.BaseDirectory, "Data");
             EngineLoop.SaveFolder = Path.GetFullPath(work);
@@ -135,6 +137,7 @@ namespace GameHost
         /// model holds its "HeadPoint" and its "StandPoint" (MonsterFree). A unit's or a defence's model strikes.</summary>
         public static void BuildPrefab(string path, GameObject prefab)
         {
+            if (path.StartsWith(ScreenPath)) ScreenPrefab(path.Substring(ScreenPath.Length), prefab);
             foreach (MonsterTemplate m in MonsterTemplate.msTemplates.Values)
             {
                 if (m.Model != path) continue;
@@ -173,6 +176,54 @@ namespace GameHost
                 }
                 return;
             }
+            // The chat screen's text box shows what is typed in the label the send reads (ChatController.OnclickSend); each
+            // channel's line model sits in its table, where its copies go.
+            if (path == "Gui/Prefabs/Chat")
+            {
+                ChatController screen = prefab.GetComponent<ChatController>();
+                Typed(screen.InputContent, screen.LalbelContent);
+                screen.ChatWorldIconModel.transform.parent = screen.TableWorld.transform;
+                screen.ChatGuildIconModel.transform.parent = screen.TableGuild.transform;
+                screen.ChatLangueIconModel.transform.parent = screen.TableLangue.transform;
+                return;
+            }
+            // The NPC tool's count, start, interval, time point and import/export texts are boxes the user types into.
+            if (path == "Gui/Prefabs/NpcTool")
+            {
+                NpcToolController screen = prefab.GetComponent<NpcToolController>();
+                foreach (UILabel label in new[] { screen.MonsterNumber, screen.SendStartTime, screen.SendIntervalTime, screen.TimePoint_1, screen.TimePoint_2,
+                    screen.TimePoint_3, screen.TimePoint_4, screen.TimePoint_5, screen.InfoString, screen.PointTimeString })
+                    Typed(label.transform.parent.gameObject.AddComponent<UIInput>(), label);
+                return;
+            }
+            // The troop info pane is hidden until a troop's info button shows it (TrainController.OnClickInfo fills it).
+            if (path == "Gui/Prefabs/BattlePrepare")
+            {
+                TrainController train = prefab.GetComponent<BattlePrepareController>().TrainController;
+                train.TrainingInfo.gameObject.SetActive(false);
+                UIButtonActivate show = train.MonsterIconModel.ButtonInfo.gameObject.AddComponent<UIButtonActivate>();
+                Object.DestroyImmediate(show.target);
+                show.target = train.TrainingInfo.gameObject;
+                return;
+            }
+            // The hero screen's evolution group, shown only while the hero can evolve, holds the evolve button and its price;
+            // the evolving group, shown only while it evolves, the time left, the finish-now button and its price
+            // (HeroController.InitEvolutionInfo).
+            if (path == "Gui/Prefabs/Hero")
+            {
+                HeroController screen = prefab.GetComponent<HeroController>();
+                foreach (Component part in new Component[] { screen.ButtonEvolution, screen.SpriteCurrencyIcon, screen.LabelEvolutionPrice })
+                    part.transform.parent = screen.ObjEvolution.transform;
+                foreach (Component part in new Component[] { screen.LabelEvolutioningTimeLeft, screen.ButtonFinishEvolutioning, screen.LabelFinishEvolutioningCrystalNumber })
+                    part.transform.parent = screen.ObjEvolutioning.transform;
+                return;
+            }
+            // The black market's model holds the trader (BlackMarketTraderAnim finds it by name).
+            if (path == "Facilities/MysteriousTrader/Prefabs/MysteriousTrader")
+            {
+                prefab.transform.Find("Trader");
+                return;
+            }
             // The magic bean's model holds the road its hunter walks up the tree, "Road0" on (Worker.GetTreePath).
             foreach (ExtendFacilityTemplate t in ExtendFacilityTemplate.msTemplates.Values)
             {
@@ -189,6 +240,31 @@ namespace GameHost
                 if (t.AI.Length > 1) Strikes(prefab);
                 return;
             }
+        }
+
+        const string ScreenPath = "Gui/Prefabs/";
+
+        static readonly MethodInfo ControllerType = typeof(GameGui).GetMethod("ControllerType", BindingFlags.NonPublic | BindingFlags.Static);
+
+        /// <summary>A screen's prefab holds the controller GameGui takes for it and is kept inactive, so that the controller wakes
+        /// when the screen first opens. The controller's mUpdateTime is a second, as GuiController.Update takes it: each update
+        /// hands PresentData the time to the next one, so at 0 a countdown got a frame's time only every second frame.</summary>
+        static void ScreenPrefab(string name, GameObject prefab)
+        {
+            EUiPanel panel;
+            System.Type type = Enum.TryParse(name, out panel) ? (System.Type)ControllerType.Invoke(null, new object[] { panel })
+                : typeof(GuiController).Assembly.GetType(name + "Controller");
+            if (type == null || !typeof(GuiController).IsAssignableFrom(type)) return;
+            prefab.SetActive(false);
+            ((GuiController)prefab.GetComponent(type)).mUpdateTime = 1f;
+        }
+
+        /// <summary>The box shows what is typed in the label (in place of the blank one it was given).</summary>
+        static void Typed(UIInput box, UILabel label)
+        {
+            if (box.label != null && box.label != label) Object.DestroyImmediate(box.label.transform.parent.gameObject);
+            box.label = label;
+            label.transform.parent = box.transform;
         }
 
         /// <summary>The model's attack clips (AttackObject.PlayAttackAnim and PlayAttackTechAnim) last a second and

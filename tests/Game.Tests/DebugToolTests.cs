@@ -22,15 +22,22 @@ public class DebugToolTests
         return menu;
     }
 
-    static void Edit(NpcToolController tool, string count, string start, string interval)
+    /// <summary>Types into the box whose text the label shows.</summary>
+    static void Type(UILabel box, string text)
     {
-        tool.MonsterNumber.text = count;
-        tool.SendStartTime.text = start;
-        tool.SendIntervalTime.text = interval;
+        GameRun.Type(box.transform.parent.gameObject, text);
     }
 
-    // J86: an orc group (YesAdd) and a level 2 hero group (Yes) export as two entries and the time points 10 and 25;
-    // Delete takes the selected group out of the list; Import of the first text brings both back, and exports alike.
+    static void Edit(NpcToolController tool, string count, string start, string interval)
+    {
+        Type(tool.MonsterNumber, count);
+        Type(tool.SendStartTime, start);
+        Type(tool.SendIntervalTime, interval);
+    }
+
+    // J86: an orc group (YesAdd) and a level 2 hero group (Yes), typed into the tool's boxes, export as two entries and
+    // the time points 10 and 25; Delete takes the selected group out of the list; Import of the first text brings both
+    // back with its time points (the boxes past them emptied), and exports alike.
     [Fact]
     public void NpcWaveExportsItsGroupsAndImportReadsThemBack()
     {
@@ -44,7 +51,7 @@ public class DebugToolTests
             Edit(tool, "3", "2", "0.5");
             GameRun.Click(tool.ButtonYesAdd);
 
-            tool.IsHero.value = true;
+            GameRun.Click(tool.IsHero);
             string heroName = tool.MosterNameList.items[0];
             MonsterTemplate hero = null;
             foreach (var levels in MonsterTemplate.HeroDic.Values)
@@ -53,11 +60,11 @@ public class DebugToolTests
             Edit(tool, "1", "10", "4");
             GameRun.Click(tool.ButtonYes);
 
-            tool.TimePoint_1.text = "10";
-            tool.TimePoint_2.text = "0";
-            tool.TimePoint_3.text = "25";
-            tool.TimePoint_4.text = "0";
-            tool.TimePoint_5.text = "0";
+            Type(tool.TimePoint_1, "10");
+            Type(tool.TimePoint_2, "0");
+            Type(tool.TimePoint_3, "25");
+            Type(tool.TimePoint_4, "0");
+            Type(tool.TimePoint_5, "0");
             GameRun.Click(tool.ButtonExport);
             string orcs = MonsterTemplate.MonsterDic[EMonsterType.Orc][1].TemplateID + ",3,2,0.5";
             string wave = orcs + ";" + hero.TemplateID + ",1,10,4";
@@ -68,16 +75,19 @@ public class DebugToolTests
             GameRun.Click(tool.ButtonExport);
             Assert.Equal(orcs, tool.InfoString.text);
 
-            tool.InfoString.text = wave;
-            tool.PointTimeString.text = "10,25";
+            Type(tool.InfoString, wave);
+            Type(tool.PointTimeString, "10,25,0");
             GameRun.Click(tool.ButtonImport);
             Assert.Equal("10", tool.TimePoint_1.text);
             Assert.Equal("25", tool.TimePoint_2.text);
-            Assert.Equal("", tool.TimePoint_3.text);
-            tool.TimePoint_3.text = tool.TimePoint_4.text = tool.TimePoint_5.text = "0";
-            tool.InfoString.text = "";
+            Assert.Equal("0", tool.TimePoint_3.text);
+            Assert.Equal("", tool.TimePoint_4.text);
+            Type(tool.TimePoint_4, "3");
+            Type(tool.TimePoint_5, "30");
+            Type(tool.InfoString, "");
             GameRun.Click(tool.ButtonExport);
             Assert.Equal(wave, tool.InfoString.text);
+            Assert.Equal("10,25,3,30", tool.PointTimeString.text);
         }
         finally
         {

@@ -32,27 +32,25 @@ public class SocialTests
         Assert.Equal(changes + 1, GameApp.AccountSystem.ChangeNameNum);
     }
 
+    // J53: a line typed into the chat's box goes to the language channel (Speak 530) and comes back into its list
+    // (MsgNotify 550); the 10 s cooldown then keeps Send off, in game time.
     [Fact]
-    public void ALanguageChatLineGoesToTheServerAndComesBackIntoTheChatList()
+    public void ATypedLanguageChatLineGoesToTheServerComesBackAndCoolsDownTenSeconds()
     {
         ChatController chat = (ChatController)GameApp.GameGui.GetUI(EUiPanel.Chat);
-        // The prefab's nesting, which the blank stand-in of the screen lacks: the tips label sits in its
-        // bubble (BeforeShow hides the bubble), the language lines in their table.
-        chat.LabelTips.transform.parent = chat.transform.Find("TipsBubble");
-        chat.ChatLangueIconModel.transform.parent = chat.TableLangue.transform;
         GameApp.GameGui.OpenUI(EUiPanel.Chat);
         try
         {
             GameRun.Frame();
-            chat.ToggleWorld.value = false;
-            chat.ToggleLangue.value = true;
-            chat.LalbelContent.text = "hello language channel";
+            if (!chat.ToggleLangue.value) GameRun.Click(chat.ToggleLangue);
+            GameRun.Type(chat.InputContent.gameObject, "hello language channel");
             int m = mRun.Mark();
             GameRun.Click(chat.ButtonSend);
+            float sent = Time.time;
             Speak.request req = mRun.WaitForRequest<Speak.request>(530, m);
             Assert.Equal((long)EMessageType.Language, req.type);
             Assert.Equal("hello language channel", req.msg);
-            // The server sends the line back to the channel (MsgNotify 550); it shows as a line of the list.
+            Assert.Equal("", chat.InputContent.value);
             Assert.True(GameRun.RunUntil(() =>
             {
                 foreach (ChatIcon icon in chat.TableLangue.GetComponentsInChildren<ChatIcon>())
@@ -60,6 +58,9 @@ public class SocialTests
                         return true;
                 return false;
             }, 10));
+            Assert.False(chat.ButtonSend.isEnabled);
+            Assert.True(GameRun.RunUntil(() => chat.ButtonSend.isEnabled, 60));
+            Assert.InRange(Time.time - sent, 9f, 11f);
         }
         finally
         {

@@ -132,8 +132,7 @@ public class ToolTests
             Assert.False(screen.Tips.activeSelf); // typing hides the tip
             GameRun.Click(screen.ButtonSend);
             Assert.Equal("", screen.InputValue.value);
-            GameRun.Frame();
-            Assert.False(screen.TextSend.activeSelf);
+            Assert.True(GameRun.RunUntil(() => !screen.TextSend.activeSelf, 3)); // the screen updates every second
             Assert.True(screen.TextTime.transform.parent.gameObject.activeSelf);
 
             screen.InputValue.value = "Once more";
@@ -241,11 +240,9 @@ public class ToolTests
             SettingController screen = (SettingController)GameApp.GameGui.GetUI(EUiPanel.Setting);
             GameRun.Frame();
             for (int i = 0; i < 9; i++) GameRun.Click(screen.EnterChangeView);
-            GameRun.Frame();
-            Assert.False(screen.View.activeSelf);
+            Assert.False(GameRun.RunUntil(() => screen.View.activeSelf, 1.5)); // the screen updates every second
             GameRun.Click(screen.EnterChangeView);
-            GameRun.Frame();
-            Assert.True(screen.View.activeSelf);
+            Assert.True(GameRun.RunUntil(() => screen.View.activeSelf, 3));
 
             string address = "127.0.0.1*" + other.Port + "*" + CommonSettings.ClientVer;
             screen.Info.text = address;
@@ -320,8 +317,7 @@ public class ToolTests
             SettingController screen = (SettingController)gui.GetUI(EUiPanel.Setting);
             GameRun.Frame();
             for (int i = 0; i < 10; i++) GameRun.Click(screen.EnterReplayView);
-            GameRun.Frame();
-            Assert.True(screen.ReplayView.activeSelf);
+            Assert.True(GameRun.RunUntil(() => screen.ReplayView.activeSelf, 3)); // the screen updates every second
             screen.ReplayId.text = "r77";
             GameRun.Click(screen.ClickPlay);
 

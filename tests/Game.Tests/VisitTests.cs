@@ -121,7 +121,7 @@ public class VisitTests
             Assert.False(screen.DeclareWarDialog.activeSelf);
             Assert.Equal(ChallengeWorldBoss.State.Declared, boss.GetState());
             Assert.InRange(boss.WarEndTimeLeft, 1790, 1800);   // the fight lasts fight_cd_time from now
-            Assert.True(screen.WarEndTime.gameObject.activeSelf);
+            Assert.True(GameRun.RunUntil(() => screen.WarEndTime.gameObject.activeSelf, 3)); // the screen updates every second
             Assert.Equal("1/3", screen.WarCount.text);
         }
         finally
@@ -158,7 +158,7 @@ public class VisitTests
             Assert.Equal(cost, req.crystal);
             Assert.Equal(crystal - cost, PlayerTown.CrystalNumber);
             Assert.Equal(1f, hero.mHpLife);
-            Assert.False(screen.ButtonHeal.gameObject.activeSelf);
+            Assert.True(GameRun.RunUntil(() => !screen.ButtonHeal.gameObject.activeSelf, 3));
         }
         finally
         {
