@@ -147,9 +147,10 @@ namespace GameHost
                 return;
             }
             // The level-up screen comes in and goes out by clips of a second; it closes when the going out ends
-            // (LevelUpController.PresentData).
+            // (LevelUpController.PresentData), which it looks at every frame (mUpdateTime 0).
             if (path == "Gui/Prefabs/LevelUP")
             {
+                prefab.GetComponent<LevelUpController>().mUpdateTime = 0f;
                 foreach (string name in new[] { "LevelUPin", "LevelUPout" })
                     prefab.GetComponent<Animation>().AddClip(new AnimationClip { name = name, length = 1f }, name);
                 return;

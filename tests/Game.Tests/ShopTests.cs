@@ -120,8 +120,7 @@ public class ShopTests
         {
             Town.PalaceLevel = vip.OpenPalaceLevel;
             MainMenuController menu = GameRun.Menu();
-            GameRun.Frame();
-            Assert.True(menu.VipIcon.gameObject.activeSelf);
+            Assert.True(GameRun.RunUntil(() => menu.VipIcon.gameObject.activeSelf, 3)); // the menu updates every second
             GameRun.Click(menu.VipIcon.GetComponent<UIButton>());
             Assert.True(gui.IsOpenUi(EUiPanel.VIP));
             VIPController screen = (VIPController)gui.GetUI(EUiPanel.VIP);
