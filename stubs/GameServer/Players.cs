@@ -16,6 +16,7 @@ namespace GameServer
     public class Players
     {
         private readonly StartingTown mStartingTown;
+        private readonly TownKeeping mKeeping;
         private readonly Dictionary<long, Player> mPlayers = new Dictionary<long, Player>();
         private readonly Dictionary<string, long> mAccounts = new Dictionary<string, long>();
         private long mLastUid = 10000;
@@ -23,6 +24,13 @@ namespace GameServer
         public Players(StartingTown startingTown)
         {
             mStartingTown = startingTown;
+            mKeeping = new TownKeeping(startingTown.Sheets);
+        }
+
+        /// <summary>Takes what a request of the player reports into the player's town (TownKeeping).</summary>
+        public void Keep(long uid, int id, Sproto.SprotoTypeBase request)
+        {
+            mKeeping.Keep(Get(uid).Town, id, request);
         }
 
         /// <summary>A new guest account (Create).</summary>

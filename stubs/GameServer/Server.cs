@@ -3,8 +3,7 @@
 // StartChallenge, StartJim and StartHeroSam get the player's own town (there is no one else to match with),
 // VisitTown and Revenge the town of the uid asked for; a chat line goes back to the players as a MsgNotify push, and
 // every other request whose id has a response type gets that response with the fields whose names match the
-// request's copied over. The town is kept as the client reports it (TownKeeping.cs). No game rule is rebuilt here:
-// resources, timers and results stay the client's business.
+// request's copied over. No game rule is rebuilt here: resources, timers and results stay the client's business.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -19,7 +18,6 @@ namespace GameServer
     public partial class Server
     {
         private readonly Players mPlayers;
-        private readonly TownKeeping mKeeping;
         private readonly List<Connection> mConnections = new List<Connection>();
         private readonly List<guild.MsgData> mChat = new List<guild.MsgData>();
         private TcpListener mListener;
@@ -27,7 +25,7 @@ namespace GameServer
         public Server(string dataFolder)
         {
             mPlayers = new Players(new StartingTown(new Sheets(dataFolder)));
-            mKeeping = new TownKeeping(new Sheets(dataFolder));
+            mDataFolder = dataFolder;
         }
 
         /// <summary>Raised on the connection's thread with each request's id and body (null without one), after it is logged.</summary>
@@ -46,12 +44,14 @@ namespace GameServer
             Console.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff") + " " + text);
         }
 
-        /// <summary>Listens on 127.0.0.1 at port (0: any free port) and accepts on a background thread.</summary>
+        /// <summary>Listens on 127.0.0.1 at port (0: any free port) and accepts on a background thread; the web side
+        /// listens at the port after it (any free one with port 0).</summary>
         public void Start(int port)
         {
             mListener = new TcpListener(IPAddress.Loopback, port);
             mListener.Start();
             Port = ((IPEndPoint)mListener.LocalEndpoint).Port;
+            StartWeb(port == 0 ? 0 : port + 1);
             Thread accept = new Thread(Accept);
             accept.IsBackground = true;
             accept.Start();
@@ -60,6 +60,7 @@ namespace GameServer
         public void Stop()
         {
             mListener.Stop();
+            mWeb.Close();
             lock (mConnections)
             {
                 foreach (Connection connection in mConnections)
@@ -131,7 +132,7 @@ namespace GameServer
         private SprotoTypeBase Handle(Connection connection, int id, SprotoTypeBase request)
         {
             Player player;
-            if (connection.Uid != 0) mKeeping.Keep(mPlayers.Get(connection.Uid).Town, id, request);
+            if (connection.Uid != 0) mPlayers.Keep(connection.Uid, id, request);
             switch (id)
             {
                 case Protocol.CheckVersion.Tag:

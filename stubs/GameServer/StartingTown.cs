@@ -39,8 +39,12 @@ namespace GameServer
         private readonly List<common.GiftReward> mMedalGifts = new List<common.GiftReward>();
         private readonly Dictionary<int, long> mResourceItems = new Dictionary<int, long>();
 
+        /// <summary>The sheets the town is made from.</summary>
+        public readonly Sheets Sheets;
+
         public StartingTown(Sheets sheets)
         {
+            Sheets = sheets;
             try
             {
                 List<XSheetRow> castles = sheets.Rows("CastleTemplate");
