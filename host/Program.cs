@@ -177,6 +177,14 @@ namespace GameHost
                 }
                 return;
             }
+            // The seven-day screen holds its seven day slots (DailyCheckIn7Controller.UpdateShowInfo fills them in turn).
+            if (path == "Gui/Prefabs/DailyCheckIn7")
+            {
+                DailyCheckIn7Controller screen = prefab.GetComponent<DailyCheckIn7Controller>();
+                for (int i = 1; i <= 7; i++)
+                    screen.Sign7InfoList.Add(prefab.transform.Find("Day" + i).GetComponent<Sign7Info>());
+                return;
+            }
             // The chat screen's text box shows what is typed in the label the send reads (ChatController.OnclickSend); each
             // channel's line model sits in its table, where its copies go.
             if (path == "Gui/Prefabs/Chat")

@@ -75,9 +75,6 @@ public class StateTests
 
             gui.OpenUI(EUiPanel.DailyCheckIn7);
             DailyCheckIn7Controller week = (DailyCheckIn7Controller)gui.GetUI(EUiPanel.DailyCheckIn7);
-            for (int i = 1; i <= 7; i++) // the screen's seven day slots, as its prefab holds them
-                week.Sign7InfoList.Add(week.transform.Find("Day" + i).GetComponent<Sign7Info>());
-            week.UpdateShowInfo();
             GameRun.Frame();
             GameRun.Click(week.ButtonGet);
             mRun.WaitForRequest<ClaimContinueSign.request>(Protocol.ClaimContinueSign.Tag, m);
