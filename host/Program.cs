@@ -173,6 +173,14 @@ namespace GameHost
                 }
                 return;
             }
+            // The guild form's invite types are toggles under ObjInviteTypes whose Ids are the EGuildInviteType values
+            // (GuildSettingInfo.Init): "Open" takes anyone at once, "Apply" asks for an application.
+            if (path == "Gui/Prefabs/Guild")
+            {
+                Transform types = prefab.GetComponent<GuildController>().GuildSettingInfo.ObjInviteTypes;
+                for (int id = 1; id <= 2; id++) types.Find(((EGuildInviteType)id).ToString()).GetComponent<UIToggleEvent>().Id = id;
+                return;
+            }
             // The magic bean's model holds the road its hunter walks up the tree, "Road0" on (Worker.GetTreePath).
             foreach (ExtendFacilityTemplate t in ExtendFacilityTemplate.msTemplates.Values)
             {

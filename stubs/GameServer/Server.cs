@@ -25,6 +25,7 @@ namespace GameServer
         public Server(string dataFolder)
         {
             mPlayers = new Players(new StartingTown(new Sheets(dataFolder)));
+            LoadGuildConfig(new Sheets(dataFolder), dataFolder);
         }
 
         /// <summary>Raised on the connection's thread with each request's id and body (null without one), after it is logged.</summary>
@@ -128,6 +129,8 @@ namespace GameServer
         private SprotoTypeBase Handle(Connection connection, int id, SprotoTypeBase request)
         {
             Player player;
+            SprotoTypeBase guildAnswer = AnswerGuild(connection, id, request);
+            if (guildAnswer != null) return guildAnswer;
             switch (id)
             {
                 case Protocol.CheckVersion.Tag:
@@ -183,7 +186,7 @@ namespace GameServer
                 case Protocol.LoadDelayedMsg.Tag:
                     long since = request != null ? ((LoadDelayedMsg.request)request).timestamp : 0;
                     lock (mChat)
-                        return new LoadDelayedMsg.response { msgs = mChat.FindAll(line => line.timestamp > since) };
+                        return new LoadDelayedMsg.response { msgs = mChat.FindAll(line => line.timestamp > since && Hears(connection, line)) };
             }
             return null;
         }
@@ -208,7 +211,7 @@ namespace GameServer
             {
                 foreach (Connection connection in mConnections)
                 {
-                    if (connection.Uid != 0)
+                    if (connection.Uid != 0 && Hears(connection, line))
                         connection.Send(Protocol.MsgNotify.Tag, 0, push);
                 }
             }

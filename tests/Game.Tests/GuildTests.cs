@@ -1,17 +1,15 @@
 using System;
-using System.Collections.Generic;
+using System.Linq;
 using SprotoType;
 using UnityEngine;
 using Xunit;
 
-// J47 guild create and edit, J48 join, J49 kick and appoint, J50 tech donation, J51 guild war declare, J52 guild internal
-// challenge. The server stand-in answers a guild request with a copy of its fields, so its errcode is 0: the
-// tests check the request the client sends and the client's handling of that reply.
+// J47 guild create and edit, J48 find, join and leave, J49 approve, appoint and kick, J50 tech donation, J51 guild war
+// declaration and boss scores, J52 guild internal challenge: from the main menu's guild button, against the server
+// stand-in, with a second player over its own connection (GameRun.NewPlayer). Each test leaves its guild at the end.
 [Collection("game")]
 public class GuildTests
 {
-    const int OtherPlayer = 9001;
-
     readonly GameRun mRun;
 
     public GuildTests(GameRun run)
@@ -24,34 +22,53 @@ public class GuildTests
         get { return GameApp.GameWorld.PlayerTown; }
     }
 
-    /// <summary>The guild the player would have after the server's GuildView: the player is its King.</summary>
-    static Guild MyGuild()
+    static GuildController Screen
     {
-        Guild guild = new Guild();
-        guild.GuildBase.GuildId = 4242;
-        guild.GuildBase.Name = "Testers";
-        guild.GuildBase.Description = "old words";
-        guild.GuildBase.InviteType = EGuildInviteType.Open;
-        guild.GuildBase.BannerStr = "1,1,9,2";
-        guild.Notice = "";
-        guild.ContactWay = "";
-        guild.Members.Add(PlayerTown.PlayerId, new GuildMember { PlayerId = PlayerTown.PlayerId, PlayerName = "me", PositionType = EGuildPostionType.King });
-        guild.Members.Add(OtherPlayer, new GuildMember { PlayerId = OtherPlayer, PlayerName = "other", PositionType = EGuildPostionType.Commoner });
-        return guild;
+        get { return (GuildController)GameApp.GameGui.GetUI(EUiPanel.Guild); }
     }
 
-    static GuildController OpenGuild()
+    static GuildController OpenFromMainMenu()
     {
-        GameApp.GameGui.OpenUI(EUiPanel.Guild);
+        Assert.True(GameRun.RunUntil(() => GameApp.GameGui.IsOpenUi(EUiPanel.MainMenu), 10));
+        GameRun.Click(((MainMenuController)GameApp.GameGui.GetUI(EUiPanel.MainMenu)).ButtonGuild);
         GameRun.Frame();
-        return (GuildController)GameApp.GameGui.GetUI(EUiPanel.Guild);
+        return Screen;
     }
 
-    static void CloseGuild()
+    /// <summary>The guild form filled and sent from the guild screen's create button (the palace at the level it asks for).</summary>
+    GuildController CreateGuild(string name, EGuildInviteType invite)
     {
-        GameApp.GuildSystem.MyGuild = null;
-        GameApp.GameGui.CloseUI(EUiPanel.GuildOneButton);
-        GameApp.GameGui.CloseUI(EUiPanel.Guild);
+        PlayerTown.PalaceLevel = Math.Max(PlayerTown.PalaceLevel, CommonSettings.GuildConfigs.CreatePalaceLevel);
+        PlayerTown.AddResources(ECurrencyType.Crystal, CommonSettings.GuildConfigs.CreatePalaceCrystal, false);
+        GuildController guild = OpenFromMainMenu();
+        GameRun.Click(guild.ButtonCreate);
+        GameRun.Frame();
+        GuildSettingInfo form = guild.GuildSettingInfo;
+        form.LabelName.value = name;
+        form.LabelDescription.value = "we test";
+        GameRun.Click(form.ObjInviteTypes.GetComponentsInChildren<UIToggleEvent>().First(t => t.Id == (int)invite).Toggle);
+        GameRun.Click(form.ButtonCreate);
+        Assert.True(GameRun.RunUntil(() => GameApp.GuildSystem.MyGuild != null && GameApp.GuildSystem.MyGuild.GuildBase.Name == name, 10));
+        return Screen;
+    }
+
+    static void Leave()
+    {
+        if (PlayerTown.GuildId != 0)
+        {
+            GameApp.GuildSystem.QuitGuild();
+            GameRun.RunUntil(() => PlayerTown.GuildId == 0, 10);
+        }
+        GameApp.GuildSystem.ActionLoadingOver = null;
+        foreach (EUiPanel panel in new[] { EUiPanel.GuildOneButton, EUiPanel.GuildMembers, EUiPanel.GuildJoin, EUiPanel.Guild, EUiPanel.BoxColliderWaitting })
+            GameApp.GameGui.CloseUI(panel);
+    }
+
+    /// <summary>A click on what has just been made, once its Start has run (a frame later), as a user's comes.</summary>
+    static void Tap(Component button)
+    {
+        GameRun.Frame();
+        GameRun.Click(button);
     }
 
     static string WaitForTip()
@@ -61,228 +78,352 @@ public class GuildTests
         return tip != null && GameApp.GameGui.IsOpenUi(EUiPanel.GuildOneButton) ? tip.LocalizeTips.key : null;
     }
 
-    [Fact]
-    public void CreatingAGuildSendsTheFormAndARefusedReplyKeepsTheCrystals()
+    static GuildMemberRankIcon MemberIcon(GuildController guild, long uid)
     {
-        GuildController guild = OpenGuild();
-        try
-        {
-            // What the create button opens once the palace has the level the guild sheet asks for.
-            guild.GuildSettingInfo.OpenGuildSetting(true);
-            guild.GuildSettingInfo.LabelName.value = " Testers ";
-            guild.GuildSettingInfo.LabelDescription.value = "we test";
-            int crystal = PlayerTown.CrystalNumber;
-            int m = mRun.Mark();
-            GameRun.Click(guild.GuildSettingInfo.ButtonCreate);
-            GuildCreate.request req = mRun.WaitForRequest<GuildCreate.request>(500, m);
-            Assert.Equal("Testers", req.name);
-            Assert.Equal("we test", req.desc);
-            Assert.Equal((long)EGuildInviteType.Open, req.ivite_type);
-            Assert.Equal(0, req.medal_min);
-            Assert.Equal("1,1,9,2", req.banner);
-            Assert.False(guild.GuildSettingInfo.gameObject.activeSelf);
-
-            Assert.Equal("GuildCreate_0", WaitForTip());
-            Assert.Equal(0, PlayerTown.GuildId);
-            Assert.Equal(crystal, PlayerTown.CrystalNumber);
-        }
-        finally
-        {
-            CloseGuild();
-        }
+        GuildMemberRankIcon icon = null;
+        GameRun.RunUntil(() => (icon = guild.GuildMainPanel.GetComponentsInChildren<GuildMemberRankIcon>()
+            .FirstOrDefault(i => i.mMember.PlayerId == uid)) != null, 20);
+        return icon;
     }
 
+    // J47: the create button's form becomes a guild with the form's fields, paid in crystals; its settings screen sends
+    // only the changed fields (and the country, always).
     [Fact]
-    public void EditingTheGuildSendsOnlyTheChangedFieldsAndTheCountryInTheFlag()
+    public void ACreatedGuildHasTheFormsFieldsAndItsSettingsChangeItsDescription()
     {
-        GuildController guild = OpenGuild();
         try
         {
-            GameApp.GuildSystem.MyGuild = MyGuild();
-            guild.GuildSettingInfo.OpenGuildSetting(false);
-            Assert.Equal("old words", guild.GuildSettingInfo.LabelDescription.value);
+            int crystal = PlayerTown.CrystalNumber + CommonSettings.GuildConfigs.CreatePalaceCrystal;
+            GuildController guild = CreateGuild("Founders", EGuildInviteType.Apply);
+            Guild mine = GameApp.GuildSystem.MyGuild;
+            Assert.Equal(crystal - CommonSettings.GuildConfigs.CreatePalaceCrystal, PlayerTown.CrystalNumber);
+            Assert.Equal(EGuildInviteType.Apply, mine.GuildBase.InviteType);
+            Assert.Equal("we test", mine.GuildBase.Description);
+            Assert.Equal(EGuildPostionType.King, mine.MyMemberInfo.PositionType);
+            Assert.Equal("Founders", guild.LabelGuildName.text);
+
+            Tap(guild.GuildMainPanel.ButtonSetting);
+            GameRun.Frame();
+            GameRun.Click(((GuildMembersController)GameApp.GameGui.GetUI(EUiPanel.GuildMembers)).ButtonSetting);
             guild.GuildSettingInfo.LabelDescription.value = "new words";
             int m = mRun.Mark();
             GameRun.Click(guild.GuildSettingInfo.ButtonOK);
-            GuildModify.request req = mRun.WaitForRequest<GuildModify.request>(501, m);
-            Assert.Equal((1 << 1) | (1 << 8), req.flag);
-            Assert.Equal("new words", req.desc);
-            Assert.Equal(1, GameApp.GuildSystem.MyGuild.GuildBase.GuildCountryFlagChangeTimes);
+            Assert.Equal((1 << 1) | (1 << 8), mRun.WaitForRequest<GuildModify.request>(501, m).flag);
+            Assert.True(GameRun.RunUntil(() => mine.GuildBase.Description == "new words", 10));
         }
         finally
         {
-            CloseGuild();
+            Leave();
         }
     }
 
+    // J47: a name another guild has is refused, and the refused create costs nothing.
     [Fact]
-    public void JoiningAGuildSendsGuildApplyAndTheReplyCodeReachesTheCaller()
+    public void ATakenNameIsRefusedAndKeepsTheCrystals()
     {
-        int code = -1;
-        int m = mRun.Mark();
-        GameApp.GuildSystem.JoinGuild(4242, result => code = result);
-        SprotoType.GuildApply.request req = mRun.WaitForRequest<SprotoType.GuildApply.request>(502, m);
+        using (OtherPlayer other = mRun.NewPlayer())
+        {
+            other.Ask<GuildCreate.response>(Protocol.GuildCreate.Tag, new GuildCreate.request { name = "Taken", ivite_type = 1, banner = "1,1,9,2" });
+            try
+            {
+                PlayerTown.PalaceLevel = Math.Max(PlayerTown.PalaceLevel, CommonSettings.GuildConfigs.CreatePalaceLevel);
+                PlayerTown.AddResources(ECurrencyType.Crystal, CommonSettings.GuildConfigs.CreatePalaceCrystal, false);
+                int crystal = PlayerTown.CrystalNumber;
+                GuildController guild = OpenFromMainMenu();
+                GameRun.Click(guild.ButtonCreate);
+                guild.GuildSettingInfo.LabelName.value = "Taken";
+                GameRun.Click(guild.GuildSettingInfo.ButtonCreate);
+                Assert.StartsWith("GuildCreate_", WaitForTip());
+                Assert.NotEqual("GuildCreate_1", WaitForTip());
+                Assert.Equal(0, PlayerTown.GuildId);
+                Assert.Equal(crystal, PlayerTown.CrystalNumber);
+            }
+            finally
+            {
+                Leave();
+            }
+        }
+    }
+
+    // J48: another player's open guild is found by a part of its name and joined at once; its members' chat lines
+    // show in the guild chat; leaving from the members screen takes the player out.
+    [Fact]
+    public void AnOpenGuildIsFoundJoinedHeardAndLeft()
+    {
+        using (OtherPlayer other = mRun.NewPlayer())
+        {
+            other.Ask<GuildCreate.response>(Protocol.GuildCreate.Tag, new GuildCreate.request { name = "Open Door", ivite_type = 1, banner = "1,1,9,2" });
+            try
+            {
+                GuildController guild = OpenFromMainMenu();
+                GameRun.Click(guild.ButtonJoin);
+                guild.GuildSearchInfo.LabelSearchValue.value = "door";
+                GameRun.Click(guild.GuildSearchInfo.ButtonSearch);
+                GuildSearchIcon found = null;
+                Assert.True(GameRun.RunUntil(() => (found = guild.GuildSearchInfo.GetComponentsInChildren<GuildSearchIcon>()
+                    .FirstOrDefault(i => i.mGuildBase.Name == "Open Door")) != null, 10));
+                Tap(found.ButtonJoin);
+                Assert.True(GameRun.RunUntil(() => GameApp.GuildSystem.MyGuild != null && GameApp.GuildSystem.MyGuild.Members.Count == 2, 10));
+                Assert.Equal(EGuildPostionType.Commoner, GameApp.GuildSystem.MyGuild.MyMemberInfo.PositionType);
+
+                GameApp.GameGui.OpenUI(EUiPanel.Chat);
+                ChatController chat = (ChatController)GameApp.GameGui.GetUI(EUiPanel.Chat);
+                other.Tell(Protocol.Speak.Tag, new Speak.request { type = (long)EMessageType.Guild, msg = "welcome aboard" });
+                Assert.True(GameRun.RunUntil(() => chat.GetComponentsInChildren<ChatIcon>().Any(i => i.LabelContent.text == "welcome aboard"), 10));
+
+                Tap(guild.GuildMainPanel.ButtonSetting);
+                GameRun.Frame();
+                GameRun.Click(((GuildMembersController)GameApp.GameGui.GetUI(EUiPanel.GuildMembers)).ButtonQuit);
+                GameRun.Frame();
+                GameRun.Click(((NewTwoButtonController)GameApp.GameGui.GetUI(EUiPanel.NewTwoButton)).ButtonOK);
+                Assert.True(GameRun.RunUntil(() => PlayerTown.GuildId == 0, 10));
+                Assert.Null(GameApp.GuildSystem.MyGuild);
+                other.WaitPush<MsgNotify.request>(Protocol.MsgNotify.Tag, n => n.msgs[0].op == (long)EMessageType.Quit);
+            }
+            finally
+            {
+                Leave();
+            }
+        }
+    }
+
+    // J49: an application waits in the King's list until approved; the new member is appointed Lord and then kicked,
+    // and hears of both the approval and the kick.
+    [Fact]
+    public void TheKingApprovesAppointsAndKicksAnApplicant()
+    {
+        using (OtherPlayer other = mRun.NewPlayer())
+        {
+            try
+            {
+                GuildController guild = CreateGuild("Gatekeepers", EGuildInviteType.Apply);
+                var applied = other.Ask<SprotoType.GuildApply.response>(Protocol.GuildApply.Tag,
+                    new SprotoType.GuildApply.request { guildid = PlayerTown.GuildId });
+                Assert.Equal(1, applied.errcode);
+                GuildApplyIcon application = null;
+                Assert.True(GameRun.RunUntil(() => (application = guild.GuildMainPanel.GetComponentsInChildren<GuildApplyIcon>()
+                    .FirstOrDefault()) != null, 20));
+                Tap(application.ButtonPass);
+                Assert.Equal(PlayerTown.GuildId, other.WaitPush<GuildInfoChangeNotify.request>(Protocol.GuildInfoChangeNotify.Tag, n => true).guildid);
+
+                Tap(MemberIcon(guild, other.Uid).ButtonFunction);
+                GameRun.Click(guild.GuildFunction.ButtonAppoint);
+                GuildAppointedIcon lord = guild.GuildAppointedInfo.GetComponentsInChildren<GuildAppointedIcon>()
+                    .First(i => i.mPostionType == EGuildPostionType.Lord);
+                Tap(lord.ButtonAppoint);
+                Assert.True(GameRun.RunUntil(() => GameApp.GuildSystem.MyGuild.Members[(int)other.Uid].PositionType == EGuildPostionType.Lord, 10));
+                other.WaitPush<MsgNotify.request>(Protocol.MsgNotify.Tag, n => n.msgs[0].op == (long)EMessageType.Position);
+
+                Tap(MemberIcon(guild, other.Uid).ButtonFunction);
+                GameRun.Click(guild.GuildFunction.ButtonFire);
+                Assert.Equal(0, other.WaitPush<GuildInfoChangeNotify.request>(Protocol.GuildInfoChangeNotify.Tag, n => n.guildid == 0).guildid);
+                Assert.True(GameRun.RunUntil(() => GameApp.GuildSystem.MyGuild != null && !GameApp.GuildSystem.MyGuild.Members.ContainsKey((int)other.Uid), 10));
+            }
+            finally
+            {
+                GameApp.GameGui.CloseUI(EUiPanel.GuildMembers);
+                Leave();
+            }
+        }
+    }
+
+    // J50: a tech's donate button pays the tech's price and the answer counts the point, the donor's contribution and
+    // the donation rank.
+    [Fact]
+    public void ADonationPaysTheTechsPriceAndCountsForTheDonor()
+    {
         try
         {
-            Assert.Equal(4242, req.guildid);
-            Assert.True(GameRun.RunUntil(() => code != -1, 10));
-            Assert.Equal(0, code);
-            Assert.Equal("GuildApply_0", WaitForTip());
-            Assert.Equal(0, PlayerTown.GuildId);
+            GuildController guild = CreateGuild("Donors", EGuildInviteType.Open);
+            GuildTechnologyIcon icon = null;
+            Assert.True(GameRun.RunUntil(() => (icon = guild.GuildMainPanel.GetComponentsInChildren<GuildTechnologyIcon>()
+                .FirstOrDefault(i => i.mGuildTech != null && i.mGuildTech.GuildTechType == EGuildTechType.MemberNumber)) != null, 10));
+            GuildTechTemplate price = icon.mGuildTech.Template;
+            PlayerTown.AddResources(price.CostEType, price.CostValue, false);
+            int before = PlayerTown.GetResourcesNumber(price.CostEType);
+            GameRun.Click(icon.ButtonUpgrade);
+            Assert.Equal(before - price.CostValue, PlayerTown.GetResourcesNumber(price.CostEType));
+            Assert.True(GameRun.RunUntil(() => GameApp.GuildSystem.MyGuild.MyMemberInfo.Contribute == price.AddContribute, 10));
+            Assert.Equal(1, GameApp.GuildSystem.MyGuild.Techs[EGuildTechType.MemberNumber].Point);
+            Assert.Equal(GameApp.GuildSystem.MyGuild.MyMemberInfo.PlayerName, guild.GuildMainPanel.GuildUpgradeSuccess.LabelTopUpgraderName.text);
+
+            GameApp.GuildSystem.Ranks = new System.Collections.Generic.Dictionary<int, GuildTechRank>();
+            bool ranked = false;
+            GameApp.GuildSystem.QueryGuildTechRank(EGuildTechType.MemberNumber, () => ranked = true);
+            Assert.True(GameRun.RunUntil(() => ranked, 10));
+            Assert.Equal(PlayerTown.PlayerId, GameApp.GuildSystem.Ranks[1].PlayerId);
+            Assert.Equal(1, GameApp.GuildSystem.Ranks[1].Point);
         }
         finally
         {
-            CloseGuild();
+            GameApp.GameGui.CloseUI(EUiPanel.BoxColliderWaitting);
+            Leave();
         }
     }
 
+    // J50: a donation the server refuses (here: the guild known to the client is gone) gives the price back and clears
+    // the cooldown.
     [Fact]
-    public void KickingAMemberFromTheMemberMenuSendsGuildKickAndARefusalKeepsTheMenuOpen()
+    public void ARefusedDonationRefundsAndClearsTheCooldown()
     {
-        GuildController guild = OpenGuild();
-        try
-        {
-            Guild mine = MyGuild();
-            GameApp.GuildSystem.MyGuild = mine;
-            int kicked = 0;
-            guild.GuildFunction.InitInfo(Vector3.zero, mine.Members[OtherPlayer], mine, () => kicked++);
-            GameRun.Frame();
-            Assert.True(guild.GuildFunction.ButtonFire.gameObject.activeSelf);
-            int m = mRun.Mark();
-            GameRun.Click(guild.GuildFunction.ButtonFire);
-            GuildKick.request req = mRun.WaitForRequest<GuildKick.request>(504, m);
-            Assert.Equal(OtherPlayer, req.kick_uid);
-            Assert.Equal("GuildKick_2", WaitForTip());
-            Assert.Equal(0, kicked);
-            Assert.True(guild.GuildFunction.gameObject.activeSelf);
-        }
-        finally
-        {
-            guild.GuildFunction.gameObject.SetActive(false);
-            CloseGuild();
-        }
-    }
-
-    [Fact]
-    public void AppointingSendsModifyPositionAndARefusalLeavesThePositionAsItWas()
-    {
-        Guild mine = MyGuild();
-        GameApp.GuildSystem.MyGuild = mine;
-        try
-        {
-            int done = 0;
-            int m = mRun.Mark();
-            mine.AppointPosition(OtherPlayer, EGuildPostionType.Lord, () => done++);
-            ModifyPosition.request req = mRun.WaitForRequest<ModifyPosition.request>(507, m);
-            Assert.Equal(OtherPlayer, req.uid);
-            Assert.Equal((long)EGuildPostionType.Lord, req.position);
-            Assert.Equal("ModifyPosition_0", WaitForTip());
-            Assert.Equal(0, done);
-            Assert.Equal(EGuildPostionType.Commoner, mine.Members[OtherPlayer].PositionType);
-            Assert.Contains(OtherPlayer, mine.PositionDic[EGuildPostionType.Commoner]);
-        }
-        finally
-        {
-            CloseGuild();
-        }
-    }
-
-    [Fact]
-    public void DonatingToATechPaysAndSendsGuildDonateAndARefusalRefundsAndClearsTheCooldown()
-    {
-        Guild mine = MyGuild();
+        Guild gone = new Guild();
+        gone.GuildBase.GuildId = 4242;
+        gone.Members.Add(PlayerTown.PlayerId, new GuildMember { PlayerId = PlayerTown.PlayerId, PositionType = EGuildPostionType.King });
         GuildTech tech = new GuildTech(EGuildTechType.MemberNumber);
-        mine.Techs.Add(tech.GuildTechType, tech);
-        GameApp.GuildSystem.MyGuild = mine;
+        gone.Techs.Add(tech.GuildTechType, tech);
+        GameApp.GuildSystem.MyGuild = gone;
         try
         {
             ECurrencyType cost = tech.Template.CostEType;
             PlayerTown.AddResources(cost, tech.Template.CostValue, false);
-            int before = PlayerTown.GetResourcesNumber(cost);
-            int m = mRun.Mark();
+            int paid = PlayerTown.GetResourcesNumber(cost) - tech.Template.CostValue;
             GameApp.GuildSystem.TechContribute(tech.Template.TemplateID, null);
-            int paid = PlayerTown.GetResourcesNumber(cost);
-            Assert.Equal(before - tech.Template.CostValue, paid);
+            Assert.Equal(paid, PlayerTown.GetResourcesNumber(cost));
             Assert.NotEqual(0, tech.CDStartTime);
-            GuildDonate.request req = mRun.WaitForRequest<GuildDonate.request>(510, m);
-            Assert.Equal((long)EGuildTechType.MemberNumber, req.tech_type);
-            Assert.Equal(tech.Template.Level, req.tech_level);
-
-            Assert.Equal("TechContribute_0", WaitForTip());
-            // The refund is added as any gold is, up to the storage the town has.
-            Assert.Equal(ECurrencyType.Gold, cost);
+            Assert.StartsWith("TechContribute_", WaitForTip());
             Assert.Equal(Math.Min(paid + tech.Template.CostValue, PlayerTown.GoldMax), PlayerTown.GetResourcesNumber(cost));
             Assert.Equal(0, tech.CDStartTime);
         }
         finally
         {
-            GameApp.GameGui.CloseUI(EUiPanel.BoxColliderWaitting);
-            CloseGuild();
+            GameApp.GuildSystem.MyGuild = null;
+            Leave();
         }
     }
 
+    // J51: a guild of five may declare the guild war from its activity page, which then waits; the members' world boss
+    // scores come with the guild boss query.
     [Fact]
-    public void DeclaringTheGuildWarSendsGuildwarDeclareAndAnAcceptedReplyPutsTheWarInWaiting()
+    public void AGuildOfFiveDeclaresTheWarAndSeesItsMembersBossScores()
     {
+        OtherPlayer[] others = Enumerable.Range(0, CommonSettings.GuildConfigs.GuildWarMinPlayerNumber - 1).Select(i => mRun.NewPlayer()).ToArray();
         UnionActivityControl war = GameApp.GuildSystem.UnionActivityControl;
-        EDomainBattleState state = war.CurrentActivityBattleStatus;
-        bool canStart = war.CanStartWar;
-        bool? declared = null;
         try
         {
+            GuildController guild = CreateGuild("Warband", EGuildInviteType.Open);
+            foreach (OtherPlayer other in others)
+                other.Ask<SprotoType.GuildApply.response>(Protocol.GuildApply.Tag, new SprotoType.GuildApply.request { guildid = PlayerTown.GuildId });
+            others[0].Tell(Protocol.EndBoss.Tag, new EndBoss.request { town_id = 7, score = 1234 });
+            Assert.True(GameRun.RunUntil(() => GameApp.GuildSystem.MyGuild.Members.Count == others.Length + 1
+                && GameApp.GuildSystem.MyGuild.Members[(int)others[0].Uid].BossScore == 1234, 25));
+            Assert.Equal(EDomainBattleState.Ready, war.CurrentActivityBattleStatus);
+            Assert.True(guild.GuildMainPanel.ObjReady.activeSelf);
+
             int m = mRun.Mark();
-            GameApp.GuildSystem.CheckGuildActivityDeclare(ok => declared = ok);
+            GameRun.Click(guild.GuildMainPanel.ButtonBattle);
             mRun.WaitForRequest<Sproto.SprotoTypeBase>(601, m);
-            Assert.True(GameRun.RunUntil(() => declared != null, 10));
-            Assert.True(declared.Value);
+            Assert.True(GameRun.RunUntil(() => guild.GuildMainPanel.ObjWaiting.activeSelf, 10));
             Assert.Equal(EDomainBattleState.Waiting, war.CurrentActivityBattleStatus);
-            Assert.True(war.CanStartWar);
         }
         finally
         {
-            war.CurrentActivityBattleStatus = state;
-            war.CanStartWar = canStart;
+            war.CurrentActivityBattleStatus = EDomainBattleState.Close;
+            war.CanStartWar = false;
             GameApp.GuildSystem.mLordWarDeclare = null;
+            Leave();
+            foreach (OtherPlayer other in others)
+                other.Dispose();
         }
     }
 
+    // J52: the chat's challenge button pays and posts a challenge the other members see; one takes it up, fights the
+    // challenger's town and ends it, and the result shows in the challenger's guild chat.
     [Fact]
-    public void TheChatChallengeButtonPaysTheCostAndSendsGuildPostChallenge()
+    public void AChallengePostedFromTheChatIsTakenUpAndItsResultShows()
     {
-        GameApp.GameGui.OpenUI(EUiPanel.Chat);
+        using (OtherPlayer other = mRun.NewPlayer())
+        {
+            try
+            {
+                CreateGuild("Duelists", EGuildInviteType.Open);
+                other.Ask<SprotoType.GuildApply.response>(Protocol.GuildApply.Tag, new SprotoType.GuildApply.request { guildid = PlayerTown.GuildId });
+                GameApp.GameGui.OpenUI(EUiPanel.Chat);
+                ChatController chat = (ChatController)GameApp.GameGui.GetUI(EUiPanel.Chat);
+                GameRun.Frame();
+                XTable cost = (XTable)GameApp.InvokeFunction(EClientConfig_FuncName.GetTableFriendshipWar.ToString());
+                ECurrencyType type = cost.Enum<ECurrencyType>("CostType");
+                PlayerTown.AddResources(type, cost.Int("CostNumber"), false);
+                int before = PlayerTown.GetResourcesNumber(type);
+                GameRun.Click(chat.internalChallengeButton);
+                Assert.Equal(before - cost.Int("CostNumber"), PlayerTown.GetResourcesNumber(type));
+
+                string[] posted = other.WaitPush<MsgNotify.request>(Protocol.MsgNotify.Tag, n => n.msgs[0].op == (long)EMessageType.Challenge).msgs[0].op_data.Split(',');
+                Assert.Equal(PlayerTown.PlayerId.ToString(), posted[1]);
+                GuildStartChallenge.response taken = other.Ask<GuildStartChallenge.response>(Protocol.GuildStartChallenge.Tag,
+                    new GuildStartChallenge.request { challenge_id = long.Parse(posted[0]) });
+                Assert.Equal(0, taken.ok);
+                Assert.Equal(PlayerTown.PlayerId, taken.town.uid);
+                other.Tell(Protocol.GuildEndChallenge.Tag, new GuildEndChallenge.request { challenge_id = long.Parse(posted[0]), win = 0 });
+
+                GuildInternalChallengeResult result = null;
+                Assert.True(GameRun.RunUntil(() => (result = chat.GetComponentsInChildren<GuildInternalChallengeResult>()
+                    .FirstOrDefault(r => r.challengeId == int.Parse(posted[0]))) != null, 10));
+                Assert.Equal(other.Uid, result.accepterId);
+                Assert.True(result.attackWin.activeSelf);
+            }
+            finally
+            {
+                CloseChat();
+                Leave();
+            }
+        }
+    }
+
+    static void CloseChat()
+    {
         ChatController chat = (ChatController)GameApp.GameGui.GetUI(EUiPanel.Chat);
-        GameRun.Frame();
-        XTable cost = (XTable)GameApp.InvokeFunction(EClientConfig_FuncName.GetTableFriendshipWar.ToString());
-        ECurrencyType type = cost.Enum<ECurrencyType>("CostType");
-        PlayerTown.AddResources(type, cost.Int("CostNumber"), false);
-        PlayerTown.GuildId = 4242;
-        try
-        {
-            int before = PlayerTown.GetResourcesNumber(type);
-            int m = mRun.Mark();
-            GameRun.Click(chat.internalChallengeButton);
-            mRun.WaitForRequest<Sproto.SprotoTypeBase>(540, m);
-            Assert.Equal(before - cost.Int("CostNumber"), PlayerTown.GetResourcesNumber(type));
-            Assert.False(chat.internalChallengeButton.gameObject.activeSelf);
-        }
-        finally
-        {
-            PlayerTown.GuildId = 0;
-            chat.internalChallengeButton.gameObject.SetActive(true);
-            GameApp.GameGui.CloseUI(EUiPanel.Chat);
-        }
+        if (chat != null) chat.internalChallengeButton.gameObject.SetActive(true);
+        GameApp.GameGui.CloseUI(EUiPanel.Chat);
     }
 
+    // J52: a member takes another's challenge up from the chat's accept button and fights the challenger's town; going
+    // home from the fight gives it up, sent as lost (the win flag inverted: 1), and the challenger's guild hears of the
+    // defender's win.
     [Fact]
-    public void TheChallengeEndCarriesTheAcceptedChallengeAndSendsAWinAsZero()
+    public void AChallengeTakenUpFromTheChatAndGivenUpEndsAsLost()
     {
-        int m = mRun.Mark();
-        GameApp.GuildSystem.SendAcceptGuildInternalChallenge(77);
-        Assert.Equal(77, mRun.WaitForRequest<GuildStartChallenge.request>(541, m).challenge_id);
-        m = mRun.Mark();
-        GameApp.GuildSystem.SendGuildInternalChallengeEnd(true);
-        GuildEndChallenge.request end = mRun.WaitForRequest<GuildEndChallenge.request>(542, m);
-        Assert.Equal(77, end.challenge_id);
-        Assert.Equal(0, end.win);
+        bool guide = NGController.mIsNGing;
+        NGController.mIsNGing = false;
+        PlayerTown.Monsters[EMonsterType.Orc] = 4;   // the army the accept button asks for
+        PlayerTown.CountMonsterPopula();
+        using (OtherPlayer other = mRun.NewPlayer())
+        {
+            try
+            {
+                long guildid = other.Ask<GuildCreate.response>(Protocol.GuildCreate.Tag,
+                    new GuildCreate.request { name = "Challengers", ivite_type = 1, banner = "1,1,9,2" }).guildid;
+                OpenFromMainMenu();
+                GameApp.GuildSystem.JoinGuild((int)guildid, null);
+                Assert.True(GameRun.RunUntil(() => GameApp.GuildSystem.MyGuild != null, 10));
+                GameApp.GameGui.OpenUI(EUiPanel.Chat);
+                ChatController chat = (ChatController)GameApp.GameGui.GetUI(EUiPanel.Chat);
+                Assert.Equal(0, other.Ask<GuildPostChallenge.response>(Protocol.GuildPostChallenge.Tag, null).ok);
+                GuildInternalChallengeItem item = null;
+                Assert.True(GameRun.RunUntil(() => (item = chat.GetComponentsInChildren<GuildInternalChallengeItem>()
+                    .FirstOrDefault(i => i.senderId == other.Uid && i.acceptChallengeButton.gameObject.activeSelf)) != null, 10));
+                int challenge = item.challengeId, m = mRun.Mark();
+                Tap(item.acceptChallengeButton);
+                Assert.True(GameRun.RunUntil(() => GameApp.GameGui.IsOpenUi(EUiPanel.Combat), 10));
+                Assert.Equal(other.Uid, GameApp.GameWorld.CurrentTown.PlayerId);
+
+                Tap(((CombatController)GameApp.GameGui.GetUI(EUiPanel.Combat)).ButtonGoHome);
+                Tap(((WindowTwoButtonController)GameApp.GameGui.GetUI(EUiPanel.WindowTwoButton)).ButtonYes);
+                GuildEndChallenge.request end = mRun.WaitForRequest<GuildEndChallenge.request>(542, m);
+                Assert.Equal(challenge, end.challenge_id);
+                Assert.Equal(1, end.win);
+                string[] result = other.WaitPush<MsgNotify.request>(Protocol.MsgNotify.Tag, n => n.msgs[0].op == (long)EMessageType.ChallengeResult).msgs[0].op_data.Split(',');
+                Assert.Equal(PlayerTown.PlayerId.ToString(), result[2]);
+                Assert.Equal("0", result[8]);
+            }
+            finally
+            {
+                GameRun.GoHome();
+                PlayerTown.Monsters.Remove(EMonsterType.Orc);
+                PlayerTown.CountMonsterPopula();
+                NGController.mIsNGing = guide;
+                CloseChat();
+                Leave();
+            }
+        }
     }
 }

@@ -1,0 +1,468 @@
+// The game server stand-in: guilds, the requests 500-544 (but the chat lines 530/531 and the ranks 523/528) and the
+// guild war's 600-616. It keeps what the players send: each guild's form (create, modify), its members and their
+// positions, the applicants, the donations per tech and member, the internal challenges and their ends, and the
+// members' world boss scores (EndBoss). A guild's techs start at the lowest level the shipped GuildTechTemplate sheet
+// holds and move to the row the sheet names (UpdateTo) when their points reach the row's UpdatePoint; the member cap
+// is the client's own (ClientConfig's GetTableGuildConfig, plus the member tech's AddMemberNumber). What a member
+// should see at once is pushed to the members connected: the approval and the kick (GuildInfoChangeNotify 181) and
+// the guild chat lines the client shows for a join, a quit, a kick, a new position and a challenge (MsgNotify 550).
+// No guild war is scheduled here: a guild can declare (the war then waits), the lord war answers that it is over.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Sproto;
+using SprotoType;
+
+namespace GameServer
+{
+    public class GuildRecord
+    {
+        public guild.GuildProfile Profile;
+        /// <summary>The members in the order they joined, with their positions (EGuildPostionType).</summary>
+        public readonly List<long> Members = new List<long>();
+        public readonly Dictionary<long, long> Positions = new Dictionary<long, long>();
+        public readonly Dictionary<long, long> Contributes = new Dictionary<long, long>();
+        /// <summary>The applicants and when they applied.</summary>
+        public readonly Dictionary<long, long> Candidates = new Dictionary<long, long>();
+        public readonly SortedDictionary<long, guild.GuildTech> Techs = new SortedDictionary<long, guild.GuildTech>();
+        /// <summary>Per tech type, each member's donations.</summary>
+        public readonly Dictionary<long, Dictionary<long, long>> Donations = new Dictionary<long, Dictionary<long, long>>();
+        public bool WarDeclared;
+    }
+
+    public partial class Server
+    {
+        // EGuildPostionType King and Commoner, EMessageType Guild and its ops (Quit, Kicked, Position, Join,
+        // Challenge, AcceptChallenge, ChallengeResult).
+        private const long King = 1, Commoner = 6, GuildLine = 2;
+        private const long OpQuit = 2, OpKicked = 3, OpPosition = 4, OpJoin = 5, OpChallenge = 7, OpAccept = 8, OpResult = 9;
+        private static readonly string[] PositionNames = { "", "King", "Lord", "Sentinel", "Squire", "Rider", "Commoner", "Leader", "Sentry" };
+
+        private readonly Dictionary<long, GuildRecord> mGuilds = new Dictionary<long, GuildRecord>();
+        private readonly List<XSheetRow> mGuildTechs = new List<XSheetRow>();
+        private long mGuildMembersNumber;
+        /// <summary>When each player last sent a guild request, and the start of each player's donation cooldown per tech.</summary>
+        private readonly Dictionary<long, long> mGuildSeen = new Dictionary<long, long>();
+        private readonly Dictionary<string, long> mDonateCd = new Dictionary<string, long>();
+        /// <summary>Internal challenges: id, sender, accepter (0 while open), time; and per player the attacks, the
+        /// attacks won, the defences and the defences won.</summary>
+        private readonly List<long[]> mDuels = new List<long[]>();
+        private readonly Dictionary<long, long[]> mDuelCounts = new Dictionary<long, long[]>();
+        /// <summary>The last world boss fought and each player's score against it.</summary>
+        private long mBossId;
+        private readonly Dictionary<long, long> mBossScores = new Dictionary<long, long>();
+
+        /// <summary>The tech sheet and the client's member number, read from the data folder (none: no techs, no cap).</summary>
+        private void LoadGuildConfig(Sheets sheets, string dataFolder)
+        {
+            mGuildTechs.AddRange(sheets.Rows("GuildTechTemplate") ?? new List<XSheetRow>());
+            string lua = dataFolder == null || !Directory.Exists(dataFolder) ? null :
+                Directory.EnumerateFiles(dataFolder, "ClientConfig.dat", SearchOption.AllDirectories).FirstOrDefault();
+            var number = System.Text.RegularExpressions.Regex.Match(lua == null ? "" : File.ReadAllText(lua), @"MembersNumber\s*=\s*(\d+)");
+            mGuildMembersNumber = number.Success ? long.Parse(number.Groups[1].Value) : 0;
+        }
+
+        /// <summary>The answer to a guild request, or null for any other id (EndBoss is noted on the way).</summary>
+        private SprotoTypeBase AnswerGuild(Connection connection, int id, SprotoTypeBase request)
+        {
+            bool ours = id >= 500 && id <= 544 && id != 523 && id != 528 && id != 530 && id != 531 || id >= 600 && id <= 616;
+            if (!ours && id != Protocol.EndBoss.Tag || connection.Uid == 0)
+                return null;
+            Player player = mPlayers.Get(connection.Uid);
+            lock (mGuilds)
+            {
+                mGuildSeen[player.Uid] = Now;
+                GuildRecord mine;
+                mGuilds.TryGetValue(player.Town.profile.guild_id, out mine);
+                if (mine != null && !mine.Members.Contains(player.Uid))
+                    mine = null;
+                switch (id)
+                {
+                    case Protocol.EndBoss.Tag:
+                        EndBoss.request boss = (EndBoss.request)request ?? new EndBoss.request();
+                        if (boss.town_id != mBossId)
+                            mBossScores.Clear();
+                        mBossId = boss.town_id;
+                        mBossScores[player.Uid] = (mBossScores.TryGetValue(player.Uid, out long had) ? had : 0) + boss.score;
+                        return null;
+                    case Protocol.GuildCreate.Tag:
+                        return CreateGuild(player, mine, (GuildCreate.request)request ?? new GuildCreate.request());
+                    case Protocol.GuildModify.Tag:
+                        return ModifyGuild(mine, (GuildModify.request)request ?? new GuildModify.request());
+                    case Protocol.GuildApply.Tag:
+                        return ApplyToGuild(player, mine, request != null ? ((SprotoType.GuildApply.request)request).guildid : 0);
+                    case Protocol.GuildQuit.Tag:
+                        if (mine == null)
+                            return new GuildQuit.response { errcode = 2 };
+                        GuildNote(player, OpQuit, player.Town.profile.name);
+                        LeaveGuild(mine, player);
+                        return new GuildQuit.response { errcode = 1 };
+                    case Protocol.GuildKick.Tag:
+                        return KickFromGuild(player, mine, request != null ? ((GuildKick.request)request).kick_uid : 0);
+                    case Protocol.QueryCandidate.Tag:
+                        return new QueryCandidate.response { candidates = mine == null ? new List<guild.Candidate>() :
+                            mine.Candidates.Select(c => Candidate(c.Key, c.Value)).ToList() };
+                    case Protocol.GuildApprove.Tag:
+                        return Approve(player, mine, (GuildApprove.request)request ?? new GuildApprove.request());
+                    case Protocol.ModifyPosition.Tag:
+                        ModifyPosition.request appoint = (ModifyPosition.request)request ?? new ModifyPosition.request();
+                        if (mine == null || !mine.Members.Contains(appoint.uid) || appoint.position < 1 || appoint.position >= PositionNames.Length)
+                            return new ModifyPosition.response { errcode = 2, uid = appoint.uid, position = appoint.position };
+                        mine.Positions[appoint.uid] = appoint.position;
+                        GuildNote(player, OpPosition, player.Town.profile.name + "," + mPlayers.Get(appoint.uid).Town.profile.name + "," + PositionNames[appoint.position]);
+                        return new ModifyPosition.response { errcode = 1, uid = appoint.uid, position = appoint.position };
+                    case Protocol.GuildDonate.Tag:
+                        return Donate(player, mine, (GuildDonate.request)request ?? new GuildDonate.request());
+                    case Protocol.FinishnowDonate.Tag:
+                        if (request != null)
+                            mDonateCd[player.Uid + ":" + ((FinishnowDonate.request)request).tech_type] = 0;
+                        return null;
+                    case Protocol.GuildDonateRank.Tag:
+                        long rankType = request != null ? ((GuildDonateRank.request)request).tech_type : 0;
+                        Dictionary<long, long> donors = mine != null && mine.Donations.ContainsKey(rankType) ? mine.Donations[rankType] : new Dictionary<long, long>();
+                        return new GuildDonateRank.response { tech_type = rankType,
+                            ranks = donors.Select(d => new guild.DonateRank { uid = d.Key, count = d.Value }).ToList() };
+                    case Protocol.GuildSearch.Tag:
+                        string name = request != null ? ((GuildSearch.request)request).name ?? "" : "";
+                        return new GuildSearch.response { guilds = mGuilds.Values.Where(g => g.Profile.guildid.ToString() == name
+                            || g.Profile.name.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0).Select(General).ToList() };
+                    case Protocol.GuildRecommend.Tag:
+                        return new GuildRecommend.response { guilds = mGuilds.Values.Where(g => g != mine).Select(General).ToList() };
+                    case Protocol.GuildView.Tag:
+                        if (mine == null)
+                            return new GuildView.response { errcode = 2 };
+                        return new GuildView.response { errcode = 1, guild = new guild.Guild { guildid = mine.Profile.guildid, profile = Profile(mine),
+                            members = Members(mine), techs = mine.Techs.Values.Select(t => Tech(t, player.Uid)).ToList() } };
+                    case Protocol.GuildVistView.Tag:
+                        long visited = request != null ? ((GuildVistView.request)request).guildid : 0;
+                        if (!mGuilds.ContainsKey(visited))
+                            return new GuildVistView.response { errcode = 1, guildid = visited };
+                        return new GuildVistView.response { errcode = 0, guildid = visited, guild = Profile(mGuilds[visited]), members = Members(mGuilds[visited]) };
+                    case Protocol.GuildViewTech.Tag:
+                        return new GuildViewTech.response { errcode = mine == null ? 2 : 1,
+                            techs = mine == null ? new List<guild.GuildTech>() : mine.Techs.Values.Select(t => Tech(t, player.Uid)).ToList() };
+                    case Protocol.GuildBossInfo.Tag:
+                        return new GuildBossInfo.response { boss_id = mine == null ? 0 : mBossId, infos = mine == null ? new List<guild.GuildMemberBossInfo>() :
+                            mine.Members.Where(mBossScores.ContainsKey).Select(uid => new guild.GuildMemberBossInfo { uid = uid, score = mBossScores[uid] }).ToList() };
+                    case Protocol.GuildPostChallenge.Tag:
+                        if (mine == null || mDuels.Exists(d => d[1] == player.Uid && d[2] == 0))
+                            return new GuildPostChallenge.response { ok = 1 };
+                        long[] duel = { mDuels.Count + 1, player.Uid, 0, Now };
+                        mDuels.Add(duel);
+                        GuildNote(player, OpChallenge, duel[0] + "," + player.Uid + "," + player.Town.profile.level + "," + player.Town.profile.name);
+                        return new GuildPostChallenge.response { ok = 0 };
+                    case Protocol.GuildStartChallenge.Tag:
+                        return AcceptChallenge(player, mine, request != null ? ((GuildStartChallenge.request)request).challenge_id : 0);
+                    case Protocol.GuildEndChallenge.Tag:
+                        EndChallenge(player, (GuildEndChallenge.request)request ?? new GuildEndChallenge.request());
+                        return null;
+                    case Protocol.GuildChallengeRank.Tag:
+                        return new GuildChallengeRank.response { ranks = mine == null ? new List<guild.ChallengeRank>() : mine.Members.Select(DuelRank).ToList() };
+                    case Protocol.QueryGuildChallengeScore.Tag:
+                        return new QueryGuildChallengeScore.response { ranks = DuelRank(request != null ? ((QueryGuildChallengeScore.request)request).uid : player.Uid) };
+                    case Protocol.GuildwarQuery.Tag:
+                        // No war is scheduled: a guild may declare (Ready) and then waits (Waiting).
+                        return new GuildwarQuery.response { errcode = 0, status = mine != null && mine.WarDeclared ? 4 : 3,
+                            guild = new guildwar.GuildWarinfo { have_join = 0, declare_cd_time = 0 }, lord_war = new guildwar.LordwarInfo() };
+                    case Protocol.GuildwarDeclare.Tag:
+                        if (mine == null || mine.Positions[player.Uid] != King)
+                            return new GuildwarDeclare.response { errcode = 4 };
+                        if (mine.WarDeclared)
+                            return new GuildwarDeclare.response { errcode = 2 };
+                        mine.WarDeclared = true;
+                        return new GuildwarDeclare.response { errcode = 0 };
+                    case Protocol.LordwarQuery.Tag:
+                        return new LordwarQuery.response { errcode = 1 };
+                    case Protocol.LordwarRank.Tag:
+                        return new LordwarRank.response { errcode = 1 };
+                    case Protocol.LordwarRefresh.Tag:
+                        return new LordwarRefresh.response { errcode = 1 };
+                    case Protocol.LordwarBattleStart.Tag:
+                        // The town of the guard asked for.
+                        long guard = request != null ? ((LordwarBattleStart.request)request).player_id : 0;
+                        return new LordwarBattleStart.response { errcode = 0, town = mPlayers.Get(guard != 0 ? guard : player.Uid).Town };
+                    case Protocol.LordwarQueryPlayerLog.Tag:
+                        return new LordwarQueryPlayerLog.response { code = 1, guildid = request != null ? ((LordwarQueryPlayerLog.request)request).guildid : 0 };
+                    case Protocol.LordwarQueryGuildLog.Tag:
+                        return new LordwarQueryGuildLog.response { code = 1 };
+                }
+            }
+            return null;
+        }
+
+        private SprotoTypeBase CreateGuild(Player player, GuildRecord mine, GuildCreate.request form)
+        {
+            string name = (form.name ?? "").Trim();
+            if (mine != null)
+                return new GuildCreate.response { errcode = 2 };
+            if (name.Length == 0 || mGuilds.Values.Any(g => g.Profile.name == name))
+                return new GuildCreate.response { errcode = 3 };
+            GuildRecord record = new GuildRecord();
+            record.Profile = new guild.GuildProfile
+            {
+                guildid = mGuilds.Count == 0 ? 1 : mGuilds.Keys.Max() + 1, name = name, ivite_type = form.ivite_type,
+                desc = form.desc ?? "", medal_min = form.medal_min, banner = form.banner ?? "", notice = form.notice ?? "",
+                contact_way = form.contact_way ?? "", level = 1, exp = 0, win_count = 0, country = form.country,
+            };
+            foreach (XSheetRow row in mGuildTechs)
+            {
+                long type = long.Parse(row[3]), level = long.Parse(row[2]);
+                if (!record.Techs.ContainsKey(type) || level < record.Techs[type].level)
+                    record.Techs[type] = new guild.GuildTech { tech_type = type, level = level, point = 0, start_cd = 0 };
+            }
+            mGuilds.Add(record.Profile.guildid, record);
+            JoinGuild(record, player, King);
+            return new GuildCreate.response { errcode = 1, guildid = record.Profile.guildid };
+        }
+
+        /// <summary>The fields whose bit the flag sets (bits 0-5 in the order of the form, bit 8 the country).</summary>
+        private SprotoTypeBase ModifyGuild(GuildRecord mine, GuildModify.request change)
+        {
+            if (mine == null)
+                return new GuildModify.response { errcode = 2 };
+            guild.GuildProfile p = mine.Profile;
+            long flag = change.flag;
+            if ((flag & 1) != 0) p.ivite_type = change.ivite_type;
+            if ((flag & 2) != 0) p.desc = change.desc ?? "";
+            if ((flag & 4) != 0) p.medal_min = change.medal_min;
+            if ((flag & 8) != 0) p.banner = change.banner ?? "";
+            if ((flag & 16) != 0) p.notice = change.notice ?? "";
+            if ((flag & 32) != 0) p.contact_way = change.contact_way ?? "";
+            if ((flag & 256) != 0)
+            {
+                p.country = change.country;
+                p.modify_country_num = p.modify_country_num + 1;
+            }
+            return new GuildModify.response { errcode = 1, flag = flag, ivite_type = p.ivite_type, desc = p.desc, medal_min = p.medal_min,
+                banner = p.banner, notice = p.notice, contact_way = p.contact_way, country = p.country };
+        }
+
+        /// <summary>An open guild takes the player at once (2), one that asks for applications keeps the application (1, or
+        /// 11 when it is there already).</summary>
+        private SprotoTypeBase ApplyToGuild(Player player, GuildRecord mine, long guildid)
+        {
+            GuildRecord record;
+            if (!mGuilds.TryGetValue(guildid, out record))
+                return new SprotoType.GuildApply.response { errcode = 3, guildid = guildid };
+            if (mine != null)
+                return new SprotoType.GuildApply.response { errcode = 4, guildid = guildid };
+            if (record.Profile.ivite_type == 1)
+            {
+                JoinGuild(record, player, Commoner);
+                GuildNote(player, OpJoin, player.Town.profile.name);
+                return new SprotoType.GuildApply.response { errcode = 2, guildid = guildid };
+            }
+            if (record.Candidates.ContainsKey(player.Uid))
+                return new SprotoType.GuildApply.response { errcode = 11, guildid = guildid };
+            record.Candidates.Add(player.Uid, Now);
+            return new SprotoType.GuildApply.response { errcode = 1, guildid = guildid };
+        }
+
+        private SprotoTypeBase Approve(Player player, GuildRecord mine, GuildApprove.request answer)
+        {
+            if (mine == null || !mine.Candidates.Remove(answer.uid))
+                return new GuildApprove.response { errcode = 2 };
+            if (answer.op != 1)
+                return new GuildApprove.response { errcode = 1 };
+            Player applicant = mPlayers.Get(answer.uid);
+            if (mGuilds.ContainsKey(applicant.Town.profile.guild_id))
+                return new GuildApprove.response { errcode = 3 };
+            JoinGuild(mine, applicant, Commoner);
+            PushTo(applicant.Uid, Protocol.GuildInfoChangeNotify.Tag,
+                new GuildInfoChangeNotify.request { guildid = mine.Profile.guildid, guild_name = mine.Profile.name, join = 1 });
+            GuildNote(applicant, OpJoin, applicant.Town.profile.name);
+            return new GuildApprove.response { errcode = 1 };
+        }
+
+        private SprotoTypeBase KickFromGuild(Player player, GuildRecord mine, long uid)
+        {
+            if (mine == null || uid == player.Uid || !mine.Members.Contains(uid))
+                return new GuildKick.response { errcode = 2 };
+            Player kicked = mPlayers.Get(uid);
+            GuildNote(player, OpKicked, player.Town.profile.name + "," + kicked.Town.profile.name);
+            LeaveGuild(mine, kicked);
+            PushTo(uid, Protocol.GuildInfoChangeNotify.Tag, new GuildInfoChangeNotify.request { guildid = 0, guild_name = "", join = 0 });
+            return new GuildKick.response { errcode = 1 };
+        }
+
+        /// <summary>A donation counts one point to the tech (the sheet's next row once its UpdatePoint is reached) and the
+        /// row's AddContribute to the member and to the guild's experience; the player's cooldown starts.</summary>
+        private SprotoTypeBase Donate(Player player, GuildRecord mine, GuildDonate.request donation)
+        {
+            guild.GuildTech tech;
+            if (mine == null || !mine.Techs.TryGetValue(donation.tech_type, out tech))
+                return new GuildDonate.response { errcode = 2, tech_type = donation.tech_type, tech_level = donation.tech_level };
+            XSheetRow row = TechRow(tech.tech_type, tech.level);
+            long contribute = row != null ? long.Parse(row[11]) : 0;
+            tech.point = tech.point + 1;
+            if (row != null && row[5] == "1" && tech.point >= long.Parse(row[10]))
+            {
+                XSheetRow next = mGuildTechs.Find(r => r[0] == row[6]);
+                if (next != null)
+                {
+                    tech.level = long.Parse(next[2]);
+                    tech.point = 0;
+                }
+            }
+            mine.Contributes[player.Uid] += contribute;
+            mine.Profile.exp = mine.Profile.exp + contribute;
+            mDonateCd[player.Uid + ":" + tech.tech_type] = Now;
+            if (!mine.Donations.ContainsKey(tech.tech_type))
+                mine.Donations.Add(tech.tech_type, new Dictionary<long, long>());
+            Dictionary<long, long> donors = mine.Donations[tech.tech_type];
+            donors[player.Uid] = (donors.TryGetValue(player.Uid, out long count) ? count : 0) + 1;
+            KeyValuePair<long, long> top = donors.OrderByDescending(d => d.Value).First();
+            return new GuildDonate.response { errcode = 1, tech_type = tech.tech_type, tech_level = tech.level, tech_point = tech.point,
+                max_donate_uid = top.Key, max_donate_count = top.Value, donate_count = donors[player.Uid] };
+        }
+
+        /// <summary>The accepter fights the sender's town; the members see the challenge taken.</summary>
+        private SprotoTypeBase AcceptChallenge(Player player, GuildRecord mine, long challengeId)
+        {
+            long[] duel = mDuels.Find(d => d[0] == challengeId);
+            if (duel == null || duel[2] != 0 || duel[1] == player.Uid || mine == null || !mine.Members.Contains(duel[1]))
+                return new GuildStartChallenge.response { ok = 1 };
+            duel[2] = player.Uid;
+            GuildNote(player, OpAccept, duel[0] + "," + player.Uid);
+            return new GuildStartChallenge.response { ok = 0, town = mPlayers.Get(duel[1]).Town };
+        }
+
+        /// <summary>The accepter's result (win 0: the accepter won), kept for the ranks and shown to the members.</summary>
+        private void EndChallenge(Player player, GuildEndChallenge.request end)
+        {
+            long[] duel = mDuels.Find(d => d[0] == end.challenge_id && d[2] == player.Uid);
+            if (duel == null)
+                return;
+            bool attackerWon = end.win == 0;
+            long[] attacker = DuelCounts(duel[2]), defender = DuelCounts(duel[1]);
+            attacker[0]++;
+            defender[2]++;
+            if (attackerWon) attacker[1]++;
+            else defender[3]++;
+            mDuels.Remove(duel);
+            town.TownProfile sender = mPlayers.Get(duel[1]).Town.profile, accepter = player.Town.profile;
+            GuildNote(player, OpResult, string.Join(",", duel[0], duel[1], duel[2], accepter.level, sender.level, accepter.country,
+                sender.country, 0, attackerWon ? 1 : 0, -1, 0, sender.name, accepter.name));
+        }
+
+        private long[] DuelCounts(long uid)
+        {
+            if (!mDuelCounts.ContainsKey(uid))
+                mDuelCounts.Add(uid, new long[4]);
+            return mDuelCounts[uid];
+        }
+
+        /// <summary>A member's internal challenges: the fights won as score, the rates in percent.</summary>
+        private guild.ChallengeRank DuelRank(long uid)
+        {
+            long[] c = DuelCounts(uid);
+            return new guild.ChallengeRank { uid = uid, score = c[1] + c[3], attack_rate = c[0] == 0 ? 0 : c[1] * 100 / c[0],
+                defense_rate = c[2] == 0 ? 0 : c[3] * 100 / c[2], war_count = c[0] + c[2] };
+        }
+
+        private void JoinGuild(GuildRecord record, Player player, long position)
+        {
+            foreach (GuildRecord other in mGuilds.Values)
+                other.Candidates.Remove(player.Uid);
+            record.Members.Add(player.Uid);
+            record.Positions[player.Uid] = position;
+            record.Contributes[player.Uid] = 0;
+            player.Town.profile.guild_id = record.Profile.guildid;
+            player.Town.profile.guild_name = record.Profile.name;
+        }
+
+        private void LeaveGuild(GuildRecord record, Player player)
+        {
+            record.Members.Remove(player.Uid);
+            record.Positions.Remove(player.Uid);
+            record.Contributes.Remove(player.Uid);
+            player.Town.profile.guild_id = 0;
+            player.Town.profile.guild_name = "";
+            if (record.Members.Count == 0)
+                mGuilds.Remove(record.Profile.guildid);
+        }
+
+        /// <summary>A guild chat line of the game's own (op: what happened, data: its names), in the player's guild.</summary>
+        private void GuildNote(Player player, long op, string data)
+        {
+            Chat(player, new Speak.request { type = GuildLine, msg = "", op = op, op_data = data });
+        }
+
+        /// <summary>Whether a chat line reaches the player of a connection: a guild line only its guild's members.</summary>
+        private bool Hears(Connection connection, guild.MsgData line)
+        {
+            return line.type != GuildLine || connection.Uid != 0 && mPlayers.Get(connection.Uid).Town.profile.guild_id == line.guildid;
+        }
+
+        private void PushTo(long uid, int id, SprotoTypeBase push)
+        {
+            lock (mConnections)
+            {
+                foreach (Connection connection in mConnections)
+                {
+                    if (connection.Uid == uid)
+                        connection.Send(id, 0, push);
+                }
+            }
+        }
+
+        private bool Online(long uid)
+        {
+            lock (mConnections)
+                return mConnections.Exists(connection => connection.Uid == uid);
+        }
+
+        private XSheetRow TechRow(long type, long level)
+        {
+            return mGuildTechs.Find(row => long.Parse(row[3]) == type && long.Parse(row[2]) == level);
+        }
+
+        private guild.GuildTech Tech(guild.GuildTech tech, long uid)
+        {
+            long start;
+            mDonateCd.TryGetValue(uid + ":" + tech.tech_type, out start);
+            return new guild.GuildTech { tech_type = tech.tech_type, level = tech.level, point = tech.point, start_cd = start };
+        }
+
+        private guild.GuildProfile Profile(GuildRecord record)
+        {
+            guild.GuildProfile p = record.Profile;
+            guild.GuildTech members;
+            XSheetRow row = record.Techs.TryGetValue(1, out members) ? TechRow(1, members.level) : null;
+            p.member_cap = mGuildMembersNumber + (row != null ? long.Parse(row[7]) : 0);
+            return p;
+        }
+
+        private guild.GuildGeneral General(GuildRecord record)
+        {
+            guild.GuildProfile p = Profile(record);
+            long king = record.Members.Find(uid => record.Positions[uid] == King);
+            return new guild.GuildGeneral
+            {
+                guildid = p.guildid, name = p.name, ivite_type = p.ivite_type, desc = p.desc, medal_min = p.medal_min, banner = p.banner,
+                level = p.level, exp = p.exp, win_count = p.win_count, member_cap = p.member_cap, member_total = record.Members.Count,
+                medal_total = record.Members.Sum(uid => mPlayers.Get(uid).Town.profile.medal), country = p.country,
+                king_name = king != 0 ? mPlayers.Get(king).Town.profile.name ?? "" : "",
+            };
+        }
+
+        private List<guild.GuildMember> Members(GuildRecord record)
+        {
+            return record.Members.Select(uid =>
+            {
+                town.TownProfile p = mPlayers.Get(uid).Town.profile;
+                long seen;
+                mGuildSeen.TryGetValue(uid, out seen);
+                return new guild.GuildMember { uid = uid, name = p.name ?? "", level = p.level, position = record.Positions[uid], medal = p.medal,
+                    contribute = record.Contributes[uid], last_login = Online(uid) ? Now : seen, country = p.country };
+            }).ToList();
+        }
+
+        private guild.Candidate Candidate(long uid, long applied)
+        {
+            town.TownProfile p = mPlayers.Get(uid).Town.profile;
+            return new guild.Candidate { uid = uid, name = p.name ?? "", level = p.level, medal = p.medal, timestamp = applied, country = p.country };
+        }
+    }
+}
