@@ -290,12 +290,13 @@ public class MainMenuController : GuiController
         nt_gold = GoldValue.transform.parent.GetComponent<NumberTrance>();
         nt_exp = ExpValue.transform.parent.GetComponent<NumberTrance>();
         
-        // A player already in a guild keeps the guild button hidden until the guild system reports
-        // loading is over.
+        // A player already in a guild keeps the guild button hidden until the guild asked for here
+        // is loaded (the guild system reports loading is over).
         if (GameApp.GameWorld.PlayerTown.PalaceLevel >= GameApp.GameWorld.GetViewStartPalaceLevel(EIconShowState.GuildIcon) && GameApp.GameWorld.PlayerTown.GuildId != 0)
         {
             ButtonGuild.gameObject.SetActive(false);
             GameApp.GuildSystem.ActionLoadingOver += LoadingGuildOver;
+            GameApp.GuildSystem.QueryMyGuild();
         }
 
         ButtonGuildisDoing.onClick.Add(new EventDelegate(OnclickInGuildBattle));
