@@ -151,6 +151,14 @@ namespace GameHost
                     prefab.GetComponent<Animation>().AddClip(new AnimationClip { name = name, length = 1f }, name);
                 return;
             }
+            // The guild form's invite types are toggles under ObjInviteTypes whose Ids are the EGuildInviteType values
+            // (GuildSettingInfo.Init): "Open" takes anyone at once, "Apply" asks for an application.
+            if (path == "Gui/Prefabs/Guild")
+            {
+                Transform types = prefab.GetComponent<GuildController>().GuildSettingInfo.ObjInviteTypes;
+                for (int id = 1; id <= 2; id++) types.Find(((EGuildInviteType)id).ToString()).GetComponent<UIToggleEvent>().Id = id;
+                return;
+            }
             // The building screen's price labels sit in their buttons, so a hidden button hides its price
             // (BuildFunctionController.PresentData reads a price while it shows).
             if (path == "Gui/Prefabs/BuildFunction")
@@ -171,14 +179,6 @@ namespace GameHost
                     screen.template[i] = prefab.transform.Find("Page" + i + "/Grid/Item").GetComponent<AlchemyItem>();
                     screen.toggles[i] = prefab.transform.Find("Toggle" + i).GetComponent<UIToggleEvent>();
                 }
-                return;
-            }
-            // The guild form's invite types are toggles under ObjInviteTypes whose Ids are the EGuildInviteType values
-            // (GuildSettingInfo.Init): "Open" takes anyone at once, "Apply" asks for an application.
-            if (path == "Gui/Prefabs/Guild")
-            {
-                Transform types = prefab.GetComponent<GuildController>().GuildSettingInfo.ObjInviteTypes;
-                for (int id = 1; id <= 2; id++) types.Find(((EGuildInviteType)id).ToString()).GetComponent<UIToggleEvent>().Id = id;
                 return;
             }
             // The magic bean's model holds the road its hunter walks up the tree, "Road0" on (Worker.GetTreePath).
