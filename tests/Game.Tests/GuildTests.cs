@@ -197,6 +197,8 @@ public class GuildTests
             try
             {
                 GuildController guild = CreateGuild("Gatekeepers", EGuildInviteType.Apply);
+                GameApp.GameGui.OpenUI(EUiPanel.Chat);
+                ChatController chat = (ChatController)GameApp.GameGui.GetUI(EUiPanel.Chat);
                 var applied = other.Ask<SprotoType.GuildApply.response>(Protocol.GuildApply.Tag,
                     new SprotoType.GuildApply.request { guildid = PlayerTown.GuildId });
                 Assert.Equal(1, applied.errcode);
@@ -213,6 +215,8 @@ public class GuildTests
                 Tap(lord.ButtonAppoint);
                 Assert.True(GameRun.RunUntil(() => GameApp.GuildSystem.MyGuild.Members[(int)other.Uid].PositionType == EGuildPostionType.Lord, 10));
                 other.WaitPush<MsgNotify.request>(Protocol.MsgNotify.Tag, n => n.msgs[0].op == (long)EMessageType.Position);
+                string appointed = PlayerTown.NickName + " made Guest" + other.Uid + " Lord.";
+                Assert.True(GameRun.RunUntil(() => chat.GetComponentsInChildren<ChatIcon>().Any(i => i.LabelContent.text == appointed), 10));
 
                 Tap(MemberIcon(guild, other.Uid).ButtonFunction);
                 GameRun.Click(guild.GuildFunction.ButtonFire);
@@ -221,7 +225,7 @@ public class GuildTests
             }
             finally
             {
-                GameApp.GameGui.CloseUI(EUiPanel.GuildMembers);
+                GameApp.GameGui.CloseUI(EUiPanel.Chat);
                 Leave();
             }
         }
