@@ -25,6 +25,7 @@ namespace GameServer
         public Server(string dataFolder)
         {
             mPlayers = new Players(new StartingTown(new Sheets(dataFolder)));
+            mDataFolder = dataFolder;
             LoadGuildConfig(new Sheets(dataFolder), dataFolder);
         }
 
@@ -44,12 +45,14 @@ namespace GameServer
             Console.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff") + " " + text);
         }
 
-        /// <summary>Listens on 127.0.0.1 at port (0: any free port) and accepts on a background thread.</summary>
+        /// <summary>Listens on 127.0.0.1 at port (0: any free port) and accepts on a background thread; the web side
+        /// listens at the port after it (any free one with port 0).</summary>
         public void Start(int port)
         {
             mListener = new TcpListener(IPAddress.Loopback, port);
             mListener.Start();
             Port = ((IPEndPoint)mListener.LocalEndpoint).Port;
+            StartWeb(port == 0 ? 0 : port + 1);
             Thread accept = new Thread(Accept);
             accept.IsBackground = true;
             accept.Start();
@@ -58,6 +61,7 @@ namespace GameServer
         public void Stop()
         {
             mListener.Stop();
+            mWeb.Close();
             lock (mConnections)
             {
                 foreach (Connection connection in mConnections)
