@@ -1,7 +1,9 @@
-// Stands in for the Facebook SDK's FB class and Constants. Sign-in gives the local user; the Graph
-// API answers from that user (profile, no picture, no friends); app events are kept; a payment
-// answers unpaid. As with the SDK, every answer reaches its delegate later, on the main thread: in
-// the next frame of the engine stand-in.
+// Stands in for the Facebook SDK's FB class and Constants. Sign-in gives the local user: the one named
+// by the environment variable FB_USER, else the machine's user; the Graph API answers from that user
+// (profile, no picture, and as friends who play the game the users named in FB_FRIENDS, comma-separated,
+// none when it is not set); app events are kept; a payment answers unpaid. A user named N has the id
+// "local_N". As with the SDK, every answer reaches its delegate later, on the main thread: in the next
+// frame of the engine stand-in.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -34,7 +36,12 @@ namespace Facebook.Unity
         /// <summary>The local user the sign-in gives.</summary>
         public static string UserId
         {
-            get { return "local_" + Environment.UserName; }
+            get { return "local_" + UserName; }
+        }
+
+        static string UserName
+        {
+            get { return Environment.GetEnvironmentVariable("FB_USER") ?? Environment.UserName; }
         }
 
         /// <summary>The app events logged so far (name and parameters), oldest first.</summary>
@@ -142,7 +149,7 @@ namespace Facebook.Unity
 
         /// <summary>
         /// The Graph API as far as the local user has it: "me" (the fields asked for), "me/picture"
-        /// (no picture), "me/friends" (none), posted scores and photos.
+        /// (no picture), "me/friends" (those of FB_FRIENDS), posted scores and photos.
         /// </summary>
         static Result Graph(string query, HttpMethod method)
         {
@@ -159,7 +166,7 @@ namespace Facebook.Unity
             object answer;
             if (path == "me" && method == HttpMethod.GET)
             {
-                var user = new Dictionary<string, object> { { "id", UserId }, { "name", Environment.UserName }, { "email", Environment.UserName + "@localhost" } };
+                var user = new Dictionary<string, object> { { "id", UserId }, { "name", UserName }, { "email", UserName + "@localhost" } };
                 string fields = Arg(args, "fields") ?? "id,name";
                 var me = new Dictionary<string, object>();
                 foreach (string field in fields.Split(','))
@@ -174,7 +181,13 @@ namespace Facebook.Unity
             }
             else if (path == "me/friends" && method == HttpMethod.GET)
             {
-                answer = new Dictionary<string, object> { { "data", new object[0] } };
+                var friends = new List<object>();
+                foreach (string name in (Environment.GetEnvironmentVariable("FB_FRIENDS") ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries))
+                {
+                    var picture = new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", string.Empty } } } };
+                    friends.Add(new Dictionary<string, object> { { "id", "local_" + name.Trim() }, { "name", name.Trim() }, { "picture", picture } });
+                }
+                answer = new Dictionary<string, object> { { "data", friends } };
             }
             else if (path == "me/scores" && method == HttpMethod.POST)
             {

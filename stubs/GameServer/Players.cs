@@ -1,6 +1,7 @@
 // The game server stand-in: the players it knows, each with a token and a town kept in memory for as long as
-// the server runs. A login is taken as given (no token check); an account the server does not know (after a
-// restart, or a platform account) gets a new starting town.
+// the server runs. A guest logs in with the uid and the token Create gave it; a platform account (Facebook,
+// Google Play, Game Center) by its platform id, which the platform vouches for: one the server does not know gets
+// a new starting town.
 using System;
 using System.Collections.Generic;
 
@@ -33,16 +34,21 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The player of a login: a guest (account type 0) logs in with its uid, any other account by its
-        /// platform id.
+        /// The player of a login, or null with the error code: a guest (account type 0) logs in with its uid and
+        /// the token Create gave it (-1: no such account, 1: another token), any other account by its platform id.
         /// </summary>
-        public Player Login(long accountType, string accountId)
+        public Player Login(long accountType, string accountId, string token, out long errcode)
         {
             lock (mPlayers)
             {
                 long uid;
-                if (accountType == 0 && long.TryParse(accountId, out uid))
-                    return Get(uid);
+                errcode = 0;
+                if (accountType == 0)
+                {
+                    Player guest = long.TryParse(accountId, out uid) ? Find(uid) : null;
+                    errcode = guest == null ? -1 : guest.Token != token ? 1 : 0;
+                    return errcode == 0 ? guest : null;
+                }
                 string key = accountType + ":" + accountId;
                 if (!mAccounts.TryGetValue(key, out uid))
                 {
@@ -50,6 +56,27 @@ namespace GameServer
                     mAccounts.Add(key, uid);
                 }
                 return Get(uid);
+            }
+        }
+
+        /// <summary>The player with this uid, or null when there is none.</summary>
+        public Player Find(long uid)
+        {
+            lock (mPlayers)
+            {
+                Player player;
+                return mPlayers.TryGetValue(uid, out player) ? player : null;
+            }
+        }
+
+        /// <summary>Every player there is, in the order of their uids.</summary>
+        public List<Player> All()
+        {
+            lock (mPlayers)
+            {
+                List<Player> all = new List<Player>(mPlayers.Values);
+                all.Sort((a, b) => a.Uid.CompareTo(b.Uid));
+                return all;
             }
         }
 

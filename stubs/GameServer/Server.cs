@@ -1,9 +1,11 @@
 // The game server stand-in: accepts the client's connections, decodes each sproto request with the game's own
-// Protocol table, logs it and answers it. CheckVersion, Create, PlatformLogin and LoadTown get real answers; Match,
-// StartChallenge, StartJim and StartHeroSam get the player's own town (there is no one else to match with),
-// VisitTown and Revenge the town of the uid asked for; a chat line goes back to the players as a MsgNotify push, and
-// every other request whose id has a response type gets that response with the fields whose names match the
-// request's copied over. No game rule is rebuilt here: resources, timers and results stay the client's business.
+// Protocol table, logs it and answers it. CheckVersion, Create, PlatformLogin and LoadTown get real answers; Match
+// gets another player's town (the player's own when there is no one else), Attack, AttackFriend and VisitTown the
+// town of the uid asked for, Revenge the town of the attacker of the defence log; StartChallenge, StartJim and
+// StartHeroSam get the player's own town; what players share (mail, war logs, ranks, friends) is in the files of its
+// own; a chat line goes back to the players as a MsgNotify push, and every other request whose id has a response
+// type gets that response with the fields whose names match the request's copied over. No game rule is rebuilt
+// here: resources, timers and results stay the client's business.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -139,9 +141,20 @@ namespace GameServer
                     return new Create.response { uid = player.Uid, token = player.Token, result = 0 };
                 case Protocol.PlatformLogin.Tag:
                     PlatformLogin.request login = (PlatformLogin.request)request ?? new PlatformLogin.request();
-                    player = mPlayers.Login(login.account_type, login.account_id);
+                    long errcode;
+                    player = mPlayers.Login(login.account_type, login.account_id, login.token ?? "", out errcode);
+                    if (player == null)
+                        return new PlatformLogin.response { errcode = errcode, uid = 0, timestamp = Now, war_time = 0 };
                     connection.Uid = player.Uid;
+                    if (login.account_type == 1)
+                        BindFacebook(player.Uid, login.account_id);
                     return new PlatformLogin.response { errcode = 0, uid = player.Uid, timestamp = Now, war_time = 0 };
+                case Protocol.Login.Tag:
+                    Login.request guest = (Login.request)request ?? new Login.request();
+                    player = mPlayers.Login(0, guest.uid.ToString(), guest.token ?? "", out errcode);
+                    if (player != null)
+                        connection.Uid = player.Uid;
+                    return new Login.response { errcode = errcode, timestamp = Now, war_time = 0 };
                 case Protocol.LoadTown.Tag:
                     long uid = request != null && ((LoadTown.request)request).uid != 0 ? ((LoadTown.request)request).uid : connection.Uid;
                     player = mPlayers.Get(uid);
@@ -151,16 +164,68 @@ namespace GameServer
                     player = mPlayers.Get(request != null ? ((VisitRawTown.request)request).uid : connection.Uid);
                     return new VisitRawTown.response { town = (town.SvrTown)Copy(player.Town, typeof(town.SvrTown)) };
                 case Protocol.Match.Tag:
-                    // No other player to match with here: the opponent is the player's own town.
-                    return new Match.response { ok = 0, town = mPlayers.Get(connection.Uid).Town };
+                    // Another player, chosen at random; the player's own town when there is no one else.
+                    List<Player> others = mPlayers.All().FindAll(other => other.Uid != connection.Uid);
+                    player = others.Count > 0 ? others[Random.Shared.Next(others.Count)] : mPlayers.Get(connection.Uid);
+                    return new Match.response { ok = 0, town = player.Town };
+                case Protocol.Attack.Tag:
+                    player = mPlayers.Find(request != null ? ((Attack.request)request).uid : 0);
+                    return player != null ? new Attack.response { ok = 0, town = player.Town } : new Attack.response { ok = 1 };
+                case Protocol.AttackFriend.Tag:
+                    player = mPlayers.Find(request != null ? ((AttackFriend.request)request).uid : 0);
+                    return player != null ? new AttackFriend.response { ok = 0, town = player.Town, gifts = new List<common.GiftReward>() }
+                        : new AttackFriend.response { ok = 1 };
                 case Protocol.VisitTown.Tag:
                     // The town of the player asked for, to look at.
-                    player = mPlayers.Get(request != null ? ((VisitTown.request)request).uid : connection.Uid);
-                    return new VisitTown.response { town = player.Town };
+                    player = mPlayers.Find(request != null ? ((VisitTown.request)request).uid : connection.Uid);
+                    return player != null ? new VisitTown.response { town = player.Town } : new VisitTown.response();
                 case Protocol.Revenge.Tag:
-                    // The town of the attacker named by the defence log, to attack back.
+                    // The town of the attacker of the player's defence log, to attack back.
                     Revenge.request revenge = (Revenge.request)request ?? new Revenge.request();
-                    return new Revenge.response { ok = 0, lid = revenge.lid, town = mPlayers.Get(revenge.uid != 0 ? revenge.uid : connection.Uid).Town };
+                    player = Attacker(connection.Uid, revenge.lid);
+                    return player != null ? new Revenge.response { ok = 0, lid = revenge.lid, town = player.Town }
+                        : new Revenge.response { ok = 1, lid = revenge.lid };
+                case Protocol.SubmitWarLog.Tag:
+                    if (request != null)
+                        KeepWarLog(mPlayers.Get(connection.Uid), (SubmitWarLog.request)request);
+                    return null;
+                case Protocol.GetAttackLog.Tag:
+                    return new GetAttackLog.response { logs = HandWarLogs(connection.Uid, false) };
+                case Protocol.GetDefenceLog.Tag:
+                    return new GetDefenceLog.response { logs = HandWarLogs(connection.Uid, true) };
+                case Protocol.LoadMail.Tag:
+                    return new LoadMail.response { mails = Mails(connection.Uid) };
+                case Protocol.ClaimMail.Tag:
+                    if (request != null)
+                        ClaimMail(connection.Uid, (ClaimMail.request)request);
+                    return null;
+                case Protocol.Rank.Tag:
+                    return Rank(mPlayers.Get(connection.Uid), (Rank.request)request ?? new Rank.request());
+                case Protocol.GuildRank.Tag:
+                case Protocol.GuildLeagueRank.Tag:
+                case Protocol.BossGuildRank.Tag:
+                case Protocol.BossUserRank.Tag:
+                case Protocol.ActivityClaimLog.Tag:
+                    return OtherRank(id, request);
+                case Protocol.FriendBind.Tag:
+                    BindFacebook(connection.Uid, request != null ? ((FriendBind.request)request).id : null);
+                    return new FriendBind.response { result = 2 };
+                case Protocol.Bind.Tag:
+                    if (request != null && ((Bind.request)request).account_type == 1)
+                        BindFacebook(connection.Uid, ((Bind.request)request).account_id);
+                    return null;
+                case Protocol.QueryFrdFriend.Tag:
+                    return Friends(mPlayers.Get(connection.Uid), (QueryFrdFriend.request)request ?? new QueryFrdFriend.request());
+                case Protocol.QueryFrdPresent.Tag:
+                    return new QueryFrdPresent.response { friends = HeartsWaiting(mPlayers.Get(connection.Uid)) };
+                case Protocol.FriendPresent.Tag:
+                    if (request != null)
+                        GiveHeart(mPlayers.Get(connection.Uid), ((FriendPresent.request)request).recv_frd);
+                    return null;
+                case Protocol.ConfirmFrdPresent.Tag:
+                    if (request != null)
+                        TakeHeart(mPlayers.Get(connection.Uid), ((ConfirmFrdPresent.request)request).sender_id);
+                    return null;
                 case Protocol.StartChallenge.Tag:
                     // An expedition level's castle: as with Match, the only stored town is the player's own.
                     return new StartChallenge.response { town = mPlayers.Get(connection.Uid).Town };

@@ -4,7 +4,8 @@ using SprotoType;
 using UnityEngine;
 using Xunit;
 
-// J54 friends, friend rank and hearts; J55 like, rate the app, share; J59 leaderboards.
+// J54 friends, friend rank and hearts; J55 like, rate the app, share; J59 leaderboards and J44 a visit from them. The
+// other player is a client of the test's own (GameRun.Peer) logged in to the same server stand-in.
 [Collection("game")]
 public class FriendTests
 {
@@ -38,86 +39,74 @@ public class FriendTests
         GameApp.GameGui.CloseUI(EUiPanel.WindowOneButton);
     }
 
-    // J54: signed in, the game asks the server about its friends (QueryFrdFriend 313 with the friend ids); the answer
-    // lists them on the rank screen's friend tab. The get button of a friend who sent a heart adds it and confirms it
-    // (ConfirmFrdPresent 316); the give button sends one (FriendPresent 317); a friend given one within the day has
-    // no give button.
+    // J54: the other player has bound its social network account and given this player a heart; to the network they
+    // are friends (its stand-in's FB_FRIENDS). Signed in, the game asks the server about its friends (QueryFrdFriend
+    // 313 with the friend ids) and the rank screen's friend tab lists the other player; the get button adds the
+    // waiting heart and confirms it (ConfirmFrdPresent 316); the give button sends one (FriendPresent 317), which then
+    // waits for the other player.
     [Fact]
     public void FriendTabGetsAndGivesHearts()
     {
         GameGui gui = GameApp.GameGui;
         EChannelType channel = CommonSettings.ServerType;
         RankFriendInfo ranks = GameApp.RankSystem.mRankFriendInfo;
+        string friends = System.Environment.GetEnvironmentVariable("FB_FRIENDS");
         int hearts = -1;
         int given = PlayerTown.DailyGivedCount;
-        string[] ids = { "fb_friend_1", "fb_friend_2" };
-        foreach (string id in ids) // the network's friend list (its stand-in has none)
-            FBController.mFriends[id] = new FBPlayer(id, "FB " + id, string.Empty, string.Empty);
-        try
+        using (GameRun.Peer peer = mRun.NewPeer())
         {
-            int m = mRun.Mark();
-            SignIn();
-            Assert.Equal(ids, mRun.WaitForRequest<QueryFrdFriend.request>(313, m).friends.OrderBy(id => id));
-            mRun.WaitForRequest<QueryFrdPresent.request>(315, m); // after the (empty) answer of the stand-in
-            GameApp.RankSystem.mRankFriendInfo = null;
-            // The server's answer: friend 1 was last given a heart two days ago, friend 2 an hour ago.
-            GameApp.FriendSystem.OnGetFriends(new QueryFrdFriend.response
+            string name = "peer" + peer.Uid, id = "local_" + name;
+            try
             {
-                friends = new List<stat.Friend>
-                {
-                    new stat.Friend { id = ids[0], uid = 20001, name = "Ann", level = 3, medal = 50, pve = "", last_present_ts = GameApp.GameSystemTime - 2 * 86400 },
-                    new stat.Friend { id = ids[1], uid = 20002, name = "Bob", level = 2, medal = 40, pve = "", last_present_ts = GameApp.GameSystemTime - 3600 },
-                },
-            });
-            GameApp.FriendSystem.OnGetCanReceiveHeart(new QueryFrdPresent.response { friends = new List<string> { ids[0] } });
+                peer.Call<FriendBind.response>(Protocol.FriendBind.Tag, new FriendBind.request { id = id, frd_type = 1 });
+                peer.Call<Sproto.SprotoTypeBase>(Protocol.FriendPresent.Tag, new FriendPresent.request { recv_frd = Facebook.Unity.FB.UserId });
+                System.Environment.SetEnvironmentVariable("FB_FRIENDS", name);
+                CommonSettings.ServerType = EChannelType.Self_Android; // the channel with the social network
+                int m = mRun.Mark();
+                SignIn();
+                Assert.Contains(id, mRun.WaitForRequest<QueryFrdFriend.request>(313, m).friends);
+                mRun.WaitForRequest<QueryFrdPresent.request>(315, m);
+                Friend friend = null;   // the answer: the friend's heart waits
+                Assert.True(GameRun.RunUntil(() => GameApp.FriendSystem.mFriends.TryGetValue(id, out friend) && friend.mIsReceiveHeart, 10));
 
-            CommonSettings.ServerType = EChannelType.Self_Android; // the channel with the social network
-            XTable data = new XTable();
-            data["Type"] = 2;
-            GameObject screen = gui.OpenUI(EUiPanel.Rank, data);
-            RankFriendKidInfo ann = null, bob = null;
-            Assert.True(GameRun.RunUntil(() =>
+                XTable data = new XTable();
+                data["Type"] = 2;
+                GameObject screen = gui.OpenUI(EUiPanel.Rank, data);
+                RankFriendKidInfo row = null;
+                Assert.True(GameRun.RunUntil(() => (row = screen.GetComponentsInChildren<RankFriendKidInfo>(false)
+                    .FirstOrDefault(r => r.PlayerName.text == "Guest" + peer.Uid)) != null && row.BottonGet.gameObject.activeSelf, 10));
+                Assert.Equal(name, row.FBName.text);
+                Assert.True(row.ButtonGive.gameObject.activeSelf);
+
+                hearts = PlayerTown.HeartNumber;
+                m = mRun.Mark();
+                GameRun.Click(row.BottonGet);
+                Assert.Equal(id, mRun.WaitForRequest<ConfirmFrdPresent.request>(316, m).sender_id);
+                Assert.Equal(hearts + 1, PlayerTown.HeartNumber);
+                Assert.False(row.BottonGet.gameObject.activeSelf);
+
+                GameRun.Click(row.ButtonGive);
+                Assert.Equal(id, mRun.WaitForRequest<FriendPresent.request>(317, m).recv_frd);
+                Assert.Equal(given + 1, PlayerTown.DailyGivedCount);
+                Assert.False(row.ButtonGive.gameObject.activeSelf);
+                Assert.Equal(new List<string> { Facebook.Unity.FB.UserId },
+                    peer.Call<QueryFrdPresent.response>(Protocol.QueryFrdPresent.Tag, new QueryFrdPresent.request()).friends);
+            }
+            finally
             {
-                RankFriendKidInfo[] rows = screen.GetComponentsInChildren<RankFriendKidInfo>(false);
-                ann = rows.FirstOrDefault(r => r.PlayerName.text == "Ann");
-                bob = rows.FirstOrDefault(r => r.PlayerName.text == "Bob");
-                return ann != null && bob != null;
-            }, 10));
-            GameRun.Frame();
-            Assert.Equal("FB " + ids[0], ann.FBName.text);
-            Assert.True(ann.BottonGet.gameObject.activeSelf);
-            Assert.True(ann.ButtonGive.gameObject.activeSelf);
-            Assert.False(bob.BottonGet.gameObject.activeSelf);
-            Assert.False(bob.ButtonGive.gameObject.activeSelf);
-
-            hearts = PlayerTown.HeartNumber;
-            m = mRun.Mark();
-            GameRun.Click(ann.BottonGet);
-            Assert.Equal(ids[0], mRun.WaitForRequest<ConfirmFrdPresent.request>(316, m).sender_id);
-            Assert.Equal(hearts + 1, PlayerTown.HeartNumber);
-            Assert.False(ann.BottonGet.gameObject.activeSelf);
-
-            GameRun.Click(ann.ButtonGive);
-            Assert.Equal(ids[0], mRun.WaitForRequest<FriendPresent.request>(317, m).recv_frd);
-            Assert.Equal(given + 1, PlayerTown.DailyGivedCount);
-            Assert.False(ann.ButtonGive.gameObject.activeSelf);
-        }
-        finally
-        {
-            gui.CloseUI(EUiPanel.Rank);
-            CommonSettings.ServerType = channel;
-            SignOut();
-            foreach (string id in ids)
-            {
+                gui.CloseUI(EUiPanel.Rank);
+                CommonSettings.ServerType = channel;
+                System.Environment.SetEnvironmentVariable("FB_FRIENDS", friends);
+                SignOut();
                 FBController.mFriends.Remove(id);
                 Friend friend;
                 if (GameApp.FriendSystem.mFriends.TryGetValue(id, out friend))
                     GameApp.FriendSystem.mLevelDic[friend.mLevelTemplateId].Remove(friend);
                 GameApp.FriendSystem.mFriends.Remove(id);
+                GameApp.RankSystem.mRankFriendInfo = ranks;
+                if (hearts >= 0) PlayerTown.HeartNumber = hearts;
+                PlayerTown.DailyGivedCount = given;
             }
-            GameApp.RankSystem.mRankFriendInfo = ranks;
-            if (hearts >= 0) PlayerTown.HeartNumber = hearts;
-            PlayerTown.DailyGivedCount = given;
         }
     }
 
@@ -231,56 +220,64 @@ public class FriendTests
         }
     }
 
-    // J59: the main menu's rank button opens the world tab and asks for every list: Rank 340 (world, channel, country,
-    // growth), GuildRank 523 (0, 1), GuildLeagueRank 528, BossGuildRank 343 and BossUserRank 342; the world list the
-    // server answers fills the table in its order and the own row.
+    // J59 and J44: the main menu's rank button opens the world tab and asks for every list: Rank 340 (world, channel,
+    // country, growth), GuildRank 523 (0, 1), GuildLeagueRank 528, BossGuildRank 343 and BossUserRank 342. The server
+    // lists the players there are (here with another one), the own row shows the player's place, and another
+    // player's row visits that player's town through the Curtain (VisitTown 101); the Visit screen's home button
+    // comes back.
     [Fact]
-    public void RankScreenAsksForTheListsAndShowsTheWorldList()
+    public void RankScreenListsThePlayersAndARowVisitsThatPlayersTown()
     {
         GameGui gui = GameApp.GameGui;
         RankSystem rank = GameApp.RankSystem;
         bool menuOpen = gui.IsOpenUi(EUiPanel.MainMenu);
         if (!menuOpen) gui.OpenUI(EUiPanel.MainMenu);
         MainMenuController menu = (MainMenuController)gui.GetUI(EUiPanel.MainMenu);
-        try
+        using (GameRun.Peer peer = mRun.NewPeer())
         {
-            GameRun.Frame();
-            rank.mRankTop100Info = null;
-            rank.mRankChanel100Info = null;
-            int m = mRun.Mark();
-            GameRun.Click(menu.ButtonRank);
-            RankController screen = (RankController)gui.GetUI(EUiPanel.Rank);
-            Assert.True(gui.IsOpenUi(EUiPanel.Rank));
-            foreach (int type in new[] { 0, 1, 2, 3 })
-                mRun.WaitForRequest<Rank.request>(340, m, r => r.rtype == type);
-            foreach (int type in new[] { 0, 1 })
-                mRun.WaitForRequest<GuildRank.request>(523, m, r => r.rtype == type);
-            mRun.WaitForRequest<Sproto.SprotoTypeBase>(528, m);
-            mRun.WaitForRequest<Sproto.SprotoTypeBase>(343, m);
-            mRun.WaitForRequest<Sproto.SprotoTypeBase>(342, m);
-
-            // The server's world list (the stand-in has no one else to rank).
-            rank.OnSC_Rank(new Rank.response
+            try
             {
-                rtype = 0,
-                ranks = new List<stat.RankPlayer>
-                {
-                    new stat.RankPlayer { uid = 30001, name = "Top", level = 30, medal = 3000, rank = 1, country = 1 },
-                    new stat.RankPlayer { uid = 30002, name = "Second", level = 20, medal = 2000, rank = 2, country = 1 },
-                },
-                own_rank = new stat.RankPlayer { uid = PlayerTown.PlayerId, name = "Me", level = 1, medal = 10, rank = 500, country = 1 },
-            });
-            RankTop100Kid[] rows = null;
-            Assert.True(GameRun.RunUntil(() =>
-                (rows = screen.GetComponentsInChildren<RankTop100Kid>(false).Where(r => r.Name.text == "Top" || r.Name.text == "Second").ToArray()).Length == 2, 10));
-            Assert.Equal(new[] { "Top", "Second" }, rows.OrderBy(r => r.Rank.text).Select(r => r.Name.text));
-            Assert.Equal("200+", screen.MyRankTop100.Rank.text); // rank 500
-        }
-        finally
-        {
-            gui.CloseUI(EUiPanel.Rank);
-            rank.mRankTop100Info = null;
-            if (!menuOpen) gui.CloseUI(EUiPanel.MainMenu);
+                GameRun.Frame();
+                rank.mRankTop100Info = null;
+                rank.mRankChanel100Info = null;
+                int m = mRun.Mark();
+                GameRun.Click(menu.ButtonRank);
+                RankController screen = (RankController)gui.GetUI(EUiPanel.Rank);
+                Assert.True(gui.IsOpenUi(EUiPanel.Rank));
+                foreach (int type in new[] { 0, 1, 2, 3 })
+                    mRun.WaitForRequest<Rank.request>(340, m, r => r.rtype == type);
+                foreach (int type in new[] { 0, 1 })
+                    mRun.WaitForRequest<GuildRank.request>(523, m, r => r.rtype == type);
+                mRun.WaitForRequest<Sproto.SprotoTypeBase>(528, m);
+                mRun.WaitForRequest<Sproto.SprotoTypeBase>(343, m);
+                mRun.WaitForRequest<Sproto.SprotoTypeBase>(342, m);
+                Assert.True(GameRun.RunUntil(() => rank.mRankBossPlayerInfo != null && rank.mRankBossGuildInfo != null, 10));
+
+                RankTop100Kid other = null;
+                Assert.True(GameRun.RunUntil(() => (other = screen.GetComponentsInChildren<RankTop100Kid>(false)
+                    .FirstOrDefault(r => r.ButtonVisit.gameObject.activeSelf)) != null, 10));
+                Assert.Equal(PlayerTown.NickName, screen.MyRankTop100.Name.text);
+
+                m = mRun.Mark();
+                GameRun.Click(other.ButtonVisit);
+                VisitTown.request visit = mRun.WaitForRequest<VisitTown.request>(Protocol.VisitTown.Tag, m);
+                Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Visit) && !gui.IsOpenUi(EUiPanel.Curtain), 10));
+                Town visited = GameApp.GameWorld.CurrentTown;
+                Assert.Equal(visit.uid, visited.PlayerId);
+                Assert.NotEqual(PlayerTown.PlayerId, visited.PlayerId);
+                Assert.Equal(other.Name.text, visited.NickName);
+                VisitController visitScreen = (VisitController)gui.GetUI(EUiPanel.Visit);
+                GameRun.Frame();   // the screen's Start binds the button
+                GameRun.Click(visitScreen.ButtonGoHome);
+                Assert.True(GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.Visit) && !gui.IsOpenUi(EUiPanel.Curtain), 10));
+                Assert.True(GameApp.GameWorld.IsPlayersTown);
+            }
+            finally
+            {
+                gui.CloseUI(EUiPanel.Rank);
+                GameRun.GoHome();
+                if (!menuOpen) gui.CloseUI(EUiPanel.MainMenu);
+            }
         }
     }
 }

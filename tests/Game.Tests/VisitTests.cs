@@ -1,12 +1,14 @@
 using System.Collections.Generic;
+using System.Linq;
 using SprotoType;
 using Xunit;
 
-// J44 (a rank row's Visit goes through the Curtain to the other player's town and the Visit screen's home button
-// comes back), J43 (a defence log's revenge asks for the attacker's town and enters the battle there), J79 (the
-// world boss screen asks for the boss's health and declares war), J78 (the hero adventure's heal pays crystals, sends
-// FillHeroHpList and heals the chosen heroes).
-// The server stand-in answers VisitTown and Revenge with the town of the uid asked for.
+// J39 and J45 (with another player there the search matches another town; the search by id enters the town of the
+// id typed, an id of no player ends in the error window), J38 and J43 (another player's attack comes as a defence log
+// whose revenge asks for the attacker's town by the log and enters the battle there), J79 (the world boss screen asks
+// for the boss's health and declares war), J78 (the hero adventure's heal pays crystals, sends FillHeroHpList and
+// heals the chosen heroes).
+// The other player is a client of the test's own (GameRun.Peer) logged in to the same server stand-in.
 [Collection("game")]
 public class VisitTests
 {
@@ -23,71 +25,117 @@ public class VisitTests
     }
 
     [Fact]
-    public void VisitFromTheRankListShowsTheOtherTownAndHomeGoesBack()
+    public void SearchMatchesAnotherTownAndSearchByIdEntersThatPlayersTown()
     {
         GameGui gui = GameApp.GameGui;
-        // A row of the world list (src has no code that lays the rows: it stands for the prefab's).
-        RankTop100Kid row = gui.GetUI(EUiPanel.Rank).transform.Find("VisitRow").GetComponent<RankTop100Kid>();
-        row.InitKid(new RankKid { mRank = 1, mPlayerId = 30011, mName = "Neighbour", mRegionName = "", mLevel = 5, mMedal = 100, mCountryFlag = 1 });
-        try
+        bool menuOpen = gui.IsOpenUi(EUiPanel.MainMenu);
+        int gold = PlayerTown.GetResourcesNumber(ECurrencyType.Gold);
+        using (GameRun.Peer peer = mRun.NewPeer())
         {
-            int m = mRun.Mark();
-            EventDelegate.Execute(row.ButtonVisit.onClick);   // the row sits in the Rank screen, not opened here
-            VisitTown.request req = mRun.WaitForRequest<VisitTown.request>(Protocol.VisitTown.Tag, m);
-            Assert.Equal(30011, req.uid);
-            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Visit) && !gui.IsOpenUi(EUiPanel.Curtain), 10));
-            Town visited = GameApp.GameWorld.CurrentTown;
-            Assert.NotSame(PlayerTown, visited);
-            Assert.Equal(30011, visited.PlayerId);
-            Assert.True(GameApp.GameWorld.IsVisitingTown);
-            VisitController visit = (VisitController)gui.GetUI(EUiPanel.Visit);
-            Assert.Equal(visited.NickName, visit.Name.text);
-            Assert.False(gui.IsOpenUi(EUiPanel.MainMenu));
+            try
+            {
+                // What PveMenu's attack opens: the Curtain with BattleType 1 and no player (Match 212).
+                XTable search = new XTable();
+                search["BattleType"] = 1;
+                int m = mRun.Mark();
+                gui.OpenUI(EUiPanel.Curtain, search);
+                mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.Match.Tag, m);
+                Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat), 10));
+                Assert.NotEqual(PlayerTown.PlayerId, GameApp.GameWorld.CurrentTown.PlayerId);
+                GameRun.GoHome();
 
-            GameRun.Frame();   // the screen's Start binds the button
-            GameRun.Click(visit.ButtonGoHome);
-            Assert.True(GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.Visit) && !gui.IsOpenUi(EUiPanel.Curtain), 10));
-            Assert.True(GameApp.GameWorld.IsPlayersTown);
-            Assert.True(gui.IsOpenUi(EUiPanel.MainMenu));
-        }
-        finally
-        {
-            GameRun.GoHome();
+                // The main menu's search field, by the other player's id (Attack 250).
+                if (!menuOpen) gui.OpenUI(EUiPanel.MainMenu);
+                MainMenuController menu = (MainMenuController)gui.GetUI(EUiPanel.MainMenu);
+                GameRun.Frame();
+                menu.InputSearchTarget.value = peer.Uid.ToString();
+                m = mRun.Mark();
+                GameRun.Click(menu.ButtonSearchTarget);
+                Assert.Equal(peer.Uid, mRun.WaitForRequest<Attack.request>(Protocol.Attack.Tag, m).uid);
+                Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat), 10));
+                Assert.Equal(peer.Uid, GameApp.GameWorld.CurrentTown.PlayerId);
+                Assert.Equal(EBattleType.Online, GameApp.BattleSystem.Context.Settlement.BattleType);
+                GameRun.GoHome();
+
+                // An id of no player: the error window, and home again.
+                if (!gui.IsOpenUi(EUiPanel.MainMenu)) gui.OpenUI(EUiPanel.MainMenu);
+                GameRun.Frame();
+                menu.InputSearchTarget.value = "99999999";
+                GameRun.Click(menu.ButtonSearchTarget);
+                Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.WindowOneButton), 10));
+                Assert.True(GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.Curtain), 10));
+                Assert.True(GameApp.GameWorld.IsPlayersTown);
+            }
+            finally
+            {
+                gui.CloseUI(EUiPanel.WindowOneButton);
+                GameRun.GoHome();
+                PlayerTown.AddResources(ECurrencyType.Gold, gold - PlayerTown.GetResourcesNumber(ECurrencyType.Gold), false, "test");
+                if (!menuOpen) gui.CloseUI(EUiPanel.MainMenu);
+            }
         }
     }
 
     [Fact]
-    public void RevengeFromADefenceLogAttacksTheAttackersTown()
+    public void AnotherPlayersAttackComesAsADefenceLogWhoseRevengeAttacksTheAttacker()
     {
         GameGui gui = GameApp.GameGui;
+        MailSystem mails = GameApp.MailSystem;
         Town home = PlayerTown;
         home.Monsters[EMonsterType.Orc] = 1;   // an army, else the log asks for troops first
         home.CountMonsterPopula();
         int shield = home.ProtectStartTime;
         home.ProtectStartTime = 0;
-        MailLog log = new MailLog { Id = 42, EnemyId = 30012, Type = EMailType.Defense, Revenge = 1,
-            BattleTime = GameApp.GameSystemTime, ReplayId = "", Version = "" };
-        MailNormalInfo info = gui.GetUI(EUiPanel.Mail).transform.Find("NormalMailInfo").GetComponent<MailNormalInfo>();
-        info.InitInfo(log);
-        try
+        MailLog log = null;
+        using (GameRun.Peer peer = mRun.NewPeer())
         {
-            int m = mRun.Mark();
-            EventDelegate.Execute(info.ButtonRevenge.onClick);   // the row sits in the Mail screen, not opened here
-            Revenge.request req = mRun.WaitForRequest<Revenge.request>(Protocol.Revenge.Tag, m);
-            Assert.Equal(42, req.lid);
-            Assert.Equal(30012, req.uid);
-            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat), 10));
-            Town enemy = GameApp.GameWorld.CurrentTown;
-            Assert.Equal(30012, enemy.PlayerId);
-            Assert.Equal(42, enemy.mRevengeId);
-            Assert.Equal(EBattleType.Online, GameApp.BattleSystem.Context.Settlement.BattleType);
-        }
-        finally
-        {
-            home.Monsters.Remove(EMonsterType.Orc);
-            home.CountMonsterPopula();
-            home.ProtectStartTime = shield;
-            GameRun.GoHome();
+            try
+            {
+                // The other player's battle result against this town (SubmitWarLog 220); it then has its attack log.
+                peer.Call<Sproto.SprotoTypeBase>(Protocol.SubmitWarLog.Tag, new SubmitWarLog.request
+                {
+                    opponent = home.PlayerId, mode = (int)EBattleType.Online, replay_id = "",
+                    loot = new fight.Loot { star = 2, damage = 60, gold = 300, meat = 200 },
+                });
+                fight.WarLog attack = peer.Call<GetAttackLog.response>(Protocol.GetAttackLog.Tag, new GetAttackLog.request()).logs.Single();
+                Assert.Equal(home.PlayerId, attack.defender.uid);
+
+                int m = mRun.Mark();
+                mails.SendGetAttackLog();   // as the login and the end of a battle ask for the logs
+                mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.GetAttackLog.Tag, m);
+                Assert.True(GameRun.RunUntil(() => (log = mails.mDefenseMails.Select(id => mails.mMailLogs[id])
+                    .FirstOrDefault(l => l.Id == attack.lid)) != null, 10));
+                Assert.Equal(peer.Uid, log.EnemyId);
+                Assert.Equal(300, log.AwardGold);
+                Assert.Equal(2, log.Star);
+
+                MailNormalInfo info = gui.GetUI(EUiPanel.Mail).transform.Find("NormalMailInfo").GetComponent<MailNormalInfo>();
+                info.InitInfo(log);
+                Assert.True(info.ButtonRevenge.gameObject.activeSelf);
+                m = mRun.Mark();
+                EventDelegate.Execute(info.ButtonRevenge.onClick);   // the row sits in the Mail screen, not opened here
+                Revenge.request req = mRun.WaitForRequest<Revenge.request>(Protocol.Revenge.Tag, m);
+                Assert.Equal(attack.lid, req.lid);
+                Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat), 10));
+                Town enemy = GameApp.GameWorld.CurrentTown;
+                Assert.Equal(peer.Uid, enemy.PlayerId);
+                Assert.Equal(log.Id, enemy.mRevengeId);
+                Assert.Equal(EBattleType.Online, GameApp.BattleSystem.Context.Settlement.BattleType);
+            }
+            finally
+            {
+                home.Monsters.Remove(EMonsterType.Orc);
+                home.CountMonsterPopula();
+                home.ProtectStartTime = shield;
+                GameRun.GoHome();
+                if (log != null)
+                {
+                    mails.mDefenseMails.Remove(log.Id);
+                    mails.mMailLogs.Remove(log.Id);
+                    mails.MailsPop.Remove(log);
+                    mails.SaveMails();
+                }
+            }
         }
     }
 
