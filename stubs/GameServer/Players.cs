@@ -35,7 +35,8 @@ namespace GameServer
 
         /// <summary>
         /// The player of a login, or null with the error code: a guest (account type 0) logs in with its uid and
-        /// the token Create gave it (-1: no such account, 1: another token), any other account by its platform id.
+        /// the token Create gave it (the client's codes: -1 no such account, -3 another token), any other account by its
+        /// platform id.
         /// </summary>
         public Player Login(long accountType, string accountId, string token, out long errcode)
         {
@@ -46,7 +47,7 @@ namespace GameServer
                 if (accountType == 0)
                 {
                     Player guest = long.TryParse(accountId, out uid) ? Find(uid) : null;
-                    errcode = guest == null ? -1 : guest.Token != token ? 1 : 0;
+                    errcode = guest == null ? -1 : guest.Token != token ? -3 : 0;
                     return errcode == 0 ? guest : null;
                 }
                 string key = accountType + ":" + accountId;

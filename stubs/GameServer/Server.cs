@@ -227,7 +227,7 @@ namespace GameServer
                         TakeHeart(mPlayers.Get(connection.Uid), ((ConfirmFrdPresent.request)request).sender_id);
                     return null;
                 case Protocol.StartChallenge.Tag:
-                    // An expedition level's castle: as with Match, the only stored town is the player's own.
+                    // An expedition level's castle: the player's own town.
                     return new StartChallenge.response { town = mPlayers.Get(connection.Uid).Town };
                 case Protocol.StartJim.Tag:
                     return new StartJim.response { town = mPlayers.Get(connection.Uid).Town };

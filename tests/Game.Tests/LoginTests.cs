@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // J07: the server takes a guest's login only with the token its Create gave: a game started with another token saved
-// shows the login error window (OopsCode 1002). The run is put back on its own account after.
+// shows the login error window (OopsCode 1002, the wrong account code). The run is put back on its own account after.
 [Collection("game")]
 public class LoginTests
 {
@@ -31,6 +31,7 @@ public class LoginTests
             Assert.True(GameRun.RunUntil(() => GameApp.GameGui != null && GameApp.GameGui.IsOpenUi(EUiPanel.WindowOneButton), 30));
             WindowOneButtonController window = (WindowOneButtonController)GameApp.GameGui.GetUI(EUiPanel.WindowOneButton);
             Assert.Equal("(1002)", window.LabelCode.text);
+            Assert.Equal("AccountCodeWrong", window.LocalizeContent.key);
             Assert.Null(GameApp.GameWorld.PlayerTown);
         }
         finally
