@@ -237,7 +237,7 @@ public class FriendTests
         {
             try
             {
-                GameRun.Frame();
+                Assert.True(GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.Curtain), 10));   // no way elsewhere still going
                 rank.mRankTop100Info = null;
                 rank.mRankChanel100Info = null;
                 int m = mRun.Mark();
