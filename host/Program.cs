@@ -155,6 +155,14 @@ namespace GameHost
                     prefab.GetComponent<Animation>().AddClip(new AnimationClip { name = name, length = 1f }, name);
                 return;
             }
+            // The guild form's invite types are toggles under ObjInviteTypes whose Ids are the EGuildInviteType values
+            // (GuildSettingInfo.Init): "Open" takes anyone at once, "Apply" asks for an application.
+            if (path == "Gui/Prefabs/Guild")
+            {
+                Transform types = prefab.GetComponent<GuildController>().GuildSettingInfo.ObjInviteTypes;
+                for (int id = 1; id <= 2; id++) types.Find(((EGuildInviteType)id).ToString()).GetComponent<UIToggleEvent>().Id = id;
+                return;
+            }
             // The building screen's price labels sit in their buttons, so a hidden button hides its price
             // (BuildFunctionController.PresentData reads a price while it shows).
             if (path == "Gui/Prefabs/BuildFunction")

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using SprotoType;
 using UnityEngine;
 using Xunit;
@@ -29,6 +31,8 @@ public class StateTests
     {
         string accountFile = Path.Combine(Application.persistentDataPath, "Account/AccountInfo.data");
         string account = File.ReadAllText(accountFile);
+        FieldInfo[] fields = typeof(LocalSaved).GetFields(BindingFlags.Public | BindingFlags.Instance);
+        object[] saved = fields.Select(f => f.GetValue(LocalSaved.Instance)).ToArray(); // the guide's place among them
         long guest = Town.PlayerId;
         int potion = CommonSettings.HeroConfigs.Upgrade1ItemID;
         try
@@ -92,6 +96,8 @@ public class StateTests
         finally
         {
             File.WriteAllText(accountFile, account);
+            for (int i = 0; i < fields.Length; i++) fields[i].SetValue(LocalSaved.Instance, saved[i]);
+            LocalSaved.Instance.SavedFile();
             mRun.Relaunch();
             Assert.Equal(guest, Town.PlayerId);
         }
