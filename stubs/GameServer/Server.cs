@@ -1,9 +1,10 @@
 // The game server stand-in: accepts the client's connections, decodes each sproto request with the game's own
-// Protocol table, logs it and answers it. CheckVersion, Create, PlatformLogin and LoadTown get real answers; Match,
-// StartChallenge, StartJim and StartHeroSam get the player's own town (there is no one else to match with),
-// VisitTown and Revenge the town of the uid asked for; a chat line goes back to the players as a MsgNotify push, and
-// every other request whose id has a response type gets that response with the fields whose names match the
-// request's copied over. No game rule is rebuilt here: resources, timers and results stay the client's business.
+// Protocol table, logs it and answers it. CheckVersion, Create, PlatformLogin and LoadTown get real answers; Match
+// gets the player's own town (there is no one else to match with), VisitTown and Revenge the town of the uid asked
+// for; the timed events, the summon, the events board and gift codes are answered in Activities.cs, the pushes a
+// request brings (after LoadTown, a GM command) sent in Pushes.cs; a chat line goes back to the players as a MsgNotify
+// push, and every other request whose id has a response type gets that response with the fields whose names match
+// the request's copied over. No game rule is rebuilt here: resources, timers and results stay the client's business.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -26,6 +27,7 @@ namespace GameServer
         {
             mPlayers = new Players(new StartingTown(new Sheets(dataFolder)));
             mDataFolder = dataFolder;
+            mSheets = new Sheets(dataFolder);
         }
 
         /// <summary>Raised on the connection's thread with each request's id and body (null without one), after it is logged.</summary>
@@ -127,6 +129,7 @@ namespace GameServer
             {
                 connection.Send(id, session, response);
             }
+            Pushes(connection, id, request);
         }
 
         private SprotoTypeBase Handle(Connection connection, int id, SprotoTypeBase request)
@@ -166,12 +169,16 @@ namespace GameServer
                     Revenge.request revenge = (Revenge.request)request ?? new Revenge.request();
                     return new Revenge.response { ok = 0, lid = revenge.lid, town = mPlayers.Get(revenge.uid != 0 ? revenge.uid : connection.Uid).Town };
                 case Protocol.StartChallenge.Tag:
-                    // An expedition level's castle: as with Match, the only stored town is the player's own.
-                    return new StartChallenge.response { town = mPlayers.Get(connection.Uid).Town };
+                    return new StartChallenge.response { town = Castle(connection, Protocol.ChallengeNotify.Tag) };
                 case Protocol.StartJim.Tag:
-                    return new StartJim.response { town = mPlayers.Get(connection.Uid).Town };
+                    return new StartJim.response { town = Castle(connection, Protocol.JimNotify.Tag) };
                 case Protocol.StartHeroSam.Tag:
-                    return new StartHeroSam.response { town = mPlayers.Get(connection.Uid).Town };
+                    return new StartHeroSam.response { town = Castle(connection, Protocol.HeroSamNotify.Tag) };
+                case Protocol.EndChallenge.Tag: case Protocol.EndJim.Tag: case Protocol.EndHeroSam.Tag:
+                case Protocol.StartBoss.Tag: case Protocol.EndBoss.Tag: case Protocol.DeclareBoss.Tag: case Protocol.QueryBossHp.Tag:
+                    return Event(connection, id, request);
+                case Protocol.QueryBulletin.Tag: case Protocol.QuerySummonConf.Tag: case Protocol.SummonHero.Tag: case Protocol.ClaimCdkey.Tag:
+                    return Answer(connection, id, request);
                 case Protocol.SetTownName.Tag:
                     if (request != null)
                         mPlayers.Get(connection.Uid).Town.profile.name = ((SetTownName.request)request).name ?? "";
