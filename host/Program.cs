@@ -40,6 +40,7 @@ namespace GameHost
             EngineLoop.FrameLength = 1f / 30f;
             EngineLoop.SceneLoaded += BuildScene;
             EngineLoop.PrefabLoaded += BuildPrefab;
+            EngineLoop.AssetKind = AssetKind;
 
             Application.LoadLevel("Splash");
             RunFor(SettleSeconds);
@@ -130,6 +131,12 @@ namespace GameHost
             }
         }
 
+        /// <summary>The summon portal's materials, which its effect loads untyped (ConveyInfo.Start).</summary>
+        public static System.Type AssetKind(string path)
+        {
+            return path.StartsWith("Effect/Models/Convematerials/") ? typeof(Material) : null;
+        }
+
         /// <summary>Gives a blank prefab what it holds that the code finds by walking its children: a mine's or a
         /// storage's model holds "Stock" with one child per fill level, "0" to "4" (Mine/Storage.UpdateLevel); a unit's
         /// model holds its "HeadPoint" and its "StandPoint" (MonsterFree). A unit's or a defence's model strikes.</summary>
@@ -159,6 +166,44 @@ namespace GameHost
                 screen.UpgradeFinishNowPrice.transform.parent = screen.UpgradeFinishNow.transform;
                 screen.FullNowPrice.transform.parent = screen.FullNow.transform;
                 screen.HuntFinishNowPrice.transform.parent = screen.ButtonHuntFinishNow.transform;
+                return;
+            }
+            // The summon screen: four portals, each of its summon type (HeroSummonIcon.InitInfo), the chosen portal's
+            // part hidden until one is chosen (OnclickSummonIcon) and the ten places of a ten-summon's heroes.
+            if (path == "Gui/Prefabs/HeroSummon")
+            {
+                HeroSummonController screen = prefab.GetComponent<HeroSummonController>();
+                screen.HeroSummonIconNormal.SummonType = ESummonType.Normal;
+                screen.HeroSummonIconHigher.SummonType = ESummonType.Higher;
+                screen.HeroSummonIconMaster.SummonType = ESummonType.Master;
+                screen.HeroSummonIconActivity.SummonType = ESummonType.Activity;
+                screen.AnimationSummon.gameObject.SetActive(false);
+                for (int i = 0; i < screen.HeroSummonRewardIcon_10.Length; i++)
+                    screen.HeroSummonRewardIcon_10[i] = screen.HeroSummonRewardIcon10Node.transform.Find("Icon" + i).GetComponent<HeroSummonRewardIcon>();
+                return;
+            }
+            // The hero adventure's screen shows the level's three stars (SamHeroPreparController.BeforeShow).
+            if (path == "Gui/Prefabs/ActivityCastleIntrude3")
+            {
+                SamHeroPreparController screen = prefab.GetComponent<SamHeroPreparController>();
+                screen.Stars = new GameObject[3];
+                for (int i = 0; i < 3; i++)
+                    screen.Stars[i] = prefab.transform.Find("Star" + (i + 1)).gameObject;
+                return;
+            }
+            // Its hero choice lists the heroes of each of the three stages in a grid of its own, copying the grid's
+            // icon (SamHeroChooseHeroController.InitHero).
+            if (path == "Gui/Prefabs/ActivityCastleIntrude3Heros")
+            {
+                SamHeroChooseHeroController screen = prefab.GetComponent<SamHeroChooseHeroController>();
+                screen.HeroTable = new UIGrid[3];
+                screen.HeroIconPrefab = new SamHeroSmallIcon[3];
+                for (int i = 0; i < 3; i++)
+                {
+                    screen.HeroTable[i] = prefab.transform.Find("Stage" + (i + 1) + "/Grid").GetComponent<UIGrid>();
+                    screen.HeroIconPrefab[i] = prefab.transform.Find("Stage" + (i + 1) + "/Icon").GetComponent<SamHeroSmallIcon>();
+                    screen.HeroIconPrefab[i].gameObject.SetActive(false);
+                }
                 return;
             }
             // The alchemy screen holds its controller with, per page, the list item it copies (under the page's grid)

@@ -26,6 +26,9 @@ namespace UnityEngine
         /// (the host gives it there what that prefab holds and the code finds by name).</summary>
         public static event Action<string, GameObject> PrefabLoaded;
         internal static void OnPrefabLoaded(string path, GameObject prefab) => PrefabLoaded?.Invoke(path, prefab);
+        /// <summary>The kind of asset kept at a path where an untyped Resources.Load can not tell it (the host knows the
+        /// project's materials); null or no answer: a prefab.</summary>
+        public static Func<string, Type> AssetKind;
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
 

@@ -98,7 +98,7 @@ namespace UnityEngine
         static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
         internal static void ClearCache() => cache.Clear();
 
-        public static Object Load(string path) => Load(path, typeof(Object));
+        public static Object Load(string path) => Load(path, EngineLoop.AssetKind?.Invoke(path) ?? typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         /// <summary>The file DataFolder/Resources/path.* as a TextAsset when there is one, else a blank placeholder of the asked kind.</summary>
         public static Object Load(string path, Type systemTypeInstance)
