@@ -129,9 +129,9 @@ public class AccountTests
         }
     }
 
-    // J23: with ads switched on by the server (icon switch 1) the crystal window offers the free crystals; a tap plays
-    // the ad between StartVideoAds 318 and EndVideoAds 319, and the ad watched gives the sheet's 5 crystals and counts
-    // toward the day's limit.
+    // J23: with ads switched on by the server (icon switch 1, pushed after the login) the crystal window offers the
+    // free crystals; a tap plays the ad between StartVideoAds 318 and EndVideoAds 319, and the ad watched gives the
+    // sheet's 5 crystals and counts toward the day's limit.
     [Fact]
     public void FreeCrystalsByVideoAdComeForTheAdWatched()
     {
@@ -142,7 +142,7 @@ public class AccountTests
         int crystals = home.CrystalNumber;
         try
         {
-            GameApp.GameWorld.OnSC_ReceiveToCloseIcon(new IconSwitchNofity.request { icon_id = 1, status = 1 });
+            Assert.True(GameApp.EnableFreeResourceFromAD);   // the server's switch after the login
             gui.OpenUI(EUiPanel.WindowGetCrystal);
             WindowGetCrystalController window = (WindowGetCrystalController)gui.GetUI(EUiPanel.WindowGetCrystal);
             GameRun.Frame();

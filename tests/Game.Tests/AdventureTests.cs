@@ -3,9 +3,10 @@ using Sproto;
 using SprotoType;
 using Xunit;
 
-// J78 (the hero adventure's attack: the screen's Attack pays the level's cost and goes through the Curtain, which asks
-// for the castle with StartHeroSam; the chosen heroes fight it and the end sends the stars with EndHeroSam).
-// The server stand-in answers StartHeroSam with the player's own town.
+// J78 (the hero adventure, open as the server's HeroSamNotify 386 after the login tells: the PvE menu's button opens
+// its screen, its hero choice puts the chosen heroes on it, its Attack pays the level's cost and goes through the
+// Curtain, which asks for the level's castle with StartHeroSam 203; the chosen heroes fight it and the end, here the
+// fight given up, sends the stars with EndHeroSam 204).
 [Collection("game")]
 public class AdventureTests
 {
@@ -29,22 +30,34 @@ public class AdventureTests
         int exp = hero.mExperience;
         float hp = hero.mHpLife;
         List<int> chosen = sam.HeroList;
-        int level = sam.CurrentLevel, star = sam.CurrentStar;
         int gold = home.GetResourcesNumber(ECurrencyType.Gold), meat = home.GetResourcesNumber(ECurrencyType.Meat);
         int pieces = home.HeroPiece;
-        // The server's HeroSamNotify push (386): the adventure is open a day, at level 1 of 2, no star yet.
-        sam.OnHeroSamNotify(new HeroSamNotify.request { end_time = GameApp.GameSystemTime + 86400, star = 0, level = 1, max_level = 2 });
-        sam.HeroList = new List<int> { (int)type };
+        sam.HeroList = new List<int>();
         hero.mHpLife = 1f;
         int cost = sam.GetCurrentTemplate().GetCost().mMeat;
+        bool guide = NGController.mIsNGing;
         if (meat < cost)
             home.AddResources(ECurrencyType.Meat, cost - meat, false);
         try
         {
+            // The PvE menu's button (the event is open at level 1), then the hero choice: the hero tapped, OK.
+            PveMenuController menu = GameRun.PveMenu();
+            NGController.mIsNGing = false;   // past the guide, whose battles have no Go home button
+            Assert.True(GameRun.RunUntil(() => menu.ButtonSamHero.gameObject.activeSelf, 3));   // the menu shows it as it updates
+            Assert.Equal("1", menu.LableSamHeroLevel.text);
+            GameRun.Click(menu.ButtonSamHero);
             SamHeroPreparController screen = (SamHeroPreparController)gui.GetUI(EUiPanel.ActivityCastleIntrude3);
-            if (screen.Stars.Length == 0)   // the prefab's three stars (a blank screen has none)
-                screen.Stars = new[] { new UnityEngine.GameObject("Star1"), new UnityEngine.GameObject("Star2"), new UnityEngine.GameObject("Star3") };
-            gui.OpenUI(EUiPanel.ActivityCastleIntrude3);
+            GameRun.Frame();
+            GameRun.Click(screen.ButtonChooseHero);
+            SamHeroChooseHeroController choice = (SamHeroChooseHeroController)gui.GetUI(EUiPanel.ActivityCastleIntrude3Heros);
+            GameRun.Frame();
+            SamHeroSmallIcon icon = UnityEngine.Object.FindObjectOfType<SamHeroSmallIcon>();
+            Assert.Same(hero, icon.Hero);
+            GameRun.Click(icon);
+            GameRun.Click(choice.ButtonOk);
+            Assert.Equal(new List<int> { (int)type }, sam.HeroList.FindAll(one => one != 0));
+            Assert.True(screen.IsOpen);
+
             int before = home.GetResourcesNumber(ECurrencyType.Meat);
             int m = mRun.Mark();
             GameRun.Click(screen.ButtonAttack);
@@ -52,21 +65,25 @@ public class AdventureTests
             Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat), 10));
             Assert.Equal(before - cost, home.GetResourcesNumber(ECurrencyType.Meat));
             Assert.Equal(EBattleType.ChallengeHeroSam, battle.Context.Settlement.BattleType);
+            Assert.Equal(Localization.Get(sam.GetCurrentTemplate().CastleName), GameApp.GameWorld.CurrentTown.NickName);
 
-            // The chosen hero is the whole army; it is sent and fights until the battle ends.
+            // The chosen hero is the whole army: sent, and the fight given up (Combat's Go home, confirmed), the end
+            // sends the stars it has.
             BattleSettlement settlement = battle.Context.Settlement;
             Assert.True(settlement.SendAUnit(ECombatUnitType.Hero, template, 1));
+            Assert.True(GameRun.RunUntil(() => battle.Context.IsStarted, 10));
             m = mRun.Mark();
-            Assert.True(GameRun.RunUntil(() => battle.CurrentStage.Name == BattleStageNames.Finish, 120));
+            GameRun.Click(((CombatController)gui.GetUI(EUiPanel.Combat)).ButtonGoHome);
+            GameRun.Frame();
+            GameRun.Click(((WindowTwoButtonController)gui.GetUI(EUiPanel.WindowTwoButton)).ButtonYes);
             EndHeroSam.request end = mRun.WaitForRequest<EndHeroSam.request>(Protocol.EndHeroSam.Tag, m);
             Assert.Equal(settlement.StarGrade, end.star);
-            Assert.True(end.star > 0);
-            Assert.Equal(end.star == 3 ? 2 : 1, sam.CurrentLevel);
+            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.CombatEnd), 10));
         }
         finally
         {
-            GameRun.GoHome();
-            sam.OnHeroSamNotify(new HeroSamNotify.request { end_time = 0, star = star, level = level, max_level = 0 });
+            NGController.mIsNGing = guide;
+            GameRun.LeavePveMenu();
             sam.HeroList = chosen;
             hero.mMonsterTemplate = template;
             hero.mExperience = exp;

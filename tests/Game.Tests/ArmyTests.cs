@@ -156,14 +156,15 @@ public class ArmyTests
         Assert.Contains(station.troops, troop => troop.troop_type == (int)EMonsterType.Ghost && troop.amount == 1);
     }
 
+    /// <summary>The server's summon prices (QuerySummonConf 332, asked as the summon button asks; a normal summon costs 10
+    /// crystals), the summon screen that its answer opens closed again.</summary>
     static void SetSummonCosts()
     {
-        QuerySummonConf.response conf = new QuerySummonConf.response();
-        conf.costs = new List<stat.SummonCost>
-        {
-            new stat.SummonCost { main_type = (int)ESummonType.Normal, crystal_cost = 10, cooldown_time = 3600 }
-        };
-        GameApp.HeroSystem.OnQuerySummonConf(conf);
+        if (CommonSettings.HeroSummons.ContainsKey(ESummonType.Normal))
+            return;
+        GameApp.HeroSystem.QuerySummonAnimationInfo();
+        Assert.True(GameRun.RunUntil(() => GameApp.GameGui.IsOpenUi(EUiPanel.HeroSummon), 10));
+        GameApp.GameGui.CloseUI(EUiPanel.HeroSummon);
     }
 
     [Fact]

@@ -85,18 +85,16 @@ public class DebugToolTests
         }
     }
 
-    // J87: the test button leaves the town for the Jim challenge's castle: StartJim goes out, the level's cost is
-    // paid, and the battle is a Jim challenge in the level's castle, named after it.
+    // J87: the test button leaves the town for the Jim challenge's castle at the level the server pushed after the
+    // login (JimNotify 385; before it there is no level 0 and no castle): StartJim goes out, the level's cost is paid,
+    // and the battle is a Jim challenge in the level's castle, named after it.
     [Fact]
     public void TestButtonFightsTheJimChallengeCastle()
     {
         GameGui gui = GameApp.GameGui;
         Town home = GameApp.GameWorld.PlayerTown;
-        ChallengeJim jim = GameApp.ActivitiesSystem.ChallengeJim;
-        int[] before = { jim.mCurrentLevel, jim.mMaxLevel, jim.mCurrentStar };
-        // The level as the JimNotify push (385) gives it; without one there is no level 0 and no castle.
-        jim.OnStartJimChallenge(new JimNotify.request { end_time = GameApp.GameSystemTime + 3600, level = 1, max_level = 3 });
-        JimTreasureTemplate level = JimTreasureTemplate.GetTemplate(1);
+        JimTreasureTemplate level = JimTreasureTemplate.GetTemplate(GameApp.ActivitiesSystem.ChallengeJim.mCurrentLevel);
+        Assert.NotNull(level);
         int gold = home.GetResourcesNumber(ECurrencyType.Gold);
         try
         {
@@ -108,13 +106,12 @@ public class DebugToolTests
             Assert.Equal(gold - level.GetCost().mGold, home.GetResourcesNumber(ECurrencyType.Gold));
             Town castle = GameApp.GameWorld.CurrentTown;
             Assert.NotSame(home, castle);
-            Assert.Equal(string.Format(Localization.Get(level.CastleName), home.NickName), castle.NickName);
+            Assert.Equal(Localization.Get(level.CastleName), castle.NickName);
         }
         finally
         {
             GameRun.GoHome();
             home.AddNpcResource(level.GetCost());
-            jim.OnStartJimChallenge(new JimNotify.request { level = before[0], max_level = before[1], star = before[2] });
         }
     }
 }

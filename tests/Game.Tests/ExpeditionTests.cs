@@ -3,9 +3,12 @@ using SprotoType;
 using Xunit;
 
 // J76 (castle intrude: the PveMenu button opens the event's screen, Attack opens the Curtain, which asks StartChallenge
-// 205 for the level's castle and fights in it; the end sends EndChallenge 206 with the stars and pays their rewards)
-// and J77 (Jim challenge: the same with StartJim 207 / EndJim 208, the level's cost paid when the attack starts).
-// The server stand-in answers StartChallenge and StartJim with the player's own town, as it answers Match.
+// 205 for the level's castle and fights in it; the end sends EndChallenge 206 with the stars and pays their rewards),
+// J77 (Jim challenge: the same with StartJim 207 / EndJim 208, the level's cost paid when the attack starts) and J79
+// (world boss: its screen asks the boss's health, a declaration starts the fight, StartBoss 216 gives the boss's
+// castle, the end sends EndBoss 217 with the score). The events are open as the server pushes them after the login
+// (ChallengeNotify 383, JimNotify 385, BossNotify 388); the server answers each start with the castle of the player's
+// level (NPCCastleTemplate) and keeps the stars the end sends.
 [Collection("game")]
 public class ExpeditionTests
 {
@@ -26,18 +29,35 @@ public class ExpeditionTests
         get { return GameApp.GameWorld.PlayerTown; }
     }
 
-    /// <summary>The ChallengeNotify push (383) of the event's state, as its handler takes it.</summary>
-    static void NotifyCastleIntrude(long endTime, int level, int maxLevel, int star)
+    /// <summary>The fight in the event's castle, as its screen's Attack opens it; the castle fought.</summary>
+    Town Attack(UIButton attack, int start)
     {
-        GameApp.ActivitiesSystem.CastleIntrude.OnSC_STARTCHALLENGE(
-            new ChallengeNotify.request { end_time = endTime, level = level, max_level = maxLevel, star = star });
+        int mark = mRun.Mark();
+        GameRun.Click(attack);
+        mRun.WaitForRequest<SprotoTypeBase>(start, mark);
+        Assert.True(GameRun.RunUntil(() => Gui.IsOpenUi(EUiPanel.Combat) && !Gui.IsOpenUi(EUiPanel.Curtain), 10));
+        Assert.NotSame(Home, GameApp.GameWorld.CurrentTown);
+        return GameApp.GameWorld.CurrentTown;
     }
 
-    /// <summary>The JimNotify push (385) of the event's state, as its handler takes it.</summary>
-    static void NotifyJim(long endTime, int level, int maxLevel, int star)
+    /// <summary>Combat's Go home, confirmed, once the fight has begun: the fight is given up.</summary>
+    static void GiveUp()
     {
-        GameApp.ActivitiesSystem.ChallengeJim.OnStartJimChallenge(
-            new JimNotify.request { end_time = endTime, level = level, max_level = maxLevel, star = star });
+        GameRun.Frame();
+        CombatController combat = (CombatController)Gui.GetUI(EUiPanel.Combat);
+        Assert.True(GameApp.BattleSystem.Context.Settlement.SendAUnit(ECombatUnitType.Monster,
+            GameWorld.GetMonsterTemplateByType(EMonsterType.Orc, Home), 1));
+        Assert.True(GameRun.RunUntil(() => GameApp.BattleSystem.Context.IsStarted, 10));
+        GameRun.Click(combat.ButtonGoHome);
+        GameRun.Frame();
+        GameRun.Click(((WindowTwoButtonController)Gui.GetUI(EUiPanel.WindowTwoButton)).ButtonYes);
+    }
+
+    static void Army(int orcs)
+    {
+        if (orcs > 0) Home.Monsters[EMonsterType.Orc] = orcs;
+        else Home.Monsters.Remove(EMonsterType.Orc);
+        Home.CountMonsterPopula();
     }
 
     [Fact]
@@ -45,35 +65,31 @@ public class ExpeditionTests
     {
         CastleIntrude intrude = GameApp.ActivitiesSystem.CastleIntrude;
         BattleSystem battle = GameApp.BattleSystem;
-        Home.Monsters[EMonsterType.Orc] = 4;   // the army: four orcs
-        Home.CountMonsterPopula();
-        int[] before = { intrude.mCurrentLevel, intrude.mMaxLevel, intrude.mCurrentStar };
-        NotifyCastleIntrude(GameApp.GameSystemTime + 3600, 1, 3, 0);   // open at level 1 of 3
+        Army(12);
         try
         {
-            // PveMenu's castle button opens the event's screen; its Attack opens the Curtain, which asks for the castle.
-            Gui.OpenUI(EUiPanel.PveMenu);
-            GameRun.Frame();
-            GameRun.Click(((PveMenuController)Gui.GetUI(EUiPanel.PveMenu)).ButtonCastleIntrude);
+            // The server's push opened the event at level 1: PveMenu shows its button, which opens the event's screen.
+            Assert.Equal(1, intrude.mCurrentLevel);
+            PveMenuController menu = GameRun.PveMenu();
+            Assert.True(GameRun.RunUntil(() => menu.ButtonCastleIntrude.gameObject.activeSelf, 3));   // the menu shows it as it updates
+            GameRun.Click(menu.ButtonCastleIntrude);
             Assert.True(Gui.IsOpenUi(EUiPanel.ActivityCastleIntrude));
             GameRun.Frame();
+            ActivityCastleIntrudeController screen = (ActivityCastleIntrudeController)Gui.GetUI(EUiPanel.ActivityCastleIntrude);
             int mark = mRun.Mark();
-            GameRun.Click(((ActivityCastleIntrudeController)Gui.GetUI(EUiPanel.ActivityCastleIntrude)).ButtonAttack);
-            mRun.WaitForRequest<SprotoTypeBase>(Protocol.StartChallenge.Tag, mark);
-            Assert.True(GameRun.RunUntil(() => Gui.IsOpenUi(EUiPanel.Combat), 10));
+            Town castle = Attack(screen.ButtonAttack, Protocol.StartChallenge.Tag);
             BattleSettlement settlement = battle.Context.Settlement;
             Assert.Equal(EBattleType.CastleIntrude, settlement.BattleType);
             ExpeditionaryRewardTemplate level = ExpeditionaryRewardTemplate.GetTemplate(1);
-            Town castle = GameApp.GameWorld.CurrentTown;
-            Assert.NotSame(Home, castle);
-            Assert.Equal(string.Format(Localization.Get(level.CastleName), Home.NickName), castle.NickName);
+            Assert.Equal(Localization.Get(level.CastleName), castle.NickName);
+            Assert.Equal(1, castle.PalaceLevel);   // the first NPC castle
 
             // The orcs raze the castle: three stars give the rewards of stars 1 to 3 and move on to level 2.
             int crystal = Home.GetResourcesNumber(ECurrencyType.Crystal);
             MonsterTemplate orc = GameWorld.GetMonsterTemplateByType(EMonsterType.Orc, Home);
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 12; i++)
                 Assert.True(settlement.SendAUnit(ECombatUnitType.Monster, orc, 1));
-            EndChallenge.request end = mRun.WaitForRequest<EndChallenge.request>(Protocol.EndChallenge.Tag, mark, 90);
+            EndChallenge.request end = mRun.WaitForRequest<EndChallenge.request>(Protocol.EndChallenge.Tag, mark, 120);
             Assert.Equal(3, end.star);
             Assert.Equal(2, intrude.mCurrentLevel);
             Assert.Equal(0, intrude.mCurrentStar);
@@ -81,14 +97,20 @@ public class ExpeditionTests
             Assert.Equal(level.GetReward(3).mCrystal, intrude.mReward.mCrystal);
             Assert.Equal(crystal + intrude.mReward.mCrystal, Home.GetResourcesNumber(ECurrencyType.Crystal));
             Assert.True(GameRun.RunUntil(() => Gui.IsOpenUi(EUiPanel.CombatEnd), 10));
+
+            // The server kept the stars: the next attack is at level 2, in the second castle.
+            GameRun.GoHome();
+            Gui.OpenUI(EUiPanel.ActivityCastleIntrude);
+            GameRun.Frame();
+            castle = Attack(screen.ButtonAttack, Protocol.StartChallenge.Tag);
+            Assert.Equal(Localization.Get(ExpeditionaryRewardTemplate.GetTemplate(2).CastleName), castle.NickName);
+            Assert.Equal(2, castle.PalaceLevel);
         }
         finally
         {
-            Home.Monsters.Remove(EMonsterType.Orc);
-            Home.CountMonsterPopula();
-            NotifyCastleIntrude(0, before[0], before[1], before[2]);
+            Army(0);
             Gui.CloseUI(EUiPanel.ActivityCastleIntrude);
-            GameRun.GoHome();
+            GameRun.LeavePveMenu();
         }
     }
 
@@ -96,38 +118,27 @@ public class ExpeditionTests
     public void JimChallengePaysItsCostOnAttackAndAGivenUpFightEndsWithNoStar()
     {
         ChallengeJim jim = GameApp.ActivitiesSystem.ChallengeJim;
-        Home.Monsters[EMonsterType.Orc] = 4;
-        Home.CountMonsterPopula();
-        int[] before = { jim.mCurrentLevel, jim.mMaxLevel, jim.mCurrentStar };
-        NotifyJim(GameApp.GameSystemTime + 3600, 1, 3, 0);   // open at level 1 of 3
-        int cost = JimTreasureTemplate.GetTemplate(1).GetCost().mGold;
+        Army(4);
+        int cost = JimTreasureTemplate.GetTemplate(jim.mCurrentLevel).GetCost().mGold;
         int gold = Home.GetResourcesNumber(ECurrencyType.Gold);
         // The new guest is in the guide, whose battles have no Go home button; a player past it has one.
         bool guide = NGController.mIsNGing;
-        NGController.mIsNGing = false;
         try
         {
-            Gui.OpenUI(EUiPanel.PveMenu);
-            GameRun.Frame();
-            GameRun.Click(((PveMenuController)Gui.GetUI(EUiPanel.PveMenu)).ButtonChallengeJim);
+            PveMenuController menu = GameRun.PveMenu();
+            NGController.mIsNGing = false;
+            Assert.True(GameRun.RunUntil(() => menu.ButtonChallengeJim.gameObject.activeSelf, 3));   // the menu shows it as it updates
+            GameRun.Click(menu.ButtonChallengeJim);
             Assert.True(Gui.IsOpenUi(EUiPanel.ActivityCastleIntrude2));
             GameRun.Frame();
             int mark = mRun.Mark();
-            GameRun.Click(((ActivityCastleIntrude2Controller)Gui.GetUI(EUiPanel.ActivityCastleIntrude2)).ButtonAttack);
-            mRun.WaitForRequest<SprotoTypeBase>(Protocol.StartJim.Tag, mark);
-            Assert.True(GameRun.RunUntil(() => Gui.IsOpenUi(EUiPanel.Combat), 10));
+            Town castle = Attack(((ActivityCastleIntrude2Controller)Gui.GetUI(EUiPanel.ActivityCastleIntrude2)).ButtonAttack, Protocol.StartJim.Tag);
             Assert.Equal(EBattleType.ChallengeJim, GameApp.BattleSystem.Context.Settlement.BattleType);
+            Assert.Equal(Localization.Get(JimTreasureTemplate.GetTemplate(1).CastleName), castle.NickName);
             Assert.Equal(gold - cost, Home.GetResourcesNumber(ECurrencyType.Gold));
 
-            // Combat's Go home, confirmed, right after the first orc lands gives the fight up: EndJim with no star,
-            // the level stays.
-            GameRun.Frame();
-            CombatController combat = (CombatController)Gui.GetUI(EUiPanel.Combat);
-            Assert.True(GameApp.BattleSystem.Context.Settlement.SendAUnit(ECombatUnitType.Monster,
-                GameWorld.GetMonsterTemplateByType(EMonsterType.Orc, Home), 1));
-            GameRun.Click(combat.ButtonGoHome);
-            GameRun.Frame();
-            GameRun.Click(((WindowTwoButtonController)Gui.GetUI(EUiPanel.WindowTwoButton)).ButtonYes);
+            // Going home right after the first orc lands gives the fight up: EndJim with no star, the level stays.
+            GiveUp();
             EndJim.request end = mRun.WaitForRequest<EndJim.request>(Protocol.EndJim.Tag, mark);
             Assert.Equal(0, end.star);
             Assert.Equal(1, jim.mCurrentLevel);
@@ -136,12 +147,61 @@ public class ExpeditionTests
         }
         finally
         {
-            Home.Monsters.Remove(EMonsterType.Orc);
-            Home.CountMonsterPopula();
+            Army(0);
             NGController.mIsNGing = guide;
-            NotifyJim(0, before[0], before[1], before[2]);
+            Home.AddResources(ECurrencyType.Gold, cost, false);
             Gui.CloseUI(EUiPanel.ActivityCastleIntrude2);
+            GameRun.LeavePveMenu();
+        }
+    }
+
+    // The world boss shows from the palace level the client's config names (here the palace is put there); its
+    // screen shows the boss's health the server keeps, a declaration starts the fight in the boss's castle, and the
+    // fight given up sends its score, which the server keeps for the next health query.
+    [Fact]
+    public void WorldBossFightsTheBossCastleAndItsScoreIsKept()
+    {
+        ChallengeWorldBoss boss = GameApp.ActivitiesSystem.ChallengeWorldBoss;
+        int palace = Home.PalaceLevel;
+        Home.PalaceLevel = GameApp.GameWorld.GetViewStartPalaceLevel(EIconShowState.WorldBoss);
+        Army(4);
+        bool guide = NGController.mIsNGing;
+        try
+        {
+            PveMenuController menu = GameRun.PveMenu();
+            NGController.mIsNGing = false;
+            Assert.True(GameRun.RunUntil(() => menu.ButtonWorldBoss.gameObject.activeSelf, 3));   // the menu shows it as it updates
+            int mark = mRun.Mark();
+            GameRun.Click(menu.ButtonWorldBoss);
+            ActivityWorldBossController screen = (ActivityWorldBossController)Gui.GetUI(EUiPanel.ActivityWorldBoss);
+            mRun.WaitForRequest<SprotoTypeBase>(Protocol.QueryBossHp.Tag, mark);
+            Assert.True(GameRun.RunUntil(() => screen.BossHpPercent.text == "100%", 10));
+            if (boss.GetState() != ChallengeWorldBoss.State.Declared)   // a fight declared before (the server keeps it) goes on
+            {
+                GameRun.Click(screen.DeclareWarButton);
+                GameRun.Click(screen.DeclareWarDialogConfirmBt);
+                mRun.WaitForRequest<SprotoTypeBase>(Protocol.DeclareBoss.Tag, mark);
+            }
+            Assert.Equal(ChallengeWorldBoss.State.Declared, boss.GetState());
+            Town castle = Attack(screen.WarButton, Protocol.StartBoss.Tag);
+            Assert.Equal(EBattleType.WorldBoss, GameApp.BattleSystem.Context.Settlement.BattleType);
+            Assert.True(castle.PalaceLevel > 3);   // the boss's castle, bigger than a player's
+
+            GiveUp();
+            EndBoss.request end = mRun.WaitForRequest<EndBoss.request>(Protocol.EndBoss.Tag, mark);
             GameRun.GoHome();
+            mark = mRun.Mark();
+            boss.SendQueryBossHp();
+            mRun.WaitForRequest<SprotoTypeBase>(Protocol.QueryBossHp.Tag, mark);
+            Assert.True(GameRun.RunUntil(() => boss.BossScoreList != null && boss.BossScoreList.Contains(end.score), 10));
+        }
+        finally
+        {
+            Home.PalaceLevel = palace;
+            Army(0);
+            NGController.mIsNGing = guide;
+            Gui.CloseUI(EUiPanel.ActivityWorldBoss);
+            GameRun.LeavePveMenu();
         }
     }
 }

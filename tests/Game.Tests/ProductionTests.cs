@@ -116,10 +116,11 @@ public class ProductionTests
         }
     }
 
-    // J73: the bean at its first hunting level with the hunts the server pushed (MagicBeanTaskNotify 186, answered
-    // with ConfirmMagicBeanTaskNotify 136). The hunt bar's call sends a free worker (StartMagicBeanTask 133) for the
-    // hunt's cost, the finish-now button's call (crystal window) sends FinishnowMagicBeanTask 134, and the harvest
-    // button's call gives the reward, sends ClaimMagicBeanTask 135 and frees the worker.
+    // J73: the bean at its first hunting level with the hunts the server pushed after the login (MagicBeanTaskNotify
+    // 186, answered with ConfirmMagicBeanTaskNotify 136). The hunt bar's call sends a free worker (StartMagicBeanTask
+    // 133) for the hunt's cost, the finish-now button's call (crystal window) sends FinishnowMagicBeanTask 134, and the
+    // harvest button's call gives the reward, sends ClaimMagicBeanTask 135 and frees the worker; the server then pushes
+    // the next hunts.
     [Fact]
     public void AHuntIsStartedFinishedNowAndHarvested()
     {
@@ -143,29 +144,20 @@ public class ProductionTests
         try
         {
             Assert.Equal(MagicBeanSystem.BeanState.ReadyHunt, bean.GetState());
-            var award = new stat.MagicBeanTaskReward { award = new common.GiftReward { type = (int)ECurrencyType.Gold, amount = 100 } };
-            var push = new MagicBeanTaskNotify.request
-            {
-                tid = 7,
-                tasks = new System.Collections.Generic.List<stat.MagicBeanTask>
-                {
-                    new stat.MagicBeanTask { task_id = 11, award = new System.Collections.Generic.List<stat.MagicBeanTaskReward> { award } },
-                },
-            };
-            int m = mRun.Mark();
-            bean.OnSC_MagicBeanTaskNotify(push);
-            Assert.Equal(7, mRun.WaitForRequest<ConfirmMagicBeanTaskNotify.request>(136, m).tid);
-            MagicBeanTask task = Assert.Single(bean.ListTask);
+            Assert.True(mRun.WaitForRequest<ConfirmMagicBeanTaskNotify.request>(136, 0).tid > 0);
+            Assert.Equal(3, bean.ListTask.Count);
+            MagicBeanTask task = bean.ListTask[0];
+            MagicBeanGiftReward reward = task.listReward.Find(reward => reward.type == (int)ECurrencyType.Gold);
             Assert.Equal(bean.Template.BoxAFinishTime, task.taskTime);
             Assert.Equal((int)ECurrencyType.Meat, task.Cost.type);
             SetResource(ECurrencyType.Meat, task.Cost.count);
             SetResource(ECurrencyType.Gold, 0);
 
-            m = mRun.Mark();
-            bean.HuntMagicBean(11);
+            int m = mRun.Mark();
+            bean.HuntMagicBean(task.taskID);
             StartMagicBeanTask.request start = mRun.WaitForRequest<StartMagicBeanTask.request>(133, m);
             Assert.Equal(hut.FacilityId, start.ubid);
-            Assert.Equal(11, start.task_id);
+            Assert.Equal(task.taskID, start.task_id);
             Assert.Equal(0, Town.GetResourcesNumber(ECurrencyType.Meat));
             Assert.Equal(MagicBeanSystem.BeanState.Hunting, bean.GetState());
             Assert.Equal(building.FacilityId, hut.BuildingId);
@@ -181,7 +173,8 @@ public class ProductionTests
             m = mRun.Mark();
             bean.CollectMagicBeanTask();
             Assert.Equal(hut.FacilityId, mRun.WaitForRequest<ClaimMagicBeanTask.request>(135, m).ubid);
-            Assert.Equal(100, Town.GetResourcesNumber(ECurrencyType.Gold));
+            Assert.Equal(reward.count, Town.GetResourcesNumber(ECurrencyType.Gold));
+            mRun.WaitForRequest<ConfirmMagicBeanTaskNotify.request>(136, m);
             Assert.Equal(0, hut.BuildingId);
             Assert.Equal(MagicBeanSystem.BeanState.ReadyHunt, bean.GetState());
         }
@@ -190,7 +183,6 @@ public class ProductionTests
             GameApp.GameGui.CloseUI(EUiPanel.WindowUseCrystal);
             GameApp.GameGui.CloseUI(EUiPanel.MagicBeansHavestTips);
             Town.UpGradeBuildings.Remove(building);
-            bean.ListTask.Clear();
             bean.MagicBeanBuilding = null;
             Town.CurrentMagicBeanBuilding = null;
             UnityEngine.Object.Destroy(building.GameObject);

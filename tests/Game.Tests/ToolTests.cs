@@ -21,60 +21,58 @@ public class ToolTests
         mRun = run;
     }
 
-    /// <summary>The GM panel as the server's GmNotify (1022) opens it (gm_panel 1).</summary>
-    static GMController OpenGmPanel(GmNotify.request notify)
+    /// <summary>A GM command typed in the main menu (GmDebug 1020): the GM panel the server opens for it (GmNotify
+    /// 1022), once its output (LuaOut 1021) is there.</summary>
+    GMController Gm(string command)
     {
-        notify.gm_panel = 1;
-        GameApp.GameGui.OnSC_GMNotify(notify);
-        GMController gm = UnityEngine.Object.FindObjectOfType<GMController>();
-        Assert.True(gm != null && gm.IsOpen);
-        GameRun.Frame();
-        return gm;
-    }
-
-    static void CloseGmPanel()
-    {
-        GameApp.GameGui.OnSC_GMNotify(new GmNotify.request { gm_panel = 0 });
-    }
-
-    // J84: the main menu's GM command goes out as GmDebug 1020 with the typed text; the server's GmNotify sets the
-    // panel's switches, a switch tapped sends its toggled state ("switch_sam 0"), the server's LuaOut line (1021)
-    // shows in the panel's list, and GmNotify gm_panel 0 closes the panel.
-    [Fact]
-    public void GmCommandAndSwitchesGoToTheServerAndItsOutputShows()
-    {
-        MainMenuController menu = (MainMenuController)GameApp.GameGui.GetUI(EUiPanel.MainMenu);
-        GameRun.Frame(); // the menu's Start has wired its buttons
-        menu.InputGMCommand.value = "add_gold 100";
+        MainMenuController menu = GameRun.Menu();
+        menu.InputGMCommand.value = command;
+        int lines = GameApp.GMSystem.ListStr.Count;
         int m = mRun.Mark();
         GameRun.Click(menu.ButtonGMCommand);
-        Assert.Equal("add_gold 100", mRun.WaitForRequest<GmDebug.request>(Protocol.GmDebug.Tag, m).args);
+        Assert.Equal(command, mRun.WaitForRequest<GmDebug.request>(Protocol.GmDebug.Tag, m).args);
+        Assert.True(GameRun.RunUntil(() => GameApp.GMSystem.ListStr.Count > lines, 10));
+        GameRun.Frame();
+        return GameObject.Find("UI Root/UIPanel").transform.Find("GM").GetComponent<GMController>();
+    }
 
+    // J84: a GM command typed in the main menu goes out as GmDebug 1020; the server opens the GM panel with its switches
+    // and prints the command's output in its list. A switch tapped sends its toggled state ("switch_jim 0"): the server
+    // closes the Jim challenge (its PvE button goes) and tapped again opens it. "close" closes the panel.
+    [Fact]
+    public void GmCommandPrintsItsOutputAndItsSwitchesTurnAnEventOffAndOn()
+    {
+        ChallengeJim jim = GameApp.ActivitiesSystem.ChallengeJim;
         int lines = GameApp.GMSystem.ListStr.Count;
         try
         {
-            GMController gm = OpenGmPanel(new GmNotify.request { sam = 1, jim = 0 });
-            Assert.True(gm.SamChallengeEnable);
+            GMController gm = Gm("help");
+            Assert.True(gm != null && gm.IsOpen);
+            Assert.Contains("switch_jim", gm.TextList.textLabel.text);
+            Assert.True(gm.JimChallengeEnable);
+            Assert.True(jim.mIsOpen);
+
+            int m = mRun.Mark();
+            GameRun.Click(gm.jimChallengeButton);
+            Assert.Equal("switch_jim 0", mRun.WaitForRequest<GmDebug.request>(Protocol.GmDebug.Tag, m).args);
+            Assert.True(GameRun.RunUntil(() => !jim.mIsOpen, 10));
             Assert.False(gm.JimChallengeEnable);
-            m = mRun.Mark();
-            GameRun.Click(gm.samChallengeButton);
-            Assert.Equal("switch_sam 0", mRun.WaitForRequest<GmDebug.request>(Protocol.GmDebug.Tag, m).args);
-            Assert.False(gm.SamChallengeEnable);
+            Assert.True(GameRun.RunUntil(() => gm.TextList.textLabel.text.EndsWith("switch_jim = 0"), 10));
+            GameRun.Click(gm.jimChallengeButton);
+            Assert.True(GameRun.RunUntil(() => jim.mIsOpen, 10));
 
-            GameApp.GMSystem.OnSC_LuaOut(new LuaOut.request { otype = 1, out_str = "done" });
-            Assert.EndsWith("Type:1 str:done", gm.TextList.textLabel.text);
-
-            CloseGmPanel();
+            Gm("close");
             Assert.False(gm.IsOpen);
         }
         finally
         {
-            CloseGmPanel();
+            if (!jim.mIsOpen) Gm("switch_jim 1");
+            Gm("close");
             GameApp.GMSystem.ListStr.RemoveRange(lines, GameApp.GMSystem.ListStr.Count - lines);
         }
     }
 
-    // J85: the GM panel's load-town button asks VisitRawTown 1013 for each id of the list in turn (the next when the
+    // J85: the GM panel's (as the server opens it for a GM command) load-town button asks VisitRawTown 1013 for each id of the list in turn (the next when the
     // answer came) and writes each town as JSON {uid, data: Base64 of the town's bytes} to a file named by the uid.
     [Fact]
     public void GmDumpAsksEachTownInTurnAndWritesItsBytes()
@@ -92,7 +90,7 @@ public class ToolTests
         mRun.Server.Received += count;
         try
         {
-            GMController gm = OpenGmPanel(new GmNotify.request());
+            GMController gm = Gm("help");
             gm.LoadTownID.value = home.PlayerId + "," + home.PlayerId;
             GameRun.Click(gm.LoadTownButton);
             Assert.True(GameRun.RunUntil(() => asked == 2 && File.Exists(file), 10));
@@ -107,7 +105,7 @@ public class ToolTests
         finally
         {
             mRun.Server.Received -= count;
-            CloseGmPanel();
+            Gm("close");
             if (File.Exists(file)) File.Delete(file);
         }
     }
@@ -147,44 +145,38 @@ public class ToolTests
         }
     }
 
-    // J75: the notice query (QueryBulletin 341) carries the language; its answer builds the notices, fetches their
-    // pictures from the activity image address (the server's web side: blank pictures), shows the banner (whose tap
-    // opens the events board with the notice) and the board's OK follows the notice's "mc://store/..." link to the
-    // shop. A city buff change (180) is taken and confirmed with its session (ConfirmCityFactorChange 103).
+    // J75: the notice query (QueryBulletin 341) carries the language; the server's answer (its bulletins) builds the
+    // notices, fetches their pictures from the activity image address (the server's web side: blank pictures), shows
+    // the banner (whose tap opens the events board with the first notice) and the board's OK follows the notice's
+    // "mc://store/..." link to the shop. A city buff change (180) is taken and confirmed with its session
+    // (ConfirmCityFactorChange 103).
     [Fact]
     public void NoticesShowOnTheEventsBoardAndItsLinkOpensTheShop()
     {
         GameGui gui = GameApp.GameGui;
         ActivitiesSystem activities = GameApp.ActivitiesSystem;
-        MainMenuController menu = (MainMenuController)gui.GetUI(EUiPanel.MainMenu);
-        ActivityInfo notices = activities.ActivityInfo;
+        MainMenuController menu = GameRun.Menu();
         string automatic = LocalSaved.Instance.ActivityAutomaticTime;
-        bool banner = menu.TextureEvent.gameObject.activeSelf;
         try
         {
             // The login's own notice request may still be answered: its answer, which replaces the notices, comes first.
             GameRun.RunUntil(() => false, 1);
-            notices = activities.ActivityInfo;
+            ActivityInfo notices = activities.ActivityInfo;
             int m = mRun.Mark();
             activities.InitNoticeRequest();
             Assert.Equal(LocalSaved.Instance.Language, mRun.WaitForRequest<QueryBulletin.request>(Protocol.QueryBulletin.Tag, m).lang);
-            Assert.True(GameRun.RunUntil(() => activities.ActivityInfo != notices, 10)); // the server's answer: no notice
-
-            string big = "big" + Guid.NewGuid().ToString("N") + ".png", small = "small" + Guid.NewGuid().ToString("N") + ".png";
-            int now = GameApp.GameSystemTime;
-            activities.OnSC_InitNotice(new QueryBulletin.response { bulletins = new List<stat.Bulletin> { new stat.Bulletin {
-                id = 7, title = "Harvest week", content = "Double gold", img_big = big, img_small = small, link = "mc://store/crystal",
-                countdown_visible = 1, start_time = now - 60, end_time = now + 3600, actids = new List<long> { 3 } } } });
-            ActivityNotice notice = Assert.Single(activities.ActivityInfo.Data);
-            Assert.Equal("Harvest week", notice.Title);
-            Assert.True(menu.TextureEvent.gameObject.activeSelf);
+            Assert.True(GameRun.RunUntil(() => activities.ActivityInfo != notices, 10));
+            ActivityNotice notice = activities.ActivityInfo.Data[0];
+            Assert.Equal("Castle intrude week", notice.Title);
+            Assert.Equal("mc://store/crystal", notice.Link);
+            Assert.True(GameRun.RunUntil(() => menu.TextureEvent.gameObject.activeSelf, 10));
             Assert.True(GameRun.RunUntil(() => notice.TextureBig != null && notice.TextureSmall != null, 20));
 
             m = mRun.Mark();
             GameRun.Click(menu.TextureEvent);
             EventController board = (EventController)gui.GetUI(EUiPanel.Event);
             Assert.True(board.IsOpen);
-            Assert.Equal("Harvest week", board.LabelTitle.text);
+            Assert.Equal(notice.Title, board.LabelTitle.text);
             mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.QueryTxActivity.Tag, m);
             GameRun.Click(board.ButtonOK);
             Assert.True(gui.IsOpenUi(EUiPanel.Build));
@@ -203,8 +195,6 @@ public class ToolTests
         {
             gui.CloseUI(EUiPanel.Build);
             gui.CloseUI(EUiPanel.Event);
-            activities.ActivityInfo = notices;
-            menu.TextureEvent.gameObject.SetActive(banner);
             LocalSaved.Instance.ActivityAutomaticTime = automatic;
         }
     }

@@ -3,9 +3,9 @@ using SprotoType;
 using Xunit;
 
 // J44 (a rank row's Visit goes through the Curtain to the other player's town and the Visit screen's home button
-// comes back), J43 (a defence log's revenge asks for the attacker's town and enters the battle there), J79 (the
-// world boss screen asks for the boss's health and declares war), J78 (the hero adventure's heal pays crystals, sends
-// FillHeroHpList and heals the chosen heroes).
+// comes back), J43 (a defence log's revenge asks for the attacker's town and enters the battle there), J78 (the hero
+// adventure's heal pays crystals, sends FillHeroHpList and heals the chosen heroes). J79, the world boss, is in
+// ExpeditionTests.
 // The server stand-in answers VisitTown and Revenge with the town of the uid asked for.
 [Collection("game")]
 public class VisitTests
@@ -88,46 +88,6 @@ public class VisitTests
             home.CountMonsterPopula();
             home.ProtectStartTime = shield;
             GameRun.GoHome();
-        }
-    }
-
-    [Fact]
-    public void WorldBossScreenAsksForTheBossHpAndDeclaringWarStartsTheFight()
-    {
-        GameGui gui = GameApp.GameGui;
-        ChallengeWorldBoss boss = GameApp.ActivitiesSystem.ChallengeWorldBoss;
-        int now = GameApp.GameSystemTime;
-        // The server's BossNotify push (388): the event runs for a day, three declarations, none made yet.
-        boss.OnBossNotify(new BossNotify.request
-        {
-            boss = new stat.BossContext { boss_end_ts = now + 86400, declare_end_ts = now + 43200, declare_limit_num = 3,
-                declare_cd_time = 600, fight_cd_time = 1800 },
-            user = new stat.BossUserContext { status = 0, fight_last_end_ts = 0, declare_num = 0, score = 0 },
-        });
-        try
-        {
-            int m = mRun.Mark();
-            gui.OpenUI(EUiPanel.ActivityWorldBoss);
-            mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.QueryBossHp.Tag, m);
-            ActivityWorldBossController screen = (ActivityWorldBossController)gui.GetUI(EUiPanel.ActivityWorldBoss);
-            Assert.Equal(ChallengeWorldBoss.State.UnDeclare, boss.GetState());
-            Assert.True(screen.DeclareWarEndTime.gameObject.activeSelf);
-
-            GameRun.Click(screen.DeclareWarButton);
-            Assert.True(screen.DeclareWarDialog.activeSelf);
-            m = mRun.Mark();
-            GameRun.Click(screen.DeclareWarDialogConfirmBt);
-            mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.DeclareBoss.Tag, m);
-            Assert.False(screen.DeclareWarDialog.activeSelf);
-            Assert.Equal(ChallengeWorldBoss.State.Declared, boss.GetState());
-            Assert.InRange(boss.WarEndTimeLeft, 1790, 1800);   // the fight lasts fight_cd_time from now
-            Assert.True(screen.WarEndTime.gameObject.activeSelf);
-            Assert.Equal("1/3", screen.WarCount.text);
-        }
-        finally
-        {
-            gui.CloseUI(EUiPanel.ActivityWorldBoss);
-            boss.OnBossNotify(new BossNotify.request { boss = new stat.BossContext(), user = new stat.BossUserContext() });
         }
     }
 
