@@ -182,6 +182,14 @@ namespace GameHost
                     screen.HeroSummonRewardIcon_10[i] = screen.HeroSummonRewardIcon10Node.transform.Find("Icon" + i).GetComponent<HeroSummonRewardIcon>();
                 return;
             }
+            // The one-button notice shows its text in a label: the widget its UILocalize writes is a label.
+            if (path == "Gui/Prefabs/GuildOneButton")
+            {
+                GameObject tips = prefab.GetComponent<GuildOneButtonController>().LocalizeTips.gameObject;
+                Object.DestroyImmediate(tips.GetComponent<UIWidget>());
+                tips.AddComponent<UILabel>();
+                return;
+            }
             // The hero adventure's screen shows the level's three stars (SamHeroPreparController.BeforeShow).
             if (path == "Gui/Prefabs/ActivityCastleIntrude3")
             {

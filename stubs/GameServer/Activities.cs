@@ -225,7 +225,8 @@ namespace GameServer
             return long.TryParse(Value(data, key), out value) ? value : 0;
         }
 
-        /// <summary>The events board, the summon's pictures and prices, a summon's heroes and a gift code's answer.</summary>
+        /// <summary>The events board (and its activities' progress), the summon's pictures and prices, a summon's heroes
+        /// and a gift code's answer.</summary>
         private SprotoTypeBase Answer(Connection connection, int id, SprotoTypeBase request)
         {
             switch (id)
@@ -239,6 +240,9 @@ namespace GameServer
                             start_time = Now - 3600, end_time = Now + long.Parse(cells[7]) * 86400, actids = new List<long>() });
                     }
                     return new QueryBulletin.response { bulletins = bulletins };
+                case Protocol.QueryTxActivity.Tag:
+                    // The board's notices follow no activity here (their actids are empty): no progress to show.
+                    return new QueryTxActivity.response { acts = new List<stat.TxActivityView>() };
                 case Protocol.QuerySummonConf.Tag:
                     QuerySummonConf.response conf = new QuerySummonConf.response { data = new List<stat.SummonAnimation>(), costs = new List<stat.SummonCost>() };
                     foreach (XSheetRow row in mSheets.Rows("SummonAnimationTemplate") ?? new List<XSheetRow>())

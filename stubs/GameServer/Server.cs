@@ -177,7 +177,8 @@ namespace GameServer
                 case Protocol.EndChallenge.Tag: case Protocol.EndJim.Tag: case Protocol.EndHeroSam.Tag:
                 case Protocol.StartBoss.Tag: case Protocol.EndBoss.Tag: case Protocol.DeclareBoss.Tag: case Protocol.QueryBossHp.Tag:
                     return Event(connection, id, request);
-                case Protocol.QueryBulletin.Tag: case Protocol.QuerySummonConf.Tag: case Protocol.SummonHero.Tag: case Protocol.ClaimCdkey.Tag:
+                case Protocol.QueryBulletin.Tag: case Protocol.QueryTxActivity.Tag: case Protocol.QuerySummonConf.Tag:
+                case Protocol.SummonHero.Tag: case Protocol.ClaimCdkey.Tag:
                     return Answer(connection, id, request);
                 case Protocol.SetTownName.Tag:
                     if (request != null)

@@ -71,7 +71,9 @@ public class ServerAnswerTests
         GameRun.Click(settings.ButtonGiftCertificates);
         Assert.Equal(code, mRun.WaitForRequest<ClaimCdkey.request>(Protocol.ClaimCdkey.Tag, m).cdkey);
         Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.GuildOneButton), 10));
-        string key = ((GuildOneButtonController)gui.GetUI(EUiPanel.GuildOneButton)).LocalizeTips.key;
+        UILocalize tip = ((GuildOneButtonController)gui.GetUI(EUiPanel.GuildOneButton)).LocalizeTips;
+        string key = tip.key;
+        Assert.Equal(Localization.Get(key), tip.GetComponent<UILabel>().text);
         gui.CloseUI(EUiPanel.GuildOneButton);
         return key;
     }
