@@ -66,7 +66,7 @@ public class ServerAnswerTests
     string Claim(SettingController settings, string code)
     {
         GameGui gui = GameApp.GameGui;
-        settings.InputGiftCertificates.value = code;
+        GameRun.Type(settings.InputGiftCertificates.gameObject, code);
         int m = mRun.Mark();
         GameRun.Click(settings.ButtonGiftCertificates);
         Assert.Equal(code, mRun.WaitForRequest<ClaimCdkey.request>(Protocol.ClaimCdkey.Tag, m).cdkey);

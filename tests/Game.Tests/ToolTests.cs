@@ -26,7 +26,7 @@ public class ToolTests
     GMController Gm(string command)
     {
         MainMenuController menu = GameRun.Menu();
-        menu.InputGMCommand.value = command;
+        GameRun.Type(menu.InputGMCommand.gameObject, command);
         int lines = GameApp.GMSystem.ListStr.Count;
         int m = mRun.Mark();
         GameRun.Click(menu.ButtonGMCommand);
@@ -59,7 +59,7 @@ public class ToolTests
             Assert.False(gm.JimChallengeEnable);
             Assert.True(GameRun.RunUntil(() => gm.TextList.textLabel.text.EndsWith("switch_jim = 0"), 10));
             GameRun.Click(gm.jimChallengeButton);
-            Assert.True(GameRun.RunUntil(() => jim.mIsOpen, 10));
+            Assert.True(GameRun.RunUntil(() => jim.mIsOpen && gm.TextList.textLabel.text.EndsWith("switch_jim = 1"), 10));
 
             Gm("close");
             Assert.False(gm.IsOpen);
@@ -91,7 +91,7 @@ public class ToolTests
         try
         {
             GMController gm = Gm("help");
-            gm.LoadTownID.value = home.PlayerId + "," + home.PlayerId;
+            GameRun.Type(gm.LoadTownID.gameObject, home.PlayerId + "," + home.PlayerId);
             GameRun.Click(gm.LoadTownButton);
             Assert.True(GameRun.RunUntil(() => asked == 2 && File.Exists(file), 10));
             GameRun.RunUntil(() => false, 0.3); // the second answer is written too
@@ -130,8 +130,7 @@ public class ToolTests
             Assert.False(screen.Tips.activeSelf); // typing hides the tip
             GameRun.Click(screen.ButtonSend);
             Assert.Equal("", screen.InputValue.value);
-            GameRun.Frame();
-            Assert.False(screen.TextSend.activeSelf);
+            Assert.True(GameRun.RunUntil(() => !screen.TextSend.activeSelf, 3)); // the screen updates every second
             Assert.True(screen.TextTime.transform.parent.gameObject.activeSelf);
 
             screen.InputValue.value = "Once more";
@@ -222,11 +221,9 @@ public class ToolTests
             SettingController screen = (SettingController)GameApp.GameGui.GetUI(EUiPanel.Setting);
             GameRun.Frame();
             for (int i = 0; i < 9; i++) GameRun.Click(screen.EnterChangeView);
-            GameRun.Frame();
-            Assert.False(screen.View.activeSelf);
+            Assert.False(GameRun.RunUntil(() => screen.View.activeSelf, 1.5)); // the screen updates every second
             GameRun.Click(screen.EnterChangeView);
-            GameRun.Frame();
-            Assert.True(screen.View.activeSelf);
+            Assert.True(GameRun.RunUntil(() => screen.View.activeSelf, 3));
 
             string address = "127.0.0.1*" + other.Port + "*" + CommonSettings.ClientVer;
             screen.Info.text = address;
@@ -295,8 +292,7 @@ public class ToolTests
             SettingController screen = (SettingController)gui.GetUI(EUiPanel.Setting);
             GameRun.Frame();
             for (int i = 0; i < 10; i++) GameRun.Click(screen.EnterReplayView);
-            GameRun.Frame();
-            Assert.True(screen.ReplayView.activeSelf);
+            Assert.True(GameRun.RunUntil(() => screen.ReplayView.activeSelf, 3)); // the screen updates every second
             screen.ReplayId.text = id;
             GameRun.Click(screen.ClickPlay);
 

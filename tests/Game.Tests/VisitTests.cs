@@ -118,7 +118,7 @@ public class VisitTests
             Assert.Equal(cost, req.crystal);
             Assert.Equal(crystal - cost, PlayerTown.CrystalNumber);
             Assert.Equal(1f, hero.mHpLife);
-            Assert.False(screen.ButtonHeal.gameObject.activeSelf);
+            Assert.True(GameRun.RunUntil(() => !screen.ButtonHeal.gameObject.activeSelf, 3));
         }
         finally
         {
