@@ -1,11 +1,12 @@
 // The game server stand-in: accepts the client's connections, decodes each sproto request with the game's own
 // Protocol table, logs it and answers it. CheckVersion, Create, PlatformLogin and LoadTown get real answers; Match
 // gets another player's town (the player's own when there is no one else), Attack, AttackFriend and VisitTown the
-// town of the uid asked for, Revenge the town of the attacker of the defence log; StartChallenge, StartJim and
-// StartHeroSam get the player's own town; what players share (mail, war logs, ranks, friends) is in the files of its
-// own; a chat line goes back to the players as a MsgNotify push, and every other request whose id has a response
-// type gets that response with the fields whose names match the request's copied over. No game rule is rebuilt
-// here: resources, timers and results stay the client's business.
+// town of the uid asked for, Revenge the town of the attacker of the defence log; what players share (mail, war logs,
+// ranks, friends) is in the files of its own; the timed events, the summon, the events board and gift codes are
+// answered in Activities.cs, the pushes a request brings (after LoadTown, a GM command) sent in Pushes.cs; a chat line
+// goes back to the players as a MsgNotify push, and every other request whose id has a response type gets that
+// response with the fields whose names match the request's copied over. No game rule is rebuilt here: resources,
+// timers and results stay the client's business.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -28,6 +29,7 @@ namespace GameServer
         {
             mPlayers = new Players(new StartingTown(new Sheets(dataFolder)));
             mDataFolder = dataFolder;
+            mSheets = new Sheets(dataFolder);
             LoadGuildConfig(new Sheets(dataFolder), dataFolder);
         }
 
@@ -130,6 +132,7 @@ namespace GameServer
             {
                 connection.Send(id, session, response);
             }
+            Pushes(connection, id, request);
         }
 
         private SprotoTypeBase Handle(Connection connection, int id, SprotoTypeBase request)
@@ -234,12 +237,17 @@ namespace GameServer
                         TakeHeart(mPlayers.Get(connection.Uid), ((ConfirmFrdPresent.request)request).sender_id);
                     return null;
                 case Protocol.StartChallenge.Tag:
-                    // An expedition level's castle: the player's own town.
-                    return new StartChallenge.response { town = mPlayers.Get(connection.Uid).Town };
+                    return new StartChallenge.response { town = Castle(connection, Protocol.ChallengeNotify.Tag) };
                 case Protocol.StartJim.Tag:
-                    return new StartJim.response { town = mPlayers.Get(connection.Uid).Town };
+                    return new StartJim.response { town = Castle(connection, Protocol.JimNotify.Tag) };
                 case Protocol.StartHeroSam.Tag:
-                    return new StartHeroSam.response { town = mPlayers.Get(connection.Uid).Town };
+                    return new StartHeroSam.response { town = Castle(connection, Protocol.HeroSamNotify.Tag) };
+                case Protocol.EndChallenge.Tag: case Protocol.EndJim.Tag: case Protocol.EndHeroSam.Tag:
+                case Protocol.StartBoss.Tag: case Protocol.EndBoss.Tag: case Protocol.DeclareBoss.Tag: case Protocol.QueryBossHp.Tag:
+                    return Event(connection, id, request);
+                case Protocol.QueryBulletin.Tag: case Protocol.QueryTxActivity.Tag: case Protocol.QuerySummonConf.Tag:
+                case Protocol.SummonHero.Tag: case Protocol.ClaimCdkey.Tag:
+                    return Answer(connection, id, request);
                 case Protocol.SetTownName.Tag:
                     if (request != null)
                         mPlayers.Get(connection.Uid).Town.profile.name = ((SetTownName.request)request).name ?? "";
