@@ -5,7 +5,7 @@ using SprotoType;
 using UnityEngine;
 using Xunit;
 
-// J08 third-party login and account bind (Facebook, Google Play), J09 back to login / clearing the bindings (with the
+// J07 a wrong saved token, J08 third-party login and account bind (Facebook, Google Play), J09 back to login / clearing the bindings (with the
 // way in to J58, the loading screen's feedback), J23 hearts and free crystals by video ad. J11 (deactivate, account
 // lock) is unjoined: nothing sends Deactivate and nothing opens the lock screen, so it has no test.
 [Collection("game")]

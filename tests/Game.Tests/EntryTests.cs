@@ -78,7 +78,7 @@ public class EntryTests
                 },
             });
             MainMenuController menu = GameRun.Menu();
-            Assert.True(menu.MailNew.activeSelf);
+            Assert.True(GameRun.RunUntil(() => menu.MailNew.activeSelf, 3)); // the menu updates every second
             GameRun.Click(menu.MailNew.GetComponent<UIButton>());
             Assert.True(gui.IsOpenUi(EUiPanel.Mail));
             MailController screen = (MailController)gui.GetUI(EUiPanel.Mail);
@@ -283,72 +283,6 @@ public class EntryTests
         Town.AddResources(ECurrencyType.Meat, resources[1] - Town.MeatStockTotal, false);
         Town.AddResources(ECurrencyType.Crystal, resources[2] - Town.CrystalNumber, false);
         Town.AddResources(ECurrencyType.Blood1, resources[3] - Town.Blood1, false);
-    }
-
-    // J45: a friend's battle button on the rank screen's friend tab marks the friend attacked for the day and asks
-    // the server for the friend's town (AttackFriend 240 with the friend's id); with no town in the answer the
-    // game goes back home.
-    [Fact]
-    public void FriendsBattleButtonAsksForTheFriendsTown()
-    {
-        GameGui gui = GameApp.GameGui;
-        EChannelType channel = CommonSettings.ServerType;
-        RankFriendInfo ranks = GameApp.RankSystem.mRankFriendInfo;
-        int attacks = Town.DailyAttackCount;
-        string[] ids = { "fb_friend_1", "fb_friend_2" }; // as FriendTests knows them: the rank screen keeps its rows
-        foreach (string id in ids) // the network's friend list (its stand-in has none)
-            FBController.mFriends[id] = new FBPlayer(id, "FB " + id, string.Empty, string.Empty);
-        try
-        {
-            bool signedIn = false;
-            FBController.isConnect = false;
-            FBController.Login(id => signedIn = id.Length > 0);
-            Assert.True(GameRun.RunUntil(() => signedIn, 10));
-            GameApp.RankSystem.mRankFriendInfo = null;
-            GameApp.FriendSystem.OnGetFriends(new QueryFrdFriend.response
-            {
-                friends = new List<stat.Friend>
-                {
-                    new stat.Friend { id = ids[0], uid = 20001, name = "Ann", level = 3, medal = 50, pve = "", last_present_ts = GameApp.GameSystemTime - 2 * 86400 },
-                    new stat.Friend { id = ids[1], uid = 20002, name = "Bob", level = 2, medal = 40, pve = "", last_present_ts = GameApp.GameSystemTime - 3600 },
-                },
-            });
-            GameApp.FriendSystem.OnGetCanReceiveHeart(new QueryFrdPresent.response { friends = new List<string> { ids[0] } });
-            CommonSettings.ServerType = EChannelType.Self_Android; // the channel with the social network
-            XTable data = new XTable();
-            data["Type"] = 2;
-            GameObject screen = gui.OpenUI(EUiPanel.Rank, data);
-            RankFriendKidInfo bob = null;
-            Assert.True(GameRun.RunUntil(() => (bob = screen.GetComponentsInChildren<RankFriendKidInfo>().FirstOrDefault(r => r.PlayerName.text == "Bob")) != null, 10));
-            GameRun.Frame();
-            Assert.True(bob.ButtonBattle.gameObject.activeSelf);
-
-            int m = mRun.Mark();
-            GameRun.Click(bob.ButtonBattle);
-            Assert.Equal(20002, mRun.WaitForRequest<AttackFriend.request>(240, m).uid);
-            Assert.True(GameApp.FriendSystem.mFriends[ids[1]].attacked);
-            Assert.Equal(attacks + 1, Town.DailyAttackCount);
-            Assert.True(GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.Curtain), 10));
-        }
-        finally
-        {
-            GameRun.GoHome();
-            gui.CloseUI(EUiPanel.Rank);
-            CommonSettings.ServerType = channel;
-            FBController.Logout();
-            FBController.isConnect = false;
-            foreach (string id in ids)
-            {
-                FBController.mFriends.Remove(id);
-                Friend friend;
-                if (GameApp.FriendSystem.mFriends.TryGetValue(id, out friend))
-                    GameApp.FriendSystem.mLevelDic[friend.mLevelTemplateId].Remove(friend);
-                GameApp.FriendSystem.mFriends.Remove(id);
-            }
-            GameApp.RankSystem.mRankFriendInfo = ranks;
-            Town.DailyAttackCount = attacks;
-            GameRun.Menu();
-        }
     }
 
     // J87, J83: the main menu's second test button plays the start scene (the opening narration); its skip button

@@ -43,9 +43,10 @@ public class FriendTests
     // are friends (its stand-in's FB_FRIENDS). Signed in, the game asks the server about its friends (QueryFrdFriend
     // 313 with the friend ids) and the rank screen's friend tab lists the other player; the get button adds the
     // waiting heart and confirms it (ConfirmFrdPresent 316); the give button sends one (FriendPresent 317), which then
-    // waits for the other player.
+    // waits for the other player. J45: the friend's battle button marks the friend attacked for the day and asks for
+    // the friend's town (AttackFriend 240 with its uid), where the battle is fought.
     [Fact]
-    public void FriendTabGetsAndGivesHearts()
+    public void FriendTabGetsAndGivesHeartsAndItsBattleButtonAttacksTheFriend()
     {
         GameGui gui = GameApp.GameGui;
         EChannelType channel = CommonSettings.ServerType;
@@ -53,6 +54,7 @@ public class FriendTests
         string friends = System.Environment.GetEnvironmentVariable("FB_FRIENDS");
         int hearts = -1;
         int given = PlayerTown.DailyGivedCount;
+        int attacks = PlayerTown.DailyAttackCount;
         using (GameRun.Peer peer = mRun.NewPeer())
         {
             string name = "peer" + peer.Uid, id = "local_" + name;
@@ -91,9 +93,20 @@ public class FriendTests
                 Assert.False(row.ButtonGive.gameObject.activeSelf);
                 Assert.Equal(new List<string> { Facebook.Unity.FB.UserId },
                     peer.Call<QueryFrdPresent.response>(Protocol.QueryFrdPresent.Tag, new QueryFrdPresent.request()).friends);
+
+                Assert.True(row.ButtonBattle.gameObject.activeSelf);
+                m = mRun.Mark();
+                GameRun.Click(row.ButtonBattle);
+                Assert.Equal(peer.Uid, mRun.WaitForRequest<AttackFriend.request>(240, m).uid);
+                Assert.True(friend.attacked);
+                Assert.Equal(attacks + 1, PlayerTown.DailyAttackCount);
+                Assert.True(GameRun.RunUntil(() => GameApp.GameWorld.CurrentTown != PlayerTown
+                    && GameApp.GameWorld.CurrentTown.PlayerId == peer.Uid, 20), "the battle is in the friend's town");
             }
             finally
             {
+                GameRun.GoHome();
+                PlayerTown.DailyAttackCount = attacks;
                 gui.CloseUI(EUiPanel.Rank);
                 CommonSettings.ServerType = channel;
                 System.Environment.SetEnvironmentVariable("FB_FRIENDS", friends);
