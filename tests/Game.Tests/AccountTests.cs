@@ -5,7 +5,7 @@ using SprotoType;
 using UnityEngine;
 using Xunit;
 
-// J08 third-party login and account bind (Facebook, Google Play), J09 back to login / clearing the bindings (with the
+// J07 a wrong saved token, J08 third-party login and account bind (Facebook, Google Play), J09 back to login / clearing the bindings (with the
 // way in to J58, the loading screen's feedback), J23 hearts and free crystals by video ad. J11 (deactivate, account
 // lock) is unjoined: nothing sends Deactivate and nothing opens the lock screen, so it has no test.
 [Collection("game")]
@@ -129,9 +129,9 @@ public class AccountTests
         }
     }
 
-    // J23: with ads switched on by the server (icon switch 1) the crystal window offers the free crystals; a tap plays
-    // the ad between StartVideoAds 318 and EndVideoAds 319, and the ad watched gives the sheet's 5 crystals and counts
-    // toward the day's limit.
+    // J23: with ads switched on by the server (icon switch 1, pushed after the login) the crystal window offers the
+    // free crystals; a tap plays the ad between StartVideoAds 318 and EndVideoAds 319, and the ad watched gives the
+    // sheet's 5 crystals and counts toward the day's limit.
     [Fact]
     public void FreeCrystalsByVideoAdComeForTheAdWatched()
     {
@@ -142,7 +142,7 @@ public class AccountTests
         int crystals = home.CrystalNumber;
         try
         {
-            GameApp.GameWorld.OnSC_ReceiveToCloseIcon(new IconSwitchNofity.request { icon_id = 1, status = 1 });
+            Assert.True(GameApp.EnableFreeResourceFromAD);   // the server's switch after the login
             gui.OpenUI(EUiPanel.WindowGetCrystal);
             WindowGetCrystalController window = (WindowGetCrystalController)gui.GetUI(EUiPanel.WindowGetCrystal);
             GameRun.Frame();
@@ -186,6 +186,43 @@ public class AccountTests
         {
             home.HeartNumber = hearts;
             home.HeartStartTime = start;
+        }
+    }
+
+    // J07: the server takes a guest's login only with the token its Create gave: a game started with another token saved
+    // shows the login error window (OopsCode 1002, the wrong account code). The run is put back on its own account after.
+    [Fact]
+    public void AWrongSavedTokenShowsTheLoginError()
+    {
+        string accountFile = Path.Combine(Application.persistentDataPath, "Account/AccountInfo.data");
+        string account = File.ReadAllText(accountFile);
+        string token = GameApp.AccountSystem.mToken;
+        long uid = GameApp.GameWorld.PlayerTown.PlayerId;
+        GameWorld world = GameApp.GameWorld;
+        try
+        {
+            File.WriteAllText(accountFile, account.Replace(token, "wrong" + token));
+            int m = mRun.Mark();
+            GameApp.ReloadLevel();   // the game started again
+            Assert.Equal("wrong" + token, mRun.WaitForRequest<SprotoType.PlatformLogin.request>(Protocol.PlatformLogin.Tag, m, 60).token);
+            Assert.True(GameRun.RunUntil(() => GameApp.GameGui != null && GameApp.GameGui.IsOpenUi(EUiPanel.WindowOneButton), 30));
+            WindowOneButtonController window = (WindowOneButtonController)GameApp.GameGui.GetUI(EUiPanel.WindowOneButton);
+            Assert.Equal("(1002)", window.LabelCode.text);
+            Assert.Equal("AccountCodeWrong", window.LocalizeContent.key);
+            Assert.Null(GameApp.GameWorld.PlayerTown);
+        }
+        finally
+        {
+            File.WriteAllText(accountFile, account);
+            LocalSaved.Instance.AccountType = 0;
+            LocalSaved.Instance.SavedFile();
+            world = GameApp.GameWorld;
+            int m = mRun.Mark();
+            GameApp.ReloadLevel();
+            mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.LoadTown.Tag, m, 60);
+            Assert.True(GameRun.RunUntil(() => GameApp.GameWorld != world && GameApp.GameWorld.PlayerTown != null, 60));
+            GameRun.Frame();
+            Assert.Equal(uid, GameApp.GameWorld.PlayerTown.PlayerId);
         }
     }
 }

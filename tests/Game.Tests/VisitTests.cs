@@ -5,9 +5,8 @@ using Xunit;
 
 // J39 and J45 (with another player there the search matches another town; the search by id enters the town of the
 // id typed, an id of no player ends in the error window), J38 and J43 (another player's attack comes as a defence log
-// whose revenge asks for the attacker's town by the log and enters the battle there), J79 (the world boss screen asks
-// for the boss's health and declares war), J78 (the hero adventure's heal pays crystals, sends FillHeroHpList and
-// heals the chosen heroes).
+// whose revenge asks for the attacker's town by the log and enters the battle there), J78 (the hero adventure's heal
+// pays crystals, sends FillHeroHpList and heals the chosen heroes). J79, the world boss, is in ExpeditionTests.
 // The other player is a client of the test's own (GameRun.Peer) logged in to the same server stand-in.
 [Collection("game")]
 public class VisitTests
@@ -136,46 +135,6 @@ public class VisitTests
                     mails.SaveMails();
                 }
             }
-        }
-    }
-
-    [Fact]
-    public void WorldBossScreenAsksForTheBossHpAndDeclaringWarStartsTheFight()
-    {
-        GameGui gui = GameApp.GameGui;
-        ChallengeWorldBoss boss = GameApp.ActivitiesSystem.ChallengeWorldBoss;
-        int now = GameApp.GameSystemTime;
-        // The server's BossNotify push (388): the event runs for a day, three declarations, none made yet.
-        boss.OnBossNotify(new BossNotify.request
-        {
-            boss = new stat.BossContext { boss_end_ts = now + 86400, declare_end_ts = now + 43200, declare_limit_num = 3,
-                declare_cd_time = 600, fight_cd_time = 1800 },
-            user = new stat.BossUserContext { status = 0, fight_last_end_ts = 0, declare_num = 0, score = 0 },
-        });
-        try
-        {
-            int m = mRun.Mark();
-            gui.OpenUI(EUiPanel.ActivityWorldBoss);
-            mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.QueryBossHp.Tag, m);
-            ActivityWorldBossController screen = (ActivityWorldBossController)gui.GetUI(EUiPanel.ActivityWorldBoss);
-            Assert.Equal(ChallengeWorldBoss.State.UnDeclare, boss.GetState());
-            Assert.True(screen.DeclareWarEndTime.gameObject.activeSelf);
-
-            GameRun.Click(screen.DeclareWarButton);
-            Assert.True(screen.DeclareWarDialog.activeSelf);
-            m = mRun.Mark();
-            GameRun.Click(screen.DeclareWarDialogConfirmBt);
-            mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.DeclareBoss.Tag, m);
-            Assert.False(screen.DeclareWarDialog.activeSelf);
-            Assert.Equal(ChallengeWorldBoss.State.Declared, boss.GetState());
-            Assert.InRange(boss.WarEndTimeLeft, 1790, 1800);   // the fight lasts fight_cd_time from now
-            Assert.True(GameRun.RunUntil(() => screen.WarEndTime.gameObject.activeSelf, 3)); // the screen updates every second
-            Assert.Equal("1/3", screen.WarCount.text);
-        }
-        finally
-        {
-            gui.CloseUI(EUiPanel.ActivityWorldBoss);
-            boss.OnBossNotify(new BossNotify.request { boss = new stat.BossContext(), user = new stat.BossUserContext() });
         }
     }
 
