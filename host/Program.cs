@@ -6,9 +6,17 @@
 //   type PATH TEXT    sets the UIInput's value to TEXT and submits it
 //   wait SECONDS      runs the frames for that many seconds
 //   show [PATH]       each active object under PATH (default: the open screens under "UI Root") with the
-//                     text, sprite and value of its widgets; [click] marks what takes a click
+//                     text, sprite and value of its widgets; [click] marks what takes a click; without PATH
+//                     also what a finger can tap in the world (buildings, level markers, a battle's spots)
+//   tap PATH | tap X Y          a finger put down on the object's point on the screen (or on the screen point X Y,
+//                               from the bottom left) and lifted at the next frame
+//   drag FROM TO      a finger put down on the first point, moved to the second over half a second and lifted;
+//                     each end is a PATH or a screen point X Y
+//   key NAME          a key pressed for a frame and let go (Escape, A, B, Q)
 //   quit              (also at the end of the input)
-// PATH is the object's path as GameObject.Find takes it ("UI Root/UIPanel/MainMenu/..." or a name).
+// PATH is the object's path as GameObject.Find takes it ("UI Root/UIPanel/MainMenu/..." or a name); Name[2] is the
+// second active sibling of that name (for a root, the second root of that name). A tap, drag or key reaches the
+// game only through the engine's Input.
 // Options: --work DIR (the save folder: persistentDataPath and PlayerPrefs; default ./work).
 using System;
 using System.Collections.Generic;
@@ -59,6 +67,13 @@ namespace GameHost
                     {
                         case "click": Click(rest); break;
                         case "type": TypeText(rest); break;
+                        case "tap": TapCommand(rest); break;
+                        case "drag": DragCommand(rest); break;
+                        case "key":
+                            KeyCode key;
+                            if (Enum.TryParse(rest, true, out key)) Key(key);
+                            else Console.WriteLine("keys: " + string.Join(" ", Enum.GetNames(typeof(KeyCode))));
+                            break;
                         case "wait":
                             float seconds;
                             if (float.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
@@ -67,7 +82,7 @@ namespace GameHost
                                 Console.WriteLine("wait SECONDS");
                             continue;
                         case "show": Show(rest); continue;
-                        default: Console.WriteLine("commands: click PATH | type PATH TEXT | wait SECONDS | show [PATH] | quit"); continue;
+                        default: Console.WriteLine("commands: click PATH | type PATH TEXT | tap PATH | tap X Y | drag FROM TO (PATH or X Y each) | key NAME | wait SECONDS | show [PATH] | quit"); continue;
                     }
                 }
                 catch (Exception e)
@@ -98,13 +113,27 @@ namespace GameHost
                     // their Awake sets; as scene objects the repository does not hold, they are the scene's blank
                     // children. The widgets' root is a root object ("UI Root/..." paths).
                     main.Find("UI Root").parent = null;
+                    // The town's camera looks straight at the town from the front, orthographic (GameGui sizes its view).
                     Build(main, "Main Camera", "MainCamera", typeof(Camera));
+                    main.Find("Main Camera").GetComponent<Camera>().orthographic = true;
                     Build(main, "PveLevel", null, typeof(PveLevelManager), typeof(UnionActivityControl), typeof(GuildActivityInfo));
                     // The map, wired in the scene: the five road segments ShowProcessRoad turns on (RoadList) and the
-                    // level anchors under PosList, one per level of the five chapters of 40 (ShowBossPicture).
+                    // level anchors under PosList, one per level of the five chapters of 40 (ShowBossPicture), laid
+                    // on the ground in rows of 20, 6 units apart, around the middle the map's camera pans over
+                    // (CommonSettings.CameraRange_*). The map's part (PveLevel) is hidden until ShowPveLevel shows it:
+                    // its camera, which CameraMoveControl moves, the anchors and the level markers. A marker is
+                    // picked by a ray (CheckRayHit): the marker kinds carry a box collider half a unit wide.
                     PveLevelManager pve = main.Find("PveLevel").GetComponent<PveLevelManager>();
                     for (int i = 1; i <= 5; i++) pve.RoadList.Add(pve.transform.Find("Road" + i).gameObject);
-                    for (int i = 1; i <= 200; i++) pve.PosList.transform.Find(i.ToString());
+                    pve.PveLevel.SetActive(false);
+                    Transform map = pve.PveLevel.transform;
+                    foreach (Transform part in new[] { pve.mCamera.transform, pve.PosList.transform, pve.LevelTransform, pve.MapTransform })
+                        part.parent = map;
+                    pve.mCamera.gameObject.AddComponent<CameraMoveControl>().mCamera = pve.mCamera;
+                    for (int i = 1; i <= 200; i++)
+                        pve.PosList.transform.Find(i.ToString()).position = new Vector3(((i - 1) % 20 - 9.5f) * 6f, 0, (i - 1) / 20 * 6f - 20f);
+                    foreach (GameObject marker in new[] { pve.Attack, pve.Defence, pve.Introduce, pve.Story, pve.Lock, pve.Collect })
+                        marker.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
                     Build(main, "Battle", null, typeof(BattleFactory), typeof(BattleExpand), typeof(EffectControl));
                     // The GameApp object is built inactive and then switched on, as a scene wakes: every component is
                     // there when GameApp.Awake takes them, and GameApp.Awake runs first, because it sets msLanguage
@@ -122,6 +151,9 @@ namespace GameHost
                     app.AddComponent<FireBaseController>();
                     app.AddComponent<Pay>();
                     app.AddComponent<NGController>();
+                    // The scene's input reader (the map's taps and drags, the back key); after GameApp, which reads
+                    // the frame's touches (GameApp.Input) in its own Update.
+                    app.AddComponent<GameInputControl>();
                     app.SetActive(true);
                     break;
                 case "LoadingSD":
@@ -171,6 +203,15 @@ namespace GameHost
                     screen.template[i] = prefab.transform.Find("Page" + i + "/Grid/Item").GetComponent<AlchemyItem>();
                     screen.toggles[i] = prefab.transform.Find("Toggle" + i).GetComponent<UIToggleEvent>();
                 }
+                return;
+            }
+            // The tile that marks a room (where a battle's units may be put down): its art spans the room, 10 by 14 from
+            // the corner it stands on; the box is the part a finger hits.
+            if (path == "Effect/Prefabs/Latticegow2")
+            {
+                BoxCollider box = prefab.AddComponent<BoxCollider>();
+                box.center = new Vector3(5, 7, 0);
+                box.size = new Vector3(10, 14, 1);
                 return;
             }
             // The magic bean's model holds the road its hunter walks up the tree, "Road0" on (Worker.GetTreePath).
@@ -233,6 +274,119 @@ namespace GameHost
             }
         }
 
+        /// <summary>Frames a drag lasts between putting the finger down and lifting it (half a second).</summary>
+        const int DragFrames = 15;
+
+        /// <summary>A finger put down on the screen point and lifted at the next frame.</summary>
+        public static void Tap(Vector2 point)
+        {
+            EngineLoop.SetFinger(point);
+            EngineLoop.RunFrame();
+            EngineLoop.SetFinger(null);
+            EngineLoop.RunFrame();
+        }
+
+        /// <summary>A finger put down on the first point, moved to the second over DragFrames frames, and lifted.</summary>
+        public static void Drag(Vector2 from, Vector2 to)
+        {
+            EngineLoop.SetFinger(from);
+            EngineLoop.RunFrame();
+            for (int i = 1; i <= DragFrames; i++)
+            {
+                EngineLoop.SetFinger(from + (to - from) * ((float)i / DragFrames));
+                EngineLoop.RunFrame();
+            }
+            EngineLoop.SetFinger(null);
+            EngineLoop.RunFrame();
+        }
+
+        /// <summary>A key pressed for a frame and let go.</summary>
+        public static void Key(KeyCode key)
+        {
+            EngineLoop.SetKey(key, true);
+            EngineLoop.RunFrame();
+            EngineLoop.SetKey(key, false);
+            EngineLoop.RunFrame();
+        }
+
+        /// <summary>Where the object shows on the screen (z: its depth), through the camera that shows it: the level map's
+        /// own camera for what lies on the map, else the main camera; null when there is no such camera. The object's point
+        /// is the middle of its box collider, a building's middle as the game takes it (GetFacilityCenterPostion), else
+        /// its position.</summary>
+        public static Vector3? ScreenPoint(GameObject go)
+        {
+            Camera camera = Camera.main;
+            PveLevelManager map = PveLevelManager.Instances;
+            for (Transform t = go.transform; t != null && map != null; t = t.parent)
+                if (t.gameObject == map.PveLevel) camera = map.mCamera;
+            if (camera == null) return null;
+            Vector3 point = go.transform.position;
+            BoxCollider[] boxes = go.GetComponents<BoxCollider>();
+            Facility building = BuildingOf(go);
+            if (boxes.Length > 0) point = go.transform.TransformPoint(boxes[0].center);
+            else if (building != null) point = building.GetFacilityCenterPostion();
+            return camera.WorldToScreenPoint(point);
+        }
+
+        /// <summary>The building of the town on screen whose model this is, or null.</summary>
+        static Facility BuildingOf(GameObject go)
+        {
+            Town town = GameApp.GameWorld == null ? null : GameApp.GameWorld.CurrentTown;
+            if (town != null)
+                foreach (Facility f in town.Facilities.Values)
+                    if (f.GameObject == go) return f;
+            return null;
+        }
+
+        /// <summary>The screen point of the active object at PATH; null (and why, printed) when there is none or it lies
+        /// off the screen.</summary>
+        static Vector2? PointAt(string path)
+        {
+            GameObject go = Lookup(path);
+            Vector3? point = go == null ? null : ScreenPoint(go);
+            if (go == null) Console.WriteLine("no active object at " + path);
+            else if (point == null) Console.WriteLine("no camera shows " + path);
+            else if (!OnScreen(point.Value)) Console.WriteLine(path + " is off the screen, at " + Format(point.Value) + ": drag the view first");
+            else return new Vector2(point.Value.x, point.Value.y);
+            return null;
+        }
+
+        static bool OnScreen(Vector3 p) => p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+
+        static string Format(Vector3 p) => string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0} {1:0}", p.x, p.y);
+
+        /// <summary>"X Y" as a screen point, or null.</summary>
+        static Vector2? Numbers(string text)
+        {
+            string[] parts = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            float x, y;
+            System.Globalization.NumberStyles style = System.Globalization.NumberStyles.Float;
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.InvariantCulture;
+            if (parts.Length == 2 && float.TryParse(parts[0], style, culture, out x) && float.TryParse(parts[1], style, culture, out y))
+                return new Vector2(x, y);
+            return null;
+        }
+
+        static void TapCommand(string rest)
+        {
+            Vector2? point = Numbers(rest) ?? PointAt(rest);
+            if (point != null) Tap(point.Value);
+        }
+
+        /// <summary>Each end "X Y" or a PATH (which may hold spaces: the first split whose two ends are there is taken).</summary>
+        static void DragCommand(string rest)
+        {
+            for (int i = rest.IndexOf(' '); i >= 0; i = rest.IndexOf(' ', i + 1))
+            {
+                string from = rest.Substring(0, i).Trim(), to = rest.Substring(i + 1).Trim();
+                if ((Numbers(from) == null && Lookup(from) == null) || (Numbers(to) == null && Lookup(to) == null)) continue;
+                Vector2? a = Numbers(from) ?? PointAt(from), b = Numbers(to) ?? PointAt(to);
+                if (a != null && b != null) Drag(a.Value, b.Value);
+                return;
+            }
+            Console.WriteLine("drag FROM TO (each PATH or X Y): no two ends in: " + rest);
+        }
+
         static void Click(string path)
         {
             GameObject go = Lookup(path);
@@ -259,12 +413,62 @@ namespace GameHost
             Console.WriteLine("no active input in: " + rest);
         }
 
+        /// <summary>The root objects while show prints (looking them up walks every object).</summary>
+        static List<Transform> shownRoots;
+
         static void Show(string path)
+        {
+            shownRoots = Roots();
+            try { ShowAll(path); }
+            finally { shownRoots = null; }
+        }
+
+        static void ShowAll(string path)
         {
             GameObject top = Lookup(path.Length > 0 ? path : "UI Root");
             if (top != null) Show(top);
             else if (path.Length > 0) Console.WriteLine("no active object at " + path);
-            else foreach (Transform root in Roots()) Show(root.gameObject);
+            else foreach (Transform root in shownRoots) Show(root.gameObject);
+            if (path.Length == 0) ShowTaps();
+        }
+
+        /// <summary>What a finger can tap in the world, with the path to give and the screen point: the level markers
+        /// while the level map shows; else the buildings of the town on screen and, in a battle, the tiles where units may
+        /// be put down.</summary>
+        static void ShowTaps()
+        {
+            List<KeyValuePair<GameObject, string>> taps = new List<KeyValuePair<GameObject, string>>();
+            PveLevelManager map = PveLevelManager.Instances;
+            Town town = GameApp.GameWorld == null ? null : GameApp.GameWorld.CurrentTown;
+            if (map != null && map.PveLevel.activeInHierarchy)
+            {
+                foreach (KeyValuePair<int, GameObject> level in map.LevelList)
+                {
+                    LevelTemplate t = LevelTemplate.GetTemplate(level.Key);
+                    if (level.Value.activeInHierarchy)
+                        taps.Add(new KeyValuePair<GameObject, string>(level.Value, "level " + level.Key + " (" + t.Levels[0] + "-" + t.Levels[1] + " " + t.LevelType + ")"));
+                }
+            }
+            else if (town != null)
+            {
+                foreach (Facility f in town.Facilities.Values)
+                    if (f.GameObject != null && f.GameObject.activeInHierarchy)
+                        taps.Add(new KeyValuePair<GameObject, string>(f.GameObject, f.FacilityTemplate.BuildType + " level " + f.FacilityTemplate.Level));
+                if (GameApp.BattleSystem.CurrentStage != null)
+                    foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
+                    {
+                        if (box.transform.parent != null) continue;
+                        Vector3 middle = box.transform.TransformPoint(box.center);
+                        Room room = town.GetRoomByWorldPosition(middle);
+                        taps.Add(new KeyValuePair<GameObject, string>(box.gameObject, room != null ? "room " + room.Rows + "," + room.Columns : "the corner units come in by"));
+                    }
+            }
+            foreach (KeyValuePair<GameObject, string> tap in taps)
+            {
+                Vector3? point = ScreenPoint(tap.Key);
+                string where = point == null ? "" : OnScreen(point.Value) ? " at " + Format(point.Value) : " off the screen at " + Format(point.Value);
+                Console.WriteLine("tap " + PathOf(tap.Key.transform) + "  " + tap.Value + where);
+            }
         }
 
         static void Show(GameObject go)
@@ -314,7 +518,28 @@ namespace GameHost
 
         static string Quote(string s) => "\"" + (s ?? "").Replace("\r", "").Replace("\n", "\\n") + "\"";
 
-        static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+        /// <summary>The path Lookup takes back to the object: Name[n] where it is the n-th active sibling of that name.</summary>
+        static string PathOf(Transform t)
+        {
+            int n = 0, index = 0;
+            foreach (Transform s in t.parent == null ? shownRoots ?? Roots() : Children(t.parent))
+                if (s.name == t.name)
+                {
+                    n++;
+                    if (s == t) index = n;
+                }
+            string name = index > 1 ? t.name + "[" + index + "]" : t.name;
+            return t.parent == null ? name : PathOf(t.parent) + "/" + name;
+        }
+
+        /// <summary>The active children in their order (not a grid's).</summary>
+        static List<Transform> Children(Transform t)
+        {
+            List<Transform> list = new List<Transform>();
+            foreach (Transform child in t)
+                if (child.gameObject.activeSelf) list.Add(child);
+            return list;
+        }
 
         /// <summary>The active root objects, oldest first.</summary>
         static List<Transform> Roots()
@@ -326,24 +551,30 @@ namespace GameHost
         }
 
         /// <summary>The active object at PATH as GameObject.Find reads it, found among the objects there are:
-        /// looking does not make the blank children that a lookup by the code makes.</summary>
-        static GameObject Lookup(string path)
+        /// looking does not make the blank children that a lookup by the code makes. A part Name[n] is the n-th active
+        /// sibling of that name (a path of one plain name is looked for anywhere, as GameObject.Find does).</summary>
+        public static GameObject Lookup(string path)
         {
-            if (path.IndexOf('/') < 0) return GameObject.Find(path);
-            string[] parts = path.Trim('/').Split('/');
-            foreach (Transform root in Roots())
+            string[] parts = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0) return null;
+            if (parts.Length == 1 && !parts[0].EndsWith("]")) return GameObject.Find(parts[0]);
+            Transform t = Walk(Roots(), parts, 0);
+            return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
+        }
+
+        /// <summary>The object at parts[i..] among these siblings: a plain name takes the first that leads on.</summary>
+        static Transform Walk(List<Transform> siblings, string[] parts, int i)
+        {
+            string name = parts[i];
+            int n = 0, seen = 0;
+            int open = name.LastIndexOf('[');
+            if (name.EndsWith("]") && open > 0 && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out n))
+                name = name.Substring(0, open);
+            foreach (Transform t in siblings)
             {
-                if (root.name != parts[0]) continue;
-                Transform t = root;
-                for (int i = 1; i < parts.Length && t != null; i++)
-                {
-                    if (parts[i].Length == 0) continue;
-                    Transform next = null;
-                    foreach (Transform child in t)
-                        if (child.name == parts[i]) { next = child; break; }
-                    t = next;
-                }
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                if (t.name != name || (n > 0 && ++seen != n)) continue;
+                Transform found = i + 1 == parts.Length ? t : Walk(Children(t), parts, i + 1);
+                if (found != null || n > 0) return found;
             }
             return null;
         }

@@ -36,6 +36,17 @@ namespace UnityEngine
         static readonly List<KeyValuePair<string, AsyncOperation>> pendingScenes = new List<KeyValuePair<string, AsyncOperation>>();
         static float fixedAccumulator;
         static bool inEndOfFrame;
+        static Vector2? finger;
+        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+
+        /// <summary>Puts the finger down at (or moves it to) this screen point, or lifts it (null), from the next frame on:
+        /// Input gives it as a touch that begins, moves or stays, and ends on the frame after it is lifted.</summary>
+        public static void SetFinger(Vector2? screenPoint) => finger = screenPoint;
+        /// <summary>Holds a key down or lets it go from the next frame on (Input.GetKeyDown on the frame it goes down).</summary>
+        public static void SetKey(KeyCode key, bool down)
+        {
+            if (down) keys.Add(key); else keys.Remove(key);
+        }
 
         /// <summary>Runs one frame.</summary>
         public static void RunFrame()
@@ -43,6 +54,7 @@ namespace UnityEngine
             Time.deltaTime = FrameLength * Time.timeScale;
             Time.frameCount++;
             Time.realtimeSinceStartup += FrameLength;
+            Input.NextFrame(finger, keys);
 
             // FixedUpdate at the fixed step, as often as the scaled time asks.
             fixedAccumulator += Time.deltaTime;
@@ -108,6 +120,9 @@ namespace UnityEngine
             Time.frameCount = 0;
             Time.timeScale = 1;
             fixedAccumulator = 0;
+            finger = null;
+            keys.Clear();
+            Input.Forget();
             ErrorCount = 0;
             QuitRequested = false;
         }

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's static services: Debug (console), Application (paths from EngineLoop,
 // scene loading, quit), PlayerPrefs (a file in the save folder), Resources (files under the data folder,
-// else blank placeholders), Screen, SystemInfo, QualitySettings, Input (nothing pressed), Physics (nothing
-// to hit), GUI/GUILayout (nothing drawn), SceneManager, and the attributes and enums the code names.
+// else blank placeholders), Screen, SystemInfo, QualitySettings, Input (the finger and keys the host feeds),
+// Physics (rays against the box colliders of active objects), GUI/GUILayout (nothing drawn), SceneManager, and
+// the attributes and enums the code names.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -178,17 +179,48 @@ namespace UnityEngine
         public static float fogEndDistance { get; set; } = 300f;
     }
 
-    /// <summary>No device input: nothing is pressed or touched (the host fires clicks with SendMessage("OnClick")).</summary>
+    /// <summary>The device's input as the host feeds it (EngineLoop.SetFinger, EngineLoop.SetKey): one finger, which a phone
+    /// also reports as the mouse (its button 0 and position), and keys, each state holding for the frames it lasts.</summary>
     public sealed class Input
     {
         static readonly Gyroscope gyroscope = new Gyroscope();
-        public static Vector3 mousePosition => Vector3.zero;
-        public static int touchCount => 0;
-        public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
-        public static bool GetKeyDown(KeyCode key) => false;
+        static Touch[] touches = new Touch[0];
+        static Vector2 last;
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), held = new HashSet<KeyCode>();
+
+        /// <summary>At the start of a frame: the finger's phase since the frame before (Began, Moved, Stationary, and Ended
+        /// on the frame after it is lifted) and the keys pressed since then.</summary>
+        internal static void NextFrame(Vector2? finger, HashSet<KeyCode> keys)
+        {
+            bool wasDown = touches.Length > 0 && touches[0].phase != TouchPhase.Ended;
+            if (finger != null)
+            {
+                Vector2 at = finger.Value;
+                TouchPhase phase = !wasDown ? TouchPhase.Began : at == last ? TouchPhase.Stationary : TouchPhase.Moved;
+                touches = new[] { new Touch { position = at, deltaTime = Time.deltaTime, tapCount = 1, phase = phase } };
+                last = at;
+            }
+            else touches = wasDown ? new[] { new Touch { position = last, deltaTime = Time.deltaTime, tapCount = 1, phase = TouchPhase.Ended } } : new Touch[0];
+            down.Clear();
+            foreach (KeyCode k in keys) if (!held.Contains(k)) down.Add(k);
+            held.Clear();
+            held.UnionWith(keys);
+        }
+
+        internal static void Forget()
+        {
+            touches = new Touch[0];
+            down.Clear();
+            held.Clear();
+        }
+
+        public static Vector3 mousePosition => last;
+        public static int touchCount => touches.Length;
+        public static Touch GetTouch(int index) => index >= 0 && index < touches.Length ? touches[index] : throw new ArgumentException("Index out of bounds.");
+        public static bool GetMouseButton(int button) => button == 0 && touches.Length > 0 && touches[0].phase != TouchPhase.Ended;
+        public static bool GetMouseButtonDown(int button) => button == 0 && touches.Length > 0 && touches[0].phase == TouchPhase.Began;
+        public static bool GetMouseButtonUp(int button) => button == 0 && touches.Length > 0 && touches[0].phase == TouchPhase.Ended;
+        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static Gyroscope gyro => gyroscope;
     }
 
@@ -213,10 +245,40 @@ namespace UnityEngine
         public Transform transform => collider != null ? collider.transform : null;
     }
 
-    /// <summary>No physics scene: rays hit nothing.</summary>
+    /// <summary>Rays hit the enabled box colliders of active objects (the only shaped colliders there are).</summary>
     public sealed class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default; return false; }
+        /// <summary>The nearest box the ray enters (or starts in).</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+        {
+            hitInfo = default;
+            float best = float.MaxValue;
+            foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
+            {
+                Transform t = box.transform;
+                Vector3 scale = t.lossyScale;
+                if (!box.enabled || scale.x == 0 || scale.y == 0 || scale.z == 0) continue;
+                Vector3 o = t.InverseTransformPoint(ray.origin), d = t.InverseTransformPoint(ray.origin + ray.direction) - o;
+                float near = 0, far = float.MaxValue;
+                for (int i = 0; i < 3 && near <= far; i++)
+                {
+                    float min = At(box.center, i) - At(box.size, i) / 2, max = At(box.center, i) + At(box.size, i) / 2;
+                    if (Math.Abs(At(d, i)) < 1e-9f)
+                    {
+                        if (At(o, i) < min || At(o, i) > max) far = -1;
+                        continue;
+                    }
+                    float a = (min - At(o, i)) / At(d, i), b = (max - At(o, i)) / At(d, i);
+                    near = Math.Max(near, Math.Min(a, b));
+                    far = Math.Min(far, Math.Max(a, b));
+                }
+                if (near > far) continue;
+                float distance = (t.TransformPoint(o + d * near) - ray.origin).magnitude;
+                if (distance < best) { best = distance; hitInfo = new RaycastHit { collider = box }; }
+            }
+            return hitInfo.collider != null;
+        }
+        static float At(Vector3 v, int i) => i == 0 ? v.x : i == 1 ? v.y : v.z;
     }
 
     /// <summary>Immediate-mode GUI: nothing is drawn and no button is ever pressed.</summary>
