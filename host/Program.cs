@@ -119,10 +119,11 @@ namespace GameHost
                     Build(main, "PveLevel", null, typeof(PveLevelManager), typeof(UnionActivityControl), typeof(GuildActivityInfo));
                     // The map, wired in the scene: the five road segments ShowProcessRoad turns on (RoadList) and the
                     // level anchors under PosList, one per level of the five chapters of 40 (ShowBossPicture), laid
-                    // on the ground in rows of 20, 6 units apart, around the middle the map's camera pans over
-                    // (CommonSettings.CameraRange_*). The map's part (PveLevel) is hidden until ShowPveLevel shows it:
-                    // its camera, which CameraMoveControl moves, the anchors and the level markers. A marker is
-                    // picked by a ray (CheckRayHit): the marker kinds carry a box collider half a unit wide.
+                    // on the ground in rows of 20, 3 units apart and rows 4 apart, where the map's camera, 22 units
+                    // back, can face each (CommonSettings.CameraRange_*). The map's part (PveLevel) is hidden until
+                    // ShowPveLevel shows it: its camera, which CameraMoveControl moves, the anchors and the level
+                    // markers. A marker is picked by a ray (CheckRayHit): the marker kinds carry a box collider a
+                    // quarter unit wide (2.5 once a marker is shown ten times its size).
                     PveLevelManager pve = main.Find("PveLevel").GetComponent<PveLevelManager>();
                     for (int i = 1; i <= 5; i++) pve.RoadList.Add(pve.transform.Find("Road" + i).gameObject);
                     pve.PveLevel.SetActive(false);
@@ -131,9 +132,9 @@ namespace GameHost
                         part.parent = map;
                     pve.mCamera.gameObject.AddComponent<CameraMoveControl>().mCamera = pve.mCamera;
                     for (int i = 1; i <= 200; i++)
-                        pve.PosList.transform.Find(i.ToString()).position = new Vector3(((i - 1) % 20 - 9.5f) * 6f, 0, (i - 1) / 20 * 6f - 20f);
+                        pve.PosList.transform.Find(i.ToString()).position = new Vector3(((i - 1) % 20 - 9.5f) * 3f, 0, (i - 1) / 20 * 4f - 18f);
                     foreach (GameObject marker in new[] { pve.Attack, pve.Defence, pve.Introduce, pve.Story, pve.Lock, pve.Collect })
-                        marker.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
+                        marker.AddComponent<BoxCollider>().size = Vector3.one * 0.25f;
                     Build(main, "Battle", null, typeof(BattleFactory), typeof(BattleExpand), typeof(EffectControl));
                     // The GameApp object is built inactive and then switched on, as a scene wakes: every component is
                     // there when GameApp.Awake takes them, and GameApp.Awake runs first, because it sets msLanguage
@@ -205,6 +206,15 @@ namespace GameHost
                 }
                 return;
             }
+            // The battle screen's dragon button is hidden until the screen shows it for a dragon (CombatController
+            // InitReadyCombatUnitIcon; a defence battle never does). The screen is kept hidden, so that a copy wakes
+            // when it opens and not already when it is made.
+            if (path == "Gui/Prefabs/Combat")
+            {
+                prefab.GetComponent<CombatController>().DragonIcon.gameObject.SetActive(false);
+                prefab.SetActive(false);
+                return;
+            }
             // The tile that marks a room (where a battle's units may be put down): its art spans the room, 10 by 14 from
             // the corner it stands on; the box is the part a finger hits.
             if (path == "Effect/Prefabs/Latticegow2")
@@ -212,6 +222,16 @@ namespace GameHost
                 BoxCollider box = prefab.AddComponent<BoxCollider>();
                 box.center = new Vector3(5, 7, 0);
                 box.size = new Vector3(10, 14, 1);
+                return;
+            }
+            // A dragon's model (its egg too) is picked by a ray (GameGui.OnClickTown): it carries a box a room wide, on
+            // the roof it lies on.
+            foreach (ExtendFacilityTemplate t in ExtendFacilityTemplate.msTemplates.Values)
+            {
+                if (t.Model != path || t.BuildingType != (int)EBuildingType.DragonLair) continue;
+                BoxCollider box = prefab.AddComponent<BoxCollider>();
+                box.center = new Vector3(0, 5, 0);
+                box.size = new Vector3(10, 10, 10);
                 return;
             }
             // The magic bean's model holds the road its hunter walks up the tree, "Road0" on (Worker.GetTreePath).
@@ -331,11 +351,20 @@ namespace GameHost
         /// <summary>The building of the town on screen whose model this is, or null.</summary>
         static Facility BuildingOf(GameObject go)
         {
-            Town town = GameApp.GameWorld == null ? null : GameApp.GameWorld.CurrentTown;
-            if (town != null)
-                foreach (Facility f in town.Facilities.Values)
-                    if (f.GameObject == go) return f;
+            foreach (Facility f in Buildings())
+                if (f.GameObject == go) return f;
             return null;
+        }
+
+        /// <summary>The facilities of the town on screen and its dragon, whose models show.</summary>
+        static List<Facility> Buildings()
+        {
+            Town town = GameApp.GameWorld == null ? null : GameApp.GameWorld.CurrentTown;
+            List<Facility> list = new List<Facility>();
+            if (town == null) return list;
+            list.AddRange(town.Facilities.Values);
+            if (town.CurrentDragonRoom != null) list.Add(town.CurrentDragonRoom);
+            return list.FindAll(f => f.GameObject != null && f.GameObject.activeInHierarchy);
         }
 
         /// <summary>The screen point of the active object at PATH; null (and why, printed) when there is none or it lies
@@ -451,9 +480,8 @@ namespace GameHost
             }
             else if (town != null)
             {
-                foreach (Facility f in town.Facilities.Values)
-                    if (f.GameObject != null && f.GameObject.activeInHierarchy)
-                        taps.Add(new KeyValuePair<GameObject, string>(f.GameObject, f.FacilityTemplate.BuildType + " level " + f.FacilityTemplate.Level));
+                foreach (Facility f in Buildings())
+                    taps.Add(new KeyValuePair<GameObject, string>(f.GameObject, f.FacilityTemplate.BuildType + " level " + f.FacilityTemplate.Level));
                 if (GameApp.BattleSystem.CurrentStage != null)
                     foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
                     {

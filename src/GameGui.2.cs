@@ -371,6 +371,12 @@ public partial class GameGui
             return;
         }
         Facility facility = GetFacilityAt(TouchWorldPosition());
+        // Off the rooms (the dragon on the roof), the model under the finger.
+        GameObject picked = facility == null ? XUtility.PickOne(Camera.main.ScreenPointToRay(GameApp.Input.Touches[0].Position)) : null;
+        if (picked != null)
+        {
+            facility = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(picked);
+        }
         if (facility == null)
         {
             OnSaveFacilityNewLocation();
