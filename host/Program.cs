@@ -367,17 +367,23 @@ namespace GameHost
             return list.FindAll(f => f.GameObject != null && f.GameObject.activeInHierarchy);
         }
 
+        /// <summary>The point on the screen where a finger taps the object; null when no camera shows it or it lies off
+        /// the screen.</summary>
+        public static Vector2? PointOf(GameObject go)
+        {
+            Vector3? point = ScreenPoint(go);
+            return point != null && OnScreen(point.Value) ? new Vector2(point.Value.x, point.Value.y) : (Vector2?)null;
+        }
+
         /// <summary>The screen point of the active object at PATH; null (and why, printed) when there is none or it lies
         /// off the screen.</summary>
         static Vector2? PointAt(string path)
         {
             GameObject go = Lookup(path);
-            Vector3? point = go == null ? null : ScreenPoint(go);
+            Vector2? point = go == null ? null : PointOf(go);
             if (go == null) Console.WriteLine("no active object at " + path);
-            else if (point == null) Console.WriteLine("no camera shows " + path);
-            else if (!OnScreen(point.Value)) Console.WriteLine(path + " is off the screen, at " + Format(point.Value) + ": drag the view first");
-            else return new Vector2(point.Value.x, point.Value.y);
-            return null;
+            else if (point == null) Console.WriteLine(path + " is off the screen" + (ScreenPoint(go) == null ? "" : ", at " + Format(ScreenPoint(go).Value)) + ": drag the view first");
+            return point;
         }
 
         static bool OnScreen(Vector3 p) => p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;

@@ -1,9 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
 using SprotoType;
 using Xunit;
 
 // J24-J35: troops (train, disband, research, spell mana, sentry) and heroes (summon, unlock and station, devour,
-// evolution) in the player's town, through the buildings' and the screens' own calls.
+// evolution) in the player's town, through the buildings tapped, the screens' buttons and their own calls.
 [Collection("game")]
 public class ArmyTests
 {
@@ -87,15 +88,50 @@ public class ArmyTests
         Assert.Equal(2, soldier.amount);
     }
 
+    /// <summary>A tap on the building in the town, then its menu's button.</summary>
+    static void TapAndChoose(Building building, System.Func<BuildFunctionController, UIButton> button)
+    {
+        GameRun.TownOnTop();
+        GameRun.Tap(building.GameObject);
+        Assert.Same(building, GameApp.GameGui.ChoisedFacility);
+        BuildFunctionController menu = (BuildFunctionController)GameApp.GameGui.GetUI(EUiPanel.BuildFunction);
+        GameRun.Frame();
+        GameRun.Click(button(menu));
+        GameRun.Frame();
+    }
+
+    static void PutDown(EUiPanel screen)
+    {
+        GameApp.GameGui.CloseUI(screen);
+        GameApp.GameGui.OnSaveFacilityNewLocation();
+        GameApp.GameGui.CloseUI(EUiPanel.BuildFunction);
+        GameApp.GameGui.CloseUI(EUiPanel.Arrows);
+    }
+
+    // J26: the laboratory tapped in the town, its Research button, the orc's icon and the research button start the
+    // orc's research for its cost (Research 143); a second one waits until the first is done.
     [Fact]
     public void ResearchStartsForItsCostAndASecondOneWaits()
     {
         Laboratory lab = Own<Laboratory>(EBuildingType.Laboratory);
         Assert.False(lab.IsResearching);
         MonsterTemplate orc = GameWorld.GetMonsterTemplateByType(EMonsterType.Orc, Town);
+        if (Town.GetResourcesNumber(orc.UpgradeCurrencyType) < orc.UpgradeCosts)
+            Town.AddResources(orc.UpgradeCurrencyType, orc.UpgradeCosts, false);
         int gold = Town.GetResourcesNumber(orc.UpgradeCurrencyType);
         int m = mRun.Mark();
-        lab.LevelUpStart(orc);
+        try
+        {
+            TapAndChoose(lab, menu => menu.Research);
+            ResearchController screen = (ResearchController)GameApp.GameGui.GetUI(EUiPanel.Research);
+            GameRun.Click(screen.GetComponentsInChildren<ResearchMonsterIcon>().First(i => i.name.EndsWith("Orc")).ButtonIcon);
+            GameRun.Frame();
+            GameRun.Click(screen.mResearchMonsterInfo.ButtonResearch);
+        }
+        finally
+        {
+            PutDown(EUiPanel.Research);
+        }
         Research.request research = mRun.WaitForRequest<Research.request>(143, m);
         Assert.Equal(lab.FacilityId, research.ubid);
         Assert.Equal(1, research.main_type);
@@ -142,13 +178,25 @@ public class ArmyTests
         Assert.Equal(start + room.PointRecoverTime, finish.start_ts);
     }
 
+    // J29: the sentry room tapped in the town, its Station button and the ghost's icon on the station screen move the
+    // ghost from the town into the room (StationSentry 162).
     [Fact]
     public void StationingAMonsterMovesItFromTheTownToTheSentryRoom()
     {
         SentryRoom sentry = Own<SentryRoom>(EBuildingType.SentryRoom);
         Town.Monsters[EMonsterType.Ghost] = 1;
         int m = mRun.Mark();
-        sentry.SendOneMonster(EMonsterType.Ghost);
+        try
+        {
+            TapAndChoose(sentry, menu => menu.Station);
+            MonsterStationController screen = (MonsterStationController)GameApp.GameGui.GetUI(EUiPanel.MonsterStation);
+            GameRun.Click(screen.GetComponentsInChildren<MonsterStationIcon>()
+                .First(i => i != screen.MyMonsterIconModel && i.mMonsterTemplate != null && i.mMonsterTemplate.MonsterType == EMonsterType.Ghost).ButtonIcon);
+        }
+        finally
+        {
+            PutDown(EUiPanel.MonsterStation);
+        }
         StationSentry.request station = mRun.WaitForRequest<StationSentry.request>(162, m);
         Assert.False(Town.Monsters.ContainsKey(EMonsterType.Ghost));
         Assert.Equal(1, sentry.mMonsters[EMonsterType.Ghost]);

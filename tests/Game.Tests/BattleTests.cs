@@ -4,8 +4,8 @@ using SprotoType;
 using Xunit;
 
 // J39 (PvP: the search pays, matches and enters the enemy town; Next leaves it for another match), J40 (the units
-// sent fight through the stages, the settlement's result goes to the server) and J46 (the battle's record decodes
-// back to its kind and town).
+// put down by taps on the battlefield fight through the stages, the settlement's result goes to the server) and J46
+// (the battle's record decodes back to its kind and town).
 // The server stand-in answers Match with the player's own town, so the enemy town is the player's town loaded again.
 [Collection("game")]
 public class BattleTests
@@ -94,7 +94,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void UnitsSentFromTheCombatScreenRazeTheTownAndTheResultCountsIt()
+    public void UnitsPutDownByTapsRazeTheTownAndTheResultCountsIt()
     {
         BattleSystem battle = GameApp.BattleSystem;
         Town home = GameApp.GameWorld.PlayerTown;
@@ -105,8 +105,8 @@ public class BattleTests
             Search(out mark);
             BattleSettlement settlement = battle.Context.Settlement;
             MonsterTemplate orc = GameWorld.GetMonsterTemplateByType(EMonsterType.Orc, home);
-            for (int i = 0; i < 4; i++)
-                Assert.True(settlement.SendAUnit(ECombatUnitType.Monster, orc, 1));
+            GameRun.Frame();
+            GameRun.PutDownUnits(4);
             Assert.Equal(BattleStageNames.Fight, battle.CurrentStage.Name);
             Assert.Equal(0, settlement.ExpeditionsArmy[ECombatUnitType.Monster][orc.TemplateID].Count);
 

@@ -2,8 +2,9 @@ using System.Linq;
 using SprotoType;
 using Xunit;
 
-// J42 (a campaign level: the level screen's Battle enters the level's battle through the Curtain, StartPve goes at the
-// start and EndPve with the new progress at the end; without an army or a heart it is refused) and J41 (a consumable
+// J42 (a campaign level tapped on the level map: the level screen's Battle enters the level's battle through the
+// Curtain, StartPve goes at the start, units are put down by taps and EndPve goes with the new progress at the end;
+// without an army or a heart it is refused) and J41 (a consumable
 // used from the Combat screen's item panel: UseItem to the server, its magic points, its units sent once).
 [Collection("game")]
 public class CampaignTests
@@ -18,16 +19,53 @@ public class CampaignTests
         mRun = run;
     }
 
-    /// <summary>What a tap on the level map opens: the level's screen; its Battle button tapped.</summary>
+    /// <summary>The main menu's Battle button opens the level map; once its camera has come to the level played next,
+    /// the level's marker is tapped (the map takes taps as the guide's OpenPve step lets it), which opens the level's
+    /// screen; its Battle button is tapped.</summary>
     static PveBattleController TapBattle(int templateId)
     {
-        XTable level = new XTable();
-        level["templateId"] = templateId;
-        GameApp.GameGui.OpenUI(EUiPanel.PveBattle, level);
+        if (!GameApp.GameGui.IsOpenUi(EUiPanel.PveMenu))
+        {
+            GameRun.TownOnTop();
+            GameRun.Click(((MainMenuController)GameApp.GameGui.GetUI(EUiPanel.MainMenu)).ButtonBattle);
+        }
+        Assert.True(GameRun.RunUntil(() => GameApp.GameGui.IsOpenUi(EUiPanel.PveMenu) && CameraMoveControl.Instance != null
+            && CameraMoveControl.Instance.CameraStage == CameraMoveControl.CameraStatus.Near && !CameraMoveControl.Instance.IsCameraStatusChange, 10));
+        PveLevelManager.Instances.StartRayHit();
+        GameRun.Tap(PveLevelManager.Instances.LevelList[templateId]);
+        Assert.True(GameRun.RunUntil(() => GameApp.GameGui.IsOpenUi(EUiPanel.PveBattle), 5));
         PveBattleController screen = Assert.IsType<PveBattleController>(GameApp.GameGui.GetUI(EUiPanel.PveBattle));
+        Assert.Equal(templateId, screen.Attribute.Int("templateId"));
         GameRun.Frame();
         EventDelegate.Execute(screen.ButtonBattle.onClick);
         return screen;
+    }
+
+    /// <summary>The campaign cleared up to 2-1 (2-2 is the next level); the returned action gives back what it was.</summary>
+    static System.Action ClearedTo21()
+    {
+        NpcManager npc = GameApp.GameWorld.PlayerTown.mNpcManager;
+        string progress = npc.GetProcessString();
+        int big = npc.mBigLevelMax, small = npc.mSmallLevelMax, unbattle = npc.mCurrentUnbattleLevel;
+        npc.InitNpcProcess("2,1");
+        return () =>
+        {
+            npc.InitNpcProcess(progress);
+            npc.mBigLevelMax = big;
+            npc.mSmallLevelMax = small;
+            npc.mCurrentUnbattleLevel = unbattle;
+        };
+    }
+
+    /// <summary>Back from the level map to the town by the map's home button (a battle is left first).</summary>
+    static void LeaveMap()
+    {
+        GameRun.GoHome();
+        GameGui gui = GameApp.GameGui;
+        if (gui.IsOpenUi(EUiPanel.PveMenu))
+            GameRun.Click(((PveMenuController)gui.GetUI(EUiPanel.PveMenu)).ButtonBackHome);
+        Assert.True(GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.CurtainMap) && !PveLevelManager.Instances.PveLevel.activeSelf, 10));
+        PveLevelManager.Instances.CloseRayHit();
     }
 
     [Fact]
@@ -36,16 +74,14 @@ public class CampaignTests
         BattleSystem battle = GameApp.BattleSystem;
         Town home = GameApp.GameWorld.PlayerTown;
         NpcManager npc = home.mNpcManager;
-        string progress = npc.GetProcessString();
-        int big = npc.mBigLevelMax, small = npc.mSmallLevelMax, unbattle = npc.mCurrentUnbattleLevel;
         int shareMax = GameApp.ActivitiesSystem.SharePVEMaxId;
         NGController guide = GameApp.msInstance.GetNGController();
         bool guideAttackEnd = guide.mIsBattleAttackEnd;
         home.Monsters[EMonsterType.Orc] = 6;
         home.CountMonsterPopula();
+        System.Action progress = ClearedTo21();
         try
         {
-            npc.InitNpcProcess("2,1");      // the levels up to 2-1 are cleared: 2-2 is the next one
             int mark = mRun.Mark();
             TapBattle(AttackLevel);
             StartPve.request start = mRun.WaitForRequest<StartPve.request>(Protocol.StartPve.Tag, mark);
@@ -56,9 +92,8 @@ public class CampaignTests
             Assert.Equal(EBattleType.NpcAttack, settlement.BattleType);
             Assert.Same(npc.mTown, GameApp.GameWorld.CurrentTown);
 
-            MonsterTemplate orc = GameWorld.GetMonsterTemplateByType(EMonsterType.Orc, home);
-            for (int i = 0; i < 6; i++)
-                Assert.True(settlement.SendAUnit(ECombatUnitType.Monster, orc, 1));
+            GameRun.Frame();
+            GameRun.PutDownUnits(6);
             mark = mRun.Mark();
             Assert.True(GameRun.RunUntil(() => battle.CurrentStage.Name == BattleStageNames.Finish, 90));
             EndPve.request end = mRun.WaitForRequest<EndPve.request>(Protocol.EndPve.Tag, mark);
@@ -70,14 +105,11 @@ public class CampaignTests
         {
             home.Monsters.Remove(EMonsterType.Orc);
             home.CountMonsterPopula();
-            npc.InitNpcProcess(progress);
-            npc.mBigLevelMax = big;
-            npc.mSmallLevelMax = small;
-            npc.mCurrentUnbattleLevel = unbattle;
+            progress();
             GameApp.ActivitiesSystem.SharePVEMaxId = shareMax;
             guide.mIsBattleAttackEnd = guideAttackEnd;
             GameApp.GameGui.CloseUI(EUiPanel.PveBattle);
-            GameRun.GoHome();
+            LeaveMap();
         }
     }
 
@@ -88,6 +120,7 @@ public class CampaignTests
         Town home = GameApp.GameWorld.PlayerTown;
         var monsters = home.Monsters.ToList();
         int hearts = home.HeartNumber, heartStart = home.HeartStartTime;
+        System.Action progress = ClearedTo21();
         try
         {
             home.Monsters.Clear();
@@ -96,6 +129,7 @@ public class CampaignTests
             TapBattle(AttackLevel);
             Assert.True(gui.IsOpenUi(EUiPanel.WindowNoMonster));
             gui.CloseUI(EUiPanel.WindowNoMonster);
+            gui.CloseUI(EUiPanel.PveBattle);
 
             home.Monsters[EMonsterType.Orc] = 1;
             home.CountMonsterPopula();
@@ -114,9 +148,11 @@ public class CampaignTests
             home.CountMonsterPopula();
             home.HeartNumber = hearts;
             home.HeartStartTime = heartStart;
+            progress();
             gui.CloseUI(EUiPanel.WindowGetEnergy);
             gui.CloseUI(EUiPanel.WindowNoMonster);
             gui.CloseUI(EUiPanel.PveBattle);
+            LeaveMap();
         }
     }
 
@@ -130,6 +166,7 @@ public class CampaignTests
         Item had = GameApp.ItemSystem.GetItem(OrcBand);
         int bands = had == null ? 0 : had.mCount;
         GameApp.ItemSystem.AddItem(OrcBand, 1, false);
+        System.Action progress = ClearedTo21();
         try
         {
             int mark = mRun.Mark();
@@ -155,9 +192,11 @@ public class CampaignTests
             Assert.Equal(1, settlement.MagicPointAdd);
             Assert.True(settlement.ExpeditionsArmy[ECombatUnitType.Item].ContainsKey(OrcBand));
 
-            // Its five orcs come the first time only.
-            settlement.SendItem();
-            settlement.SendItem();
+            // The band's icon on the Combat screen, then a tap on the battlefield: its five orcs come, the first time
+            // only.
+            GameRun.Frame();
+            GameRun.Click(combat.CombatButtonItemIconModel.ButtonIcon);
+            GameRun.PutDownUnits(2);
             Assert.Equal(5, UnityEngine.Object.FindObjectsOfType(typeof(Monster)).Cast<Monster>().Count(m => m.isPropCreat));
         }
         finally
@@ -167,9 +206,10 @@ public class CampaignTests
             Item left = GameApp.ItemSystem.GetItem(OrcBand);
             if (left != null && left.mCount > bands)
                 GameApp.ItemSystem.DeleteItem(OrcBand, left.mCount - bands);
+            progress();
             gui.CloseUI(EUiPanel.CombatPlus);
             gui.CloseUI(EUiPanel.PveBattle);
-            GameRun.GoHome();
+            LeaveMap();
         }
     }
 }

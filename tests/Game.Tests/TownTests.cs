@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // J15-J22: building, upgrading, workers, moving, the palace level-up, collecting, buying resources and the shield,
-// in the player's town as the screens' buttons drive it.
+// in the player's town as the screens' buttons and the finger drive it.
 [Collection("game")]
 public class TownTests
 {
@@ -123,9 +123,10 @@ public class TownTests
         Assert.Equal(0, hut.BuildingId);
     }
 
-    // J18: a building put down in another free room takes that room, leaves its old one and the server gets Move 120.
+    // J18: a building tapped, then dragged by the finger to another free room, takes that room, leaves its old one
+    // and the server gets Move 120. The guide, which may be on, lets the town move (its CanMoveCamera step).
     [Fact]
-    public void MovedBuildingTakesItsNewRoomAndIsSent()
+    public void DraggedBuildingTakesItsNewRoomAndIsSent()
     {
         Building barracks = Town.AddBuilding(FacilityTemplate.BuildingDic[EBuildingType.Barracks][1]);
         Assert.NotNull(barracks);
@@ -136,18 +137,64 @@ public class TownTests
                 if ((row != oldRow || column != oldColumn) && Town.IsCanMoveToNewLocation(barracks, new FacilityLocation(row, column)))
                     target = new FacilityLocation(row, column);
         Assert.NotNull(target);
+        bool canMove = NGController.CanMoveCamera;
+        NGController.CanMoveCamera = true;
+        try
+        {
+            GameRun.TownOnTop();
+            GameRun.Tap(barracks.GameObject);
+            Assert.Same(barracks, GameApp.GameGui.ChoisedFacility);
+            Vector2 shift = GameRun.ScreenPoint(Town.GetRoomByLocation(target.Rows, target.Columns).Position)
+                - GameRun.ScreenPoint(Town.GetRoomByLocation(oldRow, oldColumn).Position);
+            int m = mRun.Mark();
+            GameRun.Drag(barracks.GameObject, GameHost.Program.PointOf(barracks.GameObject).Value + shift);
 
-        int m = mRun.Mark();
-        barracks.SaveLocation(target);
+            var req = mRun.WaitForRequest<SprotoType.Move.request>(120, m);
+            Assert.Equal(barracks.FacilityId, req.ubid);
+            Assert.Equal(target.Rows, req.x);
+            Assert.Equal(target.Columns, req.y);
+            Assert.Equal(target.Rows, barracks.LocationRows);
+            Assert.Equal(target.Columns, barracks.LocationColumns);
+            Assert.Equal(barracks.FacilityId, Town.GetRoomByLocation(target.Rows, target.Columns).Floor);
+            Assert.NotEqual(barracks.FacilityId, Town.GetRoomByLocation(oldRow, oldColumn).Floor);
+        }
+        finally
+        {
+            NGController.CanMoveCamera = canMove;
+            GameApp.GameGui.OnSaveFacilityNewLocation();
+            GameApp.GameGui.CloseUI(EUiPanel.BuildFunction);
+            GameApp.GameGui.CloseUI(EUiPanel.Arrows);
+        }
+    }
 
-        var req = mRun.WaitForRequest<SprotoType.Move.request>(120, m);
-        Assert.Equal(barracks.FacilityId, req.ubid);
-        Assert.Equal(target.Rows, req.x);
-        Assert.Equal(target.Columns, req.y);
-        Assert.Equal(target.Rows, barracks.LocationRows);
-        Assert.Equal(target.Columns, barracks.LocationColumns);
-        Assert.Equal(barracks.FacilityId, Town.GetRoomByLocation(target.Rows, target.Columns).Floor);
-        Assert.NotEqual(barracks.FacilityId, Town.GetRoomByLocation(oldRow, oldColumn).Floor);
+    // J31's way in: a tap off the rooms picks the model under the finger: the dragon's egg on the castle's roof (shown
+    // from palace level 3 on, here shown for the test, the view on it) is chosen and its menu offers the hatch.
+    [Fact]
+    public void TapOnTheEggOnTheRoofChoosesIt()
+    {
+        DragonLair dragon = Town.CurrentDragonRoom;
+        Assert.NotNull(dragon);
+        bool shown = dragon.GameObject.activeSelf;
+        Vector3 view = Camera.main.transform.position;
+        dragon.ActiveDragon(true);
+        Camera.main.transform.position = new Vector3(dragon.HatchPosition.x, dragon.HatchPosition.y, view.z);
+        try
+        {
+            GameRun.TownOnTop();
+            GameRun.Tap(dragon.GameObject);
+            Assert.Same(dragon, GameApp.GameGui.ChoisedFacility);
+            BuildFunctionController menu = (BuildFunctionController)GameApp.GameGui.GetUI(EUiPanel.BuildFunction);
+            GameRun.Frame();
+            Assert.True(menu.hatchButton.gameObject.activeSelf);
+        }
+        finally
+        {
+            GameApp.GameGui.OnSaveFacilityNewLocation();
+            GameApp.GameGui.CloseUI(EUiPanel.BuildFunction);
+            GameApp.GameGui.CloseUI(EUiPanel.Arrows);
+            dragon.ActiveDragon(shown);
+            Camera.main.transform.position = view;
+        }
     }
 
     // J21: a gold pack from the shop is confirmed in the crystal window: crystals are spent, the gold is added and the

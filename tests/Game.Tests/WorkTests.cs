@@ -73,10 +73,11 @@ public class WorkTests : IDisposable
         }
     }
 
-    // J19: the palace's finished upgrade raises the town to the next palace level: the castle gets the floors of
-    // that level, the level is saved, the server gets FinishUpgrade 113 and the LevelUP screen shows the new level;
-    // its Go home closes it and gives back the camera. Afterwards the palace, the level, the VIP start it gave and the
-    // screens are put back; the castle keeps its new floors (rooms are only ever added).
+    // J19: a tap on the palace opens its building menu; its upgrade, confirmed on the building's card (Upgrade 111),
+    // finished now for crystals, raises the town to the next palace level: the castle gets the floors of that level,
+    // the level is saved, the server gets FinishUpgrade 113 and the LevelUP screen shows the new level; its Go home
+    // closes it and gives back the camera. Afterwards the palace, the level, the VIP start it gave and the screens are
+    // put back; the castle keeps its new floors (rooms are only ever added).
     [Fact]
     public void FinishedPalaceUpgradeRaisesThePalaceLevelAndShowsIt()
     {
@@ -90,10 +91,26 @@ public class WorkTests : IDisposable
         Vector3 camera = Camera.main.transform.position;
         float size = Camera.main.orthographicSize;
         EUiPanel[] open = Enum.GetValues(typeof(EUiPanel)).Cast<EUiPanel>().Where(GameApp.GameGui.IsOpenUi).ToArray();
+        if (Town.GetFreeWorkerHut() == null)
+            mAdded = Town.AddBuilding(FacilityTemplate.BuildingDic[EBuildingType.Worker][1]);
+        if (Town.GoldStockTotal < before.UpgradeCosts)
+            Town.AddResources(ECurrencyType.Gold, before.UpgradeCosts - Town.GoldStockTotal, false);
+        Town.AddResources(ECurrencyType.Crystal, GameWorld.TimeCostCrystal(before.UpgradeTime, true), false);
         int m = mRun.Mark();
         try
         {
-            palace.FinishUpGrade(true);
+            GameRun.TownOnTop();
+            GameRun.Tap(palace.GameObject);
+            BuildFunctionController menu = (BuildFunctionController)GameApp.GameGui.GetUI(EUiPanel.BuildFunction);
+            Assert.Same(palace, GameApp.GameGui.ChoisedFacility);
+            GameRun.Frame();
+            GameRun.Click(menu.Upgrade);
+            GameRun.Frame();
+            GameRun.Click(((BuildingInfoController)GameApp.GameGui.GetUI(EUiPanel.BuildingInfo)).ButtonUpgrade);
+            Assert.Equal(palace.FacilityId, mRun.WaitForRequest<SprotoType.Upgrade.request>(111, m).working_bid);
+            GameRun.Click(menu.UpgradeFinishNow);
+            GameRun.Frame();
+            GameRun.Click(((WindowUseCrystalController)GameApp.GameGui.GetUI(EUiPanel.WindowUseCrystal)).ButtonYes);
 
             mRun.WaitForRequest<SprotoType.FinishUpgrade.request>(113, m);
             Assert.Same(next, palace.FacilityTemplate);
@@ -111,6 +128,7 @@ public class WorkTests : IDisposable
         }
         finally
         {
+            GameApp.GameGui.OnSaveFacilityNewLocation();
             GameApp.GameGui.CloseUI(EUiPanel.LevelUP);
             foreach (EUiPanel panel in Enum.GetValues(typeof(EUiPanel)))
                 if (GameApp.GameGui.IsOpenUi(panel) && !open.Contains(panel))
@@ -135,7 +153,7 @@ public class WorkTests : IDisposable
         }
     }
 
-    // J20: the Collect button of a chosen gold mine moves its stock into the storages and the server gets Collect 130.
+    // J20: the Collect button of a tapped gold mine moves its stock into the storages and the server gets Collect 130.
     [Fact]
     public void CollectedGoldMovesIntoStorageAndIsSent()
     {
@@ -182,14 +200,15 @@ public class WorkTests : IDisposable
         return (Mine)mine;
     }
 
-    /// <summary>The mine is chosen in the town, holds this much gold, and its Collect button is tapped; the request
+    /// <summary>The mine, holding this much gold, is tapped in the town and its Collect button is tapped; the request
     /// sent and the tip shown at the tap (a tip goes at the next frame, once its animation has played).</summary>
     SprotoType.Collect.request Collect(Mine mine, int stock, out string tip)
     {
-        GameApp.GameGui.SetCholiseFacilityActive(mine);
+        GameRun.TownOnTop();
+        GameRun.Tap(mine.GameObject);
         try
         {
-            GameRun.Frame();
+            Assert.Same(mine, GameApp.GameGui.ChoisedFacility);
             BuildFunctionController panel = (BuildFunctionController)GameApp.GameGui.GetUI(EUiPanel.BuildFunction);
             mine.GoldStock = stock;
             int m = mRun.Mark();
