@@ -587,7 +587,7 @@ namespace GameHost
         /// <summary>The active object at PATH as GameObject.Find reads it, found among the objects there are:
         /// looking does not make the blank children that a lookup by the code makes. A part Name[n] is the n-th active
         /// sibling of that name (a path of one plain name is looked for anywhere, as GameObject.Find does).</summary>
-        public static GameObject Lookup(string path)
+        static GameObject Lookup(string path)
         {
             string[] parts = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length == 0) return null;
