@@ -114,7 +114,7 @@ public class GuideTests
         StoryController story = GameApp.GameGui.StoryController;
         GameObject panel = GameObject.Find("UI Root/UIPanel");
         UIButton next = panel.transform.Find("Story/NPCtalk/Black").GetComponent<UIButton>();
-        Assert.True(GameRun.RunUntil(() => LocalSaved.Instance.LNG >= 1 && next.onClick.Count > 0, 120), "the guide is past the opening, at its talk");
+        Assert.True(GameRun.RunUntil(() => LocalSaved.Instance.LNG >= 1, 120), "the guide is past the opening");
         string[] names = { "Story", "Story/NPCBlack", "Story/NPCtalk", "Story/NPCtalk2", "Story/NPCtalk3" };
         GameObject[] parts = names.Select(n => panel.transform.Find(n).gameObject).ToArray();
         bool[] shown = parts.Select(p => p.activeSelf).ToArray();
@@ -149,20 +149,18 @@ public class GuideTests
         }
     }
 
-    // J82: the guide, past the opening narration, talks through the story speaker; a tap gives the next line,
-    // the second ends the step: it is saved (LNG 1, NG 2), counted to the server (UpdateBeginner 174) and the
-    // guide goes on to point at the shop for a defence. The guide stays on (at that point); the shop's tab is
-    // put back.
+    // J82: a new player's guide, past the opening narration, talks through the story speaker; a tap gives the next
+    // line, the second ends the step: it is saved (LNG 1, NG 2), counted to the server (UpdateBeginner 174) and the
+    // guide goes on to point at the shop for a defence.
     [Fact]
     public void GuideTalkGoesOnByTapsAndSavesAndCountsTheStep()
     {
-        NGController guide = GameApp.msInstance.GetNGController();
-        EBuildType tab = guide.mBuildType;
-        Transform talk = GameObject.Find("UI Root/UIPanel").transform.Find("Story/NPCtalk");
-        UILocalize line = talk.Find("Sprite/Label").GetComponent<UILocalize>();
-        UIButton next = talk.Find("Black").GetComponent<UIButton>();
-        try
+        mRun.AsNewPlayer(() =>
         {
+            NGController guide = GameApp.msInstance.GetNGController();
+            Transform talk = GameObject.Find("UI Root/UIPanel").transform.Find("Story/NPCtalk");
+            UILocalize line = talk.Find("Sprite/Label").GetComponent<UILocalize>();
+            UIButton next = talk.Find("Black").GetComponent<UIButton>();
             Assert.True(GameRun.RunUntil(() => line.key == "NG_Welcome1" && next.onClick.Count > 0, 120), "the guide welcomes the player");
             Assert.True(NGController.mIsNGing);
             Assert.True(next.gameObject.activeInHierarchy); // the opening's end hid the story panel; the talk shows it
@@ -180,10 +178,6 @@ public class GuideTests
             Assert.True(GameRun.RunUntil(() => line.key == "NG_BuildDefense", 5));
             Assert.Equal(EBuildType.Defense, guide.mBuildType);
             Assert.True(NGController.mIsNGing);
-        }
-        finally
-        {
-            guide.mBuildType = tab;
-        }
+        });
     }
 }

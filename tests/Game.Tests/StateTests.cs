@@ -29,17 +29,9 @@ public class StateTests
     [Fact]
     public void WhatANewPlayerDidIsThereAfterARelaunch()
     {
-        string accountFile = Path.Combine(Application.persistentDataPath, "Account/AccountInfo.data");
-        string account = File.ReadAllText(accountFile);
-        FieldInfo[] fields = typeof(LocalSaved).GetFields(BindingFlags.Public | BindingFlags.Instance);
-        object[] saved = fields.Select(f => f.GetValue(LocalSaved.Instance)).ToArray(); // the guide's place among them
-        long guest = Town.PlayerId;
         int potion = CommonSettings.HeroConfigs.Upgrade1ItemID;
-        try
+        mRun.AsNewPlayer(() =>
         {
-            File.Delete(accountFile);
-            mRun.Relaunch();
-            Assert.NotEqual(guest, Town.PlayerId);
             Assert.NotNull(Town.CurrentAlchemyRoom);
             Assert.Equal(0, GameApp.MagicBeanSystem.Level);
             Assert.NotNull(Town.CurrentMagicBeanBuilding);
@@ -92,14 +84,6 @@ public class StateTests
             Assert.Equal(potions + goods.ItemCount, GameApp.ItemSystem.GetItemCount(potion));
             Assert.Equal(1, GameApp.SignSystem.ProcessGetID7Day);
             Assert.True(GameApp.SignSystem.CountDown7DayTime > 0);
-        }
-        finally
-        {
-            File.WriteAllText(accountFile, account);
-            for (int i = 0; i < fields.Length; i++) fields[i].SetValue(LocalSaved.Instance, saved[i]);
-            LocalSaved.Instance.SavedFile();
-            mRun.Relaunch();
-            Assert.Equal(guest, Town.PlayerId);
-        }
+        });
     }
 }
