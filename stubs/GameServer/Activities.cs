@@ -34,7 +34,7 @@ namespace GameServer
         {
             public readonly Dictionary<int, int[]> Stages = new Dictionary<int, int[]>();   // by notify id: level, star
             public readonly List<long> BossScores = new List<long>();
-            public long BossDeclares, BossFightStart, BossFightEnd;
+            public long BossDeclares, BossFightStart, BossFightEnd, BossFights;
             public readonly HashSet<string> Codes = new HashSet<string>();
             public int Summons;
         }
@@ -90,14 +90,31 @@ namespace GameServer
             return new HeroSamNotify.request { end_time = end, level = stage[0], star = stage[1], max_level = max };
         }
 
-        private BossNotify.request BossNotify(long uid)
+        /// <summary>When the world boss ends: EventDays on while its GM switch is on, else 0.</summary>
+        private long BossEnd()
+        {
+            return Switch("boss") ? Now + EventDays * 86400 : 0;
+        }
+
+        /// <summary>The player's world boss score: the sum of the best five fights kept.</summary>
+        private long BossScore(long uid)
         {
             EventState state = Events(uid);
-            long end = Switch("boss") ? Now + EventDays * 86400 : 0;
             lock (state)
             {
                 long score = 0;
                 state.BossScores.ForEach(one => score += one);
+                return score;
+            }
+        }
+
+        private BossNotify.request BossNotify(long uid)
+        {
+            EventState state = Events(uid);
+            long end = BossEnd();
+            long score = BossScore(uid);
+            lock (state)
+            {
                 bool fighting = Now < state.BossFightStart + BossFight;
                 return new BossNotify.request
                 {
@@ -148,6 +165,7 @@ namespace GameServer
                         state.BossFightEnd = Now + BossFight;
                         return new DeclareBoss.response { ok = 0 };
                     case Protocol.EndBoss.Tag:
+                        state.BossFights++;
                         state.BossScores.Add(request == null ? 0 : ((EndBoss.request)request).score);
                         state.BossScores.Sort((a, b) => b.CompareTo(a));
                         if (state.BossScores.Count > 5)

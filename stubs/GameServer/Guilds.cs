@@ -1,7 +1,7 @@
 // The game server stand-in: guilds, the requests 500-544 (but the chat lines 530/531 and the ranks 523/528) and the
 // guild war's 600-616. It keeps what the players send: each guild's form (create, modify), its members and their
-// positions, the applicants, the donations per tech and member, the internal challenges and their ends, and the
-// members' world boss scores (EndBoss). A guild's techs start at the lowest level the shipped GuildTechTemplate sheet
+// positions, the applicants, the donations per tech and member, the internal challenges and their ends; the guild
+// boss query gives the members' world boss scores that Activities.cs keeps. A guild's techs start at the lowest level the shipped GuildTechTemplate sheet
 // holds and move to the row the sheet names (UpdateTo) when their points reach the row's UpdatePoint; the member cap
 // is the client's own (ClientConfig's GetTableGuildConfig, plus the member tech's AddMemberNumber). What a member
 // should see at once is pushed to the members connected: the approval and the kick (GuildInfoChangeNotify 181) and
@@ -49,9 +49,6 @@ namespace GameServer
         /// attacks won, the defences and the defences won.</summary>
         private readonly List<long[]> mDuels = new List<long[]>();
         private readonly Dictionary<long, long[]> mDuelCounts = new Dictionary<long, long[]>();
-        /// <summary>The last world boss fought and each player's score against it.</summary>
-        private long mBossId;
-        private readonly Dictionary<long, long> mBossScores = new Dictionary<long, long>();
 
         /// <summary>The tech sheet and the client's member number, read from the data folder (none: no techs, no cap).</summary>
         private void LoadGuildConfig(Sheets sheets, string dataFolder)
@@ -63,11 +60,11 @@ namespace GameServer
             mGuildMembersNumber = number.Success ? long.Parse(number.Groups[1].Value) : 0;
         }
 
-        /// <summary>The answer to a guild request, or null for any other id (EndBoss is noted on the way).</summary>
+        /// <summary>The answer to a guild request, or null for any other id.</summary>
         private SprotoTypeBase AnswerGuild(Connection connection, int id, SprotoTypeBase request)
         {
             bool ours = id >= 500 && id <= 544 && id != 523 && id != 528 && id != 530 && id != 531 || id >= 600 && id <= 616;
-            if (!ours && id != Protocol.EndBoss.Tag || connection.Uid == 0)
+            if (!ours || connection.Uid == 0)
                 return null;
             Player player = mPlayers.Get(connection.Uid);
             lock (mGuilds)
@@ -79,13 +76,6 @@ namespace GameServer
                     mine = null;
                 switch (id)
                 {
-                    case Protocol.EndBoss.Tag:
-                        EndBoss.request boss = (EndBoss.request)request ?? new EndBoss.request();
-                        if (boss.town_id != mBossId)
-                            mBossScores.Clear();
-                        mBossId = boss.town_id;
-                        mBossScores[player.Uid] = (mBossScores.TryGetValue(player.Uid, out long had) ? had : 0) + boss.score;
-                        return null;
                     case Protocol.GuildCreate.Tag:
                         return CreateGuild(player, mine, (GuildCreate.request)request ?? new GuildCreate.request());
                     case Protocol.GuildModify.Tag:
@@ -143,8 +133,9 @@ namespace GameServer
                         return new GuildViewTech.response { errcode = mine == null ? 2 : 1,
                             techs = mine == null ? new List<guild.GuildTech>() : mine.Techs.Values.Select(t => Tech(t, player.Uid)).ToList() };
                     case Protocol.GuildBossInfo.Tag:
-                        return new GuildBossInfo.response { boss_id = mine == null ? 0 : mBossId, infos = mine == null ? new List<guild.GuildMemberBossInfo>() :
-                            mine.Members.Where(mBossScores.ContainsKey).Select(uid => new guild.GuildMemberBossInfo { uid = uid, score = mBossScores[uid] }).ToList() };
+                        // The world boss of BossNotify (id 1) and the members' scores against it (Activities.cs).
+                        return new GuildBossInfo.response { boss_id = mine == null || !Switch("boss") ? 0 : 1, infos = mine == null ? new List<guild.GuildMemberBossInfo>() :
+                            mine.Members.Where(uid => BossScore(uid) > 0).Select(uid => new guild.GuildMemberBossInfo { uid = uid, score = BossScore(uid) }).ToList() };
                     case Protocol.GuildPostChallenge.Tag:
                         if (mine == null || mDuels.Exists(d => d[1] == player.Uid && d[2] == 0))
                             return new GuildPostChallenge.response { ok = 1 };

@@ -1,8 +1,11 @@
 // The game server stand-in: the rank lists. Rank (340) lists the stored players by their towns' medals, the most
 // first (the first 100; rank type 2, the country's list, only the players of the asker's country), with the asker's
-// own place. The guild lists (GuildRank 523, GuildLeagueRank 528) come from the guilds there are (none are kept
-// here), the world boss lists (BossGuildRank 343, BossUserRank 342) and the boss and league rewards already
-// claimed (ActivityClaimLog 344) from what is kept of them (nothing): every list is there, empty or not.
+// own place. The guild lists (GuildRank 523, GuildLeagueRank 528) list the guilds kept (Guilds.cs) by their members'
+// medals (GuildRank's rtype 1 only the guilds of the country asked for); no league is held here, so the league list
+// has no league id and scores the guild wars won. The world boss lists (BossUserRank 342, BossGuildRank 343) list the
+// players by their boss score as BossNotify gives it (Activities.cs) and the guilds by their members' scores, those
+// with a score only. The boss and league rewards already claimed (ActivityClaimLog 344): none are kept. Every list is
+// there, empty or not.
 using System.Collections.Generic;
 using System.Linq;
 using Sproto;
@@ -38,24 +41,97 @@ namespace GameServer
                 medal = profile.medal, country = profile.country, growth_medal = 0 };
         }
 
-        /// <summary>The other rank kinds: guilds, the world boss and the rewards claimed.</summary>
-        private static SprotoTypeBase OtherRank(int id, SprotoTypeBase request)
+        /// <summary>The other rank kinds: guilds, the guild league, the world boss and the rewards claimed.</summary>
+        private SprotoTypeBase OtherRank(Player asker, int id, SprotoTypeBase request)
         {
-            switch (id)
+            lock (mGuilds)
             {
-                case Protocol.GuildRank.Tag:
-                    GuildRank.request guilds = (GuildRank.request)request ?? new GuildRank.request();
-                    return new GuildRank.response { guilds = new List<guild.GuildGeneral>(), rtype = guilds.rtype, country = guilds.country };
-                case Protocol.GuildLeagueRank.Tag:
-                    return new GuildLeagueRank.response { guilds = new List<guild.GuildLeagueGeneral>() };
-                case Protocol.BossGuildRank.Tag:
-                    return new BossGuildRank.response { ranks = new List<stat.BossGuildRankItem>() };
-                case Protocol.BossUserRank.Tag:
-                    return new BossUserRank.response { ranks = new List<stat.BossUserRankItem>() };
-                default:
-                    ActivityClaimLog.request claims = (ActivityClaimLog.request)request ?? new ActivityClaimLog.request();
-                    return new ActivityClaimLog.response { status = new List<long>(), act_type = claims.act_type };
+                switch (id)
+                {
+                    case Protocol.GuildRank.Tag:
+                        GuildRank.request guilds = (GuildRank.request)request ?? new GuildRank.request();
+                        List<guild.GuildGeneral> general = RankedGuilds(g => guilds.rtype != 1 || g.Profile.country == guilds.country)
+                            .Select((g, i) => { guild.GuildGeneral row = General(g); row.rank = i + 1; return row; }).ToList();
+                        return new GuildRank.response { guilds = general, rtype = guilds.rtype, country = guilds.country };
+                    case Protocol.GuildLeagueRank.Tag:
+                        List<guild.GuildLeagueGeneral> league = RankedGuilds(g => true).Select((g, i) => League(g, i + 1)).ToList();
+                        GuildLeagueRank.response leagues = new GuildLeagueRank.response { leagueid = 0, guilds = league };
+                        if (league.Exists(row => row.guildid == asker.Town.profile.guild_id))
+                            leagues.own_rank = league.Find(row => row.guildid == asker.Town.profile.guild_id);
+                        return leagues;
+                    case Protocol.BossGuildRank.Tag:
+                        List<stat.BossGuildRankItem> bossGuilds = BossGuilds();
+                        BossGuildRank.response bossGuild = new BossGuildRank.response { ranks = bossGuilds, bossid = Switch("boss") ? 1 : 0, end_ts = BossEnd() };
+                        if (bossGuilds.Exists(row => row.guildid == asker.Town.profile.guild_id))
+                            bossGuild.own_rank = bossGuilds.Find(row => row.guildid == asker.Town.profile.guild_id);
+                        return bossGuild;
+                    case Protocol.BossUserRank.Tag:
+                        List<stat.BossUserRankItem> bossPlayers = BossPlayers();
+                        BossUserRank.response bossUser = new BossUserRank.response { ranks = bossPlayers, bossid = Switch("boss") ? 1 : 0, end_ts = BossEnd() };
+                        if (bossPlayers.Exists(row => row.uid == asker.Uid))
+                            bossUser.own_rank = bossPlayers.Find(row => row.uid == asker.Uid);
+                        return bossUser;
+                    default:
+                        ActivityClaimLog.request claims = (ActivityClaimLog.request)request ?? new ActivityClaimLog.request();
+                        return new ActivityClaimLog.response { status = new List<long>(), act_type = claims.act_type };
+                }
             }
+        }
+
+        /// <summary>The guilds that match, the most medals first (equal ones in the order of their ids).</summary>
+        private List<GuildRecord> RankedGuilds(System.Func<GuildRecord, bool> match)
+        {
+            return mGuilds.Values.Where(match).OrderByDescending(g => g.Members.Sum(uid => mPlayers.Get(uid).Town.profile.medal))
+                .ThenBy(g => g.Profile.guildid).ToList();
+        }
+
+        /// <summary>A guild's league row: no league is held here, so its score is the guild wars it won (win_count).</summary>
+        private guild.GuildLeagueGeneral League(GuildRecord record, long rank)
+        {
+            guild.GuildGeneral g = General(record);
+            return new guild.GuildLeagueGeneral { rank = rank, guildid = g.guildid, name = g.name, banner = g.banner, level = g.level,
+                score = g.win_count, medal_total = g.medal_total, desc = g.desc, country = g.country, league_win = 0, lordwar_count = 0 };
+        }
+
+        /// <summary>The players who scored against the world boss, the best first.</summary>
+        private List<stat.BossUserRankItem> BossPlayers()
+        {
+            List<stat.BossUserRankItem> rows = new List<stat.BossUserRankItem>();
+            foreach (Player player in mPlayers.All())
+            {
+                EventState state = Events(player.Uid);
+                long score = BossScore(player.Uid);
+                if (score == 0)
+                    continue;
+                town.TownProfile p = player.Town.profile;
+                lock (state)
+                    rows.Add(new stat.BossUserRankItem { uid = player.Uid, name = p.name ?? "", user_level = p.level, country = p.country,
+                        declare_num = state.BossDeclares, declare_limit_num = BossDeclares, score = score,
+                        battle_count = state.BossFights, gold_total = 0, meat_total = 0 });
+            }
+            rows = rows.OrderByDescending(row => row.score).ThenBy(row => row.uid).ToList();
+            for (int i = 0; i < rows.Count; i++)
+                rows[i].rank = i + 1;
+            return rows;
+        }
+
+        /// <summary>The guilds whose members scored against the world boss, by the sum of their scores.</summary>
+        private List<stat.BossGuildRankItem> BossGuilds()
+        {
+            List<stat.BossGuildRankItem> rows = new List<stat.BossGuildRankItem>();
+            foreach (GuildRecord record in RankedGuilds(g => true))
+            {
+                long score = record.Members.Sum(BossScore);
+                if (score == 0)
+                    continue;
+                guild.GuildGeneral g = General(record);
+                rows.Add(new stat.BossGuildRankItem { guildid = g.guildid, name = g.name, banner = g.banner, guild_country = g.country,
+                    level = g.level, medal_total = g.medal_total, score = score });
+            }
+            rows = rows.OrderByDescending(row => row.score).ThenBy(row => row.guildid).ToList();
+            for (int i = 0; i < rows.Count; i++)
+                rows[i].rank = i + 1;
+            return rows;
         }
     }
 }

@@ -216,7 +216,7 @@ namespace GameServer
                 case Protocol.BossGuildRank.Tag:
                 case Protocol.BossUserRank.Tag:
                 case Protocol.ActivityClaimLog.Tag:
-                    return OtherRank(id, request);
+                    return OtherRank(mPlayers.Get(connection.Uid), id, request);
                 case Protocol.FriendBind.Tag:
                     BindFacebook(connection.Uid, request != null ? ((FriendBind.request)request).id : null);
                     return new FriendBind.response { result = 2 };

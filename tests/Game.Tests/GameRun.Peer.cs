@@ -7,7 +7,8 @@ using SprotoType;
 /// <summary>
 /// Another player for a test: a client of its own over TCP to the run's server stand-in, speaking the game's sproto
 /// with the game's Protocol table, message classes and SprotoPack, framed as the stand-in's Connection frames them.
-/// It makes a guest account and logs in; a test sends it what the other player would send.
+/// It makes a guest account and logs in; a test sends it what the other player would send and waits for what the
+/// server pushes to it.
 /// </summary>
 public partial class GameRun
 {
@@ -66,16 +67,39 @@ public partial class GameRun
             }
             while (true)
             {
-                byte[] size = Read(SprotoMessageHeader.Size);
-                byte[] message = new SprotoPack().unpack(Read(new SprotoMessageHeader(size).MessageLength), 0);
-                package reply = new package();
-                int index = reply.init(message, 0);
-                byte[] content = new byte[message.Length - index];
-                Buffer.BlockCopy(message, index, content, 0, content.Length);
-                if (reply.HasSession && reply.session == mSession)
-                    return (T)Protocol.Instance.Protocol.GenResponse(id, content, 0);
-                Pushes.Add(new KeyValuePair<int, SprotoTypeBase>((int)reply.type, Protocol.Instance.Protocol.GenRequest((int)reply.type, content, 0)));
+                SprotoTypeBase reply = ReadMessage(id);
+                if (reply != null)
+                    return (T)reply;
             }
+        }
+
+        /// <summary>The first push of this id that matches, read from the connection when it has not come yet.</summary>
+        public T WaitPush<T>(int id, Func<T, bool> match) where T : SprotoTypeBase
+        {
+            for (int i = 0; ; )
+            {
+                if (i == Pushes.Count)
+                    ReadMessage(0);
+                else if (Pushes[i].Key == id && match((T)Pushes[i].Value))
+                    return (T)Pushes[i].Value;
+                else
+                    i++;
+            }
+        }
+
+        /// <summary>One message: the reply to the request of this id (returned) or a push (kept; null returned).</summary>
+        SprotoTypeBase ReadMessage(int id)
+        {
+            byte[] size = Read(SprotoMessageHeader.Size);
+            byte[] message = new SprotoPack().unpack(Read(new SprotoMessageHeader(size).MessageLength), 0);
+            package head = new package();
+            int index = head.init(message, 0);
+            byte[] content = new byte[message.Length - index];
+            Buffer.BlockCopy(message, index, content, 0, content.Length);
+            if (head.HasSession && head.session == mSession)
+                return Protocol.Instance.Protocol.GenResponse(id, content, 0);
+            Pushes.Add(new KeyValuePair<int, SprotoTypeBase>((int)head.type, Protocol.Instance.Protocol.GenRequest((int)head.type, content, 0)));
+            return null;
         }
 
         byte[] Read(int count)

@@ -6,7 +6,7 @@ using Xunit;
 
 // J47 guild create and edit, J48 find, join and leave, J49 approve, appoint and kick, J50 tech donation, J51 guild war
 // declaration and boss scores, J52 guild internal challenge: from the main menu's guild button, against the server
-// stand-in, with a second player over its own connection (GameRun.NewPlayer). Each test leaves its guild at the end.
+// stand-in, with a second player over its own connection (GameRun.Peer). Each test leaves its guild at the end.
 [Collection("game")]
 public class GuildTests
 {
@@ -121,9 +121,9 @@ public class GuildTests
     [Fact]
     public void ATakenNameIsRefusedAndKeepsTheCrystals()
     {
-        using (OtherPlayer other = mRun.NewPlayer())
+        using (GameRun.Peer other = mRun.NewPeer())
         {
-            other.Ask<GuildCreate.response>(Protocol.GuildCreate.Tag, new GuildCreate.request { name = "Taken", ivite_type = 1, banner = "1,1,9,2" });
+            other.Call<GuildCreate.response>(Protocol.GuildCreate.Tag, new GuildCreate.request { name = "Taken", ivite_type = 1, banner = "1,1,9,2" });
             try
             {
                 PlayerTown.PalaceLevel = Math.Max(PlayerTown.PalaceLevel, CommonSettings.GuildConfigs.CreatePalaceLevel);
@@ -150,9 +150,9 @@ public class GuildTests
     [Fact]
     public void AnOpenGuildIsFoundJoinedHeardAndLeft()
     {
-        using (OtherPlayer other = mRun.NewPlayer())
+        using (GameRun.Peer other = mRun.NewPeer())
         {
-            other.Ask<GuildCreate.response>(Protocol.GuildCreate.Tag, new GuildCreate.request { name = "Open Door", ivite_type = 1, banner = "1,1,9,2" });
+            other.Call<GuildCreate.response>(Protocol.GuildCreate.Tag, new GuildCreate.request { name = "Open Door", ivite_type = 1, banner = "1,1,9,2" });
             try
             {
                 GuildController guild = OpenFromMainMenu();
@@ -168,7 +168,7 @@ public class GuildTests
 
                 GameApp.GameGui.OpenUI(EUiPanel.Chat);
                 ChatController chat = (ChatController)GameApp.GameGui.GetUI(EUiPanel.Chat);
-                other.Tell(Protocol.Speak.Tag, new Speak.request { type = (long)EMessageType.Guild, msg = "welcome aboard" });
+                other.Call<Sproto.SprotoTypeBase>(Protocol.Speak.Tag, new Speak.request { type = (long)EMessageType.Guild, msg = "welcome aboard" });
                 Assert.True(GameRun.RunUntil(() => chat.GetComponentsInChildren<ChatIcon>().Any(i => i.LabelContent.text == "welcome aboard"), 10));
 
                 Tap(guild.GuildMainPanel.ButtonSetting);
@@ -192,14 +192,14 @@ public class GuildTests
     [Fact]
     public void TheKingApprovesAppointsAndKicksAnApplicant()
     {
-        using (OtherPlayer other = mRun.NewPlayer())
+        using (GameRun.Peer other = mRun.NewPeer())
         {
             try
             {
                 GuildController guild = CreateGuild("Gatekeepers", EGuildInviteType.Apply);
                 GameApp.GameGui.OpenUI(EUiPanel.Chat);
                 ChatController chat = (ChatController)GameApp.GameGui.GetUI(EUiPanel.Chat);
-                var applied = other.Ask<SprotoType.GuildApply.response>(Protocol.GuildApply.Tag,
+                var applied = other.Call<SprotoType.GuildApply.response>(Protocol.GuildApply.Tag,
                     new SprotoType.GuildApply.request { guildid = PlayerTown.GuildId });
                 Assert.Equal(1, applied.errcode);
                 GuildApplyIcon application = null;
@@ -300,14 +300,14 @@ public class GuildTests
     [Fact]
     public void AGuildOfFiveDeclaresTheWarAndSeesItsMembersBossScores()
     {
-        OtherPlayer[] others = Enumerable.Range(0, CommonSettings.GuildConfigs.GuildWarMinPlayerNumber - 1).Select(i => mRun.NewPlayer()).ToArray();
+        GameRun.Peer[] others = Enumerable.Range(0, CommonSettings.GuildConfigs.GuildWarMinPlayerNumber - 1).Select(i => mRun.NewPeer()).ToArray();
         UnionActivityControl war = GameApp.GuildSystem.UnionActivityControl;
         try
         {
             GuildController guild = CreateGuild("Warband", EGuildInviteType.Open);
-            foreach (OtherPlayer other in others)
-                other.Ask<SprotoType.GuildApply.response>(Protocol.GuildApply.Tag, new SprotoType.GuildApply.request { guildid = PlayerTown.GuildId });
-            others[0].Tell(Protocol.EndBoss.Tag, new EndBoss.request { town_id = 7, score = 1234 });
+            foreach (GameRun.Peer other in others)
+                other.Call<SprotoType.GuildApply.response>(Protocol.GuildApply.Tag, new SprotoType.GuildApply.request { guildid = PlayerTown.GuildId });
+            others[0].Call<Sproto.SprotoTypeBase>(Protocol.EndBoss.Tag, new EndBoss.request { town_id = 1, score = 1234 });
             Assert.True(GameRun.RunUntil(() => GameApp.GuildSystem.MyGuild.Members.Count == others.Length + 1
                 && GameApp.GuildSystem.MyGuild.Members[(int)others[0].Uid].BossScore == 1234, 25));
             Assert.Equal(EDomainBattleState.Ready, war.CurrentActivityBattleStatus);
@@ -325,7 +325,7 @@ public class GuildTests
             war.CanStartWar = false;
             GameApp.GuildSystem.mLordWarDeclare = null;
             Leave();
-            foreach (OtherPlayer other in others)
+            foreach (GameRun.Peer other in others)
                 other.Dispose();
         }
     }
@@ -335,12 +335,12 @@ public class GuildTests
     [Fact]
     public void AChallengePostedFromTheChatIsTakenUpAndItsResultShows()
     {
-        using (OtherPlayer other = mRun.NewPlayer())
+        using (GameRun.Peer other = mRun.NewPeer())
         {
             try
             {
                 CreateGuild("Duelists", EGuildInviteType.Open);
-                other.Ask<SprotoType.GuildApply.response>(Protocol.GuildApply.Tag, new SprotoType.GuildApply.request { guildid = PlayerTown.GuildId });
+                other.Call<SprotoType.GuildApply.response>(Protocol.GuildApply.Tag, new SprotoType.GuildApply.request { guildid = PlayerTown.GuildId });
                 GameApp.GameGui.OpenUI(EUiPanel.Chat);
                 ChatController chat = (ChatController)GameApp.GameGui.GetUI(EUiPanel.Chat);
                 GameRun.Frame();
@@ -353,11 +353,11 @@ public class GuildTests
 
                 string[] posted = other.WaitPush<MsgNotify.request>(Protocol.MsgNotify.Tag, n => n.msgs[0].op == (long)EMessageType.Challenge).msgs[0].op_data.Split(',');
                 Assert.Equal(PlayerTown.PlayerId.ToString(), posted[1]);
-                GuildStartChallenge.response taken = other.Ask<GuildStartChallenge.response>(Protocol.GuildStartChallenge.Tag,
+                GuildStartChallenge.response taken = other.Call<GuildStartChallenge.response>(Protocol.GuildStartChallenge.Tag,
                     new GuildStartChallenge.request { challenge_id = long.Parse(posted[0]) });
                 Assert.Equal(0, taken.ok);
                 Assert.Equal(PlayerTown.PlayerId, taken.town.uid);
-                other.Tell(Protocol.GuildEndChallenge.Tag, new GuildEndChallenge.request { challenge_id = long.Parse(posted[0]), win = 0 });
+                other.Call<Sproto.SprotoTypeBase>(Protocol.GuildEndChallenge.Tag, new GuildEndChallenge.request { challenge_id = long.Parse(posted[0]), win = 0 });
 
                 GuildInternalChallengeResult result = null;
                 Assert.True(GameRun.RunUntil(() => (result = chat.GetComponentsInChildren<GuildInternalChallengeResult>()
@@ -390,18 +390,18 @@ public class GuildTests
         NGController.mIsNGing = false;
         PlayerTown.Monsters[EMonsterType.Orc] = 4;   // the army the accept button asks for
         PlayerTown.CountMonsterPopula();
-        using (OtherPlayer other = mRun.NewPlayer())
+        using (GameRun.Peer other = mRun.NewPeer())
         {
             try
             {
-                long guildid = other.Ask<GuildCreate.response>(Protocol.GuildCreate.Tag,
+                long guildid = other.Call<GuildCreate.response>(Protocol.GuildCreate.Tag,
                     new GuildCreate.request { name = "Challengers", ivite_type = 1, banner = "1,1,9,2" }).guildid;
                 OpenFromMainMenu();
                 GameApp.GuildSystem.JoinGuild((int)guildid, null);
                 Assert.True(GameRun.RunUntil(() => GameApp.GuildSystem.MyGuild != null, 10));
                 GameApp.GameGui.OpenUI(EUiPanel.Chat);
                 ChatController chat = (ChatController)GameApp.GameGui.GetUI(EUiPanel.Chat);
-                Assert.Equal(0, other.Ask<GuildPostChallenge.response>(Protocol.GuildPostChallenge.Tag, null).ok);
+                Assert.Equal(0, other.Call<GuildPostChallenge.response>(Protocol.GuildPostChallenge.Tag, null).ok);
                 GuildInternalChallengeItem item = null;
                 Assert.True(GameRun.RunUntil(() => (item = chat.GetComponentsInChildren<GuildInternalChallengeItem>()
                     .FirstOrDefault(i => i.senderId == other.Uid && i.acceptChallengeButton.gameObject.activeSelf)) != null, 10));
