@@ -253,9 +253,17 @@ namespace GameHost
             if (path == "Gui/Prefabs/NpcTool")
             {
                 NpcToolController screen = prefab.GetComponent<NpcToolController>();
-                foreach (UILabel label in new[] { screen.MonsterNumber, screen.SendStartTime, screen.SendIntervalTime, screen.TimePoint_1, screen.TimePoint_2,
-                    screen.TimePoint_3, screen.TimePoint_4, screen.TimePoint_5, screen.InfoString, screen.PointTimeString })
-                    Typed(label.transform.parent.gameObject.AddComponent<UIInput>(), label);
+                Boxes(screen.MonsterNumber, screen.SendStartTime, screen.SendIntervalTime, screen.TimePoint_1, screen.TimePoint_2,
+                    screen.TimePoint_3, screen.TimePoint_4, screen.TimePoint_5, screen.InfoString, screen.PointTimeString);
+                return;
+            }
+            // So are the GM mail form's receivers, title, text, amounts and sender (SentMailController.OnclickSendMail reads
+            // the labels).
+            if (path == "Gui/Prefabs/SentMail")
+            {
+                SentMailController screen = prefab.GetComponent<SentMailController>();
+                Boxes(screen.Receiver, screen.Title, screen.Content, screen.Gold, screen.Meat, screen.Crystal, screen.Heat, screen.Blood1,
+                    screen.Blood2, screen.Blood3, screen.Blood4, screen.Spirite, screen.SendName);
                 return;
             }
             // The troop info pane is hidden until a troop's info button shows it (TrainController.OnClickInfo fills it).
@@ -319,6 +327,13 @@ namespace GameHost
             if (type == null || !typeof(GuiController).IsAssignableFrom(type)) return;
             prefab.SetActive(false);
             ((GuiController)prefab.GetComponent(type)).mUpdateTime = 1f;
+        }
+
+        /// <summary>Each label shows what is typed in a box that holds it (the label's holder).</summary>
+        static void Boxes(params UILabel[] labels)
+        {
+            foreach (UILabel label in labels)
+                Typed(label.transform.parent.gameObject.AddComponent<UIInput>(), label);
         }
 
         /// <summary>The box shows what is typed in the label (in place of the blank one it was given).</summary>

@@ -41,7 +41,8 @@ namespace GameServer
                 medal = profile.medal, country = profile.country, growth_medal = 0 };
         }
 
-        /// <summary>The other rank kinds: guilds, the guild league, the world boss and the rewards claimed.</summary>
+        /// <summary>The other rank kinds: guilds, the guild league, the world boss and the rewards claimed. An own row is
+        /// set only when there is one (a field set to null would be sent as present).</summary>
         private SprotoTypeBase OtherRank(Player asker, int id, SprotoTypeBase request)
         {
             lock (mGuilds)
@@ -56,20 +57,23 @@ namespace GameServer
                     case Protocol.GuildLeagueRank.Tag:
                         List<guild.GuildLeagueGeneral> league = RankedGuilds(g => true).Select((g, i) => League(g, i + 1)).ToList();
                         GuildLeagueRank.response leagues = new GuildLeagueRank.response { leagueid = 0, guilds = league };
-                        if (league.Exists(row => row.guildid == asker.Town.profile.guild_id))
-                            leagues.own_rank = league.Find(row => row.guildid == asker.Town.profile.guild_id);
+                        guild.GuildLeagueGeneral ownGuild = league.Find(row => row.guildid == asker.Town.profile.guild_id);
+                        if (ownGuild != null)
+                            leagues.own_rank = ownGuild;
                         return leagues;
                     case Protocol.BossGuildRank.Tag:
                         List<stat.BossGuildRankItem> bossGuilds = BossGuilds();
                         BossGuildRank.response bossGuild = new BossGuildRank.response { ranks = bossGuilds, bossid = Switch("boss") ? 1 : 0, end_ts = BossEnd() };
-                        if (bossGuilds.Exists(row => row.guildid == asker.Town.profile.guild_id))
-                            bossGuild.own_rank = bossGuilds.Find(row => row.guildid == asker.Town.profile.guild_id);
+                        stat.BossGuildRankItem ownBossGuild = bossGuilds.Find(row => row.guildid == asker.Town.profile.guild_id);
+                        if (ownBossGuild != null)
+                            bossGuild.own_rank = ownBossGuild;
                         return bossGuild;
                     case Protocol.BossUserRank.Tag:
                         List<stat.BossUserRankItem> bossPlayers = BossPlayers();
                         BossUserRank.response bossUser = new BossUserRank.response { ranks = bossPlayers, bossid = Switch("boss") ? 1 : 0, end_ts = BossEnd() };
-                        if (bossPlayers.Exists(row => row.uid == asker.Uid))
-                            bossUser.own_rank = bossPlayers.Find(row => row.uid == asker.Uid);
+                        stat.BossUserRankItem own = bossPlayers.Find(row => row.uid == asker.Uid);
+                        if (own != null)
+                            bossUser.own_rank = own;
                         return bossUser;
                     default:
                         ActivityClaimLog.request claims = (ActivityClaimLog.request)request ?? new ActivityClaimLog.request();

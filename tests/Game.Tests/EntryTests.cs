@@ -1,15 +1,14 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using SprotoType;
 using UnityEngine;
 using Xunit;
 
-// The ways in that the screens and requests had none of (issue 20): the layouts (J30), the mail list (J38, J56), the
-// black market (J64), the GM mail form (J57), cancelling an upgrade (J16), attacking a friend (J45), the start
-// scene from the main menu and its skip (J83, J87), the language choice (J06) and the push service's token (J13).
+// The ways in that the screens and requests had none of (issue 20): the layouts (J30), the black market (J64),
+// cancelling an upgrade (J16), the start scene from the main menu and its skip (J83, J87), the language choice (J06)
+// and the push service's token (J13). The mail list and the GM mail form (J38, J56, J57) are in MailTests and
+// VisitTests, attacking a friend (J45) in FriendTests.
 [Collection("game")]
 public class EntryTests
 {
@@ -47,62 +46,6 @@ public class EntryTests
         {
             gui.CloseUI(EUiPanel.Formation);
             GameRun.Menu();
-        }
-    }
-
-    // J38, J56: a system mail (the server's MailNotify) and a defence log (GetDefenceLog's answer) show the main
-    // menu's new-mail badge; tapped, it opens the mail list with a row for each; the mail's get button claims it
-    // (ClaimMail 351).
-    [Fact]
-    public void NewMailBadgeOpensTheListWhoseMailIsClaimed()
-    {
-        GameGui gui = GameApp.GameGui;
-        MailSystem mails = GameApp.MailSystem;
-        int news = mails.mSystemNewMails, defenceNews = mails.mDefenseNewMails;
-        stat.Mail sent = new stat.Mail
-        {
-            mail_id = 7101, timestamp = GameApp.GameSystemTime, sender = "GM", title = "Welcome gift", content = "For you",
-            expire_time = GameApp.GameSystemTime + 86400,
-            gifts = new List<common.GiftReward> { new common.GiftReward { type = (long)ECurrencyType.Crystal, amount = 15 } },
-        };
-        try
-        {
-            mails.OnMailNotify(new MailNotify.request { mails = new List<stat.Mail> { sent } });
-            mails.OnSC_DefenseMail(new GetDefenceLog.response
-            {
-                logs = new List<fight.WarLog>
-                {
-                    new fight.WarLog { lid = 7102, type = 1, timestamp = GameApp.GameSystemTime - 60, replay_id = "", country = 1,
-                        attacker = new fight.Fighter { uid = 30200, name = "Raider", level = 4, medal = 12 }, defender = new fight.Fighter(),
-                        loot = new fight.LootLog { win = 1, damage = 40, gold = 10, meat = 20, star = 1 } },
-                },
-            });
-            MainMenuController menu = GameRun.Menu();
-            Assert.True(GameRun.RunUntil(() => menu.MailNew.activeSelf, 3)); // the menu updates every second
-            GameRun.Click(menu.MailNew.GetComponent<UIButton>());
-            Assert.True(gui.IsOpenUi(EUiPanel.Mail));
-            MailController screen = (MailController)gui.GetUI(EUiPanel.Mail);
-            GameRun.Frame();
-            MailSystemInfo mail = screen.GetComponentsInChildren<MailSystemInfo>().Single(r => r.Tile.text == "Welcome gift");
-            Assert.Contains(screen.GetComponentsInChildren<MailNormalInfo>(), r => r.Name.text == "Raider" && r.LevelValue.text == "4");
-
-            int crystals = Town.CrystalNumber;
-            int m = mRun.Mark();
-            GameRun.Click(mail.ButtonGet);
-            Assert.Equal(new List<long> { 7101 }, mRun.WaitForRequest<ClaimMail.request>(351, m).mail_ids);
-            Assert.Equal(crystals + 15, Town.CrystalNumber);
-        }
-        finally
-        {
-            gui.CloseUI(EUiPanel.Mail);
-            mails.mSystemMails.Remove(7101);
-            mails.mMails.Remove(7101);
-            mails.mDefenseMails.Remove(7102);
-            mails.mMailLogs.Remove(7102);
-            mails.MailsPop.RemoveAll(l => l.Id == 7102);
-            mails.mSystemNewMails = news;
-            mails.mDefenseNewMails = defenceNews;
-            mails.SaveMails();
         }
     }
 
@@ -149,34 +92,6 @@ public class EntryTests
             trader.SetActive(shown);
             GameApp.BlackMarketSystem.InitGoodsInfo(null);
             Town.AddResources(ECurrencyType.Gold, gold - Town.GoldStockTotal, false);
-        }
-    }
-
-    // J57: the main menu's mail button opens the GM send form; its send button sends the mail written in it on the
-    // legacy connection (CS_MAIL), which the server stand-in logs.
-    [Fact]
-    public void GmMailFormSendsTheMail()
-    {
-        GameGui gui = GameApp.GameGui;
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        try
-        {
-            GameRun.Click(GameRun.Menu().ButtonMail);
-            Assert.True(gui.IsOpenUi(EUiPanel.SentMail));
-            SentMailController form = (SentMailController)gui.GetUI(EUiPanel.SentMail);
-            GameRun.Frame();
-            form.Receiver.text = Town.PlayerId.ToString(); // the form's inputs, as typed
-            form.Title.text = "Hello";
-            form.Crystal.text = "7";
-            Console.SetOut(log);
-            GameRun.Click(form.ButtonSend);
-            Assert.True(GameRun.RunUntil(() => log.ToString().Contains("legacy PT_CS_MAIL"), 10), "the server got the mail");
-        }
-        finally
-        {
-            Console.SetOut(console);
-            gui.CloseUI(EUiPanel.SentMail);
         }
     }
 

@@ -2,10 +2,12 @@ using System.Linq;
 using SprotoType;
 using Xunit;
 
-// J57 and J56: the GM send form's mail (CS_MAIL on the legacy connection; sent here as the form is to send it) reaches
-// its receivers: the player gets it pushed (MailNotify 380), the other player has it listed (LoadMail 350); its
-// claim button adds the crystals and sends ClaimMail 351.
-// The other player is a client of the test's own (GameRun.Peer) logged in to the same server stand-in.
+// J57 and J56: the main menu's mail button opens the GM send form; the mail typed in it (receivers, title, crystals)
+// goes out on the legacy connection (CS_MAIL) and the server stand-in keeps it for its receivers: the player gets it
+// pushed (MailNotify 380), which shows on the main menu's new-mail badge, and the other player has it listed (LoadMail
+// 350). The badge opens the mail list, whose row of the mail claims it (ClaimMail 351) and adds the crystals. The
+// other player is a client of the test's own (GameRun.Peer) logged in to the same server stand-in; the list's row of a
+// defence log is in VisitTests.
 [Collection("game")]
 public class MailTests
 {
@@ -17,38 +19,51 @@ public class MailTests
     }
 
     [Fact]
-    public void MailOfTheGmFormReachesItsReceiversAndItsClaimGivesTheCrystals()
+    public void MailTypedInTheGmFormIsListedToItsReceiversAndClaimedFromTheList()
     {
+        GameGui gui = GameApp.GameGui;
         MailSystem mails = GameApp.MailSystem;
         Town town = GameApp.GameWorld.PlayerTown;
-        int crystals = town.CrystalNumber;
+        int crystals = town.CrystalNumber, news = mails.mSystemNewMails;
         Mail mail = null;
         using (GameRun.Peer peer = mRun.NewPeer())
         {
+            string title = "Gift " + peer.Uid;
             try
             {
-                GameApp.SendServerXtable(new CS_MAIL { SendType = 0, Receivers = town.PlayerId + "," + peer.Uid,
-                    Title = "Gift " + peer.Uid, Content = "Crystals", Crystal = 30, Sender1 = "GM" }, ECaslteProtoID.PT_CS_MAIL);
-                Assert.True(GameRun.RunUntil(() => (mail = mails.mMails.Values.FirstOrDefault(x => x.Title == "Gift " + peer.Uid)) != null, 20));
-                Assert.Equal(30, mail.Rewards.mCrystal);
-                Assert.Contains(mail.Id, mails.mSystemMails);
-                stat.Mail listed = peer.Call<LoadMail.response>(Protocol.LoadMail.Tag, null).mails.Single();
-                Assert.Equal("Gift " + peer.Uid, listed.title);
-                Assert.Equal(30, listed.gifts.Single(g => g.type == (int)ECurrencyType.Crystal).amount);
+                MainMenuController menu = GameRun.Menu();
+                string badge = menu.MailNew.activeSelf ? menu.MailNewPoint.text : "0";
+                GameRun.Click(menu.ButtonMail);
+                SentMailController form = (SentMailController)gui.GetUI(EUiPanel.SentMail);
+                Assert.True(gui.IsOpenUi(EUiPanel.SentMail));
+                GameRun.Frame();   // the form's Start binds its send button
+                GameRun.Type(form.Receiver.transform.parent.gameObject, town.PlayerId + "," + peer.Uid);
+                GameRun.Type(form.Title.transform.parent.gameObject, title);
+                GameRun.Type(form.Crystal.transform.parent.gameObject, "30");
+                GameRun.Click(form.ButtonSend);
 
-                // A row of the mail screen (src has no code that lays the rows: it stands for the prefab's).
-                MailSystemInfo row = GameApp.GameGui.OpenUI(EUiPanel.Mail).transform.Find("SystemMailInfo").GetComponent<MailSystemInfo>();
-                row.InitInfo(mail);
-                GameRun.Frame();   // the row's Start binds the button
+                Assert.True(GameRun.RunUntil(() => menu.MailNew.activeSelf && menu.MailNewPoint.text == (int.Parse(badge) + 1).ToString(), 10));
+                GameRun.Click(menu.MailNew.GetComponent<UIButton>());
+                MailController list = (MailController)gui.GetUI(EUiPanel.Mail);
+                Assert.True(gui.IsOpenUi(EUiPanel.Mail));
+                MailSystemInfo row = list.GetComponentsInChildren<MailSystemInfo>().Single(r => r.Tile.text == title);
+                mail = row.mMail;
+                Assert.Equal(30, mail.Rewards.mCrystal);
+                GameRun.Frame();   // the row's Start binds its get button
                 int m = mRun.Mark();
                 GameRun.Click(row.ButtonGet);
                 Assert.Equal(mail.Id, mRun.WaitForRequest<ClaimMail.request>(Protocol.ClaimMail.Tag, m).mail_ids.Single());
                 Assert.Equal(crystals + 30, town.CrystalNumber);
-                Assert.False(mail.Rewards.HasReward());
+                Assert.False(row.ButtonGet.gameObject.activeSelf);
+
+                stat.Mail listed = peer.Call<LoadMail.response>(Protocol.LoadMail.Tag, null).mails.Single();
+                Assert.Equal(title, listed.title);
+                Assert.Equal(30, listed.gifts.Single(g => g.type == (int)ECurrencyType.Crystal).amount);
             }
             finally
             {
-                GameApp.GameGui.CloseUI(EUiPanel.Mail);
+                gui.CloseUI(EUiPanel.Mail);
+                gui.CloseUI(EUiPanel.SentMail);
                 town.CrystalNumber = crystals;
                 if (mail != null)
                 {
@@ -56,6 +71,7 @@ public class MailTests
                     mails.mMails.Remove(mail.Id);
                     mails.SaveMails();
                 }
+                mails.mSystemNewMails = news;
             }
         }
     }

@@ -3,8 +3,7 @@ using SprotoType;
 using UnityEngine;
 using Xunit;
 
-// J10 rename, J13 push binding, J53 chat, J56 system-mail reward, J64 black market, J66 achievements,
-// J67 main quests, J68 daily quests, J80 settings.
+// J10 rename, J13 push binding, J53 chat, J66 achievements, J67 main quests, J68 daily quests, J80 settings.
 [Collection("game")]
 public class SocialTests
 {
@@ -66,64 +65,6 @@ public class SocialTests
         {
             GameApp.GameGui.CloseUI(EUiPanel.Chat);
         }
-    }
-
-    [Fact]
-    public void ClaimingASystemMailGivesItsCrystalsAndSendsClaimMail()
-    {
-        stat.Mail sent = new stat.Mail
-        {
-            mail_id = 7001, timestamp = GameApp.GameSystemTime, sender = "GM", title = "Gift", content = "For you",
-            expire_time = GameApp.GameSystemTime + 86400,
-            gifts = new List<common.GiftReward> { new common.GiftReward { type = (long)ECurrencyType.Crystal, amount = 25 } },
-        };
-        // The server's MailNotify push (380) with one system mail.
-        GameApp.MailSystem.OnMailNotify(new MailNotify.request { mails = new List<stat.Mail> { sent } });
-        Mail mail = GameApp.MailSystem.mMails[7001];
-
-        GameApp.GameGui.OpenUI(EUiPanel.Mail);
-        try
-        {
-            // A system-mail row of the screen (src has no code that lists the rows: it stands for the prefab's).
-            MailSystemInfo info = GameApp.GameGui.GetUI(EUiPanel.Mail).transform.Find("SystemMailInfo").GetComponent<MailSystemInfo>();
-            info.InitInfo(mail);
-            GameRun.Frame();
-            int crystal = PlayerTown.CrystalNumber;
-            int m = mRun.Mark();
-            GameRun.Click(info.ButtonGet);
-            ClaimMail.request req = mRun.WaitForRequest<ClaimMail.request>(351, m);
-            Assert.Equal(new List<long> { 7001 }, req.mail_ids);
-            Assert.Equal(crystal + 25, PlayerTown.CrystalNumber);
-            Assert.False(mail.Rewards.HasReward());
-        }
-        finally
-        {
-            GameApp.GameGui.CloseUI(EUiPanel.Mail);
-        }
-    }
-
-    [Fact]
-    public void BuyingFromTheBlackMarketPaysGivesTheItemAndSendsBuyBlackMarket()
-    {
-        // The market snapshot as the town load or the daily reset hands it over.
-        GameApp.BlackMarketSystem.InitGoodsInfo(new stat.BlackMarket
-        {
-            refresh_time = GameApp.GameSystemTime + 3600,
-            items = new List<stat.BlackMarketItem>
-            {
-                new stat.BlackMarketItem { box_id = 1, item_id = 20001, item_amount = 2, res_id = (long)ECurrencyType.Gold,
-                    res_amount = 100, buy_rate = 50, buy_count = 0, buy_limit = 3, buy_discount = 0 },
-            },
-        });
-        int gold = PlayerTown.GoldStockTotal;
-        int bands = GameApp.ItemSystem.GetItemCount(20001);
-        int m = mRun.Mark();
-        GameApp.BlackMarketSystem.BuyGoods(20001);
-        BuyBlackMarket.request req = mRun.WaitForRequest<BuyBlackMarket.request>(330, m);
-        Assert.Equal(20001, req.item_id);
-        Assert.Equal(gold - 100, PlayerTown.GoldStockTotal);
-        Assert.Equal(bands + 2, GameApp.ItemSystem.GetItemCount(20001));
-        Assert.Equal(150, GameApp.BlackMarketSystem.GoodsList[0].ResCount);
     }
 
     [Fact]

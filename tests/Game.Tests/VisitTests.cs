@@ -4,8 +4,9 @@ using SprotoType;
 using Xunit;
 
 // J39 and J45 (with another player there the search matches another town; the search by id enters the town of the
-// id typed, an id of no player ends in the error window), J38 and J43 (another player's attack comes as a defence log
-// whose revenge asks for the attacker's town by the log and enters the battle there), J78 (the hero adventure's heal
+// id typed, an id of no player ends in the error window), J38 and J43 (another player's attack comes as a defence log,
+// a row of the mail list the main menu's new-mail badge opens, whose revenge asks for the attacker's town by the log
+// and enters the battle there), J78 (the hero adventure's heal
 // pays crystals, sends FillHeroHpList and heals the chosen heroes). J79, the world boss, is in ExpeditionTests.
 // The other player is a client of the test's own (GameRun.Peer) logged in to the same server stand-in.
 [Collection("game")]
@@ -86,6 +87,7 @@ public class VisitTests
         int shield = home.ProtectStartTime;
         home.ProtectStartTime = 0;
         MailLog log = null;
+        int defenceNews = mails.mDefenseNewMails;
         using (GameRun.Peer peer = mRun.NewPeer())
         {
             try
@@ -108,11 +110,15 @@ public class VisitTests
                 Assert.Equal(300, log.AwardGold);
                 Assert.Equal(2, log.Star);
 
-                MailNormalInfo info = gui.GetUI(EUiPanel.Mail).transform.Find("NormalMailInfo").GetComponent<MailNormalInfo>();
-                info.InitInfo(log);
+                // The new-mail badge opens the mail list, with a row for the log.
+                MainMenuController menu = GameRun.Menu();
+                Assert.True(GameRun.RunUntil(() => menu.MailNew.activeSelf, 3));   // the menu updates every second
+                GameRun.Click(menu.MailNew.GetComponent<UIButton>());
+                MailNormalInfo info = gui.GetUI(EUiPanel.Mail).GetComponentsInChildren<MailNormalInfo>().Single(r => r.mMail == log);
+                Assert.Equal("Guest" + peer.Uid, info.Name.text);
                 Assert.True(info.ButtonRevenge.gameObject.activeSelf);
                 m = mRun.Mark();
-                EventDelegate.Execute(info.ButtonRevenge.onClick);   // the row sits in the Mail screen, not opened here
+                GameRun.Click(info.ButtonRevenge);
                 Revenge.request req = mRun.WaitForRequest<Revenge.request>(Protocol.Revenge.Tag, m);
                 Assert.Equal(attack.lid, req.lid);
                 Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat), 10));
@@ -126,12 +132,14 @@ public class VisitTests
                 home.Monsters.Remove(EMonsterType.Orc);
                 home.CountMonsterPopula();
                 home.ProtectStartTime = shield;
+                gui.CloseUI(EUiPanel.Mail);
                 GameRun.GoHome();
                 if (log != null)
                 {
                     mails.mDefenseMails.Remove(log.Id);
                     mails.mMailLogs.Remove(log.Id);
                     mails.MailsPop.Remove(log);
+                    mails.mDefenseNewMails = defenceNews;
                     mails.SaveMails();
                 }
             }
