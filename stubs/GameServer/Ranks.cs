@@ -3,8 +3,8 @@
 // own place. The guild lists (GuildRank 523, GuildLeagueRank 528) list the guilds kept (Guilds.cs) by their members'
 // medals (GuildRank's rtype 1 only the guilds of the country asked for); no league is held here, so the league list
 // has no league id and scores the guild wars won. The world boss lists (BossUserRank 342, BossGuildRank 343) list the
-// players by their boss score as BossNotify gives it (Activities.cs) and the guilds by their members' scores, those
-// with a score only. The boss and league rewards already claimed (ActivityClaimLog 344): none are kept. Every list is
+// players who fought the boss by their score as BossNotify gives it (Activities.cs) and the guilds of such players by
+// their members' scores. The boss and league rewards already claimed (ActivityClaimLog 344): none are kept. Every list is
 // there, empty or not.
 using System.Collections.Generic;
 using System.Linq;
@@ -97,7 +97,7 @@ namespace GameServer
                 score = g.win_count, medal_total = g.medal_total, desc = g.desc, country = g.country, league_win = 0, lordwar_count = 0 };
         }
 
-        /// <summary>The players who scored against the world boss, the best first.</summary>
+        /// <summary>The players who fought the world boss, the best score first.</summary>
         private List<stat.BossUserRankItem> BossPlayers()
         {
             List<stat.BossUserRankItem> rows = new List<stat.BossUserRankItem>();
@@ -105,13 +105,15 @@ namespace GameServer
             {
                 EventState state = Events(player.Uid);
                 long score = BossScore(player.Uid);
-                if (score == 0)
-                    continue;
                 town.TownProfile p = player.Town.profile;
                 lock (state)
+                {
+                    if (state.BossFights == 0)
+                        continue;
                     rows.Add(new stat.BossUserRankItem { uid = player.Uid, name = p.name ?? "", user_level = p.level, country = p.country,
                         declare_num = state.BossDeclares, declare_limit_num = BossDeclares, score = score,
                         battle_count = state.BossFights, gold_total = 0, meat_total = 0 });
+                }
             }
             rows = rows.OrderByDescending(row => row.score).ThenBy(row => row.uid).ToList();
             for (int i = 0; i < rows.Count; i++)
@@ -119,15 +121,15 @@ namespace GameServer
             return rows;
         }
 
-        /// <summary>The guilds whose members scored against the world boss, by the sum of their scores.</summary>
+        /// <summary>The guilds whose members fought the world boss, by the sum of their scores.</summary>
         private List<stat.BossGuildRankItem> BossGuilds()
         {
             List<stat.BossGuildRankItem> rows = new List<stat.BossGuildRankItem>();
             foreach (GuildRecord record in RankedGuilds(g => true))
             {
-                long score = record.Members.Sum(BossScore);
-                if (score == 0)
+                if (!record.Members.Exists(uid => Events(uid).BossFights > 0))
                     continue;
+                long score = record.Members.Sum(BossScore);
                 guild.GuildGeneral g = General(record);
                 rows.Add(new stat.BossGuildRankItem { guildid = g.guildid, name = g.name, banner = g.banner, guild_country = g.country,
                     level = g.level, medal_total = g.medal_total, score = score });

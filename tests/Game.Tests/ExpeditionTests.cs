@@ -1,3 +1,4 @@
+using System.Linq;
 using Sproto;
 using SprotoType;
 using Xunit;
@@ -157,7 +158,8 @@ public class ExpeditionTests
 
     // The world boss shows from the palace level the client's config names (here the palace is put there); its
     // screen shows the boss's health the server keeps, a declaration starts the fight in the boss's castle, and the
-    // fight given up sends its score, which the server keeps for the next health query.
+    // fight given up sends its score, which the server keeps for the next health query and for the ranks that the
+    // screen's rank button opens.
     [Fact]
     public void WorldBossFightsTheBossCastleAndItsScoreIsKept()
     {
@@ -194,9 +196,19 @@ public class ExpeditionTests
             boss.SendQueryBossHp();
             mRun.WaitForRequest<SprotoTypeBase>(Protocol.QueryBossHp.Tag, mark);
             Assert.True(GameRun.RunUntil(() => boss.BossScoreList != null && boss.BossScoreList.Contains(end.score), 10));
+
+            // The screen's rank button (the screen is still open): the ranks on the world boss's lists (BossUserRank
+            // 342), the player's row with the score kept.
+            GameApp.RankSystem.mRankBossPlayerInfo = null;   // the list an earlier showing got
+            GameRun.Click(screen.RankButton);
+            RankController ranks = (RankController)Gui.GetUI(EUiPanel.Rank);
+            Assert.True(Gui.IsOpenUi(EUiPanel.Rank));
+            Assert.True(GameRun.RunUntil(() => ranks.SelfPlyerKidModel.gameObject.activeSelf && ranks.SelfPlyerKidModel.LabelName.text == Home.NickName, 10));
+            Assert.Equal(boss.BossScoreList.Sum().ToString(), ranks.SelfPlyerKidModel.LabelScore.text);
         }
         finally
         {
+            Gui.CloseUI(EUiPanel.Rank);
             Home.PalaceLevel = palace;
             Army(0);
             NGController.mIsNGing = guide;

@@ -235,24 +235,30 @@ public class FriendTests
 
     // J59 and J44: the main menu's rank button opens the world tab and asks for every list: Rank 340 (world, channel,
     // country, growth), GuildRank 523 (0, 1), GuildLeagueRank 528, BossGuildRank 343 and BossUserRank 342. The server
-    // lists the players there are (here with another one), the own row shows the player's place, and another
+    // lists the players there are (here with another one), the own row shows the player's place, the guild tab (from
+    // palace level 4) the other player's guild, the world boss tab that guild with its member's boss score; another
     // player's row visits that player's town through the Curtain (VisitTown 101); the Visit screen's home button
     // comes back.
     [Fact]
-    public void RankScreenListsThePlayersAndARowVisitsThatPlayersTown()
+    public void RankScreenListsThePlayersAndTheirGuildsAndARowVisitsThatPlayersTown()
     {
         GameGui gui = GameApp.GameGui;
         RankSystem rank = GameApp.RankSystem;
-        bool menuOpen = gui.IsOpenUi(EUiPanel.MainMenu);
-        if (!menuOpen) gui.OpenUI(EUiPanel.MainMenu);
-        MainMenuController menu = (MainMenuController)gui.GetUI(EUiPanel.MainMenu);
+        MainMenuController menu = GameRun.Menu();
+        int palace = PlayerTown.PalaceLevel;
         using (GameRun.Peer peer = mRun.NewPeer())
         {
+            string guild = "Rankers " + peer.Uid;
             try
             {
+                peer.Call<GuildCreate.response>(Protocol.GuildCreate.Tag, new GuildCreate.request { name = guild, ivite_type = 1, banner = "1,1,9,2" });
+                peer.Call<Sproto.SprotoTypeBase>(Protocol.EndBoss.Tag, new EndBoss.request { town_id = 1, score = 700 });
+                PlayerTown.PalaceLevel = System.Math.Max(palace, 4);
                 Assert.True(GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.Curtain), 10));   // no way elsewhere still going
-                rank.mRankTop100Info = null;
+                rank.mRankTop100Info = null;   // the lists earlier showings got
                 rank.mRankChanel100Info = null;
+                rank.mRankGuildInfo = null;
+                rank.mRankBossGuildInfo = null;
                 int m = mRun.Mark();
                 GameRun.Click(menu.ButtonRank);
                 RankController screen = (RankController)gui.GetUI(EUiPanel.Rank);
@@ -264,7 +270,9 @@ public class FriendTests
                 mRun.WaitForRequest<Sproto.SprotoTypeBase>(528, m);
                 mRun.WaitForRequest<Sproto.SprotoTypeBase>(343, m);
                 mRun.WaitForRequest<Sproto.SprotoTypeBase>(342, m);
-                Assert.True(GameRun.RunUntil(() => rank.mRankBossPlayerInfo != null && rank.mRankBossGuildInfo != null, 10));
+                Assert.True(GameRun.RunUntil(() => screen.GetComponentsInChildren<RankGuildKidInfo>().Any(r => r.LabelName.text == guild), 10));
+                Assert.True(GameRun.RunUntil(() => screen.GetComponentsInChildren<RankBossGuildKidInfo>()
+                    .Any(r => r.LabelName.text == guild && r.Score.text == "700"), 10));
 
                 RankTop100Kid other = null;
                 Assert.True(GameRun.RunUntil(() => (other = screen.GetComponentsInChildren<RankTop100Kid>(false)
@@ -287,9 +295,9 @@ public class FriendTests
             }
             finally
             {
+                PlayerTown.PalaceLevel = palace;
                 gui.CloseUI(EUiPanel.Rank);
                 GameRun.GoHome();
-                if (!menuOpen) gui.CloseUI(EUiPanel.MainMenu);
             }
         }
     }

@@ -3,9 +3,8 @@ using SprotoType;
 using Xunit;
 
 // J36 (hero skills: upgrade from the hero screen, re-learn from its skill panel, heal and spirit as the throne's
-// buttons call them), J37 (star-up with hero pieces from the star screen), J38 (attack and defence logs from the
-// server sorted into the mail lists, the defences shown by the battle-log pop-up), J31 (the dragon screen's feeding
-// and the rename dialog).
+// buttons call them), J37 (star-up with hero pieces from the star screen), J31 (the dragon screen's feeding and the
+// rename dialog). J38, the attack and defence logs, is in VisitTests.
 [Collection("game")]
 public class HeroTests
 {
@@ -164,50 +163,6 @@ public class HeroTests
         {
             GameApp.GameGui.CloseUI(EUiPanel.HeroAddStar);
             GameApp.GameGui.CloseUI(EUiPanel.HeroAddStarPrepare);
-        }
-    }
-
-    static fight.WarLog Log(int lid, int type, int medal)
-    {
-        fight.Fighter side = new fight.Fighter { uid = 30020 + lid, name = "Enemy" + lid, level = 3, medal = medal };
-        return new fight.WarLog { lid = lid, type = type, timestamp = GameApp.GameSystemTime - 60, attacker = side,
-            defender = side, loot = new fight.LootLog { win = 1, damage = 40, gold = 10, meat = 20, star = 1 },
-            replay_id = "", country = 1 };
-    }
-
-    [Fact]
-    public void BattleLogsGoToTheAttackAndDefenceListsAndTheDefencesPopUp()
-    {
-        MailSystem mail = GameApp.MailSystem;
-        int m = mRun.Mark();
-        mail.RequestLoadMail();
-        mRun.WaitForRequest<GetAttackLog.request>(231, m);
-        GetAttackLog.response reply = new GetAttackLog.response();
-        reply.logs = new List<fight.WarLog> { Log(9001, 1, -12), Log(9002, 0, 20) };
-        mail.OnSC_AttackMail(reply);
-        try
-        {
-            Assert.Contains(9001, mail.mDefenseMails);
-            Assert.Contains(9002, mail.mAttackMails);
-            Assert.Equal(EMailType.Defense, mail.mMailLogs[9001].Type);
-            Assert.Equal("Enemy9002", mail.mMailLogs[9002].EnemyName);
-            MailLog pop = Assert.Single(mail.MailsPop);
-            Assert.Equal(9001, pop.Id);
-            // Kept on the device, read back at the next login.
-            Assert.Contains("^9002^", LocalSaved.Instance.MailLogs);
-
-            BattlelogController log = (BattlelogController)Open(EUiPanel.Battlelog, new XTable());
-            Assert.Equal("-12", log.MedalCount.text);
-        }
-        finally
-        {
-            GameApp.GameGui.CloseUI(EUiPanel.Battlelog);
-            mail.MailsPop.Clear();
-            mail.mDefenseMails.Remove(9001);
-            mail.mAttackMails.Remove(9002);
-            mail.mMailLogs.Remove(9001);
-            mail.mMailLogs.Remove(9002);
-            mail.SaveMails();
         }
     }
 

@@ -5,8 +5,9 @@ using Xunit;
 
 // J39 and J45 (with another player there the search matches another town; the search by id enters the town of the
 // id typed, an id of no player ends in the error window), J38 and J43 (another player's attack comes as a defence log,
-// a row of the mail list the main menu's new-mail badge opens, whose revenge asks for the attacker's town by the log
-// and enters the battle there), J78 (the hero adventure's heal
+// kept on the device for the defences' pop-up and a row of the mail list the main menu's new-mail badge opens, whose
+// revenge asks for the attacker's town by the log and enters the battle there; that battle's result comes back as
+// the player's attack log), J78 (the hero adventure's heal
 // pays crystals, sends FillHeroHpList and heals the chosen heroes). J79, the world boss, is in ExpeditionTests.
 // The other player is a client of the test's own (GameRun.Peer) logged in to the same server stand-in.
 [Collection("game")]
@@ -86,8 +87,8 @@ public class VisitTests
         home.CountMonsterPopula();
         int shield = home.ProtectStartTime;
         home.ProtectStartTime = 0;
-        MailLog log = null;
-        int defenceNews = mails.mDefenseNewMails;
+        MailLog log = null, revenge = null;
+        int defenceNews = mails.mDefenseNewMails, attackNews = mails.mAttackNewMails;
         using (GameRun.Peer peer = mRun.NewPeer())
         {
             try
@@ -109,6 +110,8 @@ public class VisitTests
                 Assert.Equal(peer.Uid, log.EnemyId);
                 Assert.Equal(300, log.AwardGold);
                 Assert.Equal(2, log.Star);
+                Assert.Contains(log, mails.MailsPop);   // for the pop-up of the defences
+                Assert.Contains("^" + log.Id + "^", LocalSaved.Instance.MailLogs);   // kept on the device
 
                 // The new-mail badge opens the mail list, with a row for the log.
                 MainMenuController menu = GameRun.Menu();
@@ -126,6 +129,21 @@ public class VisitTests
                 Assert.Equal(peer.Uid, enemy.PlayerId);
                 Assert.Equal(log.Id, enemy.mRevengeId);
                 Assert.Equal(EBattleType.Online, GameApp.BattleSystem.Context.Settlement.BattleType);
+
+                // The revenge given up: its result is the player's attack log, handed with the next logs asked for.
+                GameRun.Frame();
+                Assert.True(GameApp.BattleSystem.Context.Settlement.SendAUnit(ECombatUnitType.Monster,
+                    GameWorld.GetMonsterTemplateByType(EMonsterType.Orc, home), 1));
+                Assert.True(GameRun.RunUntil(() => GameApp.BattleSystem.Context.IsStarted, 10));
+                m = mRun.Mark();
+                GameRun.Click(((CombatController)gui.GetUI(EUiPanel.Combat)).ButtonGoHome);
+                GameRun.Frame();
+                GameRun.Click(((WindowTwoButtonController)gui.GetUI(EUiPanel.WindowTwoButton)).ButtonYes);
+                Assert.Equal(peer.Uid, mRun.WaitForRequest<SubmitWarLog.request>(Protocol.SubmitWarLog.Tag, m).opponent);
+                mails.SendGetAttackLog();
+                Assert.True(GameRun.RunUntil(() => (revenge = mails.mAttackMails.Select(id => mails.mMailLogs[id])
+                    .FirstOrDefault(l => l.EnemyId == peer.Uid)) != null, 10));
+                Assert.Equal(EMailType.Attack, revenge.Type);
             }
             finally
             {
@@ -140,8 +158,14 @@ public class VisitTests
                     mails.mMailLogs.Remove(log.Id);
                     mails.MailsPop.Remove(log);
                     mails.mDefenseNewMails = defenceNews;
-                    mails.SaveMails();
                 }
+                if (revenge != null)
+                {
+                    mails.mAttackMails.Remove(revenge.Id);
+                    mails.mMailLogs.Remove(revenge.Id);
+                    mails.mAttackNewMails = attackNews;
+                }
+                mails.SaveMails();
             }
         }
     }
