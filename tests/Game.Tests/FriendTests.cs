@@ -41,9 +41,9 @@ public class FriendTests
 
     // J54: the other player has bound its social network account and given this player a heart; to the network they
     // are friends (its stand-in's FB_FRIENDS). Signed in, the game asks the server about its friends (QueryFrdFriend
-    // 313 with the friend ids) and the rank screen's friend tab lists the other player; the get button adds the
-    // waiting heart and confirms it (ConfirmFrdPresent 316); the give button sends one (FriendPresent 317), which then
-    // waits for the other player. J45: the friend's battle button marks the friend attacked for the day and asks for
+    // 313 with the friend ids) and the rank screen's friend tab (the PvE menu's friends button) lists the other
+    // player; the get button adds the waiting heart and confirms it (ConfirmFrdPresent 316); the give button sends one
+    // (FriendPresent 317), which then waits for the other player. J45: the friend's battle button marks the friend attacked for the day and asks for
     // the friend's town (AttackFriend 240 with its uid), where the battle is fought.
     [Fact]
     public void FriendTabGetsAndGivesHeartsAndItsBattleButtonAttacksTheFriend()
@@ -71,9 +71,8 @@ public class FriendTests
                 Friend friend = null;   // the answer: the friend's heart waits
                 Assert.True(GameRun.RunUntil(() => GameApp.FriendSystem.mFriends.TryGetValue(id, out friend) && friend.mIsReceiveHeart, 10));
 
-                XTable data = new XTable();
-                data["Type"] = 2;
-                GameObject screen = gui.OpenUI(EUiPanel.Rank, data);
+                GameRun.Click(GameRun.PveMenu().ButtonFriends);   // the rank screen's friend tab
+                GameObject screen = gui.GetUI(EUiPanel.Rank).gameObject;
                 RankFriendKidInfo row = null;
                 Assert.True(GameRun.RunUntil(() => (row = screen.GetComponentsInChildren<RankFriendKidInfo>(false)
                     .FirstOrDefault(r => r.PlayerName.text == "Guest" + peer.Uid)) != null && row.BottonGet.gameObject.activeSelf, 10));
@@ -105,9 +104,9 @@ public class FriendTests
             }
             finally
             {
-                GameRun.GoHome();
-                PlayerTown.DailyAttackCount = attacks;
                 gui.CloseUI(EUiPanel.Rank);
+                GameRun.LeavePveMenu();
+                PlayerTown.DailyAttackCount = attacks;
                 CommonSettings.ServerType = channel;
                 System.Environment.SetEnvironmentVariable("FB_FRIENDS", friends);
                 SignOut();
@@ -131,7 +130,7 @@ public class FriendTests
         GameGui gui = GameApp.GameGui;
         bool open = CommonSettings.IsOpenShare;
         CommonSettings.IsOpenShare = true; // a build with sharing on shows the button
-        gui.OpenUI(EUiPanel.Achievement);
+        GameRun.Click(GameRun.Menu().ButtonAchievement);
         AchievementController screen = (AchievementController)gui.GetUI(EUiPanel.Achievement);
         LikeMeInfo like = screen.LikeMeInfo;
         try
@@ -204,7 +203,7 @@ public class FriendTests
         try
         {
             CommonSettings.IsOpenShare = true;
-            gui.OpenUI(EUiPanel.Achievement);
+            GameRun.Click(GameRun.Menu().ButtonAchievement);
             AchievementController screen = (AchievementController)gui.GetUI(EUiPanel.Achievement);
             GameRun.Frame();
             Assert.True(screen.ButtonShare.gameObject.activeSelf);

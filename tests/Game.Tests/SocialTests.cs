@@ -129,11 +129,9 @@ public class SocialTests
     [Fact]
     public void TheSettingsSlidersSaveTheVolumes()
     {
-        GameApp.GameGui.OpenUI(EUiPanel.Setting);
+        SettingController setting = GameRun.OpenSettings();
         try
         {
-            SettingController setting = (SettingController)GameApp.GameGui.GetUI(EUiPanel.Setting);
-            GameRun.Frame();
             setting.MusicSlider.value = 0.3f;
             setting.SoundSlider.value = 0.75f;
         }
@@ -151,10 +149,9 @@ public class SocialTests
     public void TheNotificationsToggleBindsAndUnbindsThePushAddress()
     {
         PlayerPrefs.SetString("firebase_token", "device-token-1");
-        GameApp.GameGui.OpenUI(EUiPanel.Setting);
+        SettingController setting = GameRun.OpenSettings();
         try
         {
-            SettingController setting = (SettingController)GameApp.GameGui.GetUI(EUiPanel.Setting);
             GameRun.RunUntil(() => false, 0.2); // the bind the screen's first showing may send reaches the server before the mark
             int m = mRun.Mark();
             bool wasOn = setting.ToggleNotifications.value;

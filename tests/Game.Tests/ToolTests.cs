@@ -217,9 +217,7 @@ public class ToolTests
         GameWorld world = GameApp.GameWorld;
         try
         {
-            GameApp.GameGui.OpenUI(EUiPanel.Setting);
-            SettingController screen = (SettingController)GameApp.GameGui.GetUI(EUiPanel.Setting);
-            GameRun.Frame();
+            SettingController screen = GameRun.OpenSettings();
             for (int i = 0; i < 9; i++) GameRun.Click(screen.EnterChangeView);
             Assert.False(GameRun.RunUntil(() => screen.View.activeSelf, 1.5)); // the screen updates every second
             GameRun.Click(screen.EnterChangeView);
@@ -266,14 +264,19 @@ public class ToolTests
         Replay before = GameApp.ReplaySystem.mCurrentReplay;
         Dictionary<string, string> kept = mRun.Server.Replays;
         home.Monsters[EMonsterType.Orc] = 1;
+        home.CountMonsterPopula();
+        int gold = home.GetResourcesNumber(ECurrencyType.Gold), shield = home.ProtectStartTime;
+        home.ProtectStartTime = 0;
+        bool guide = NGController.mIsNGing;
         try
         {
-            // A fight: the search's enemy town (the player's own, as the server stand-in matches), an orc sent, then the
-            // Combat screen's way home.
-            XTable search = new XTable();
-            search["BattleType"] = 1;
-            gui.OpenUI(EUiPanel.Curtain, search);
-            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat), 10));
+            // A fight: the PvE menu's attack (past the guide, its gold paid) searches an enemy town; an orc sent, then
+            // the Combat screen's way home.
+            PveMenuController pve = GameRun.PveMenu();
+            NGController.mIsNGing = false;
+            home.AddResources(ECurrencyType.Gold, GameWorld.FindMachCost(home.PalaceLevel), false);
+            GameRun.Click(pve.ButtonAttack);
+            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat) && !gui.IsOpenUi(EUiPanel.Curtain), 10));
             Town enemy = GameApp.GameWorld.CurrentTown;
             Assert.True(battle.Context.Settlement.SendAUnit(ECombatUnitType.Monster, GameWorld.GetMonsterTemplateByType(EMonsterType.Orc, home), 1));
             GameRun.RunUntil(() => false, 1); // the orc fights a moment
@@ -286,11 +289,9 @@ public class ToolTests
                 lock (kept) return fought != before && kept.ContainsKey(fought.ReplayId);
             }, 30), "no replay uploaded");
             string id = GameApp.ReplaySystem.mCurrentReplay.ReplayId;
-            GameRun.GoHome();
+            GameRun.LeavePveMenu();
 
-            gui.OpenUI(EUiPanel.Setting);
-            SettingController screen = (SettingController)gui.GetUI(EUiPanel.Setting);
-            GameRun.Frame();
+            SettingController screen = GameRun.OpenSettings();
             for (int i = 0; i < 10; i++) GameRun.Click(screen.EnterReplayView);
             Assert.True(GameRun.RunUntil(() => screen.ReplayView.activeSelf, 3)); // the screen updates every second
             screen.ReplayId.text = id;
@@ -305,8 +306,12 @@ public class ToolTests
         finally
         {
             home.Monsters.Remove(EMonsterType.Orc);
-            GameRun.GoHome();
+            home.CountMonsterPopula();
+            home.ProtectStartTime = shield;
+            NGController.mIsNGing = guide;
+            GameRun.LeavePveMenu();
             gui.CloseUI(EUiPanel.Setting);
+            home.AddResources(ECurrencyType.Gold, gold - home.GetResourcesNumber(ECurrencyType.Gold), false);
         }
     }
 }

@@ -29,27 +29,30 @@ public class VisitTests
     public void SearchMatchesAnotherTownAndSearchByIdEntersThatPlayersTown()
     {
         GameGui gui = GameApp.GameGui;
-        bool menuOpen = gui.IsOpenUi(EUiPanel.MainMenu);
         int gold = PlayerTown.GetResourcesNumber(ECurrencyType.Gold);
+        int shield = PlayerTown.ProtectStartTime;
+        bool guide = NGController.mIsNGing;
+        PlayerTown.Monsters[EMonsterType.Orc] = 1;   // an army, else the search asks for troops first
+        PlayerTown.CountMonsterPopula();
+        PlayerTown.ProtectStartTime = 0;
         using (GameRun.Peer peer = mRun.NewPeer())
         {
             try
             {
-                // What PveMenu's attack opens: the Curtain with BattleType 1 and no player (Match 212).
-                XTable search = new XTable();
-                search["BattleType"] = 1;
+                // The PvE menu's attack (past the guide, its gold paid): a search, which matches another town (Match 212).
+                PveMenuController pve = GameRun.PveMenu();
+                NGController.mIsNGing = false;
+                PlayerTown.AddResources(ECurrencyType.Gold, GameWorld.FindMachCost(PlayerTown.PalaceLevel), false);
                 int m = mRun.Mark();
-                gui.OpenUI(EUiPanel.Curtain, search);
+                GameRun.Click(pve.ButtonAttack);
                 mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.Match.Tag, m);
                 Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat), 10));
                 Assert.NotEqual(PlayerTown.PlayerId, GameApp.GameWorld.CurrentTown.PlayerId);
-                GameRun.GoHome();
+                GameRun.LeavePveMenu();
 
                 // The main menu's search field, by the other player's id (Attack 250).
-                if (!menuOpen) gui.OpenUI(EUiPanel.MainMenu);
-                MainMenuController menu = (MainMenuController)gui.GetUI(EUiPanel.MainMenu);
-                GameRun.Frame();
-                menu.InputSearchTarget.value = peer.Uid.ToString();
+                MainMenuController menu = GameRun.Menu();
+                GameRun.Type(menu.InputSearchTarget.gameObject, peer.Uid.ToString());
                 m = mRun.Mark();
                 GameRun.Click(menu.ButtonSearchTarget);
                 Assert.Equal(peer.Uid, mRun.WaitForRequest<Attack.request>(Protocol.Attack.Tag, m).uid);
@@ -59,9 +62,8 @@ public class VisitTests
                 GameRun.GoHome();
 
                 // An id of no player: the error window, and home again.
-                if (!gui.IsOpenUi(EUiPanel.MainMenu)) gui.OpenUI(EUiPanel.MainMenu);
-                GameRun.Frame();
-                menu.InputSearchTarget.value = "99999999";
+                menu = GameRun.Menu();
+                GameRun.Type(menu.InputSearchTarget.gameObject, "99999999");
                 GameRun.Click(menu.ButtonSearchTarget);
                 Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.WindowOneButton), 10));
                 Assert.True(GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.Curtain), 10));
@@ -70,9 +72,12 @@ public class VisitTests
             finally
             {
                 gui.CloseUI(EUiPanel.WindowOneButton);
-                GameRun.GoHome();
+                GameRun.LeavePveMenu();
+                NGController.mIsNGing = guide;
+                PlayerTown.Monsters.Remove(EMonsterType.Orc);
+                PlayerTown.CountMonsterPopula();
+                PlayerTown.ProtectStartTime = shield;
                 PlayerTown.AddResources(ECurrencyType.Gold, gold - PlayerTown.GetResourcesNumber(ECurrencyType.Gold), false, "test");
-                if (!menuOpen) gui.CloseUI(EUiPanel.MainMenu);
             }
         }
     }
@@ -181,13 +186,17 @@ public class VisitTests
         int crystal = PlayerTown.CrystalNumber;
         sam.HeroList = new List<int> { (int)type };
         float hp = hero.mHpLife;
-        hero.mHpLife = 0.5f;
-        SamHeroPreparController screen = PrepareScreen();
-        gui.OpenUI(EUiPanel.ActivityCastleIntrude3);
+        bool guide = NGController.mIsNGing;
         try
         {
-            GameRun.Frame();
-            Assert.True(screen.ButtonHeal.gameObject.activeSelf);
+            // The PvE menu's button (the event is open as the server pushed it).
+            PveMenuController menu = GameRun.PveMenu();
+            NGController.mIsNGing = false;
+            Assert.True(GameRun.RunUntil(() => menu.ButtonSamHero.gameObject.activeSelf, 3));   // the menu shows it as it updates
+            hero.mHpLife = 0.5f;
+            GameRun.Click(menu.ButtonSamHero);
+            SamHeroPreparController screen = (SamHeroPreparController)gui.GetUI(EUiPanel.ActivityCastleIntrude3);
+            Assert.True(GameRun.RunUntil(() => screen.ButtonHeal.gameObject.activeSelf, 3));   // the screen updates every second
             int cost = sam.GetHealCost();
             Assert.True(cost > 0);
             int m = mRun.Mark();
@@ -202,18 +211,11 @@ public class VisitTests
         finally
         {
             gui.CloseUI(EUiPanel.ActivityCastleIntrude3);
+            NGController.mIsNGing = guide;
+            GameRun.LeavePveMenu();
             hero.mHpLife = hp;
             PlayerTown.CrystalNumber = crystal;
             sam.HeroList = chosen;
         }
-    }
-
-    /// <summary>The hero adventure screen with its three stars (the prefab's; a blank screen has none).</summary>
-    static SamHeroPreparController PrepareScreen()
-    {
-        SamHeroPreparController screen = (SamHeroPreparController)GameApp.GameGui.GetUI(EUiPanel.ActivityCastleIntrude3);
-        if (screen.Stars.Length == 0)
-            screen.Stars = new[] { new UnityEngine.GameObject("Star1"), new UnityEngine.GameObject("Star2"), new UnityEngine.GameObject("Star3") };
-        return screen;
     }
 }
