@@ -1,6 +1,4 @@
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using SprotoType;
 using UnityEngine;
 using Xunit;
@@ -76,10 +74,7 @@ public class AccountTests
     [Fact]
     public void BackToLoginClearsTheBindingsAndFacebookLogsInAgain()
     {
-        string accountFile = Path.Combine(Application.persistentDataPath, "Account/AccountInfo.data");
-        string account = File.ReadAllText(accountFile);
-        FieldInfo[] fields = typeof(LocalSaved).GetFields(BindingFlags.Public | BindingFlags.Instance);
-        object[] saved = fields.Select(f => f.GetValue(LocalSaved.Instance)).ToArray();
+        System.Action restore = mRun.KeepAccount();
         GameWorld world = GameApp.GameWorld;
         long guest = world.PlayerTown.PlayerId;
         try
@@ -116,15 +111,7 @@ public class AccountTests
         finally
         {
             FBController.Logout();
-            File.WriteAllText(accountFile, account);
-            for (int i = 0; i < fields.Length; i++) fields[i].SetValue(LocalSaved.Instance, saved[i]);
-            LocalSaved.Instance.SavedFile();
-            world = GameApp.GameWorld;
-            int m = mRun.Mark();
-            GameApp.ReloadLevel();
-            mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.LoadTown.Tag, m, 60);
-            Assert.True(GameRun.RunUntil(() => GameApp.GameWorld != world && GameApp.GameWorld.PlayerTown != null, 60));
-            GameRun.Frame();
+            restore();
             Assert.Equal(guest, GameApp.GameWorld.PlayerTown.PlayerId);
         }
     }
@@ -194,14 +181,12 @@ public class AccountTests
     [Fact]
     public void AWrongSavedTokenShowsTheLoginError()
     {
-        string accountFile = Path.Combine(Application.persistentDataPath, "Account/AccountInfo.data");
-        string account = File.ReadAllText(accountFile);
+        System.Action restore = mRun.KeepAccount();
         string token = GameApp.AccountSystem.mToken;
         long uid = GameApp.GameWorld.PlayerTown.PlayerId;
-        GameWorld world = GameApp.GameWorld;
         try
         {
-            File.WriteAllText(accountFile, account.Replace(token, "wrong" + token));
+            File.WriteAllText(GameRun.AccountFile, File.ReadAllText(GameRun.AccountFile).Replace(token, "wrong" + token));
             int m = mRun.Mark();
             GameApp.ReloadLevel();   // the game started again
             Assert.Equal("wrong" + token, mRun.WaitForRequest<SprotoType.PlatformLogin.request>(Protocol.PlatformLogin.Tag, m, 60).token);
@@ -213,15 +198,7 @@ public class AccountTests
         }
         finally
         {
-            File.WriteAllText(accountFile, account);
-            LocalSaved.Instance.AccountType = 0;
-            LocalSaved.Instance.SavedFile();
-            world = GameApp.GameWorld;
-            int m = mRun.Mark();
-            GameApp.ReloadLevel();
-            mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.LoadTown.Tag, m, 60);
-            Assert.True(GameRun.RunUntil(() => GameApp.GameWorld != world && GameApp.GameWorld.PlayerTown != null, 60));
-            GameRun.Frame();
+            restore();
             Assert.Equal(uid, GameApp.GameWorld.PlayerTown.PlayerId);
         }
     }

@@ -265,12 +265,7 @@ public class EntryTests
         foreach (LanguageType type in new[] { LanguageType.English, LanguageType.Spanish })
             if (!settings.ObjLanguageRoot.GetComponentsInChildren<LanguageChange>(true).Any(o => o.Type == type))
                 settings.ObjLanguageRoot.transform.Find(type.ToString()).gameObject.AddComponent<LanguageChange>().Type = type;
-        GameWorld world = GameApp.GameWorld;
-        int m = mRun.Mark();
-        settings.ObjLanguageRoot.GetComponentsInChildren<LanguageChange>().Single(o => o.Type == language).SendMessage("OnClick");
-        mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.LoadTown.Tag, m, 60);
-        Assert.True(GameRun.RunUntil(() => GameApp.GameWorld != world && GameApp.GameWorld.PlayerTown != null, 60));
-        GameRun.Frame();
+        mRun.StartsAgain(() => settings.ObjLanguageRoot.GetComponentsInChildren<LanguageChange>().Single(o => o.Type == language).SendMessage("OnClick"));
     }
 
     // J13: the push service hands the game this device's token, which the login binds (PushBind 10).

@@ -35,16 +35,23 @@ public class GuildTests
         return Screen;
     }
 
-    /// <summary>The guild form filled and sent from the guild screen's create button (the palace at the level it asks for).</summary>
-    GuildController CreateGuild(string name, EGuildInviteType invite)
+    /// <summary>The guild screen's create form with the name typed, the palace at the level it asks for and its price
+    /// in crystals there.</summary>
+    static GuildSettingInfo CreateForm(string name)
     {
         PlayerTown.PalaceLevel = Math.Max(PlayerTown.PalaceLevel, CommonSettings.GuildConfigs.CreatePalaceLevel);
         PlayerTown.AddResources(ECurrencyType.Crystal, CommonSettings.GuildConfigs.CreatePalaceCrystal, false);
         GuildController guild = OpenFromMainMenu();
         GameRun.Click(guild.ButtonCreate);
         GameRun.Frame();
-        GuildSettingInfo form = guild.GuildSettingInfo;
-        form.LabelName.value = name;
+        guild.GuildSettingInfo.LabelName.value = name;
+        return guild.GuildSettingInfo;
+    }
+
+    /// <summary>The guild form filled and sent from the guild screen's create button.</summary>
+    GuildController CreateGuild(string name, EGuildInviteType invite)
+    {
+        GuildSettingInfo form = CreateForm(name);
         form.LabelDescription.value = "we test";
         GameRun.Click(form.ObjInviteTypes.GetComponentsInChildren<UIToggleEvent>().First(t => t.Id == (int)invite).Toggle);
         GameRun.Click(form.ButtonCreate);
@@ -126,13 +133,9 @@ public class GuildTests
             other.Call<GuildCreate.response>(Protocol.GuildCreate.Tag, new GuildCreate.request { name = "Taken", ivite_type = 1, banner = "1,1,9,2" });
             try
             {
-                PlayerTown.PalaceLevel = Math.Max(PlayerTown.PalaceLevel, CommonSettings.GuildConfigs.CreatePalaceLevel);
-                PlayerTown.AddResources(ECurrencyType.Crystal, CommonSettings.GuildConfigs.CreatePalaceCrystal, false);
+                GuildSettingInfo form = CreateForm("Taken");
                 int crystal = PlayerTown.CrystalNumber;
-                GuildController guild = OpenFromMainMenu();
-                GameRun.Click(guild.ButtonCreate);
-                guild.GuildSettingInfo.LabelName.value = "Taken";
-                GameRun.Click(guild.GuildSettingInfo.ButtonCreate);
+                GameRun.Click(form.ButtonCreate);
                 Assert.StartsWith("GuildCreate_", WaitForTip());
                 Assert.NotEqual("GuildCreate_1", WaitForTip());
                 Assert.Equal(0, PlayerTown.GuildId);

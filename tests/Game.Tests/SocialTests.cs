@@ -19,16 +19,30 @@ public class SocialTests
         get { return GameApp.GameWorld.PlayerTown; }
     }
 
+    // J10: the settings' rename button opens the name window; the name typed there goes out as SetTownName 102 and
+    // the reply sets the nick name.
     [Fact]
     public void RenameSendsSetTownNameAndTheReplySetsTheNickName()
     {
         int changes = GameApp.AccountSystem.ChangeNameNum;
-        int m = mRun.Mark();
-        GameApp.AccountSystem.ChangeName("Lord Tester");
-        SetTownName.request req = mRun.WaitForRequest<SetTownName.request>(102, m);
-        Assert.Equal("Lord Tester", req.name);
-        Assert.True(GameRun.RunUntil(() => PlayerTown.NickName == "Lord Tester", 10));
-        Assert.Equal(changes + 1, GameApp.AccountSystem.ChangeNameNum);
+        try
+        {
+            GameRun.Click(GameRun.OpenSettings().ButtonRename);
+            InputUserNameController window = (InputUserNameController)GameApp.GameGui.GetUI(EUiPanel.InputUserName);
+            Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.InputUserName));
+            GameRun.Frame();   // the window's Start binds its confirm button
+            GameRun.Type(window.NickName.gameObject, "LordTester");
+            int m = mRun.Mark();
+            GameRun.Click(window.Confirm);
+            Assert.Equal("LordTester", mRun.WaitForRequest<SetTownName.request>(102, m).name);
+            Assert.True(GameRun.RunUntil(() => PlayerTown.NickName == "LordTester", 10));
+            Assert.Equal(changes + 1, GameApp.AccountSystem.ChangeNameNum);
+        }
+        finally
+        {
+            GameApp.GameGui.CloseUI(EUiPanel.InputUserName);
+            GameApp.GameGui.CloseUI(EUiPanel.Setting);
+        }
     }
 
     // J53: a line typed into the chat's box goes to the language channel (Speak 530) and comes back into its list

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Threading;
 using SprotoType;
 using UnityEngine;
@@ -204,10 +202,7 @@ public class ToolTests
     [Fact]
     public void TheHiddenServerViewStartsTheGameOnTheTypedAddress()
     {
-        string accountFile = Path.Combine(Application.persistentDataPath, "Account/AccountInfo.data");
-        string account = File.ReadAllText(accountFile);
-        FieldInfo[] fields = typeof(LocalSaved).GetFields(BindingFlags.Public | BindingFlags.Instance);
-        object[] saved = fields.Select(f => f.GetValue(LocalSaved.Instance)).ToArray();
+        Action restore = mRun.KeepAccount();
         string ip = GameApp.IP;
         int port = GameApp.Port;
         GameServer.Server other = new GameServer.Server(GameServer.Sheets.FindDataFolder());
@@ -237,17 +232,9 @@ public class ToolTests
         }
         finally
         {
-            File.WriteAllText(accountFile, account);
-            for (int i = 0; i < fields.Length; i++) fields[i].SetValue(LocalSaved.Instance, saved[i]);
-            LocalSaved.Instance.SavedFile();
             GameApp.IP = ip;
             GameApp.Port = port;
-            world = GameApp.GameWorld;
-            int m = mRun.Mark();
-            GameApp.ReloadLevel();
-            mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.LoadTown.Tag, m, 60);
-            Assert.True(GameRun.RunUntil(() => GameApp.GameWorld != world && GameApp.GameWorld.PlayerTown != null, 60));
-            GameRun.Frame();
+            restore();
             other.Stop();
         }
     }
