@@ -181,12 +181,12 @@ public class AccountTests
     [Fact]
     public void AWrongSavedTokenShowsTheLoginError()
     {
-        System.Action restore = mRun.KeepAccount();
+        string account = File.ReadAllText(GameRun.AccountFile);
         string token = GameApp.AccountSystem.mToken;
         long uid = GameApp.GameWorld.PlayerTown.PlayerId;
         try
         {
-            File.WriteAllText(GameRun.AccountFile, File.ReadAllText(GameRun.AccountFile).Replace(token, "wrong" + token));
+            File.WriteAllText(GameRun.AccountFile, account.Replace(token, "wrong" + token));
             int m = mRun.Mark();
             GameApp.ReloadLevel();   // the game started again
             Assert.Equal("wrong" + token, mRun.WaitForRequest<SprotoType.PlatformLogin.request>(Protocol.PlatformLogin.Tag, m, 60).token);
@@ -198,7 +198,10 @@ public class AccountTests
         }
         finally
         {
-            restore();
+            File.WriteAllText(GameRun.AccountFile, account);
+            LocalSaved.Instance.AccountType = 0;
+            LocalSaved.Instance.SavedFile();
+            mRun.Relaunch();
             Assert.Equal(uid, GameApp.GameWorld.PlayerTown.PlayerId);
         }
     }
