@@ -41,9 +41,9 @@ public class FriendTests
 
     // J54: the other player has bound its social network account and given this player a heart; to the network they
     // are friends (its stand-in's FB_FRIENDS). Signed in, the game asks the server about its friends (QueryFrdFriend
-    // 313 with the friend ids) and the rank screen's friend tab lists the other player; the get button adds the
-    // waiting heart and confirms it (ConfirmFrdPresent 316); the give button sends one (FriendPresent 317), which then
-    // waits for the other player. J45: the friend's battle button marks the friend attacked for the day and asks for
+    // 313 with the friend ids) and the rank screen's friend tab (the PvE menu's friends button) lists the other
+    // player; the get button adds the waiting heart and confirms it (ConfirmFrdPresent 316); the give button sends one
+    // (FriendPresent 317), which then waits for the other player. J45: the friend's battle button marks the friend attacked for the day and asks for
     // the friend's town (AttackFriend 240 with its uid), where the battle is fought.
     [Fact]
     public void FriendTabGetsAndGivesHeartsAndItsBattleButtonAttacksTheFriend()
@@ -71,9 +71,8 @@ public class FriendTests
                 Friend friend = null;   // the answer: the friend's heart waits
                 Assert.True(GameRun.RunUntil(() => GameApp.FriendSystem.mFriends.TryGetValue(id, out friend) && friend.mIsReceiveHeart, 10));
 
-                XTable data = new XTable();
-                data["Type"] = 2;
-                GameObject screen = gui.OpenUI(EUiPanel.Rank, data);
+                GameRun.Click(GameRun.PveMenu().ButtonFriends);   // the rank screen's friend tab
+                GameObject screen = gui.GetUI(EUiPanel.Rank).gameObject;
                 RankFriendKidInfo row = null;
                 Assert.True(GameRun.RunUntil(() => (row = screen.GetComponentsInChildren<RankFriendKidInfo>(false)
                     .FirstOrDefault(r => r.PlayerName.text == "Guest" + peer.Uid)) != null && row.BottonGet.gameObject.activeSelf, 10));
@@ -105,9 +104,9 @@ public class FriendTests
             }
             finally
             {
-                GameRun.GoHome();
-                PlayerTown.DailyAttackCount = attacks;
                 gui.CloseUI(EUiPanel.Rank);
+                GameRun.LeavePveMenu();
+                PlayerTown.DailyAttackCount = attacks;
                 CommonSettings.ServerType = channel;
                 System.Environment.SetEnvironmentVariable("FB_FRIENDS", friends);
                 SignOut();
@@ -131,7 +130,7 @@ public class FriendTests
         GameGui gui = GameApp.GameGui;
         bool open = CommonSettings.IsOpenShare;
         CommonSettings.IsOpenShare = true; // a build with sharing on shows the button
-        gui.OpenUI(EUiPanel.Achievement);
+        GameRun.Click(GameRun.Menu().ButtonAchievement);
         AchievementController screen = (AchievementController)gui.GetUI(EUiPanel.Achievement);
         LikeMeInfo like = screen.LikeMeInfo;
         try
@@ -204,7 +203,7 @@ public class FriendTests
         try
         {
             CommonSettings.IsOpenShare = true;
-            gui.OpenUI(EUiPanel.Achievement);
+            GameRun.Click(GameRun.Menu().ButtonAchievement);
             AchievementController screen = (AchievementController)gui.GetUI(EUiPanel.Achievement);
             GameRun.Frame();
             Assert.True(screen.ButtonShare.gameObject.activeSelf);
@@ -235,24 +234,30 @@ public class FriendTests
 
     // J59 and J44: the main menu's rank button opens the world tab and asks for every list: Rank 340 (world, channel,
     // country, growth), GuildRank 523 (0, 1), GuildLeagueRank 528, BossGuildRank 343 and BossUserRank 342. The server
-    // lists the players there are (here with another one), the own row shows the player's place, and another
+    // lists the players there are (here with another one), the own row shows the player's place, the guild tab (from
+    // palace level 4) the other player's guild, the world boss tab that guild with its member's boss score; another
     // player's row visits that player's town through the Curtain (VisitTown 101); the Visit screen's home button
     // comes back.
     [Fact]
-    public void RankScreenListsThePlayersAndARowVisitsThatPlayersTown()
+    public void RankScreenListsThePlayersAndTheirGuildsAndARowVisitsThatPlayersTown()
     {
         GameGui gui = GameApp.GameGui;
         RankSystem rank = GameApp.RankSystem;
-        bool menuOpen = gui.IsOpenUi(EUiPanel.MainMenu);
-        if (!menuOpen) gui.OpenUI(EUiPanel.MainMenu);
-        MainMenuController menu = (MainMenuController)gui.GetUI(EUiPanel.MainMenu);
+        MainMenuController menu = GameRun.Menu();
+        int palace = PlayerTown.PalaceLevel;
         using (GameRun.Peer peer = mRun.NewPeer())
         {
+            string guild = "Rankers " + peer.Uid;
             try
             {
+                peer.Call<GuildCreate.response>(Protocol.GuildCreate.Tag, new GuildCreate.request { name = guild, ivite_type = 1, banner = "1,1,9,2" });
+                peer.Call<Sproto.SprotoTypeBase>(Protocol.EndBoss.Tag, new EndBoss.request { town_id = 1, score = 700 });
+                PlayerTown.PalaceLevel = System.Math.Max(palace, 4);
                 Assert.True(GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.Curtain), 10));   // no way elsewhere still going
-                rank.mRankTop100Info = null;
+                rank.mRankTop100Info = null;   // the lists earlier showings got
                 rank.mRankChanel100Info = null;
+                rank.mRankGuildInfo = null;
+                rank.mRankBossGuildInfo = null;
                 int m = mRun.Mark();
                 GameRun.Click(menu.ButtonRank);
                 RankController screen = (RankController)gui.GetUI(EUiPanel.Rank);
@@ -264,7 +269,9 @@ public class FriendTests
                 mRun.WaitForRequest<Sproto.SprotoTypeBase>(528, m);
                 mRun.WaitForRequest<Sproto.SprotoTypeBase>(343, m);
                 mRun.WaitForRequest<Sproto.SprotoTypeBase>(342, m);
-                Assert.True(GameRun.RunUntil(() => rank.mRankBossPlayerInfo != null && rank.mRankBossGuildInfo != null, 10));
+                Assert.True(GameRun.RunUntil(() => screen.GetComponentsInChildren<RankGuildKidInfo>().Any(r => r.LabelName.text == guild), 10));
+                Assert.True(GameRun.RunUntil(() => screen.GetComponentsInChildren<RankBossGuildKidInfo>()
+                    .Any(r => r.LabelName.text == guild && r.Score.text == "700"), 10));
 
                 RankTop100Kid other = null;
                 Assert.True(GameRun.RunUntil(() => (other = screen.GetComponentsInChildren<RankTop100Kid>(false)
@@ -287,9 +294,9 @@ public class FriendTests
             }
             finally
             {
+                PlayerTown.PalaceLevel = palace;
                 gui.CloseUI(EUiPanel.Rank);
                 GameRun.GoHome();
-                if (!menuOpen) gui.CloseUI(EUiPanel.MainMenu);
             }
         }
     }

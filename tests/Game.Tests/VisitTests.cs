@@ -4,8 +4,10 @@ using SprotoType;
 using Xunit;
 
 // J39 and J45 (with another player there the search matches another town; the search by id enters the town of the
-// id typed, an id of no player ends in the error window), J38 and J43 (another player's attack comes as a defence log
-// whose revenge asks for the attacker's town by the log and enters the battle there), J78 (the hero adventure's heal
+// id typed, an id of no player ends in the error window), J38 and J43 (another player's attack comes as a defence log,
+// kept on the device for the defences' pop-up and a row of the mail list the main menu's new-mail badge opens, whose
+// revenge asks for the attacker's town by the log and enters the battle there; that battle's result comes back as
+// the player's attack log), J78 (the hero adventure's heal
 // pays crystals, sends FillHeroHpList and heals the chosen heroes). J79, the world boss, is in ExpeditionTests.
 // The other player is a client of the test's own (GameRun.Peer) logged in to the same server stand-in.
 [Collection("game")]
@@ -27,27 +29,30 @@ public class VisitTests
     public void SearchMatchesAnotherTownAndSearchByIdEntersThatPlayersTown()
     {
         GameGui gui = GameApp.GameGui;
-        bool menuOpen = gui.IsOpenUi(EUiPanel.MainMenu);
         int gold = PlayerTown.GetResourcesNumber(ECurrencyType.Gold);
+        int shield = PlayerTown.ProtectStartTime;
+        bool guide = NGController.mIsNGing;
+        PlayerTown.Monsters[EMonsterType.Orc] = 1;   // an army, else the search asks for troops first
+        PlayerTown.CountMonsterPopula();
+        PlayerTown.ProtectStartTime = 0;
         using (GameRun.Peer peer = mRun.NewPeer())
         {
             try
             {
-                // What PveMenu's attack opens: the Curtain with BattleType 1 and no player (Match 212).
-                XTable search = new XTable();
-                search["BattleType"] = 1;
+                // The PvE menu's attack (past the guide, its gold paid): a search, which matches another town (Match 212).
+                PveMenuController pve = GameRun.PveMenu();
+                NGController.mIsNGing = false;
+                PlayerTown.AddResources(ECurrencyType.Gold, GameWorld.FindMachCost(PlayerTown.PalaceLevel), false);
                 int m = mRun.Mark();
-                gui.OpenUI(EUiPanel.Curtain, search);
+                GameRun.Click(pve.ButtonAttack);
                 mRun.WaitForRequest<Sproto.SprotoTypeBase>(Protocol.Match.Tag, m);
                 Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat), 10));
                 Assert.NotEqual(PlayerTown.PlayerId, GameApp.GameWorld.CurrentTown.PlayerId);
-                GameRun.GoHome();
+                GameRun.LeavePveMenu();
 
                 // The main menu's search field, by the other player's id (Attack 250).
-                if (!menuOpen) gui.OpenUI(EUiPanel.MainMenu);
-                MainMenuController menu = (MainMenuController)gui.GetUI(EUiPanel.MainMenu);
-                GameRun.Frame();
-                menu.InputSearchTarget.value = peer.Uid.ToString();
+                MainMenuController menu = GameRun.Menu();
+                GameRun.Type(menu.InputSearchTarget.gameObject, peer.Uid.ToString());
                 m = mRun.Mark();
                 GameRun.Click(menu.ButtonSearchTarget);
                 Assert.Equal(peer.Uid, mRun.WaitForRequest<Attack.request>(Protocol.Attack.Tag, m).uid);
@@ -57,9 +62,8 @@ public class VisitTests
                 GameRun.GoHome();
 
                 // An id of no player: the error window, and home again.
-                if (!gui.IsOpenUi(EUiPanel.MainMenu)) gui.OpenUI(EUiPanel.MainMenu);
-                GameRun.Frame();
-                menu.InputSearchTarget.value = "99999999";
+                menu = GameRun.Menu();
+                GameRun.Type(menu.InputSearchTarget.gameObject, "99999999");
                 GameRun.Click(menu.ButtonSearchTarget);
                 Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.WindowOneButton), 10));
                 Assert.True(GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.Curtain), 10));
@@ -68,9 +72,12 @@ public class VisitTests
             finally
             {
                 gui.CloseUI(EUiPanel.WindowOneButton);
-                GameRun.GoHome();
+                GameRun.LeavePveMenu();
+                NGController.mIsNGing = guide;
+                PlayerTown.Monsters.Remove(EMonsterType.Orc);
+                PlayerTown.CountMonsterPopula();
+                PlayerTown.ProtectStartTime = shield;
                 PlayerTown.AddResources(ECurrencyType.Gold, gold - PlayerTown.GetResourcesNumber(ECurrencyType.Gold), false, "test");
-                if (!menuOpen) gui.CloseUI(EUiPanel.MainMenu);
             }
         }
     }
@@ -85,7 +92,8 @@ public class VisitTests
         home.CountMonsterPopula();
         int shield = home.ProtectStartTime;
         home.ProtectStartTime = 0;
-        MailLog log = null;
+        MailLog log = null, revenge = null;
+        int defenceNews = mails.mDefenseNewMails, attackNews = mails.mAttackNewMails;
         using (GameRun.Peer peer = mRun.NewPeer())
         {
             try
@@ -107,12 +115,18 @@ public class VisitTests
                 Assert.Equal(peer.Uid, log.EnemyId);
                 Assert.Equal(300, log.AwardGold);
                 Assert.Equal(2, log.Star);
+                Assert.Contains(log, mails.MailsPop);   // for the pop-up of the defences
+                Assert.Contains("^" + log.Id + "^", LocalSaved.Instance.MailLogs);   // kept on the device
 
-                MailNormalInfo info = gui.GetUI(EUiPanel.Mail).transform.Find("NormalMailInfo").GetComponent<MailNormalInfo>();
-                info.InitInfo(log);
+                // The new-mail badge opens the mail list, with a row for the log.
+                MainMenuController menu = GameRun.Menu();
+                Assert.True(GameRun.RunUntil(() => menu.MailNew.activeSelf, 3));   // the menu updates every second
+                GameRun.Click(menu.MailNew.GetComponent<UIButton>());
+                MailNormalInfo info = gui.GetUI(EUiPanel.Mail).GetComponentsInChildren<MailNormalInfo>().Single(r => r.mMail == log);
+                Assert.Equal("Guest" + peer.Uid, info.Name.text);
                 Assert.True(info.ButtonRevenge.gameObject.activeSelf);
                 m = mRun.Mark();
-                EventDelegate.Execute(info.ButtonRevenge.onClick);   // the row sits in the Mail screen, not opened here
+                GameRun.Click(info.ButtonRevenge);
                 Revenge.request req = mRun.WaitForRequest<Revenge.request>(Protocol.Revenge.Tag, m);
                 Assert.Equal(attack.lid, req.lid);
                 Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat), 10));
@@ -120,20 +134,43 @@ public class VisitTests
                 Assert.Equal(peer.Uid, enemy.PlayerId);
                 Assert.Equal(log.Id, enemy.mRevengeId);
                 Assert.Equal(EBattleType.Online, GameApp.BattleSystem.Context.Settlement.BattleType);
+
+                // The revenge given up: its result is the player's attack log, handed with the next logs asked for.
+                GameRun.Frame();
+                Assert.True(GameApp.BattleSystem.Context.Settlement.SendAUnit(ECombatUnitType.Monster,
+                    GameWorld.GetMonsterTemplateByType(EMonsterType.Orc, home), 1));
+                Assert.True(GameRun.RunUntil(() => GameApp.BattleSystem.Context.IsStarted, 10));
+                m = mRun.Mark();
+                GameRun.Click(((CombatController)gui.GetUI(EUiPanel.Combat)).ButtonGoHome);
+                GameRun.Frame();
+                GameRun.Click(((WindowTwoButtonController)gui.GetUI(EUiPanel.WindowTwoButton)).ButtonYes);
+                Assert.Equal(peer.Uid, mRun.WaitForRequest<SubmitWarLog.request>(Protocol.SubmitWarLog.Tag, m).opponent);
+                mails.SendGetAttackLog();
+                Assert.True(GameRun.RunUntil(() => (revenge = mails.mAttackMails.Select(id => mails.mMailLogs[id])
+                    .FirstOrDefault(l => l.EnemyId == peer.Uid)) != null, 10));
+                Assert.Equal(EMailType.Attack, revenge.Type);
             }
             finally
             {
                 home.Monsters.Remove(EMonsterType.Orc);
                 home.CountMonsterPopula();
                 home.ProtectStartTime = shield;
+                gui.CloseUI(EUiPanel.Mail);
                 GameRun.GoHome();
                 if (log != null)
                 {
                     mails.mDefenseMails.Remove(log.Id);
                     mails.mMailLogs.Remove(log.Id);
                     mails.MailsPop.Remove(log);
-                    mails.SaveMails();
+                    mails.mDefenseNewMails = defenceNews;
                 }
+                if (revenge != null)
+                {
+                    mails.mAttackMails.Remove(revenge.Id);
+                    mails.mMailLogs.Remove(revenge.Id);
+                    mails.mAttackNewMails = attackNews;
+                }
+                mails.SaveMails();
             }
         }
     }
@@ -149,13 +186,17 @@ public class VisitTests
         int crystal = PlayerTown.CrystalNumber;
         sam.HeroList = new List<int> { (int)type };
         float hp = hero.mHpLife;
-        hero.mHpLife = 0.5f;
-        SamHeroPreparController screen = PrepareScreen();
-        gui.OpenUI(EUiPanel.ActivityCastleIntrude3);
+        bool guide = NGController.mIsNGing;
         try
         {
-            GameRun.Frame();
-            Assert.True(screen.ButtonHeal.gameObject.activeSelf);
+            // The PvE menu's button (the event is open as the server pushed it).
+            PveMenuController menu = GameRun.PveMenu();
+            NGController.mIsNGing = false;
+            Assert.True(GameRun.RunUntil(() => menu.ButtonSamHero.gameObject.activeSelf, 3));   // the menu shows it as it updates
+            hero.mHpLife = 0.5f;
+            GameRun.Click(menu.ButtonSamHero);
+            SamHeroPreparController screen = (SamHeroPreparController)gui.GetUI(EUiPanel.ActivityCastleIntrude3);
+            Assert.True(GameRun.RunUntil(() => screen.ButtonHeal.gameObject.activeSelf, 3));   // the screen updates every second
             int cost = sam.GetHealCost();
             Assert.True(cost > 0);
             int m = mRun.Mark();
@@ -170,18 +211,11 @@ public class VisitTests
         finally
         {
             gui.CloseUI(EUiPanel.ActivityCastleIntrude3);
+            NGController.mIsNGing = guide;
+            GameRun.LeavePveMenu();
             hero.mHpLife = hp;
             PlayerTown.CrystalNumber = crystal;
             sam.HeroList = chosen;
         }
-    }
-
-    /// <summary>The hero adventure screen with its three stars (the prefab's; a blank screen has none).</summary>
-    static SamHeroPreparController PrepareScreen()
-    {
-        SamHeroPreparController screen = (SamHeroPreparController)GameApp.GameGui.GetUI(EUiPanel.ActivityCastleIntrude3);
-        if (screen.Stars.Length == 0)
-            screen.Stars = new[] { new UnityEngine.GameObject("Star1"), new UnityEngine.GameObject("Star2"), new UnityEngine.GameObject("Star3") };
-        return screen;
     }
 }
