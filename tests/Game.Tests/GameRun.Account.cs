@@ -49,4 +49,24 @@ public partial class GameRun
         Assert.True(RunUntil(() => GameApp.GameWorld != world && GameApp.GameWorld.PlayerTown != null, 60));
         Frame();
     }
+
+    /// <summary>Runs the body as a new player (the game started with no account saved), then starts the game again on the
+    /// run's own account with its saved settings (the guide's place among them) put back.</summary>
+    public void AsNewPlayer(Action body)
+    {
+        Action putBack = KeepAccount();
+        long guest = GameApp.GameWorld.PlayerTown.PlayerId;
+        try
+        {
+            File.Delete(AccountFile);
+            Relaunch();
+            Assert.NotEqual(guest, GameApp.GameWorld.PlayerTown.PlayerId);
+            body();
+        }
+        finally
+        {
+            putBack();
+            Assert.Equal(guest, GameApp.GameWorld.PlayerTown.PlayerId);
+        }
+    }
 }

@@ -194,6 +194,7 @@ public class VisitTests
             NGController.mIsNGing = false;
             Assert.True(GameRun.RunUntil(() => menu.ButtonSamHero.gameObject.activeSelf, 3));   // the menu shows it as it updates
             hero.mHpLife = 0.5f;
+            hero.HpRecoverStartTime = GameApp.GameSystemTime;   // hurt just now: its recovery starts now
             GameRun.Click(menu.ButtonSamHero);
             SamHeroPreparController screen = (SamHeroPreparController)gui.GetUI(EUiPanel.ActivityCastleIntrude3);
             Assert.True(GameRun.RunUntil(() => screen.ButtonHeal.gameObject.activeSelf, 3));   // the screen updates every second
