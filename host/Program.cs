@@ -279,6 +279,32 @@ namespace GameHost
                     screen.Sign7InfoList.Add(prefab.transform.Find("Day" + i).GetComponent<Sign7Info>());
                 return;
             }
+            // The VIP screen's icon list holds an icon per VIP level (VIPController.BeforeShow keys them by their Level).
+            if (path == "Gui/Prefabs/VIP")
+            {
+                Transform icons = prefab.GetComponent<VIPController>().ScrollViewIcon.transform;
+                foreach (VIPTemplate t in VIPTemplate.msTemplates.Values)
+                    icons.Find("VIP" + t.VIPLevel).GetComponent<VIPIcon>().Level = t.VIPLevel;
+                return;
+            }
+            // The settings' language list, hidden until its button shows it (SettingController.OnclickLanguage), holds an
+            // option per language (LanguageChange); its flag list, hidden until the flag button shows it, a flag per country
+            // named by its code (FlagChange), whose choice shows the confirm window (and its button), hidden until then. The
+            // hidden replay view's id is a box the user types into (SettingController.OnReplay).
+            if (path == "Gui/Prefabs/Setting")
+            {
+                SettingController screen = prefab.GetComponent<SettingController>();
+                screen.ObjLanguageRoot.SetActive(false);
+                foreach (LanguageType type in Enum.GetValues(typeof(LanguageType)))
+                    screen.ObjLanguageRoot.transform.Find(type.ToString()).gameObject.AddComponent<LanguageChange>().Type = type;
+                screen.CountryListObj.SetActive(false);
+                screen.WindowTwoButton.SetActive(false);
+                screen.ComfireButton.transform.parent = screen.WindowTwoButton.transform;
+                foreach (string country in Enum.GetNames(typeof(ECountryCode)))
+                    screen.CountryListObj.transform.Find(country).gameObject.AddComponent<FlagChange>();
+                Typed(screen.ReplayId.transform.parent.gameObject.AddComponent<UIInput>(), screen.ReplayId);
+                return;
+            }
             // The chat screen's text box shows what is typed in the label the send reads (ChatController.OnclickSend); each
             // channel's line model sits in its table, where its copies go.
             if (path == "Gui/Prefabs/Chat")

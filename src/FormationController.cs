@@ -350,6 +350,7 @@ public class FormationController : GuiController
 	{
 		GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
 		GameApp.GameGui.OpenUI(EUiPanel.Chat);
+		GameApp.GameGui.CloseUI(EUiPanel.Formation);
 	}
 
 	private void OnclickEdit()
