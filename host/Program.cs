@@ -370,6 +370,22 @@ namespace GameHost
                 prefab.SetActive(false);
                 return;
             }
+            // The loading screen's window, hidden until the version check shows it for maintenance or an update: it holds
+            // its close button, the maintenance part (its words, its two buttons, its code) and the update part (its words,
+            // its button), each shown by the code (LoadingController.ShowServerMaintain, ShowNewClientVersion). The prefab
+            // is kept inactive, so that the screen holding the controller wakes once, when it is shown.
+            if (path == "Gui/Prefabs/Loading")
+            {
+                prefab.SetActive(false);
+                LoadingController screen = prefab.GetComponent<LoadingController>();
+                screen.WindowObj.SetActive(false);
+                foreach (Component part in new Component[] { screen.ServersMaintenace.transform, screen.UpdateObj.transform, screen.Close })
+                    part.transform.parent = screen.WindowObj.transform;
+                foreach (Component part in new Component[] { screen.ServersMaintenaceWords.transform, screen.ServersMaintenaceYes, screen.ServersMaintenaceCancel, screen.MaintenaceCode })
+                    part.transform.parent = screen.ServersMaintenace.transform;
+                screen.UpdateWords.transform.parent = screen.UpdateYes.transform.parent = screen.UpdateObj.transform;
+                return;
+            }
             // The tile that marks a room (where a battle's units may be put down): its art spans the room, 10 by 14 from
             // the corner it stands on; the box is the part a finger hits.
             if (path == "Effect/Prefabs/Latticegow2")

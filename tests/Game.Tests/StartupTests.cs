@@ -46,6 +46,14 @@ public class StartupTests
         }
     }
 
+    /// <summary>Whether the widget shows when its screen does: it and each object above it, up to the screen, are active.</summary>
+    static bool Shown(Component widget, Component screen)
+    {
+        for (Transform t = widget.transform; t != screen.transform; t = t.parent)
+            if (!t.gameObject.activeSelf) return false;
+        return true;
+    }
+
     [Fact]
     public void MaintenanceShowsItsCodeAndAnUpdateOpensTheClientAddress()
     {
@@ -60,6 +68,8 @@ public class StartupTests
                 Assert.True(loading.WindowObj.activeSelf);
                 Assert.True(loading.ServersMaintenace.activeSelf);
                 Assert.False(loading.UpdateObj.activeSelf);
+                Assert.True(Shown(loading.ServersMaintenaceYes, loading)); // the window's buttons show with their part
+                Assert.False(Shown(loading.UpdateYes, loading));
                 Assert.Equal("0", GameApp.GameWorld.ConfigList.version);
                 Assert.NotEmpty(GameApp.GameWorld.ConfigList.data);
             });
@@ -69,6 +79,8 @@ public class StartupTests
             {
                 Assert.True(GameRun.RunUntil(() => loading.UpdateObj.activeSelf, 20), "no update window");
                 Assert.False(loading.ServersMaintenace.activeSelf);
+                Assert.True(Shown(loading.UpdateYes, loading));
+                Assert.False(Shown(loading.MaintenaceCode, loading));
                 Assert.Equal(server.UpdateUrl, loading.UpdateUrl);
                 Assert.Equal("0", GameApp.GameWorld.ConfigList.version);
             });
