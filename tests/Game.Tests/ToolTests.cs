@@ -239,9 +239,9 @@ public class ToolTests
         }
     }
 
-    // J46 and J81: a fight's replay goes to the server's web side when the battle ends; ten taps on the settings' other
-    // hidden entry show the replay view, whose play button asks for the typed id (with the record version) and plays
-    // the record it gets: the recorded town becomes the current town of a replay battle.
+    // J46 and J81: a fight's replay (an orc put down by a tap) goes to the server's web side when the battle ends; ten taps
+    // on the settings' other hidden entry show the replay view, whose play button asks for the id typed in its box (with
+    // the record version) and plays the record it gets: the recorded town becomes the current town of a replay battle.
     [Fact]
     public void AFightsReplayIsUploadedAndPlaysBackByItsIdFromTheHiddenReplayView()
     {
@@ -265,7 +265,7 @@ public class ToolTests
             GameRun.Click(pve.ButtonAttack);
             Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat) && !gui.IsOpenUi(EUiPanel.Curtain), 10));
             Town enemy = GameApp.GameWorld.CurrentTown;
-            Assert.True(battle.Context.Settlement.SendAUnit(ECombatUnitType.Monster, GameWorld.GetMonsterTemplateByType(EMonsterType.Orc, home), 1));
+            GameRun.PutDownUnits(1);
             GameRun.RunUntil(() => false, 1); // the orc fights a moment
             GameRun.Click(((CombatController)gui.GetUI(EUiPanel.Combat)).ButtonGoHome);
             GameRun.Frame();
@@ -281,7 +281,7 @@ public class ToolTests
             SettingController screen = GameRun.OpenSettings();
             for (int i = 0; i < 10; i++) GameRun.Click(screen.EnterReplayView);
             Assert.True(GameRun.RunUntil(() => screen.ReplayView.activeSelf, 3)); // the screen updates every second
-            screen.ReplayId.text = id;
+            GameRun.Type(screen.ReplayId.transform.parent.gameObject, id);
             GameRun.Click(screen.ClickPlay);
 
             Assert.True(GameRun.RunUntil(() => battle.Context != null && battle.Context.Settlement.BattleType == EBattleType.Replay
