@@ -223,6 +223,12 @@ namespace GameHost
                 screen.HeroSummonIconMaster.SummonType = ESummonType.Master;
                 screen.HeroSummonIconActivity.SummonType = ESummonType.Activity;
                 screen.AnimationSummon.gameObject.SetActive(false);
+                foreach (UIButton button in new[] { screen.ButtonBack, screen.ButtonSummonFree, screen.ButtonSummonNormal, screen.ButtonSummonSuper, screen.ButtonSummonGet })
+                {
+                    Transform part = button.transform;
+                    while (part.parent != prefab.transform) part = part.parent;
+                    part.parent = screen.AnimationSummon.transform;
+                }
                 for (int i = 0; i < screen.HeroSummonRewardIcon_10.Length; i++)
                     screen.HeroSummonRewardIcon_10[i] = screen.HeroSummonRewardIcon10Node.transform.Find("Icon" + i).GetComponent<HeroSummonRewardIcon>();
                 return;

@@ -35,6 +35,7 @@ public class ServerAnswerTests
             List<string> portal = GameApp.HeroSystem.mSummonAnimation.FindAll(one => one.summon_type == (int)ESummonType.Normal)
                 .ConvertAll(one => one.icon);
 
+            Assert.False(screen.ButtonSummonNormal.gameObject.activeInHierarchy);   // shown with the portal chosen
             GameRun.Click(screen.HeroSummonIconNormal.ButtonIcon);
             m = mRun.Mark();
             GameRun.Click(screen.ButtonSummonNormal);
