@@ -6,7 +6,7 @@ using NG;
 /// (LocalSaved.LNG, the step inside one being LocalSaved.NG); click nodes run on the first tap on
 /// a building (1 the magic room, 2 the laboratory); campaign nodes run after a stage is won.
 /// The guide talks through the story panel's speaker (the same objects the story player uses), and
-/// points with the help arrow at the buttons, named by their screen and field.
+/// points with the help arrow at the buttons, named by their screen and field (the button in its field's holder).
 /// </summary>
 public partial class NGController : MonoBehaviour
 {
@@ -36,7 +36,7 @@ public partial class NGController : MonoBehaviour
         AddTalk(node, "NG_Welcome1", "NG_Welcome2");
         CreateNewNode();
         node.Add(NodeChild.OpenBuild(EBuildType.Defense));
-        AddPoint(node, "UI Root/UIPanel/MainMenu/ButtonShop", "NG_BuildDefense");
+        AddPoint(node, "UI Root/UIPanel/MainMenu/ButtonShop/ButtonShop", "NG_BuildDefense");
         node = null;
         CreateNewLoadNode();
 
@@ -46,15 +46,15 @@ public partial class NGController : MonoBehaviour
         AddTalk(node, "NG_Barracks1");
         CreateNewNode();
         node.Add(NodeChild.OpenBuild(EBuildType.Building));
-        AddPoint(node, "UI Root/UIPanel/MainMenu/ButtonShop", "NG_Barracks2");
+        AddPoint(node, "UI Root/UIPanel/MainMenu/ButtonShop/ButtonShop", "NG_Barracks2");
         CreateNewNode();
-        AddPoint(node, "UI Root/UIPanel/MainMenu/ButtonBattlePrepare", "NG_Train");
+        AddPoint(node, "UI Root/UIPanel/MainMenu/ButtonBattlePrepare/ButtonBattlePrepare", "NG_Train");
         node.Add(NodeChild.Wait(WaitType.ProducingMonster));
         CreateNewNode();
         AddTalk(node, "NG_Train2");
         CreateNewNode();
         node.Add(NodeChild.OpenHero(EHeroAttributeType.Blood));
-        AddPoint(node, "UI Root/UIPanel/MainMenu/ButtonHeroSummon", "NG_Hero");
+        AddPoint(node, "UI Root/UIPanel/MainMenu/ButtonHeroSummon/ButtonHeroSummon", "NG_Hero");
         node = null;
         CreateNewLoadNode();
 
@@ -64,7 +64,7 @@ public partial class NGController : MonoBehaviour
         AddTalk(node, "NG_Pve1");
         CreateNewNode();
         node.Add(NodeChild.OpenPve());
-        AddPoint(node, "UI Root/UIPanel/MainMenu/ButtonBattle", "NG_Pve2");
+        AddPoint(node, "UI Root/UIPanel/MainMenu/ButtonBattle/ButtonBattle", "NG_Pve2");
         node = null;
         CreateNewLoadNode();
 

@@ -151,7 +151,7 @@ public class GuideTests
 
     // J82: a new player's guide, past the opening narration, talks through the story speaker; a tap gives the next
     // line, the second ends the step: it is saved (LNG 1, NG 2), counted to the server (UpdateBeginner 174) and the
-    // guide goes on to point at the shop for a defence.
+    // guide goes on to point at the shop for a defence; the shop's tap ends the opening.
     [Fact]
     public void GuideTalkGoesOnByTapsAndSavesAndCountsTheStep()
     {
@@ -178,6 +178,9 @@ public class GuideTests
             Assert.True(GameRun.RunUntil(() => line.key == "NG_BuildDefense", 5));
             Assert.Equal(EBuildType.Defense, guide.mBuildType);
             Assert.True(NGController.mIsNGing);
+            Assert.True(GameRun.RunUntil(() => { GameRun.Click(GameRun.Menu().ButtonShop); return !NGController.mIsNGing; }, 5),
+                "the tap on the shop, where the help arrow points, ends the guide's opening");
+            GameApp.GameGui.CloseUI(EUiPanel.Build);
         });
     }
 }
