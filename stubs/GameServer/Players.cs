@@ -68,6 +68,13 @@ namespace GameServer
             }
         }
 
+        /// <summary>Binds a platform account to the player (Bind): its logins go to that player from then on.</summary>
+        public void Bind(long accountType, string accountId, long uid)
+        {
+            lock (mPlayers)
+                mAccounts[accountType + ":" + accountId] = uid;
+        }
+
         /// <summary>The player with this uid, or null when there is none.</summary>
         public Player Find(long uid)
         {
