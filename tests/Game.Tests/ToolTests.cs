@@ -108,8 +108,8 @@ public class ToolTests
         }
     }
 
-    // J58: the feedback form refuses an empty text (its tip shows); a text is taken (the input is cleared) and starts
-    // the 10 s cooldown, during which the send button takes nothing.
+    // J58: the feedback form refuses an empty text (its tip shows); a text is taken (the input is cleared), reaches the
+    // server with the player's name and id, and starts the 10 s cooldown, during which the send button takes nothing.
     [Fact]
     public void FeedbackRefusesEmptyTextAndCoolsDownAfterASend()
     {
@@ -128,6 +128,9 @@ public class ToolTests
             Assert.False(screen.Tips.activeSelf); // typing hides the tip
             GameRun.Click(screen.ButtonSend);
             Assert.Equal("", screen.InputValue.value);
+            System.Collections.Generic.List<string> kept = mRun.Server.Feedback; // the server's web side keeps the text
+            string line = GameApp.GameWorld.PlayerTown.NickName + " (" + GameApp.AccountSystem.mAccountId + "): The bridge is too narrow";
+            Assert.True(GameRun.RunUntil(() => { lock (kept) return kept.Contains(line); }, 5));
             Assert.True(GameRun.RunUntil(() => !screen.TextSend.activeSelf, 3)); // the screen updates every second
             Assert.True(screen.TextTime.transform.parent.gameObject.activeSelf);
 
