@@ -303,6 +303,23 @@ namespace GameHost
                 foreach (string country in Enum.GetNames(typeof(ECountryCode)))
                     screen.CountryListObj.transform.Find(country).gameObject.AddComponent<FlagChange>();
                 Typed(screen.ReplayId.transform.parent.gameObject.AddComponent<UIInput>(), screen.ReplayId);
+                // The hidden server view holds the address box (Info, typed into) and its OK; the replay view the id box and
+                // its play button (SettingController.PresentData shows them after ten taps).
+                Boxes(screen.Info);
+                foreach (Component part in new Component[] { screen.Info.transform.parent, screen.ClickOK })
+                    part.transform.parent = screen.View.transform;
+                foreach (Component part in new Component[] { screen.ReplayId.transform.parent, screen.ClickPlay })
+                    part.transform.parent = screen.ReplayView.transform;
+                return;
+            }
+            // The layouts screen holds an icon per layout of GetFormationConfig, in layout order (FormationController's
+            // FormationIcons, which the layout ids index).
+            if (path == "Gui/Prefabs/Formation")
+            {
+                FormationController screen = prefab.GetComponent<FormationController>();
+                screen.FormationIcons = new FormationIcon[3];
+                for (int i = 0; i < screen.FormationIcons.Length; i++)
+                    screen.FormationIcons[i] = prefab.transform.Find("Formation" + i).GetComponent<FormationIcon>();
                 return;
             }
             // The chat screen's text box shows what is typed in the label the send reads (ChatController.OnclickSend); each

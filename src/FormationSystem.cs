@@ -71,7 +71,8 @@ public class FormationSystem : KernelSystem
     }
 
     /// <summary>
-    /// Every facility of the player's town, grouped by building type and level.
+    /// Every facility of the player's town that the layout dock can hold (a kind the shop builds, or a
+    /// stair: FormationBuildingIcon), grouped by building type and level; the others keep their place.
     /// </summary>
     public List<BuildingClass> BuildingClassList
     {
@@ -87,6 +88,10 @@ public class FormationSystem : KernelSystem
             {
                 EBuildingType type = facility.FacilityTemplate.BuildType;
                 int level = facility.FacilityTemplate.Level;
+                if (type != EBuildingType.Staircase && !BuildTemplate.BuildDic.ContainsKey(type))
+                {
+                    continue;
+                }
                 BuildingClass group = list.Find(c => c.type == type && c.level == level);
                 if (group == null)
                 {

@@ -1,7 +1,7 @@
 // The game server stand-in: the players it knows, each with a token and a town kept in memory for as long as
 // the server runs. A guest logs in with the uid and the token Create gave it; a platform account (Facebook,
 // Google Play, Game Center) by its platform id, which the platform vouches for: one the server does not know gets
-// a new starting town.
+// a new starting town, one bound to a guest (Bind) reaches that guest's town.
 using System;
 using System.Collections.Generic;
 
@@ -66,6 +66,13 @@ namespace GameServer
                 }
                 return Get(uid);
             }
+        }
+
+        /// <summary>A platform account bound to the player (Bind): a login with it reaches that player.</summary>
+        public void Bind(long accountType, string accountId, long uid)
+        {
+            lock (mPlayers)
+                mAccounts[accountType + ":" + accountId] = uid;
         }
 
         /// <summary>The player with this uid, or null when there is none.</summary>

@@ -222,6 +222,8 @@ namespace GameServer
                     BindFacebook(connection.Uid, request != null ? ((FriendBind.request)request).id : null);
                     return new FriendBind.response { result = 2 };
                 case Protocol.Bind.Tag:
+                    if (request != null)
+                        mPlayers.Bind(((Bind.request)request).account_type, ((Bind.request)request).account_id, connection.Uid);
                     if (request != null && ((Bind.request)request).account_type == 1)
                         BindFacebook(connection.Uid, ((Bind.request)request).account_id);
                     return null;
