@@ -24,13 +24,15 @@ public class EntryTests
         get { return GameApp.GameWorld.PlayerTown; }
     }
 
-    // J30: the main menu's formation button gives its place to the layouts screen, whose back button brings the
-    // menu back.
+    // J30: the main menu's formation button gives its place to the layouts screen. Editing, its delete-all puts the
+    // buildings the dock holds into it (the palace keeps its place) and the cancel, confirmed, puts them back; the save
+    // sends the layout (SaveLayout 701) and the back button brings the menu back.
     [Fact]
-    public void FormationButtonOpensTheLayoutsAndBackBringsTheMenu()
+    public void FormationButtonOpensTheLayoutsWhoseSaveIsSentAndBackBringsTheMenu()
     {
         GameGui gui = GameApp.GameGui;
         MainMenuController menu = GameRun.Menu();
+        Facility palace = Town.Facilities.Values.First(f => f.FacilityTemplate.BuildType == EBuildingType.Palace);
         try
         {
             GameRun.Click(menu.ButtonFormation);
@@ -39,6 +41,21 @@ public class EntryTests
             FormationController screen = (FormationController)gui.GetUI(EUiPanel.Formation);
             Assert.Equal(FormationController.EFormationState.Normal, screen.State);
             GameRun.Frame();
+            GameRun.Click(screen.ButtonEdit);
+            GameRun.Click(screen.ButtonDeleteAll);
+            Assert.True(Town.Facilities.Values.Count(f => f.IsInClearedLocation()) > 1);
+            Assert.False(palace.IsInClearedLocation());
+            GameRun.Click(screen.ButtonCancelEdit);
+            GameRun.Frame();
+            GameRun.Click(((WindowTwoButtonController)gui.GetUI(EUiPanel.WindowTwoButton)).ButtonYes);
+            Assert.DoesNotContain(Town.Facilities.Values, f => f.IsInClearedLocation());
+            GameRun.Frame();
+
+            int m = mRun.Mark();
+            GameRun.Click(screen.ButtonSave);
+            SaveLayout.request save = mRun.WaitForRequest<SaveLayout.request>(Protocol.SaveLayout.Tag, m);
+            Assert.Equal(palace.LocationColumns, save.layout[palace.FacilityId].y);
+            Assert.Equal(Town.Facilities.Count, save.layout.Count);
             GameRun.Click(screen.ButtonBack);
             Assert.True(gui.IsOpenUi(EUiPanel.MainMenu));
         }

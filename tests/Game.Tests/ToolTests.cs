@@ -219,7 +219,7 @@ public class ToolTests
             Assert.True(GameRun.RunUntil(() => screen.View.activeSelf, 3));
 
             string address = "127.0.0.1*" + other.Port + "*" + CommonSettings.ClientVer;
-            screen.Info.text = address;
+            GameRun.Type(screen.Info.transform.parent.gameObject, address);
             GameRun.Click(screen.ClickOK);
             Assert.Equal(address, LocalSaved.Instance.IP);
             Assert.True(GameRun.RunUntil(() => GameApp.GameWorld != world && GameApp.GameWorld.PlayerTown != null, 60));
