@@ -67,10 +67,10 @@ public class AccountTests
         }
     }
 
-    // J09 and J08: "back to login" in the settings drops the login type and the Facebook binding (signing out of it)
-    // and starts the game again; with no login type the loading screen offers the login buttons, and its Facebook
-    // button logs in as that platform account (PlatformLogin 6, type 1) into that account's town. The run is put
-    // back on its guest account after.
+    // J09 and J08: the settings' Facebook button binds the guest account (Bind 21); "back to login" then drops the
+    // login type and the Facebook binding (signing out of it) and starts the game again; with no login type the loading
+    // screen offers the login buttons, and its Facebook button logs in as that platform account (PlatformLogin 6, type
+    // 1) into the town it was bound to. The run is put back on its guest account after.
     [Fact]
     public void BackToLoginClearsTheBindingsAndFacebookLogsInAgain()
     {
@@ -79,11 +79,13 @@ public class AccountTests
         long guest = world.PlayerTown.PlayerId;
         try
         {
-            LocalSaved.Instance.LoginFB = 1;
-            bool signedIn = false;
-            FBController.Login(id => signedIn = id.Length > 0);
-            Assert.True(GameRun.RunUntil(() => signedIn, 10));
+            LocalSaved.Instance.AccountType = 0;
             SettingController screen = GameRun.OpenSettings();
+            int bound = mRun.Mark();
+            GameRun.Click(screen.ButtonFBLogin);
+            mRun.WaitForRequest<Bind.request>(Protocol.Bind.Tag, bound);
+            Assert.True(GameRun.RunUntil(() => GameApp.GameGui.IsOpenUi(EUiPanel.WindowOneButton), 10));
+            GameApp.GameGui.CloseUI(EUiPanel.WindowOneButton);
             Assert.False(screen.ButtonFBLogin.gameObject.activeSelf); // a bound account is offered the logout
             GameRun.Click(screen.ButtonBackLogin);
             Assert.Equal(-1, LocalSaved.Instance.AccountType);
@@ -105,7 +107,7 @@ public class AccountTests
             Assert.Equal(1, login.account_type);
             Assert.Equal(Facebook.Unity.FB.UserId, login.account_id);
             Assert.True(GameRun.RunUntil(() => GameApp.GameWorld.PlayerTown != null, 60));
-            Assert.NotEqual(guest, GameApp.GameWorld.PlayerTown.PlayerId);
+            Assert.Equal(guest, GameApp.GameWorld.PlayerTown.PlayerId);
             Assert.Equal(1, LocalSaved.Instance.LoginFB);
         }
         finally
