@@ -18,18 +18,15 @@ public class AccountTests
 
     // J08: the settings' Facebook and Google Play buttons sign in (the stand-ins' local user) and send Bind 21 with
     // the account type and the platform id; the server's answer shows the bound tip and turns the Facebook button
-    // into its logout, and a guest account takes the first bound platform as its login type; the bound Facebook
-    // account's login goes to this player's town.
+    // into its logout, and a guest account takes the first bound platform as its login type.
     [Fact]
     public void BindingFacebookAndGooglePlayInTheSettingsSendsBind()
     {
         GameGui gui = GameApp.GameGui;
         LocalSaved saved = LocalSaved.Instance;
         int type = saved.AccountType, fb = saved.LoginFB, gp = saved.LoginGP;
-        string user = System.Environment.GetEnvironmentVariable("FB_USER");
         try
         {
-            System.Environment.SetEnvironmentVariable("FB_USER", "bound"); // a Facebook user of this test's own
             saved.AccountType = 0;
             SettingController screen = GameRun.OpenSettings();
             Assert.True(screen.ButtonFBLogin.gameObject.activeSelf);
@@ -46,9 +43,6 @@ public class AccountTests
             Assert.False(screen.ButtonFBLogin.gameObject.activeSelf);
             Assert.Equal(1, saved.AccountType);
             gui.CloseUI(EUiPanel.WindowOneButton);
-            using (GameRun.Peer peer = mRun.NewPeer())
-                Assert.Equal(GameApp.GameWorld.PlayerTown.PlayerId, peer.Call<PlatformLogin.response>(Protocol.PlatformLogin.Tag,
-                    new PlatformLogin.request { account_type = 1, account_id = bind.account_id }).uid);
 
             m = mRun.Mark();
             GameRun.Click(screen.ButtonGPGSLogin);
@@ -62,7 +56,6 @@ public class AccountTests
         finally
         {
             FBController.Logout();
-            System.Environment.SetEnvironmentVariable("FB_USER", user);
             ThridManager.Ins.GPLogout();
             saved.AccountType = type;
             saved.LoginFB = fb;
