@@ -333,7 +333,8 @@ namespace GameHost
                     screen.Blood2, screen.Blood3, screen.Blood4, screen.Spirite, screen.SendName);
                 return;
             }
-            // The troop info pane is hidden until a troop's info button shows it (TrainController.OnClickInfo fills it).
+            // The troop info pane is hidden until a troop's info button shows it (TrainController.OnClickInfo fills it); the
+            // close button hides the screen.
             if (path == "Gui/Prefabs/BattlePrepare")
             {
                 TrainController train = prefab.GetComponent<BattlePrepareController>().TrainController;
@@ -341,6 +342,10 @@ namespace GameHost
                 UIButtonActivate show = train.MonsterIconModel.ButtonInfo.gameObject.AddComponent<UIButtonActivate>();
                 Object.DestroyImmediate(show.target);
                 show.target = train.TrainingInfo.gameObject;
+                UIButtonActivate close = prefab.GetComponent<BattlePrepareController>().ButtonClose.gameObject.AddComponent<UIButtonActivate>();
+                Object.DestroyImmediate(close.target);
+                close.target = prefab;
+                close.state = false;
                 return;
             }
             // The hero screen's evolution group, shown only while the hero can evolve, holds the evolve button and its price;
@@ -368,6 +373,15 @@ namespace GameHost
             {
                 prefab.GetComponent<CombatController>().DragonIcon.gameObject.SetActive(false);
                 prefab.SetActive(false);
+                return;
+            }
+            // The end screen's hero level-up panel holds its OK button and is hidden until a hero's level-up shows it
+            // (CombatEndController.OpenLevelUp).
+            if (path == "Gui/Prefabs/CombatEnd")
+            {
+                CombatEndController screen = prefab.GetComponent<CombatEndController>();
+                screen.ButtonOk.transform.parent = screen.AnimationHeroLevelUp.transform;
+                screen.AnimationHeroLevelUp.gameObject.SetActive(false);
                 return;
             }
             // The tile that marks a room (where a battle's units may be put down): its art spans the room, 10 by 14 from

@@ -241,9 +241,10 @@ public class CurtainController : GuiController
         }
         Town myTown = GameApp.GameWorld.PlayerTown;
         myTown.StartForBattle(battleType);
-        if (GameApp.GameWorld.CurrentTown != enemyTown)
+        // The player's own town, fought in by a defence, is built again for battle.
+        if (GameApp.GameWorld.CurrentTown != enemyTown || enemyTown == myTown)
         {
-            GameApp.GameWorld.SetCurrentTown(enemyTown);
+            GameApp.GameWorld.SetCurrentTown(enemyTown, true);
         }
         GameApp.BattleSystem.EnterBattle(myTown);
         GameApp.GameGui.OpenUI(EUiPanel.Combat, combatMsg);
@@ -325,6 +326,7 @@ public class CurtainController : GuiController
         gui.CloseUI(EUiPanel.MainMenu);
         gui.CloseUI(EUiPanel.Chat);
         gui.CloseUI(EUiPanel.PveMenu);
+        gui.CloseUI(EUiPanel.PveBattle);
         gui.CloseUI(EUiPanel.GuildBattleMenu);
         gui.CloseUI(EUiPanel.Guild);
         gui.CloseDynamicPanel();

@@ -106,16 +106,17 @@ public partial class GameWorld : KernelSystem
 
     /// <summary>
     /// Takes the objects of the current town out of the scene and builds the given town there.
-    /// Only the player's own town runs its animations and timers.
+    /// Only the player's own town runs its animations and timers; a town fought in (the player's
+    /// own in a defence) is built for battle.
     /// </summary>
-    public void SetCurrentTown(Town town)
+    public void SetCurrentTown(Town town, bool isBattle = false)
     {
         if (CurrentTown != null && CurrentTown.mIsInitOver)
         {
             CurrentTown.Quit();
         }
         CurrentTown = town;
-        town.Init(town == PlayerTown);
+        town.Init(town == PlayerTown && !isBattle);
     }
 
     public void SetNode(GameObject go, EGameWorldNode node)

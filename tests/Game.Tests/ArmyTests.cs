@@ -374,4 +374,22 @@ public class ArmyTests
             GameApp.GameGui.CloseUI(EUiPanel.Hero);
         }
     }
+
+    [Fact]
+    public void TheArmyScreenClosesByItsCloseButton()
+    {
+        GameGui gui = GameApp.GameGui;
+        GameRun.TownOnTop();
+        GameRun.Click(((MainMenuController)gui.GetUI(EUiPanel.MainMenu)).ButtonBattlePrepare);
+        try
+        {
+            Assert.True(gui.IsOpenUi(EUiPanel.BattlePrepare));
+            GameRun.Click(((BattlePrepareController)gui.GetUI(EUiPanel.BattlePrepare)).ButtonClose);
+            Assert.False(gui.IsOpenUi(EUiPanel.BattlePrepare));
+        }
+        finally
+        {
+            gui.CloseUI(EUiPanel.BattlePrepare);
+        }
+    }
 }

@@ -4,7 +4,7 @@ using Xunit;
 
 // J42 (a campaign level tapped on the level map: the level screen's Battle enters the level's battle through the
 // Curtain, StartPve goes at the start, units are put down by taps and EndPve goes with the new progress at the end;
-// without an army or a heart it is refused) and J41 (a consumable
+// without an army or a heart it is refused; a defence level is fought in the player's town) and J41 (a consumable
 // used from the Combat screen's item panel: UseItem to the server, its magic points, its units sent once).
 [Collection("game")]
 public class CampaignTests
@@ -208,6 +208,45 @@ public class CampaignTests
                 GameApp.ItemSystem.DeleteItem(OrcBand, left.mCount - bands);
             progress();
             gui.CloseUI(EUiPanel.CombatPlus);
+            gui.CloseUI(EUiPanel.PveBattle);
+            LeaveMap();
+        }
+    }
+
+    /// <summary>A defence level (1-1, the level's troops come at the player's town) is fought in the player's town built
+    /// again for battle, so the troops can hit it and the battle ends; Combat's Attack brings them, the end sends EndPve,
+    /// and the end screen's home button goes back to the map with the town built again as home.</summary>
+    [Fact]
+    public void ADefenceLevelIsFoughtInTheTownBuiltForBattleWhichIsHomeAgainAfter()
+    {
+        GameGui gui = GameApp.GameGui;
+        BattleSystem battle = GameApp.BattleSystem;
+        Town home = GameApp.GameWorld.PlayerTown;
+        System.Action progress = ClearedTo21();
+        try
+        {
+            TapBattle(1);
+            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.Combat) && !gui.IsOpenUi(EUiPanel.Curtain), 10));
+            Assert.Equal(EBattleType.NpcDefense, battle.Context.Settlement.BattleType);
+            Assert.Same(home, GameApp.GameWorld.CurrentTown);
+            Assert.False(home.mIsControlAnimation);
+            Assert.False(gui.IsOpenUi(EUiPanel.PveBattle));
+
+            GameRun.Frame();
+            GameRun.Click(((CombatController)gui.GetUI(EUiPanel.Combat)).ButtonAttack);
+            int mark = mRun.Mark();
+            Assert.True(GameRun.RunUntil(() => battle.CurrentStage.Name == BattleStageNames.Finish, 60));
+            mRun.WaitForRequest<EndPve.request>(Protocol.EndPve.Tag, mark);
+            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.CombatEnd), 10));
+            GameRun.Frame();
+            GameRun.Click(((CombatEndController)gui.GetUI(EUiPanel.CombatEnd)).ButtonGoHome);
+            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.PveMenu) && !gui.IsOpenUi(EUiPanel.Curtain), 10));
+            Assert.Same(home, GameApp.GameWorld.CurrentTown);
+            Assert.True(home.mIsControlAnimation);
+        }
+        finally
+        {
+            progress();
             gui.CloseUI(EUiPanel.PveBattle);
             LeaveMap();
         }
