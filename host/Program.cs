@@ -204,13 +204,16 @@ namespace GameHost
                 return;
             }
             // The building screen's price labels sit in their buttons, so a hidden button hides its price
-            // (BuildFunctionController.PresentData reads a price while it shows).
+            // (BuildFunctionController.PresentData reads a price while it shows); the bean's water button holds its price's
+            // icon and value.
             if (path == "Gui/Prefabs/BuildFunction")
             {
                 BuildFunctionController screen = prefab.GetComponent<BuildFunctionController>();
                 screen.UpgradeFinishNowPrice.transform.parent = screen.UpgradeFinishNow.transform;
                 screen.FullNowPrice.transform.parent = screen.FullNow.transform;
                 screen.HuntFinishNowPrice.transform.parent = screen.ButtonHuntFinishNow.transform;
+                screen.ButtonMagicBeanWater.transform.Find("CostIcon").GetComponent<UISprite>();
+                screen.ButtonMagicBeanWater.transform.Find("Value").GetComponent<UILabel>();
                 return;
             }
             // The summon screen: four portals, each of its summon type (HeroSummonIcon.InitInfo), the chosen portal's
@@ -231,6 +234,30 @@ namespace GameHost
                 }
                 for (int i = 0; i < screen.HeroSummonRewardIcon_10.Length; i++)
                     screen.HeroSummonRewardIcon_10[i] = screen.HeroSummonRewardIcon10Node.transform.Find("Icon" + i).GetComponent<HeroSummonRewardIcon>();
+                return;
+            }
+            // The bean's hunt screen: a bar for each of the three hunts, each with the places of its three rewards.
+            if (path == "Gui/Prefabs/MagicBeansHunt")
+            {
+                MagicBeansHuntController screen = prefab.GetComponent<MagicBeansHuntController>();
+                screen.HuntBars = new MagicBeanHuntBar[3];
+                for (int i = 0; i < 3; i++)
+                {
+                    MagicBeanHuntBar bar = screen.HuntBars[i] = prefab.transform.Find("HuntBar" + i).gameObject.AddComponent<MagicBeanHuntBar>();
+                    bar.Rewards = new Transform[3]; bar.RewardHeros = new UISprite[3]; bar.RewardItems = new UISprite[3];
+                    bar.RewardPlusQuality = new UISprite[3]; bar.RewardPlusFace = new UISprite[3]; bar.RewardValue = new UILabel[3];
+                    bar.RewardUnkown = new GameObject[3];
+                    for (int k = 0; k < 3; k++)
+                    {
+                        Transform reward = bar.Rewards[k] = bar.transform.Find("Reward" + k);
+                        bar.RewardHeros[k] = reward.Find("Hero").GetComponent<UISprite>();
+                        bar.RewardItems[k] = reward.Find("Item").GetComponent<UISprite>();
+                        bar.RewardPlusQuality[k] = reward.Find("Plus").GetComponent<UISprite>();
+                        bar.RewardPlusFace[k] = bar.RewardPlusQuality[k].transform.Find("Face").GetComponent<UISprite>();
+                        bar.RewardValue[k] = reward.Find("Value").GetComponent<UILabel>();
+                        bar.RewardUnkown[k] = reward.Find("Unknown").gameObject;
+                    }
+                }
                 return;
             }
             // The one-button notice shows its text in a label: the widget its UILocalize writes is a label.
@@ -395,11 +422,16 @@ namespace GameHost
                 box.size = new Vector3(10, 10, 10);
                 return;
             }
-            // The magic bean's model holds the road its hunter walks up the tree, "Road0" on (Worker.GetTreePath).
+            // The magic bean's model holds the road its hunter walks up the tree, "Road0" on (Worker.GetTreePath), and is
+            // picked by a ray as the dragon is: a box a room wide, where it stands on the ground left of the castle.
             foreach (ExtendFacilityTemplate t in ExtendFacilityTemplate.msTemplates.Values)
             {
                 if (t.Model != path || t.BuildingType != (int)EBuildingType.MagicBean) continue;
                 for (int i = 0; i < 3; i++) prefab.transform.Find("Road" + i);
+                prefab.transform.position = new Vector3(-6, 0, 0);
+                BoxCollider box = prefab.AddComponent<BoxCollider>();
+                box.center = new Vector3(0, 7, 0);
+                box.size = new Vector3(10, 14, 10);
                 return;
             }
             foreach (FacilityTemplate t in FacilityTemplate.msTemplates.Values)
@@ -549,7 +581,7 @@ namespace GameHost
             return null;
         }
 
-        /// <summary>The facilities of the town on screen and its dragon, whose models show.</summary>
+        /// <summary>The facilities of the town on screen, its dragon and its magic bean, whose models show.</summary>
         static List<Facility> Buildings()
         {
             Town town = GameApp.GameWorld == null ? null : GameApp.GameWorld.CurrentTown;
@@ -557,6 +589,7 @@ namespace GameHost
             if (town == null) return list;
             list.AddRange(town.Facilities.Values);
             if (town.CurrentDragonRoom != null) list.Add(town.CurrentDragonRoom);
+            if (town.CurrentMagicBeanBuilding != null) list.Add(town.CurrentMagicBeanBuilding);
             return list.FindAll(f => f.GameObject != null && f.GameObject.activeInHierarchy);
         }
 

@@ -130,6 +130,7 @@ public class MagicBeanBuilding : Building
         GameObject.name = "MagicBean";
         GameObject.layer = LayerMask.NameToLayer("Bean");
         GameApp.GameWorld.SetNode(GameObject, EGameWorldNode.Town);
+        mTown.AddFacilityGameObjects(this);
     }
 
     public override void SaveLocation(FacilityLocation location)

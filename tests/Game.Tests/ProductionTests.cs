@@ -131,7 +131,8 @@ public class ProductionTests
         int crystal = Town.CrystalNumber;
         WorkerHut hut = Town.GetFreeWorkerHut() ?? (WorkerHut)Town.AddBuilding(FacilityTemplate.BuildingDic[EBuildingType.Worker][1]);
         Assert.NotNull(hut);
-        // The town's bean, as the town makes it when it loads one.
+        // The town's bean, as the town makes it when it loads one (the town's own is put back after).
+        MagicBeanBuilding own = Town.CurrentMagicBeanBuilding;
         MagicBeanBuilding building = (MagicBeanBuilding)Building.NewChildClass(EBuildingType.MagicBean);
         building.mTown = Town;
         building.FacilityId = 256 + (int)EBuildingType.MagicBean;
@@ -183,8 +184,8 @@ public class ProductionTests
             GameApp.GameGui.CloseUI(EUiPanel.WindowUseCrystal);
             GameApp.GameGui.CloseUI(EUiPanel.MagicBeansHavestTips);
             Town.UpGradeBuildings.Remove(building);
-            bean.MagicBeanBuilding = null;
-            Town.CurrentMagicBeanBuilding = null;
+            bean.MagicBeanBuilding = own;
+            Town.CurrentMagicBeanBuilding = own;
             UnityEngine.Object.Destroy(building.GameObject);
             bean.Level = level;
             SetResource(ECurrencyType.Meat, meat);
