@@ -1,8 +1,8 @@
 // The game server stand-in: war logs. The result of a battle against another player that the client submits
 // (SubmitWarLog 220; a level's battle names no opponent) is kept as the attacker's attack log and the defender's
-// defence log, under one log id. GetAttackLog (231) hands the player the logs of both kinds not handed yet (a
-// defence log is marked type 1), GetDefenceLog (230) the defence logs only; Revenge (213) answers the town of the
-// attacker of the player's defence log.
+// defence log, under one log id; the battle's result submitted again (the same replay id) takes its place. GetAttackLog
+// (231) hands the player the logs of both kinds not handed yet (a defence log is marked type 1), GetDefenceLog (230)
+// the defence logs only; Revenge (213) answers the town of the attacker of the player's defence log.
 using System.Collections.Generic;
 using SprotoType;
 
@@ -27,6 +27,13 @@ namespace GameServer
             Player defender = mPlayers.Find(result.opponent);
             lock (mWarLogs)
             {
+                // The client submits a battle's result anew as the battle goes: the battle's logs take the latest.
+                List<WarLogEntry> kept = mWarLogs.FindAll(e => e.Log.attacker.uid == attacker.Uid && !string.IsNullOrEmpty(result.replay_id)
+                    && e.Log.replay_id == result.replay_id);
+                foreach (WarLogEntry entry in kept)
+                    entry.Log = WarLog(entry.Log.lid, entry.Log.type, attacker, defender, result);
+                if (kept.Count > 0)
+                    return;
                 long lid = ++mLastLid;
                 mWarLogs.Add(new WarLogEntry { Owner = attacker.Uid, Log = WarLog(lid, 0, attacker, defender, result) });
                 if (defender != null && defender != attacker)

@@ -98,12 +98,14 @@ public class VisitTests
         {
             try
             {
-                // The other player's battle result against this town (SubmitWarLog 220); it then has its attack log.
-                peer.Call<Sproto.SprotoTypeBase>(Protocol.SubmitWarLog.Tag, new SubmitWarLog.request
-                {
-                    opponent = home.PlayerId, mode = (int)EBattleType.Online, replay_id = "",
-                    loot = new fight.Loot { star = 2, damage = 60, gold = 300, meat = 200 },
-                });
+                // The other player's battle result against this town (SubmitWarLog 220, sent anew as the battle goes);
+                // it then has one attack log.
+                for (int i = 0; i < 2; i++)
+                    peer.Call<Sproto.SprotoTypeBase>(Protocol.SubmitWarLog.Tag, new SubmitWarLog.request
+                    {
+                        opponent = home.PlayerId, mode = (int)EBattleType.Online, replay_id = "battle" + peer.Uid,
+                        loot = new fight.Loot { star = 2, damage = 60, gold = 300, meat = 200 },
+                    });
                 fight.WarLog attack = peer.Call<GetAttackLog.response>(Protocol.GetAttackLog.Tag, new GetAttackLog.request()).logs.Single();
                 Assert.Equal(home.PlayerId, attack.defender.uid);
 
