@@ -18,8 +18,12 @@ public class WorkTests : IDisposable
 
     public void Dispose()
     {
-        if (mAdded != null)
-            TakeOut(mAdded);
+        if (mAdded == null)
+            return;
+        // The bought hut is on the server too: it goes there as well, or the next town load puts it back in its room
+        // under what was built there since.
+        mRun.ForgetOnServer(mAdded.FacilityId);
+        TakeOut(mAdded);
     }
 
     static Town Town
