@@ -24,9 +24,9 @@ public class EntryTests
         get { return GameApp.GameWorld.PlayerTown; }
     }
 
-    // J30: the main menu's formation button gives its place to the layouts screen. Editing, its delete-all puts the
-    // buildings the dock holds into it (the palace keeps its place) and the cancel, confirmed, puts them back; the save
-    // sends the layout (SaveLayout 701) and the back button brings the menu back.
+    // J30: the main menu's formation button gives its place to the layouts screen. A layout not saved yet, chosen by its
+    // icon, puts the buildings the dock holds into it (the palace keeps its place); "finish later" sends it as it
+    // stands (SaveLayout 701), and the back button brings the menu back on the town of the layout in use.
     [Fact]
     public void FormationButtonOpensTheLayoutsWhoseSaveIsSentAndBackBringsTheMenu()
     {
@@ -41,23 +41,20 @@ public class EntryTests
             FormationController screen = (FormationController)gui.GetUI(EUiPanel.Formation);
             Assert.Equal(FormationController.EFormationState.Normal, screen.State);
             GameRun.Frame();
-            GameRun.Click(screen.ButtonEdit);
-            GameRun.Click(screen.ButtonDeleteAll);
+            GameRun.Click(screen.FormationIcons[1]);
+            Assert.Equal(1, screen.CurFormationId);
             Assert.True(Town.Facilities.Values.Count(f => f.IsInClearedLocation()) > 1);
             Assert.False(palace.IsInClearedLocation());
-            GameRun.Click(screen.ButtonCancelEdit);
-            GameRun.Frame();
-            GameRun.Click(((WindowTwoButtonController)gui.GetUI(EUiPanel.WindowTwoButton)).ButtonYes);
-            Assert.DoesNotContain(Town.Facilities.Values, f => f.IsInClearedLocation());
             GameRun.Frame();
 
             int m = mRun.Mark();
-            GameRun.Click(screen.ButtonSave);
+            GameRun.Click(screen.ButtonFinishLater);
             SaveLayout.request save = mRun.WaitForRequest<SaveLayout.request>(Protocol.SaveLayout.Tag, m);
+            Assert.Equal(1, save.layout_id);
             Assert.Equal(palace.LocationColumns, save.layout[palace.FacilityId].y);
-            Assert.Equal(Town.Facilities.Count, save.layout.Count);
             GameRun.Click(screen.ButtonBack);
             Assert.True(gui.IsOpenUi(EUiPanel.MainMenu));
+            Assert.DoesNotContain(Town.Facilities.Values, f => f.IsInClearedLocation());
         }
         finally
         {
