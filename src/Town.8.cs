@@ -525,8 +525,8 @@ public partial class Town
     }
 
     /// <summary>
-    /// What opens with the new palace level: the black market trader and the dragon, and the
-    /// guide for that level.
+    /// What opens with the new palace level: the black market trader and the dragon (the guide for
+    /// that level starts when the level-up screen closes: LevelUpController).
     /// </summary>
     public void PalaceLevelupProcess(int level)
     {
@@ -551,10 +551,6 @@ public partial class Town
             {
                 GameApp.GameGui.CloseUI(EUiPanel.DragonInfo);
             }
-        }
-        if (this == GameApp.GameWorld.PlayerTown)
-        {
-            GameApp.msInstance.GetNGController().CheckLoadNode(NG.LoadType.PalaceLevel, EBuildingType.Palace, level);
         }
     }
 
