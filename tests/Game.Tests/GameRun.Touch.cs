@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -30,14 +31,15 @@ public partial class GameRun
         GameHost.Program.Drag(PointOf(from), to);
     }
 
-    /// <summary>Taps a tile where the battle lets units down (the first one there is), once per unit: the unit chosen on
-    /// the Combat screen goes down there each time.</summary>
+    /// <summary>Taps the tiles where the battle lets units down, once per unit and a tile after another, as a player
+    /// spreads them: the unit chosen on the Combat screen goes down there each time.</summary>
     public static void PutDownUnits(int count)
     {
-        GameObject tile = GameObject.Find("Latticegow2(Clone)");
-        Assert.NotNull(tile);
+        GameObject[] tiles = System.Array.FindAll(UnityEngine.Object.FindObjectsOfType<Transform>(),
+            t => t.name == "Latticegow2(Clone)" && t.gameObject.activeInHierarchy).Select(t => t.gameObject).ToArray();
+        Assert.NotEmpty(tiles);
         for (int i = 0; i < count; i++)
-            Tap(tile);
+            Tap(tiles[i % tiles.Length]);
     }
 
     /// <summary>Where the main camera shows a point of the world.</summary>
