@@ -51,7 +51,10 @@ public class CommonSettings
     /// </summary>
     public static bool CloseGp = false;
 
-    public static bool IsOpenShare = false;
+    /// <summary>
+    /// Shows the share buttons and the Facebook Like reward (the Facebook stand-in serves both).
+    /// </summary>
+    public static bool IsOpenShare = true;
 
     /// <summary>
     /// The channel number the login and bind requests carry.
