@@ -128,14 +128,12 @@ public class FriendTests
     public void LikeGivesItsCrystalsOnceSignedIn()
     {
         GameGui gui = GameApp.GameGui;
-        bool open = CommonSettings.IsOpenShare;
-        CommonSettings.IsOpenShare = true; // a build with sharing on shows the button
         GameRun.Click(GameRun.Menu().ButtonAchievement);
         AchievementController screen = (AchievementController)gui.GetUI(EUiPanel.Achievement);
         LikeMeInfo like = screen.LikeMeInfo;
         try
         {
-            like.gameObject.SetActive(true); // (hidden if the screen was first shown with sharing off)
+            like.gameObject.SetActive(true); // (a Like given earlier in the run hides it)
             GameRun.Frame();
             int crystals = PlayerTown.CrystalNumber;
             int m = mRun.Mark();
@@ -156,7 +154,6 @@ public class FriendTests
         finally
         {
             PlayerTown.mIsLike = false;
-            CommonSettings.IsOpenShare = open;
             gui.CloseUI(EUiPanel.Achievement);
             SignOut();
         }
@@ -198,11 +195,9 @@ public class FriendTests
         GameGui gui = GameApp.GameGui;
         ActivitiesSystem activities = GameApp.ActivitiesSystem;
         int shares = activities.ShareMaxCount;
-        bool open = CommonSettings.IsOpenShare;
         SocialShareTemplate template = SocialShareTemplate.GetTemplate((int)EShareType.GetAchievements);
         try
         {
-            CommonSettings.IsOpenShare = true;
             GameRun.Click(GameRun.Menu().ButtonAchievement);
             AchievementController screen = (AchievementController)gui.GetUI(EUiPanel.Achievement);
             GameRun.Frame();
@@ -227,7 +222,6 @@ public class FriendTests
         finally
         {
             activities.ShareMaxCount = shares;
-            CommonSettings.IsOpenShare = open;
             gui.CloseUI(EUiPanel.Achievement);
         }
     }
