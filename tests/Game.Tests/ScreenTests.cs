@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -100,6 +101,32 @@ public class ScreenTests
             Assert.NotNull(shown);
             Assert.True(shown.LocalizeRed.gameObject.activeSelf);
             Assert.Equal("Alert" + (int)ETipsType.NoMoreGold, shown.LocalizeRed.key);
+        }
+        finally
+        {
+            gui.CloseUI(EUiPanel.Alert);
+        }
+    }
+
+    /// <summary>Issue 24: every tip a type shows names a key that has its text, so no tip comes out as its key.</summary>
+    [Fact]
+    public void EveryTipTypeShowsAKeyThatHasItsText()
+    {
+        GameGui gui = GameApp.GameGui;
+        try
+        {
+            foreach (ETipsType type in System.Enum.GetValues(typeof(ETipsType)))
+            {
+                if (type == ETipsType.GetRewards) continue; // an icon and an amount, no text of its own
+                gui.AddTips(type, "1");
+                AlertController alert = Assert.IsType<AlertController>(gui.GetUI(EUiPanel.Alert));
+                TipsInfo shown = alert.GetComponentsInChildren<TipsInfo>().Last(t => t != alert.ModelTipsInfo);
+                string[] keys = new[] { shown.LocalizeRed, shown.LocalizeGreen, shown.localizeHeroTip }
+                    .Select(l => l.key).Where(k => !string.IsNullOrEmpty(k)).ToArray();
+                Assert.NotEmpty(keys);
+                foreach (string key in keys)
+                    Assert.True(Localization.Exists(key), type + " shows " + key + ", which has no text");
+            }
         }
         finally
         {
