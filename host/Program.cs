@@ -51,6 +51,7 @@ namespace GameHost
             EngineLoop.SceneLoaded += BuildScene;
             EngineLoop.PrefabLoaded += BuildPrefab;
             EngineLoop.AssetKind = AssetKind;
+            EngineLoop.RequiredKind = RequiredKind;
 
             Application.LoadLevel("Splash");
             RunFor(SettleSeconds);
@@ -172,6 +173,13 @@ namespace GameHost
             return path.StartsWith("Effect/Models/Convematerials/") ? typeof(Material) : null;
         }
 
+        /// <summary>The widget a UILocalize needs (the one component that requires a widget) is the label it writes,
+        /// as on the prefabs: a tip's, a window's or a story line's text shows.</summary>
+        public static System.Type RequiredKind(System.Type kind)
+        {
+            return kind == typeof(UIWidget) ? typeof(UILabel) : null;
+        }
+
         /// <summary>Gives a blank prefab what it holds that the code finds by walking its children: a mine's or a
         /// storage's model holds "Stock" with one child per fill level, "0" to "4" (Mine/Storage.UpdateLevel); a unit's
         /// model holds its "HeadPoint" and its "StandPoint" (MonsterFree). A unit's or a defence's model strikes.</summary>
@@ -258,14 +266,6 @@ namespace GameHost
                         bar.RewardUnkown[k] = reward.Find("Unknown").gameObject;
                     }
                 }
-                return;
-            }
-            // The one-button notice shows its text in a label: the widget its UILocalize writes is a label.
-            if (path == "Gui/Prefabs/GuildOneButton")
-            {
-                GameObject tips = prefab.GetComponent<GuildOneButtonController>().LocalizeTips.gameObject;
-                Object.DestroyImmediate(tips.GetComponent<UIWidget>());
-                tips.AddComponent<UILabel>();
                 return;
             }
             // The hero adventure's screen shows the level's three stars (SamHeroPreparController.BeforeShow).

@@ -29,6 +29,9 @@ namespace UnityEngine
         /// <summary>The kind of asset kept at a path where an untyped Resources.Load can not tell it (the host knows the
         /// project's materials); null or no answer: a prefab.</summary>
         public static Func<string, Type> AssetKind;
+        /// <summary>The kind a blank object makes for a component another one requires, where the prefab holds a
+        /// particular one (the host knows which); null or no answer: the required kind itself.</summary>
+        public static Func<Type, Type> RequiredKind;
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
 

@@ -201,7 +201,7 @@ namespace UnityEngine
             if (type == typeof(Transform)) return tr;
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && GetComponentNoBlank(req) == null && CanCreate(req)) AddComponent(req, made);
+                    if (req != null && GetComponentNoBlank(req) == null && CanCreate(req)) AddComponent(blank ? EngineLoop.RequiredKind?.Invoke(req) ?? req : req, made);
             Component c = (Component)Activator.CreateInstance(type, true);
             if (blank && !made && type.Assembly != typeof(Object).Assembly) (built ??= new HashSet<System.Reflection.Assembly>()).Add(type.Assembly);
             c.go = this;

@@ -10,6 +10,7 @@ public partial class GameRun
     static GameRun()
     {
         EngineLoop.AssetKind = GameHost.Program.AssetKind;
+        EngineLoop.RequiredKind = GameHost.Program.RequiredKind;
     }
 
     /// <summary>The PvE menu as the main menu's battle button opens it (the level map).</summary>
