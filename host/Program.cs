@@ -631,7 +631,7 @@ namespace GameHost
         /// <summary>The facilities of the town on screen, its dragon and its magic bean, whose models show.</summary>
         static List<Facility> Buildings()
         {
-            Town town = GameApp.GameWorld == null ? null : GameApp.GameWorld.CurrentTown;
+            Town town = GameApp.msInstance == null || GameApp.GameWorld == null ? null : GameApp.GameWorld.CurrentTown;
             List<Facility> list = new List<Facility>();
             if (town == null) return list;
             list.AddRange(town.Facilities.Values);
@@ -747,7 +747,7 @@ namespace GameHost
         {
             List<KeyValuePair<GameObject, string>> taps = new List<KeyValuePair<GameObject, string>>();
             PveLevelManager map = PveLevelManager.Instances;
-            Town town = GameApp.GameWorld == null ? null : GameApp.GameWorld.CurrentTown;
+            Town town = GameApp.msInstance == null || GameApp.GameWorld == null ? null : GameApp.GameWorld.CurrentTown;
             if (map != null && map.PveLevel.activeInHierarchy)
             {
                 foreach (KeyValuePair<int, GameObject> level in map.LevelList)
