@@ -162,6 +162,7 @@ public class GuideTests
             UILocalize line = talk.Find("Sprite/Label").GetComponent<UILocalize>();
             UIButton next = talk.Find("Black").GetComponent<UIButton>();
             Assert.True(GameRun.RunUntil(() => line.key == "NG_Welcome1" && next.onClick.Count > 0, 120), "the guide welcomes the player");
+            Assert.NotEqual("NG_Welcome1", line.GetComponent<UILabel>().text); // its line, not its key
             Assert.True(NGController.mIsNGing);
             Assert.True(next.gameObject.activeInHierarchy); // the opening's end hid the story panel; the talk shows it
             Assert.Equal(1, LocalSaved.Instance.LNG);
