@@ -1,8 +1,9 @@
 using UnityEngine;
 using UnityEngine.Purchasing;
+using System.Linq;
 using Xunit;
 
-// J61 first-pay and gift package offers (the level package cannot open here: the sheet has no level package row).
+// J61 first-pay, gift package and level package offers.
 [Collection("game")]
 public class OfferTests
 {
@@ -68,6 +69,54 @@ public class OfferTests
             gui.CloseUI(EUiPanel.FirstPay);
             activities.mPayPackageTemplate = before;
             activities.mPayPackageActive = active;
+            if (!menuOpen) gui.CloseUI(EUiPanel.MainMenu);
+        }
+    }
+
+    // J61: experience that lifts the player to the level package's level offers it: RefeshVp 324 (type 2) names the
+    // channel's level package, the offer screen opens at its price, and the main menu shows the level-pay button.
+    [Fact]
+    public void LevelPackageIsOfferedAtItsLevel()
+    {
+        GameGui gui = GameApp.GameGui;
+        LevelPackage offer = GameApp.ActivitiesSystem.LevelPackage;
+        Town town = GameApp.GameWorld.PlayerTown;
+        PayTemplate package = PayTemplate.msTemplates.Values.First(t => t.ProductType == 5 && t.ChannelType == CommonSettings.ServerType);
+        int level = town.PlayerLevel;
+        int exp = town.ExpNumber;
+        bool guide = NGController.mIsNGing;
+        bool menuOpen = gui.IsOpenUi(EUiPanel.MainMenu);
+        if (!menuOpen) gui.OpenUI(EUiPanel.MainMenu);
+        MainMenuController menu = (MainMenuController)gui.GetUI(EUiPanel.MainMenu);
+        try
+        {
+            NGController.mIsNGing = false; // past the guide, which hides the menu's offers
+            offer.SetInValid();
+            town.PlayerLevel = package.TriggerLv - 1;
+            town.ExpNumber = 0;
+            int m = mRun.Mark();
+            town.AddExprince(GameWorld.GetExpMaxByLevelUp(town.PlayerLevel));
+            Assert.Equal(package.TriggerLv, town.PlayerLevel);
+            var refresh = mRun.WaitForRequest<SprotoType.RefeshVp.request>(324, m);
+            Assert.Equal(package.TemplateID, refresh.pay_tid);
+            Assert.Equal(2, refresh.pay_vp_type);
+            Assert.True(gui.IsOpenUi(EUiPanel.FirstPay));
+            GameRun.Frame();
+            Assert.Equal(package.Price, ((FirstPayController)gui.GetUI(EUiPanel.FirstPay)).PayAmount.text);
+            Assert.True(offer.IsPackageValid);
+            gui.CloseUI(EUiPanel.FirstPay);
+            gui.CloseUI(EUiPanel.UserLevelUP);
+            Assert.True(GameRun.RunUntil(() => menu.ButtonLevelPay.gameObject.activeSelf, 3));
+        }
+        finally
+        {
+            NGController.mIsNGing = guide;
+            offer.SetInValid();
+            town.PlayerLevel = level;
+            town.ExpNumber = exp;
+            LocalSaved.Instance.PlayerLevel = level;
+            gui.CloseUI(EUiPanel.FirstPay);
+            gui.CloseUI(EUiPanel.UserLevelUP);
             if (!menuOpen) gui.CloseUI(EUiPanel.MainMenu);
         }
     }
