@@ -807,6 +807,7 @@ public partial class Town
 
         GameApp.ActivitiesSystem.InitGiftPackage(giftInfo);
         GameApp.ActivitiesSystem.LevelPackage.Load(info);
+        GameApp.ActivitiesSystem.LevelPackage.Init();
         // The list order is energy, green, blue, purple, and InitSummonInfo reads it by position.
         List<int> summonInfo = new List<int>()
         {

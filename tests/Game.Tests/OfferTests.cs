@@ -120,4 +120,34 @@ public class OfferTests
             if (!menuOpen) gui.CloseUI(EUiPanel.MainMenu);
         }
     }
+
+    // J61: a level package the server keeps as offered (RefeshVp 324 of an earlier session) is offered again after a
+    // relaunch: the main menu's level-pay button opens the offer screen at the package's price.
+    [Fact]
+    public void KeptLevelPackageIsOfferedAfterARelaunch()
+    {
+        PayTemplate package = PayTemplate.msTemplates.Values.First(t => t.ProductType == 5 && t.ChannelType == CommonSettings.ServerType);
+        int m = mRun.Mark();
+        GameApp.SendToServer(new SprotoType.RefeshVp.request { pay_tid = package.TemplateID, pay_vp_type = 2 }, 324);
+        mRun.WaitForRequest<SprotoType.RefeshVp.request>(324, m);
+        mRun.Relaunch();
+        GameGui gui = GameApp.GameGui;
+        bool guide = NGController.mIsNGing;
+        try
+        {
+            NGController.mIsNGing = false; // past the guide, which hides the menu's offers
+            MainMenuController menu = (MainMenuController)gui.GetUI(EUiPanel.MainMenu);
+            Assert.True(GameRun.RunUntil(() => menu.ButtonLevelPay.gameObject.activeSelf, 3));
+            GameRun.Click(menu.ButtonLevelPay);
+            Assert.True(gui.IsOpenUi(EUiPanel.FirstPay));
+            GameRun.Frame();
+            Assert.Equal(package.Price, ((FirstPayController)gui.GetUI(EUiPanel.FirstPay)).PayAmount.text);
+        }
+        finally
+        {
+            NGController.mIsNGing = guide;
+            GameApp.ActivitiesSystem.LevelPackage.SetInValid();
+            gui.CloseUI(EUiPanel.FirstPay);
+        }
+    }
 }
