@@ -229,9 +229,9 @@ public class FriendTests
     // J59 and J44: the main menu's rank button opens the world tab and asks for every list: Rank 340 (world, channel,
     // country, growth), GuildRank 523 (0, 1), GuildLeagueRank 528, BossGuildRank 343 and BossUserRank 342. The server
     // lists the players there are (here with another one), the own row shows the player's place, the guild tab (from
-    // palace level 4) the other player's guild, the world boss tab that guild with its member's boss score; another
-    // player's row visits that player's town through the Curtain (VisitTown 101); the Visit screen's home button
-    // comes back.
+    // palace level 4) the other player's guild, the world boss tab that guild with its member's boss score and its
+    // score tiers their reward; another player's row visits that player's town through the Curtain (VisitTown 101);
+    // the Visit screen's home button comes back.
     [Fact]
     public void RankScreenListsThePlayersAndTheirGuildsAndARowVisitsThatPlayersTown()
     {
@@ -266,6 +266,8 @@ public class FriendTests
                 Assert.True(GameRun.RunUntil(() => screen.GetComponentsInChildren<RankGuildKidInfo>().Any(r => r.LabelName.text == guild), 10));
                 Assert.True(GameRun.RunUntil(() => screen.GetComponentsInChildren<RankBossGuildKidInfo>()
                     .Any(r => r.LabelName.text == guild && r.Score.text == "700"), 10));
+                Assert.True(GameRun.RunUntil(() => screen.OtherRankBossDic.Count > 0, 10));   // the boss's score tiers with their reward
+                Assert.All(screen.OtherRankBossDic.Values, t => Assert.Contains(t.GetComponentsInChildren<GuildRewardResource>(false), r => r.Num.text != ""));
 
                 RankTop100Kid other = null;
                 Assert.True(GameRun.RunUntil(() => (other = screen.GetComponentsInChildren<RankTop100Kid>(false)
