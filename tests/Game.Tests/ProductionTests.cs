@@ -1,3 +1,4 @@
+using System.Linq;
 using SprotoType;
 using Xunit;
 
@@ -203,9 +204,9 @@ public class ProductionTests
         return Town.CurrentAlchemyRoom;
     }
 
-    // J74: the alchemy room's screen shows the first recipe; its start button sends StartSynthesis 127, takes the
-    // materials and their rows, and finishing now (crystal window) sends FinishnowSynthesis 129, gives the made item and
-    // frees the room.
+    // J74: the alchemy room's screen shows the first recipe (and a tab only for the pages with recipes); its start
+    // button sends StartSynthesis 127, takes the materials and their rows, and finishing now (crystal window) sends
+    // FinishnowSynthesis 129, gives the made item and frees the room.
     [Fact]
     public void TheAlchemyRoomMakesAnItemAndFinishesItForCrystals()
     {
@@ -226,6 +227,8 @@ public class ProductionTests
             gui.OpenUI(EUiPanel.AlchemyRoom, data);
             AlchemyController screen = (AlchemyController)gui.GetUI(EUiPanel.AlchemyRoom);
             GameRun.Frame();
+            // only the pages that have recipes (their Type) show a tab
+            Assert.Equal(AlchemistTemplate.msTemplates.Values.Select(t => t.Type).Distinct().Count(), screen.toggles.Count(t => t.gameObject.activeSelf));
 
             int m = mRun.Mark();
             Tap(screen.alchemyStartButton);
