@@ -8,12 +8,29 @@ public partial class GameRun
     /// <summary>Takes the building out of the server's record of the player's town (no request takes one down).</summary>
     public void ForgetOnServer(long bid)
     {
-        FieldInfo players = typeof(GameServer.Server).GetField("mPlayers", BindingFlags.NonPublic | BindingFlags.Instance);
-        SprotoType.town.Town home = ((GameServer.Players)players.GetValue(Server)).Find(GameApp.GameWorld.PlayerTown.PlayerId).Town;
+        SprotoType.town.Town home = HomeOnServer();
         lock (home)
         {
             home.layout.Remove(bid);
             home.buildings.worker_dorms.Remove(bid);
         }
+    }
+
+    /// <summary>Puts the building back to a level on the server (no request lowers one); the palace's is the castle's.</summary>
+    public void SetLevelOnServer(long bid, long level)
+    {
+        SprotoType.town.Town home = HomeOnServer();
+        lock (home)
+        {
+            home.layout[bid].level = level;
+            if (bid % 256 == (long)EBuildingType.Palace)
+                home.profile.castle_level = level;
+        }
+    }
+
+    SprotoType.town.Town HomeOnServer()
+    {
+        FieldInfo players = typeof(GameServer.Server).GetField("mPlayers", BindingFlags.NonPublic | BindingFlags.Instance);
+        return ((GameServer.Players)players.GetValue(Server)).Find(GameApp.GameWorld.PlayerTown.PlayerId).Town;
     }
 }

@@ -157,6 +157,64 @@ public class WorkTests : IDisposable
         }
     }
 
+    // J19 to the top: upgrade after upgrade, each finished now, the palace rises until it has no next level; the
+    // castle has its floors at every level, and the top is the last level the building counts run to (BuildTemplate's
+    // NumberMax columns). The palace, its level and its VIP start are put back here and on the server.
+    [Fact]
+    public void PalaceIsRaisedLevelByLevelToTheTopLevel()
+    {
+        Palace palace = Town.Palace;
+        FacilityTemplate before = palace.FacilityTemplate;
+        int saved = LocalSaved.Instance.PalaceLevel;
+        int vipLevel = Town.VIPLevel, vipPoint = Town.VipPoint, loginPoint = Town.CurrentLoginPoint;
+        GameObject vip = Town.mVIPGameObject;
+        Vector3 camera = Camera.main.transform.position;
+        float size = Camera.main.orthographicSize;
+        EUiPanel[] open = Enum.GetValues(typeof(EUiPanel)).Cast<EUiPanel>().Where(GameApp.GameGui.IsOpenUi).ToArray();
+        if (Town.GetFreeWorkerHut() == null)
+            mAdded = Town.AddBuilding(FacilityTemplate.BuildingDic[EBuildingType.Worker][1]);
+        try
+        {
+            while (palace.FacilityTemplate.UpdateTo > 0)
+            {
+                FacilityTemplate level = palace.FacilityTemplate;
+                Town.AddResources(ECurrencyType.Gold, Math.Max(0, level.UpgradeCosts - Town.GoldStockTotal), false);
+                Town.AddResources(ECurrencyType.Crystal, GameWorld.TimeCostCrystal(level.UpgradeTime, true), false);
+                int m = mRun.Mark();
+                Town.StartUpGradeBuilding(palace);
+                Town.FinishWorkeNow(palace);
+                mRun.WaitForRequest<SprotoType.FinishUpgrade.request>(113, m);
+                Assert.Equal(level.UpdateTo, palace.FacilityTemplate.TemplateID);
+                Assert.Equal(level.Level + 1, Town.PalaceLevel);
+                Assert.Equal(CastleTemplate.GetTemplateByLevel(Town.PalaceLevel).FloorsQuantity, Town.RowsNumber);
+            }
+            Assert.Equal(BuildTemplate.BuildDic[EBuildingType.Worker].NumberMaxs.Count, Town.PalaceLevel);
+        }
+        finally
+        {
+            GameRun.RunUntil(() => GameApp.GameGui.IsOpenUi(EUiPanel.LevelUP), 5);
+            foreach (EUiPanel panel in Enum.GetValues(typeof(EUiPanel)))
+                if (GameApp.GameGui.IsOpenUi(panel) && !open.Contains(panel))
+                    GameApp.GameGui.CloseUI(panel);
+            mRun.SetLevelOnServer(palace.FacilityId, before.Level);
+            palace.FacilityTemplate = before;
+            Town.PalaceLevel = before.Level;
+            Town.CountGoldAndMeatMax();
+            LocalSaved.Instance.PalaceLevel = saved;
+            LocalSaved.Instance.SavedFile();
+            Town.VIPLevel = vipLevel;
+            Town.VipPoint = vipPoint;
+            Town.CurrentLoginPoint = loginPoint;
+            if (Town.mVIPGameObject != vip)
+            {
+                UnityEngine.Object.Destroy(Town.mVIPGameObject);
+                Town.mVIPGameObject = vip;
+            }
+            Camera.main.transform.position = camera;
+            Camera.main.orthographicSize = size;
+        }
+    }
+
     // J20: the Collect button of a tapped gold mine moves its stock into the storages and the server gets Collect 130.
     [Fact]
     public void CollectedGoldMovesIntoStorageAndIsSent()
