@@ -906,6 +906,10 @@ public partial class Town
 		
 		//step add stairs
 		mStairs = AddStair (newRows, newColumns, oldRows, oldColumns);
+
+		// The egg lies on the roof, which the new floors have raised.
+		if (CurrentDragonRoom != null && CurrentDragonRoom.IsDragonEgg && CurrentDragonRoom.GameObject != null)
+			CurrentDragonRoom.GameObject.transform.position = CurrentDragonRoom.HatchPosition;
 				
 		CreateTownGameObject ();
 	}
