@@ -207,6 +207,14 @@ namespace GameHost
                     prefab.GetComponent<Animation>().AddClip(new AnimationClip { name = name, length = 1f }, name);
                 return;
             }
+            // A tip stays while its clip "Hint" plays (AlertController.PresentData), which each copy plays as it comes on.
+            if (path == "Gui/Prefabs/Alert")
+            {
+                Animation hint = prefab.GetComponent<AlertController>().ModelTipsInfo.GetComponent<Animation>();
+                hint.clip = new AnimationClip { name = "Hint", length = 2f };
+                hint.AddClip(hint.clip, "Hint");
+                return;
+            }
             // The guild form's invite types are toggles under ObjInviteTypes whose Ids are the EGuildInviteType values
             // (GuildSettingInfo.Init): "Open" takes anyone at once, "Apply" asks for an application.
             if (path == "Gui/Prefabs/Guild")

@@ -141,6 +141,8 @@ namespace UnityEngine
         // ---- activation ----
         internal static void Awaken(Component c)
         {
+            // An animation set to play automatically plays its default clip when it comes on.
+            if (c is Animation a && a.enabled && a.playAutomatically && a.clip != null && a.go.live) a.Play(a.clip.name);
             if (!(c is MonoBehaviour b)) return;
             if (!b.awoken)
             {
@@ -169,6 +171,7 @@ namespace UnityEngine
                 if (now == before[i]) continue;
                 foreach (Component c in g.comps.ToArray())
                 {
+                    if (now && c is Animation && g.live) Awaken(c);
                     if (!(c is MonoBehaviour b) || b.destroyed) continue;
                     if (now) { if (g.live) Awaken(b); }
                     else
