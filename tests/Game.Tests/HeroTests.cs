@@ -110,9 +110,10 @@ public class HeroTests
             Confirm(EUiPanel.WindowUseCrystal);
         FillHeroHp.request heal = mRun.WaitForRequest<FillHeroHp.request>(163, m);
         Assert.Equal((int)EHeroType.Medusa, heal.hero_type);
-        Assert.Equal(50, heal.hero_exp);
-        Assert.Equal(cost, heal.crystal);
-        Assert.Equal(crystal - cost, Town.GetResourcesNumber(ECurrencyType.Crystal));
+        // The HP before the heal and the cost go on mending while the confirmation is open.
+        Assert.InRange(heal.hero_exp, 50, 51);
+        Assert.InRange(heal.crystal, cost - 1, cost);
+        Assert.Equal(crystal - heal.crystal, Town.GetResourcesNumber(ECurrencyType.Crystal));
         Assert.Equal(1f, hero.mHpLife);
     }
 

@@ -157,24 +157,17 @@ public class WorkTests : IDisposable
         }
     }
 
-    // J19 to the top: upgrade after upgrade, each finished now, the palace rises until it has no next level; the
-    // castle has its floors at every level, and the top is the last level the building counts run to (BuildTemplate's
-    // NumberMax columns). The palace, its level and its VIP start are put back here and on the server.
+    // J19 to the top: upgrade after upgrade, each finished now, a new player's palace rises until it has no next
+    // level; the castle has its floors at every level, and the top is the last level the building counts run to
+    // (BuildTemplate's NumberMax columns). The run's own town is loaded again after.
     [Fact]
     public void PalaceIsRaisedLevelByLevelToTheTopLevel()
     {
-        Palace palace = Town.Palace;
-        FacilityTemplate before = palace.FacilityTemplate;
-        int saved = LocalSaved.Instance.PalaceLevel;
-        int vipLevel = Town.VIPLevel, vipPoint = Town.VipPoint, loginPoint = Town.CurrentLoginPoint;
-        GameObject vip = Town.mVIPGameObject;
-        Vector3 camera = Camera.main.transform.position;
-        float size = Camera.main.orthographicSize;
-        EUiPanel[] open = Enum.GetValues(typeof(EUiPanel)).Cast<EUiPanel>().Where(GameApp.GameGui.IsOpenUi).ToArray();
-        if (Town.GetFreeWorkerHut() == null)
-            mAdded = Town.AddBuilding(FacilityTemplate.BuildingDic[EBuildingType.Worker][1]);
-        try
+        mRun.AsNewPlayer(() =>
         {
+            Palace palace = Town.Palace;
+            if (Town.GetFreeWorkerHut() == null)
+                Town.AddBuilding(FacilityTemplate.BuildingDic[EBuildingType.Worker][1]);
             while (palace.FacilityTemplate.UpdateTo > 0)
             {
                 FacilityTemplate level = palace.FacilityTemplate;
@@ -189,30 +182,7 @@ public class WorkTests : IDisposable
                 Assert.Equal(CastleTemplate.GetTemplateByLevel(Town.PalaceLevel).FloorsQuantity, Town.RowsNumber);
             }
             Assert.Equal(BuildTemplate.BuildDic[EBuildingType.Worker].NumberMaxs.Count, Town.PalaceLevel);
-        }
-        finally
-        {
-            GameRun.RunUntil(() => GameApp.GameGui.IsOpenUi(EUiPanel.LevelUP), 5);
-            foreach (EUiPanel panel in Enum.GetValues(typeof(EUiPanel)))
-                if (GameApp.GameGui.IsOpenUi(panel) && !open.Contains(panel))
-                    GameApp.GameGui.CloseUI(panel);
-            mRun.SetLevelOnServer(palace.FacilityId, before.Level);
-            palace.FacilityTemplate = before;
-            Town.PalaceLevel = before.Level;
-            Town.CountGoldAndMeatMax();
-            LocalSaved.Instance.PalaceLevel = saved;
-            LocalSaved.Instance.SavedFile();
-            Town.VIPLevel = vipLevel;
-            Town.VipPoint = vipPoint;
-            Town.CurrentLoginPoint = loginPoint;
-            if (Town.mVIPGameObject != vip)
-            {
-                UnityEngine.Object.Destroy(Town.mVIPGameObject);
-                Town.mVIPGameObject = vip;
-            }
-            Camera.main.transform.position = camera;
-            Camera.main.orthographicSize = size;
-        }
+        });
     }
 
     // J20: the Collect button of a tapped gold mine moves its stock into the storages and the server gets Collect 130.
@@ -268,6 +238,7 @@ public class WorkTests : IDisposable
     {
         GameRun.TownOnTop();
         GameRun.Tap(mine.GameObject);
+        GameRun.Frame();    // the menu's buttons take their handlers as it starts, before a finger can reach them
         try
         {
             Assert.Same(mine, GameApp.GameGui.ChoisedFacility);
