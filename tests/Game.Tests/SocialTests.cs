@@ -106,7 +106,9 @@ public class SocialTests
         if (!GameApp.TaskSystem.mTaskGroups.ContainsKey(1))
             GameApp.TaskSystem.InitInfo("1;5,0;2,0");
         GameApp.TaskSystem.AddPoint(ETaskType.Rename, 1, 1);
-        GameApp.TaskSystem.AddPoint(ETaskType.CollectResource, (int)ECurrencyType.Gold, 500);
+        // A collect counts one for the mine's building type.
+        for (int i = 0; i < TaskTemplate.GetTemplate(2).TargetNumber; i++)
+            GameApp.TaskSystem.AddPoint(ETaskType.CollectResource, (int)EBuildingType.GoldMine, 1);
         Assert.True(GameApp.TaskSystem.mTaskGroups[1].mIsFinish);
         int crystal = PlayerTown.CrystalNumber;
         int m = mRun.Mark();
@@ -126,7 +128,7 @@ public class SocialTests
         GameApp.DailyQuestSystem.InitDailyQuestSend(new stat.DailyQuests
         {
             quests = new List<long> { 1, 2, 3, 4, 101, 102, 103 }, recv_time = GameApp.GameSystemTime,
-            refresh_time = 3600, status = "1,0,0;1,1000;2,20;3,0;4,0;101,0;102,0;103,0",
+            refresh_time = 3600, status = "1,0,0;1,5;2,20;3,0;4,0;101,0;102,0;103,0",
         });
         DailyQuestReward reward = GameApp.DailyQuestSystem.Reward_1;
         Assert.Equal(EDailyQuestState.UnGet, reward.State);
