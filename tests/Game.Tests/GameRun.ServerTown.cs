@@ -16,6 +16,18 @@ public partial class GameRun
         }
     }
 
+    /// <summary>Puts the building back to a level on the server (no request lowers one); the palace's is the castle's.</summary>
+    public void SetLevelOnServer(long bid, long level)
+    {
+        SprotoType.town.Town home = HomeOnServer();
+        lock (home)
+        {
+            home.layout[bid].level = level;
+            if (bid % 256 == (long)EBuildingType.Palace)
+                home.profile.castle_level = level;
+        }
+    }
+
     SprotoType.town.Town HomeOnServer()
     {
         FieldInfo players = typeof(GameServer.Server).GetField("mPlayers", BindingFlags.NonPublic | BindingFlags.Instance);

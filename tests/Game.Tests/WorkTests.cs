@@ -168,20 +168,27 @@ public class WorkTests : IDisposable
             Palace palace = Town.Palace;
             if (Town.GetFreeWorkerHut() == null)
                 Town.AddBuilding(FacilityTemplate.BuildingDic[EBuildingType.Worker][1]);
-            while (palace.FacilityTemplate.UpdateTo > 0)
+            try
             {
-                FacilityTemplate level = palace.FacilityTemplate;
-                Town.AddResources(ECurrencyType.Gold, Math.Max(0, level.UpgradeCosts - Town.GoldStockTotal), false);
-                Town.AddResources(ECurrencyType.Crystal, GameWorld.TimeCostCrystal(level.UpgradeTime, true), false);
-                int m = mRun.Mark();
-                Town.StartUpGradeBuilding(palace);
-                Town.FinishWorkeNow(palace);
-                mRun.WaitForRequest<SprotoType.FinishUpgrade.request>(113, m);
-                Assert.Equal(level.UpdateTo, palace.FacilityTemplate.TemplateID);
-                Assert.Equal(level.Level + 1, Town.PalaceLevel);
-                Assert.Equal(CastleTemplate.GetTemplateByLevel(Town.PalaceLevel).FloorsQuantity, Town.RowsNumber);
+                while (palace.FacilityTemplate.UpdateTo > 0)
+                {
+                    FacilityTemplate level = palace.FacilityTemplate;
+                    Town.AddResources(ECurrencyType.Gold, Math.Max(0, level.UpgradeCosts - Town.GoldStockTotal), false);
+                    Town.AddResources(ECurrencyType.Crystal, GameWorld.TimeCostCrystal(level.UpgradeTime, true), false);
+                    int m = mRun.Mark();
+                    Town.StartUpGradeBuilding(palace);
+                    Town.FinishWorkeNow(palace);
+                    mRun.WaitForRequest<SprotoType.FinishUpgrade.request>(113, m);
+                    Assert.Equal(level.UpdateTo, palace.FacilityTemplate.TemplateID);
+                    Assert.Equal(level.Level + 1, Town.PalaceLevel);
+                    Assert.Equal(CastleTemplate.GetTemplateByLevel(Town.PalaceLevel).FloorsQuantity, Town.RowsNumber);
+                }
+                Assert.Equal(BuildTemplate.BuildDic[EBuildingType.Worker].NumberMaxs.Count, Town.PalaceLevel);
             }
-            Assert.Equal(BuildTemplate.BuildDic[EBuildingType.Worker].NumberMaxs.Count, Town.PalaceLevel);
+            finally
+            {
+                mRun.SetLevelOnServer(palace.FacilityId, 1);    // other players' fights are matched with this town
+            }
         });
     }
 
