@@ -117,10 +117,6 @@ namespace GameHost
                     // their Awake sets; as scene objects the repository does not hold, they are the scene's blank
                     // children. The widgets' root is a root object ("UI Root/..." paths).
                     main.Find("UI Root").parent = null;
-                    // The story panel's lines (said by the story and the guide) show in labels: the widget their
-                    // UILocalize writes is a label.
-                    foreach (string line in new[] { "Label", "NPCtalk/Sprite/Label", "NPCtalk2/Sprite/Label", "NPCtalk3/Sprite/Label" })
-                        GameObject.Find("UI Root").transform.Find("UIPanel/Story/" + line).gameObject.AddComponent<UILabel>();
                     // The town's camera looks straight at the town from the front, orthographic (GameGui sizes its view).
                     Build(main, "Main Camera", "MainCamera", typeof(Camera));
                     main.Find("Main Camera").GetComponent<Camera>().orthographic = true;
