@@ -636,10 +636,16 @@ namespace GameHost
             return null;
         }
 
+        /// <summary>The town on screen; none before the game's systems exist.</summary>
+        static Town ShownTown()
+        {
+            return GameApp.msInstance == null || GameApp.GameWorld == null ? null : GameApp.GameWorld.CurrentTown;
+        }
+
         /// <summary>The facilities of the town on screen, its dragon and its magic bean, whose models show.</summary>
         static List<Facility> Buildings()
         {
-            Town town = GameApp.msInstance == null || GameApp.GameWorld == null ? null : GameApp.GameWorld.CurrentTown;
+            Town town = ShownTown();
             List<Facility> list = new List<Facility>();
             if (town == null) return list;
             list.AddRange(town.Facilities.Values);
@@ -755,7 +761,7 @@ namespace GameHost
         {
             List<KeyValuePair<GameObject, string>> taps = new List<KeyValuePair<GameObject, string>>();
             PveLevelManager map = PveLevelManager.Instances;
-            Town town = GameApp.msInstance == null || GameApp.GameWorld == null ? null : GameApp.GameWorld.CurrentTown;
+            Town town = ShownTown();
             if (map != null && map.PveLevel.activeInHierarchy)
             {
                 foreach (KeyValuePair<int, GameObject> level in map.LevelList)
