@@ -36,7 +36,18 @@ namespace UnityEngine
         public static string streamingAssetsPath => "jar:file://" + dataPath + "!/assets";
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static bool isPlaying => true;
-        public static SystemLanguage systemLanguage => SystemLanguage.English;
+        /// <summary>The language of the process's culture (LANG): by the first word of its English name, Chinese by its script;
+        /// Unknown where the engine names no such language (the C or POSIX locale).</summary>
+        public static SystemLanguage systemLanguage
+        {
+            get
+            {
+                System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentUICulture;
+                string name = culture.TwoLetterISOLanguageName != "zh" ? culture.EnglishName.Split(' ')[0]
+                    : (culture.Name + culture.Parent.Name).Contains("Hant") ? "ChineseTraditional" : "ChineseSimplified";
+                return Enum.TryParse(name, out SystemLanguage language) ? language : SystemLanguage.Unknown;
+            }
+        }
         public static int targetFrameRate { get; set; } = -1;
 
         public static void LoadLevel(string name) => EngineLoop.QueueScene(name, null);

@@ -23,6 +23,8 @@ public partial class GameRun : IDisposable
         Server.Received += (id, body) => { lock (mRequests) mRequests.Add(new System.Collections.Generic.KeyValuePair<int, Sproto.SprotoTypeBase>(id, body)); };
         Server.Start(0);
         EngineLoop.Reset();
+        // The device speaks English (its language is the process's culture), whatever LANG the tests run with.
+        System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = System.Globalization.CultureInfo.GetCultureInfo("en-US");
         EngineLoop.DataFolder = data;
         EngineLoop.SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         EngineLoop.SceneLoaded += GameHost.Program.BuildScene;

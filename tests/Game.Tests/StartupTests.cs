@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -173,19 +174,22 @@ public class StartupTests
         int language = saved.Language;
         LanguageType current = GameApp.msLanguage;
         bool kakao = CommonSettings.IsKakaoChannel;
+        CultureInfo culture = CultureInfo.CurrentUICulture;
         try
         {
+            CultureInfo.CurrentUICulture = CultureInfo.GetCultureInfo("fr-FR"); // a French device (LANG=fr_FR)
             saved.Language = 0;
             GameApp.msInstance.LoadLanguage();
-            Assert.Equal(LanguageType.English, GameApp.msLanguage); // the engine stand-in's device language
-            Assert.Equal((int)LanguageType.English, saved.Language);
+            Assert.Equal(LanguageType.French, GameApp.msLanguage);
+            Assert.Equal((int)LanguageType.French, saved.Language);
 
             CommonSettings.IsKakaoChannel = true; // would start a first run in Korean
             GameApp.msInstance.LoadLanguage();
-            Assert.Equal(LanguageType.English, GameApp.msLanguage);
+            Assert.Equal(LanguageType.French, GameApp.msLanguage);
         }
         finally
         {
+            CultureInfo.CurrentUICulture = culture;
             CommonSettings.IsKakaoChannel = kakao;
             saved.Language = language;
             saved.SavedFile();
