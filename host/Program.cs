@@ -115,11 +115,22 @@ namespace GameHost
                     Transform main = SceneRoot(scene).transform;
                     // The scene's objects that the code reaches by name, by the MainCamera tag or by the Instance
                     // their Awake sets; as scene objects the repository does not hold, they are the scene's blank
-                    // children. The widgets' root is a root object ("UI Root/..." paths).
-                    main.Find("UI Root").parent = null;
-                    // The town's camera looks straight at the town from the front, orthographic (GameGui sizes its view).
+                    // children. The widgets' root is a root object ("UI Root/..." paths), far above the town, where no
+                    // ray of the town's cameras goes; its camera looks straight at it, a unit to a pixel, and is NGUI's event
+                    // camera, which takes the finger to the widgets' colliders.
+                    Transform ui = main.Find("UI Root");
+                    ui.parent = null;
+                    ui.position = new Vector3(0, 10000, 0);
+                    Camera uiCamera = ui.Find("Camera").GetComponent<Camera>();
+                    uiCamera.orthographic = true;
+                    uiCamera.orthographicSize = Screen.height / 2f;
+                    uiCamera.transform.localPosition = new Vector3(0, 0, -100);
+                    uiCamera.gameObject.AddComponent<UICamera>();
+                    // The town's camera looks straight at the town from the front, orthographic (GameGui sizes its view); its
+                    // event camera takes the finger to the black market's trader, on its layer (BlackMarketTraderAnim.OnClick).
                     Build(main, "Main Camera", "MainCamera", typeof(Camera));
                     main.Find("Main Camera").GetComponent<Camera>().orthographic = true;
+                    main.Find("Main Camera").gameObject.AddComponent<UICamera>().eventReceiverMask = 1 << LayerMask.NameToLayer("BlackMarket");
                     Build(main, "PveLevel", null, typeof(PveLevelManager), typeof(UnionActivityControl), typeof(GuildActivityInfo));
                     // The map, wired in the scene: the five road segments ShowProcessRoad turns on (RoadList) and the
                     // level anchors under PosList, one per level of the five chapters of 40 (ShowBossPicture), laid
@@ -341,6 +352,11 @@ namespace GameHost
                 screen.CountryListObj.SetActive(false);
                 screen.WindowTwoButton.SetActive(false);
                 screen.ComfireButton.transform.parent = screen.WindowTwoButton.transform;
+                // The volume sliders lie one above the other, each a hundred pixels wide, where a finger moves them.
+                screen.MusicSlider.transform.localPosition = new Vector3(0, 100, 0);
+                screen.SoundSlider.transform.localPosition = new Vector3(0, -100, 0);
+                foreach (UISlider slider in new[] { screen.MusicSlider, screen.SoundSlider })
+                    slider.gameObject.AddComponent<BoxCollider>().size = new Vector3(100, 40, 1);
                 foreach (string country in Enum.GetNames(typeof(ECountryCode)))
                     screen.CountryListObj.transform.Find(country).gameObject.AddComponent<FlagChange>();
                 Typed(screen.ReplayId.transform.parent.gameObject.AddComponent<UIInput>(), screen.ReplayId);
@@ -361,6 +377,11 @@ namespace GameHost
                 screen.FormationIcons = new FormationIcon[3];
                 for (int i = 0; i < screen.FormationIcons.Length; i++)
                     screen.FormationIcons[i] = prefab.transform.Find("Formation" + i).GetComponent<FormationIcon>();
+                // The dock: its scroll view, at the bottom left of the screen, holds the table of building icons, each a cell of
+                // the table that a finger presses and drags by its box (BuildingDock.Init listens to it).
+                screen.TableBuildings.transform.parent = screen.BuildingIconSV.transform;
+                screen.BuildingIconSV.transform.localPosition = new Vector3(-580, -300, 0);
+                screen.BuildingIcon.gameObject.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
                 return;
             }
             // The chat screen's text box shows what is typed in the label the send reads (ChatController.OnclickSend); each
@@ -404,6 +425,17 @@ namespace GameHost
                 Object.DestroyImmediate(close.target);
                 close.target = prefab;
                 close.state = false;
+                // A hero card shows its command part and hides its station and add-star buttons (HeroThroneIcon.HiddenButtons);
+                // a click on the card's face brings the two buttons and puts the command part away.
+                HeroThroneController throne = prefab.GetComponent<BattlePrepareController>().HeroThroneController;
+                foreach (HeroThroneIcon card in new[] { throne.HeroIconBloodModel, throne.HeroIconAttackModel, throne.HeroIconSupportModel })
+                    foreach (GameObject part in new[] { card.ButtonStation.gameObject, card.ButtonAddStar.gameObject, card.ObjCommand })
+                    {
+                        UIButtonActivate face = card.Face.gameObject.AddComponent<UIButtonActivate>();
+                        Object.DestroyImmediate(face.target);
+                        face.target = part;
+                        face.state = part != card.ObjCommand;
+                    }
                 return;
             }
             // The hero screen's evolution group, shown only while the hero can evolve, holds the evolve button and its price;
@@ -418,10 +450,15 @@ namespace GameHost
                     part.transform.parent = screen.ObjEvolutioning.transform;
                 return;
             }
-            // The black market's model holds the trader (BlackMarketTraderAnim finds it by name).
+            // The black market's model holds the trader (BlackMarketTraderAnim finds it by name) and stands on the ground left of
+            // the bean, where a tap picks it by its box, a room wide (the town camera's event camera sends it OnClick).
             if (path == "Facilities/MysteriousTrader/Prefabs/MysteriousTrader")
             {
                 prefab.transform.Find("Trader");
+                prefab.transform.position = new Vector3(-16, 0, 0);
+                BoxCollider box = prefab.AddComponent<BoxCollider>();
+                box.center = new Vector3(0, 7, 0);
+                box.size = new Vector3(10, 14, 10);
                 return;
             }
             // The battle screen's dragon button is hidden until the screen shows it for a dragon (CombatController
@@ -610,15 +647,16 @@ namespace GameHost
         }
 
         /// <summary>Where the object shows on the screen (z: its depth), through the camera that shows it: the level map's
-        /// own camera for what lies on the map, else the main camera; null when there is no such camera. The object's point
-        /// is the middle of its box collider, a building's middle as the game takes it (GetFacilityCenterPostion), else
-        /// its position.</summary>
+        /// own camera for what lies on the map, the UI camera for the widgets, else the main camera; null when there is no
+        /// such camera. The object's point is the middle of its box collider, a building's middle as the game takes it
+        /// (GetFacilityCenterPostion), else its position.</summary>
         public static Vector3? ScreenPoint(GameObject go)
         {
             Camera camera = Camera.main;
             PveLevelManager map = PveLevelManager.Instances;
-            for (Transform t = go.transform; t != null && map != null; t = t.parent)
-                if (t.gameObject == map.PveLevel) camera = map.mCamera;
+            for (Transform t = go.transform; t != null; t = t.parent)
+                if (map != null && t.gameObject == map.PveLevel) camera = map.mCamera;
+                else if (t.parent == null && t.name == "UI Root") camera = UICamera.mainCamera;
             if (camera == null) return null;
             Vector3 point = go.transform.position;
             BoxCollider[] boxes = go.GetComponents<BoxCollider>();
@@ -755,8 +793,8 @@ namespace GameHost
         }
 
         /// <summary>What a finger can tap in the world, with the path to give and the screen point: the level markers
-        /// while the level map shows; else the buildings of the town on screen and, in a battle, the tiles where units may
-        /// be put down.</summary>
+        /// while the level map shows; else the buildings of the town on screen, what the town camera's event camera takes
+        /// (the trader) and, in a battle, the tiles where units may be put down.</summary>
         static void ShowTaps()
         {
             List<KeyValuePair<GameObject, string>> taps = new List<KeyValuePair<GameObject, string>>();
@@ -775,6 +813,11 @@ namespace GameHost
             {
                 foreach (Facility f in Buildings())
                     taps.Add(new KeyValuePair<GameObject, string>(f.GameObject, f.FacilityTemplate.BuildType + " level " + f.FacilityTemplate.Level));
+                // What the town camera's event camera sends a tap to (OnClick): the objects on its layers (the black market's trader).
+                foreach (UICamera events in Camera.main.GetComponents<UICamera>())
+                    foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
+                        if ((events.eventReceiverMask & 1 << box.gameObject.layer) != 0)
+                            taps.Add(new KeyValuePair<GameObject, string>(box.gameObject, box.name + " (OnClick)"));
                 if (GameApp.BattleSystem.CurrentStage != null)
                     foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
                     {

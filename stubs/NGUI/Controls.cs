@@ -1,6 +1,7 @@
 // Stand-in for the NGUI widget library: the interactive widgets. The host clicks an object with
 // go.SendMessage("OnClick"), which reaches the OnClick of every component on it (button, toggle,
-// listener, play-animation, button-activate); typing sets UIInput.value and calls UIInput.Submit().
+// listener, play-animation, button-activate), as a finger's tap on its collider does (UICamera);
+// typing sets UIInput.value and calls UIInput.Submit().
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -60,12 +61,25 @@ public class UIToggle : MonoBehaviour
 	}
 }
 
-/// <summary>A slider with a value from 0 to 1; every change runs onChange.</summary>
+/// <summary>A slider with a value from 0 to 1; every change runs onChange. A finger pressed or dragged on it (its collider)
+/// sets the value from where the finger is along the collider's width, 0 at its left edge and 1 at its right.</summary>
 public class UISlider : MonoBehaviour
 {
 	[SerializeField] float mValue = 1f;
 
 	public List<EventDelegate> onChange = new List<EventDelegate>();
+
+	void OnPress(bool pressed)
+	{
+		if (pressed) OnDrag(Vector2.zero);
+	}
+
+	void OnDrag(Vector2 delta)
+	{
+		BoxCollider box = GetComponent<BoxCollider>();
+		Vector3 p = transform.InverseTransformPoint(UICamera.currentCamera.ScreenToWorldPoint(UICamera.lastTouchPosition));
+		value = (p.x - box.center.x) / box.size.x + 0.5f;
+	}
 
 	public float value
 	{

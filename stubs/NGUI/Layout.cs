@@ -1,6 +1,6 @@
-// Stand-in for the NGUI widget library: panels, scroll views, grids, tables and the UI camera.
-// Nothing is drawn: layout only keeps the order of the children (as their positions) and the
-// scroll offsets, as far as the game reads them.
+// Stand-in for the NGUI widget library: panels, scroll views, grids, tables and the event cameras.
+// Nothing is drawn: layout keeps the order of the children (as their positions) and the scroll
+// offsets, as far as the game reads them; the event cameras take the finger to the widgets.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -147,11 +147,14 @@ public class UIGrid : MonoBehaviour
 	}
 }
 
-/// <summary>Lays its active children out in a column (optionally sorted by name), one unit per row.</summary>
+/// <summary>Lays its active children out in a row (optionally sorted by name), as NGUI's table with no column count:
+/// each child a cell of NGUI's default widget size, 100 by 100 (nothing is drawn, so the widgets keep that size).</summary>
 public class UITable : MonoBehaviour
 {
 	public enum Direction { Down, Up }
 	public enum Sorting { None, Alphabetic }
+
+	const float CellSize = 100f;
 
 	public Direction direction = Direction.Down;
 	public Sorting sorting = Sorting.None;
@@ -184,7 +187,7 @@ public class UITable : MonoBehaviour
 		for (int i = 0; i < list.Count; ++i)
 		{
 			Vector3 p = list[i].localPosition;
-			list[i].localPosition = new Vector3(0f, direction == Direction.Down ? -i : i, p.z);
+			list[i].localPosition = new Vector3(i * CellSize, 0f, p.z);
 		}
 	}
 }
@@ -196,8 +199,12 @@ public class UIViewport : MonoBehaviour
 	public Transform bottomRight;
 }
 
-/// <summary>The UI camera: the touch in progress and what the last touch hit. Touches are not made in
-/// this stand-in (the host clicks objects directly), so nothing is pressed and nothing was hit.</summary>
+/// <summary>An event camera: NGUI's on the widgets' camera, or on a world camera for the objects it takes events for. The
+/// first one enabled takes the finger (Input) each frame: it casts it from each event camera in turn onto the colliders of
+/// the layers that camera takes events for (eventReceiverMask), keeps the first hit (lastHit) and sends NGUI's messages:
+/// OnPress(true) to what the finger goes down on, OnDrag(delta) to that pressed object while the finger moves, and where
+/// the finger lifts OnPress(false) to the pressed object, then OnClick to it when the finger is still on it, else
+/// OnDrop(the pressed object) to what the finger is on.</summary>
 public class UICamera : MonoBehaviour
 {
 	public class MouseOrTouch
@@ -209,6 +216,13 @@ public class UICamera : MonoBehaviour
 
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
 	public static RaycastHit lastHit;
+	/// <summary>The camera whose ray made the last hit.</summary>
+	public static Camera currentCamera;
+	/// <summary>Where the finger is, or was last, on the screen.</summary>
+	public static Vector2 lastTouchPosition;
+
+	/// <summary>The layers whose colliders this camera takes events for.</summary>
+	public int eventReceiverMask = -1;
 
 	/// <summary>The camera of the first enabled UI camera; null when there is none.</summary>
 	public static Camera mainCamera { get { return mList.Count > 0 ? mList[0].GetComponent<Camera>() : null; } }
@@ -220,6 +234,48 @@ public class UICamera : MonoBehaviour
 
 	void OnEnable() { mList.Add(this); }
 	void OnDisable() { mList.Remove(this); }
+
+	void Update()
+	{
+		if (mList[0] != this || Input.touchCount == 0) return;
+		Touch touch = Input.GetTouch(0);
+		Vector2 delta = touch.position - lastTouchPosition;
+		lastTouchPosition = touch.position;
+		GameObject hit = Raycast(touch.position) ? lastHit.collider.gameObject : null;
+		GameObject pressed = currentTouch.pressed;
+		if (touch.phase == TouchPhase.Began)
+		{
+			currentTouch.pressed = hit;
+			Notify(hit, "OnPress", true);
+		}
+		else if (touch.phase == TouchPhase.Moved) Notify(pressed, "OnDrag", delta);
+		else if (touch.phase == TouchPhase.Ended)
+		{
+			currentTouch.pressed = null;
+			Notify(pressed, "OnPress", false);
+			if (hit == pressed) Notify(hit, "OnClick", null);
+			else Notify(hit, "OnDrop", pressed);
+		}
+	}
+
+	static bool Raycast(Vector2 point)
+	{
+		foreach (UICamera c in mList)
+		{
+			Camera cam = c.GetComponent<Camera>();
+			if (Physics.Raycast(cam.ScreenPointToRay(point), out lastHit, float.MaxValue, c.eventReceiverMask))
+			{
+				currentCamera = cam;
+				return true;
+			}
+		}
+		return false;
+	}
+
+	static void Notify(GameObject go, string message, object arg)
+	{
+		if (go != null) go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+	}
 }
 
 /// <summary>A growable list whose element count is size.</summary>

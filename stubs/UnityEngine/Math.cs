@@ -297,8 +297,9 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        // Layers 0-5 are the engine's; a project layer name gets the next free user layer (8 and up) the first time it is asked.
-        static readonly System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
+        // Layers 0-5 are the engine's; a project layer name gets the next free user layer (9 and up) the first time it is asked;
+        // 8 is the facilities' layer, which the code sets by its number.
+        static readonly System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "" };
         public static int NameToLayer(string name)
         {
             if (string.IsNullOrEmpty(name)) return -1;

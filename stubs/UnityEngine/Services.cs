@@ -271,15 +271,18 @@ namespace UnityEngine
     public sealed class Physics
     {
         /// <summary>The nearest box the ray enters (or starts in).</summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.MaxValue, -1);
+
+        /// <summary>The nearest box on a layer of the mask that the ray enters (or starts in) within the distance.</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = default;
-            float best = float.MaxValue;
+            float best = maxDistance;
             foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
             {
                 Transform t = box.transform;
                 Vector3 scale = t.lossyScale;
-                if (!box.enabled || scale.x == 0 || scale.y == 0 || scale.z == 0) continue;
+                if (!box.enabled || (layerMask & 1 << box.gameObject.layer) == 0 || scale.x == 0 || scale.y == 0 || scale.z == 0) continue;
                 Vector3 o = t.InverseTransformPoint(ray.origin), d = t.InverseTransformPoint(ray.origin + ray.direction) - o;
                 float near = 0, far = float.MaxValue;
                 for (int i = 0; i < 3 && near <= far; i++)

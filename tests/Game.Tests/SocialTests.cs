@@ -148,8 +148,9 @@ public class SocialTests
         SettingController setting = GameRun.OpenSettings();
         try
         {
-            setting.MusicSlider.value = 0.3f;
-            setting.SoundSlider.value = 0.75f;
+            // A finger sets a slider from where it lies along it, 0 to 1 over the slider's 100 pixels.
+            GameHost.Program.Tap(GameHost.Program.PointOf(setting.MusicSlider.gameObject).Value + new Vector2(-19.5f, 0));
+            GameRun.Drag(setting.SoundSlider.gameObject, GameHost.Program.PointOf(setting.SoundSlider.gameObject).Value + new Vector2(25.5f, 0));
         }
         finally
         {
