@@ -418,6 +418,15 @@ namespace GameHost
                     part.transform.parent = screen.ObjEvolutioning.transform;
                 return;
             }
+            // The weapon screen's resource table shows gold, meat, white iron ore and ingots (WeaponController.RefreshRes).
+            if (path == "Gui/Prefabs/Weapon")
+            {
+                WeaponController screen = prefab.GetComponent<WeaponController>();
+                screen.ResLabels = new UILabel[4];
+                for (int i = 0; i < 4; i++)
+                    screen.ResLabels[i] = screen.ResTable.transform.Find("Res" + i).GetComponent<UILabel>();
+                return;
+            }
             // The black market's model holds the trader (BlackMarketTraderAnim finds it by name).
             if (path == "Facilities/MysteriousTrader/Prefabs/MysteriousTrader")
             {
@@ -447,6 +456,18 @@ namespace GameHost
                 foreach (Component part in new Component[] { screen.ServersMaintenaceWords.transform, screen.ServersMaintenaceYes, screen.ServersMaintenaceCancel, screen.MaintenaceCode })
                     part.transform.parent = screen.ServersMaintenace.transform;
                 screen.UpdateWords.transform.parent = screen.UpdateYes.transform.parent = screen.UpdateObj.transform;
+                // The login buttons sit in the parts the controller shows after a failed login (ObjLoginSelf), the Tencent
+                // login (ObjLogin) and the Kakao login (KakaoObj, hidden until ShowKakaoLoginView; its terms pop-ups until
+                // their buttons), so none takes a click while the game loads.
+                foreach (Component part in new Component[] { screen.m_button_guest, screen.m_button_gp, screen.m_button_facebook, screen.m_button_gc })
+                    part.transform.parent = screen.ObjLoginSelf.transform;
+                screen.ButtonLoginQQ.transform.parent = screen.ButtonLoginWX.transform.parent = screen.ObjLogin.transform;
+                foreach (Component part in new Component[] { screen.KakaoLogin, screen.KakaoGuestLogin, screen.KakaoTerms1, screen.KakaoTerms2, screen.kakaoEulaButton1, screen.kakaoEulaButton2 })
+                    part.transform.parent = screen.KakaoObj.transform;
+                screen.eulaClose1.transform.parent = screen.kakaoEulaObject1.transform;
+                screen.eulaClose2.transform.parent = screen.kakaoEulaObject2.transform;
+                foreach (GameObject part in new[] { screen.KakaoObj, screen.kakaoEulaObject1, screen.kakaoEulaObject2 })
+                    part.SetActive(false);
                 return;
             }
             // The end screen's hero level-up panel holds its OK button and is hidden until a hero's level-up shows it
