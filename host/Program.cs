@@ -276,6 +276,23 @@ namespace GameHost
                 }
                 return;
             }
+            // Its harvest screen holds, as a hunt bar does, the places of the hunt's three rewards in its grid.
+            if (path == "Gui/Prefabs/MagicBeansHavest")
+            {
+                MagicBeanHarvestController screen = prefab.GetComponent<MagicBeanHarvestController>();
+                screen.Rewards = new Transform[3]; screen.RewardHeros = new UISprite[3]; screen.RewardItems = new UISprite[3];
+                screen.RewardPlusQuality = new UISprite[3]; screen.RewardPlusFace = new UISprite[3]; screen.RewardValue = new UILabel[3];
+                for (int k = 0; k < 3; k++)
+                {
+                    Transform reward = screen.Rewards[k] = screen.Grid.transform.Find("Reward" + k);
+                    screen.RewardHeros[k] = reward.Find("Hero").GetComponent<UISprite>();
+                    screen.RewardItems[k] = reward.Find("Item").GetComponent<UISprite>();
+                    screen.RewardPlusQuality[k] = reward.Find("Plus").GetComponent<UISprite>();
+                    screen.RewardPlusFace[k] = screen.RewardPlusQuality[k].transform.Find("Face").GetComponent<UISprite>();
+                    screen.RewardValue[k] = reward.Find("Value").GetComponent<UILabel>();
+                }
+                return;
+            }
             // The hero adventure's screen shows the level's three stars (SamHeroPreparController.BeforeShow).
             if (path == "Gui/Prefabs/ActivityCastleIntrude3")
             {
@@ -425,6 +442,27 @@ namespace GameHost
                 screen.ResLabels = new UILabel[4];
                 for (int i = 0; i < 4; i++)
                     screen.ResLabels[i] = screen.ResTable.transform.Find("Res" + i).GetComponent<UILabel>();
+                return;
+            }
+            // A month card's buy button sits in its state "not owned" (m_obj_s1_card_N), its claim button in "owned, not
+            // claimed today" (m_obj_s2_card_N), which MonthCardsController.RefreshStatus shows and hides.
+            if (path == "Gui/Prefabs/MonthCards")
+            {
+                MonthCardsController screen = prefab.GetComponent<MonthCardsController>();
+                screen.m_button_buy_card_1.transform.parent = screen.m_obj_s1_card_1.transform;
+                screen.m_button_buy_card_2.transform.parent = screen.m_obj_s1_card_2.transform;
+                screen.m_button_buy_card_3.transform.parent = screen.m_obj_s1_card_3.transform;
+                screen.m_button_get_card_1.transform.parent = screen.m_obj_s2_card_1.transform;
+                screen.m_button_get_card_2.transform.parent = screen.m_obj_s2_card_2.transform;
+                return;
+            }
+            // The daily quests' three reward tiers sit in ObjRewards, which AchievementController.UpdateDailyQuest shows only
+            // while there are quests (from palace 3).
+            if (path == "Gui/Prefabs/Achievement")
+            {
+                AchievementController screen = prefab.GetComponent<AchievementController>();
+                foreach (Component part in new Component[] { screen.RewardInfo_1, screen.RewardInfo_2, screen.RewardInfo_3 })
+                    part.transform.parent = screen.ObjRewards.transform;
                 return;
             }
             // The black market's model holds the trader (BlackMarketTraderAnim finds it by name).
