@@ -217,6 +217,11 @@ namespace GameHost
             {
                 Transform types = prefab.GetComponent<GuildController>().GuildSettingInfo.ObjInviteTypes;
                 for (int id = 1; id <= 2; id++) types.Find(((EGuildInviteType)id).ToString()).GetComponent<UIToggleEvent>().Id = id;
+                // The member pop-up is hidden until a member is chosen (GuildFunction.InitInfo shows it); its inform button
+                // carries the MailToAndroid that InitInfo gives the member and a click opens.
+                GuildFunction function = prefab.GetComponent<GuildController>().GuildFunction;
+                function.ButtonInform.gameObject.AddComponent<MailToAndroid>();
+                function.gameObject.SetActive(false);
                 return;
             }
             // The building screen's price labels sit in their buttons, so a hidden button hides its price
