@@ -139,6 +139,11 @@ namespace GameHost
                         pve.PosList.transform.Find(i.ToString()).position = new Vector3(((i - 1) % 20 - 9.5f) * 3f, 0, (i - 1) / 20 * 4f - 18f);
                     foreach (GameObject marker in new[] { pve.Attack, pve.Defence, pve.Introduce, pve.Story, pve.Lock, pve.Collect })
                         marker.AddComponent<BoxCollider>().size = Vector3.one * 0.25f;
+                    // The guild war map's castle points, "C1" to "C40" in id order under CastlesTransform: when a war starts,
+                    // UnionActivityControl.InitCastles puts a castle and its two labels on each, and ShowFarUi/ShowNearUi
+                    // walk the ids 1 to 40.
+                    UnionActivityControl war = pve.GetComponent<UnionActivityControl>();
+                    for (int i = 1; i <= 40; i++) war.CastlesTransform.Find("C" + i);
                     Build(main, "Battle", null, typeof(BattleFactory), typeof(BattleExpand), typeof(EffectControl));
                     // The GameApp object is built inactive and then switched on, as a scene wakes: every component is
                     // there when GameApp.Awake takes them, and GameApp.Awake runs first, because it sets msLanguage
@@ -222,6 +227,9 @@ namespace GameHost
                 GuildFunction function = prefab.GetComponent<GuildController>().GuildFunction;
                 function.ButtonInform.gameObject.AddComponent<MailToAndroid>();
                 function.gameObject.SetActive(false);
+                // The war map's button is hidden until the code shows it, once a war's cooldown ends (GuildMainPanel.Update);
+                // the map needs the war's guilds and castles, which its start brings (GuildSystem.OnSC_NotifyLordWarStart).
+                prefab.GetComponent<GuildController>().GuildMainPanel.ButtonBattleInfo.gameObject.SetActive(false);
                 return;
             }
             // The building screen's price labels sit in their buttons, so a hidden button hides its price

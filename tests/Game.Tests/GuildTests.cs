@@ -212,7 +212,7 @@ public class GuildTests
                 Assert.Equal(PlayerTown.GuildId, other.WaitPush<GuildInfoChangeNotify.request>(Protocol.GuildInfoChangeNotify.Tag, n => true).guildid);
 
                 Tap(MemberIcon(guild, other.Uid).ButtonFunction);
-                GameRun.Click(guild.GuildFunction.ButtonAppoint);
+                Tap(guild.GuildFunction.ButtonAppoint);   // the pop-up shown just now wires its buttons in its Start
                 GuildAppointedIcon lord = guild.GuildAppointedInfo.GetComponentsInChildren<GuildAppointedIcon>()
                     .First(i => i.mPostionType == EGuildPostionType.Lord);
                 Tap(lord.ButtonAppoint);
