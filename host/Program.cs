@@ -150,6 +150,11 @@ namespace GameHost
                         pve.PosList.transform.Find(i.ToString()).position = new Vector3(((i - 1) % 20 - 9.5f) * 3f, 0, (i - 1) / 20 * 4f - 18f);
                     foreach (GameObject marker in new[] { pve.Attack, pve.Defence, pve.Introduce, pve.Story, pve.Lock, pve.Collect })
                         marker.AddComponent<BoxCollider>().size = Vector3.one * 0.25f;
+                    // The guild war map's castle points, "C1" to "C40" in id order under CastlesTransform: when a war starts,
+                    // UnionActivityControl.InitCastles puts a castle and its two labels on each, and ShowFarUi/ShowNearUi
+                    // walk the ids 1 to 40.
+                    UnionActivityControl war = pve.GetComponent<UnionActivityControl>();
+                    for (int i = 1; i <= 40; i++) war.CastlesTransform.Find("C" + i);
                     Build(main, "Battle", null, typeof(BattleFactory), typeof(BattleExpand), typeof(EffectControl));
                     // The GameApp object is built inactive and then switched on, as a scene wakes: every component is
                     // there when GameApp.Awake takes them, and GameApp.Awake runs first, because it sets msLanguage
@@ -228,6 +233,14 @@ namespace GameHost
             {
                 Transform types = prefab.GetComponent<GuildController>().GuildSettingInfo.ObjInviteTypes;
                 for (int id = 1; id <= 2; id++) types.Find(((EGuildInviteType)id).ToString()).GetComponent<UIToggleEvent>().Id = id;
+                // The member pop-up is hidden until a member is chosen (GuildFunction.InitInfo shows it); its inform button
+                // carries the MailToAndroid that InitInfo gives the member and a click opens.
+                GuildFunction function = prefab.GetComponent<GuildController>().GuildFunction;
+                function.ButtonInform.gameObject.AddComponent<MailToAndroid>();
+                function.gameObject.SetActive(false);
+                // The war map's button is hidden until the code shows it, once a war's cooldown ends (GuildMainPanel.Update);
+                // the map needs the war's guilds and castles, which its start brings (GuildSystem.OnSC_NotifyLordWarStart).
+                prefab.GetComponent<GuildController>().GuildMainPanel.ButtonBattleInfo.gameObject.SetActive(false);
                 return;
             }
             // The building screen's price labels sit in their buttons, so a hidden button hides its price
@@ -284,6 +297,23 @@ namespace GameHost
                         bar.RewardValue[k] = reward.Find("Value").GetComponent<UILabel>();
                         bar.RewardUnkown[k] = reward.Find("Unknown").gameObject;
                     }
+                }
+                return;
+            }
+            // Its harvest screen holds, as a hunt bar does, the places of the hunt's three rewards in its grid.
+            if (path == "Gui/Prefabs/MagicBeansHavest")
+            {
+                MagicBeanHarvestController screen = prefab.GetComponent<MagicBeanHarvestController>();
+                screen.Rewards = new Transform[3]; screen.RewardHeros = new UISprite[3]; screen.RewardItems = new UISprite[3];
+                screen.RewardPlusQuality = new UISprite[3]; screen.RewardPlusFace = new UISprite[3]; screen.RewardValue = new UILabel[3];
+                for (int k = 0; k < 3; k++)
+                {
+                    Transform reward = screen.Rewards[k] = screen.Grid.transform.Find("Reward" + k);
+                    screen.RewardHeros[k] = reward.Find("Hero").GetComponent<UISprite>();
+                    screen.RewardItems[k] = reward.Find("Item").GetComponent<UISprite>();
+                    screen.RewardPlusQuality[k] = reward.Find("Plus").GetComponent<UISprite>();
+                    screen.RewardPlusFace[k] = screen.RewardPlusQuality[k].transform.Find("Face").GetComponent<UISprite>();
+                    screen.RewardValue[k] = reward.Find("Value").GetComponent<UILabel>();
                 }
                 return;
             }
@@ -450,6 +480,36 @@ namespace GameHost
                     part.transform.parent = screen.ObjEvolutioning.transform;
                 return;
             }
+            // The weapon screen's resource table shows gold, meat, white iron ore and ingots (WeaponController.RefreshRes).
+            if (path == "Gui/Prefabs/Weapon")
+            {
+                WeaponController screen = prefab.GetComponent<WeaponController>();
+                screen.ResLabels = new UILabel[4];
+                for (int i = 0; i < 4; i++)
+                    screen.ResLabels[i] = screen.ResTable.transform.Find("Res" + i).GetComponent<UILabel>();
+                return;
+            }
+            // A month card's buy button sits in its state "not owned" (m_obj_s1_card_N), its claim button in "owned, not
+            // claimed today" (m_obj_s2_card_N), which MonthCardsController.RefreshStatus shows and hides.
+            if (path == "Gui/Prefabs/MonthCards")
+            {
+                MonthCardsController screen = prefab.GetComponent<MonthCardsController>();
+                screen.m_button_buy_card_1.transform.parent = screen.m_obj_s1_card_1.transform;
+                screen.m_button_buy_card_2.transform.parent = screen.m_obj_s1_card_2.transform;
+                screen.m_button_buy_card_3.transform.parent = screen.m_obj_s1_card_3.transform;
+                screen.m_button_get_card_1.transform.parent = screen.m_obj_s2_card_1.transform;
+                screen.m_button_get_card_2.transform.parent = screen.m_obj_s2_card_2.transform;
+                return;
+            }
+            // The daily quests' three reward tiers sit in ObjRewards, which AchievementController.UpdateDailyQuest shows only
+            // while there are quests (from palace 3).
+            if (path == "Gui/Prefabs/Achievement")
+            {
+                AchievementController screen = prefab.GetComponent<AchievementController>();
+                foreach (Component part in new Component[] { screen.RewardInfo_1, screen.RewardInfo_2, screen.RewardInfo_3 })
+                    part.transform.parent = screen.ObjRewards.transform;
+                return;
+            }
             // The black market's model holds the trader (BlackMarketTraderAnim finds it by name) and stands on the ground left of
             // the bean, where a tap picks it by its box, a room wide (the town camera's event camera sends it OnClick).
             if (path == "Facilities/MysteriousTrader/Prefabs/MysteriousTrader")
@@ -484,6 +544,18 @@ namespace GameHost
                 foreach (Component part in new Component[] { screen.ServersMaintenaceWords.transform, screen.ServersMaintenaceYes, screen.ServersMaintenaceCancel, screen.MaintenaceCode })
                     part.transform.parent = screen.ServersMaintenace.transform;
                 screen.UpdateWords.transform.parent = screen.UpdateYes.transform.parent = screen.UpdateObj.transform;
+                // The login buttons sit in the parts the controller shows after a failed login (ObjLoginSelf), the Tencent
+                // login (ObjLogin) and the Kakao login (KakaoObj, hidden until ShowKakaoLoginView; its terms pop-ups until
+                // their buttons), so none takes a click while the game loads.
+                foreach (Component part in new Component[] { screen.m_button_guest, screen.m_button_gp, screen.m_button_facebook, screen.m_button_gc })
+                    part.transform.parent = screen.ObjLoginSelf.transform;
+                screen.ButtonLoginQQ.transform.parent = screen.ButtonLoginWX.transform.parent = screen.ObjLogin.transform;
+                foreach (Component part in new Component[] { screen.KakaoLogin, screen.KakaoGuestLogin, screen.KakaoTerms1, screen.KakaoTerms2, screen.kakaoEulaButton1, screen.kakaoEulaButton2 })
+                    part.transform.parent = screen.KakaoObj.transform;
+                screen.eulaClose1.transform.parent = screen.kakaoEulaObject1.transform;
+                screen.eulaClose2.transform.parent = screen.kakaoEulaObject2.transform;
+                foreach (GameObject part in new[] { screen.KakaoObj, screen.kakaoEulaObject1, screen.kakaoEulaObject2 })
+                    part.SetActive(false);
                 return;
             }
             // The end screen's hero level-up panel holds its OK button and is hidden until a hero's level-up shows it
