@@ -68,11 +68,18 @@ namespace GameServer
             }
         }
 
-        /// <summary>Binds a platform account to the player (Bind): its logins go to that player from then on.</summary>
-        public void Bind(long accountType, string accountId, long uid)
+        /// <summary>Binds a platform account to the player (Bind): its logins go to that player from then on. An account
+        /// bound to another player stays with it (false).</summary>
+        public bool Bind(long accountType, string accountId, long uid)
         {
             lock (mPlayers)
+            {
+                long bound;
+                if (mAccounts.TryGetValue(accountType + ":" + accountId, out bound) && bound != uid)
+                    return false;
                 mAccounts[accountType + ":" + accountId] = uid;
+                return true;
+            }
         }
 
         /// <summary>The player with this uid, or null when there is none.</summary>

@@ -222,8 +222,9 @@ namespace GameServer
                     BindFacebook(connection.Uid, request != null ? ((FriendBind.request)request).id : null);
                     return new FriendBind.response { result = 2 };
                 case Protocol.Bind.Tag:
-                    if (request != null)
-                        mPlayers.Bind(((Bind.request)request).account_type, ((Bind.request)request).account_id, connection.Uid);
+                    // An account bound to another player: the client's -1 (Bind_Tip_2), nothing rebound.
+                    if (request != null && !mPlayers.Bind(((Bind.request)request).account_type, ((Bind.request)request).account_id, connection.Uid))
+                        return new Bind.response { errcode = -1, account_type = ((Bind.request)request).account_type };
                     if (request != null && ((Bind.request)request).account_type == 1)
                         BindFacebook(connection.Uid, ((Bind.request)request).account_id);
                     return null;

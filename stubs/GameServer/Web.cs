@@ -3,8 +3,9 @@
 // update and the switch to the backup server as the options set them, and the addresses below), gives the login
 // notices of Notices.json per language (notice/), the data list (data_list: the MD5 of each data file of the data
 // folder, taken when the server starts) and the files as they are now (data/, CLZF2-compressed, as the client keeps
-// them), keeps the replays uploaded under their id (replay/upload) and gives them back (replay/download), logs and
-// keeps the feedback posted (feedback), and answers each activity image (image/) with a blank picture.
+// them), keeps the replays uploaded under their id (replay/upload) and gives them back (replay/download; nil for an
+// unknown id), logs and keeps the feedback posted (feedback), and answers each activity image (image/) with a blank
+// picture.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -142,10 +143,10 @@ namespace GameServer
                     }
                     else if (path.Length == 2 && path[1] == "download")
                     {
+                        // An unknown id gets nil, no table: the client's "no such replay" (NoReplayExist).
                         string video;
                         lock (Replays)
-                            if (query["Id"] != null && Replays.TryGetValue(query["Id"], out video))
-                                body = Encoding.UTF8.GetBytes(video);
+                            body = Encoding.UTF8.GetBytes(query["Id"] != null && Replays.TryGetValue(query["Id"], out video) ? video : "nil");
                     }
                     break;
                 case "feedback":

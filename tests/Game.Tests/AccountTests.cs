@@ -67,6 +67,37 @@ public class AccountTests
         }
     }
 
+    // J08: a Facebook account another player has bound is refused (the client's -1: Bind_Tip_2), not bound.
+    [Fact]
+    public void AnAccountBoundToAnotherPlayerIsRefused()
+    {
+        GameGui gui = GameApp.GameGui;
+        LocalSaved saved = LocalSaved.Instance;
+        int type = saved.AccountType, fb = saved.LoginFB;
+        string user = System.Environment.GetEnvironmentVariable("FB_USER");
+        try
+        {
+            System.Environment.SetEnvironmentVariable("FB_USER", "someone_else");
+            using (GameRun.Peer other = mRun.NewPeer())
+                other.Call<Bind.response>(Protocol.Bind.Tag, new Bind.request { account_type = 1, account_id = Facebook.Unity.FB.UserId });
+            saved.AccountType = 0;
+            GameRun.Click(GameRun.OpenSettings().ButtonFBLogin);
+            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.WindowOneButton), 10));
+            Assert.Equal("Bind_Tip_2", ((WindowOneButtonController)gui.GetUI(EUiPanel.WindowOneButton)).LocalizeContent.key);
+            Assert.Equal(0, saved.LoginFB);
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("FB_USER", user);
+            FBController.Logout();
+            saved.AccountType = type;
+            saved.LoginFB = fb;
+            saved.SavedFile();
+            gui.CloseUI(EUiPanel.WindowOneButton);
+            gui.CloseUI(EUiPanel.Setting);
+        }
+    }
+
     // J09 and J08: the settings' Facebook button binds the guest account (Bind 21); "back to login" then drops the
     // login type and the Facebook binding (signing out of it) and starts the game again; with no login type the loading
     // screen offers the login buttons, and its Facebook button logs in as that platform account (PlatformLogin 6, type

@@ -244,7 +244,8 @@ public class ToolTests
 
     // J46 and J81: a fight's replay (an orc put down by a tap) goes to the server's web side when the battle ends; ten taps
     // on the settings' other hidden entry show the replay view, whose play button asks for the id typed in its box (with
-    // the record version) and plays the record it gets: the recorded town becomes the current town of a replay battle.
+    // the record version) and plays the record it gets: the recorded town becomes the current town of a replay battle
+    // (an id never uploaded shows "no such replay").
     [Fact]
     public void AFightsReplayIsUploadedAndPlaysBackByItsIdFromTheHiddenReplayView()
     {
@@ -284,6 +285,11 @@ public class ToolTests
             SettingController screen = GameRun.OpenSettings();
             for (int i = 0; i < 10; i++) GameRun.Click(screen.EnterReplayView);
             Assert.True(GameRun.RunUntil(() => screen.ReplayView.activeSelf, 3)); // the screen updates every second
+            GameRun.Type(screen.ReplayId.transform.parent.gameObject, "nosuch"); // an id never uploaded: "no such replay"
+            GameRun.Click(screen.ClickPlay);
+            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.GuildOneButton), 10));
+            Assert.Equal("NoReplayExist", ((GuildOneButtonController)gui.GetUI(EUiPanel.GuildOneButton)).LocalizeTips.key);
+            gui.CloseUI(EUiPanel.GuildOneButton);
             GameRun.Type(screen.ReplayId.transform.parent.gameObject, id);
             GameRun.Click(screen.ClickPlay);
 
