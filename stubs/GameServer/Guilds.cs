@@ -6,7 +6,12 @@
 // is the client's own (ClientConfig's GetTableGuildConfig, plus the member tech's AddMemberNumber). What a member
 // should see at once is pushed to the members connected: the approval and the kick (GuildInfoChangeNotify 181) and
 // the guild chat lines the client shows for a join, a quit, a kick, a new position and a challenge (MsgNotify 550).
-// No guild war is scheduled here: a guild can declare (the war then waits), the lord war answers that it is over.
+// The lord war: a King's declare (the client holds back a guild below its member rule) starts a war, after the answer,
+// of the guild and three other kept guilds (the declared first; until there are three, the guild waits), for
+// WarSeconds; its members connected are told (LordwarStartNotify 690). The war's query, refresh and rank (610-612)
+// answer from what the fighters send: a fight's end (614) takes the guard on a win, costs one of WarAttacks on a loss,
+// counts the attack, and keeps the fight's replay (the SubmitWarLog before it); the logs (615, 616) list the fights
+// and guilds of the guild's last war. Directions are as the asker's map shows them (its own guild at 0).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,6 +34,22 @@ namespace GameServer
         /// <summary>Per tech type, each member's donations.</summary>
         public readonly Dictionary<long, Dictionary<long, long>> Donations = new Dictionary<long, Dictionary<long, long>>();
         public bool WarDeclared;
+        /// <summary>The guild's lord war, going on or the last one.</summary>
+        public LordWar War;
+    }
+
+    /// <summary>A lord war of four guilds, in the order of their directions: each guild's guards (its members when the
+    /// war started, at most the ten castles of a direction), the guards taken, the attacks on each guard by each guild,
+    /// each fighter's guards taken (kings, others) and attacks lost, and the fights with their replays.</summary>
+    public class LordWar
+    {
+        public long Id, Start, Stop;
+        public readonly List<GuildRecord> Guilds = new List<GuildRecord>();
+        public readonly Dictionary<GuildRecord, List<long>> Guards = new Dictionary<GuildRecord, List<long>>();
+        public readonly HashSet<long> Taken = new HashSet<long>();
+        public readonly Dictionary<string, long> Attacks = new Dictionary<string, long>();
+        public readonly Dictionary<long, long[]> Fighters = new Dictionary<long, long[]>();
+        public readonly List<(GuildRecord Guild, long Guard, guildwar.LordwarPlayerLog Log)> Fights = new List<(GuildRecord, long, guildwar.LordwarPlayerLog)>();
     }
 
     public partial class Server
@@ -36,6 +57,10 @@ namespace GameServer
         // EGuildPostionType King and Commoner, EMessageType Guild and its ops (Quit, Kicked, Position, Join,
         // Challenge, AcceptChallenge, ChallengeResult).
         private const long King = 1, Commoner = 6, GuildLine = 2;
+        // A lord war's length (seconds), the attacks a fighter may lose in it and what taking a guard scores: plain
+        // numbers of this stand-in.
+        private const long WarSeconds = 3600, WarAttacks = 3, GuardScore = 1;
+        private long mLastWar;
         private const long OpQuit = 2, OpKicked = 3, OpPosition = 4, OpJoin = 5, OpChallenge = 7, OpAccept = 8, OpResult = 9;
         private static readonly string[] PositionNames = { "", "King", "Lord", "Sentinel", "Squire", "Rider", "Commoner", "Leader", "Sentry" };
 
@@ -153,33 +178,181 @@ namespace GameServer
                     case Protocol.QueryGuildChallengeScore.Tag:
                         return new QueryGuildChallengeScore.response { ranks = DuelRank(request != null ? ((QueryGuildChallengeScore.request)request).uid : player.Uid) };
                     case Protocol.GuildwarQuery.Tag:
-                        // No war is scheduled: a guild may declare (Ready) and then waits (Waiting).
-                        return new GuildwarQuery.response { errcode = 0, status = mine != null && mine.WarDeclared ? 4 : 3,
-                            guild = new guildwar.GuildWarinfo { have_join = 0, declare_cd_time = 0 }, lord_war = new guildwar.LordwarInfo() };
+                        // A guild may declare (Ready), then waits (Waiting) until its war starts (Combating).
+                        StartWar(mine);
+                        LordWar war = Fighting(mine);
+                        GuildwarQuery.response state = new GuildwarQuery.response { errcode = 0, status = war != null ? 1 : mine != null && mine.WarDeclared ? 4 : 3,
+                            guild = new guildwar.GuildWarinfo { have_join = 0, declare_cd_time = 0 }, lord_war = war != null ? WarInfo(war, mine) : new guildwar.LordwarInfo() };
+                        if (war != null)
+                            state.current_war = new guildwar.WarInfo { start_time = war.Start, end_time = war.Stop };
+                        return state;
                     case Protocol.GuildwarDeclare.Tag:
                         if (mine == null || mine.Positions[player.Uid] != King)
                             return new GuildwarDeclare.response { errcode = 4 };
-                        if (mine.WarDeclared)
+                        if (mine.WarDeclared || Fighting(mine) != null)
                             return new GuildwarDeclare.response { errcode = 2 };
-                        mine.WarDeclared = true;
+                        mine.WarDeclared = true; // the war starts after the answer (Pushes)
                         return new GuildwarDeclare.response { errcode = 0 };
                     case Protocol.LordwarQuery.Tag:
-                        return new LordwarQuery.response { errcode = 1 };
-                    case Protocol.LordwarRank.Tag:
-                        return new LordwarRank.response { errcode = 1 };
                     case Protocol.LordwarRefresh.Tag:
-                        return new LordwarRefresh.response { errcode = 1 };
+                        war = Fighting(mine);
+                        long left = war == null ? 0 : WarAttacks - Fighter(war, player.Uid)[2];
+                        long fights = war != null && war.Guards[mine].Contains(player.Uid) ? 1 : 0;
+                        if (id == Protocol.LordwarRefresh.Tag)
+                            return war == null ? new LordwarRefresh.response { errcode = 1 }
+                                : new LordwarRefresh.response { errcode = 0, can_battle = fights, remain_times = left, guilds = WarGuilds(war, mine) };
+                        return war == null ? new LordwarQuery.response { errcode = 1 }
+                            : new LordwarQuery.response { errcode = 0, can_battle = fights, can_battle_cd = 0, remain_times = left, guilds = WarGuilds(war, mine) };
+                    case Protocol.LordwarRank.Tag:
+                        war = Fighting(mine);
+                        return war == null ? new LordwarRank.response { errcode = 1 } : new LordwarRank.response { errcode = 0,
+                            guilds = war.Guilds.Select(g => new guildwar.LordwarRankGuild { guildid = g.Profile.guildid, players = war.Guards[g].Select(uid =>
+                            {
+                                town.TownProfile p = mPlayers.Get(uid).Town.profile;
+                                long[] f = Fighter(war, uid);
+                                return new guildwar.LordwarRankPlayer { position = Position(g, uid), name = p.name ?? "", score = (f[0] + f[1]) * GuardScore,
+                                    king_count = f[0], sentry_count = f[1], country = p.country, user_level = p.level };
+                            }).ToList() }).ToList() };
+                    case Protocol.LordwarBattleEnd.Tag:
+                        EndWarFight(player, mine, (LordwarBattleEnd.request)request);
+                        return null;
                     case Protocol.LordwarBattleStart.Tag:
                         // The town of the guard asked for.
                         long guard = request != null ? ((LordwarBattleStart.request)request).player_id : 0;
                         return new LordwarBattleStart.response { errcode = 0, town = mPlayers.Get(guard != 0 ? guard : player.Uid).Town };
                     case Protocol.LordwarQueryPlayerLog.Tag:
-                        return new LordwarQueryPlayerLog.response { code = 1, guildid = request != null ? ((LordwarQueryPlayerLog.request)request).guildid : 0 };
+                        // The fights of a guild's members in the player's guild's last war, after the log id given.
+                        LordwarQueryPlayerLog.request asked = (LordwarQueryPlayerLog.request)request ?? new LordwarQueryPlayerLog.request();
+                        if (mine == null || mine.War == null)
+                            return new LordwarQueryPlayerLog.response { code = 1, guildid = asked.guildid };
+                        List<guildwar.LordwarPlayerLog> logs = mine.War.Fights.Where(f => f.Guild.Profile.guildid == asked.guildid).Select(f => f.Log).ToList();
+                        return new LordwarQueryPlayerLog.response { code = 0, guildid = asked.guildid, total_count = logs.Count,
+                            logs = logs.Where(l => l.log_id > asked.last_log_id).ToList() };
                     case Protocol.LordwarQueryGuildLog.Tag:
-                        return new LordwarQueryGuildLog.response { code = 1 };
+                        // The other guilds of the player's guild's last war.
+                        if (mine == null || mine.War == null)
+                            return new LordwarQueryGuildLog.response { code = 1 };
+                        return new LordwarQueryGuildLog.response { code = 0, logs = mine.War.Guilds.Where(g => g != mine).Select(g => new guildwar.LordwarGuildLog
+                            { guildid = g.Profile.guildid, name = g.Profile.name, medal_total = General(g).medal_total, score = Score(mine.War, g) }).ToList() };
                 }
             }
             return null;
+        }
+
+        /// <summary>The war of a declared guild starts once three other guilds out of a war are kept (the client's map
+        /// has four directions): the declared ones first, then by id. The members connected are told (LordwarStartNotify).</summary>
+        private void StartWar(GuildRecord mine)
+        {
+            List<GuildRecord> others = mGuilds.Values.Where(g => g != mine && Fighting(g) == null)
+                .OrderBy(g => g.WarDeclared ? 0 : 1).ThenBy(g => g.Profile.guildid).Take(3).ToList();
+            if (mine == null || !mine.WarDeclared || others.Count < 3)
+                return;
+            LordWar war = new LordWar { Id = ++mLastWar, Start = Now, Stop = Now + WarSeconds };
+            war.Guilds.Add(mine);
+            war.Guilds.AddRange(others);
+            foreach (GuildRecord g in war.Guilds)
+            {
+                war.Guards[g] = g.Members.Take(10).ToList();
+                g.War = war;
+                g.WarDeclared = false;
+            }
+            foreach (GuildRecord g in war.Guilds)
+                foreach (long uid in g.Members)
+                    PushTo(uid, Protocol.LordwarStartNotify.Tag, new LordwarStartNotify.request { lordwar = WarInfo(war, g) });
+        }
+
+        /// <summary>Called after the answer to a declare (Pushes): the war starts when it can.</summary>
+        private void StartWar(long uid)
+        {
+            lock (mGuilds)
+            {
+                GuildRecord mine;
+                if (mGuilds.TryGetValue(mPlayers.Get(uid).Town.profile.guild_id, out mine) && mine.Members.Contains(uid))
+                    StartWar(mine);
+            }
+        }
+
+        private LordWar Fighting(GuildRecord guild)
+        {
+            return guild != null && guild.War != null && Now < guild.War.Stop ? guild.War : null;
+        }
+
+        /// <summary>A fighter's guild war record: {kings taken, other guards taken, attacks lost}.</summary>
+        private static long[] Fighter(LordWar war, long uid)
+        {
+            if (!war.Fighters.ContainsKey(uid))
+                war.Fighters.Add(uid, new long[3]);
+            return war.Fighters[uid];
+        }
+
+        /// <summary>The guild's score: the guards its fighters took.</summary>
+        private static long Score(LordWar war, GuildRecord guild)
+        {
+            return war.Guards[guild].Sum(uid => { long[] f = Fighter(war, uid); return (f[0] + f[1]) * GuardScore; });
+        }
+
+        private static long Position(GuildRecord guild, long uid)
+        {
+            long position;
+            return guild.Positions.TryGetValue(uid, out position) ? position : Commoner;
+        }
+
+        /// <summary>Where a guild stands as the asker's guild sees the map: its own direction is 0.</summary>
+        private static long Direction(LordWar war, GuildRecord guild, GuildRecord asker)
+        {
+            return (war.Guilds.IndexOf(guild) - war.Guilds.IndexOf(asker) + 4) % 4;
+        }
+
+        private guildwar.LordwarInfo WarInfo(LordWar war, GuildRecord asker)
+        {
+            return new guildwar.LordwarInfo { lordwar_id = war.Id, declare_time = war.Start, start_time = war.Start, stop_time = war.Stop,
+                award = new List<guildwar.WarReward>(), guilds = war.Guilds.Select(g => new guildwar.LordwarGuildBase { guildid = g.Profile.guildid,
+                    name = g.Profile.name, banner = g.Profile.banner, order_id = Direction(war, g, asker), score = Score(war, g),
+                    country = g.Profile.country, medal_total = General(g).medal_total }).ToList() };
+        }
+
+        /// <summary>Each guild's guards as the asker sees them: taken or not, the attacks of each other guild, the last
+        /// fight's replay.</summary>
+        private List<guildwar.LordwarGuild> WarGuilds(LordWar war, GuildRecord asker)
+        {
+            return war.Guilds.Select(g => new guildwar.LordwarGuild { guildid = g.Profile.guildid, order_id = Direction(war, g, asker),
+                score = Score(war, g), guards = war.Guards[g].Select((uid, index) =>
+                {
+                    town.TownProfile p = mPlayers.Get(uid).Town.profile;
+                    guildwar.LordwarPlayerLog fight = war.Fights.LastOrDefault(f => f.Guard == uid && f.Log.replay_id != "").Log;
+                    return new guildwar.LordwarGuard { uid = uid, name = p.name ?? "", level = p.level, position = Position(g, uid), index_id = index,
+                        status = war.Taken.Contains(uid) ? 1 : 0, replay_id = fight != null ? fight.replay_id : "", country = p.country, score = GuardScore,
+                        logs = war.Guilds.Where(a => a != g).Select(a => new guildwar.LordWarGuardLog { order_id = Direction(war, a, asker),
+                            count = war.Attacks.TryGetValue(uid + ":" + a.Profile.guildid, out long count) ? count : 0 }).ToList() };
+                }).ToList() }).ToList();
+        }
+
+        /// <summary>A fight's end (order_id: the direction as the fighter's map shows it): the attack counts, a won fight
+        /// takes the guard, a lost one costs an attack; the fight's replay is the one the client kept just before
+        /// (SubmitWarLog against the guard).</summary>
+        private void EndWarFight(Player player, GuildRecord mine, LordwarBattleEnd.request end)
+        {
+            LordWar war = Fighting(mine);
+            if (war == null || end == null)
+                return;
+            GuildRecord target = war.Guilds[(int)((war.Guilds.IndexOf(mine) + end.order_id) % 4)];
+            if (end.index_id < 0 || end.index_id >= war.Guards[target].Count)
+                return;
+            long guard = war.Guards[target][(int)end.index_id];
+            string key = guard + ":" + mine.Profile.guildid;
+            war.Attacks[key] = (war.Attacks.TryGetValue(key, out long count) ? count : 0) + 1;
+            long[] f = Fighter(war, player.Uid);
+            if (end.win == 1 && war.Taken.Add(guard))
+                f[Position(target, guard) == King ? 0 : 1]++;
+            else if (end.win != 1)
+                f[2]++;
+            fight.WarLog fought;
+            lock (mWarLogs)
+                fought = mWarLogs.LastOrDefault(e => e.Owner == player.Uid && e.Log.type == 0 && e.Log.defender.uid == guard)?.Log;
+            town.TownProfile p = player.Town.profile;
+            war.Fights.Add((mine, guard, new guildwar.LordwarPlayerLog { log_id = war.Fights.Count + 1, uid = player.Uid, name = p.name ?? "",
+                level = p.level, country = p.country, replay_id = fought != null ? fought.replay_id : "",
+                combat_units = fought != null ? fought.combat_units : new List<fight.CombatUnit>() }));
         }
 
         private SprotoTypeBase CreateGuild(Player player, GuildRecord mine, GuildCreate.request form)

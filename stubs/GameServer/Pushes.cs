@@ -58,6 +58,9 @@ namespace GameServer
                 case Protocol.GmDebug.Tag:
                     Gm(connection, request == null ? "" : ((GmDebug.request)request).args ?? "");
                     break;
+                case Protocol.GuildwarDeclare.Tag:
+                    StartWar(connection.Uid); // a declared guild's war, with LordwarStartNotify (Guilds.cs)
+                    break;
             }
         }
 

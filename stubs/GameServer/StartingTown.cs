@@ -7,8 +7,10 @@
 // follow none (TaskGroupTemplate, every task at 0), the day's quests of the castle level (DailyQuestTemplate), the
 // daily medal gift of the medal rank (MedalDanTemplate: DailyBonus), the 30-day and 7-day sign-ins at their first
 // day, the level and gift packages open (pay_vp_status 1) and the black market's goods (the hero potions and ores of
-// ClientItemTemplate). Without the sheets the town holds only castle level 1, a stair and the palace on one floor.
-// The starting resources, potions, ores, hero pieces and the black market's prices are plain numbers of this stand-in.
+// ClientItemTemplate); the town holds the battle consumables (that sheet's type 2) too. Without the sheets the town
+// holds only castle level 1, a stair and the palace on one floor. The starting resources (with red blood stones, spirits and building speed-ups,
+// which no shop sells), potions, ores, consumables, hero pieces and the black market's prices are plain numbers of this
+// stand-in.
 using System;
 using System.Collections.Generic;
 using SprotoType;
@@ -23,8 +25,11 @@ namespace GameServer
         // The black market's goods: the resource kind (ClientItemTemplate's sub-type), a lot, its price's currency and
         // its price; each price rises 10 % a lot bought, for at most 5 lots a day.
         private static readonly int[,] Goods = { { 28, 5, 3, 500 }, { 29, 5, 3, 1000 }, { 30, 5, 1, 50 }, { 31, 10, 3, 300 }, { 33, 10, 4, 300 } };
-        // The hero potions (1-3) and the ores the alchemy room makes ingots of, 50 of each.
-        private static readonly int[] StartingItems = { 28, 29, 30, 31, 33 };
+        // The hero potions (1-3), 2000 of each (a day's ten feedings cost up to 1650 of the largest), and the ores the
+        // alchemy room makes ingots of, 50 of each.
+        private static readonly int[,] StartingItems = { { 28, 2000 }, { 29, 2000 }, { 30, 2000 }, { 31, 50 }, { 33, 50 } };
+        // Of each battle consumable (ClientItemTemplate's type 2) and each building speed-up.
+        private const int Consumables = 5, Speeders = 5;
 
         private int mFloors = 1;
         private int mRooms = 8;
@@ -38,6 +43,7 @@ namespace GameServer
         private readonly List<long> mDailyQuests = new List<long>();
         private readonly List<common.GiftReward> mMedalGifts = new List<common.GiftReward>();
         private readonly Dictionary<int, long> mResourceItems = new Dictionary<int, long>();
+        private readonly List<long> mConsumables = new List<long>();
 
         /// <summary>The sheets the town is made from.</summary>
         public readonly Sheets Sheets;
@@ -113,6 +119,8 @@ namespace GameServer
                 {
                     if (row[2] == "1")
                         mResourceItems[int.Parse(row[3])] = long.Parse(row[0]);
+                    if (row[2] == "2")
+                        mConsumables.Add(long.Parse(row[0]));
                 }
                 Server.Log(string.Format("starting town: {0} floor(s) of {1} rooms, buildings {2}, hero {3}{4}",
                     mFloors, mRooms, string.Join(",", mTypes), mHero != null ? mHero.hero_type.ToString() : "none",
@@ -168,11 +176,16 @@ namespace GameServer
             profile.crystal = 500;
             profile.vip_point = mVipPoint;
             profile.hero_piece = 100;
-            foreach (int kind in StartingItems)
+            profile.blood1 = 500;
+            profile.spirit = 10;
+            profile.speeder_building1 = profile.speeder_building2 = profile.speeder_building3 = Speeders;
+            for (int i = 0; i < StartingItems.GetLength(0); i++)
             {
-                if (mResourceItems.ContainsKey(kind))
-                    TownKeeping.AddItem(profile, mResourceItems[kind], 50);
+                if (mResourceItems.ContainsKey(StartingItems[i, 0]))
+                    TownKeeping.AddItem(profile, mResourceItems[StartingItems[i, 0]], StartingItems[i, 1]);
             }
+            foreach (long consumable in mConsumables)
+                TownKeeping.AddItem(profile, consumable, Consumables);
             if (mHero != null)
                 profile.heroes = new Dictionary<long, town.Hero> { { mHero.hero_type, mHero } };
             result.profile = profile;

@@ -299,11 +299,13 @@ public class GuildTests
     }
 
     // J51: a guild of five may declare the guild war from its activity page, which then waits; the members' world boss
-    // scores come with the guild boss query.
+    // scores come with the guild boss query. With three other guilds kept the war starts: the four guilds take the
+    // map's directions (the player's own first), the battle info lists each guild's fighters.
     [Fact]
     public void AGuildOfFiveDeclaresTheWarAndSeesItsMembersBossScores()
     {
         GameRun.Peer[] others = Enumerable.Range(0, CommonSettings.GuildConfigs.GuildWarMinPlayerNumber - 1).Select(i => mRun.NewPeer()).ToArray();
+        GameRun.Peer[] kings = Enumerable.Range(0, 3).Select(i => mRun.NewPeer()).ToArray();
         UnionActivityControl war = GameApp.GuildSystem.UnionActivityControl;
         try
         {
@@ -321,14 +323,32 @@ public class GuildTests
             mRun.WaitForRequest<Sproto.SprotoTypeBase>(601, m);
             Assert.True(GameRun.RunUntil(() => guild.GuildMainPanel.ObjWaiting.activeSelf, 10));
             Assert.Equal(EDomainBattleState.Waiting, war.CurrentActivityBattleStatus);
+
+            // Three guilds more: the first's declare starts its war with the waiting guild.
+            for (int i = 0; i < kings.Length; i++)
+                kings[i].Call<GuildCreate.response>(Protocol.GuildCreate.Tag, new GuildCreate.request { name = "Rival" + i, ivite_type = 1, banner = "1,1,9,2" });
+            kings[0].Call<GuildwarDeclare.response>(Protocol.GuildwarDeclare.Tag, null);
+            GuildActivityInfo info = GameApp.GuildSystem.GuildActivityInfo;
+            Assert.True(GameRun.RunUntil(() => guild.GuildMainPanel.ObjBeginning.activeSelf && info.OrientationIdToGuildID.Count == 4, 10));
+            Assert.Equal(PlayerTown.GuildId, info.OrientationIdToGuildID[0]);
+            GameRun.Click(guild.GuildMainPanel.ButtonBattleInfo);
+            Assert.True(GameRun.RunUntil(() => GameApp.GameGui.IsOpenUi(EUiPanel.GuildBattleMenu), 10));
+            m = mRun.Mark();
+            Tap(((GuildBattleMenuController)GameApp.GameGui.GetUI(EUiPanel.GuildBattleMenu)).GuildBattle1);
+            mRun.WaitForRequest<LordwarQuery.request>(Protocol.LordwarQuery.Tag, m);
+            Assert.True(GameRun.RunUntil(() => GameApp.GameGui.IsOpenUi(EUiPanel.GuildBattleInfo), 10));
+            Assert.Equal(others.Length + 1, info.EachPlayerInfoDic[PlayerTown.GuildId].Count);
+            Assert.True(GameRun.RunUntil(() => info.EachTownInfoDic.Values.Count(t => t.OrientationId == 0) == others.Length + 1, 10));
         }
         finally
         {
             war.CurrentActivityBattleStatus = EDomainBattleState.Close;
             war.CanStartWar = false;
             GameApp.GuildSystem.mLordWarDeclare = null;
+            GameApp.GuildSystem.UnionActivityControl.HideUnionActivityMap();
+            GameApp.GameGui.CloseUI(EUiPanel.GuildBattleInfo);
             Leave();
-            foreach (GameRun.Peer other in others)
+            foreach (GameRun.Peer other in others.Concat(kings))
                 other.Dispose();
         }
     }
