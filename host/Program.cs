@@ -7,7 +7,8 @@
 //   wait SECONDS      runs the frames for that many seconds
 //   show [PATH]       each active object under PATH (default: the open screens under "UI Root") with the
 //                     text, sprite and value of its widgets; [click] marks what takes a click; without PATH
-//                     also what a finger can tap in the world (buildings, level markers, a battle's spots)
+//                     also what a finger can tap in the world (buildings, level markers, guild war castles, a
+//                     battle's spots)
 //   tap PATH | tap X Y          a finger put down on the object's point on the screen (or on the screen point X Y,
 //                               from the bottom left) and lifted at the next frame
 //   drag FROM TO      a finger put down on the first point, moved to the second over half a second and lifted;
@@ -139,6 +140,20 @@ namespace GameHost
                         pve.PosList.transform.Find(i.ToString()).position = new Vector3(((i - 1) % 20 - 9.5f) * 3f, 0, (i - 1) / 20 * 4f - 18f);
                     foreach (GameObject marker in new[] { pve.Attack, pve.Defence, pve.Introduce, pve.Story, pve.Lock, pve.Collect })
                         marker.AddComponent<BoxCollider>().size = Vector3.one * 0.25f;
+                    // The guild war's map (UnionActivityControl), hidden until ShowUnionActivityMap shows it: its camera,
+                    // which ActivityCameraMoveControl moves (to 60 up and 50 back, looking 50 degrees down at the middle),
+                    // and the 40 castle places InitCastles walks ("A1".."A40": ten a guild, the tenth its big castle),
+                    // four rows of ten on the ground, 8 units apart and rows 8 apart; a castle is picked by a ray
+                    // (CheckRayHit), the castle kinds carry a box collider of 4 units.
+                    UnionActivityControl war = main.Find("PveLevel").GetComponent<UnionActivityControl>();
+                    war.UnionActivityMapObj.SetActive(false);
+                    foreach (Transform part in new[] { war.mCamera.transform, war.CastlesTransform })
+                        part.parent = war.UnionActivityMapObj.transform;
+                    war.mCamera.gameObject.AddComponent<ActivityCameraMoveControl>().mCamera = war.mCamera;
+                    for (int i = 1; i <= 40; i++)
+                        war.CastlesTransform.Find("A" + i).position = new Vector3(((i - 1) % 10 - 4.5f) * 8f, 0, (i - 1) / 10 * 8f);
+                    foreach (GameObject castle in new[] { war.LittleCastle, war.BigCastle })
+                        castle.AddComponent<BoxCollider>().size = Vector3.one * 4f;
                     Build(main, "Battle", null, typeof(BattleFactory), typeof(BattleExpand), typeof(EffectControl));
                     // The GameApp object is built inactive and then switched on, as a scene wakes: every component is
                     // there when GameApp.Awake takes them, and GameApp.Awake runs first, because it sets msLanguage
@@ -610,15 +625,17 @@ namespace GameHost
         }
 
         /// <summary>Where the object shows on the screen (z: its depth), through the camera that shows it: the level map's
-        /// own camera for what lies on the map, else the main camera; null when there is no such camera. The object's point
-        /// is the middle of its box collider, a building's middle as the game takes it (GetFacilityCenterPostion), else
-        /// its position.</summary>
+        /// or the guild war map's own camera for what lies on that map, else the main camera; null when there is no such
+        /// camera. The object's point is the middle of its box collider, a building's middle as the game takes it
+        /// (GetFacilityCenterPostion), else its position.</summary>
         public static Vector3? ScreenPoint(GameObject go)
         {
             Camera camera = Camera.main;
             PveLevelManager map = PveLevelManager.Instances;
+            UnionActivityControl war = UnionActivityControl.Instance;
             for (Transform t = go.transform; t != null && map != null; t = t.parent)
                 if (t.gameObject == map.PveLevel) camera = map.mCamera;
+                else if (war != null && t.gameObject == war.UnionActivityMapObj) camera = war.mCamera;
             if (camera == null) return null;
             Vector3 point = go.transform.position;
             BoxCollider[] boxes = go.GetComponents<BoxCollider>();
@@ -754,15 +771,25 @@ namespace GameHost
             if (path.Length == 0) ShowTaps();
         }
 
-        /// <summary>What a finger can tap in the world, with the path to give and the screen point: the level markers
-        /// while the level map shows; else the buildings of the town on screen and, in a battle, the tiles where units may
-        /// be put down.</summary>
+        /// <summary>What a finger can tap in the world, with the path to give and the screen point: the guild war's
+        /// castles that have a guard while its map shows, the level markers while the level map shows; else the buildings
+        /// of the town on screen and, in a battle, the tiles where units may be put down.</summary>
         static void ShowTaps()
         {
             List<KeyValuePair<GameObject, string>> taps = new List<KeyValuePair<GameObject, string>>();
             PveLevelManager map = PveLevelManager.Instances;
             Town town = ShownTown();
-            if (map != null && map.PveLevel.activeInHierarchy)
+            UnionActivityControl war = UnionActivityControl.Instance;
+            if (war != null && war.UnionActivityMapObj.activeInHierarchy)
+            {
+                foreach (KeyValuePair<GameObject, int> castle in war.CastlesToId)
+                {
+                    EachTownInfo guard;
+                    if (castle.Key.activeInHierarchy && GameApp.GuildSystem.GuildActivityInfo.EachTownInfoDic.TryGetValue(castle.Value, out guard))
+                        taps.Add(new KeyValuePair<GameObject, string>(castle.Key, "castle " + castle.Value + " (" + guard.PlayerName + ")"));
+                }
+            }
+            else if (map != null && map.PveLevel.activeInHierarchy)
             {
                 foreach (KeyValuePair<int, GameObject> level in map.LevelList)
                 {
