@@ -248,9 +248,10 @@ namespace GameHost
                 GuildFunction function = prefab.GetComponent<GuildController>().GuildFunction;
                 function.ButtonInform.gameObject.AddComponent<MailToAndroid>();
                 function.gameObject.SetActive(false);
-                // The war map's button is hidden until the code shows it, once a war's cooldown ends (GuildMainPanel.Update);
-                // the map needs the war's guilds and castles, which its start brings (GuildSystem.OnSC_NotifyLordWarStart).
-                prefab.GetComponent<GuildController>().GuildMainPanel.ButtonBattleInfo.gameObject.SetActive(false);
+                // The war map's button sits in the war's part (ObjBeginning, which InitActivity shows while the war is on): the map
+                // needs the war's guilds and castles, which its start brings (GuildSystem.OnSC_NotifyLordWarStart).
+                GuildMainPanel main = prefab.GetComponent<GuildController>().GuildMainPanel;
+                main.ButtonBattleInfo.transform.parent = main.ObjBeginning.transform;
                 return;
             }
             // The building screen's price labels sit in their buttons, so a hidden button hides its price
