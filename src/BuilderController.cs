@@ -201,5 +201,6 @@ public class BuilderController : GuiController
 
     private void OnclickClose()
     {
+        GameApp.GameGui.CloseUI(EUiPanel.Builder);
     }
 }

@@ -818,6 +818,7 @@ public class GuildMainPanel : MonoBehaviour
 	
 	private void OnclickClose()
 	{
+		GameApp.GameGui.CloseUI(EUiPanel.Guild);
 	}
 
 	private void OnChangeActivity()
