@@ -197,6 +197,7 @@ public class FirstPayController : GuiController
 
     void OnclickLater()
     {
+        GameApp.GameGui.CloseUI(EUiPanel.FirstPay);
     }
 
     void OnclickGet()

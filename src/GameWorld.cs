@@ -262,6 +262,7 @@ public partial class GameWorld : KernelSystem
 
         GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
         GameApp.msInstance.GetNGController().StartNG();
+        GameApp.ActivitiesSystem.LoadGiftPackage();
         town.LoginPlayerTown();
         GameApp.MailSystem.RequestLoadMail();
         GameApp.ChatSystem.LoadOutlineMsg();

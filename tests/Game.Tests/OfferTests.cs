@@ -14,6 +14,14 @@ public class OfferTests
         mRun = run;
     }
 
+    // J61: the town load hands the server's open gift package over and the game picks it by itself (RefeshVp 324).
+    [Fact]
+    public void GiftPackageIsPickedAtTheTownLoad()
+    {
+        Assert.Same(PayTemplate.PackageList["Pay_Package_1"], GameApp.ActivitiesSystem.mPayPackageTemplate);
+        Assert.True(GameApp.ActivitiesSystem.mPayPackageActive);
+    }
+
     // J61: the main menu's package input picks the typed gift package (its building rule holds) and tells the server
     // (RefeshVp 324, type 1); the first-pay button shows the offer at its price and discount, and its get button orders
     // it (CreatePayOrder 190). The store answers unpaid: nothing is granted and the offer stays.
@@ -49,6 +57,10 @@ public class OfferTests
             Assert.Equal("1.99", screen.PayAmount.text);
             Assert.Equal("-50%", screen.LabelDiscount.text);
             Assert.Equal("3.98", screen.LabelOriginalCost.text);
+            GameRun.Click(screen.ButtonLater);
+            Assert.False(gui.IsOpenUi(EUiPanel.FirstPay));
+            GameRun.Click(menu.ButtonFirstPay);
+            GameRun.Frame();
 
             int gold = town.GoldStockTotal;
             Assert.True(PayTemplate.ProductIdDic.ContainsKey(package.ProductId)); // the products as this channel lists them
