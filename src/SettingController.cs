@@ -660,6 +660,10 @@ public class SettingController : GuiController
 
     public void OnclickFBLogout()
     {
+        LocalSaved.Instance.LoginFB = 0;
+        LocalSaved.Instance.SavedFile();
+        FBController.Logout();
+        RefreshBindButtons();
     }
 
     public void OnclickGPGSLogin()
@@ -696,6 +700,10 @@ public class SettingController : GuiController
 
     public void OnclickGPGSLogout()
     {
+        LocalSaved.Instance.LoginGP = 0;
+        LocalSaved.Instance.SavedFile();
+        ThridManager.Ins.GPLogout();
+        RefreshBindButtons();
     }
 
     public void OnclickGCLogin()

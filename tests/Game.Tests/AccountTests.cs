@@ -52,6 +52,15 @@ public class AccountTests
             Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.WindowOneButton), 10));
             Assert.Equal(1, saved.LoginGP);
             Assert.Equal(1, saved.AccountType);
+            gui.CloseUI(EUiPanel.WindowOneButton);
+
+            // The logout buttons sign out of their platform (the Facebook account type keeps offering its logout).
+            GameRun.Click(screen.ButtonGPGSLogout);
+            Assert.Equal(0, saved.LoginGP);
+            Assert.True(screen.ButtonGPGSLogin.gameObject.activeSelf);
+            GameRun.Click(screen.ButtonFBLogout);
+            Assert.Equal(0, saved.LoginFB);
+            Assert.False(Facebook.Unity.FB.IsLoggedIn);
         }
         finally
         {
