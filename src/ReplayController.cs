@@ -201,8 +201,8 @@ public class ReplayController : GuiController {
 		GameApp.BattleSystem.Player.ReplayPlaySpeed(SpeedEnum.Normal);
 
 		XTable xTable = new XTable();
-		xTable["BattleType", 0] = (int)BattleExpand.GoBackTypes.ReplayHome;
-		xTable["BackType", 0] = (int)(GameApp.BattleSystem.ReplayBattleTpye == EBattleType.DomainBattle ? BattleExpand.GoBackTypes.Domain : BattleExpand.GoBackTypes.Worldmap);
+		xTable["BattleType"] = (int)BattleExpand.GoBackTypes.ReplayHome;
+		xTable["BackType"] = (int)(GameApp.BattleSystem.ReplayBattleTpye == EBattleType.DomainBattle ? BattleExpand.GoBackTypes.Domain : BattleExpand.GoBackTypes.Worldmap);
 		GameApp.GameGui.OpenUI(EUiPanel.Curtain, xTable);
 
 		BattleExpand.Instance.ClearDragon(); // 重置龙的挪移

@@ -88,8 +88,8 @@ public class ReplayEndController : GuiController {
 		Monster.DestroyAll();
 
 		XTable xTable = new XTable();
-		xTable["BattleType", 0] = (int)BattleExpand.GoBackTypes.HomeIsland;
-		xTable["BackType", 0] =(int)(GameApp.BattleSystem.ReplayBattleTpye == EBattleType.DomainBattle ? BattleExpand.GoBackTypes.Domain : BattleExpand.GoBackTypes.Worldmap);
+		xTable["BattleType"] = (int)BattleExpand.GoBackTypes.HomeIsland;
+		xTable["BackType"] =(int)(GameApp.BattleSystem.ReplayBattleTpye == EBattleType.DomainBattle ? BattleExpand.GoBackTypes.Domain : BattleExpand.GoBackTypes.Worldmap);
 		GameApp.GameGui.OpenUI(EUiPanel.Curtain, xTable);
 
 		// Same cleanup as the in-replay home button, plus ShakeCtl, monster teardown and effect
@@ -153,7 +153,7 @@ public class ReplayEndController : GuiController {
 	private void StartReplay() {
 		Monster.DestroyAll();
 		XTable xTable = new XTable();
-		xTable["BattleType", 0] = (int)BattleExpand.GoBackTypes.Replay;
+		xTable["BattleType"] = (int)BattleExpand.GoBackTypes.Replay;
 		GameApp.GameGui.OpenUI(EUiPanel.Curtain, xTable);
 
 		//关闭回放界面

@@ -250,8 +250,8 @@ public class ResearchController : GuiController {
         if (needCrystal >= 1) {
        //需花费大于等于1水晶
             XTable xTable = new XTable();
-            xTable["Type", 0] = 3; //type=3为研究
-            xTable["Crystal", 0] = needCrystal;
+            xTable["Type"] = 3; //type=3为研究
+            xTable["Crystal"] = needCrystal;
             GameApp.GameGui.OpenUI(EUiPanel.WindowUseCrystal, xTable,this.SureFinishNow);
         }
         else {
