@@ -24,6 +24,7 @@ public class FriendSystem : KernelSystem
     /// </summary>
     private Dictionary<string, int> SendTime = new Dictionary<string, int>();
     private bool CallOnce = true;
+    public bool AskAfterTown;
 
     public FriendSystem()
     {
@@ -63,7 +64,10 @@ public class FriendSystem : KernelSystem
             }
         }
         Debug.Log("friendList " + friendList.Count);
-        if (friendList.Count > 0)
+        // The answer ranks the player's own town among the friends: at a login, before the town is
+        // loaded, the town load asks (GameWorld.OnSC_LoadTown).
+        AskAfterTown = friendList.Count > 0 && GameApp.GameWorld.PlayerTown == null;
+        if (friendList.Count > 0 && !AskAfterTown)
         {
             GameApp.SendToServer(new SprotoType.QueryFrdFriend.request
             {

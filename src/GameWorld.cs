@@ -264,6 +264,10 @@ public partial class GameWorld : KernelSystem
         GameApp.msInstance.GetNGController().StartNG();
         GameApp.ActivitiesSystem.LoadGiftPackage();
         town.LoginPlayerTown();
+        if (GameApp.FriendSystem.AskAfterTown)
+        {
+            GameApp.FriendSystem.GetFriends();
+        }
         GameApp.MailSystem.RequestLoadMail();
         GameApp.ChatSystem.LoadOutlineMsg();
         GameApp.ActivitiesSystem.InitNoticeRequest();
