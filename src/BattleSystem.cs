@@ -200,6 +200,11 @@ public class BattleSystem : KernelSystem
         ResetCounts();
         CountDestroyWeight(town);
         EBattleType battleType = Context.Settlement.BattleType;
+        // The battle's mana is the magic room's, for the battles whose points Town.EndForBattle writes back.
+        if (battleType != EBattleType.GuildInternalChallenge && battleType != EBattleType.AttackFriend && myTown.MagicRoom != null)
+        {
+            Context.Settlement.MagicPoints = myTown.MagicRoom.PointNumber;
+        }
         if (battleType == EBattleType.Online || battleType == EBattleType.WorldBoss)
         {
             SetLootAmounts(town);

@@ -66,6 +66,27 @@ public class BattleTests
         }
     }
 
+    // J28: the fight's mana is the magic room's (the combat screen's points, which a cast spends).
+    [Fact]
+    public void TheBattleStartsWithTheMagicRoomsMana()
+    {
+        Town home = GameApp.GameWorld.PlayerTown;
+        if (home.MagicRoom == null)
+            home.AddFacilityFromMailGift(256 + (int)EBuildingType.MagicRoom);
+        MagicRoom room = home.MagicRoom;
+        Assert.True(GameRun.RunUntil(() => room.PointNumber > 0, 5));
+        try
+        {
+            int mark;
+            Search(out mark);
+            Assert.Equal(room.PointNumber, GameApp.BattleSystem.Context.Settlement.MagicPoints);
+        }
+        finally
+        {
+            GameRun.GoHome();
+        }
+    }
+
     [Fact]
     public void TheRecordOfABattleDecodesBackToItsKindAndTown()
     {
