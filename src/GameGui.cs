@@ -77,13 +77,21 @@ public partial class GameGui : KernelSystem
     #region Panels
 
     /// <summary>
-    /// The panel most recently reported open; the main menu when none is.
+    /// The panel most recently reported open that is still open; the main menu, which every other
+    /// panel opens over (shown again after a battle or the map, it stays under a pop-up), when none is.
     /// </summary>
     public EUiPanel ActiveUIPanel
     {
         get
         {
-            return mOpenedPanels.Count > 0 ? mOpenedPanels[mOpenedPanels.Count - 1] : EUiPanel.MainMenu;
+            for (int i = mOpenedPanels.Count - 1; i >= 0; i--)
+            {
+                if (mOpenedPanels[i] != EUiPanel.MainMenu && IsOpenUi(mOpenedPanels[i]))
+                {
+                    return mOpenedPanels[i];
+                }
+            }
+            return EUiPanel.MainMenu;
         }
     }
 

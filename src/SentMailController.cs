@@ -23,6 +23,14 @@ public class SentMailController : GuiController
 	{
 		ButtonSend.onClick.Add(new EventDelegate(OnclickSendMail));
 	}
+	public override void BeforeShow()
+	{
+		GameApp.GameGui.OpenedUI(gameObject);
+	}
+	public override void BeforeHidden()
+	{
+		GameApp.GameGui.ClosedUI(gameObject);
+	}
 	public override bool ReturnBack()
 	{
 		GameApp.GameGui.CloseUI(EUiPanel.SentMail);

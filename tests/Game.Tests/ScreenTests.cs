@@ -86,6 +86,32 @@ public class ScreenTests
         Assert.Same(world.PlayerTown, world.CurrentTown);
     }
 
+    // Back key: the GM mail form opened from the main menu's mail button, the main menu then shown again under it (as
+    // back from the map): Escape closes the form, not the main menu.
+    [Fact]
+    public void EscapeClosesTheMailFormOverTheMainMenuShownAgain()
+    {
+        GameGui gui = GameApp.GameGui;
+        bool guide = NGController.mIsNGing;
+        try
+        {
+            NGController.mIsNGing = false;
+            GameRun.Click(GameRun.Menu().ButtonMail);
+            Assert.True(gui.IsOpenUi(EUiPanel.SentMail));
+            gui.CloseUI(EUiPanel.MainMenu);
+            gui.OpenUI(EUiPanel.MainMenu);
+            GameHost.Program.Key(KeyCode.Escape);
+            Assert.False(gui.IsOpenUi(EUiPanel.SentMail));
+            Assert.False(gui.IsOpenUi(EUiPanel.WindowTwoButton));
+        }
+        finally
+        {
+            NGController.mIsNGing = guide;
+            gui.CloseUI(EUiPanel.SentMail);
+            gui.CloseUI(EUiPanel.WindowTwoButton);
+        }
+    }
+
     [Fact]
     public void AddTipsShowsTheTipOfItsType()
     {
