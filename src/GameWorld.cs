@@ -262,7 +262,12 @@ public partial class GameWorld : KernelSystem
 
         GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
         GameApp.msInstance.GetNGController().StartNG();
+        GameApp.ActivitiesSystem.LoadGiftPackage();
         town.LoginPlayerTown();
+        if (GameApp.FriendSystem.AskAfterTown)
+        {
+            GameApp.FriendSystem.GetFriends();
+        }
         GameApp.MailSystem.RequestLoadMail();
         GameApp.ChatSystem.LoadOutlineMsg();
         GameApp.ActivitiesSystem.InitNoticeRequest();
