@@ -24,6 +24,7 @@ namespace GameServer
             CS_MAIL mail = message as CS_MAIL;
             if (mail != null)
                 SendMail(mail);
+            mPlayers.KeepLegacy(LegacyUid(connection), message);
         }
 
         private void SendMail(CS_MAIL form)
@@ -55,7 +56,7 @@ namespace GameServer
             }
             foreach (long uid in receivers)
             {
-                if (mPlayers.Find(uid) == null)
+                if (mPlayers.Get(uid) == null)
                 {
                     Log("mail for " + uid + ": no such player");
                     continue;

@@ -34,11 +34,26 @@ namespace GameServer
             mKeeping.Keep(Get(uid).Town, id, request);
         }
 
+        /// <summary>Takes what a legacy message reports: a town save (CS_TownSave) of the player (uid 0: none known), a fight's
+        /// medals (CS_SaveReplay) of its attacker and defender.</summary>
+        public void KeepLegacy(long uid, MSerialize message)
+        {
+            CS_TownSave save = message as CS_TownSave;
+            if (save != null && Get(uid) != null)
+                mKeeping.KeepTownSave(Get(uid).Town, save.TownChange);
+            CS_SaveReplay fight = message as CS_SaveReplay;
+            Player attacker = fight != null ? Get(fight.AId) : null, defender = fight != null ? Get(fight.DId) : null;
+            if (attacker != null)
+                TownKeeping.KeepMedals(attacker.Town, fight.AGMedal);
+            if (defender != null && defender != attacker)
+                TownKeeping.KeepMedals(defender.Town, fight.DGMedal);
+        }
+
         /// <summary>A new guest account (Create).</summary>
         public Player Create()
         {
             lock (mPlayers)
-                return Get(mLastUid + 1);
+                return New();
         }
 
         /// <summary>
@@ -54,14 +69,14 @@ namespace GameServer
                 errcode = 0;
                 if (accountType == 0)
                 {
-                    Player guest = long.TryParse(accountId, out uid) ? Find(uid) : null;
+                    Player guest = long.TryParse(accountId, out uid) ? Get(uid) : null;
                     errcode = guest == null ? -1 : guest.Token != token ? -3 : 0;
                     return errcode == 0 ? guest : null;
                 }
                 string key = accountType + ":" + accountId;
                 if (!mAccounts.TryGetValue(key, out uid))
                 {
-                    uid = mLastUid + 1;
+                    uid = New().Uid;
                     mAccounts.Add(key, uid);
                 }
                 return Get(uid);
@@ -75,16 +90,6 @@ namespace GameServer
                 mAccounts[accountType + ":" + accountId] = uid;
         }
 
-        /// <summary>The player with this uid, or null when there is none.</summary>
-        public Player Find(long uid)
-        {
-            lock (mPlayers)
-            {
-                Player player;
-                return mPlayers.TryGetValue(uid, out player) ? player : null;
-            }
-        }
-
         /// <summary>Every player there is, in the order of their uids.</summary>
         public List<Player> All()
         {
@@ -96,21 +101,25 @@ namespace GameServer
             }
         }
 
-        /// <summary>The player with this uid, made with a starting town if it is not known yet.</summary>
+        /// <summary>The player with this uid, or null when no one has it (a player is made only by Create or a new
+        /// platform account's login).</summary>
         public Player Get(long uid)
         {
             lock (mPlayers)
             {
                 Player player;
-                if (!mPlayers.TryGetValue(uid, out player))
-                {
-                    player = new Player { Uid = uid, Token = Guid.NewGuid().ToString("N"), Town = mStartingTown.Build(uid) };
-                    mPlayers.Add(uid, player);
-                    mLastUid = Math.Max(mLastUid, uid);
-                    Server.Log("new player " + uid);
-                }
-                return player;
+                return mPlayers.TryGetValue(uid, out player) ? player : null;
             }
+        }
+
+        /// <summary>A new player with a starting town, under the next uid.</summary>
+        private Player New()
+        {
+            long uid = ++mLastUid;
+            Player player = new Player { Uid = uid, Token = Guid.NewGuid().ToString("N"), Town = mStartingTown.Build(uid) };
+            mPlayers.Add(uid, player);
+            Server.Log("new player " + uid);
+            return player;
         }
     }
 }

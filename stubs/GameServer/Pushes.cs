@@ -1,6 +1,6 @@
 // The game server stand-in: the pushes a request brings after its answer. After LoadTown: the timed events' state
 // (ChallengeNotify, JimNotify, HeroSamNotify, BossNotify; see Activities.cs), the magic bean's hunt tasks
-// (MagicBeanTaskNotify, again after a hunt's claim), the switches of free rewards by video ad and of gift codes
+// (MagicBeanTaskNotify, again after a hunt's claim and a watering that raised the bean's level), the switches of free rewards by video ad and of gift codes
 // (IconSwitchNofity) and a DelayPing, whose echo is logged with its delay. A GM command (GmDebug; on this local
 // server anyone may use the GM tools) opens the GM panel with the server's switches (GmNotify) and gets its output
 // (LuaOut); the commands are "help", "close" (the panel) and "switch_<name> 0|1" (sam, herosam, jim, boss,
@@ -19,6 +19,8 @@ namespace GameServer
         private readonly Dictionary<string, long> mSwitches = new Dictionary<string, long>
             { { "sam", 1 }, { "herosam", 1 }, { "jim", 1 }, { "boss", 1 }, { "guild_league", 1 } };
         private readonly Dictionary<long, long> mPings = new Dictionary<long, long>();
+        /// <summary>The bean's level each player's hunts were last pushed at.</summary>
+        private readonly Dictionary<long, long> mBeanLevels = new Dictionary<long, long>();
         private long mLastPush;
 
         private bool Switch(string name)
@@ -55,6 +57,17 @@ namespace GameServer
                 case Protocol.ClaimMagicBeanTask.Tag:
                     connection.Send(Protocol.MagicBeanTaskNotify.Tag, 0, BeanTasks(connection.Uid));
                     break;
+                case Protocol.UpgradeMagicBean.Tag:
+                    // A watering that raised the bean's level: the hunts of the new level.
+                    town.MagicBean bean = mPlayers.Get(connection.Uid).Town.buildings.magic_bean;
+                    long pushed;
+                    lock (mBeanLevels)
+                    {
+                        if (bean == null || mBeanLevels.TryGetValue(connection.Uid, out pushed) && pushed == bean.level)
+                            break;
+                    }
+                    connection.Send(Protocol.MagicBeanTaskNotify.Tag, 0, BeanTasks(connection.Uid));
+                    break;
                 case Protocol.GmDebug.Tag:
                     Gm(connection, request == null ? "" : ((GmDebug.request)request).args ?? "");
                     break;
@@ -71,6 +84,9 @@ namespace GameServer
             List<XSheetRow> rows = (mSheets.Rows("ExtendFacilityTemplate") ?? new List<XSheetRow>()).FindAll(row => row[3] == "124");
             rows.Sort((a, b) => int.Parse(a[7]).CompareTo(int.Parse(b[7])));
             XSheetRow level = rows.Find(row => bean != null && row[7] == bean.level.ToString()) ?? (rows.Count > 0 ? rows[0] : null);
+            if (bean != null)
+                lock (mBeanLevels)
+                    mBeanLevels[uid] = bean.level;
             MagicBeanTaskNotify.request push = new MagicBeanTaskNotify.request
                 { tid = System.Threading.Interlocked.Increment(ref mLastPush), tasks = new List<stat.MagicBeanTask>() };
             for (int task = 0; level != null && task < 3; task++)

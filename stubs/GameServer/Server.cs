@@ -24,6 +24,8 @@ namespace GameServer
         private readonly List<Connection> mConnections = new List<Connection>();
         private readonly List<guild.MsgData> mChat = new List<guild.MsgData>();
         private TcpListener mListener;
+        /// <summary>What Handle answers for a reply sent without a body.</summary>
+        private static readonly SprotoTypeBase NoBody = new VisitRawTown.response();
 
         public Server(string dataFolder)
         {
@@ -99,6 +101,22 @@ namespace GameServer
                 mConnections.Remove(connection);
         }
 
+        /// <summary>The player of a legacy connection, whose messages name none: the one logged in on the game connection
+        /// the client opened with it (it opens both at once, so the one accepted nearest to it); 0 while there is none.</summary>
+        private long LegacyUid(Connection legacy)
+        {
+            lock (mConnections)
+            {
+                foreach (Connection connection in mConnections)
+                {
+                    if (connection.Sproto && (legacy.Partner == null ||
+                        Math.Abs(connection.Accepted - legacy.Accepted) < Math.Abs(legacy.Partner.Accepted - legacy.Accepted)))
+                        legacy.Partner = connection;
+                }
+            }
+            return legacy.Partner != null ? legacy.Partner.Uid : 0;
+        }
+
         /// <summary>One sproto request (the packed bytes of a frame) from a connection.</summary>
         public void Receive(Connection connection, byte[] packed)
         {
@@ -130,7 +148,7 @@ namespace GameServer
             }
             if (response != null && session > 0)
             {
-                connection.Send(id, session, response);
+                connection.Send(id, session, response != NoBody ? response : null);
             }
             Pushes(connection, id, request);
         }
@@ -169,26 +187,28 @@ namespace GameServer
                 case Protocol.LoadTown.Tag:
                     long uid = request != null && ((LoadTown.request)request).uid != 0 ? ((LoadTown.request)request).uid : connection.Uid;
                     player = mPlayers.Get(uid);
-                    return new LoadTown.response { town = player.Town, timestamp = Now };
+                    // A uid no one has: no town, which the client takes as none to load.
+                    return player != null ? new LoadTown.response { town = player.Town, timestamp = Now } : new LoadTown.response { timestamp = Now };
                 case Protocol.VisitRawTown.Tag:
-                    // The stored record of the town asked for (a GM dump): the town's fields that a record has.
+                    // The stored record of the town asked for (a GM dump): the town's fields that a record has; for a uid no
+                    // one has, the answer without a body, which the client takes as none.
                     player = mPlayers.Get(request != null ? ((VisitRawTown.request)request).uid : connection.Uid);
-                    return new VisitRawTown.response { town = (town.SvrTown)Copy(player.Town, typeof(town.SvrTown)) };
+                    return player != null ? new VisitRawTown.response { town = (town.SvrTown)Copy(player.Town, typeof(town.SvrTown)) } : NoBody;
                 case Protocol.Match.Tag:
                     // Another player, chosen at random; the player's own town when there is no one else.
                     List<Player> others = mPlayers.All().FindAll(other => other.Uid != connection.Uid);
                     player = others.Count > 0 ? others[Random.Shared.Next(others.Count)] : mPlayers.Get(connection.Uid);
                     return new Match.response { ok = 0, town = player.Town };
                 case Protocol.Attack.Tag:
-                    player = mPlayers.Find(request != null ? ((Attack.request)request).uid : 0);
+                    player = mPlayers.Get(request != null ? ((Attack.request)request).uid : 0);
                     return player != null ? new Attack.response { ok = 0, town = player.Town } : new Attack.response { ok = 1 };
                 case Protocol.AttackFriend.Tag:
-                    player = mPlayers.Find(request != null ? ((AttackFriend.request)request).uid : 0);
+                    player = mPlayers.Get(request != null ? ((AttackFriend.request)request).uid : 0);
                     return player != null ? new AttackFriend.response { ok = 0, town = player.Town, gifts = new List<common.GiftReward>() }
                         : new AttackFriend.response { ok = 1 };
                 case Protocol.VisitTown.Tag:
                     // The town of the player asked for, to look at.
-                    player = mPlayers.Find(request != null ? ((VisitTown.request)request).uid : connection.Uid);
+                    player = mPlayers.Get(request != null ? ((VisitTown.request)request).uid : connection.Uid);
                     return player != null ? new VisitTown.response { town = player.Town } : new VisitTown.response();
                 case Protocol.Revenge.Tag:
                     // The town of the attacker of the player's defence log, to attack back.

@@ -33,12 +33,7 @@ namespace GameServer
         /// <summary>The rows of a sheet (e.g. "CastleTemplate"), or null when the sheet is not there.</summary>
         public List<XSheetRow> Rows(string name)
         {
-            if (mFolder == null || !Directory.Exists(mFolder))
-                return null;
-            string sep = Path.DirectorySeparatorChar.ToString();
-            string path = Directory.EnumerateFiles(mFolder, "*", SearchOption.AllDirectories)
-                .Where(file => !file.Contains(sep + "bin" + sep) && !file.Contains(sep + "obj" + sep))
-                .FirstOrDefault(file => Path.GetFileName(file) == name + ".dat" || Path.GetFileName(file) == name + ".txt");
+            string path = Find(name);
             if (path == null)
                 return null;
             try
@@ -50,6 +45,24 @@ namespace GameServer
                 Server.Log("can not read " + path + ": " + e.Message);
                 return null;
             }
+        }
+
+        /// <summary>A number the client's Lua config (ClientConfig.dat) sets as "key = number", or 0.</summary>
+        public long Config(string key)
+        {
+            string path = Find("ClientConfig");
+            var number = System.Text.RegularExpressions.Regex.Match(path == null ? "" : File.ReadAllText(path), @"\b" + key + @"\s*=\s*(\d+)");
+            return number.Success ? long.Parse(number.Groups[1].Value) : 0;
+        }
+
+        private string Find(string name)
+        {
+            if (mFolder == null || !Directory.Exists(mFolder))
+                return null;
+            string sep = Path.DirectorySeparatorChar.ToString();
+            return Directory.EnumerateFiles(mFolder, "*", SearchOption.AllDirectories)
+                .Where(file => !file.Contains(sep + "bin" + sep) && !file.Contains(sep + "obj" + sep))
+                .FirstOrDefault(file => Path.GetFileName(file) == name + ".dat" || Path.GetFileName(file) == name + ".txt");
         }
     }
 }

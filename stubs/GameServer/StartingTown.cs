@@ -6,8 +6,8 @@
 // level-0 dragon row, and the magic bean at its lowest level there. The player's records: the main quest groups that
 // follow none (TaskGroupTemplate, every task at 0), the day's quests of the castle level (DailyQuestTemplate), the
 // daily medal gift of the medal rank (MedalDanTemplate: DailyBonus), the 30-day and 7-day sign-ins at their first
-// day, the level and gift packages open (pay_vp_status 1) and the black market's goods (the hero potions and ores of
-// ClientItemTemplate). Without the sheets the town holds only castle level 1, a stair and the palace on one floor.
+// day, the level and gift packages open (pay_vp_status 1), the black market's goods (the hero potions and ores of
+// ClientItemTemplate) and the day's shares (SocialShareTemplate: the Count of every kind, those of a battle's share apart). Without the sheets the town holds only castle level 1, a stair and the palace on one floor.
 // The starting resources, potions, ores, hero pieces and the black market's prices are plain numbers of this stand-in.
 using System;
 using System.Collections.Generic;
@@ -38,6 +38,7 @@ namespace GameServer
         private readonly List<long> mDailyQuests = new List<long>();
         private readonly List<common.GiftReward> mMedalGifts = new List<common.GiftReward>();
         private readonly Dictionary<int, long> mResourceItems = new Dictionary<int, long>();
+        private long mShares, mPvpShares;
 
         /// <summary>The sheets the town is made from.</summary>
         public readonly Sheets Sheets;
@@ -113,6 +114,12 @@ namespace GameServer
                 {
                     if (row[2] == "1")
                         mResourceItems[int.Parse(row[3])] = long.Parse(row[0]);
+                }
+                foreach (XSheetRow row in sheets.Rows("SocialShareTemplate") ?? new List<XSheetRow>())
+                {
+                    mShares += long.Parse(row[6]);
+                    if (row[1] == "10")   // EShareType PVPBattle
+                        mPvpShares = long.Parse(row[6]);
                 }
                 Server.Log(string.Format("starting town: {0} floor(s) of {1} rooms, buildings {2}, hero {3}{4}",
                     mFloors, mRooms, string.Join(",", mTypes), mHero != null ? mHero.hero_type.ToString() : "none",
@@ -194,6 +201,8 @@ namespace GameServer
                         buy_limit = 5, buy_discount = 100 });
             }
             personal.pay_vp_status = 1;
+            personal.share = mShares;
+            personal.pvp_share = mPvpShares;
             result.personal = personal;
             return result;
         }

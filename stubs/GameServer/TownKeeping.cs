@@ -4,10 +4,13 @@
 // bought building starts at the level of its BuildTemplate row; the palace's level is the castle level); the mines'
 // collections; the heroes recruited and stationed on a throne and the pieces a star step took; the magic bean's
 // watering and hunts (ExtendFacilityTemplate: growth, hunting times); the alchemy room's crafting (AlchemistTemplate:
-// CostTime) and the day's crafted counts; the items used or bought at the black market; and the records the claims
+// CostTime) and the day's crafted counts; the items used or bought at the black market; the army (troops trained,
+// disbanded, put in a sentry room, dead in a fight) and the barracks' queues; the research levels; the VIP points
+// (VIPPointProductTemplate) and time (the client's config) bought; the day's shares; the records the claims
 // and refreshes carry: main quests, achievements, daily quests, the 30-day and 7-day sign-ins, the daily medal gift
-// and the level and gift packages (PayTemplate: VPLifeTime). No game rule is rebuilt: the values are the client's,
-// or the sheets'.
+// and the level and gift packages (PayTemplate: VPLifeTime); and from the legacy connection's messages the player's
+// level and experience and the heroes' levels, experience and stars (town saves) and a fight's medals. No game rule
+// is rebuilt: the values are the client's, or the sheets'.
 using System.Collections.Generic;
 using System.Reflection;
 using Sproto;
@@ -20,6 +23,8 @@ namespace GameServer
         public const int Palace = 1, GoldMine = 2, MeatMine = 3, Worker = 6, Barracks = 7, Laboratory = 8, MagicRoom = 9,
             SentryRoom = 13, AlchemyRoom = 30, MagicBean = 124;
         private const int Day = 86400;
+        // ECombatUnitType Monster; EShareType PVPBattle.
+        private const long MonsterUnit = 2, PvpShare = 10;
 
         // Sheet values by key: FacilityTemplate's UpgradeTime by type*256+level, BuildTemplate's starting level by type,
         // the bean's rows by level, AlchemistTemplate's CostTime by recipe, PayTemplate's VPLifeTime by template.
@@ -28,6 +33,13 @@ namespace GameServer
         private readonly Dictionary<long, XSheetRow> mBeans = new Dictionary<long, XSheetRow>();
         private readonly Dictionary<long, long> mCraftTimes = new Dictionary<long, long>();
         private readonly Dictionary<long, long> mLifeTimes = new Dictionary<long, long>();
+        // A hero's MonsterTemplate row by its id: the hero type (MonsterExtendTemplate's Type) and the level; VIPPointProductTemplate's
+        // points by row; the VIP time (seconds) each ActiveVip kind buys, from the client's config; the dead of each town's fight
+        // as its last report told them, till the fight ends (EndWar).
+        private readonly Dictionary<long, long[]> mHeroRows = new Dictionary<long, long[]>();
+        private readonly Dictionary<long, long> mVipPoints = new Dictionary<long, long>();
+        private readonly Dictionary<long, long> mVipTimes = new Dictionary<long, long>();
+        private readonly Dictionary<town.Town, List<fight.CombatUnit>> mFights = new Dictionary<town.Town, List<fight.CombatUnit>>();
 
         public TownKeeping(Sheets sheets)
         {
@@ -51,6 +63,18 @@ namespace GameServer
                 mCraftTimes[long.Parse(row[0])] = long.Parse(row[15]);
             foreach (XSheetRow row in sheets.Rows("PayTemplate") ?? new List<XSheetRow>())
                 mLifeTimes[long.Parse(row[0])] = long.Parse(row[7]);
+            List<XSheetRow> extends = sheets.Rows("MonsterExtendTemplate") ?? new List<XSheetRow>();
+            foreach (XSheetRow row in sheets.Rows("MonsterTemplate") ?? new List<XSheetRow>())
+            {
+                XSheetRow extend = extends.Find(e => e[0] == row[1]);
+                if (row[6] == "true" && extend != null)
+                    mHeroRows[long.Parse(row[0])] = new[] { long.Parse(extend[2]), long.Parse(row[3]) };
+            }
+            foreach (XSheetRow row in sheets.Rows("VIPPointProductTemplate") ?? new List<XSheetRow>())
+                mVipPoints[long.Parse(row[0])] = long.Parse(row[1]);
+            string[] vipTimes = { "ActiveOneDayTime", "ActiveSevenDayTime", "ActiveThirtyDayTime" };
+            for (int i = 0; i < vipTimes.Length; i++)
+                mVipTimes[i + 1] = sheets.Config(vipTimes[i]);
         }
 
         /// <summary>Takes what a request of the player reports into the player's town.</summary>
@@ -216,6 +240,105 @@ namespace GameServer
                             AddItem(home.profile, goods.item_id, goods.item_amount);
                         }
                         break;
+                    case Protocol.UpdateTraining.Tag:
+                        // The barracks' queue as the client reports it: its troops and when the first of them started.
+                        UpdateTraining.request queue = (UpdateTraining.request)request;
+                        town.Barrack barrack;
+                        if (home.buildings.barracks.TryGetValue(queue.ubid, out barrack))
+                            barrack.produce = new town.TrainingProduce { troops = queue.troops ?? new List<common.Troop>(), timestamp = queue.start_ts };
+                        break;
+                    case Protocol.CreateSoldierList.Tag:
+                        // Troops done: off the queue into the army; the next one started then.
+                        CreateSoldierList.request done = (CreateSoldierList.request)request;
+                        foreach (common.Troop troop in done.troops ?? new List<common.Troop>())
+                            Trained(home, done.ubid, troop.troop_type, troop.amount);
+                        if (home.buildings.barracks.TryGetValue(done.ubid, out barrack) && barrack.produce != null)
+                            barrack.produce.timestamp = done.start_ts;
+                        break;
+                    case Protocol.FinishnowTraining.Tag:
+                        // The whole queue done at once (the guide's finish names the barracks negative).
+                        long finished = System.Math.Abs(((FinishnowTraining.request)request).ubid);
+                        if (home.buildings.barracks.TryGetValue(finished, out barrack) && barrack.produce != null)
+                        {
+                            foreach (common.Troop troop in barrack.produce.troops.ToArray())
+                                Trained(home, finished, troop.troop_type, troop.amount);
+                        }
+                        break;
+                    case Protocol.DestroySoldierList.Tag:
+                        foreach (common.Soldier soldier in ((DestroySoldierList.request)request).soldiers ?? new List<common.Soldier>())
+                            AddTroops(home.profile, soldier.troop_type, -soldier.amount);
+                        break;
+                    case Protocol.StationSentry.Tag:
+                        // The sentry room's troops as the client reports them, out of the army (those it had back first).
+                        StationSentry.request sentries = (StationSentry.request)request;
+                        town.SentryRoom room;
+                        if (home.buildings.sentry_rooms != null && home.buildings.sentry_rooms.TryGetValue(sentries.ubid, out room))
+                        {
+                            foreach (common.Troop troop in (room.troops ?? new Dictionary<long, common.Troop>()).Values)
+                                AddTroops(home.profile, troop.troop_type, troop.amount);
+                            room.troops = new Dictionary<long, common.Troop>();
+                            foreach (common.Troop troop in sentries.troops ?? new List<common.Troop>())
+                            {
+                                room.troops[troop.troop_type] = troop;
+                                AddTroops(home.profile, troop.troop_type, -troop.amount);
+                            }
+                        }
+                        break;
+                    case Protocol.SubmitWarLog.Tag:
+                        // A fight's dead: a report with no replay (a level's or an event's castle) is the fight's last; a fight
+                        // against a town reports them as it goes, its last report just before EndWar.
+                        SubmitWarLog.request report = (SubmitWarLog.request)request;
+                        if (report.troops == null || report.troops.combat_units == null)
+                            break;
+                        if (string.IsNullOrEmpty(report.replay_id))
+                            TakeDead(home, report.troops.combat_units);
+                        else
+                            lock (mFights)
+                                mFights[home] = report.troops.combat_units;
+                        break;
+                    case Protocol.EndWar.Tag:
+                        List<fight.CombatUnit> fought;
+                        lock (mFights)
+                            mFights.Remove(home, out fought);
+                        if (fought != null)
+                            TakeDead(home, fought);
+                        break;
+                    case Protocol.FinishResearch.Tag:
+                        // A troop's (1) or a spell's (2) research done: its next level (level 1 when none is kept).
+                        FinishResearch.request research = (FinishResearch.request)request;
+                        if (research.main_type == 1)
+                        {
+                            if (home.profile.troop_levels == null)
+                                home.profile.troop_levels = new Dictionary<long, town.TroopLevel>();
+                            town.TroopLevel troopLevel;
+                            if (!home.profile.troop_levels.TryGetValue(research.sub_type, out troopLevel))
+                                home.profile.troop_levels[research.sub_type] = troopLevel = new town.TroopLevel { troop_type = research.sub_type, level = 1 };
+                            troopLevel.level++;
+                        }
+                        else if (research.main_type == 2)
+                        {
+                            if (home.profile.magic_levels == null)
+                                home.profile.magic_levels = new Dictionary<long, town.MagicLevel>();
+                            town.MagicLevel magicLevel;
+                            if (!home.profile.magic_levels.TryGetValue(research.sub_type, out magicLevel))
+                                home.profile.magic_levels[research.sub_type] = magicLevel = new town.MagicLevel { magic_type = research.sub_type, level = 1 };
+                            magicLevel.level++;
+                        }
+                        break;
+                    case Protocol.UpgradeVip.Tag:
+                        // VIP points bought: those of the VIPPointProductTemplate row asked for.
+                        home.profile.vip_point += Get(mVipPoints, ((UpgradeVip.request)request).upgrade_type, 0);
+                        break;
+                    case Protocol.ActiveVip.Tag:
+                        // VIP time bought (kinds 1-3: a day, a week, 30 days) from its end, or from now when it is over.
+                        home.profile.vip_end_ts = System.Math.Max(home.profile.vip_end_ts, Server.Now) + Get(mVipTimes, ((ActiveVip.request)request).act_type, 0);
+                        break;
+                    case Protocol.Share.Tag:
+                        // A share used from the day's; a battle's share (EShareType PVPBattle) from the paying ones too.
+                        personal.share = System.Math.Max(0, personal.share - 1);
+                        if (((Share.request)request).share_type == PvpShare)
+                            personal.pvp_share = System.Math.Max(0, personal.pvp_share - 1);
+                        break;
                     case Protocol.RefeshTask.Tag:
                         personal.task = ((RefeshTask.request)request).tasks ?? "";
                         break;
@@ -270,6 +393,43 @@ namespace GameServer
                         break;
                 }
             }
+        }
+
+        /// <summary>
+        /// What a town save (CS_TownSave, the client's report when its troops or buildings change) tells of the player and of
+        /// the heroes changed since the town was loaded: the level and experience (a changed 0 comes as the client's ErrorMin)
+        /// and each hero's level (that of its MonsterTemplate row), experience and stars.
+        /// </summary>
+        public void KeepTownSave(town.Town home, SCTOWN change)
+        {
+            lock (home)
+            {
+                if (change.Level != 0)
+                    home.profile.level = change.Level == Global.ErrorMin16 ? 0 : change.Level;
+                if (change.Experience != 0)
+                    home.profile.experience = change.Experience == Global.ErrorMin32 ? 0 : change.Experience;
+                foreach (HeroInformation info in change.Heroes)
+                {
+                    long[] row;
+                    town.Hero hero;
+                    if (!mHeroRows.TryGetValue(info.MonsterId, out row))
+                        continue;
+                    if (home.profile.heroes == null)
+                        home.profile.heroes = new Dictionary<long, town.Hero>();
+                    if (!home.profile.heroes.TryGetValue(row[0], out hero))
+                        home.profile.heroes[row[0]] = hero = new town.Hero { hero_type = row[0], hp = 100 };
+                    hero.level = row[1];
+                    hero.experience = info.Experience;
+                    hero.star = info.StarNumber;
+                }
+            }
+        }
+
+        /// <summary>The medals one side of a fight against a town won or lost (CS_SaveReplay); none below 0.</summary>
+        public static void KeepMedals(town.Town home, long medals)
+        {
+            lock (home)
+                home.profile.medal = System.Math.Max(0, home.profile.medal + medals);
         }
 
         /// <summary>A building at its place, with the record its type keeps (the town loads none without one).</summary>
@@ -336,6 +496,41 @@ namespace GameServer
             long bid = dorm.working_bid;
             home.buildings.worker_dorms[ubid] = new town.WorkerDorm { bid = ubid };
             return bid;
+        }
+
+        /// <summary>Troops of the barracks' queue done: into the army, off the queue.</summary>
+        private static void Trained(town.Town home, long ubid, long type, long amount)
+        {
+            AddTroops(home.profile, type, amount);
+            town.Barrack barrack;
+            if (!home.buildings.barracks.TryGetValue(ubid, out barrack) || barrack.produce == null)
+                return;
+            common.Troop queued = barrack.produce.troops.Find(troop => troop.troop_type == type);
+            if (queued != null && (queued.amount -= amount) <= 0)
+                barrack.produce.troops.Remove(queued);
+        }
+
+        /// <summary>The troops a fight's report says died (its monsters' real deaths) out of the army.</summary>
+        private static void TakeDead(town.Town home, List<fight.CombatUnit> units)
+        {
+            foreach (fight.CombatUnit unit in units)
+            {
+                if (unit.combat_type == MonsterUnit)
+                    AddTroops(home.profile, unit.unit_type, -unit.dead_count);
+            }
+        }
+
+        /// <summary>Adds (or takes, when negative) troops of a kind to the army; a kind none are left of is gone.</summary>
+        private static void AddTroops(town.TownProfile profile, long type, long count)
+        {
+            if (profile.troops == null)
+                profile.troops = new Dictionary<long, common.Troop>();
+            common.Troop troop;
+            if (!profile.troops.TryGetValue(type, out troop))
+                profile.troops[type] = troop = new common.Troop { troop_type = type, amount = 0 };
+            troop.amount += count;
+            if (troop.amount <= 0)
+                profile.troops.Remove(type);
         }
 
         private static void TakeResources(town.TownProfile profile, common.Checksum sum)

@@ -24,7 +24,7 @@ namespace GameServer
         {
             if (result.opponent == 0)
                 return;
-            Player defender = mPlayers.Find(result.opponent);
+            Player defender = mPlayers.Get(result.opponent);
             lock (mWarLogs)
             {
                 // The client submits a battle's result anew as the battle goes: the battle's logs take the latest.
@@ -85,7 +85,7 @@ namespace GameServer
             lock (mWarLogs)
             {
                 WarLogEntry entry = mWarLogs.Find(e => e.Owner == uid && e.Log.lid == lid && e.Log.type == 1);
-                return entry != null ? mPlayers.Find(entry.Log.attacker.uid) : null;
+                return entry != null ? mPlayers.Get(entry.Log.attacker.uid) : null;
             }
         }
     }

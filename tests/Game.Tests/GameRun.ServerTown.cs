@@ -31,6 +31,6 @@ public partial class GameRun
     SprotoType.town.Town HomeOnServer()
     {
         FieldInfo players = typeof(GameServer.Server).GetField("mPlayers", BindingFlags.NonPublic | BindingFlags.Instance);
-        return ((GameServer.Players)players.GetValue(Server)).Find(GameApp.GameWorld.PlayerTown.PlayerId).Town;
+        return ((GameServer.Players)players.GetValue(Server)).Get(GameApp.GameWorld.PlayerTown.PlayerId).Town;
     }
 }
