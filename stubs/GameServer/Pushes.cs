@@ -1,10 +1,10 @@
 // The game server stand-in: the pushes a request brings after its answer. After LoadTown: the timed events' state
 // (ChallengeNotify, JimNotify, HeroSamNotify, BossNotify; see Activities.cs), the magic bean's hunt tasks
-// (MagicBeanTaskNotify, again after a hunt's claim and a watering that raised the bean's level), the switches of free rewards by video ad and of gift codes
-// (IconSwitchNofity) and a DelayPing, whose echo is logged with its delay. A GM command (GmDebug; on this local
-// server anyone may use the GM tools) opens the GM panel with the server's switches (GmNotify) and gets its output
-// (LuaOut); the commands are "help", "close" (the panel) and "switch_<name> 0|1" (sam, herosam, jim, boss,
-// guild_league), which turns an event on or off for everyone and pushes its state again.
+// (MagicBeanTaskNotify, again after a hunt's claim and after a watering that raised the bean's level), the switches of
+// free rewards by video ad and of gift codes (IconSwitchNofity) and a DelayPing, whose echo is logged with its delay.
+// A GM command (GmDebug; on this local server anyone may use the GM tools) opens the GM panel with the server's
+// switches (GmNotify) and gets its output (LuaOut); the commands are "help", "close" (the panel) and "switch_<name> 0|1"
+// (sam, herosam, jim, boss, guild_league), which turns an event on or off for everyone and pushes its state again.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -7,7 +7,8 @@
 // follow none (TaskGroupTemplate, every task at 0), the day's quests of the castle level (DailyQuestTemplate), the
 // daily medal gift of the medal rank (MedalDanTemplate: DailyBonus), the 30-day and 7-day sign-ins at their first
 // day, the level and gift packages open (pay_vp_status 1), the black market's goods (the hero potions and ores of
-// ClientItemTemplate) and the day's shares (SocialShareTemplate: the Count of every kind, those of a battle's share apart). Without the sheets the town holds only castle level 1, a stair and the palace on one floor.
+// ClientItemTemplate) and the day's shares (SocialShareTemplate: the Count of every kind, those of a battle's share
+// apart). Without the sheets the town holds only castle level 1, a stair and the palace on one floor.
 // The starting resources, potions, ores, hero pieces and the black market's prices are plain numbers of this stand-in.
 using System;
 using System.Collections.Generic;

@@ -51,4 +51,29 @@ public class BeanTests
             town.CheckMagicBeanVisible();
         }
     }
+
+    // A watering that raises the bean's level brings the hunts of the new level (MagicBeanTaskNotify pushed again).
+    [Fact]
+    public void AWateringThatRaisesTheBeansLevelBringsItsHunts()
+    {
+        MagicBeanSystem bean = GameApp.MagicBeanSystem;
+        Town town = GameApp.GameWorld.PlayerTown;
+        int level = bean.Level, meat = town.GetResourcesNumber(ECurrencyType.Meat), m;
+        try
+        {
+            do
+            {
+                town.AddResources(ECurrencyType.Meat, bean.WaterCostValue, true);
+                m = mRun.Mark();
+                bean.WaterMagicBean();   // the watering screen's button
+                mRun.WaitForRequest<SprotoType.UpgradeMagicBean.request>(Protocol.UpgradeMagicBean.Tag, m);
+            } while (bean.Level == level);
+            mRun.WaitForRequest<SprotoType.ConfirmMagicBeanTaskNotify.request>(Protocol.ConfirmMagicBeanTaskNotify.Tag, m);
+            Assert.Equal(bean.Template.BoxAA.Split(',')[1], bean.ListTask[0].listReward[0].count.ToString());
+        }
+        finally
+        {
+            town.ReductResources(ECurrencyType.Meat, town.GetResourcesNumber(ECurrencyType.Meat) - meat, "test");
+        }
+    }
 }

@@ -6,7 +6,7 @@ using Xunit;
 // What the server answers from its sheets and its own tables: J32 the hero summon (the summon button's QuerySummonConf
 // 332 gives the portals' pictures and prices and opens the summon screen; a summon, SummonHero 155, gives a hero of the
 // portal's), J80 gift codes (ClaimCdkey 326: a code of the server's table gives its gift once, a used or unknown code
-// is told apart) and J12 the server's DelayPing 1012 after the login, which the client echoes.
+// is told apart), J12 the server's DelayPing 1012 after the login, which the client echoes, and a uid no one has.
 [Collection("game")]
 public class ServerAnswerTests
 {
@@ -100,6 +100,17 @@ public class ServerAnswerTests
             GameApp.GameGui.CloseUI(EUiPanel.Setting);
             home.CrystalNumber = crystal;
         }
+    }
+
+    // A uid no one has: the GM dump (VisitRawTown 1013) answers nothing, and no player is made for it.
+    [Fact]
+    public void AUidNoOneHasIsNotFound()
+    {
+        int m = mRun.Mark();
+        GameApp.GMSystem.VisitRawTown("99999");   // the GM panel's dump button
+        mRun.WaitForRequest<VisitRawTown.request>(Protocol.VisitRawTown.Tag, m);
+        using (GameRun.Peer next = mRun.NewPeer())
+            Assert.True(next.Uid < 99999);   // no player was made for it, nor its uid taken
     }
 
     [Fact]

@@ -25,7 +25,9 @@ public class StateTests
     // A new player (the game started with no account) has the alchemy room, the magic bean, hero potions and pieces,
     // main and daily quests, the daily medal gift and the black market. The palace upgraded through its buttons and
     // finished for crystals, a black market lot bought and the 7-day track's first day claimed are all there again
-    // after a relaunch: the castle has the floors of palace level 2, where the 30-day calendar opens by itself.
+    // after a relaunch: the castle has the floors of palace level 2, where the 30-day calendar opens by itself. So are
+    // the player level the palace's experience gave (a town save), two orcs put in training, VIP points bought and the
+    // share used of the day's.
     [Fact]
     public void WhatANewPlayerDidIsThereAfterARelaunch()
     {
@@ -42,6 +44,7 @@ public class StateTests
             Assert.False(GameApp.GameWorld.mDaily.mIsGet);
             BlackMarketGoods goods = GameApp.BlackMarketSystem.GoodsList.Find(g => g.ItemID == potion);
             int potions = GameApp.ItemSystem.GetItemCount(potion);
+            int vip = Town.VipPoint, shares = GameApp.ActivitiesSystem.ShareMaxCount;
 
             GameGui gui = GameApp.GameGui;
             Palace palace = Town.Palace;
@@ -75,6 +78,14 @@ public class StateTests
             GameRun.Click(week.ButtonGet);
             mRun.WaitForRequest<ClaimContinueSign.request>(Protocol.ClaimContinueSign.Tag, m);
 
+            MonsterTemplate orc = GameWorld.GetMonsterTemplateByType(EMonsterType.Orc, Town);
+            Town.Barracks[0].ProductOneMonster(orc);
+            Town.Barracks[0].ProductOneMonster(orc);
+            mRun.WaitForRequest<UpdateTraining.request>(Protocol.UpdateTraining.Tag, m, u => u.troops[0].amount == 2);
+            Town.VIPBuyPoint(1, VIPPointProductTemplate.GetTemplate(1).VIPPoint);   // the VIP screen's first points
+            GameApp.ActivitiesSystem.Share(EShareType.PalaceUpgrade, string.Empty, null);
+            mRun.WaitForRequest<Share.request>(Protocol.Share.Tag, m);
+
             mRun.Relaunch();
             Assert.Equal(2, Town.PalaceLevel);
             Assert.Equal(2, Town.Palace.FacilityTemplate.Level);
@@ -84,6 +95,12 @@ public class StateTests
             Assert.Equal(potions + goods.ItemCount, GameApp.ItemSystem.GetItemCount(potion));
             Assert.Equal(1, GameApp.SignSystem.ProcessGetID7Day);
             Assert.True(GameApp.SignSystem.CountDown7DayTime > 0);
+            Assert.Equal(2, Town.PlayerLevel);
+            int queued;
+            Town.Barracks[0].MonstersProducting.TryGetValue(EMonsterType.Orc, out queued);
+            Assert.Equal(2, queued + (Town.Monsters.ContainsKey(EMonsterType.Orc) ? Town.Monsters[EMonsterType.Orc] : 0));
+            Assert.Equal(vip + VIPPointProductTemplate.GetTemplate(1).VIPPoint, Town.VipPoint);
+            Assert.Equal(shares - 1, GameApp.ActivitiesSystem.ShareMaxCount);
         });
     }
 }
