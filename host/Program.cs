@@ -498,6 +498,34 @@ namespace GameHost
                 screen.ResLabels = new UILabel[4];
                 for (int i = 0; i < 4; i++)
                     screen.ResLabels[i] = screen.ResTable.transform.Find("Res" + i).GetComponent<UILabel>();
+                // Its icons, one for each tech of the unit or building with the most (Tech.GetTechList, from the sheets).
+                // The upgrade panel, hidden until Upgrade shows it, holds its OK, Cancel, cost and the two levels; the
+                // unlock, upgrade and finish buttons hold their costs and times, the tips their lock text.
+                int most = 0;
+                foreach (List<int> techs in TechTemplate.MonsterTypesDic.Values) most = Math.Max(most, techs.Count);
+                foreach (List<int> techs in TechTemplate.BuildingTypesDic.Values) most = Math.Max(most, techs.Count);
+                screen.WeaponIcons = new WeaponIcon[most];
+                for (int i = 0; i < most; i++)
+                    screen.WeaponIcons[i] = prefab.transform.Find("WeaponIcon" + i).GetComponent<WeaponIcon>();
+                foreach (Transform part in new[] { screen.ButtonUpgradeOK.transform, screen.ButtonUpgradeCancel.transform,
+                    screen.SpriteUpgradeIcon1.transform, screen.LabelUpgradeCost1.transform, screen.SpriteUpgradeIcon2.transform,
+                    screen.LabelUpgradeCost2.transform, screen.LabelUpgradeTime1.transform, screen.LocalizeNameCurrentLevel.transform,
+                    screen.LocalizeInfoCurrentLevel.transform, screen.SpriteTechIconCurrentLevel.transform, screen.NowGrid.transform,
+                    screen.NowDamage.transform, screen.NowDamageValue.transform, screen.NowDamageAdd.transform, screen.NowDamageInfo.transform,
+                    screen.NowHealInfo.transform, screen.NowHealth.transform, screen.NowHealthValue.transform, screen.NowHealthAdd.transform,
+                    screen.LocalizeNameNextLevel.transform, screen.LocalizeInfoNextLevel.transform, screen.SpriteTechIconNextLevel.transform,
+                    screen.NextGrid.transform, screen.NextDamage.transform, screen.NextDamageValue.transform, screen.NextDamageAdd.transform,
+                    screen.NextDamageInfo.transform, screen.NextHealInfo.transform, screen.NextHealth.transform,
+                    screen.NextHealthValue.transform, screen.NextHealthAdd.transform })
+                    part.parent = screen.ObjUpgradePanel.transform;
+                foreach (Component part in new Component[] { screen.SpriteUnlockIcon_1, screen.LabelUnlockCost_1, screen.SpriteUnlockIcon_2,
+                    screen.LabelUnlockCost_2, screen.LabelUnlockTime })
+                    part.transform.parent = screen.ButtonUnlock.transform;
+                foreach (Component part in new Component[] { screen.SpriteUpgradeIcon_1, screen.LabelUpgradeCost_1, screen.SpriteUpgradeIcon_2,
+                    screen.LabelUpgradeCost_2, screen.LabelUpgradeTime })
+                    part.transform.parent = screen.ButtonUpgrade.transform;
+                screen.LabelFinishTimes.transform.parent = screen.LbaleFinishCost.transform.parent = screen.ButtonFinish.transform;
+                screen.LocalizeLockTips.transform.parent = screen.ObjTips.transform;
                 return;
             }
             // A month card's buy button sits in its state "not owned" (m_obj_s1_card_N), its claim button in "owned, not
