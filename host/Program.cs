@@ -498,7 +498,8 @@ namespace GameHost
                 screen.ResLabels = new UILabel[4];
                 for (int i = 0; i < 4; i++)
                     screen.ResLabels[i] = screen.ResTable.transform.Find("Res" + i).GetComponent<UILabel>();
-                // Its icons, one for each tech of the unit or building with the most (Tech.GetTechList, from the sheets).
+                // Its icons, one for each tech of the unit or building with the most (Tech.GetTechList, from the sheets), whose
+                // toggles are one group (one on at a time, as WeaponController.OnClickWeaponIcon reads them).
                 // The upgrade panel, hidden until Upgrade shows it, holds its OK, Cancel, cost and the two levels; the
                 // unlock, upgrade and finish buttons hold their costs and times, the tips their lock text.
                 int most = 0;
@@ -506,7 +507,10 @@ namespace GameHost
                 foreach (List<int> techs in TechTemplate.BuildingTypesDic.Values) most = Math.Max(most, techs.Count);
                 screen.WeaponIcons = new WeaponIcon[most];
                 for (int i = 0; i < most; i++)
+                {
                     screen.WeaponIcons[i] = prefab.transform.Find("WeaponIcon" + i).GetComponent<WeaponIcon>();
+                    screen.WeaponIcons[i].ToggleIcon.group = 1;
+                }
                 foreach (Transform part in new[] { screen.ButtonUpgradeOK.transform, screen.ButtonUpgradeCancel.transform,
                     screen.SpriteUpgradeIcon1.transform, screen.LabelUpgradeCost1.transform, screen.SpriteUpgradeIcon2.transform,
                     screen.LabelUpgradeCost2.transform, screen.LabelUpgradeTime1.transform, screen.LocalizeNameCurrentLevel.transform,
@@ -526,6 +530,13 @@ namespace GameHost
                     part.transform.parent = screen.ButtonUpgrade.transform;
                 screen.LabelFinishTimes.transform.parent = screen.LbaleFinishCost.transform.parent = screen.ButtonFinish.transform;
                 screen.LocalizeLockTips.transform.parent = screen.ObjTips.transform;
+                CloseButton(prefab);
+                return;
+            }
+            // The troops' tech screen (TechController) has its close button too.
+            if (path == "Gui/Prefabs/Tech")
+            {
+                CloseButton(prefab);
                 return;
             }
             // A month card's buy button sits in its state "not owned" (m_obj_s1_card_N), its claim button in "owned, not
@@ -663,6 +674,16 @@ namespace GameHost
             if (type == null || !typeof(GuiController).IsAssignableFrom(type)) return;
             prefab.SetActive(false);
             ((GuiController)prefab.GetComponent(type)).mUpdateTime = 1f;
+        }
+
+        /// <summary>The screen's close button (ButtonClose), which hides the screen, as the battle screen's does: the code wires
+        /// no handler to it, and hiding does what GuiController.Close does when the screen has no "windowOut" clip.</summary>
+        static void CloseButton(GameObject prefab)
+        {
+            UIButtonActivate close = prefab.transform.Find("ButtonClose").gameObject.AddComponent<UIButtonActivate>();
+            Object.DestroyImmediate(close.target);
+            close.target = prefab;
+            close.state = false;
         }
 
         /// <summary>Each label shows what is typed in a box that holds it (the label's holder).</summary>

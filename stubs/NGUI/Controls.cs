@@ -39,18 +39,24 @@ public class UIButton : MonoBehaviour
 	}
 }
 
-/// <summary>A check box: a click flips its value; every change runs onChange.</summary>
+/// <summary>A check box: a click flips its value; every change runs onChange. Active toggles of one group (other than 0) are a
+/// radio group: turning one on turns the others off, and setting value false (a click on the one that is on) leaves it on.</summary>
 public class UIToggle : MonoBehaviour
 {
 	[SerializeField] bool mValue;
 
+	public int group;
+
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
-	public bool value { get { return mValue; } set { Set(value); } }
+	public bool value { get { return mValue; } set { if (group == 0 || value) Set(value); } }
 
 	public void Set(bool state)
 	{
 		if (mValue == state) return;
+		if (state && group != 0)
+			foreach (UIToggle other in FindObjectsOfType<UIToggle>())
+				if (other != this && other.group == group) other.Set(false);
 		mValue = state;
 		EventDelegate.Execute(onChange);
 	}
