@@ -227,6 +227,7 @@ public class WeaponController : GuiController
 	
 	public override bool ReturnBack()
 	{
+		GameApp.GameGui.CloseUI(EUiPanel.Weapon);
         return true;
 	}
 	
