@@ -164,8 +164,7 @@ public class BuildingTech : Tech {
         // 如果正在升级中的科技没有拥有，默认当前使用的为原来的科技
         if (hasNotEnough)
         {
-            mTechUsed = curTech;
-            mTown.ChangeTechView(mFacilityId);
+            UseTechAndSendToServer(curTech);
         }
     }
 
