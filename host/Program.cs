@@ -481,10 +481,14 @@ namespace GameHost
             }
             // The hero screen's evolution group, shown only while the hero can evolve, holds the evolve button and its price;
             // the evolving group, shown only while it evolves, the time left, the finish-now button and its price
-            // (HeroController.InitEvolutionInfo).
+            // (HeroController.InitEvolutionInfo). The back button, which opens the hero list (OnclickBack), hides the screen.
             if (path == "Gui/Prefabs/Hero")
             {
                 HeroController screen = prefab.GetComponent<HeroController>();
+                UIButtonActivate back = screen.ButtonBack.gameObject.AddComponent<UIButtonActivate>();
+                Object.DestroyImmediate(back.target);
+                back.target = prefab;
+                back.state = false;
                 foreach (Component part in new Component[] { screen.ButtonEvolution, screen.SpriteCurrencyIcon, screen.LabelEvolutionPrice })
                     part.transform.parent = screen.ObjEvolution.transform;
                 foreach (Component part in new Component[] { screen.LabelEvolutioningTimeLeft, screen.ButtonFinishEvolutioning, screen.LabelFinishEvolutioningCrystalNumber })

@@ -40,10 +40,12 @@ public class UIButton : MonoBehaviour
 }
 
 /// <summary>A check box: a click flips its value; every change runs onChange. Active toggles of one group (other than 0) are a
-/// radio group: turning one on turns the others off, and setting value false (a click on the one that is on) leaves it on.</summary>
+/// radio group: turning one on turns the others off, and setting value false (a click on the one that is on) leaves it on.
+/// As in NGUI, a value set before the toggle starts is only kept, and its start runs onChange once.</summary>
 public class UIToggle : MonoBehaviour
 {
 	[SerializeField] bool mValue;
+	bool mStarted;
 
 	public int group;
 
@@ -51,8 +53,15 @@ public class UIToggle : MonoBehaviour
 
 	public bool value { get { return mValue; } set { if (group == 0 || value) Set(value); } }
 
+	void Start()
+	{
+		mStarted = true;
+		EventDelegate.Execute(onChange);
+	}
+
 	public void Set(bool state)
 	{
+		if (!mStarted) { mValue = state; return; }
 		if (mValue == state) return;
 		if (state && group != 0)
 			foreach (UIToggle other in FindObjectsOfType<UIToggle>())
