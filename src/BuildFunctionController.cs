@@ -178,7 +178,7 @@ public class BuildFunctionController : GuiController {
         // The spirit countdown is refreshed every frame and hidden when it reaches zero. If no
         // hero is stationed, the label keeps the state ShowButtonHero left it in.
         if (this.Hero.gameObject.activeInHierarchy) {
-            var hero = (HeroThrone) GameApp.GameGui.ChoisedFacility;
+            var hero = (HeroThrone) this.facility;
             if (hero.mStationHero != null) {
                 var spiritTimeLeft = hero.mStationHero.GetSpiritTimeLeft();
                 if (spiritTimeLeft > 0) {
