@@ -326,6 +326,12 @@ namespace GameHost
                     screen.RewardPlusFace[k] = screen.RewardPlusQuality[k].transform.Find("Face").GetComponent<UISprite>();
                     screen.RewardValue[k] = reward.Find("Value").GetComponent<UILabel>();
                 }
+                // Its one button claims (OnclickHarvest) and hides the screen, as the battle screen's close button does: the code
+                // closes it nowhere.
+                UIButtonActivate close = screen.HarvestButton.gameObject.AddComponent<UIButtonActivate>();
+                Object.DestroyImmediate(close.target);
+                close.target = prefab;
+                close.state = false;
                 return;
             }
             // The hero adventure's screen shows the level's three stars (SamHeroPreparController.BeforeShow).
