@@ -429,6 +429,21 @@ namespace GameHost
                 screen.TableBuildings.transform.parent = screen.BuildingIconSV.transform;
                 screen.BuildingIconSV.transform.localPosition = new Vector3(-580, -300, 0);
                 screen.BuildingIcon.gameObject.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+                // The edit part (the dock and the buttons Update and LateUpdate drive each frame whatever the state), hidden
+                // until Edit shows it; the cancel-edit button's animation, which the code plays when an edit is saved or
+                // cancelled (not on its click, which asks first), hides it again.
+                GameObject edit = prefab.transform.Find("EditPart").gameObject;
+                foreach (Component part in new Component[] { screen.BuildingIconSV, screen.BuildingIconListBg.transform, screen.ButtonFinishLater,
+                    screen.ButtonSave, screen.ButtonDelete, screen.ObjSelectTips.transform, screen.ButtonCancelEdit })
+                    part.transform.parent = edit.transform;
+                edit.SetActive(false);
+                UIButtonActivate show = screen.ButtonEdit.gameObject.AddComponent<UIButtonActivate>();
+                Object.DestroyImmediate(show.target);
+                show.target = edit;
+                UIPlayAnimation back = screen.ButtonCancelEdit.gameObject.AddComponent<UIPlayAnimation>();
+                back.enabled = false;
+                back.target = edit.AddComponent<Animation>();
+                back.disableWhenFinished = AnimationOrTween.DisableCondition.DisableAfterForward;
                 return;
             }
             // The chat screen's text box shows what is typed in the label the send reads (ChatController.OnclickSend); each

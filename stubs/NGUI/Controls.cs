@@ -179,11 +179,17 @@ public class UIPopupList : MonoBehaviour
 	}
 }
 
+namespace AnimationOrTween
+{
+	public enum DisableCondition { DisableAfterReverse = -1, DoNotDisable = 0, DisableAfterForward = 1 }
+}
+
 /// <summary>Plays an animation clip when the object is clicked (or Play is called), then runs onFinished.</summary>
 public class UIPlayAnimation : MonoBehaviour
 {
 	public Animation target;
 	public string clipName;
+	public AnimationOrTween.DisableCondition disableWhenFinished = AnimationOrTween.DisableCondition.DoNotDisable;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	void OnClick()
@@ -202,6 +208,8 @@ public class UIPlayAnimation : MonoBehaviour
 		{
 			if (string.IsNullOrEmpty(clipName)) anim.Play();
 			else anim.Play(clipName);
+			// The played object is switched off once the clip ends in the direction the condition names.
+			if ((int)disableWhenFinished == (forward ? 1 : -1)) anim.gameObject.SetActive(false);
 		}
 		EventDelegate.Execute(onFinished);
 	}

@@ -25,8 +25,8 @@ public class EntryTests
     }
 
     // J30: the main menu's formation button gives its place to the layouts screen. A layout not saved yet, chosen by its
-    // icon, puts the buildings the dock holds into it (the palace keeps its place); "finish later" sends it as it
-    // stands (SaveLayout 701), and the back button brings the menu back on the town of the layout in use.
+    // icon, puts the buildings the dock holds into it (the palace keeps its place); in its edit state "finish later"
+    // sends it as it stands (SaveLayout 701), and the back button brings the menu back on the town of the layout in use.
     [Fact]
     public void FormationButtonOpensTheLayoutsWhoseSaveIsSentAndBackBringsTheMenu()
     {
@@ -45,6 +45,8 @@ public class EntryTests
             Assert.Equal(1, screen.CurFormationId);
             Assert.True(Town.Facilities.Values.Count(f => f.IsInClearedLocation()) > 1);
             Assert.False(palace.IsInClearedLocation());
+            screen.ButtonEdit.gameObject.SetActive(true); // as the palace's level 3 unlocks the layout
+            GameRun.Click(screen.ButtonEdit);
             GameRun.Frame();
 
             int m = mRun.Mark();
