@@ -79,7 +79,8 @@ namespace GameServer
 
         /// <summary>
         /// The magic bean's three hunts at the bean's level in the player's town (the lowest level when it has
-        /// none): task i gets the rewards Box[ABC]A-C of that ExtendFacilityTemplate row, "type,amount" each.
+        /// none): task i gets the rewards Box[ABC]A-C of that ExtendFacilityTemplate row, "type,amount" each, and its
+        /// Box[ABC]FinishTime; kept in the town as its hunts.
         /// </summary>
         private MagicBeanTaskNotify.request BeanTasks(long uid)
         {
@@ -94,7 +95,7 @@ namespace GameServer
                 { tid = System.Threading.Interlocked.Increment(ref mLastPush), tasks = new List<stat.MagicBeanTask>() };
             for (int task = 0; level != null && task < 3; task++)
             {
-                stat.MagicBeanTask hunt = new stat.MagicBeanTask { task_id = task + 1, award = new List<stat.MagicBeanTaskReward>() };
+                stat.MagicBeanTask hunt = new stat.MagicBeanTask { task_id = task + 1, task_time = long.Parse(level[29 + task * 5]), award = new List<stat.MagicBeanTaskReward>() };
                 for (int box = 0; box < 3; box++)
                 {
                     string[] reward = level[25 + task * 5 + box].Split(',');
@@ -104,6 +105,8 @@ namespace GameServer
                 }
                 push.tasks.Add(hunt);
             }
+            // Kept as the town's: the town load hands them, a hunt's start takes its box from them (TownKeeping).
+            mPlayers.Get(uid).Town.profile.magic_bean_tasks = push.tasks;
             return push;
         }
 
