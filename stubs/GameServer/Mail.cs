@@ -24,6 +24,8 @@ namespace GameServer
             CS_MAIL mail = message as CS_MAIL;
             if (mail != null)
                 SendMail(mail);
+            if (message is CS_SaveReplay)
+                KeepFightMedals((CS_SaveReplay)message);
             mPlayers.KeepLegacy(LegacyUid(connection), message);
         }
 
