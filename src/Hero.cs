@@ -95,9 +95,10 @@ public class Hero
 		}
 		set
 		{
-			// Lowering HP keeps the recover clock running. Raising it, which includes UpdateHp's
-			// own write, restarts the clock so the same elapsed time is not counted twice.
-			if (value >= this.pmHpLife)
+			// Lowering HP keeps the recover clock running, unless HP was full (the clock then starts
+			// at the hurt). Raising it, which includes UpdateHp's own write, restarts the clock so
+			// the same elapsed time is not counted twice.
+			if (value >= this.pmHpLife || this.pmHpLife >= 1f)
 			{
 				this.HpRecoverStartTime = GameApp.GameSystemTime;
 			}
