@@ -2,10 +2,9 @@
 // 1 (CastleTemplate: its floors and rooms), the level-1 buildings of the types below that FacilityTemplate has (the
 // alchemy room too, which no shop sells), placed left to right floor by floor with a stair first on each floor
 // (FacilityTemplate: type, level, tile), the VIP points of the lowest VIP level (VIPTemplate), the first level-1 hero
-// (MonsterTemplate with the hero type from MonsterExtendTemplate, the skills of its PassiveSkillList at level 1), the
-// dragon's egg, when ExtendFacilityTemplate has a level-0 dragon row, and the magic bean at its lowest level there.
-// The player's records: the main quest groups that follow none (TaskGroupTemplate, every task at 0), the day's
-// quests of the castle level (DailyQuestTemplate), the
+// (MonsterTemplate with the hero type from MonsterExtendTemplate), the dragon's egg, when ExtendFacilityTemplate has a
+// level-0 dragon row, and the magic bean at its lowest level there. The player's records: the main quest groups that
+// follow none (TaskGroupTemplate, every task at 0), the day's quests of the castle level (DailyQuestTemplate), the
 // daily medal gift of the medal rank (MedalDanTemplate: DailyBonus), the 30-day and 7-day sign-ins at their first
 // day, the level and gift packages open (pay_vp_status 1), the black market's goods (the hero potions and ores of
 // ClientItemTemplate) and the day's shares (SocialShareTemplate: the Count of every kind, those of a battle's share
@@ -93,7 +92,6 @@ namespace GameServer
                         mHero.level = 1;
                         mHero.hp = 100;
                         mHero.star = int.Parse(hero[20]);
-                        mHero.skill = new List<long>(Array.ConvertAll(hero[19].Split(','), type => 256 + long.Parse(type)));
                     }
                 }
                 List<XSheetRow> dragons = sheets.Rows("ExtendFacilityTemplate");
