@@ -195,9 +195,7 @@ namespace GameServer
                                 home.daily_task = new stat.DailyTask();
                             if (home.daily_task.alchemists == null)
                                 home.daily_task.alchemists = new Dictionary<long, stat.AlchemistRecord>();
-                            stat.AlchemistRecord made;
-                            if (!home.daily_task.alchemists.TryGetValue(craft.tid, out made))
-                                home.daily_task.alchemists[craft.tid] = made = new stat.AlchemistRecord { tid = craft.tid, count = 0 };
+                            stat.AlchemistRecord made = Entry(home.daily_task.alchemists, craft.tid, () => new stat.AlchemistRecord { tid = craft.tid, count = 0 });
                             made.count++;
                         }
                         break;
@@ -310,18 +308,14 @@ namespace GameServer
                         {
                             if (home.profile.troop_levels == null)
                                 home.profile.troop_levels = new Dictionary<long, town.TroopLevel>();
-                            town.TroopLevel troopLevel;
-                            if (!home.profile.troop_levels.TryGetValue(research.sub_type, out troopLevel))
-                                home.profile.troop_levels[research.sub_type] = troopLevel = new town.TroopLevel { troop_type = research.sub_type, level = 1 };
+                            town.TroopLevel troopLevel = Entry(home.profile.troop_levels, research.sub_type, () => new town.TroopLevel { troop_type = research.sub_type, level = 1 });
                             troopLevel.level++;
                         }
                         else if (research.main_type == 2)
                         {
                             if (home.profile.magic_levels == null)
                                 home.profile.magic_levels = new Dictionary<long, town.MagicLevel>();
-                            town.MagicLevel magicLevel;
-                            if (!home.profile.magic_levels.TryGetValue(research.sub_type, out magicLevel))
-                                home.profile.magic_levels[research.sub_type] = magicLevel = new town.MagicLevel { magic_type = research.sub_type, level = 1 };
+                            town.MagicLevel magicLevel = Entry(home.profile.magic_levels, research.sub_type, () => new town.MagicLevel { magic_type = research.sub_type, level = 1 });
                             magicLevel.level++;
                         }
                         break;
@@ -411,13 +405,11 @@ namespace GameServer
                 foreach (HeroInformation info in change.Heroes)
                 {
                     long[] row;
-                    town.Hero hero;
                     if (!mHeroRows.TryGetValue(info.MonsterId, out row))
                         continue;
                     if (home.profile.heroes == null)
                         home.profile.heroes = new Dictionary<long, town.Hero>();
-                    if (!home.profile.heroes.TryGetValue(row[0], out hero))
-                        home.profile.heroes[row[0]] = hero = new town.Hero { hero_type = row[0], hp = 100 };
+                    town.Hero hero = Entry(home.profile.heroes, row[0], () => new town.Hero { hero_type = row[0], hp = 100 });
                     hero.level = row[1];
                     hero.experience = info.Experience;
                     hero.star = info.StarNumber;
@@ -525,9 +517,7 @@ namespace GameServer
         {
             if (profile.troops == null)
                 profile.troops = new Dictionary<long, common.Troop>();
-            common.Troop troop;
-            if (!profile.troops.TryGetValue(type, out troop))
-                profile.troops[type] = troop = new common.Troop { troop_type = type, amount = 0 };
+            common.Troop troop = Entry(profile.troops, type, () => new common.Troop { troop_type = type, amount = 0 });
             troop.amount += count;
             if (troop.amount <= 0)
                 profile.troops.Remove(type);
@@ -555,10 +545,17 @@ namespace GameServer
         {
             if (profile.items == null)
                 profile.items = new Dictionary<long, common.Item>();
-            common.Item item;
-            if (!profile.items.TryGetValue(id, out item))
-                profile.items[id] = item = new common.Item { id = id, count = 0 };
+            common.Item item = Entry(profile.items, id, () => new common.Item { id = id, count = 0 });
             item.count = System.Math.Max(0, item.count + count);
+        }
+
+        /// <summary>The map's entry for the key, made and put in the map when it has none.</summary>
+        private static T Entry<T>(Dictionary<long, T> map, long key, System.Func<T> make)
+        {
+            T value;
+            if (!map.TryGetValue(key, out value))
+                map[key] = value = make();
+            return value;
         }
 
         private static long Get(Dictionary<long, long> values, long key, long none)
