@@ -120,7 +120,7 @@ public class CommonSettings
 
     public static string RateURL = string.Empty;
 
-    public static string ShareImgUrl = string.Empty;
+    public static string ShareImgUrl = WebRoot + "image/";
 
     public static string ActivityImageUrl = WebRoot + "image/";
 

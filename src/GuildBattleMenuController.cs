@@ -23,7 +23,7 @@ public class GuildBattleMenuController : GuiController {
 	public UIButton GuildBattle4;
 
 	/// <summary>
-	/// Reset to 10 on every show.
+	/// Seconds until the war's scores are refreshed (LordwarRefresh); reset to 10 on every show.
 	/// </summary>
 	public float UpdateTime = 10f;
 	// Use this for initialization
@@ -91,6 +91,12 @@ public class GuildBattleMenuController : GuiController {
 				}
 			}
 			LabelFailCount.text = GameApp.GuildSystem.UnionActivityControl.RemainTimes.ToString();
+		}
+		UpdateTime -= elapsed;
+		if (UpdateTime <= 0f)
+		{
+			UpdateTime = 10f;
+			GameApp.GuildSystem.CheckLordWarRefresh(GameApp.GuildSystem.UnionActivityControl.BattleId);
 		}
 	}
 	public override void BeforeHidden()
