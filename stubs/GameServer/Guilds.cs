@@ -8,7 +8,9 @@
 // the guild chat lines the client shows for a join, a quit, a kick, a new position and a challenge (MsgNotify 550).
 // The lord war: a King's declare (the client holds back a guild below its member rule) starts a war, after the answer,
 // of the guild and three other kept guilds (the declared first; until there are three, the guild waits), for
-// WarSeconds; its members connected are told (LordwarStartNotify 690). The war's query, refresh and rank (610-612)
+// WarSeconds (the start option --war-seconds); its members connected are told (LordwarStartNotify 690), and at its end
+// (LordwarEndNotify 691) of their guild's rank and its rewards, which the award's Get (CS_GetLordWarResult, on the
+// legacy connection) adds to the player's stored town. The war's query, refresh and rank (610-612)
 // answer from what the fighters send: a fight's end (614) takes the guard on a win, costs one of WarAttacks on a loss,
 // counts the attack, and keeps the fight's replay (the SubmitWarLog before it); the logs (615, 616) list the fights
 // and guilds of the guild's last war. Directions are as the asker's map shows them (its own guild at 0).
@@ -16,6 +18,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using MoonSharp.Interpreter;
 using Sproto;
 using SprotoType;
 
@@ -57,9 +60,10 @@ namespace GameServer
         // EGuildPostionType King and Commoner, EMessageType Guild and its ops (Quit, Kicked, Position, Join,
         // Challenge, AcceptChallenge, ChallengeResult).
         private const long King = 1, Commoner = 6, GuildLine = 2;
-        // A lord war's length (seconds), the attacks a fighter may lose in it and what taking a guard scores: plain
-        // numbers of this stand-in.
-        private const long WarSeconds = 3600, WarAttacks = 3, GuardScore = 1;
+        // The attacks a fighter may lose in a lord war and what taking a guard scores: plain numbers of this stand-in.
+        private const long WarAttacks = 3, GuardScore = 1;
+        /// <summary>A lord war's length in seconds (an hour; the start option --war-seconds).</summary>
+        public long WarSeconds = 3600;
         private long mLastWar;
         private const long OpQuit = 2, OpKicked = 3, OpPosition = 4, OpJoin = 5, OpChallenge = 7, OpAccept = 8, OpResult = 9;
         private static readonly string[] PositionNames = { "", "King", "Lord", "Sentinel", "Squire", "Rider", "Commoner", "Leader", "Sentry" };
@@ -67,6 +71,10 @@ namespace GameServer
         private readonly Dictionary<long, GuildRecord> mGuilds = new Dictionary<long, GuildRecord>();
         private readonly List<XSheetRow> mGuildTechs = new List<XSheetRow>();
         private long mGuildMembersNumber;
+        /// <summary>The client's config (ClientConfig.dat), for the rewards of a guild's rank (get_league_reward).</summary>
+        private readonly MoonSharp.Interpreter.Script mGuildConfig = new MoonSharp.Interpreter.Script();
+        /// <summary>The rank and rewards of each member's last war, till the member takes them.</summary>
+        private readonly Dictionary<long, guildwar.WarReward> mWarRewards = new Dictionary<long, guildwar.WarReward>();
         /// <summary>When each player last sent a guild request, and the start of each player's donation cooldown per tech.</summary>
         private readonly Dictionary<long, long> mGuildSeen = new Dictionary<long, long>();
         private readonly Dictionary<string, long> mDonateCd = new Dictionary<string, long>();
@@ -83,6 +91,8 @@ namespace GameServer
                 Directory.EnumerateFiles(dataFolder, "ClientConfig.dat", SearchOption.AllDirectories).FirstOrDefault();
             var number = System.Text.RegularExpressions.Regex.Match(lua == null ? "" : File.ReadAllText(lua), @"MembersNumber\s*=\s*(\d+)");
             mGuildMembersNumber = number.Success ? long.Parse(number.Groups[1].Value) : 0;
+            if (lua != null)
+                mGuildConfig.DoString(File.ReadAllText(lua));
         }
 
         /// <summary>The answer to a guild request, or null for any other id.</summary>
@@ -259,6 +269,53 @@ namespace GameServer
             foreach (GuildRecord g in war.Guilds)
                 foreach (long uid in g.Members)
                     PushTo(uid, Protocol.LordwarStartNotify.Tag, new LordwarStartNotify.request { lordwar = WarInfo(war, g) });
+            System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(WarSeconds)).ContinueWith(t => EndWar(war));
+        }
+
+        /// <summary>At a war's end each guild's members get the guild's rank by the war's scores (one more than the guilds
+        /// that scored more) and the rewards the client's config names for that rank of a guild (get_league_reward); the
+        /// members connected are told (LordwarEndNotify), each member's are kept till its award's Get.</summary>
+        private void EndWar(LordWar war)
+        {
+            lock (mGuilds)
+            {
+                foreach (GuildRecord g in war.Guilds)
+                {
+                    long rank = 1 + war.Guilds.Count(other => Score(war, other) > Score(war, g));
+                    DynValue gifts = mGuildConfig.Globals.Get("get_league_reward");
+                    string named = gifts.Type == DataType.Function ? mGuildConfig.Call(gifts, rank).CastToString() : "";
+                    guildwar.WarReward reward = new guildwar.WarReward { rank = rank, gifts = named.Split(';', StringSplitOptions.RemoveEmptyEntries)
+                        .Select(gift => new common.GiftReward { type = long.Parse(gift.Split(',')[0]), amount = long.Parse(gift.Split(',')[1]) }).ToList() };
+                    foreach (long uid in g.Members)
+                    {
+                        mWarRewards[uid] = reward;
+                        PushTo(uid, Protocol.LordwarEndNotify.Tag, new LordwarEndNotify.request { war_reward = reward });
+                    }
+                }
+            }
+        }
+
+        /// <summary>The award's Get (CS_GetLordWarResult): the player's kept rewards (currencies, ECurrencyType) go into its
+        /// stored town and, as a gift code's do, to the client (ResourceNotify), whose next checksums then carry them.</summary>
+        private void TakeWarReward(long uid)
+        {
+            guildwar.WarReward reward;
+            lock (mGuilds)
+            {
+                if (!mWarRewards.Remove(uid, out reward))
+                    return;
+            }
+            town.Town home = mPlayers.Get(uid).Town;
+            lock (home)
+            {
+                foreach (common.GiftReward gift in reward.gifts)
+                {
+                    System.Reflection.PropertyInfo field = typeof(town.TownProfile).GetProperty(((ECurrencyType)gift.type).ToString().ToLowerInvariant());
+                    if (field != null)
+                        field.SetValue(home.profile, (long)field.GetValue(home.profile) + gift.amount);
+                }
+            }
+            PushTo(uid, Protocol.ResourceNotify.Tag, new ResourceNotify.request { resource = reward.gifts.ToDictionary(gift => gift.type) });
         }
 
         /// <summary>Called after the answer to a declare (Pushes): the war starts when it can.</summary>

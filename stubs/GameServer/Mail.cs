@@ -26,6 +26,8 @@ namespace GameServer
                 SendMail(mail);
             if (message is CS_SaveReplay)
                 KeepFightMedals((CS_SaveReplay)message);
+            if (message is CS_GetLordWarResult)
+                TakeWarReward(LegacyUid(connection));
             mPlayers.KeepLegacy(LegacyUid(connection), message);
         }
 
