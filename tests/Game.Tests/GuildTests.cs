@@ -353,6 +353,52 @@ public class GuildTests
         }
     }
 
+    // J51: at a short war's end (the server's WarSeconds) the guild, outscored by a guild whose King took a guard, is told
+    // its rank 2 with the rewards the client's config names for it; the award screen shows them and its Get adds them to
+    // the town the server keeps.
+    [Fact]
+    public void AtTheWarsEndTheAwardShowsTheRankAndItsGetKeepsTheRewards()
+    {
+        GameRun.Peer[] others = Enumerable.Range(0, CommonSettings.GuildConfigs.GuildWarMinPlayerNumber - 1).Select(i => mRun.NewPeer()).ToArray();
+        GameRun.Peer[] kings = Enumerable.Range(0, 3).Select(i => mRun.NewPeer()).ToArray();
+        mRun.Server.WarSeconds = 4;
+        try
+        {
+            GuildController guild = CreateGuild("Runners", EGuildInviteType.Open);
+            foreach (GameRun.Peer other in others)
+                other.Call<SprotoType.GuildApply.response>(Protocol.GuildApply.Tag, new SprotoType.GuildApply.request { guildid = PlayerTown.GuildId });
+            for (int i = 0; i < kings.Length; i++)
+                kings[i].Call<GuildCreate.response>(Protocol.GuildCreate.Tag, new GuildCreate.request { name = "Winner" + i, ivite_type = 1, banner = "1,1,9,2" });
+            Assert.True(GameRun.RunUntil(() => GameApp.GuildSystem.MyGuild.Members.Count == others.Length + 1, 25));
+            GameRun.Click(guild.GuildMainPanel.ButtonBattle);
+            kings[0].WaitPush<LordwarStartNotify.request>(Protocol.LordwarStartNotify.Tag, n => true);
+            kings[0].Call<Sproto.SprotoTypeBase>(Protocol.LordwarBattleEnd.Tag, new LordwarBattleEnd.request { order_id = 1, index_id = 0, win = 1 });
+            GameApp.GameGui.CloseUI(EUiPanel.Guild);
+
+            Assert.True(GameRun.RunUntil(() => GameApp.GameGui.IsOpenUi(EUiPanel.GuildBattleAward), 15));
+            GuildBattleAwardController award = (GuildBattleAwardController)GameApp.GameGui.GetUI(EUiPanel.GuildBattleAward);
+            Assert.Equal("2", award.LabelRank.text);
+            string[] crystals = ((string)GameApp.InvokeFunction("get_league_reward", 2)).Split(';')[0].Split(',');
+            Assert.Equal(crystals[1], award.GuildRewardList[0].Num.text);
+            Func<long> kept = () => others[0].Call<VisitTown.response>(Protocol.VisitTown.Tag, new VisitTown.request { uid = PlayerTown.PlayerId }).town.profile.crystal;
+            long before = kept();
+            Tap(award.ButtonGet);
+            Assert.True(GameRun.RunUntil(() => kept() == before + long.Parse(crystals[1]), 10));
+        }
+        finally
+        {
+            mRun.Server.WarSeconds = 3600;
+            GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus = EDomainBattleState.Close;
+            GameApp.GuildSystem.UnionActivityControl.CanStartWar = false;
+            GameApp.GuildSystem.mLordWarDeclare = null;
+            GameApp.GuildSystem.UnionActivityControl.HideUnionActivityMap();
+            GameApp.GameGui.CloseUI(EUiPanel.GuildBattleAward);
+            Leave();
+            foreach (GameRun.Peer other in others.Concat(kings))
+                other.Dispose();
+        }
+    }
+
     // J52: the chat's challenge button pays and posts a challenge the other members see; one takes it up, fights the
     // challenger's town and ends it, and the result shows in the challenger's guild chat.
     [Fact]
