@@ -47,11 +47,12 @@ namespace GameServer
             }
         }
 
-        /// <summary>A number the client's Lua config (ClientConfig.dat) sets as "key = number", or 0.</summary>
+        /// <summary>A number the client's Lua config (ClientConfig.dat) sets as "key = number", or the first number its
+        /// function "key" returns (GetPointMax's "return 10 * level": 10), or 0.</summary>
         public long Config(string key)
         {
             string path = Find("ClientConfig");
-            var number = System.Text.RegularExpressions.Regex.Match(path == null ? "" : File.ReadAllText(path), @"\b" + key + @"\s*=\s*(\d+)");
+            var number = System.Text.RegularExpressions.Regex.Match(path == null ? "" : File.ReadAllText(path), @"\b" + key + @"\s*(?:=|\([^)]*\)\s*return)\s*(\d+)");
             return number.Success ? long.Parse(number.Groups[1].Value) : 0;
         }
 

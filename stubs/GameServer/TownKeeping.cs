@@ -40,6 +40,16 @@ namespace GameServer
         private readonly Dictionary<long, long> mVipPoints = new Dictionary<long, long>();
         private readonly Dictionary<long, long> mVipTimes = new Dictionary<long, long>();
         private readonly Dictionary<town.Town, List<fight.CombatUnit>> mFights = new Dictionary<town.Town, List<fight.CombatUnit>>();
+        // BoostTemplate's BoostTime by speed-up (ECurrencyType 17-19); TechTemplate's rows by id (target: monster or building
+        // type, tech type, level), UpgradeTime by tech type*256+level and the first level of each tech type (a tech not held
+        // yet stands at it); an ornament's (OrnamentTemplate) target (1: the castle, 2: the background), price's currency
+        // and price by its item (ClientItemTemplate); the magic points a magic room holds a level (the client's config).
+        private readonly Dictionary<long, long> mBoostTimes = new Dictionary<long, long>();
+        private readonly Dictionary<long, long[]> mTechRows = new Dictionary<long, long[]>();
+        private readonly Dictionary<long, long> mTechTimes = new Dictionary<long, long>();
+        private readonly Dictionary<long, long> mTechFirstLevels = new Dictionary<long, long>();
+        private readonly Dictionary<long, long[]> mOrnaments = new Dictionary<long, long[]>();
+        private readonly long mPointsPerLevel;
 
         public TownKeeping(Sheets sheets)
         {
@@ -75,6 +85,23 @@ namespace GameServer
             string[] vipTimes = { "ActiveOneDayTime", "ActiveSevenDayTime", "ActiveThirtyDayTime" };
             for (int i = 0; i < vipTimes.Length; i++)
                 mVipTimes[i + 1] = sheets.Config(vipTimes[i]);
+            foreach (XSheetRow row in sheets.Rows("BoostTemplate") ?? new List<XSheetRow>())
+                mBoostTimes[long.Parse(row[0])] = long.Parse(row[3]);
+            foreach (XSheetRow row in sheets.Rows("TechTemplate") ?? new List<XSheetRow>())
+            {
+                long techType = long.Parse(row[4]), techLevel = long.Parse(row[5]);
+                mTechRows[long.Parse(row[0])] = new[] { long.Parse(row[3]), techType, techLevel };
+                mTechTimes[techType * 256 + techLevel] = long.Parse(row[7]);
+                mTechFirstLevels[techType] = System.Math.Min(techLevel, Get(mTechFirstLevels, techType, techLevel));
+            }
+            List<XSheetRow> ornaments = sheets.Rows("OrnamentTemplate") ?? new List<XSheetRow>();
+            foreach (XSheetRow row in sheets.Rows("ClientItemTemplate") ?? new List<XSheetRow>())
+            {
+                XSheetRow ornament = row[2] == "5" ? ornaments.Find(o => o[0] == row[3]) : null;
+                if (ornament != null)
+                    mOrnaments[long.Parse(row[0])] = new[] { long.Parse(ornament[1]), long.Parse(ornament[5]), long.Parse(ornament[6]) };
+            }
+            mPointsPerLevel = sheets.Config("GetPointMax");
         }
 
         /// <summary>Takes what a request of the player reports into the player's town.</summary>
@@ -286,6 +313,12 @@ namespace GameServer
                         // A fight's dead: a report with no replay (a level's or an event's castle) is the fight's last; a fight
                         // against a town reports them as it goes, its last report just before EndWar.
                         SubmitWarLog.request report = (SubmitWarLog.request)request;
+                        // The magic room's points as the fight left them.
+                        if (report.troops != null && report.troops.HasMagic_room_point && home.buildings.magic_room != null)
+                        {
+                            home.buildings.magic_room.point = report.troops.magic_room_point;
+                            home.buildings.magic_room.timestamp = report.troops.magic_room_ts;
+                        }
                         if (report.troops == null || report.troops.combat_units == null)
                             break;
                         if (string.IsNullOrEmpty(report.replay_id))
@@ -317,6 +350,14 @@ namespace GameServer
                                 home.profile.magic_levels = new Dictionary<long, town.MagicLevel>();
                             town.MagicLevel magicLevel = Entry(home.profile.magic_levels, research.sub_type, () => new town.MagicLevel { magic_type = research.sub_type, level = 1 });
                             magicLevel.level++;
+                        }
+                        else if (research.main_type == 3 && mTechRows.TryGetValue(research.sub_type, out long[] doneRow))
+                        {
+                            // A troop tech (its TechTemplate row) the level after its row's; the laboratory free again.
+                            town.TroopTech troopTech = TroopTech(home, doneRow[0]);
+                            Entry(troopTech.techs, doneRow[1], () => new town.TroopTechItem { ttype = doneRow[1], level = 0 }).level = doneRow[2] + 1;
+                            if (home.buildings.laboratory != null)
+                                home.buildings.laboratory = new town.Laboratory { bid = home.buildings.laboratory.bid };
                         }
                         break;
                     case Protocol.UpgradeVip.Tag:
@@ -383,6 +424,124 @@ namespace GameServer
                             personal.pay_vp_start = Server.Now;
                             personal.pay_vp_end = end;
                             personal.pay_vp_vaild = 1;
+                        }
+                        break;
+                    case Protocol.SpeedUpgrade.Tag:
+                        // Building speed-ups (ECurrencyType 17-19) spent; the worker hut's job ends their BoostTime sooner each.
+                        SpeedUpgrade.request speed = (SpeedUpgrade.request)request;
+                        if (speed.speeder_type == 17)
+                            home.profile.speeder_building1 = System.Math.Max(0, home.profile.speeder_building1 - speed.speeder_num);
+                        else if (speed.speeder_type == 18)
+                            home.profile.speeder_building2 = System.Math.Max(0, home.profile.speeder_building2 - speed.speeder_num);
+                        else if (speed.speeder_type == 19)
+                            home.profile.speeder_building3 = System.Math.Max(0, home.profile.speeder_building3 - speed.speeder_num);
+                        town.WorkerDorm sped;
+                        if (home.buildings.worker_dorms.TryGetValue(speed.ubid, out sped))
+                            sped.timestamp -= Get(mBoostTimes, speed.speeder_type, 0) * speed.speeder_num;
+                        break;
+                    case Protocol.UpgradeBuildingTech.Tag:
+                        // A building's tech upgraded by a worker hut (its job's sub-type 1, the tech type), as long as the
+                        // tech's row of its level (TechTemplate: UpgradeTime) says.
+                        UpgradeBuildingTech.request techUp = (UpgradeBuildingTech.request)request;
+                        town.BuildingTech held;
+                        BuildingTechs(home).TryGetValue(techUp.working_bid, out held);
+                        long heldLevel = held != null && held.techs.ContainsKey(techUp.tech_type) ? held.techs[techUp.tech_type].level : Get(mTechFirstLevels, techUp.tech_type, 0);
+                        StartJob(home, techUp.bid, techUp.working_bid, Server.Now + Get(mTechTimes, techUp.tech_type * 256 + heldLevel, 0));
+                        if (home.buildings.worker_dorms.TryGetValue(techUp.bid, out sped))
+                        {
+                            sped.sub_type = 1;
+                            sped.sub_id = techUp.tech_type;
+                        }
+                        break;
+                    case Protocol.FinishBuildingTech.Tag:
+                        // The tech the worker hut upgraded is a level up (a finish now, FinishnowBuildingTech, comes before it).
+                        long techHut = ((FinishBuildingTech.request)request).bid;
+                        if (home.buildings.worker_dorms.TryGetValue(techHut, out sped) && sped.sub_type == 1)
+                        {
+                            long techType = sped.sub_id;
+                            long techBid = EndJob(home, techHut);
+                            held = Entry(BuildingTechs(home), techBid, () => new town.BuildingTech { bid = techBid, use_tech = 0, techs = new Dictionary<long, town.BuildingTechItem>() });
+                            Entry(held.techs, techType, () => new town.BuildingTechItem { ttype = techType, level = Get(mTechFirstLevels, techType, 0) }).level++;
+                        }
+                        break;
+                    case Protocol.UseBuildingTech.Tag:
+                        UseBuildingTech.request useTech = (UseBuildingTech.request)request;
+                        Entry(BuildingTechs(home), useTech.bid, () => new town.BuildingTech { bid = useTech.bid, use_tech = 0, techs = new Dictionary<long, town.BuildingTechItem>() }).use_tech = useTech.tech_type;
+                        break;
+                    case Protocol.UseTroopTech.Tag:
+                        UseTroopTech.request useTroopTech = (UseTroopTech.request)request;
+                        TroopTech(home, useTroopTech.troop_type).use_tech = useTroopTech.tech_type;
+                        break;
+                    case Protocol.Research.Tag:
+                        // A troop tech (main type 3, its TechTemplate row) researched in the laboratory till its UpgradeTime is over.
+                        Research.request study = (Research.request)request;
+                        long[] techRow;
+                        if (study.main_type == 3 && home.buildings.laboratory != null && mTechRows.TryGetValue(study.sub_type, out techRow))
+                            home.buildings.laboratory = new town.Laboratory { bid = home.buildings.laboratory.bid, main_type = 3, sub_type = study.sub_type,
+                                timestamp = Server.Now + Get(mTechTimes, techRow[1] * 256 + techRow[2], 0) };
+                        break;
+                    case Protocol.FinishnowResearch.Tag:
+                        // The crystals a research finished now took (the request holds no checksum); its finish (144) follows.
+                        home.profile.crystal = System.Math.Max(0, home.profile.crystal - ((FinishnowResearch.request)request).crystal);
+                        break;
+                    case Protocol.UseLayout.Tag:
+                        // The layout put in use: the town stands on its places; the one left, never saved, keeps the town's places.
+                        town.LayoutExt layouts = Layouts(home);
+                        long usedLayout = ((UseLayout.request)request).layout_id;
+                        if (!layouts.profiles.ContainsKey(layouts.current))
+                            layouts.profiles[layouts.current] = new town.TownLayoutProfile { layout_id = layouts.current, layout = CopyLayout(home.layout) };
+                        layouts.current = usedLayout;
+                        if (layouts.profiles.ContainsKey(usedLayout))
+                            Place(home, layouts.profiles[usedLayout].layout);
+                        break;
+                    case Protocol.SaveLayout.Tag:
+                        // A layout saved; the one in use moves the town too.
+                        SaveLayout.request saved = (SaveLayout.request)request;
+                        layouts = Layouts(home);
+                        layouts.profiles[saved.layout_id] = new town.TownLayoutProfile { layout_id = saved.layout_id, layout = CopyLayout(saved.layout ?? new Dictionary<long, town.BuildingProfile>()) };
+                        if (saved.layout_id == layouts.current)
+                            Place(home, saved.layout);
+                        break;
+                    case Protocol.BuyCastleTheme.Tag:
+                        // The ornament's item into the bag, for the price OrnamentTemplate gives it (the request holds no checksum).
+                        long themeItem = ((BuyCastleTheme.request)request).item_id;
+                        long[] ornamentRow;
+                        if (mOrnaments.TryGetValue(themeItem, out ornamentRow))
+                        {
+                            AddItem(home.profile, themeItem, 1);
+                            Pay(home.profile, ornamentRow[1], ornamentRow[2]);
+                        }
+                        break;
+                    case Protocol.UpdateCastleTheme.Tag:
+                        // The ornament on the castle or its background; the client shows no festival theme over it then.
+                        long themeUsed = ((UpdateCastleTheme.request)request).item_id;
+                        if (mOrnaments.TryGetValue(themeUsed, out ornamentRow))
+                        {
+                            if (home.profile.castle_theme == null)
+                                home.profile.castle_theme = new town.TownTheme();
+                            if (ornamentRow[0] == 1)
+                                home.profile.castle_theme.castle_skin = themeUsed;
+                            else
+                                home.profile.castle_theme.castle_bg = themeUsed;
+                            home.profile.castle_theme.castle_skin_on = home.profile.castle_theme.castle_bg_on = 0;
+                        }
+                        break;
+                    case Protocol.FinishMagic.Tag:
+                        // The magic room's points and when the next one started coming back.
+                        FinishMagic.request magic = (FinishMagic.request)request;
+                        if (home.buildings.magic_room != null)
+                        {
+                            home.buildings.magic_room.point = magic.point;
+                            home.buildings.magic_room.timestamp = magic.start_ts;
+                        }
+                        break;
+                    case Protocol.FillMagic.Tag:
+                        // The room filled: the points its level holds (the client's GetPointMax), coming back from now.
+                        town.MagicRoom magicRoom = home.buildings.magic_room;
+                        if (magicRoom != null && home.layout.TryGetValue(magicRoom.bid, out building))
+                        {
+                            magicRoom.point = mPointsPerLevel * building.level;
+                            magicRoom.timestamp = Server.Now;
                         }
                         break;
                 }
@@ -547,6 +706,71 @@ namespace GameServer
                 profile.items = new Dictionary<long, common.Item>();
             common.Item item = Entry(profile.items, id, () => new common.Item { id = id, count = 0 });
             item.count = System.Math.Max(0, item.count + count);
+        }
+
+        /// <summary>The town's building techs by building (profile_ext), made when it has none.</summary>
+        private static Dictionary<long, town.BuildingTech> BuildingTechs(town.Town home)
+        {
+            if (home.profile_ext == null)
+                home.profile_ext = new town.TownProfileExt();
+            if (home.profile_ext.building_techs == null)
+                home.profile_ext.building_techs = new Dictionary<long, town.BuildingTech>();
+            return home.profile_ext.building_techs;
+        }
+
+        /// <summary>The town's techs of a troop type (profile_ext), made when it has none.</summary>
+        private static town.TroopTech TroopTech(town.Town home, long type)
+        {
+            if (home.profile_ext == null)
+                home.profile_ext = new town.TownProfileExt();
+            if (home.profile_ext.troop_techs == null)
+                home.profile_ext.troop_techs = new Dictionary<long, town.TroopTech>();
+            return Entry(home.profile_ext.troop_techs, type, () => new town.TroopTech { troop_type = type, use_tech = 0, techs = new Dictionary<long, town.TroopTechItem>() });
+        }
+
+        /// <summary>The town's saved layouts and the one in use (layout_ext; none saved: layout 0 in use).</summary>
+        private static town.LayoutExt Layouts(town.Town home)
+        {
+            if (home.layout_ext == null)
+                home.layout_ext = new town.LayoutExt { current = 0 };
+            if (home.layout_ext.profiles == null)
+                home.layout_ext.profiles = new Dictionary<long, town.TownLayoutProfile>();
+            return home.layout_ext;
+        }
+
+        private static Dictionary<long, town.BuildingProfile> CopyLayout(Dictionary<long, town.BuildingProfile> layout)
+        {
+            Dictionary<long, town.BuildingProfile> copy = new Dictionary<long, town.BuildingProfile>();
+            foreach (town.BuildingProfile place in layout.Values)
+                copy[place.bid] = new town.BuildingProfile { bid = place.bid, level = place.level, x = place.x, y = place.y };
+            return copy;
+        }
+
+        /// <summary>The town's buildings moved to the places of a layout.</summary>
+        private static void Place(town.Town home, Dictionary<long, town.BuildingProfile> layout)
+        {
+            foreach (town.BuildingProfile place in (layout ?? new Dictionary<long, town.BuildingProfile>()).Values)
+            {
+                town.BuildingProfile building;
+                if (home.layout.TryGetValue(place.bid, out building))
+                {
+                    building.x = place.x;
+                    building.y = place.y;
+                }
+            }
+        }
+
+        /// <summary>A price paid in a currency the town holds (ECurrencyType: crystal 1, gold 3, meat 4, red blood 6).</summary>
+        private static void Pay(town.TownProfile profile, long currency, long price)
+        {
+            if (currency == 1)
+                profile.crystal = System.Math.Max(0, profile.crystal - price);
+            else if (currency == 3)
+                profile.gold = System.Math.Max(0, profile.gold - price);
+            else if (currency == 4)
+                profile.meat = System.Math.Max(0, profile.meat - price);
+            else if (currency == 6)
+                profile.blood1 = System.Math.Max(0, profile.blood1 - price);
         }
 
         /// <summary>The map's entry for the key, made and put in the map when it has none.</summary>
