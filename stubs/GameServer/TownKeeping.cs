@@ -8,7 +8,9 @@
 // disbanded, put in a sentry room, dead in a fight) and the barracks' queues; the research levels; the VIP points
 // (VIPPointProductTemplate) and time (the client's config) bought; the day's shares; the records the claims
 // and refreshes carry: main quests, achievements, daily quests, the 30-day and 7-day sign-ins, the daily medal gift
-// and the level and gift packages (PayTemplate: VPLifeTime); and from the legacy connection's messages the player's
+// and the level and gift packages (PayTemplate: VPLifeTime); the building speed-ups spent (BoostTemplate: BoostTime off
+// the job); the building and troop techs upgraded and in use (TechTemplate); the layouts saved and the one in use; the
+// castle themes bought (OrnamentTemplate: the price) and in use; the magic room's points; and from the legacy connection's messages the player's
 // level and experience and the heroes' levels, experience and stars (town saves) and a fight's medals. No game rule
 // is rebuilt: the values are the client's, or the sheets'.
 using System.Collections.Generic;
