@@ -399,6 +399,11 @@ namespace GameHost
                 screen.CountryListObj.SetActive(false);
                 screen.WindowTwoButton.SetActive(false);
                 screen.ComfireButton.transform.parent = screen.WindowTwoButton.transform;
+                // The battle-effect button's toggle comes before its button, so a click flips it before OnclickButton reads it.
+                GameObject fx = screen.BattleFxButton.gameObject;
+                Object.DestroyImmediate(screen.BattleFxButton);
+                fx.AddComponent<UIToggle>();
+                screen.BattleFxButton = fx.AddComponent<UIButton>();
                 // The volume sliders lie one above the other, each a hundred pixels wide, where a finger moves them.
                 screen.MusicSlider.transform.localPosition = new Vector3(0, 100, 0);
                 screen.SoundSlider.transform.localPosition = new Vector3(0, -100, 0);
