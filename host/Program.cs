@@ -569,6 +569,13 @@ namespace GameHost
                 CloseButton(prefab);
                 return;
             }
+            // The rank screen's row templates (its *KidModel fields), which the code copies and shows, start hidden.
+            if (path == "Gui/Prefabs/Rank")
+            {
+                foreach (FieldInfo field in typeof(RankController).GetFields())
+                    if (field.Name.EndsWith("KidModel")) ((Component)field.GetValue(prefab.GetComponent<RankController>())).gameObject.SetActive(false);
+                return;
+            }
             // A month card's buy button sits in its state "not owned" (m_obj_s1_card_N), its claim button in "owned, not
             // claimed today" (m_obj_s2_card_N), which MonthCardsController.RefreshStatus shows and hides.
             if (path == "Gui/Prefabs/MonthCards")
