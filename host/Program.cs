@@ -576,6 +576,20 @@ namespace GameHost
                     if (field.Name.EndsWith("KidModel")) ((Component)field.GetValue(prefab.GetComponent<RankController>())).gameObject.SetActive(false);
                 return;
             }
+            // The two-button window's No, close button and black background close it, as its ReturnBack does (No runs
+            // OnclickNo first): the code leaves the closing to the prefab.
+            if (path == "Gui/Prefabs/WindowTwoButton")
+            {
+                WindowTwoButtonController screen = prefab.GetComponent<WindowTwoButtonController>();
+                foreach (UIButton button in new[] { screen.ButtonNo, screen.ButtonClose, screen.Black })
+                {
+                    UIButtonActivate close = button.gameObject.AddComponent<UIButtonActivate>();
+                    Object.DestroyImmediate(close.target);
+                    close.target = prefab;
+                    close.state = false;
+                }
+                return;
+            }
             // A month card's buy button sits in its state "not owned" (m_obj_s1_card_N), its claim button in "owned, not
             // claimed today" (m_obj_s2_card_N), which MonthCardsController.RefreshStatus shows and hides.
             if (path == "Gui/Prefabs/MonthCards")
