@@ -563,8 +563,9 @@ namespace GameHost
                 CloseButton(prefab);
                 return;
             }
-            // The troops' tech screen (TechController) has its close button too.
-            if (path == "Gui/Prefabs/Tech")
+            // The troops' tech screen (TechController), the daily sign-in and the guild war's one-castle pop-up have their close
+            // buttons too.
+            if (path == "Gui/Prefabs/Tech" || path == "Gui/Prefabs/DailyCheckIn" || path == "Gui/Prefabs/GuildBattle")
             {
                 CloseButton(prefab);
                 return;
