@@ -591,6 +591,14 @@ namespace GameHost
                 }
                 return;
             }
+            // The speed-up screen's three item toggles are one group (one chosen at a time), as the weapon screen's icons.
+            if (path == "Gui/Prefabs/BuildSpeedy")
+            {
+                BuildSpeedyController screen = prefab.GetComponent<BuildSpeedyController>();
+                foreach (UIToggle toggle in new[] { screen.ToggleItem_1, screen.ToggleItem_2, screen.ToggleItem_3 })
+                    toggle.group = 2;
+                return;
+            }
             // A month card's buy button sits in its state "not owned" (m_obj_s1_card_N), its claim button in "owned, not
             // claimed today" (m_obj_s2_card_N), which MonthCardsController.RefreshStatus shows and hides.
             if (path == "Gui/Prefabs/MonthCards")
