@@ -515,6 +515,11 @@ namespace GameHost
                 Object.DestroyImmediate(back.target);
                 back.target = prefab;
                 back.state = false;
+                // The skill choice is hidden until ButtonLearnSkill shows it (OnclickLearnSkill fills it; its OK hides it).
+                screen.HeroSkillLearnPanel.gameObject.SetActive(false);
+                UIButtonActivate learn = screen.ButtonLearnSkill.gameObject.AddComponent<UIButtonActivate>();
+                Object.DestroyImmediate(learn.target);
+                learn.target = screen.HeroSkillLearnPanel.gameObject;
                 foreach (Component part in new Component[] { screen.ButtonEvolution, screen.SpriteCurrencyIcon, screen.LabelEvolutionPrice })
                     part.transform.parent = screen.ObjEvolution.transform;
                 foreach (Component part in new Component[] { screen.LabelEvolutioningTimeLeft, screen.ButtonFinishEvolutioning, screen.LabelFinishEvolutioningCrystalNumber })

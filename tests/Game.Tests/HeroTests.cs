@@ -53,7 +53,8 @@ public class HeroTests
         HeroController panel = (HeroController)Open(EUiPanel.Hero, new XTable(), hero);
         try
         {
-            EventDelegate.Execute(panel.ButtonLearnSkill.onClick);
+            panel.ButtonLearnSkill.gameObject.SetActive(true);   // as from evolution stage 2 on
+            GameRun.Click(panel.ButtonLearnSkill);
             HeroSkillLearnPanel learn = panel.HeroSkillLearnPanel;
             GameRun.Frame();
             List<int> chosen = new List<int>();
