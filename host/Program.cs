@@ -578,8 +578,9 @@ namespace GameHost
             // The rank screen's row templates (its *KidModel fields), which the code copies and shows, start hidden.
             if (path == "Gui/Prefabs/Rank")
             {
+                RankController screen = prefab.GetComponent<RankController>();
                 foreach (FieldInfo field in typeof(RankController).GetFields())
-                    if (field.Name.EndsWith("KidModel")) ((Component)field.GetValue(prefab.GetComponent<RankController>())).gameObject.SetActive(false);
+                    if (field.Name.EndsWith("KidModel")) ((Component)field.GetValue(screen)).gameObject.SetActive(false);
                 return;
             }
             // The two-button window's No, close button and black background close it, as its ReturnBack does (No runs
