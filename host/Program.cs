@@ -399,6 +399,11 @@ namespace GameHost
                 screen.CountryListObj.SetActive(false);
                 screen.WindowTwoButton.SetActive(false);
                 screen.ComfireButton.transform.parent = screen.WindowTwoButton.transform;
+                // The battle-effect button's toggle comes before its button, so a click flips it before OnclickButton reads it.
+                GameObject fx = screen.BattleFxButton.gameObject;
+                Object.DestroyImmediate(screen.BattleFxButton);
+                fx.AddComponent<UIToggle>();
+                screen.BattleFxButton = fx.AddComponent<UIButton>();
                 // The volume sliders lie one above the other, each a hundred pixels wide, where a finger moves them.
                 screen.MusicSlider.transform.localPosition = new Vector3(0, 100, 0);
                 screen.SoundSlider.transform.localPosition = new Vector3(0, -100, 0);
@@ -510,6 +515,11 @@ namespace GameHost
                 Object.DestroyImmediate(back.target);
                 back.target = prefab;
                 back.state = false;
+                // The skill choice is hidden until ButtonLearnSkill shows it (OnclickLearnSkill fills it; its OK hides it).
+                screen.HeroSkillLearnPanel.gameObject.SetActive(false);
+                UIButtonActivate learn = screen.ButtonLearnSkill.gameObject.AddComponent<UIButtonActivate>();
+                Object.DestroyImmediate(learn.target);
+                learn.target = screen.HeroSkillLearnPanel.gameObject;
                 foreach (Component part in new Component[] { screen.ButtonEvolution, screen.SpriteCurrencyIcon, screen.LabelEvolutionPrice })
                     part.transform.parent = screen.ObjEvolution.transform;
                 foreach (Component part in new Component[] { screen.LabelEvolutioningTimeLeft, screen.ButtonFinishEvolutioning, screen.LabelFinishEvolutioningCrystalNumber })
@@ -558,10 +568,41 @@ namespace GameHost
                 CloseButton(prefab);
                 return;
             }
-            // The troops' tech screen (TechController) has its close button too.
-            if (path == "Gui/Prefabs/Tech")
+            // The troops' tech screen (TechController), the daily sign-in and the guild war's one-castle pop-up have their close
+            // buttons too.
+            if (path == "Gui/Prefabs/Tech" || path == "Gui/Prefabs/DailyCheckIn" || path == "Gui/Prefabs/GuildBattle")
             {
                 CloseButton(prefab);
+                return;
+            }
+            // The rank screen's row templates (its *KidModel fields), which the code copies and shows, start hidden.
+            if (path == "Gui/Prefabs/Rank")
+            {
+                RankController screen = prefab.GetComponent<RankController>();
+                foreach (FieldInfo field in typeof(RankController).GetFields())
+                    if (field.Name.EndsWith("KidModel")) ((Component)field.GetValue(screen)).gameObject.SetActive(false);
+                return;
+            }
+            // The two-button window's No, close button and black background close it, as its ReturnBack does (No runs
+            // OnclickNo first): the code leaves the closing to the prefab.
+            if (path == "Gui/Prefabs/WindowTwoButton")
+            {
+                WindowTwoButtonController screen = prefab.GetComponent<WindowTwoButtonController>();
+                foreach (UIButton button in new[] { screen.ButtonNo, screen.ButtonClose, screen.Black })
+                {
+                    UIButtonActivate close = button.gameObject.AddComponent<UIButtonActivate>();
+                    Object.DestroyImmediate(close.target);
+                    close.target = prefab;
+                    close.state = false;
+                }
+                return;
+            }
+            // The speed-up screen's three item toggles are one group (one chosen at a time), as the weapon screen's icons.
+            if (path == "Gui/Prefabs/BuildSpeedy")
+            {
+                BuildSpeedyController screen = prefab.GetComponent<BuildSpeedyController>();
+                foreach (UIToggle toggle in new[] { screen.ToggleItem_1, screen.ToggleItem_2, screen.ToggleItem_3 })
+                    toggle.group = 2;
                 return;
             }
             // A month card's buy button sits in its state "not owned" (m_obj_s1_card_N), its claim button in "owned, not
