@@ -277,8 +277,11 @@ namespace GameServer
                         mPlayers.Get(connection.Uid).Town.profile.name = ((SetTownName.request)request).name ?? "";
                     return null;
                 case Protocol.UpdateCountry.Tag:
+                    // The player's change (update type 2; 1 is the client's own first setting) counted: the settings allow one.
                     if (request != null)
                         mPlayers.Get(connection.Uid).Town.profile.country = ((UpdateCountry.request)request).country;
+                    if (request != null && ((UpdateCountry.request)request).update_type == 2)
+                        mPlayers.Get(connection.Uid).Town.personal.modify_country_num++;
                     return null;
                 case Protocol.Speak.Tag:
                     if (request != null)
