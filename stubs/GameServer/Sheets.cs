@@ -55,6 +55,17 @@ namespace GameServer
             return number.Success ? long.Parse(number.Groups[1].Value) : 0;
         }
 
+        /// <summary>What a function of the client's Lua config (ClientConfig.dat) gives for the arguments, or 0.</summary>
+        public long Call(string function, params object[] args)
+        {
+            string path = Find("ClientConfig");
+            if (path == null)
+                return 0;
+            MoonSharp.Interpreter.Script script = new MoonSharp.Interpreter.Script();
+            script.DoString(File.ReadAllText(path));
+            return (long)script.Call(script.Globals.Get(function), args).Number;
+        }
+
         private string Find(string name)
         {
             if (mFolder == null || !Directory.Exists(mFolder))

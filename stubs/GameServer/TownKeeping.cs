@@ -40,6 +40,10 @@ namespace GameServer
         private readonly Dictionary<long, long> mVipPoints = new Dictionary<long, long>();
         private readonly Dictionary<long, long> mVipTimes = new Dictionary<long, long>();
         private readonly Dictionary<town.Town, List<fight.CombatUnit>> mFights = new Dictionary<town.Town, List<fight.CombatUnit>>();
+        // The potion (item id) each feeding kind 1-3 eats, from the client's config (HeroConfig's Upgrade1-3ItemID); the
+        // sheets, for the client config's feeding cost.
+        private readonly Dictionary<long, long> mPotions = new Dictionary<long, long>();
+        private readonly Sheets mSheets;
 
         public TownKeeping(Sheets sheets)
         {
@@ -75,6 +79,9 @@ namespace GameServer
             string[] vipTimes = { "ActiveOneDayTime", "ActiveSevenDayTime", "ActiveThirtyDayTime" };
             for (int i = 0; i < vipTimes.Length; i++)
                 mVipTimes[i + 1] = sheets.Config(vipTimes[i]);
+            for (int i = 1; i <= 3; i++)
+                mPotions[i] = sheets.Config("Upgrade" + i + "ItemID");
+            mSheets = sheets;
         }
 
         /// <summary>Takes what a request of the player reports into the player's town.</summary>
@@ -224,6 +231,21 @@ namespace GameServer
                     case Protocol.UpgradeHeroStar.Tag:
                         // The hero pieces a star step took (the request holds no checksum).
                         home.profile.hero_piece = System.Math.Max(0, home.profile.hero_piece - ((UpgradeHeroStar.request)request).count);
+                        break;
+                    case Protocol.DevourHero.Tag:
+                        // A feeding (the hero screen's potions, kinds 1-3): one more of the day's, and its potions out of the
+                        // bag, as many as the client's config (GetHeroUpgradeCost) says for the count before it.
+                        DevourHero.request devour = (DevourHero.request)request;
+                        long cost = mSheets.Call("GetHeroUpgradeCost", devour.type, personal.devour_count, home.profile.castle_level);
+                        AddItem(home.profile, Get(mPotions, devour.type, 0), -cost);
+                        personal.devour_count++;
+                        break;
+                    case Protocol.EndPve.Tag:
+                        // The level map's progress as the client writes it (NpcManager's GetProcessString).
+                        personal.pve = ((EndPve.request)request).pve ?? "";
+                        break;
+                    case Protocol.RefeshPve.Tag:
+                        personal.pve = ((RefeshPve.request)request).pve ?? "";
                         break;
                     case Protocol.UseItem.Tag:
                         foreach (common.Item used in ((UseItem.request)request).items ?? new List<common.Item>())
