@@ -16,9 +16,11 @@ namespace GameServer
         /// <summary>Hearts: giver's and receiver's Facebook ids, when given, and whether the receiver took it.</summary>
         private readonly List<(string From, string To, long When, bool Taken)> mHearts = new List<(string, string, long, bool)>();
 
+        /// <summary>Links the Facebook id to the player, unless the account is bound to another player (whose Bind refused it).</summary>
         private void BindFacebook(long uid, string id)
         {
-            if (string.IsNullOrEmpty(id))
+            long bound = mPlayers.Bound(1, id);
+            if (string.IsNullOrEmpty(id) || bound != 0 && bound != uid)
                 return;
             lock (mFacebookIds)
                 mFacebookIds[uid] = id;
@@ -51,9 +53,16 @@ namespace GameServer
                 }
                 town.TownProfile profile = other.Town.profile;
                 friends.Add(new stat.Friend { id = id, name = profile.name ?? "", uid = other.Uid, medal = profile.medal,
-                    level = profile.level, pve = "", last_present_ts = given, attack_status = 0 });
+                    level = profile.level, pve = Progress(other.Town.personal.pve), last_present_ts = given, attack_status = 0 });
             }
             return new QueryFrdFriend.response { friends = friends };
+        }
+
+        /// <summary>The level map's progress a friend's entry hands: of the town's kept pve (EndPve, RefeshPve), its first part,
+        /// the last level reached ("chapter,level").</summary>
+        private static string Progress(string pve)
+        {
+            return (pve ?? "").Split('+')[0];
         }
 
         private void GiveHeart(Player player, string to)

@@ -97,6 +97,16 @@ namespace GameServer
             }
         }
 
+        /// <summary>The player a platform account is bound to (its Bind or its first login), 0 when none is.</summary>
+        public long Bound(long accountType, string accountId)
+        {
+            lock (mPlayers)
+            {
+                long uid;
+                return mAccounts.TryGetValue(accountType + ":" + accountId, out uid) ? uid : 0;
+            }
+        }
+
         /// <summary>Every player there is, in the order of their uids.</summary>
         public List<Player> All()
         {
