@@ -10,7 +10,8 @@
 // and refreshes carry: main quests, achievements, daily quests, the 30-day and 7-day sign-ins, the daily medal gift
 // and the level and gift packages (PayTemplate: VPLifeTime); the building speed-ups spent (BoostTemplate: BoostTime off
 // the job); the building and troop techs upgraded and in use (TechTemplate); the layouts saved and the one in use; the
-// castle themes bought (OrnamentTemplate: the price) and in use; the magic room's points; and from the legacy connection's messages the player's
+// castle themes bought (OrnamentTemplate: the price) and in use; the magic room's points; the day's feedings and the
+// potions they eat (the client config's GetHeroUpgradeCost); the level map's progress; and from the legacy connection's messages the player's
 // level and experience and the heroes' levels, experience and stars (town saves) and a fight's medals. No game rule
 // is rebuilt: the values are the client's, or the sheets'.
 using System.Collections.Generic;
@@ -52,6 +53,10 @@ namespace GameServer
         private readonly Dictionary<long, long> mTechFirstLevels = new Dictionary<long, long>();
         private readonly Dictionary<long, long[]> mOrnaments = new Dictionary<long, long[]>();
         private readonly long mPointsPerLevel;
+        // The potion (item id) each feeding kind 1-3 eats, from the client's config (HeroConfig's Upgrade1-3ItemID); the
+        // sheets, for the client config's feeding cost.
+        private readonly Dictionary<long, long> mPotions = new Dictionary<long, long>();
+        private readonly Sheets mSheets;
 
         public TownKeeping(Sheets sheets)
         {
@@ -104,6 +109,9 @@ namespace GameServer
                     mOrnaments[long.Parse(row[0])] = new[] { long.Parse(ornament[1]), long.Parse(ornament[5]), long.Parse(ornament[6]) };
             }
             mPointsPerLevel = sheets.Config("GetPointMax");
+            for (int i = 1; i <= 3; i++)
+                mPotions[i] = sheets.Config("Upgrade" + i + "ItemID");
+            mSheets = sheets;
         }
 
         /// <summary>Takes what a request of the player reports into the player's town.</summary>
@@ -253,6 +261,21 @@ namespace GameServer
                     case Protocol.UpgradeHeroStar.Tag:
                         // The hero pieces a star step took (the request holds no checksum).
                         home.profile.hero_piece = System.Math.Max(0, home.profile.hero_piece - ((UpgradeHeroStar.request)request).count);
+                        break;
+                    case Protocol.DevourHero.Tag:
+                        // A feeding (the hero screen's potions, kinds 1-3): one more of the day's, and its potions out of the
+                        // bag, as many as the client's config (GetHeroUpgradeCost) says for the count before it.
+                        DevourHero.request devour = (DevourHero.request)request;
+                        long cost = mSheets.Call("GetHeroUpgradeCost", devour.type, personal.devour_count, home.profile.castle_level);
+                        AddItem(home.profile, Get(mPotions, devour.type, 0), -cost);
+                        personal.devour_count++;
+                        break;
+                    case Protocol.EndPve.Tag:
+                        // The level map's progress as the client writes it (NpcManager's GetProcessString).
+                        personal.pve = ((EndPve.request)request).pve ?? "";
+                        break;
+                    case Protocol.RefeshPve.Tag:
+                        personal.pve = ((RefeshPve.request)request).pve ?? "";
                         break;
                     case Protocol.UseItem.Tag:
                         foreach (common.Item used in ((UseItem.request)request).items ?? new List<common.Item>())
