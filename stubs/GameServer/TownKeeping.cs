@@ -315,11 +315,12 @@ namespace GameServer
                         // A fight's dead: a report with no replay (a level's or an event's castle) is the fight's last; a fight
                         // against a town reports them as it goes, its last report just before EndWar.
                         SubmitWarLog.request report = (SubmitWarLog.request)request;
-                        // The magic room's points as the fight left them.
-                        if (report.troops != null && report.troops.HasMagic_room_point && home.buildings.magic_room != null)
+                        // The magic room's points as the fight left them (a level's defence reports them as def_troops).
+                        fight.ExpendedTroops spent = report.troops ?? report.def_troops;
+                        if (spent != null && spent.HasMagic_room_point && home.buildings.magic_room != null)
                         {
-                            home.buildings.magic_room.point = report.troops.magic_room_point;
-                            home.buildings.magic_room.timestamp = report.troops.magic_room_ts;
+                            home.buildings.magic_room.point = spent.magic_room_point;
+                            home.buildings.magic_room.timestamp = spent.magic_room_ts;
                         }
                         if (report.troops == null || report.troops.combat_units == null)
                             break;
