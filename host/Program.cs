@@ -328,10 +328,7 @@ namespace GameHost
                 }
                 // Its one button claims (OnclickHarvest) and hides the screen, as the battle screen's close button does: the code
                 // closes it nowhere.
-                UIButtonActivate close = screen.HarvestButton.gameObject.AddComponent<UIButtonActivate>();
-                Object.DestroyImmediate(close.target);
-                close.target = prefab;
-                close.state = false;
+                Activates(screen.HarvestButton, prefab, false);
                 return;
             }
             // The hero adventure's screen shows the level's three stars (SamHeroPreparController.BeforeShow).
@@ -442,9 +439,7 @@ namespace GameHost
                     screen.ButtonSave, screen.ButtonDelete, screen.ObjSelectTips.transform, screen.ButtonCancelEdit })
                     part.transform.parent = edit.transform;
                 edit.SetActive(false);
-                UIButtonActivate show = screen.ButtonEdit.gameObject.AddComponent<UIButtonActivate>();
-                Object.DestroyImmediate(show.target);
-                show.target = edit;
+                Activates(screen.ButtonEdit, edit, true);
                 UIPlayAnimation back = screen.ButtonCancelEdit.gameObject.AddComponent<UIPlayAnimation>();
                 back.enabled = false;
                 back.target = edit.AddComponent<Animation>();
@@ -485,23 +480,15 @@ namespace GameHost
             {
                 TrainController train = prefab.GetComponent<BattlePrepareController>().TrainController;
                 train.TrainingInfo.gameObject.SetActive(false);
-                UIButtonActivate show = train.MonsterIconModel.ButtonInfo.gameObject.AddComponent<UIButtonActivate>();
-                Object.DestroyImmediate(show.target);
-                show.target = train.TrainingInfo.gameObject;
-                UIButtonActivate close = prefab.GetComponent<BattlePrepareController>().ButtonClose.gameObject.AddComponent<UIButtonActivate>();
-                Object.DestroyImmediate(close.target);
-                close.target = prefab;
-                close.state = false;
+                Activates(train.MonsterIconModel.ButtonInfo, train.TrainingInfo.gameObject, true);
+                Activates(prefab.GetComponent<BattlePrepareController>().ButtonClose, prefab, false);
                 // A hero card shows its command part and hides its station and add-star buttons (HeroThroneIcon.HiddenButtons);
                 // a click on the card's face brings the two buttons and puts the command part away.
                 HeroThroneController throne = prefab.GetComponent<BattlePrepareController>().HeroThroneController;
                 foreach (HeroThroneIcon card in new[] { throne.HeroIconBloodModel, throne.HeroIconAttackModel, throne.HeroIconSupportModel })
                     foreach (GameObject part in new[] { card.ButtonStation.gameObject, card.ButtonAddStar.gameObject, card.ObjCommand })
                     {
-                        UIButtonActivate face = card.Face.gameObject.AddComponent<UIButtonActivate>();
-                        Object.DestroyImmediate(face.target);
-                        face.target = part;
-                        face.state = part != card.ObjCommand;
+                        Activates(card.Face, part, part != card.ObjCommand);
                     }
                 return;
             }
@@ -511,15 +498,10 @@ namespace GameHost
             if (path == "Gui/Prefabs/Hero")
             {
                 HeroController screen = prefab.GetComponent<HeroController>();
-                UIButtonActivate back = screen.ButtonBack.gameObject.AddComponent<UIButtonActivate>();
-                Object.DestroyImmediate(back.target);
-                back.target = prefab;
-                back.state = false;
+                Activates(screen.ButtonBack, prefab, false);
                 // The skill choice is hidden until ButtonLearnSkill shows it (OnclickLearnSkill fills it; its OK hides it).
                 screen.HeroSkillLearnPanel.gameObject.SetActive(false);
-                UIButtonActivate learn = screen.ButtonLearnSkill.gameObject.AddComponent<UIButtonActivate>();
-                Object.DestroyImmediate(learn.target);
-                learn.target = screen.HeroSkillLearnPanel.gameObject;
+                Activates(screen.ButtonLearnSkill, screen.HeroSkillLearnPanel.gameObject, true);
                 foreach (Component part in new Component[] { screen.ButtonEvolution, screen.SpriteCurrencyIcon, screen.LabelEvolutionPrice })
                     part.transform.parent = screen.ObjEvolution.transform;
                 foreach (Component part in new Component[] { screen.LabelEvolutioningTimeLeft, screen.ButtonFinishEvolutioning, screen.LabelFinishEvolutioningCrystalNumber })
@@ -589,12 +571,7 @@ namespace GameHost
             {
                 WindowTwoButtonController screen = prefab.GetComponent<WindowTwoButtonController>();
                 foreach (UIButton button in new[] { screen.ButtonNo, screen.ButtonClose, screen.Black })
-                {
-                    UIButtonActivate close = button.gameObject.AddComponent<UIButtonActivate>();
-                    Object.DestroyImmediate(close.target);
-                    close.target = prefab;
-                    close.state = false;
-                }
+                    Activates(button, prefab, false);
                 return;
             }
             // The speed-up screen's three item toggles are one group (one chosen at a time), as the weapon screen's icons.
@@ -746,10 +723,17 @@ namespace GameHost
         /// no handler to it, and hiding does what GuiController.Close does when the screen has no "windowOut" clip.</summary>
         static void CloseButton(GameObject prefab)
         {
-            UIButtonActivate close = prefab.transform.Find("ButtonClose").gameObject.AddComponent<UIButtonActivate>();
-            Object.DestroyImmediate(close.target);
-            close.target = prefab;
-            close.state = false;
+            Activates(prefab.transform.Find("ButtonClose"), prefab, false);
+        }
+
+        /// <summary>A click on the button shows (state true) or hides the target, as a prefab's UIButtonActivate does; the blank
+        /// child the stand-in gave its target field goes.</summary>
+        static void Activates(Component button, GameObject target, bool state)
+        {
+            UIButtonActivate activate = button.gameObject.AddComponent<UIButtonActivate>();
+            Object.DestroyImmediate(activate.target);
+            activate.target = target;
+            activate.state = state;
         }
 
         /// <summary>Each label shows what is typed in a box that holds it (the label's holder).</summary>
