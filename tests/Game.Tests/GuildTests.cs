@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using SprotoType;
 using UnityEngine;
@@ -57,6 +58,18 @@ public class GuildTests
         GameRun.Click(form.ButtonCreate);
         Assert.True(GameRun.RunUntil(() => GameApp.GuildSystem.MyGuild != null && GameApp.GuildSystem.MyGuild.GuildBase.Name == name, 10));
         return Screen;
+    }
+
+    // A war's end for the next test: no war on, its map hidden, the guild left and the other players gone.
+    static void EndWar(IEnumerable<GameRun.Peer> peers)
+    {
+        GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus = EDomainBattleState.Close;
+        GameApp.GuildSystem.UnionActivityControl.CanStartWar = false;
+        GameApp.GuildSystem.mLordWarDeclare = null;
+        GameApp.GuildSystem.UnionActivityControl.HideUnionActivityMap();
+        Leave();
+        foreach (GameRun.Peer peer in peers)
+            peer.Dispose();
     }
 
     static void Leave()
@@ -342,14 +355,8 @@ public class GuildTests
         }
         finally
         {
-            war.CurrentActivityBattleStatus = EDomainBattleState.Close;
-            war.CanStartWar = false;
-            GameApp.GuildSystem.mLordWarDeclare = null;
-            GameApp.GuildSystem.UnionActivityControl.HideUnionActivityMap();
             GameApp.GameGui.CloseUI(EUiPanel.GuildBattleInfo);
-            Leave();
-            foreach (GameRun.Peer other in others.Concat(kings))
-                other.Dispose();
+            EndWar(others.Concat(kings));
         }
     }
 
@@ -388,14 +395,8 @@ public class GuildTests
         finally
         {
             mRun.Server.WarSeconds = 3600;
-            GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus = EDomainBattleState.Close;
-            GameApp.GuildSystem.UnionActivityControl.CanStartWar = false;
-            GameApp.GuildSystem.mLordWarDeclare = null;
-            GameApp.GuildSystem.UnionActivityControl.HideUnionActivityMap();
             GameApp.GameGui.CloseUI(EUiPanel.GuildBattleAward);
-            Leave();
-            foreach (GameRun.Peer other in others.Concat(kings))
-                other.Dispose();
+            EndWar(others.Concat(kings));
         }
     }
 
