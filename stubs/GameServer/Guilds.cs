@@ -18,7 +18,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using MoonSharp.Interpreter;
 using Sproto;
 using SprotoType;
 
@@ -71,8 +70,6 @@ namespace GameServer
         private readonly Dictionary<long, GuildRecord> mGuilds = new Dictionary<long, GuildRecord>();
         private readonly List<XSheetRow> mGuildTechs = new List<XSheetRow>();
         private long mGuildMembersNumber;
-        /// <summary>The client's config (ClientConfig.dat), for the rewards of a guild's rank (get_league_reward).</summary>
-        private readonly MoonSharp.Interpreter.Script mGuildConfig = new MoonSharp.Interpreter.Script();
         /// <summary>The rank and rewards of each member's last war, till the member takes them.</summary>
         private readonly Dictionary<long, guildwar.WarReward> mWarRewards = new Dictionary<long, guildwar.WarReward>();
         /// <summary>When each player last sent a guild request, and the start of each player's donation cooldown per tech.</summary>
@@ -91,8 +88,6 @@ namespace GameServer
                 Directory.EnumerateFiles(dataFolder, "ClientConfig.dat", SearchOption.AllDirectories).FirstOrDefault();
             var number = System.Text.RegularExpressions.Regex.Match(lua == null ? "" : File.ReadAllText(lua), @"MembersNumber\s*=\s*(\d+)");
             mGuildMembersNumber = number.Success ? long.Parse(number.Groups[1].Value) : 0;
-            if (lua != null)
-                mGuildConfig.DoString(File.ReadAllText(lua));
         }
 
         /// <summary>The answer to a guild request, or null for any other id.</summary>
@@ -282,8 +277,7 @@ namespace GameServer
                 foreach (GuildRecord g in war.Guilds)
                 {
                     long rank = 1 + war.Guilds.Count(other => Score(war, other) > Score(war, g));
-                    DynValue gifts = mGuildConfig.Globals.Get("get_league_reward");
-                    string named = gifts.Type == DataType.Function ? mGuildConfig.Call(gifts, rank).CastToString() : "";
+                    string named = mSheets.Call("get_league_reward", rank).CastToString() ?? "";
                     guildwar.WarReward reward = new guildwar.WarReward { rank = rank, gifts = named.Split(';', StringSplitOptions.RemoveEmptyEntries)
                         .Select(gift => new common.GiftReward { type = long.Parse(gift.Split(',')[0]), amount = long.Parse(gift.Split(',')[1]) }).ToList() };
                     foreach (long uid in g.Members)

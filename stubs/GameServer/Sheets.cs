@@ -10,6 +10,8 @@ namespace GameServer
     public class Sheets
     {
         private readonly string mFolder;
+        private readonly object mConfigLock = new object();
+        private MoonSharp.Interpreter.Script mConfig;
 
         public Sheets(string folder)
         {
@@ -56,15 +58,22 @@ namespace GameServer
             return number.Success ? long.Parse(number.Groups[1].Value) : 0;
         }
 
-        /// <summary>What a function of the client's Lua config (ClientConfig.dat) gives for the arguments, or 0.</summary>
-        public long Call(string function, params object[] args)
+        /// <summary>What a function of the client's Lua config (ClientConfig.dat, run once) gives for the arguments, or nil
+        /// when the config has no such function.</summary>
+        public MoonSharp.Interpreter.DynValue Call(string function, params object[] args)
         {
-            string path = Find("ClientConfig");
-            if (path == null)
-                return 0;
-            MoonSharp.Interpreter.Script script = new MoonSharp.Interpreter.Script();
-            script.DoString(File.ReadAllText(path));
-            return (long)script.Call(script.Globals.Get(function), args).Number;
+            lock (mConfigLock)
+            {
+                if (mConfig == null)
+                {
+                    mConfig = new MoonSharp.Interpreter.Script();
+                    string path = Find("ClientConfig");
+                    if (path != null)
+                        mConfig.DoString(File.ReadAllText(path));
+                }
+                MoonSharp.Interpreter.DynValue called = mConfig.Globals.Get(function);
+                return called.Type == MoonSharp.Interpreter.DataType.Function ? mConfig.Call(called, args) : MoonSharp.Interpreter.DynValue.Nil;
+            }
         }
 
         private string Find(string name)

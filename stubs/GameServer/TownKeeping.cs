@@ -266,7 +266,7 @@ namespace GameServer
                         // A feeding (the hero screen's potions, kinds 1-3): one more of the day's, and its potions out of the
                         // bag, as many as the client's config (GetHeroUpgradeCost) says for the count before it.
                         DevourHero.request devour = (DevourHero.request)request;
-                        long cost = mSheets.Call("GetHeroUpgradeCost", devour.type, personal.devour_count, home.profile.castle_level);
+                        long cost = (long)mSheets.Call("GetHeroUpgradeCost", devour.type, personal.devour_count, home.profile.castle_level).Number;
                         AddItem(home.profile, Get(mPotions, devour.type, 0), -cost);
                         personal.devour_count++;
                         break;
