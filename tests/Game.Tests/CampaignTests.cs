@@ -9,7 +9,7 @@ using Xunit;
 [Collection("game")]
 public class CampaignTests
 {
-    const int AttackLevel = 4;          // level 2-2: an attack on NPC castle 1 (1-2 is held by the guide)
+    const int AttackLevel = 5;          // level 2-2: an attack on NPC castle 1 (1-2 is held by the guide)
     const int OrcBand = 20001;          // the consumable that brings five orcs and one magic point
 
     readonly GameRun mRun;
