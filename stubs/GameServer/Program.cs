@@ -3,7 +3,8 @@
 // Usage: GameServer [port] [folder holding the config sheets; default: the repository's src/] [options]
 // Options, for the web side's version check: --maintenance CODE (the server is in maintenance, with that code),
 // --update URL (a new client must be installed from URL), --backup (the client goes to its backup server); and
-// --war-seconds N, a guild (lord) war's length (3600 when not given).
+// --war-seconds N, a guild (lord) war's length (3600 when not given); --day-seconds N, the stand-in's day (86400 when
+// not given), after which the day's counts begin again.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -25,6 +26,7 @@ namespace GameServer
                 else if (args[i] == "--update") update = args[++i];
                 else if (args[i] == "--backup") backup = true;
                 else if (args[i] == "--war-seconds") warSeconds = long.Parse(args[++i]);
+                else if (args[i] == "--day-seconds") TownKeeping.DaySeconds = long.Parse(args[++i]);
                 else plain.Add(args[i]);
             }
             int port = plain.Count > 0 ? int.Parse(plain[0]) : 7311;

@@ -203,7 +203,7 @@ namespace GameServer
             personal.continue_sign = new stat.ContinueSign { status = 0, refresh_ts = Server.Now, last_sign_ts = 0, now_index = 0, max_index = 0 };
             personal.task = mTasks;
             personal.achivement = "";
-            long tomorrow = (Server.Now / Day + 1) * Day;
+            long tomorrow = (Server.Now / TownKeeping.DaySeconds + 1) * TownKeeping.DaySeconds;
             personal.daily_quests = new stat.DailyQuests { recv_time = Server.Now, refresh_time = tomorrow, quests = new List<long>(mDailyQuests), status = "" };
             personal.daily_medal = new stat.DailyMedal { medal = 0, gifts = new List<common.GiftReward>(mMedalGifts), can_get = 1, next_time = tomorrow };
             personal.black_market = new stat.BlackMarket { refresh_time = tomorrow, items = new List<stat.BlackMarketItem>() };

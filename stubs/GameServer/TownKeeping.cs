@@ -11,7 +11,8 @@
 // and the level and gift packages (PayTemplate: VPLifeTime); the building speed-ups spent (BoostTemplate: BoostTime off
 // the job); the building and troop techs upgraded and in use (TechTemplate); the layouts saved and the one in use; the
 // castle themes bought (OrnamentTemplate: the price) and in use; the magic room's points; the day's feedings and the
-// potions they eat (the client config's GetHeroUpgradeCost); the level map's progress; and from the legacy connection's messages the player's
+// potions they eat (the client config's GetHeroUpgradeCost), and the experience they give the hero (GetHeroUpgradeExp;
+// its level by the MonsterTemplate rows); the day's counts begun again at a new day (DaySeconds); the level map's progress; and from the legacy connection's messages the player's
 // level and experience and the heroes' levels, experience and stars (town saves) and a fight's medals. No game rule
 // is rebuilt: the values are the client's, or the sheets'.
 using System.Collections.Generic;
@@ -26,6 +27,8 @@ namespace GameServer
         public const int Palace = 1, GoldMine = 2, MeatMine = 3, Worker = 6, Barracks = 7, Laboratory = 8, MagicRoom = 9,
             SentryRoom = 13, AlchemyRoom = 30, MagicBean = 124;
         private const int Day = 86400;
+        /// <summary>The stand-in's day in seconds (a day; the start option --day-seconds): the day's counts begin again after it.</summary>
+        public static long DaySeconds = Day;
         // ECombatUnitType Monster; EShareType PVPBattle.
         private const long MonsterUnit = 2, PvpShare = 10;
 
@@ -40,6 +43,8 @@ namespace GameServer
         // points by row; the VIP time (seconds) each ActiveVip kind buys, from the client's config; the dead of each town's fight
         // as its last report told them, till the fight ends (EndWar).
         private readonly Dictionary<long, long[]> mHeroRows = new Dictionary<long, long[]>();
+        // A hero's MonsterTemplate row by hero type*256+level: its UpgradeEXP and UpgradeStar (the evolution it belongs to).
+        private readonly Dictionary<long, long[]> mHeroLevels = new Dictionary<long, long[]>();
         private readonly Dictionary<long, long> mVipPoints = new Dictionary<long, long>();
         private readonly Dictionary<long, long> mVipTimes = new Dictionary<long, long>();
         private readonly Dictionary<town.Town, List<fight.CombatUnit>> mFights = new Dictionary<town.Town, List<fight.CombatUnit>>();
@@ -56,6 +61,8 @@ namespace GameServer
         // The potion (item id) each feeding kind 1-3 eats, from the client's config (HeroConfig's Upgrade1-3ItemID); the
         // sheets, for the client config's feeding cost.
         private readonly Dictionary<long, long> mPotions = new Dictionary<long, long>();
+        // The day's shares (SocialShareTemplate: the Count of every kind, those of a battle's share apart), as a new town's.
+        private readonly long mShares, mPvpShares;
         private readonly Sheets mSheets;
 
         public TownKeeping(Sheets sheets)
@@ -85,7 +92,10 @@ namespace GameServer
             {
                 XSheetRow extend = extends.Find(e => e[0] == row[1]);
                 if (row[6] == "true" && extend != null)
+                {
                     mHeroRows[long.Parse(row[0])] = new[] { long.Parse(extend[2]), long.Parse(row[3]) };
+                    mHeroLevels[long.Parse(extend[2]) * 256 + long.Parse(row[3])] = new[] { long.Parse(row[16]), long.Parse(row[17]) };
+                }
             }
             foreach (XSheetRow row in sheets.Rows("VIPPointProductTemplate") ?? new List<XSheetRow>())
                 mVipPoints[long.Parse(row[0])] = long.Parse(row[1]);
@@ -111,6 +121,12 @@ namespace GameServer
             mPointsPerLevel = sheets.Config("GetPointMax");
             for (int i = 1; i <= 3; i++)
                 mPotions[i] = sheets.Config("Upgrade" + i + "ItemID");
+            foreach (XSheetRow row in sheets.Rows("SocialShareTemplate") ?? new List<XSheetRow>())
+            {
+                mShares += long.Parse(row[6]);
+                if (long.Parse(row[1]) == PvpShare)
+                    mPvpShares = long.Parse(row[6]);
+            }
             mSheets = sheets;
         }
 
@@ -127,6 +143,24 @@ namespace GameServer
                 town.Personal personal = home.personal;
                 switch (id)
                 {
+                    case Protocol.LoadTown.Tag:
+                        // The town loaded on a new day (the day's quests' refresh time past): the day's counts begin again
+                        // (the feedings, the shares, the black market's lots, the daily medal gift, the day's quests and the
+                        // alchemy room's crafts), till the next day.
+                        if (Server.Now < personal.daily_quests.refresh_time)
+                            break;
+                        long tomorrow = (Server.Now / DaySeconds + 1) * DaySeconds;
+                        personal.devour_count = 0;
+                        personal.share = mShares;
+                        personal.pvp_share = mPvpShares;
+                        personal.daily_quests.status = "";
+                        personal.daily_quests.recv_time = Server.Now;
+                        personal.daily_quests.refresh_time = personal.daily_medal.next_time = personal.black_market.refresh_time = tomorrow;
+                        personal.daily_medal.can_get = 1;
+                        personal.black_market.items.ForEach(goods => goods.buy_count = 0);
+                        if (home.daily_task != null)
+                            home.daily_task.alchemists = new Dictionary<long, stat.AlchemistRecord>();
+                        break;
                     case Protocol.Build.Tag:
                         Build.request build = (Build.request)request;
                         long type = build.bid % 256, level = type == Worker ? 1 : Get(mBuildLevels, type, 1);
@@ -264,10 +298,28 @@ namespace GameServer
                         break;
                     case Protocol.DevourHero.Tag:
                         // A feeding (the hero screen's potions, kinds 1-3): one more of the day's, and its potions out of the
-                        // bag, as many as the client's config (GetHeroUpgradeCost) says for the count before it.
+                        // bag, as many as the client's config (GetHeroUpgradeCost) says for the count before it. The hero gets
+                        // the experience the config's GetHeroUpgradeExp gives, a level up (the next MonsterTemplate row) each
+                        // time it reaches its row's UpgradeEXP, and stays full at the last level of its evolution (UpgradeStar).
                         DevourHero.request devour = (DevourHero.request)request;
                         long cost = (long)mSheets.Call("GetHeroUpgradeCost", devour.type, personal.devour_count, home.profile.castle_level).Number;
                         AddItem(home.profile, Get(mPotions, devour.type, 0), -cost);
+                        town.Hero fed;
+                        long[] levelRow, nextRow;
+                        if (home.profile.heroes != null && home.profile.heroes.TryGetValue(devour.hero_type, out fed))
+                        {
+                            fed.experience += (long)mSheets.Call("GetHeroUpgradeExp", devour.type, personal.devour_count, home.profile.castle_level).Number;
+                            while (mHeroLevels.TryGetValue(fed.hero_type * 256 + fed.level, out levelRow) && fed.experience >= levelRow[0])
+                            {
+                                if (!mHeroLevels.TryGetValue(fed.hero_type * 256 + fed.level + 1, out nextRow) || nextRow[1] != levelRow[1])
+                                {
+                                    fed.experience = levelRow[0];
+                                    break;
+                                }
+                                fed.experience -= levelRow[0];
+                                fed.level++;
+                            }
+                        }
                         personal.devour_count++;
                         break;
                     case Protocol.EndPve.Tag:
