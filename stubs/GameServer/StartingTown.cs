@@ -164,6 +164,8 @@ namespace GameServer
                 }
                 room = Place(result, indices, type, floor, room);
             }
+            while (++floor < mFloors)
+                Place(result, indices, Staircase, floor, 0);
 
             if (mBeanLevel >= 0)
                 result.buildings.magic_bean = new town.MagicBean { bid = 256 + TownKeeping.MagicBean, level = mBeanLevel, exp = 0, task_id = 0 };

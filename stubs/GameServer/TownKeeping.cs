@@ -1,7 +1,8 @@
 // The game server stand-in: keeps each player's town as the client reports it, while the server runs, so that LoadTown
 // gives it back after a relaunch. It takes the resources of every request's checksum; the buildings built, moved,
 // upgraded, cancelled and finished (a worker hut's job ends after the UpgradeTime FacilityTemplate gives the level; a
-// bought building starts at the level of its BuildTemplate row; the palace's level is the castle level); the mines'
+// bought building starts at the level of its BuildTemplate row; the palace's level is the castle level, and each floor
+// it opens (CastleTemplate) gets a stair in its first room, as the client puts it); the mines'
 // collections; the heroes recruited and stationed on a throne and the pieces a star step took; the magic bean's
 // watering and hunts (ExtendFacilityTemplate: growth, hunting times); the alchemy room's crafting (AlchemistTemplate:
 // CostTime) and the day's crafted counts; the items used or bought at the black market; the army (troops trained,
@@ -24,7 +25,7 @@ namespace GameServer
     public class TownKeeping
     {
         public const int Palace = 1, GoldMine = 2, MeatMine = 3, Worker = 6, Barracks = 7, Laboratory = 8, MagicRoom = 9,
-            SentryRoom = 13, AlchemyRoom = 30, MagicBean = 124;
+            SentryRoom = 13, AlchemyRoom = 30, Staircase = 121, MagicBean = 124;
         private const int Day = 86400;
         // ECombatUnitType Monster; EShareType PVPBattle.
         private const long MonsterUnit = 2, PvpShare = 10;
@@ -36,6 +37,8 @@ namespace GameServer
         private readonly Dictionary<long, XSheetRow> mBeans = new Dictionary<long, XSheetRow>();
         private readonly Dictionary<long, long> mCraftTimes = new Dictionary<long, long>();
         private readonly Dictionary<long, long> mLifeTimes = new Dictionary<long, long>();
+        // CastleTemplate's floors by castle level.
+        private readonly Dictionary<long, long> mFloors = new Dictionary<long, long>();
         // A hero's MonsterTemplate row by its id: the hero type (MonsterExtendTemplate's Type) and the level; VIPPointProductTemplate's
         // points by row; the VIP time (seconds) each ActiveVip kind buys, from the client's config; the dead of each town's fight
         // as its last report told them, till the fight ends (EndWar).
@@ -80,6 +83,8 @@ namespace GameServer
                 mCraftTimes[long.Parse(row[0])] = long.Parse(row[15]);
             foreach (XSheetRow row in sheets.Rows("PayTemplate") ?? new List<XSheetRow>())
                 mLifeTimes[long.Parse(row[0])] = long.Parse(row[7]);
+            foreach (XSheetRow row in sheets.Rows("CastleTemplate") ?? new List<XSheetRow>())
+                mFloors[long.Parse(row[1])] = long.Parse(row[2]);
             List<XSheetRow> extends = sheets.Rows("MonsterExtendTemplate") ?? new List<XSheetRow>();
             foreach (XSheetRow row in sheets.Rows("MonsterTemplate") ?? new List<XSheetRow>())
             {
@@ -157,7 +162,17 @@ namespace GameServer
                         {
                             building.level++;
                             if (building.bid % 256 == Palace)
+                            {
+                                // A stair on each floor the palace opens, at its first room with the first free id, as the client adds it.
+                                for (long floor = Get(mFloors, building.level - 1, 0); floor < Get(mFloors, building.level, 0); floor++)
+                                {
+                                    long stair = 256 + Staircase;
+                                    while (home.layout.ContainsKey(stair))
+                                        stair += 256;
+                                    AddBuilding(home, stair, 1, floor, 0);
+                                }
                                 home.profile.castle_level = building.level;
+                            }
                         }
                         break;
                     case Protocol.Move.Tag:

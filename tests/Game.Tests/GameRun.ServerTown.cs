@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 
 /// <summary>
@@ -16,7 +17,8 @@ public partial class GameRun
         }
     }
 
-    /// <summary>Puts the building back to a level on the server (no request lowers one); the palace's is the castle's.</summary>
+    /// <summary>Puts the building back to a level on the server (no request lowers one); the palace's is the castle's, and
+    /// the stairs of the floors that level has not go.</summary>
     public void SetLevelOnServer(long bid, long level)
     {
         SprotoType.town.Town home = HomeOnServer();
@@ -24,7 +26,12 @@ public partial class GameRun
         {
             home.layout[bid].level = level;
             if (bid % 256 == (long)EBuildingType.Palace)
+            {
                 home.profile.castle_level = level;
+                foreach (SprotoType.town.BuildingProfile stair in new List<SprotoType.town.BuildingProfile>(home.layout.Values))
+                    if (stair.bid % 256 == (long)EBuildingType.Staircase && stair.x >= CastleTemplate.GetTemplateByLevel((int)level).FloorsQuantity)
+                        home.layout.Remove(stair.bid);
+            }
         }
     }
 
