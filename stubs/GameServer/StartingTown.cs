@@ -21,7 +21,7 @@ namespace GameServer
     public class StartingTown
     {
         private const int Palace = 1, GoldMine = 2, MeatMine = 3, MeatStorage = 4, GoldStorage = 5, Worker = 6, Barracks = 7;
-        private const int Staircase = 121, DragonLair = 123, Day = 86400;
+        private const int Staircase = 121, DragonLair = 123;
         private static readonly int[] BuildingTypes = { Palace, Worker, GoldMine, MeatMine, GoldStorage, MeatStorage, Barracks, TownKeeping.AlchemyRoom };
         // The black market's goods: the resource kind (ClientItemTemplate's sub-type), a lot, its price's currency and
         // its price; each price rises 10 % a lot bought, for at most 5 lots a day.
