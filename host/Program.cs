@@ -155,10 +155,12 @@ namespace GameHost
                     // which ActivityCameraMoveControl moves (to 60 up and 50 back, looking 50 degrees down at the middle),
                     // and the 40 castle places InitCastles walks ("A1".."A40": ten a guild, the tenth its big castle),
                     // four rows of ten on the ground, 8 units apart and rows 8 apart; a castle is picked by a ray
-                    // (CheckRayHit), the castle kinds carry a box collider of 4 units.
+                    // (CheckRayHit), the castle kinds carry a box collider of 4 units. The map's ground (Map) is not in the
+                    // scene: LoadGuildMap loads it under MapTransform when the map is first shown.
                     UnionActivityControl war = main.Find("PveLevel").GetComponent<UnionActivityControl>();
                     war.UnionActivityMapObj.SetActive(false);
-                    foreach (Transform part in new[] { war.mCamera.transform, war.CastlesTransform })
+                    Object.DestroyImmediate(war.Map);
+                    foreach (Transform part in new[] { war.mCamera.transform, war.CastlesTransform, war.MapTransform })
                         part.parent = war.UnionActivityMapObj.transform;
                     war.mCamera.gameObject.AddComponent<ActivityCameraMoveControl>().mCamera = war.mCamera;
                     for (int i = 1; i <= 40; i++)
@@ -385,8 +387,9 @@ namespace GameHost
             }
             // The settings' language list, hidden until its button shows it (SettingController.OnclickLanguage), holds an
             // option per language (LanguageChange); its flag list, hidden until the flag button shows it, a flag per country
-            // named by its code (FlagChange), whose choice shows the confirm window (and its button), hidden until then. The
-            // hidden replay view's id is a box the user types into (SettingController.OnReplay).
+            // named by its code (FlagChange, its toggles one group), whose choice shows the confirm window (its confirm button
+            // and its No, which hides it), hidden until then. The hidden replay view's id is a box the user types into
+            // (SettingController.OnReplay).
             if (path == "Gui/Prefabs/Setting")
             {
                 SettingController screen = prefab.GetComponent<SettingController>();
@@ -396,6 +399,7 @@ namespace GameHost
                 screen.CountryListObj.SetActive(false);
                 screen.WindowTwoButton.SetActive(false);
                 screen.ComfireButton.transform.parent = screen.WindowTwoButton.transform;
+                Activates(screen.WindowTwoButton.transform.Find("ButtonNo"), screen.WindowTwoButton, false);
                 // The battle-effect button's toggle comes before its button, so a click flips it before OnclickButton reads it.
                 GameObject fx = screen.BattleFxButton.gameObject;
                 Object.DestroyImmediate(screen.BattleFxButton);
@@ -407,7 +411,11 @@ namespace GameHost
                 foreach (UISlider slider in new[] { screen.MusicSlider, screen.SoundSlider })
                     slider.gameObject.AddComponent<BoxCollider>().size = new Vector3(100, 40, 1);
                 foreach (string country in Enum.GetNames(typeof(ECountryCode)))
-                    screen.CountryListObj.transform.Find(country).gameObject.AddComponent<FlagChange>();
+                {
+                    Transform flag = screen.CountryListObj.transform.Find(country);
+                    flag.GetComponent<UIToggle>().group = 3;
+                    flag.gameObject.AddComponent<FlagChange>();
+                }
                 Typed(screen.ReplayId.transform.parent.gameObject.AddComponent<UIInput>(), screen.ReplayId);
                 // The hidden server view holds the address box (Info, typed into) and its OK; the replay view the id box and
                 // its play button (SettingController.PresentData shows them after ten taps).
@@ -490,6 +498,8 @@ namespace GameHost
                     {
                         Activates(card.Face, part, part != card.ObjCommand);
                     }
+                // The stationed slot's unlock button (InitHero shows it only for a list card) starts hidden.
+                throne.StationHeroIcon.ButtonUnlock.gameObject.SetActive(false);
                 return;
             }
             // The hero screen's evolution group, shown only while the hero can evolve, holds the evolve button and its price;
@@ -550,9 +560,10 @@ namespace GameHost
                 CloseButton(prefab);
                 return;
             }
-            // The troops' tech screen (TechController), the daily sign-in and the guild war's one-castle pop-up have their close
-            // buttons too.
-            if (path == "Gui/Prefabs/Tech" || path == "Gui/Prefabs/DailyCheckIn" || path == "Gui/Prefabs/GuildBattle")
+            // The troops' tech screen (TechController), the daily sign-in, the guild war's one-castle pop-up and its award have
+            // their close buttons too.
+            if (path == "Gui/Prefabs/Tech" || path == "Gui/Prefabs/DailyCheckIn" || path == "Gui/Prefabs/GuildBattle"
+                || path == "Gui/Prefabs/GuildBattleAward")
             {
                 CloseButton(prefab);
                 return;
@@ -601,6 +612,15 @@ namespace GameHost
                 AchievementController screen = prefab.GetComponent<AchievementController>();
                 foreach (Component part in new Component[] { screen.RewardInfo_1, screen.RewardInfo_2, screen.RewardInfo_3 })
                     part.transform.parent = screen.ObjRewards.transform;
+                return;
+            }
+            // The guild war map's ground lies under the castles (at the map's origin, A1..A40 on it) and around them as far as
+            // the map's camera sees: a ray that misses a castle hits it (UnionActivityControl.CheckRayHit).
+            if (path == "PveLevel/Guildmap")
+            {
+                BoxCollider box = prefab.AddComponent<BoxCollider>();
+                box.center = new Vector3(0, -3, 0);
+                box.size = new Vector3(1000, 2, 1000);
                 return;
             }
             // The black market's model holds the trader (BlackMarketTraderAnim finds it by name) and stands on the ground left of
