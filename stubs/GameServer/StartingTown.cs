@@ -195,7 +195,7 @@ namespace GameServer
             foreach (long consumable in mConsumables)
                 TownKeeping.AddItem(profile, consumable, Consumables);
             if (mHero != null)
-                profile.heroes = new Dictionary<long, town.Hero> { { mHero.hero_type, mHero } };
+                profile.heroes = new Dictionary<long, town.Hero> { { mHero.hero_type, new town.Hero { hero_type = mHero.hero_type, level = mHero.level, hp = mHero.hp, star = mHero.star } } };
             result.profile = profile;
 
             town.Personal personal = new town.Personal();

@@ -2,7 +2,9 @@
 // gives it back after a relaunch. It takes the resources of every request's checksum; the buildings built, moved,
 // upgraded, cancelled and finished (a worker hut's job ends after the UpgradeTime FacilityTemplate gives the level; a
 // bought building starts at the level of its BuildTemplate row; the palace's level is the castle level); the mines'
-// collections; the heroes recruited and stationed on a throne and the pieces a star step took; the magic bean's
+// collections; the heroes recruited and stationed on a throne and the pieces a star step took; the hero screen's
+// evolutions (the next level: MonsterTemplate's UpdateTo), skills learned and upgraded (PassiveSkillTemplate), spirits
+// and heals; the magic bean's
 // watering and hunts (ExtendFacilityTemplate: growth, hunting times); the alchemy room's crafting (AlchemistTemplate:
 // CostTime) and the day's crafted counts; the items used or bought at the black market; the army (troops trained,
 // disbanded, put in a sentry room, dead in a fight) and the barracks' queues; the research levels; the VIP points
@@ -57,6 +59,10 @@ namespace GameServer
         // sheets, for the client config's feeding cost.
         private readonly Dictionary<long, long> mPotions = new Dictionary<long, long>();
         private readonly Sheets mSheets;
+        // A hero's level after an evolution (its MonsterTemplate row's UpdateTo) by hero type*256+level; a passive skill's
+        // level*256+type, as the hero's record holds it, by its PassiveSkillTemplate id.
+        private readonly Dictionary<long, long> mNextLevels = new Dictionary<long, long>();
+        private readonly Dictionary<long, long> mSkills = new Dictionary<long, long>();
 
         public TownKeeping(Sheets sheets)
         {
@@ -112,6 +118,13 @@ namespace GameServer
             for (int i = 1; i <= 3; i++)
                 mPotions[i] = sheets.Config("Upgrade" + i + "ItemID");
             mSheets = sheets;
+            foreach (XSheetRow row in sheets.Rows("MonsterTemplate") ?? new List<XSheetRow>())
+            {
+                if (mHeroRows.TryGetValue(long.Parse(row[0]), out long[] hero) && mHeroRows.TryGetValue(long.Parse(row[2]), out long[] next))
+                    mNextLevels[hero[0] * 256 + hero[1]] = next[1];
+            }
+            foreach (XSheetRow row in sheets.Rows("PassiveSkillTemplate") ?? new List<XSheetRow>())
+                mSkills[long.Parse(row[0])] = long.Parse(row[4]) * 256 + long.Parse(row[5]);
         }
 
         /// <summary>Takes what a request of the player reports into the player's town.</summary>
@@ -256,6 +269,72 @@ namespace GameServer
                         {
                             if (hero.throne_tid == station.ubid || hero.hero_type == station.hero_type)
                                 hero.throne_tid = hero.hero_type == station.hero_type ? station.ubid : 0;
+                        }
+                        break;
+                    case Protocol.EvolutionHero.Tag:
+                        // An evolution started (its blood stones come with the checksum).
+                        town.Hero evolving = KeptHero(home, ((EvolutionHero.request)request).hero_type);
+                        if (evolving != null)
+                            evolving.evolution_start = Server.Now;
+                        break;
+                    case Protocol.FinishEvolution.Tag:
+                    case Protocol.FinishnowEvolution.Tag:
+                        // The evolution done (its time over, or finished now): the hero at the level after its row, no experience
+                        // yet, and one skill change free.
+                        evolving = KeptHero(home, id == Protocol.FinishEvolution.Tag ? ((FinishEvolution.request)request).hero_type : ((FinishnowEvolution.request)request).hero_type);
+                        if (evolving != null && evolving.evolution_start != 0)
+                        {
+                            evolving.level = Get(mNextLevels, evolving.hero_type * 256 + evolving.level, evolving.level);
+                            evolving.experience = 0;
+                            evolving.evolution_start = 0;
+                            evolving.reset_skill = 1;
+                        }
+                        break;
+                    case Protocol.LearnSkill.Tag:
+                        // The skills chosen are the ones in use; those left keep their level (above the first) unused. A change
+                        // not free costs the client config's price (HeroConfig's UpgradeSkillResType and Num; no checksum).
+                        LearnSkill.request learn = (LearnSkill.request)request;
+                        town.Hero learner = KeptHero(home, learn.hero_type);
+                        if (learner == null)
+                            break;
+                        List<long> chosen = (learn.skills ?? new List<long>()).ConvertAll(skill => Get(mSkills, skill, 0));
+                        List<long> left = new List<long>(learner.unused_skill ?? new List<long>());
+                        left.AddRange((learner.skill ?? new List<long>()).FindAll(skill => skill / 256 > 1));
+                        learner.unused_skill = left.FindAll(skill => !chosen.Exists(used => used % 256 == skill % 256));
+                        learner.skill = chosen;
+                        if (learner.reset_skill != 1)
+                            Pay(home.profile, mSheets.Config("UpgradeSkillResType"), mSheets.Config("UpgradeSkillResNum"));
+                        learner.reset_skill = 0;
+                        break;
+                    case Protocol.UpgradeSkill.Tag:
+                        // The skill a level up (the same skill's next PassiveSkillTemplate row), in use.
+                        UpgradeSkill.request skillUp = (UpgradeSkill.request)request;
+                        learner = KeptHero(home, skillUp.hero_type);
+                        long upgraded = Get(mSkills, skillUp.skill, 0) + 256;
+                        if (learner == null || !mSkills.ContainsValue(upgraded))
+                            break;
+                        learner.skill = learner.skill ?? new List<long>();
+                        int place = learner.skill.FindIndex(skill => skill % 256 == upgraded % 256);
+                        if (place < 0)
+                            learner.skill.Add(upgraded);
+                        else
+                            learner.skill[place] = upgraded;
+                        learner.unused_skill = (learner.unused_skill ?? new List<long>()).FindAll(skill => skill % 256 != upgraded % 256);
+                        break;
+                    case Protocol.SpiritHero.Tag:
+                        // A spirit taken (from the checksum's) lasts from now.
+                        town.Hero spirited = KeptHero(home, ((SpiritHero.request)request).hero_type);
+                        if (spirited != null)
+                            spirited.spirit_start = Server.Now;
+                        break;
+                    case Protocol.FillHeroHp.Tag:
+                        // Healed (the crystals come with the checksum): whole, up again, recovering from now.
+                        town.Hero healed = KeptHero(home, ((FillHeroHp.request)request).hero_type);
+                        if (healed != null)
+                        {
+                            healed.hp = 100;
+                            healed.state = 0;
+                            healed.recover_start = Server.Now;
                         }
                         break;
                     case Protocol.UpgradeHeroStar.Tag:
@@ -600,6 +679,15 @@ namespace GameServer
                     hero.star = info.StarNumber;
                 }
             }
+        }
+
+        /// <summary>The town's hero of a type, or null when it has none.</summary>
+        private static town.Hero KeptHero(town.Town home, long type)
+        {
+            town.Hero hero = null;
+            if (home.profile.heroes != null)
+                home.profile.heroes.TryGetValue(type, out hero);
+            return hero;
         }
 
         /// <summary>The medals one side of a fight against a town won or lost (CS_SaveReplay); none below 0.</summary>
