@@ -327,6 +327,7 @@ public class CurtainController : GuiController
         gui.CloseUI(EUiPanel.Chat);
         gui.CloseUI(EUiPanel.PveMenu);
         gui.CloseUI(EUiPanel.PveBattle);
+        gui.CloseUI(EUiPanel.ActivityCastleIntrude);
         gui.CloseUI(EUiPanel.GuildBattleMenu);
         gui.CloseUI(EUiPanel.Guild);
         gui.CloseDynamicPanel();
