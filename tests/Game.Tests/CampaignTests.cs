@@ -3,7 +3,8 @@ using SprotoType;
 using Xunit;
 
 // J42 (a campaign level tapped on the level map: the level screen's Battle enters the level's battle through the
-// Curtain, StartPve goes at the start, units are put down by taps and EndPve goes with the new progress at the end;
+// Curtain, StartPve goes at the start, units are put down by taps and EndPve goes with the new progress at the end,
+// the chapter's star chest next;
 // without an army or a heart it is refused; a defence level is fought in the player's town) and J41 (a consumable
 // used from the Combat screen's item panel: UseItem to the server, its magic points, its units sent once).
 [Collection("game")]
@@ -100,6 +101,7 @@ public class CampaignTests
             Assert.True(settlement.StarGrade > 0);
             Assert.Equal(settlement.StarGrade, npc.GetStar(2, 2));
             Assert.Equal(npc.GetProcessString(), end.pve);
+            Assert.Equal(LevelType.Collect, LevelTemplate.GetTemplate(npc.mCurrentUnbattleLevel).LevelType);   // the chapter's chest
         }
         finally
         {
