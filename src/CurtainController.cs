@@ -328,6 +328,8 @@ public class CurtainController : GuiController
         gui.CloseUI(EUiPanel.PveMenu);
         gui.CloseUI(EUiPanel.PveBattle);
         gui.CloseUI(EUiPanel.ActivityCastleIntrude);
+        gui.CloseUI(EUiPanel.ActivityCastleIntrude2);
+        gui.CloseUI(EUiPanel.ActivityWorldBoss);
         gui.CloseUI(EUiPanel.GuildBattleMenu);
         gui.CloseUI(EUiPanel.Guild);
         gui.CloseDynamicPanel();

@@ -197,8 +197,9 @@ public class ExpeditionTests
             mRun.WaitForRequest<SprotoTypeBase>(Protocol.QueryBossHp.Tag, mark);
             Assert.True(GameRun.RunUntil(() => boss.BossScoreList != null && boss.BossScoreList.Contains(end.score), 10));
 
-            // The screen's rank button (the screen is still open): the ranks on the world boss's lists (BossUserRank
-            // 342), the player's row with the score kept.
+            // The screen's rank button (the screen opened again from the menu: the fight closed it): the ranks on the
+            // world boss's lists (BossUserRank 342), the player's row with the score kept.
+            GameRun.Click(GameRun.PveMenu().ButtonWorldBoss);
             GameApp.RankSystem.mRankBossPlayerInfo = null;   // the list an earlier showing got
             GameRun.Click(screen.RankButton);
             RankController ranks = (RankController)Gui.GetUI(EUiPanel.Rank);
