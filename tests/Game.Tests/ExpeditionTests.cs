@@ -30,7 +30,8 @@ public class ExpeditionTests
         get { return GameApp.GameWorld.PlayerTown; }
     }
 
-    /// <summary>The fight in the event's castle, as its screen's Attack opens it; the castle fought.</summary>
+    /// <summary>The fight in the event's castle, as its screen's Attack opens it (the screen closed with the town's); the
+    /// castle fought.</summary>
     Town Attack(UIButton attack, int start)
     {
         int mark = mRun.Mark();
@@ -38,6 +39,7 @@ public class ExpeditionTests
         mRun.WaitForRequest<SprotoTypeBase>(start, mark);
         Assert.True(GameRun.RunUntil(() => Gui.IsOpenUi(EUiPanel.Combat) && !Gui.IsOpenUi(EUiPanel.Curtain), 10));
         Assert.NotSame(Home, GameApp.GameWorld.CurrentTown);
+        Assert.False(Gui.IsOpenUi(EUiPanel.ActivityCastleIntrude) || Gui.IsOpenUi(EUiPanel.ActivityCastleIntrude2) || Gui.IsOpenUi(EUiPanel.ActivityWorldBoss));
         return GameApp.GameWorld.CurrentTown;
     }
 
