@@ -744,6 +744,9 @@ namespace GameServer
                     hero.level = row[1];
                     hero.experience = info.Experience;
                     hero.star = info.StarNumber;
+                    hero.hp = info.HpLife;
+                    hero.state = info.State;
+                    hero.recover_start = info.HpRecoverStartTime;
                 }
             }
         }
