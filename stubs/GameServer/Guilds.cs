@@ -16,7 +16,6 @@
 // and guilds of the guild's last war. Directions are as the asker's map shows them (its own guild at 0).
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Sproto;
 using SprotoType;
@@ -81,13 +80,10 @@ namespace GameServer
         private readonly Dictionary<long, long[]> mDuelCounts = new Dictionary<long, long[]>();
 
         /// <summary>The tech sheet and the client's member number, read from the data folder (none: no techs, no cap).</summary>
-        private void LoadGuildConfig(Sheets sheets, string dataFolder)
+        private void LoadGuildConfig(Sheets sheets)
         {
             mGuildTechs.AddRange(sheets.Rows("GuildTechTemplate") ?? new List<XSheetRow>());
-            string lua = dataFolder == null || !Directory.Exists(dataFolder) ? null :
-                Directory.EnumerateFiles(dataFolder, "ClientConfig.dat", SearchOption.AllDirectories).FirstOrDefault();
-            var number = System.Text.RegularExpressions.Regex.Match(lua == null ? "" : File.ReadAllText(lua), @"MembersNumber\s*=\s*(\d+)");
-            mGuildMembersNumber = number.Success ? long.Parse(number.Groups[1].Value) : 0;
+            mGuildMembersNumber = sheets.Config("MembersNumber");
         }
 
         /// <summary>The answer to a guild request, or null for any other id.</summary>

@@ -25,7 +25,7 @@ namespace GameServer
         public Players(StartingTown startingTown)
         {
             mStartingTown = startingTown;
-            mKeeping = new TownKeeping(startingTown.Sheets);
+            mKeeping = new TownKeeping(startingTown);
         }
 
         /// <summary>Takes what a request of the player reports into the player's town (TownKeeping).</summary>

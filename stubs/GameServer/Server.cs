@@ -29,10 +29,10 @@ namespace GameServer
 
         public Server(string dataFolder)
         {
-            mPlayers = new Players(new StartingTown(new Sheets(dataFolder)));
-            mDataFolder = dataFolder;
             mSheets = new Sheets(dataFolder);
-            LoadGuildConfig(new Sheets(dataFolder), dataFolder);
+            mPlayers = new Players(new StartingTown(mSheets));
+            mDataFolder = dataFolder;
+            LoadGuildConfig(mSheets);
         }
 
         /// <summary>Raised on the connection's thread with each request's id and body (null without one), after it is logged.</summary>

@@ -45,7 +45,8 @@ namespace GameServer
         private readonly List<common.GiftReward> mMedalGifts = new List<common.GiftReward>();
         private readonly Dictionary<int, long> mResourceItems = new Dictionary<int, long>();
         private readonly List<long> mConsumables = new List<long>();
-        private long mShares, mPvpShares;
+        /// <summary>The day's shares (SocialShareTemplate: the Count of every kind, those of a battle's share apart).</summary>
+        public readonly long Shares, PvpShares;
 
         /// <summary>The sheets the town is made from.</summary>
         public readonly Sheets Sheets;
@@ -126,9 +127,9 @@ namespace GameServer
                 }
                 foreach (XSheetRow row in sheets.Rows("SocialShareTemplate") ?? new List<XSheetRow>())
                 {
-                    mShares += long.Parse(row[6]);
+                    Shares += long.Parse(row[6]);
                     if (row[1] == "10")   // EShareType PVPBattle
-                        mPvpShares = long.Parse(row[6]);
+                        PvpShares = long.Parse(row[6]);
                 }
                 Server.Log(string.Format("starting town: {0} floor(s) of {1} rooms, buildings {2}, hero {3}{4}",
                     mFloors, mRooms, string.Join(",", mTypes), mHero != null ? mHero.hero_type.ToString() : "none",
@@ -205,7 +206,7 @@ namespace GameServer
             personal.continue_sign = new stat.ContinueSign { status = 0, refresh_ts = Server.Now, last_sign_ts = 0, now_index = 0, max_index = 0 };
             personal.task = mTasks;
             personal.achivement = "";
-            long tomorrow = (Server.Now / TownKeeping.DaySeconds + 1) * TownKeeping.DaySeconds;
+            long tomorrow = TownKeeping.NextDay;
             personal.daily_quests = new stat.DailyQuests { recv_time = Server.Now, refresh_time = tomorrow, quests = new List<long>(mDailyQuests), status = "" };
             personal.daily_medal = new stat.DailyMedal { medal = 0, gifts = new List<common.GiftReward>(mMedalGifts), can_get = 1, next_time = tomorrow };
             personal.black_market = new stat.BlackMarket { refresh_time = tomorrow, items = new List<stat.BlackMarketItem>() };
@@ -217,8 +218,8 @@ namespace GameServer
                         buy_limit = 5, buy_discount = 100 });
             }
             personal.pay_vp_status = 1;
-            personal.share = mShares;
-            personal.pvp_share = mPvpShares;
+            personal.share = Shares;
+            personal.pvp_share = PvpShares;
             result.personal = personal;
             return result;
         }

@@ -32,6 +32,11 @@ namespace GameServer
         private const int Day = 86400;
         /// <summary>The stand-in's day in seconds (a day; the start option --day-seconds): the day's counts begin again after it.</summary>
         public static long DaySeconds = Day;
+        /// <summary>When the stand-in's next day begins.</summary>
+        public static long NextDay
+        {
+            get { return (Server.Now / DaySeconds + 1) * DaySeconds; }
+        }
         // ECombatUnitType Monster; EShareType PVPBattle.
         private const long MonsterUnit = 2, PvpShare = 10;
 
@@ -66,16 +71,18 @@ namespace GameServer
         // The potion (item id) each feeding kind 1-3 eats, from the client's config (HeroConfig's Upgrade1-3ItemID); the
         // sheets, for the client config's feeding cost.
         private readonly Dictionary<long, long> mPotions = new Dictionary<long, long>();
-        // The day's shares (SocialShareTemplate: the Count of every kind, those of a battle's share apart), as a new town's.
-        private readonly long mShares, mPvpShares;
+        // The starting town, whose day's counts (the shares) a new day gives again.
+        private readonly StartingTown mStartingTown;
         private readonly Sheets mSheets;
         // A hero's level after an evolution (its MonsterTemplate row's UpdateTo) by hero type*256+level; a passive skill's
         // level*256+type, as the hero's record holds it, by its PassiveSkillTemplate id.
         private readonly Dictionary<long, long> mNextLevels = new Dictionary<long, long>();
         private readonly Dictionary<long, long> mSkills = new Dictionary<long, long>();
 
-        public TownKeeping(Sheets sheets)
+        public TownKeeping(StartingTown startingTown)
         {
+            Sheets sheets = startingTown.Sheets;
+            mStartingTown = startingTown;
             Dictionary<string, XSheetRow> facilities = new Dictionary<string, XSheetRow>();
             foreach (XSheetRow row in sheets.Rows("FacilityTemplate") ?? new List<XSheetRow>())
             {
@@ -99,7 +106,8 @@ namespace GameServer
             foreach (XSheetRow row in sheets.Rows("CastleTemplate") ?? new List<XSheetRow>())
                 mFloors[long.Parse(row[1])] = long.Parse(row[2]);
             List<XSheetRow> extends = sheets.Rows("MonsterExtendTemplate") ?? new List<XSheetRow>();
-            foreach (XSheetRow row in sheets.Rows("MonsterTemplate") ?? new List<XSheetRow>())
+            List<XSheetRow> monsters = sheets.Rows("MonsterTemplate") ?? new List<XSheetRow>();
+            foreach (XSheetRow row in monsters)
             {
                 XSheetRow extend = extends.Find(e => e[0] == row[1]);
                 if (row[6] == "true" && extend != null)
@@ -132,14 +140,8 @@ namespace GameServer
             mPointsPerLevel = sheets.Config("GetPointMax");
             for (int i = 1; i <= 3; i++)
                 mPotions[i] = sheets.Config("Upgrade" + i + "ItemID");
-            foreach (XSheetRow row in sheets.Rows("SocialShareTemplate") ?? new List<XSheetRow>())
-            {
-                mShares += long.Parse(row[6]);
-                if (long.Parse(row[1]) == PvpShare)
-                    mPvpShares = long.Parse(row[6]);
-            }
             mSheets = sheets;
-            foreach (XSheetRow row in sheets.Rows("MonsterTemplate") ?? new List<XSheetRow>())
+            foreach (XSheetRow row in monsters)
             {
                 if (mHeroRows.TryGetValue(long.Parse(row[0]), out long[] hero) && mHeroRows.TryGetValue(long.Parse(row[2]), out long[] next))
                     mNextLevels[hero[0] * 256 + hero[1]] = next[1];
@@ -167,10 +169,10 @@ namespace GameServer
                         // alchemy room's crafts), till the next day.
                         if (Server.Now < personal.daily_quests.refresh_time)
                             break;
-                        long tomorrow = (Server.Now / DaySeconds + 1) * DaySeconds;
+                        long tomorrow = NextDay;
                         personal.devour_count = 0;
-                        personal.share = mShares;
-                        personal.pvp_share = mPvpShares;
+                        personal.share = mStartingTown.Shares;
+                        personal.pvp_share = mStartingTown.PvpShares;
                         personal.daily_quests.status = "";
                         personal.daily_quests.recv_time = Server.Now;
                         personal.daily_quests.refresh_time = personal.daily_medal.next_time = personal.black_market.refresh_time = tomorrow;
