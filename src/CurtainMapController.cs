@@ -49,7 +49,7 @@ public class CurtainMapController : GuiController
             {
                 guild.UnionActivityControl.LoadGuildMap();
             }
-            guild.UnionActivityControl.ShowUnionActivityMap();
+            guild.CheckLordWarInfo(guild.UnionActivityControl.BattleId, guild.UnionActivityControl.ShowUnionActivityMap);
         }
         else
         {

@@ -313,7 +313,8 @@ public class GuildTests
 
     // J51: a guild of five may declare the guild war from its activity page, which then waits; the members' world boss
     // scores come with the guild boss query. With three other guilds kept the war starts: the four guilds take the
-    // map's directions (the player's own first), the battle info lists each guild's fighters.
+    // map's directions (the player's own first); the map opened from the guild screen asks for the war's info, and the
+    // battle info lists each guild's fighters.
     [Fact]
     public void AGuildOfFiveDeclaresTheWarAndSeesItsMembersBossScores()
     {
@@ -344,11 +345,11 @@ public class GuildTests
             GuildActivityInfo info = GameApp.GuildSystem.GuildActivityInfo;
             Assert.True(GameRun.RunUntil(() => guild.GuildMainPanel.ObjBeginning.activeSelf && info.OrientationIdToGuildID.Count == 4, 10));
             Assert.Equal(PlayerTown.GuildId, info.OrientationIdToGuildID[0]);
+            m = mRun.Mark();
             GameRun.Click(guild.GuildMainPanel.ButtonBattleInfo);
             Assert.True(GameRun.RunUntil(() => GameApp.GameGui.IsOpenUi(EUiPanel.GuildBattleMenu), 10));
-            m = mRun.Mark();
-            Tap(((GuildBattleMenuController)GameApp.GameGui.GetUI(EUiPanel.GuildBattleMenu)).GuildBattle1);
             mRun.WaitForRequest<LordwarQuery.request>(Protocol.LordwarQuery.Tag, m);
+            Tap(((GuildBattleMenuController)GameApp.GameGui.GetUI(EUiPanel.GuildBattleMenu)).GuildBattle1);
             Assert.True(GameRun.RunUntil(() => GameApp.GameGui.IsOpenUi(EUiPanel.GuildBattleInfo), 10));
             Assert.Equal(others.Length + 1, info.EachPlayerInfoDic[PlayerTown.GuildId].Count);
             Assert.True(GameRun.RunUntil(() => info.EachTownInfoDic.Values.Count(t => t.OrientationId == 0) == others.Length + 1, 10));
