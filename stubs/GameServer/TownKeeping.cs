@@ -13,7 +13,8 @@
 // and refreshes carry: main quests, achievements, daily quests, the 30-day and 7-day sign-ins, the daily medal gift
 // and the level and gift packages (PayTemplate: VPLifeTime); the building speed-ups spent (BoostTemplate: BoostTime off
 // the job); the building and troop techs upgraded and in use (TechTemplate); the layouts saved and the one in use; the
-// castle themes bought (OrnamentTemplate: the price) and in use; the magic room's points; the day's feedings and the
+// castle themes bought (OrnamentTemplate: the price) and in use; the magic room's points; a fight's heroes (their hp and
+// the experience it gave, as its last report tells them); the day's feedings and the
 // potions they eat (the client config's GetHeroUpgradeCost), and the experience they give the hero (GetHeroUpgradeExp;
 // its level by the MonsterTemplate rows); the day's counts begun again at a new day (DaySeconds); the level map's progress; and from the legacy connection's messages the player's
 // level and experience and the heroes' levels, experience and stars (town saves) and a fight's medals. No game rule
@@ -58,6 +59,9 @@ namespace GameServer
         private readonly Dictionary<long, long> mVipPoints = new Dictionary<long, long>();
         private readonly Dictionary<long, long> mVipTimes = new Dictionary<long, long>();
         private readonly Dictionary<town.Town, List<fight.CombatUnit>> mFights = new Dictionary<town.Town, List<fight.CombatUnit>>();
+        // The heroes a fight's last report told of, till the next town save: the client builds that save before it applies the
+        // fight to them (about 20 ms after the report), so the save's values of them are those before the fight.
+        private readonly HashSet<town.Hero> mFought = new HashSet<town.Hero>();
         // BoostTemplate's BoostTime by speed-up (ECurrencyType 17-19); TechTemplate's rows by id (target: monster or building
         // type, tech type, level), UpgradeTime by tech type*256+level and the first level of each tech type (a tech not held
         // yet stands at it); an ornament's (OrnamentTemplate) target (1: the castle, 2: the background), price's currency
@@ -400,22 +404,7 @@ namespace GameServer
                         DevourHero.request devour = (DevourHero.request)request;
                         long cost = (long)mSheets.Call("GetHeroUpgradeCost", devour.type, personal.devour_count, home.profile.castle_level).Number;
                         AddItem(home.profile, Get(mPotions, devour.type, 0), -cost);
-                        town.Hero fed = KeptHero(home, devour.hero_type);
-                        long[] levelRow, nextRow;
-                        if (fed != null)
-                        {
-                            fed.experience += (long)mSheets.Call("GetHeroUpgradeExp", devour.type, personal.devour_count, home.profile.castle_level).Number;
-                            while (mHeroLevels.TryGetValue(fed.hero_type * 256 + fed.level, out levelRow) && fed.experience >= levelRow[0])
-                            {
-                                if (!mHeroLevels.TryGetValue(fed.hero_type * 256 + fed.level + 1, out nextRow) || nextRow[1] != levelRow[1])
-                                {
-                                    fed.experience = levelRow[0];
-                                    break;
-                                }
-                                fed.experience -= levelRow[0];
-                                fed.level++;
-                            }
-                        }
+                        AddHeroExperience(KeptHero(home, devour.hero_type), (long)mSheets.Call("GetHeroUpgradeExp", devour.type, personal.devour_count, home.profile.castle_level).Number);
                         personal.devour_count++;
                         break;
                     case Protocol.EndPve.Tag:
@@ -492,6 +481,25 @@ namespace GameServer
                         {
                             home.buildings.magic_room.point = spent.magic_room_point;
                             home.buildings.magic_room.timestamp = spent.magic_room_ts;
+                        }
+                        // The fight's last report (no replay): its heroes as it left them, as a town save tells them (the hp in
+                        // hundredths, down at none, recovering from last_ts), and the experience it gave them (def_loot in a defence).
+                        fight.Loot loot = report.loot ?? report.def_loot;
+                        if (string.IsNullOrEmpty(report.replay_id) && spent != null && spent.heros != null && loot != null && loot.hero_exp != null)
+                        {
+                            foreach (fight.HeroHp heroHp in spent.heros)
+                            {
+                                town.Hero hurt = KeptHero(home, heroHp.hero_type);
+                                if (hurt == null)
+                                    continue;
+                                hurt.hp = heroHp.cur_hp;
+                                hurt.state = heroHp.cur_hp > 0 ? 0 : 1;
+                                hurt.recover_start = heroHp.last_ts;
+                                lock (mFought)
+                                    mFought.Add(hurt);
+                            }
+                            foreach (fight.HeroExp heroExp in loot.hero_exp)
+                                AddHeroExperience(KeptHero(home, heroExp.hero_type), heroExp.exp);
                         }
                         if (report.troops == null || report.troops.combat_units == null)
                             break;
@@ -725,7 +733,8 @@ namespace GameServer
         /// <summary>
         /// What a town save (CS_TownSave, the client's report when its troops or buildings change) tells of the player and of
         /// the heroes changed since the town was loaded: the level and experience (a changed 0 comes as the client's ErrorMin)
-        /// and each hero's level (that of its MonsterTemplate row), experience and stars.
+        /// and each hero's level (that of its MonsterTemplate row), experience and stars; not of a hero a fight's last report has
+        /// told of since the last save (this save was built before the fight).
         /// </summary>
         public void KeepTownSave(town.Town home, SCTOWN change)
         {
@@ -743,6 +752,9 @@ namespace GameServer
                     if (home.profile.heroes == null)
                         home.profile.heroes = new Dictionary<long, town.Hero>();
                     town.Hero hero = Entry(home.profile.heroes, row[0], () => new town.Hero { hero_type = row[0], hp = 100 });
+                    lock (mFought)
+                        if (mFought.Remove(hero))
+                            continue;
                     hero.level = row[1];
                     hero.experience = info.Experience;
                     hero.star = info.StarNumber;
@@ -760,6 +772,28 @@ namespace GameServer
             if (home.profile.heroes != null)
                 home.profile.heroes.TryGetValue(type, out hero);
             return hero;
+        }
+
+        /// <summary>
+        /// Experience given to a kept hero (none: nothing): a level up (the next MonsterTemplate row) each time it reaches its row's
+        /// UpgradeEXP; full at the last level of its evolution (UpgradeStar).
+        /// </summary>
+        private void AddHeroExperience(town.Hero hero, long experience)
+        {
+            long[] levelRow, nextRow;
+            if (hero == null)
+                return;
+            hero.experience += experience;
+            while (mHeroLevels.TryGetValue(hero.hero_type * 256 + hero.level, out levelRow) && hero.experience >= levelRow[0])
+            {
+                if (!mHeroLevels.TryGetValue(hero.hero_type * 256 + hero.level + 1, out nextRow) || nextRow[1] != levelRow[1])
+                {
+                    hero.experience = levelRow[0];
+                    break;
+                }
+                hero.experience -= levelRow[0];
+                hero.level++;
+            }
         }
 
         /// <summary>The medals one side of a fight against a town won or lost (CS_SaveReplay); none below 0.</summary>

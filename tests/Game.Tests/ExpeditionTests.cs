@@ -4,7 +4,8 @@ using SprotoType;
 using Xunit;
 
 // J76 (castle intrude: the PveMenu button opens the event's screen, Attack opens the Curtain, which asks StartChallenge
-// 205 for the level's castle and fights in it; the end sends EndChallenge 206 with the stars and pays their rewards),
+// 205 for the level's castle and fights in it; the end sends EndChallenge 206 with the stars and pays their rewards;
+// the fight's hero, hurt and with the experience it got, is loaded so after a relaunch, J40),
 // J77 (Jim challenge: the same with StartJim 207 / EndJim 208, the level's cost paid when the attack starts) and J79
 // (world boss: its screen asks the boss's health, a declaration starts the fight, StartBoss 216 gives the boss's
 // castle, the end sends EndBoss 217 with the score). The events are open as the server pushes them after the login
@@ -79,6 +80,10 @@ public class ExpeditionTests
             Assert.True(Gui.IsOpenUi(EUiPanel.ActivityCastleIntrude));
             GameRun.Frame();
             ActivityCastleIntrudeController screen = (ActivityCastleIntrudeController)Gui.GetUI(EUiPanel.ActivityCastleIntrude);
+            // The throne's hero goes with the army, at half health (J40).
+            if (Home.HeroThrones.Count == 0) Home.AddFacilityFromMailGift(256 + (int)EBuildingType.HeroThrone);
+            Assert.True(Home.HeroThrones[0].StationHero(EHeroType.Alien));
+            Home.Heroes[EHeroType.Alien].mHpLife = 0.5f;
             int mark = mRun.Mark();
             Town castle = Attack(screen.ButtonAttack, Protocol.StartChallenge.Tag);
             BattleSettlement settlement = battle.Context.Settlement;
@@ -101,11 +106,19 @@ public class ExpeditionTests
             Assert.Equal(crystal + intrude.mReward.mCrystal, Home.GetResourcesNumber(ECurrencyType.Crystal));
             Assert.True(GameRun.RunUntil(() => Gui.IsOpenUi(EUiPanel.CombatEnd), 10));
 
-            // The server kept the stars: the next attack is at level 2, in the second castle.
+            // The server kept the hero as the fight left it, with the experience it got: a relaunch loads it hurt.
+            Hero hero = Home.Heroes[EHeroType.Alien];
             GameRun.GoHome();
+            mRun.Relaunch();
+            Hero kept = Home.Heroes[EHeroType.Alien];
+            Assert.True(kept.mHpLife < 1);
+            Assert.Equal(hero.mMonsterTemplate.Level, kept.mMonsterTemplate.Level);
+            Assert.Equal(hero.mExperience, kept.mExperience);
+
+            // The server kept the stars: the next attack is at level 2, in the second castle.
             Gui.OpenUI(EUiPanel.ActivityCastleIntrude);
             GameRun.Frame();
-            castle = Attack(screen.ButtonAttack, Protocol.StartChallenge.Tag);
+            castle = Attack(((ActivityCastleIntrudeController)Gui.GetUI(EUiPanel.ActivityCastleIntrude)).ButtonAttack, Protocol.StartChallenge.Tag);
             Assert.Equal(Localization.Get(ExpeditionaryRewardTemplate.GetTemplate(2).CastleName), castle.NickName);
             Assert.Equal(2, castle.PalaceLevel);
         }
