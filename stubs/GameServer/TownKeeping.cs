@@ -59,9 +59,9 @@ namespace GameServer
         private readonly Dictionary<long, long> mVipPoints = new Dictionary<long, long>();
         private readonly Dictionary<long, long> mVipTimes = new Dictionary<long, long>();
         private readonly Dictionary<town.Town, List<fight.CombatUnit>> mFights = new Dictionary<town.Town, List<fight.CombatUnit>>();
-        // The heroes a fight's last report told of, till the next town save: the client builds that save before it applies the
-        // fight to them (about 20 ms after the report), so the save's values of them are those before the fight.
-        private readonly HashSet<town.Hero> mFought = new HashSet<town.Hero>();
+        // The heroes a town's last fight report told of, till its next town save: the client builds that save before it applies
+        // the fight to them (about 20 ms after the report), so the save's values of them are those before the fight.
+        private readonly Dictionary<town.Town, List<town.Hero>> mFought = new Dictionary<town.Town, List<town.Hero>>();
         // BoostTemplate's BoostTime by speed-up (ECurrencyType 17-19); TechTemplate's rows by id (target: monster or building
         // type, tech type, level), UpgradeTime by tech type*256+level and the first level of each tech type (a tech not held
         // yet stands at it); an ornament's (OrnamentTemplate) target (1: the castle, 2: the background), price's currency
@@ -487,6 +487,7 @@ namespace GameServer
                         fight.Loot loot = report.loot ?? report.def_loot;
                         if (string.IsNullOrEmpty(report.replay_id) && spent != null && spent.heros != null && loot != null && loot.hero_exp != null)
                         {
+                            List<town.Hero> reported = new List<town.Hero>();
                             foreach (fight.HeroHp heroHp in spent.heros)
                             {
                                 town.Hero hurt = KeptHero(home, heroHp.hero_type);
@@ -495,9 +496,10 @@ namespace GameServer
                                 hurt.hp = heroHp.cur_hp;
                                 hurt.state = heroHp.cur_hp > 0 ? 0 : 1;
                                 hurt.recover_start = heroHp.last_ts;
-                                lock (mFought)
-                                    mFought.Add(hurt);
+                                reported.Add(hurt);
                             }
+                            lock (mFought)
+                                mFought[home] = reported;
                             foreach (fight.HeroExp heroExp in loot.hero_exp)
                                 AddHeroExperience(KeptHero(home, heroExp.hero_type), heroExp.exp);
                         }
@@ -734,10 +736,13 @@ namespace GameServer
         /// What a town save (CS_TownSave, the client's report when its troops or buildings change) tells of the player and of
         /// the heroes changed since the town was loaded: the level and experience (a changed 0 comes as the client's ErrorMin)
         /// and each hero's level (that of its MonsterTemplate row), experience and stars; not of a hero a fight's last report has
-        /// told of since the last save (this save was built before the fight).
+        /// told of since the town's last save (this save was built before the fight).
         /// </summary>
         public void KeepTownSave(town.Town home, SCTOWN change)
         {
+            List<town.Hero> fought;
+            lock (mFought)
+                mFought.Remove(home, out fought);
             lock (home)
             {
                 if (change.Level != 0)
@@ -752,9 +757,8 @@ namespace GameServer
                     if (home.profile.heroes == null)
                         home.profile.heroes = new Dictionary<long, town.Hero>();
                     town.Hero hero = Entry(home.profile.heroes, row[0], () => new town.Hero { hero_type = row[0], hp = 100 });
-                    lock (mFought)
-                        if (mFought.Remove(hero))
-                            continue;
+                    if (fought != null && fought.Contains(hero))
+                        continue;
                     hero.level = row[1];
                     hero.experience = info.Experience;
                     hero.star = info.StarNumber;
