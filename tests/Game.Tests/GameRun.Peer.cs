@@ -115,8 +115,10 @@ public partial class GameRun
             return buffer;
         }
 
+        /// <summary>The player leaves its guild as it goes, so that no test's guild is left for a later war to take.</summary>
         public void Dispose()
         {
+            Call<GuildQuit.response>(Protocol.GuildQuit.Tag, null);
             mClient.Close();
         }
     }
