@@ -547,6 +547,11 @@ public class AIAgent : MonoBehaviour
                         if (GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(A.gameObject).FacilityTemplate.BuildType == EBuildingType.Palace)
                             dc1--;
                     }
+                    if (B.Type == BattleUnitType.Building)
+                    {
+                        if (GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(B.gameObject).FacilityTemplate.BuildType == EBuildingType.Palace)
+                            dc2--;
+                    }
                     return dc1.CompareTo(dc2);
                 }
             }
@@ -662,7 +667,7 @@ public class AIAgent : MonoBehaviour
             }
             // Top floor: the tile nearest stairs entry Stairs[RowsNumber-2]. It is the stair
             // column itself when the building spans it.
-            if (u.PosR == GameApp.GameWorld.CurrentTown.RowsNumber)//topfloor
+            if (u.PosR == GameApp.GameWorld.CurrentTown.RowsNumber - 1)//topfloor
             {
                 int pos = GameApp.GameWorld.CurrentTown.Stairs[GameApp.GameWorld.CurrentTown.RowsNumber-2].LocationColumns;
                 int width = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(u.gameObject).FacilityTemplate.Tile;
@@ -679,7 +684,7 @@ public class AIAgent : MonoBehaviour
                     return u.PosC + width - 1;
                 }
             }
-            if (u.PosR > 0 && u.PosR < GameApp.GameWorld.CurrentTown.RowsNumber)
+            if (u.PosR > 0 && u.PosR < GameApp.GameWorld.CurrentTown.RowsNumber - 1)
             {
                 int pos1 = GameApp.GameWorld.CurrentTown.Stairs[u.PosR].LocationColumns;
                 int pos0 = GameApp.GameWorld.CurrentTown.Stairs[u.PosR - 1].LocationColumns;
