@@ -24,8 +24,8 @@ public class AchievementCompleteController : GuiController
 			if (GameApp.AchievementSystem.mTipsList.Count > 0)
 			{
 				AchievementPoint point = GameApp.AchievementSystem.mTipsList[0];
-				// Only levels up to 3 exist; a queued point beyond that stays at the head of the
-				// queue and the panel stays open.
+				// Only levels up to 3 exist; a queued point beyond that, or a null entry, is
+				// dropped from the queue without being shown.
 				if (point != null && point.mReceiveLevel + 1 <= 3)
 				{
 					// The pop-up shows the level after mReceiveLevel, the one just completed.
@@ -35,6 +35,10 @@ public class AchievementCompleteController : GuiController
 					mAnimation.Play();
 					// Removed only once its animation has started, so each entry is shown once.
 					GameApp.AchievementSystem.mTipsList.Remove(point);
+				}
+				else
+				{
+					GameApp.AchievementSystem.mTipsList.RemoveAt(0);
 				}
 			}
 			else
