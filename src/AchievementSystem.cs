@@ -305,8 +305,8 @@ public class AchievementSystem : KernelSystem
         {
             AchievementPoint point = new AchievementPoint();
             point.mType = EAchievementType.GreedyCaves;
-            // The presence check reads PlayerTown while the value is read from CurrentTown.
-            point.mPoint = GameApp.GameWorld.CurrentTown.CurrentDragonRoom.LevelForAchievement;
+            // The presence check and the value both read PlayerTown.
+            point.mPoint = GameApp.GameWorld.PlayerTown.CurrentDragonRoom.LevelForAchievement;
             mAchievementPointList.Add(EAchievementType.GreedyCaves, point);
             isChange = true;
         }
