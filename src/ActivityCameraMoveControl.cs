@@ -316,6 +316,10 @@ public class ActivityCameraMoveControl : MonoBehaviour {
         {
             Destroy(mCamera.gameObject.GetComponent<TweenPosition>());
         }
+        if (mCamera.gameObject.GetComponent<TweenRotation>() != null)
+        {
+            Destroy(mCamera.gameObject.GetComponent<TweenRotation>());
+        }
         GameApp.GuildSystem.UnionActivityControl.ShowNearUi();
         TweenPosition tp = mCamera.gameObject.AddComponent<TweenPosition>();
         tp.enabled = true;
@@ -372,11 +376,13 @@ public class ActivityCameraMoveControl : MonoBehaviour {
         {
             return;
         }
-        // Old tweens are removed only when both are present; if just one remains it keeps running
-        // beside the new ones.
-        if (mCamera.gameObject.GetComponent<TweenPosition>() != null && mCamera.gameObject.GetComponent<TweenRotation>() != null)
+        // Any old tween is removed first so it does not keep running beside the new ones.
+        if (mCamera.gameObject.GetComponent<TweenPosition>() != null)
         {
             Destroy(mCamera.gameObject.GetComponent<TweenPosition>());
+        }
+        if (mCamera.gameObject.GetComponent<TweenRotation>() != null)
+        {
             Destroy(mCamera.gameObject.GetComponent<TweenRotation>());
         }
         GameApp.GuildSystem.UnionActivityControl.ShowFarUi();
