@@ -248,7 +248,7 @@ public class AlchemyController : GuiController
 		}
 
 		// find the target page item.
-		if (null == firstSelected)
+		if (null == firstSelected && null != m_itemSet[(int)m_currentPage])
 		{
 			int currentType = (int)m_currentPage;
 			firstSelected = m_itemSet[currentType].GetFirst();
@@ -274,7 +274,7 @@ public class AlchemyController : GuiController
         for (int typeIndex = 0; typeIndex < (int)AlchemyPage.MaxCount; typeIndex++)
         {
             int alchemistType = template.Type - 1;
-            if (alchemistType == typeIndex)
+            if (alchemistType == typeIndex && null != m_itemSet[typeIndex])
             {
                 AlchemyItem item = m_itemSet[typeIndex].Gen();
                 item.id = itemId;
