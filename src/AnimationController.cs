@@ -77,14 +77,14 @@ public class AnimationController : MonoBehaviour
 
 	private void PlayAudioSound(string SoundName)
 	{
-		if (base.GetComponent<SoundPlayer>() != null)
+		if (base.GetComponent<SoundPlayer>() == null)
 		{
 			base.gameObject.AddComponent<SoundPlayer>();
-			SoundPlayer component = base.gameObject.GetComponent<SoundPlayer>();
-			if (component.AudioClip != null)
-			{
-				component.PlaySound(component.AudioClip);
-			}
+		}
+		SoundPlayer component = base.gameObject.GetComponent<SoundPlayer>();
+		if (component.AudioClip != null)
+		{
+			component.PlaySound(component.AudioClip);
 		}
 	}
 
