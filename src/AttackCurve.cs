@@ -287,7 +287,10 @@ class CurveAttack : AttackObject
             }
             else
             {
-                DamageOnTarget(mTarget, mCaster.transform.position, null);             //伤害目标
+                if (mCaster != null)
+                {
+                    DamageOnTarget(mTarget, mCaster.transform.position, null);             //伤害目标
+                }
             }
 
             GoToStage(AttackStage.BeforeHit);
