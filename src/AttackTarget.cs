@@ -144,7 +144,7 @@ public class AttackTarget : MonoBehaviour {
             if (ExtraHealth > 0)
             {
                 damageValue2 = ExtraHealth - curDeltaDamage;
-                curDeltaDamage = curDeltaDamage - ExtraHealth;
+                curDeltaDamage = curDeltaDamage > 0 ? Mathf.Max(0, curDeltaDamage - ExtraHealth) : curDeltaDamage - ExtraHealth;
             }
 
             if (damageValue2 > 0)
