@@ -203,8 +203,8 @@ public class BattleAssist
         }
         mLatticegowList.Clear();
 
-        // mBornPosition is only assigned here; in battle types that never call this, it stays null
-        // and an item tap would throw at mBornPosition.Contains.
+        // OnReady resets mBornPosition to an empty list each battle; only this method fills it
+        // with spawn rooms.
         mBornPosition = GameApp.GameWorld.CurrentTown.CanBornRooms(openClosed);
 
         foreach (Room room in mBornPosition)
@@ -417,6 +417,7 @@ public class BattleAssist
     private void OnReady()
     {
         mSendHeroType.Clear();
+        mBornPosition = new List<Room>();
         mIsCanCheckInput = true;
         // The settlement is replaced each battle; everything here depends on the BattleType of
         // this battle.
