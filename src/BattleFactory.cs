@@ -337,13 +337,25 @@ public class BattleFactory : MonoBehaviour
         EffectPrefabDic.Clear();
     }
     /// <summary>
-    /// Destroying the root also destroys every pooled child, yet the lists and dictionaries keep
-    /// their dead references. Destroy lands only at frame end, so objects still present this frame
+    /// Destroying the root also destroys every pooled child, and every pool list is emptied while the
+    /// dictionary keys stay, so requests give null until an Init call runs. Destroy lands only at
+    /// frame end, so objects still present this frame
     /// go under the new root only if an Init call runs later.
     /// </summary>
     public void DestoryAll()
     {
         Destroy(Factory.gameObject);
+        MagicStartPrefab.Clear();
+        MagicRemoveExtraPrefab.Clear();
+        MonsterCreatEffectPrefab.Clear();
+        foreach (var list in MagicPrefabDic.Values)
+        {
+            list.Clear();
+        }
+        foreach (var list in EffectPrefabDic.Values)
+        {
+            list.Clear();
+        }
         Factory = new GameObject();
         Factory.name = "Factory";
     }
