@@ -219,7 +219,7 @@ public class BattlePrepareBase : MonoBehaviour
             {
                 number++;   
             }
-            if(isHpEnough)
+            if(isHpEnough && HeroIcon_1.mHero != null)
                 isHpEnough = HeroIcon_1.mHero.mHpLife >= 1f;
         }
         if (HeroIcon_2.mHero != null)
@@ -230,7 +230,7 @@ public class BattlePrepareBase : MonoBehaviour
                 number++;   
             }
             
-            if(isHpEnough)
+            if(isHpEnough && HeroIcon_2.mHero != null)
                 isHpEnough = HeroIcon_2.mHero.mHpLife >= 1f;
         }
         if (HeroIcon_3.mHero != null)
@@ -241,7 +241,7 @@ public class BattlePrepareBase : MonoBehaviour
                 number++;   
             }
             
-            if(isHpEnough)
+            if(isHpEnough && HeroIcon_3.mHero != null)
                 isHpEnough = HeroIcon_3.mHero.mHpLife >= 1f;
         }
         bool isReady = number >= GameApp.GameWorld.PlayerTown.HeroThrones.Count && isHpEnough;
@@ -429,7 +429,7 @@ public class BattlePrepareBase : MonoBehaviour
     void RefreshEditButton()
     {
         // Edit mode hides ButtonEdit, so its look is refreshed only in Normal.
-        if (mState == EditState.Edit)
+        if (mState == EditState.Edit || ButtonEdit == null)
             return;
         UISprite buttonSprite = ButtonEdit.GetComponent<UISprite>();
         if (buttonSprite == null)
