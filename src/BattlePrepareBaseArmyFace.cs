@@ -89,10 +89,14 @@ public class BattlePrepareBaseArmyFace : MonoBehaviour
     {
         LabelLevel.text = template.Level.ToString();
         mCount = numbers;
-        // Outside edit mode the label keeps its last value, and the Editing setter rewrites it.
+        // Outside edit mode the label shows the full count.
         if (mIsEditing)
         {
             LabelNumber.text = (mCount - mDeleteCount).ToString();
+        }
+        else
+        {
+            LabelNumber.text = mCount.ToString();
         }
     }
     
