@@ -518,10 +518,10 @@ public class BattleRecorder
             mResultBuilder.Append(Coding.To62Coding(template.TemplateID));
             AddReplaceSign(Coding.To62Coding(template.TemplateID).Length, 2);
             //记录技能释放位置XY的62进制
-            mResultBuilder.Append(Coding.To62Coding((int)pos.x * 100));
-            AddReplaceSign(Coding.To62Coding((int)pos.x * 100).Length, 4);
-            mResultBuilder.Append(Coding.To62Coding((int)pos.y * 100));
-            AddReplaceSign(Coding.To62Coding((int)pos.y * 100).Length, 4);
+            mResultBuilder.Append(Coding.To62Coding((int)(pos.x * 100)));
+            AddReplaceSign(Coding.To62Coding((int)(pos.x * 100)).Length, 4);
+            mResultBuilder.Append(Coding.To62Coding((int)(pos.y * 100)));
+            AddReplaceSign(Coding.To62Coding((int)(pos.y * 100)).Length, 4);
             // Any type other than 1 or 2 writes no character.
             if (type == 1)
                 mResultBuilder.Append("1");
@@ -688,12 +688,12 @@ public class BattleRecorder
             //记录停止移动的GameObjID
             mResultBuilder.Append(agent.gameObject.GetInstanceID());
             //记录停止移动的坐标位置XYZ的62进制
-            mResultBuilder.Append(Coding.To62Coding((int)agent.transform.position.x * 100));
-            AddReplaceSign(Coding.To62Coding((int)agent.transform.position.x * 100).Length, 3);
-            mResultBuilder.Append(Coding.To62Coding((int)agent.transform.position.y * 100));
-            AddReplaceSign(Coding.To62Coding((int)agent.transform.position.y * 100).Length, 3);
-            mResultBuilder.Append(Coding.To62Coding((int)agent.transform.position.z * 100));
-            AddReplaceSign(Coding.To62Coding((int)agent.transform.position.z * 100).Length, 3);
+            mResultBuilder.Append(Coding.To62Coding((int)(agent.transform.position.x * 100)));
+            AddReplaceSign(Coding.To62Coding((int)(agent.transform.position.x * 100)).Length, 3);
+            mResultBuilder.Append(Coding.To62Coding((int)(agent.transform.position.y * 100)));
+            AddReplaceSign(Coding.To62Coding((int)(agent.transform.position.y * 100)).Length, 3);
+            mResultBuilder.Append(Coding.To62Coding((int)(agent.transform.position.z * 100)));
+            AddReplaceSign(Coding.To62Coding((int)(agent.transform.position.z * 100)).Length, 3);
             mResultBuilder.Append("^");
 
             //记录本场战斗的角色——怪物gameObjID的GetInstantID
@@ -849,7 +849,7 @@ public class BattleRecorder
             mResultBuilder.Append("d");
             //记录战报时间的62进制
             mResultBuilder.Append(Coding.To62Coding(T(mTimer - GameApp.BattleSystem.StartTime) - 900));
-            AddReplaceSign(Coding.To62Coding(T(mTimer - GameApp.BattleSystem.StartTime)).Length, 3);
+            AddReplaceSign(Coding.To62Coding(T(mTimer - GameApp.BattleSystem.StartTime) - 900).Length, 3);
             for (int i = 0; i < targets.Count; i++)
             {
                 mResultBuilder.Append(targets[i] != null ? targets[i].gameObject.GetInstanceID() : 0);
@@ -1039,10 +1039,10 @@ public class BattleRecorder
             mResultBuilder.Append(Coding.To62Coding(template.TemplateID));
             AddReplaceSign(Coding.To62Coding(template.TemplateID).Length, 2);
             //记录技能释放位置XY的62进制
-            mResultBuilder.Append(Coding.To62Coding((int)pos.x * 100));
-            AddReplaceSign(Coding.To62Coding((int)pos.x * 100).Length, 4);
-            mResultBuilder.Append(Coding.To62Coding((int)pos.y * 100));
-            AddReplaceSign(Coding.To62Coding((int)pos.y * 100).Length, 4);
+            mResultBuilder.Append(Coding.To62Coding((int)(pos.x * 100)));
+            AddReplaceSign(Coding.To62Coding((int)(pos.x * 100)).Length, 4);
+            mResultBuilder.Append(Coding.To62Coding((int)(pos.y * 100)));
+            AddReplaceSign(Coding.To62Coding((int)(pos.y * 100)).Length, 4);
             //记录破坏炮的摧毁者类型
             if (type == 1)
                 mResultBuilder.Append("1");
