@@ -147,9 +147,10 @@ public class BloodBar : MonoBehaviour
         }
         if (blood <= 0)
         {
-            // At zero or below the bar is hidden at once, but the values below are still stored
-            // and mIsShow stays true.
+            // At zero or below the bar is hidden at once and marked hidden, but the values below
+            // are still stored.
             gameObject.SetActive(false);
+            mIsShow = false;
         }
         // bloodMax of 0 gives an infinite or NaN scale; callers must pass a positive maximum.
         mBloodgreen.transform.localScale = new Vector3(blood / bloodMax, 1, 1);
