@@ -1421,7 +1421,7 @@ public class BufferManager
                     num = num - int.Parse(gry[0]);
                     if (num > dropNum && dropNum > num - int.Parse(ml[0]) && GameApp.BattleSystem.EventGetResource != null)
                     {
-                        GameApp.BattleSystem.EventGetResource(f, ECurrencyType.Gold, Random.Range(int.Parse(ml[1]), int.Parse(ml[2])));
+                        GameApp.BattleSystem.EventGetResource(f, ECurrencyType.Meat, Random.Range(int.Parse(ml[1]), int.Parse(ml[2])));
                     }
                     num = num - int.Parse(ml[0]);
                     if (num > dropNum && dropNum > num - int.Parse(y0[0]) && GameApp.BattleSystem.EventGetResource != null)
@@ -2330,7 +2330,10 @@ public class BufferManager
             if (GameApp.BattleSystem.Context.Settlement != null && GameApp.BattleSystem.Context.Settlement.BattleType != EBattleType.Replay)
             {
                 GameObject sOne = EffectControl.Instance.CreatSpecialEffect(EEffectType.MonsterAttack, "AttackFx/Restore1", new Vector3(m.transform.localPosition.x, m.transform.localPosition.y, -350), m.BattleUnitComp);
-                sOne.transform.parent = m.transform;
+                if (sOne != null)
+                {
+                    sOne.transform.parent = m.transform;
+                }
                 GameApp.BattleSystem.Recorder.Record_AddBuffEffect(m.GetComponent<AttackTarget>(), "Restore1");
             }
             m.GetComponent<AttackTarget>().CastDamage(dmg, false);
@@ -2395,11 +2398,10 @@ public class BufferManager
         {
             return;
         }
-        // The percentage accumulates across heroes in the loop and is not reset per hero, so a
-        // later hero's heal includes earlier heroes' values.
-        var AddMonsterHelthToHeroPercent = 0f;
+        // The percentage is reset for each hero, so a hero's heal includes only its own skills.
         for (int i = 0; i < Monster.Instances.Count; i++)
         {
+            var AddMonsterHelthToHeroPercent = 0f;
             Monster toAddMonster = null;
             // Only heroes in the same row (PosR) as the dead monster are considered.
             if (Monster.Instances[i].Template.IsItHero && deathMonster.BattleUnitComp.PosR == Monster.Instances[i].BattleUnitComp.PosR)
@@ -2450,8 +2452,8 @@ public class BufferManager
                 {
                     if (toAddMonster == null)
                     {
-                        // Any hero that has no heal, is dead or is at full health ends the whole
-                        // method, so later heroes in Monster.Instances get nothing.
+                        // A hero that is dead or at full health ends the whole method, so later
+                        // heroes in Monster.Instances get nothing.
                         return;
                     }
                     else if (toAddMonster.GetComponent<AttackTarget>().Health <= 0)
