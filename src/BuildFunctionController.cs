@@ -900,10 +900,11 @@ public class BuildFunctionController : GuiController {
             return;
         }
 
-        // Too low a palace level only shows a tip. Execution continues to the cost check and the
+        // Too low a palace level shows a tip and stops before the cost check and the
         // upgrade start.
         if (GameApp.GameWorld.PlayerTown.PalaceLevel < dragon.FacilityTemplate.UpgradeConditions) {
             GameApp.GameGui.AddTips(ETipsType.PalaceLevelLess);
+            return;
         }
 
         var costType = dragon.UpgradeCostType;
