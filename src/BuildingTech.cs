@@ -215,11 +215,16 @@ public class BuildingTech : Tech {
 
             if (GameApp.ItemSystem.IsEnoughItems(items))
             {
-                GameApp.ItemSystem.DeleteItems(items);
-
-                // The worker check above means a free hut is expected here; the hut records which
+                // A free hut is needed here; the hut records which
                 // building and which tech template it is working on.
                 WorkerHut wh = this.mTown.GetFreeWorkerHut();
+                if (wh == null)
+                {
+                    GameApp.GameGui.OpenUI(EUiPanel.Builder);
+                    return;
+                }
+
+                GameApp.ItemSystem.DeleteItems(items);
 
                 wh.BuildingId = f.FacilityId;
                 wh.SubType = (int)EWorkerHutBuildType.UpgradeTech;
