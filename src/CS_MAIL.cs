@@ -240,15 +240,14 @@ public class CS_MAIL:MSerialize
 			len += 4 /* data */ + 4 /* size of kl */;
 		}
 		if (Receivers.Length > 0) {
-			// Character count is used here, so this agrees with Enco only when each character
-			// encodes to one byte; e.g. a 5-character title adds 9.
-			len += Receivers.Length + 4 /* size of kl */;
+			// Encoded byte count is used here, so this agrees with Enco for any characters.
+			len += ByteOfString(Receivers).Length + 4 /* size of kl */;
 		}
 		if (Title.Length > 0) {
-			len += Title.Length + 4 /* size of kl */;
+			len += ByteOfString(Title).Length + 4 /* size of kl */;
 		}
 		if (Content.Length > 0) {
-			len += Content.Length + 4 /* size of kl */;
+			len += ByteOfString(Content).Length + 4 /* size of kl */;
 		}
 		if (Gold != default(int)) {
 			len += 4 /* data */ + 4 /* size of kl */;
@@ -266,10 +265,10 @@ public class CS_MAIL:MSerialize
 			len += 4 /* data */ + 4 /* size of kl */;
 		}
 		if (Monsters0.Length > 0) {
-			len += Monsters0.Length + 4 /* size of kl */;
+			len += ByteOfString(Monsters0).Length + 4 /* size of kl */;
 		}
 		if (Sender1.Length > 0) {
-			len += Sender1.Length + 4 /* size of kl */;
+			len += ByteOfString(Sender1).Length + 4 /* size of kl */;
 		}
 		if (Blood12 != default(int)) {
 			len += 4 /* data */ + 4 /* size of kl */;
