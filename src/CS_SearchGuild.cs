@@ -79,14 +79,14 @@ public class CS_SearchGuild : MSerialize
 	}
 
 	/// <summary>
-	/// GuildName adds 4 plus its character count, and each int adds 8. For example, "abc" with
+	/// GuildName adds 4 plus its encoded byte count, and each int adds 8. For example, "abc" with
 	/// PlayerLevel set gives 7 + 8 = 15. The header is excluded.
 	/// </summary>
 	public override int EncoSize()
 	{
 		int l = 0;
 		if (GuildName.Length > 0) {
-			l += 4 + GuildName.Length;
+			l += 4 + ByteOfString(GuildName).Length;
 		}
 		if (PlayerLevel != 0) {
 			l += 4  + 4;
