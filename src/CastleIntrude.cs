@@ -75,6 +75,10 @@ public class CastleIntrude
         {
             mStoneReward = new NpcReward(_response.gifts,false);
         }
+        else
+        {
+            mStoneReward = new NpcReward();
+        }
         Town _town = new Town();
   
         ExpeditionaryRewardTemplate _template = ExpeditionaryRewardTemplate.GetTemplate(mCurrentLevel);
