@@ -276,7 +276,7 @@ public class ChallengeWorldBoss
 	/// </summary>
 	void AddStairs(SprotoType.town.Town town)
 	{
-		long _maxid = 0;
+		long _maxid = 121;
 		
 		foreach (var building in town.layout.Values)
 		{
