@@ -191,8 +191,8 @@ public class ChopAttack : AttackObject
         }
         if (Caster != null)
         {
-            // Assumes the caster has a Monster component.
-            if (Caster.GetComponent<Monster>().Template.IsItHero)
+            // Hero monsters queue Stand; all other casters stand when nothing else plays.
+            if (Caster.GetComponent<Monster>() != null && Caster.GetComponent<Monster>().Template.IsItHero)
             {
                 mCaster.animation.PlayQueued("Stand");
             }
