@@ -59,8 +59,8 @@ public class CircleShootAttack : AttackObject
                 List<AttackTarget> tempTarget = SelectSplashTargets(tOnRoom.Rows, tOnRoom.Columns);
                 if (tempTarget != null && !mCaster.gameObject.GetComponent<BattleUnit>().isFreezing)
                 {//创建箭雨
-                    // One splash hit per target found in the room, so more units means repeated
-                    // splashes around the caster.
+                    // One splash hit around the caster per room entry when any target is found in
+                    // the room.
                     for (int i = 0; i < tempTarget.Count; i++)
                     {
 
@@ -82,6 +82,7 @@ public class CircleShootAttack : AttackObject
                         {
                             DamageOnSplashTargets(tBattleUnit.AttackPoint.transform.position, Template.DamageRadius, 0);
                         }
+                        break;
                     }
                 }
             }
