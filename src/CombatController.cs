@@ -626,7 +626,7 @@ public class CombatController : GuiController
         GameApp.BattleSystem.Assist.mCanSendMonsterCount = 0; 
         foreach (CombatButtonIcon icon in ButtonIcons)
         {
-            if (icon.mIsLock)
+            if (!icon.mIsLock)
             {
                 GameApp.BattleSystem.Assist.mCanSendMonsterCount += icon.mMonster.Count;
                 Debug.Log("Add:" + icon.mMonster.Count);
