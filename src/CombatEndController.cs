@@ -419,10 +419,7 @@ public class CombatEndController : GuiController
             this.CombatProgress.text = ((int)(this.mBattleSettlement.BattleCompleteness * 10000f)) / 100 + "%";
             this.TextAttackTroops.SetActive(true);
             this.TextDefenseTroops.SetActive(false);
-            if (this.mBattleSettlement.StarGrade != 3)
-            {
-                this.InitReward(new NpcReward(), -1);
-            }
+            this.InitReward(new NpcReward(), -1);
         }
         if (this.mBattleSettlement.BattleType == EBattleType.WorldBoss)
         {
