@@ -963,9 +963,9 @@ public class DBCSTown : MSerialize
  	public override int EncoSize()
 	{
 		int ret = 0;
-		// A string counts its character length plus 4. A 5-character name adds 9.
+		// A string counts its encoded byte length plus 4. A name encoded in 5 bytes adds 9.
 		if ( NickName.Length > 0) 
-			ret += NickName.Length + 4;
+			ret += ByteOfString( NickName).Length + 4;
 		if ( Medal != 0) 
 			ret += 2 + 4;
 		if ( CrystalNumber != 0) 
@@ -993,9 +993,9 @@ public class DBCSTown : MSerialize
 		if ( HaveFinishFirstMoney != 0) 
 			ret += 1 + 4;
 		if ( PveInfoes.Length > 0) 
-			ret += PveInfoes.Length + 4;
+			ret += ByteOfString( PveInfoes).Length + 4;
 		if ( AchievementInfo.Length > 0) 
-			ret += AchievementInfo.Length + 4;
+			ret += ByteOfString( AchievementInfo).Length + 4;
 		if ( HeartNumber != 0) 
 			ret += 4 + 4;
 		if ( HeartStartTime != 0) 
@@ -1017,9 +1017,9 @@ public class DBCSTown : MSerialize
 		if ( SpiritNum != 0) 
 			ret += 4 + 4;
 		if ( CastleStyle.Length > 0) 
-			ret += CastleStyle.Length + 4;
+			ret += ByteOfString( CastleStyle).Length + 4;
 		if ( TaskInfo.Length > 0) 
-			ret += TaskInfo.Length + 4;
+			ret += ByteOfString( TaskInfo).Length + 4;
 		if ( CastleChallengeStage != 0) 
 			ret += 2 + 4;
 		if ( CastleChallengeOpponentAccountId != 0) 
@@ -1033,17 +1033,17 @@ public class DBCSTown : MSerialize
 		if ( ShareTime != 0) 
 			ret += 1 + 4;
 		if ( BoughtProducts.Length > 0) 
-			ret += BoughtProducts.Length + 4;
+			ret += ByteOfString( BoughtProducts).Length + 4;
 		if ( BoughtProductInfo.Length > 0) 
-			ret += BoughtProductInfo.Length + 4;
+			ret += ByteOfString( BoughtProductInfo).Length + 4;
 		if ( ResExchangeInfo.Length > 0) 
-			ret += ResExchangeInfo.Length + 4;
+			ret += ByteOfString( ResExchangeInfo).Length + 4;
 		if ( CastleChallengeBonus.Length > 0) 
-			ret += CastleChallengeBonus.Length + 4;
+			ret += ByteOfString( CastleChallengeBonus).Length + 4;
 		if ( mGuildId != 0) 
 			ret += 4 + 4;
 		if ( mGuildName.Length > 0) 
-			ret += mGuildName.Length + 4;
+			ret += ByteOfString( mGuildName).Length + 4;
 		if ( mWorldChatOff != 0) 
 			ret += 2 + 4;
 		if ( HeroPiece != 0) 
