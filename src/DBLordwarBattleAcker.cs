@@ -186,7 +186,7 @@ public class DBLordwarBattleAcker : MSerialize
     }
     if (PlayerName.Length > 0)
     {
-      size += PlayerName.Length + 4;
+      size += ByteOfString(PlayerName).Length + 4;
     }
     if (Position != 0)
     {
