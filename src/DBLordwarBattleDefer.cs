@@ -169,8 +169,8 @@ public class DBLordwarBattleDefer : MSerialize
     }
     if (PlayerName.Length > 0)
     {
-      // String entries: the text length plus a 4-byte header. Example: "Ann" gives 7.
-      size += PlayerName.Length + 4;
+      // String entries: the encoded byte length plus a 4-byte header. Example: "Ann" gives 7.
+      size += ByteOfString(PlayerName).Length + 4;
     }
     if (Position != 0)
     {
@@ -182,7 +182,7 @@ public class DBLordwarBattleDefer : MSerialize
     }
     if (Town.Length > 0)
     {
-      size += Town.Length + 4;
+      size += ByteOfString(Town).Length + 4;
     }
     return size;
   }
