@@ -416,8 +416,8 @@ public class DBMail : MSerialize  {
 	/// <summary>
 	/// Must agree entry for entry with Enco, because DBMailBox writes this value as the nested
 	/// length header. It excludes any Enco header. An int field adds 8 (4 for the header, 4 for the
-	/// value). A string adds its Length plus 4. For example, a mail with only MailType, Gold and a
-	/// 5-character Title gives 8 + 8 + 9 = 25.
+	/// value). A string adds the length of its encoded bytes plus 4. For example, a mail with only
+	/// MailType, Gold and a 5-character ASCII Title gives 8 + 8 + 9 = 25.
 	/// </summary>
 	public override int EncoSize() {
 		int size = 0;
@@ -436,13 +436,13 @@ public class DBMail : MSerialize  {
 		// The same present/absent condition as in Enco must be used here. Otherwise the size and
 		// the written bytes disagree.
 		if (Monsters.Length > 0) {
-			size += Monsters.Length + 4;
+			size += ByteOfString (Monsters).Length + 4;
 		}
 		if (AttackerAccountId != 0) {
 			size += 8;
 		}
 		if (AttackerName.Length > 0) {
-			size += AttackerName.Length + 4;
+			size += ByteOfString (AttackerName).Length + 4;
 		}
 		if (DefenseMedal != 0) {
 			size += 8;
@@ -454,7 +454,7 @@ public class DBMail : MSerialize  {
 			size += 8;
 		}
 		if (RId.Length > 0) {
-			size += RId.Length + 4;
+			size += ByteOfString (RId).Length + 4;
 		}
 		if (CreateTime != 0) {
 			size += 8;
@@ -499,13 +499,13 @@ public class DBMail : MSerialize  {
 			size += 8;
 		}
 		if (Content.Length > 0) {
-			size += Content.Length + 4;
+			size += ByteOfString (Content).Length + 4;
 		}
 		if (Sender.Length > 0) {
-			size += Sender.Length + 4;
+			size += ByteOfString (Sender).Length + 4;
 		}
 		if (Title.Length > 0) {
-			size += Title.Length + 4;
+			size += ByteOfString (Title).Length + 4;
 		}
 		if (Blood1 != 0) {
 			size += 8;
