@@ -195,7 +195,7 @@ public class DBLordwarBattleContext : MSerialize  {
 			len += 8;
 		}
 		if (Reward.Length > 0) {
-			len += Reward.Length + 4;
+			len += MSerialize.ByteOfString(Reward).Length + 4;
 		}
 		if (battleStatus != 0) {
 			len += 8;
