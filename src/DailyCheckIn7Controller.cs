@@ -38,6 +38,10 @@ public class DailyCheckIn7Controller : GuiController
         {
             ButtonGet.gameObject.SetActive(false); 
         } 
+        else if (GameApp.SignSystem.ProcessGetID7Day < 7)
+        {
+            ButtonGet.gameObject.SetActive(true);
+        }
     }
 
     public override void PresentData(float elapsed)
@@ -214,6 +218,10 @@ public class DailyCheckIn7Controller : GuiController
                         Sign7InfoList[i].ResourcePic.atlas = GameGui.AtlasToGray(Sign7InfoList[i].ResourcePic.atlas);
                     }
                 }
+            }
+            else if (Sign7InfoList[i].ResourcePic != null)
+            {
+                Sign7InfoList[i].ResourcePic.atlas = GameGui.AtlasBack(Sign7InfoList[i].ResourcePic.atlas);
             }
 
             // Slots below the claimed count show the already-claimed mark, which can differ from
