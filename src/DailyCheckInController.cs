@@ -220,14 +220,15 @@ public class DailyCheckInController : GuiController
                 );
                 ButtonGet.gameObject.SetActive(false);
                 TimeSlider.SetActive(true);
-                // ProcessID % 30 is 0 to 29, so this block is skipped when the remainder is 0.
-                if (GameApp.SignSystem.ProcessID % 30 >= 1 && GameApp.SignSystem.ProcessID % 30 <= 30)
+                // The claimed day is 1 to 30, where remainder 0 maps to day 30.
+                var claimedDay = (GameApp.SignSystem.ProcessID - 1) % 30 + 1;
+                if (claimedDay >= 1 && claimedDay <= 30)
                 {
                     GameApp.SignSystem.CountDownTime = GameApp.SignSystem.NextSignTime;
-                    GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % 30].State = IconState.Geted;
-                    if (GameApp.SignSystem.ProcessID % 30 != 30)
+                    GameApp.SignSystem.SignInfoDic[claimedDay].State = IconState.Geted;
+                    if (claimedDay != 30)
                     {
-                        GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % 30 + 1].State = IconState.GetAble;
+                        GameApp.SignSystem.SignInfoDic[claimedDay + 1].State = IconState.GetAble;
                     }
                 }
                 // On a remainder-0 day the calendar is rebuilt, seeded with the day just claimed, which
