@@ -4,6 +4,7 @@ public class DamageDownBuff : MonoBehaviour {
 
 	public float BuffTime;
     public float InitValue;
+	private float buffFactor;
 	public bool IsStart;
 	// Use this for initialization
 	void Start () {
@@ -18,9 +19,12 @@ public class DamageDownBuff : MonoBehaviour {
 			
 			if(BuffTime < 0f)
 			{
-				// Writes back the value saved by InitBuff, so removing the component restores the
-				// pre-buff multiplier.
-				GetComponent<AttackTarget>().battleUnit.DamageExtra = InitValue;
+				// Divides out this buff's own factor, so removing the component undoes only its
+				// share of the multiplier.
+				if(buffFactor != 0f)
+					GetComponent<AttackTarget>().battleUnit.DamageExtra = GetComponent<AttackTarget>().battleUnit.DamageExtra / buffFactor;
+				else
+					GetComponent<AttackTarget>().battleUnit.DamageExtra = InitValue;
 				Destroy(this);
 			}
 		}
@@ -34,6 +38,7 @@ public class DamageDownBuff : MonoBehaviour {
 	{
         BuffTime = bufftime;
         InitValue = GetComponent<AttackTarget>().battleUnit.DamageExtra;
+        buffFactor = addAttackValue;
         GetComponent<AttackTarget>().battleUnit.DamageExtra = GetComponent<AttackTarget>().battleUnit.DamageExtra * addAttackValue;
 		IsStart = true;
 	}
