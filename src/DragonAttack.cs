@@ -424,12 +424,11 @@ public class DragonAttack : MonoBehaviour
 			NumberValue = (int)at.Health;
 		}
 		float extraHealthCache = 0f;
-		// After this, damage is whatever exceeded the extra health and may be negative. A negative
-		// value raises Health, and the HealthMax clamp below limits that.
+		// After this, damage is whatever exceeded the extra health, and never less than zero.
 		if (at.ExtraHealth > 0f)
 		{
 			extraHealthCache = at.ExtraHealth - (float)damage;
-			damage = (int)((float)damage - at.ExtraHealth);
+			damage = Mathf.Max(0, (int)((float)damage - at.ExtraHealth));
 		}
 		if (extraHealthCache > 0f)
 		{
