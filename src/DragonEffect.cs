@@ -8,8 +8,13 @@ public class DragonEffect : MonoBehaviour {
 	public GameObject FireEffectR_1;
 	
 	
+	private float leftEmissionRate;
+	private float rightEmissionRate;
+	
 	// Use this for initialization
 	void Start () {
+		leftEmissionRate = FireEffectL_1.GetComponent<ParticleSystem>().emissionRate;
+		rightEmissionRate = FireEffectR_1.GetComponent<ParticleSystem>().emissionRate;
 	
 	
 	}
@@ -24,6 +29,7 @@ public class DragonEffect : MonoBehaviour {
 	public void ShowLeftEffect()
 	{
 		FireEffectL_1.SetActive(true);
+		FireEffectL_1.GetComponent<ParticleSystem>().emissionRate = leftEmissionRate;
 		FireEffectR_1.SetActive(false);
 	}
 	
@@ -40,6 +46,7 @@ public class DragonEffect : MonoBehaviour {
 
 		FireEffectL_1.SetActive(false);
 		FireEffectR_1.SetActive(true);
+		FireEffectR_1.GetComponent<ParticleSystem>().emissionRate = rightEmissionRate;
 		
 	}
 	
