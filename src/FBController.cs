@@ -147,7 +147,7 @@ public class FBController
                 var aDic = Json.Deserialize(meresult.RawResult) as Dictionary<string, object>;
                 string aName = (string)aDic["name"];
                 string aId = (string)aDic["id"];
-                string aEmail = (string)aDic["email"];
+                string aEmail = aDic.ContainsKey("email") ? (string)aDic["email"] : string.Empty;
                 mMe.mFBName = aName;
                 mMe.mFBId = aId;
                 mMe.mEmail = aEmail;
@@ -184,6 +184,7 @@ public class FBController
             FB.LogOut();
             mMe = new FBPlayer();
             mIsLoadMeOver = false;
+            mFriends.Clear();
         }
     }
 
@@ -210,7 +211,7 @@ public class FBController
         {
             return;
         }
-        // Once any friend is cached, the list is never fetched again. Logout does not clear
+        // Once any friend is cached, the list is never fetched again. Logout clears
         // mFriends.
         if(mFriends.Count!=0)
         {
