@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class FirstPayController : GuiController
 {
@@ -113,14 +114,16 @@ public class FirstPayController : GuiController
             // For "$4.99" the slice is "4.99"; a grouped price like "1,299" gives "1,299", which
             // may fail to parse and fall to the branch that hides the discount.
             string numstr = payPrice.Substring(startIndex, endIndex - startIndex + 1);
-            if (float.TryParse(numstr, out num))
+            // The sheet's Price is written with a dot; a store price comes in the device's format.
+            CultureInfo culture = pt.pPrice.Length > 0 ? CultureInfo.CurrentCulture : CultureInfo.InvariantCulture;
+            if (float.TryParse(numstr, NumberStyles.Float | NumberStyles.AllowThousands, culture, out num))
             {
                 // Undiscounts and rounds to cents: 4.99 / 0.5 = 9.98; the +0.005 makes truncation
                 // act as round-half-up.
                 float oriPrice = (int)((num / pt.Discount + 0.005f) * 100) / 100f;
                 // Replace swaps every occurrence of the digit slice, keeping the currency symbol
                 // and surrounding text of the store price.
-                LabelOriginalCost.text = payPrice.Replace(numstr, oriPrice.ToString());
+                LabelOriginalCost.text = payPrice.Replace(numstr, oriPrice.ToString(culture));
             }
             else
             {
