@@ -43,22 +43,22 @@ public class FlagChange : MonoBehaviour {
 			SettingController ui = GameApp.GameGui.GetUI(EUiPanel.Setting) as SettingController;
 			ui.FlagCountryNumber = (int)CountryFlag;
 			
-			// The confirm button is only enabled and coloured when the window first opens; later
-			// toggles keep its earlier state.
+			// The window is shown on the first toggle; the confirm button is enabled and coloured
+			// on every toggle.
 			if(!ui.WindowTwoButton.activeSelf)
 			{
 				ui.WindowTwoButton.SetActive(true);
-				// Choosing the already saved flag leaves confirm disabled and grey.
-				ui.ComfireButton.enabled = (ui.FlagCountryNumber!=LocalSaved.Instance.Flag);
-				UISprite sprite = ui.ComfireButton.GetComponent<UISprite>();
-				if(ui.FlagCountryNumber == LocalSaved.Instance.Flag)
-				{
-					sprite.atlas = GameGui.AtlasToGray(sprite.atlas);
-				}
-				else
-				{
-					sprite.atlas = GameGui.AtlasBack(sprite.atlas);
-				}
+			}
+			// Choosing the already saved flag leaves confirm disabled and grey.
+			ui.ComfireButton.enabled = (ui.FlagCountryNumber!=LocalSaved.Instance.Flag);
+			UISprite sprite = ui.ComfireButton.GetComponent<UISprite>();
+			if(ui.FlagCountryNumber == LocalSaved.Instance.Flag)
+			{
+				sprite.atlas = GameGui.AtlasToGray(sprite.atlas);
+			}
+			else
+			{
+				sprite.atlas = GameGui.AtlasBack(sprite.atlas);
 			}
 		}
 	}
