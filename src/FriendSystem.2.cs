@@ -110,6 +110,7 @@ public class FriendSystem : KernelSystem
                 if (item.pve == null)
                 {
                     item.pve = string.Empty;
+                    LevelTemplateId = LevelTemplate.LevelDic[1][1].TemplateID;
                 }
                 else if (item.pve.Length != 0)
                 {
@@ -278,8 +279,11 @@ public class FriendSystem : KernelSystem
             return;
         CS_GiveFriendHeart response = (CS_GiveFriendHeart)body;
         string friendFBId = response.SenderFB;
+        if (friendFBId == null || !mFriends.ContainsKey(friendFBId))
+            return;
         mFriends[friendFBId].mIsReceiveHeart = true;
-        mFriends[friendFBId].mActionReceiveHeart();
+        if (mFriends[friendFBId].mActionReceiveHeart != null)
+            mFriends[friendFBId].mActionReceiveHeart();
     }
 
     /// <summary>
