@@ -115,8 +115,8 @@ public class HeroAttackLava:HeroAttack
 			if (item.GetComponent<BattleUnit>().Type == BattleUnitType.Monster) 
 			{
 				if (
-					((gameObject.GetComponent<Monster> ().Template.MonsterType != EMonsterType.Shaman) && !gameObject.GetComponent<Monster> ().Template.IsItHero) ||
-				    (gameObject.GetComponent<Monster> ().Template.IsItHero && gameObject.GetComponent<Monster> ().Template.HeroType != EHeroType.JungleDrummer)) 
+					((item.GetComponent<Monster> ().Template.MonsterType != EMonsterType.Shaman) && !item.GetComponent<Monster> ().Template.IsItHero) ||
+				    (item.GetComponent<Monster> ().Template.IsItHero && item.GetComponent<Monster> ().Template.HeroType != EHeroType.JungleDrummer)) 
 				{
 					MovementAgent movea = item.GetComponent<MovementAgent> ();
 					movea.StopMove ();
