@@ -149,7 +149,11 @@ public class GuildBattleMenuController : GuiController {
 				return;
 			}
 			
-			// Assumes at least one barracks; Barracks[0] throws on an empty list.
+			// Needs at least one barracks; with none, the tap does nothing.
+			if(GameApp.GameWorld.PlayerTown.Barracks.Count == 0)
+			{
+				return;
+			}
 			Barracks GBarrack = GameApp.GameWorld.PlayerTown.Barracks[0];
 			GameApp.GameGui.SetCholiseFacilityActive(GBarrack);
 			// Switches to training: opens battle prep, closes the PvE and guild-war menus, hides
