@@ -351,16 +351,16 @@ public class GuildMainPanel : MonoBehaviour
                 }
                 guildScoreList.Sort();
      
-                // Ranks are given from the last sorted entry back to the first, and equal scores
-                // share a rank. With three entries and scores 10, 20, 20 at indices 0 to 2, index
-                // 2 gets rank 3, index 1 copies rank 3 and index 0 gets rank 1. The sort order
-                // comes from ComparerGuildScore's own comparison.
-                for(int i=guildScoreList.Count-1; i>=0; i--)
+                // Ranks are given from the first sorted entry to the last, and equal scores
+                // share the earlier entry's rank. With three entries and scores 30, 20, 20 at
+                // indices 0 to 2, index 0 gets rank 1, index 1 gets rank 2 and index 2 copies
+                // rank 2. The sort order comes from ComparerGuildScore's own comparison.
+                for(int i=0; i<guildScoreList.Count; i++)
                 {
                     ComparerGuildScore comparerGuildScore = guildScoreList[i];
-                    if (i != guildScoreList.Count - 1)
+                    if (i != 0)
                     {
-                        ComparerGuildScore lastGuildScore = guildScoreList[i+1];
+                        ComparerGuildScore lastGuildScore = guildScoreList[i-1];
                         if (comparerGuildScore.Score == lastGuildScore.Score)
                         {
                             comparerGuildScore.Rank = lastGuildScore.Rank;
@@ -902,6 +902,8 @@ public class GuildMainPanel : MonoBehaviour
     {
         if (null == ranks)
             return;
+        while (m_challengeRanks.Count > 0)
+            ReleaseMemberChallengeRankInfo(m_challengeRanks[0]);
         for (int i = 0; i < ranks.Count; i++)
         {
             GuildInternalChallengeRankInfo rank = ranks[i];
