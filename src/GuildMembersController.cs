@@ -45,6 +45,7 @@ public class GuildMembersController : GuiController
     public override void BeforeShow()
     {
         GameApp.GameGui.OpenedUI(gameObject);
+        mBack = 0;
         if (Attribute != null && Attribute.Contains("Back"))
         {
             // Back == 1 means the screen was opened over the rank panel. That panel is closed here
