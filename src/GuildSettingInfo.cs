@@ -500,9 +500,10 @@ public class GuildSettingInfo : MonoBehaviour
     private void OnClickCancelButton()
     {
         GuildController GC = (GuildController)GameApp.GameGui.GetUI(EUiPanel.Guild);
-        // Cancel resets the country to 0 instead of restoring the previous one.
-        GC.CountryFlag.spriteName = GameApp.GetCountryName(0);
-        GC.GuildSettingInfo.CountryFlag = 0;
+        // Cancel resets the country to 0 on creation and keeps the current one when editing.
+        int keepFlag = GC.GuildSettingInfo.mIsCreateGuild ? 0 : GC.GuildSettingInfo.CountryFlag;
+        GC.CountryFlag.spriteName = GameApp.GetCountryName(keepFlag);
+        GC.GuildSettingInfo.CountryFlag = keepFlag;
         if (GameApp.GameWorld.PlayerTown.CountryNumber == 156)
         {
             HideCountry.SetActive(true);
