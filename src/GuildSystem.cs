@@ -194,12 +194,12 @@ public class GuildSystem : KernelSystem
             // the reply arrives replaces this handler.
             QueryGuildMembers( MyGuild.GuildBase.GuildId, delegate( List<GuildMember> members )
             {
-                // The add loop below still runs when MyGuild became null while the request was in
-                // flight, and it would throw there.
-                if ( MyGuild != null )
+                // Nothing is stored when MyGuild became null while the request was in flight.
+                if ( MyGuild == null )
                 {
-                    MyGuild.Members.Clear();
+                    return;
                 }
+                MyGuild.Members.Clear();
                 foreach ( GuildMember member in members )
                 {
                     MyGuild.Members.Add( member.PlayerId, member );
@@ -1246,6 +1246,8 @@ public class GuildSystem : KernelSystem
         else
         {
             Tips( "TechContribute_" + result );
+            mActionTechUpgrade = null;
+            GameApp.GameGui.CloseUI( EUiPanel.BoxColliderWaitting );
             // Rollback of the optimistic donation. The cooldown start is reset to 0 and the cost
             // paid earlier is refunded.
             tech.CDStartTime = 0;
@@ -1830,13 +1832,13 @@ public class GuildSystem : KernelSystem
             {
                 GameApp.GuildSystem.UnionActivityControl.CanJoyBattleTimes = (int)response.guild.have_join;
             }
-            // The current_war flags gate values that are read from lord_war. They assume lord_war
-            // is present whenever current_war carries those times.
-            if(response.HasCurrent_war && response.current_war.HasStart_time)
+            // The current_war flags gate values that are read from lord_war, which is read only
+            // when present.
+            if(response.HasCurrent_war && response.current_war.HasStart_time && response.HasLord_war)
             {
                 GameApp.GuildSystem.UnionActivityControl.LordWarStartTime = (int)response.lord_war.start_time;
             }
-            if(response.HasCurrent_war && response.current_war.HasEnd_time)
+            if(response.HasCurrent_war && response.current_war.HasEnd_time && response.HasLord_war)
             {
                 GameApp.GuildSystem.UnionActivityControl.LordWarStopTime = (int)response.lord_war.stop_time;
             }
@@ -1906,8 +1908,8 @@ public class GuildSystem : KernelSystem
                     }
                 }
             }
-            // Reads lord_war without checking HasLord_war.
-            if (response.lord_war.HasAward)
+            // Reward tiers from lord_war.
+            if (response.HasLord_war && response.lord_war.HasAward)
             {
                 for (int i = 0; i < response.lord_war.award.Count; i++)
                 {
@@ -2024,9 +2026,7 @@ public class GuildSystem : KernelSystem
         MCLog.ReportLogin(EReportLogin.GuildPVP, 1, 1);
         var response = (SprotoType.LordwarBattleStart.response)body;
         int errorCode = (int)response.errcode;
-        // A nonzero code reports failure and clears the callback, but execution continues. The
-        // town is still loaded from the reply, and the success call below then finds the slot
-        // empty.
+        // A nonzero code reports failure, clears the callback and stops here.
         if (errorCode != 0)
         {
             GameApp.GuildSystem.Tips("LordWarEnd");
@@ -2036,6 +2036,7 @@ public class GuildSystem : KernelSystem
                 mActionSearchPlayerTown(false);
                 mActionSearchPlayerTown = null;
             }
+            return;
         }
 
         Town enemyPlayerTown = new Town();
@@ -2244,14 +2245,15 @@ public class GuildSystem : KernelSystem
                     if ( MyGuild.GuildBossScoreInfo.ContainsKey( ( int )memberBossInfo.uid ) )
                     {
                         MyGuild.GuildBossScoreInfo[( int )memberBossInfo.uid] = ( int )memberBossInfo.score;
-                        // Assumes every uid in the reply is a current member, because the indexer
-                        // throws for unknown ids.
-                        MyGuild.Members[( int )memberBossInfo.uid].BossScore = ( int )memberBossInfo.score;
+                        // Uids that are no longer members only update the score cache.
+                        if ( MyGuild.Members.ContainsKey( ( int )memberBossInfo.uid ) )
+                            MyGuild.Members[( int )memberBossInfo.uid].BossScore = ( int )memberBossInfo.score;
                     }
                     else
                     {
                         MyGuild.GuildBossScoreInfo.Add( ( int )memberBossInfo.uid, ( int )memberBossInfo.score );
-                        MyGuild.Members[( int )memberBossInfo.uid].BossScore = ( int )memberBossInfo.score;
+                        if ( MyGuild.Members.ContainsKey( ( int )memberBossInfo.uid ) )
+                            MyGuild.Members[( int )memberBossInfo.uid].BossScore = ( int )memberBossInfo.score;
                     }
                 }
             }
