@@ -267,14 +267,15 @@ public class Hero
 		this.StarExp = (int)info.star_exp;
 		if (this.pmHpLife < 1f)
 		{
-			// Catch up the healing done since recover_start. The write goes to the field, so
-			// HpRecoverStartTime keeps the server value. A zero mAllLife with positive elapsed
-			// time gives +Infinity, which is clamped to 1.
+			// Catch up the healing done since recover_start. The recover clock is then restarted
+			// so UpdateState does not count the same time again. A zero mAllLife with positive
+			// elapsed time gives +Infinity, which is clamped to 1.
 			this.pmHpLife += (float)(GameApp.GameSystemTime - info.recover_start) / (float)this.mAllLife;
 			if (this.pmHpLife > 1f)
 			{
 				this.pmHpLife = 1f;
 			}
+			this.HpRecoverStartTime = GameApp.GameSystemTime;
 		}
 		this.UpdateState(0f);
 	}
@@ -691,6 +692,7 @@ public class Hero
 			{
 				Debug.Log("Not:" + (ECurrencyType)CommonSettings.HeroConfigs.UpgradeSkillResType + "_" + CommonSettings.HeroConfigs.UpgradeSkillResNum);
 				Debug.Log("Has:" + GameApp.GameWorld.PlayerTown.Blood1);
+				return;
 			}
 		}
 		// Rebuilds the used set. A repeated SkillType in skills throws from Dictionary.Add.
