@@ -29,6 +29,7 @@ public class HeroAddStarController : GuiController
 	void Start () 
     {
         ButtonOk.onClick.Add(new EventDelegate(OnClickOk));
+        ButtonShare.onClick.Add(new EventDelegate(OnClickShare));
 	}
 
     public override void BeforeShow()
@@ -107,7 +108,7 @@ public class HeroAddStarController : GuiController
     }
 
     /// <summary>
-    /// Not wired to ButtonShare in Start. The button hides itself after a successful share.
+    /// Wired to ButtonShare in Start. The button hides itself after a successful share.
     /// </summary>
     private void OnClickShare()
     {
