@@ -691,8 +691,9 @@ public class HeroAttack : MonoBehaviour
             // computed while some shield exists.
             if (at.ExtraHealth > 0)
             {
-                aED = at.ExtraHealth - damageSum;
-                damageSum -= at.ExtraHealth;
+                float absorbed = Mathf.Min(at.ExtraHealth, Mathf.Max(0, damageSum));
+                aED = at.ExtraHealth - absorbed;
+                damageSum -= absorbed;
             }
             // If the shield survives the hit, it keeps the remainder. Otherwise it is set to zero,
             // and monsters using tech lose their visible shield effect. The hide is recorded so
@@ -715,9 +716,11 @@ public class HeroAttack : MonoBehaviour
                 }
             }
 
-            // Health drops by the defense-adjusted sum and is then clamped to the range
+            // Health drops by the defense-adjusted sum left after the shield, scaled by DamageExtra
+            // for damage, and is then clamped to the range
             // 0..HealthMax. A heal therefore never exceeds the maximum.
-            at.Health = at.Health - damageP - damageM;
+            damageSum = damageSum > 0 ? damageSum * bu.DamageExtra : damageSum;
+            at.Health = at.Health - damageSum;
             if (at.Health > at.HealthMax)
             {
                 at.Health = at.HealthMax;
@@ -728,9 +731,8 @@ public class HeroAttack : MonoBehaviour
             }
             if (GameApp.BattleSystem.Context.Settlement != null && GameApp.BattleSystem.Context.Settlement.BattleType != EBattleType.Replay)
             {
-                // The recorder stores the integer parts of each component separately, so 3.6 + 3.6
-                // is recorded as 6, not 7.
-                GameApp.BattleSystem.Recorder.Record_Damage(at, (int)damageP + (int)damageM);
+                // The recorder stores the health change, truncated to an integer.
+                GameApp.BattleSystem.Recorder.Record_Damage(at, (int)damageSum);
             }
             if (at.mBloodbar != null)
             {
@@ -1283,8 +1285,7 @@ public class HeroAttack : MonoBehaviour
                 if (f.FacilityTemplate.BuildType != EBuildingType.SpikeTrap &&
                     f.FacilityTemplate.BuildType != EBuildingType.TarTrap &&
                     f.FacilityTemplate.BuildType != EBuildingType.Guillotine &&
-                    f.FacilityTemplate.BuildType != EBuildingType.CircularSaw &&
-                    f.FacilityTemplate.BuildType != EBuildingType.SwingingMace)
+                    f.FacilityTemplate.BuildType != EBuildingType.CircularSaw)
                 {
                     at.GetComponent<AIAgent>().enabled = false;
                 }
@@ -1292,7 +1293,8 @@ public class HeroAttack : MonoBehaviour
             if (f.FacilityTemplate.BuildType == EBuildingType.SpikeTrap ||
                 f.FacilityTemplate.BuildType == EBuildingType.TarTrap ||
                 f.FacilityTemplate.BuildType == EBuildingType.Guillotine ||
-                f.FacilityTemplate.BuildType == EBuildingType.CircularSaw)
+                f.FacilityTemplate.BuildType == EBuildingType.CircularSaw ||
+                f.FacilityTemplate.BuildType == EBuildingType.SwingingMace)
             {
                 at.GetComponent<BattleUnit>().isFreezing = true;
             }
@@ -1476,23 +1478,22 @@ public class HeroAttack : MonoBehaviour
     public List<AttackTarget> SelectRoomTargets(List<Room> roomlist)
     {
         List<AttackTarget> targets = SelectAllTreatMentTargets();
-        for (int i = 0; i < roomlist.Count; i++)
+        // A target is kept when it stands in any of the rooms in the list.
+        targets.RemoveAll(target =>
         {
-            // Each pass keeps only the targets standing in that room. With two different rooms in
-            // the list, the second pass removes everything the first pass kept.
-            targets.RemoveAll(target =>
+            if (target == null)
             {
-                if (target == null)
+                return true;
+            }
+            for (int i = 0; i < roomlist.Count; i++)
+            {
+                if ((target.GetComponent<BattleUnit>().PosR == roomlist[i].Rows) && (target.GetComponent<BattleUnit>().PosC == roomlist[i].Columns))
                 {
-                    return true;
+                    return false;
                 }
-                if ((target.GetComponent<BattleUnit>().PosR != roomlist[i].Rows) || (target.GetComponent<BattleUnit>().PosC != roomlist[i].Columns))
-                {
-                    return true;
-                }
-                return false;
-            });
-        }
+            }
+            return roomlist.Count > 0;
+        });
         return targets;
     }
     /// <summary>
@@ -1830,10 +1831,10 @@ public class HeroAttack : MonoBehaviour
             Building building = GameApp.GameWorld.CurrentTown.Buildings[i];
             if (mType == 2)
             {
-                if (building.FacilityTemplate.BuildType != EBuildingType.SpikeTrap ||
-                    building.FacilityTemplate.BuildType != EBuildingType.TarTrap ||
-                    building.FacilityTemplate.BuildType != EBuildingType.Guillotine ||
-                    building.FacilityTemplate.BuildType != EBuildingType.CircularSaw ||
+                if (building.FacilityTemplate.BuildType != EBuildingType.SpikeTrap &&
+                    building.FacilityTemplate.BuildType != EBuildingType.TarTrap &&
+                    building.FacilityTemplate.BuildType != EBuildingType.Guillotine &&
+                    building.FacilityTemplate.BuildType != EBuildingType.CircularSaw &&
                         building.FacilityTemplate.BuildType != EBuildingType.RollingStone
                     )
                 {
