@@ -40,6 +40,12 @@ public class HeroAttackAzrael : HeroAttack
         {
             GetComponent<AIAgent>().enabled = false;
             StopAllCoroutines();
+            StartDamage = false;
+            GetComponent<BattleUnit>().isLostTarget = false;
+            if (mEffectObj != null)
+            {
+                Destroy(mEffectObj);
+            }
             DoOnce = true;
         }
 
