@@ -171,8 +171,8 @@ public class HeroAttackMissile : HeroAttack
 
                     TweenPosition tween = TweenPosition.Begin(missile, currentSpeed, DestPos);
 
-                    // targets and Effects grow in step; OnMovingFinished takes index 0 of each,
-                    // assuming missiles land in launch order.
+                    // targets and Effects grow in step; OnMovingFinished takes the index of the
+                    // missile whose tween finished.
                     targets.Add(tempList[i].GetComponent<BattleUnit>());
 
                     Effects.Add(missile);
@@ -183,17 +183,19 @@ public class HeroAttackMissile : HeroAttack
     }
 
     /// <summary>
-    /// Each landing damages the oldest target and removes the oldest missile, keeping both lists
+    /// Each landing damages the landed missile's target and removes that missile, keeping both lists
     /// paired.
     /// </summary>
     public void OnMovingFinished()
     {
-        Vector3 Pos = targets[0].transform.position;
-        DamgeOnTarget(targets[0].GetComponent<AttackTarget>());
-        targets.Remove(targets[0]);
+        int idx = UITweener.current != null ? Effects.IndexOf(UITweener.current.gameObject) : 0;
+        if (idx < 0) idx = 0;
+        Vector3 Pos = targets[idx].transform.position;
+        DamgeOnTarget(targets[idx].GetComponent<AttackTarget>());
+        targets.RemoveAt(idx);
         var effect = EffectControl.Instance.CreatNormalEffect("TeddyBullethit1");
         effect.transform.position = Pos;
-        Destroy(Effects[0]);
-        Effects.Remove(Effects[0]);
+        Destroy(Effects[idx]);
+        Effects.RemoveAt(idx);
     }
 }

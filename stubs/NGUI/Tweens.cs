@@ -10,6 +10,8 @@ public abstract class UITweener : MonoBehaviour
 	public Method method = Method.Linear;
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
+	// The tween whose onFinished is running.
+	public static UITweener current;
 
 	float mFactor = 0f;
 
@@ -24,7 +26,9 @@ public abstract class UITweener : MonoBehaviour
 			mFactor = 1f;
 			Sample(1f);
 			enabled = false;
+			current = this;
 			EventDelegate.Execute(onFinished);
+			current = null;
 		}
 		else Sample(mFactor);
 	}
