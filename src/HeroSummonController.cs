@@ -743,15 +743,15 @@ public class HeroSummonController : GuiController
 		ECurrencyType tType = ECurrencyType.Crystal;
 		int tValue = 0;
 		//# 花费方式
-		if ( CommonSettings.HeroSummons[mCurrentSummonType].Crystal > 0 )
-		{
-			tType = ECurrencyType.Crystal;
-			tValue = CommonSettings.HeroSummons[mCurrentSummonType].Crystal;
-		}
-		else if ( CommonSettings.HeroSummons[mCurrentSummonType].Blood > 0 )
+		if ( CommonSettings.HeroSummons[mCurrentSummonType].Blood > 0 )
 		{
 			tType = ECurrencyType.Blood1;
 			tValue = CommonSettings.HeroSummons[mCurrentSummonType].Blood;
+		}
+		else if ( CommonSettings.HeroSummons[mCurrentSummonType].Crystal > 0 )
+		{
+			tType = ECurrencyType.Crystal;
+			tValue = CommonSettings.HeroSummons[mCurrentSummonType].Crystal;
 		}
 		else if ( CommonSettings.HeroSummons[mCurrentSummonType].Activity_Point > 0 )
 		{
@@ -837,17 +837,17 @@ public class HeroSummonController : GuiController
 		ECurrencyType tType = ECurrencyType.Crystal;
 		int tValue = 0;
 		//# 花费方式
-		if ( CommonSettings.HeroSummons[mCurrentSummonType].Crystal > 0 )
-		{
-			tType = ECurrencyType.Crystal;
-			// Ten-draw price is nine times the single price, matching the label built in
-			// UpdateCurrentSummon.
-			tValue = CommonSettings.HeroSummons[mCurrentSummonType].Crystal * 9;
-		}
-		else if ( CommonSettings.HeroSummons[mCurrentSummonType].Blood > 0 )
+		if ( CommonSettings.HeroSummons[mCurrentSummonType].Blood > 0 )
 		{
 			tType = ECurrencyType.Blood1;
+			// Ten-draw price is nine times the single price, matching the label built in
+			// UpdateCurrentSummon.
 			tValue = CommonSettings.HeroSummons[mCurrentSummonType].Blood * 9;
+		}
+		else if ( CommonSettings.HeroSummons[mCurrentSummonType].Crystal > 0 )
+		{
+			tType = ECurrencyType.Crystal;
+			tValue = CommonSettings.HeroSummons[mCurrentSummonType].Crystal * 9;
 		}
 		else if ( CommonSettings.HeroSummons[mCurrentSummonType].Activity_Point > 0 )
 		{
