@@ -303,9 +303,9 @@ public class ItemAnimation : MonoBehaviour
     /// </summary>
     public int GetFacilityNextLevel(int palaceLevel,BuildTemplate buildTemplate)
     {
-        // Unlike GetFacilityMaxNumber this has no range check; palaceLevel must be within
-        // 1..Count.
-        int max = buildTemplate.NumberMaxs[palaceLevel - 1];
+        // The current limit comes from GetFacilityMaxNumber, so levels beyond Count use the last
+        // entry.
+        int max = GetFacilityMaxNumber(palaceLevel, buildTemplate);
         int nextLevel = palaceLevel;
         for (int i = palaceLevel - 1; i < buildTemplate.NumberMaxs.Count; ++i)
         {
