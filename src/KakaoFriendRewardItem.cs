@@ -66,11 +66,18 @@ public class KakaoFriendRewardItem : MonoBehaviour
         }
         name = "Reward_" + level;
         bool isEmoji=false;
+        foreach (var emojiKey in table.Nodes.Keys)
+        {
+            if (emojiKey.ToString().Equals("Emoji_Kakao", StringComparison.OrdinalIgnoreCase))
+            {
+                isEmoji = true;
+                break;
+            }
+        }
         foreach (var key in table.Nodes.Keys)
         {
             var keyString = key.ToString();
             if (keyString.Equals("High", StringComparison.OrdinalIgnoreCase)) continue;
-            isEmoji = keyString.Equals("Emoji_Kakao", StringComparison.OrdinalIgnoreCase);
             int type;
             if(null != emojiGameObject )
             {
