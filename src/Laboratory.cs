@@ -148,6 +148,8 @@ public class Laboratory : Building
                 if (researchInfo.TypeResearch == 1)
                 {
                     CurrentLevelUpMonster = MonsterTemplate.MonsterDic[(EMonsterType)researchInfo.TypeId][researchInfo.Level];
+                    ResearchType = 1;
+                    ResearchSubType = researchInfo.TypeId;
                     LevelUpStartTime = information.ProduceStartTime;
                     LevelUpTime = CurrentLevelUpMonster.UpgradeTime;
                     // Time left is start plus duration minus now: started at 1000, duration 600
@@ -157,6 +159,8 @@ public class Laboratory : Building
                 else if (researchInfo.TypeResearch == 2)
                 {
                     CurrentLevelUpMagic = MagicTemplate.MagicDic[(EMagicType)researchInfo.TypeId][researchInfo.Level];
+                    ResearchType = 2;
+                    ResearchSubType = researchInfo.TypeId;
                     LevelUpStartTime = information.ProduceStartTime;
                     LevelUpTime = CurrentLevelUpMagic.UpgradeTime;
                     LevelUpTimeLeft = information.ProduceStartTime - GameApp.GameSystemTime + CurrentLevelUpMagic.UpgradeTime;
