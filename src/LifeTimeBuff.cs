@@ -131,9 +131,9 @@ public class LifeTimeBuff : MonoBehaviour {
             case ELifeTimeBuff.HealthDown://持续掉血buff
                 break;
             case ELifeTimeBuff.Stun://眩晕buff
-                // Stun needs a live AIAgent; otherwise BuffStart stays false and Update does
-                // nothing.
-                if (target.GetComponent<AIAgent>() != null && Target.Health > 0)
+                // Stun needs a live AIAgent and a movementAgent; otherwise BuffStart stays false
+                // and Update does nothing.
+                if (target.GetComponent<AIAgent>() != null && Target.Health > 0 && Target.movementAgent != null)
                 {
                     target.GetComponent<AIAgent>().enabled = false;
                     Target.movementAgent.enabled = false;
@@ -144,7 +144,7 @@ public class LifeTimeBuff : MonoBehaviour {
                 }
                 break;
             case ELifeTimeBuff.Stop://停止移动buff
-                if (Target.Health > 0)
+                if (Target.Health > 0 && Target.movementAgent != null)
                 {
                     Target.movementAgent.enabled = false;
                     target.GetComponent<Animation>().Play("Stand");
@@ -153,10 +153,12 @@ public class LifeTimeBuff : MonoBehaviour {
 
                 }
                 break;
-            // Healing is blocked here without setting TempTime or BuffStart, so the matching
-            // Update branch only runs if those were set earlier.
+            // Healing is blocked here and the timer started, so the matching Update branch
+            // allows healing again once BuffExistTime has passed.
             case ELifeTimeBuff.CanNotBeCure://屏蔽治疗效果
                 target.battleUnit.canBeCure = false;
+                TempTime = BuffExistTime;
+                BuffStart = true;
                 break;
             case ELifeTimeBuff.EffectShow:
                 TempTime = BuffExistTime; 
