@@ -242,7 +242,7 @@ public class LineAttack : AttackObject
     {
         float InitialSpeed = AttackParam.Float("Speed");
         float Acceleration = AttackParam.Float("Acceleration");
-        if (mCaster.gameObject.GetComponent<BattleUnit>().Type==BattleUnitType.Building)
+        if (mFlyingEffect != null && mCaster.gameObject.GetComponent<BattleUnit>().Type==BattleUnitType.Building)
         {
             // Buildings fire an invisible projectile. The object still exists because it carries
             // the position used by the fly agent.
@@ -474,6 +474,7 @@ public class LineAttack : AttackObject
                 // landing point.
                 int DamageRadius=Template.DamageRadius;
                 float Percent=1;
+                var baseDamage=Caster.PhysicalDamage;
 
                 
                 if(Caster.HostAttackTarget.battleUnit.Type==BattleUnitType.Monster&& Caster.HostAttackTarget.monster.Template.MonsterType==EMonsterType.Shaman &&
@@ -487,6 +488,7 @@ public class LineAttack : AttackObject
                 }
 
                 DamageOnTarget(mTarget, AttackOriginPoint,percent:Percent);
+                Caster.PhysicalDamage=baseDamage;
                 DamageOnSplashTargets(mFlyAgent.TargetPoint, DamageRadius, 0);
            }else{
 
@@ -567,11 +569,11 @@ public class LineAttack : AttackObject
                             }
 
                         }else{
-                           if(mTarget.battleUnit.PosC!=GameApp.GameWorld.CurrentTown.ColumnsNumber){
+                           if(mTarget.battleUnit.PosC!=GameApp.GameWorld.CurrentTown.ColumnsNumber-1){
                                if(mTarget.battleUnit.Type==BattleUnitType.Building){
                                     if(GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(mTarget.gameObject).FacilityTemplate.Tile==1){
                                         Room r=GameApp.GameWorld.CurrentTown.GetRoomByLocation(mTarget.battleUnit.PosR,mTarget.battleUnit.PosC+1);
-                                        DamageOnSplashTargets(mFlyAgent.TargetPoint+new Vector3(-8,0,0), 5, tem.Percent/100*Caster.PhysicalDamage,toRoom: r);
+                                        DamageOnSplashTargets(mFlyAgent.TargetPoint+new Vector3(8,0,0), 5, tem.Percent/100*Caster.PhysicalDamage,toRoom: r);
                                     }
                                 }else{
                                     Room r=GameApp.GameWorld.CurrentTown.GetRoomByLocation(mTarget.battleUnit.PosR,mTarget.battleUnit.PosC+1);
@@ -713,7 +715,7 @@ public class LineAttack : AttackObject
                 {
                     // Witch big bullets are skipped here as well, because their agent destroys
                     // them.
-                    if( mCaster.HostAttackTarget.battleUnit.Type == BattleUnitType.Monster){
+                    if( mCaster != null && mCaster.HostAttackTarget.battleUnit.Type == BattleUnitType.Monster){
 
                         if(!BufferManager.GetInstance().WitchBigBullet(Caster.HostAttackTarget.battleUnit.Side, Caster.GetComponent<Monster>().Template.MonsterType)){
                             GameObject.Destroy(mUndestroyGameObjects[i]);
