@@ -94,7 +94,7 @@ public class LineFlyAgent
             // The caster is expected to carry a BattleUnit; a caster without one throws here.
             if (Caster.GetComponent<BattleUnit>().Type == BattleUnitType.Monster)
             {
-                if (Caster.GetComponent<Monster>().Template.MonsterType != EMonsterType.Shaman || Caster.GetComponent<Monster>().Template.HeroType != EHeroType.Mummy || Caster.GetComponent<Monster>().Template.HeroType != EHeroType.JungleDrummer)
+                if (Caster.GetComponent<Monster>().Template.MonsterType != EMonsterType.Shaman && Caster.GetComponent<Monster>().Template.HeroType != EHeroType.Mummy && Caster.GetComponent<Monster>().Template.HeroType != EHeroType.JungleDrummer)
                 {
                     mFlyingObject.SetActive(true);
                 }
