@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class LoadBundle : MonoBehaviour {
@@ -10,8 +11,13 @@ public class LoadBundle : MonoBehaviour {
         Debug.Log(url);
         WWW www = new WWW(url);
         Debug.Log(url);
-        // assetBundle is read straight after the WWW is created, without waiting for the download
-        // to finish.
+        // assetBundle is read once the download has finished.
+        StartCoroutine(InstantiateWhenLoaded(www));
+    }
+
+    private IEnumerator InstantiateWhenLoaded(WWW www)
+    {
+        yield return www;
         GameObject pre = www.assetBundle.mainAsset as GameObject;
         Instantiate(pre);
     }
