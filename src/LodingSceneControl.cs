@@ -29,6 +29,7 @@ public class LodingSceneControl : MonoBehaviour
     private bool sensorEnable = true;
 
     private float mTouchesRange;
+    private int mLastPinchFrame = -10;
 
     private Vector3 mLocalEulerAngles;
 
@@ -81,6 +82,10 @@ public class LodingSceneControl : MonoBehaviour
         Vector2 pos2 = new Vector2(GameApp.Input.Touches[1].Position.x / Screen.width, GameApp.Input.Touches[1].Position.y / Screen.height);
 
         float range = Vector2.Distance(pos1, pos2);
+
+        if (Time.frameCount - mLastPinchFrame > 1)
+            mTouchesRange = range;
+        mLastPinchFrame = Time.frameCount;
 
         ObjScene.transform.position += new Vector3(0, 0, mTouchesRange - range);
 

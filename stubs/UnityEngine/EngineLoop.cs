@@ -397,7 +397,7 @@ namespace UnityEngine
         public static float smoothDeltaTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         internal static float fixedDeltaTime = 0.02f;
-        internal static int frameCount;
+        public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
     }
 
