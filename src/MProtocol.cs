@@ -143,10 +143,10 @@ public class SC_NotifyPlayerJoinFailue:MSerialize
         {
             len = len + 8;
         }
-        // A string entry counts GuildName.Length plus 4 for its key/length header.
+        // A string entry counts the encoded byte length of GuildName plus 4 for its key/length header.
         if (GuildName.Length > 0)
         {
-            len = len + GuildName.Length + 4;
+            len = len + ByteOfString(GuildName).Length + 4;
         }
         if (Code != 0)
         {
@@ -326,7 +326,7 @@ public class SC_NotifyGuildNewMember:MSerialize
         }
         if (PlayerName.Length > 0)
         {
-            len = len + PlayerName.Length + 4;
+            len = len + ByteOfString(PlayerName).Length + 4;
         }
         if (PlayerLevel != 0)
         {
@@ -799,7 +799,7 @@ public class SC_NotifyGuildBaseChange:MSerialize
         }
         if (Description.Length > 0)
         {
-            len = len + Description.Length + 4;
+            len = len + ByteOfString(Description).Length + 4;
         }
         if (MedalMin != 0)
         {
@@ -807,15 +807,15 @@ public class SC_NotifyGuildBaseChange:MSerialize
         }
         if (Banner.Length > 0)
         {
-            len = len + Banner.Length + 4;
+            len = len + ByteOfString(Banner).Length + 4;
         }
         if (Notice.Length > 0)
         {
-            len = len + Notice.Length + 4;
+            len = len + ByteOfString(Notice).Length + 4;
         }
         if (ContactWay.Length > 0)
         {
-            len = len + ContactWay.Length + 4;
+            len = len + ByteOfString(ContactWay).Length + 4;
         }
         if(Level !=0)
         {
