@@ -392,7 +392,7 @@ public class Magic : MonoBehaviour
             if (at.ExtraHealth > 0)
             {
                 tempDamage = at.ExtraHealth - damage;
-                damage = (int)(damage - at.ExtraHealth);
+                damage = damage > 0 ? (int)Mathf.Max(0, damage - at.ExtraHealth) : (int)(damage - at.ExtraHealth);
             }
             if (tempDamage > 0)
             {
@@ -426,7 +426,7 @@ public class Magic : MonoBehaviour
                 at.Health = 0;
             }
 
-            if (GameApp.BattleSystem.Context.Settlement.BattleType != EBattleType.Replay)
+            if (GameApp.BattleSystem.Context.Settlement == null || GameApp.BattleSystem.Context.Settlement.BattleType != EBattleType.Replay)
             {
                 GameApp.BattleSystem.Recorder.Record_Damage(at, damage);  //此函数中AP加Damage的值，会导致攻击反弹伤害瞬间也被加上，致使出现攻击反弹客户端和服务器端伤害不一致的现象
             }
@@ -456,7 +456,7 @@ public class Magic : MonoBehaviour
             }
 
             //如果是世界bos
-            if (bu.Type == BattleUnitType.Building && GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss && at.Health <= 0)
+            if (bu.Type == BattleUnitType.Building && GameApp.BattleSystem.Context.Settlement != null && GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss && at.Health <= 0)
             {
                 var f = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(bu.gameObject);
                 Building b = f as Building;
@@ -621,12 +621,12 @@ public class Magic : MonoBehaviour
 
                         // Task points are only given in these battle modes. Plunder and the weight
                         // update below run in every mode.
-                        if (GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.Online
+                        if (GameApp.BattleSystem.Context.Settlement != null && (GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.Online
                                 || GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.DomainBattle
                                 || GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.CastleIntrude
                                 || GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.ChallengeJim
                                 || GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.ChallengeHeroSam
-                                || GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss)//【任务】打爆建筑
+                                || GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss))//【任务】打爆建筑
                         {
                             GameApp.TaskSystem.AddPoint(ETaskType.DestroyBuilding, GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(b.GameObject.gameObject).FacilityTemplate.Type, 1);
                             GameApp.TaskSystem.AddPoint(ETaskType.DestroyAnyBuilding, 0, 1);
@@ -653,7 +653,7 @@ public class Magic : MonoBehaviour
                 }
 
                 // Every death outside a replay is recorded, whichever side the unit was on.
-                if (GameApp.BattleSystem.Context.Settlement.BattleType != EBattleType.Replay)
+                if (GameApp.BattleSystem.Context.Settlement == null || GameApp.BattleSystem.Context.Settlement.BattleType != EBattleType.Replay)
                 {
                     GameApp.BattleSystem.Recorder.Record_Death(at, "Death1");
                 }
