@@ -79,7 +79,10 @@ public class MagicRemoveTrap : Magic
             {
                 Room r3 = GameApp.GameWorld.CurrentTown.GetRoomByLocation(r.Rows, RightRoom[i]);
                 GameObject effect = EffectControl.Instance.CreatMagicEffect("MagicFx/RemoveTrap2");
-                effect.transform.position = new Vector2(r3.Position.x, r3.Position.y);
+                if (effect != null)
+                {
+                    effect.transform.position = new Vector2(r3.Position.x, r3.Position.y);
+                }
                 RemoveTargets(r3);
             }
             yield return new WaitForSeconds(0.3f);
