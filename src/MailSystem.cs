@@ -370,13 +370,15 @@ public class MailSystem : KernelSystem
                 mMailLogs.Add(m.Id, m);
                 if (log.mode == 13)
                 {
+                    if (!mFriendDefenseMail.Contains(m.Id))
+                        mFriendWarLogNewMails++;
                     AddMail(m.Id, mFriendDefenseMail);
-                    mFriendWarLogNewMails++;
                 }
                 else
                 {
+                    if (!mDefenseMails.Contains(m.Id))
+                        mDefenseNewMails++;
                     AddMail(m.Id, mDefenseMails);
-                    mDefenseNewMails++;
                 }
                 MailsPop.Add(m);
             }
@@ -411,13 +413,15 @@ public class MailSystem : KernelSystem
                     mMailLogs.Add(m.Id, m);
                     if (log.mode == 13)
                     {
+                        if (!mFriendDefenseMail.Contains(m.Id))
+                            mFriendWarLogNewMails++;
                         AddMail(m.Id, mFriendDefenseMail);
-                        mFriendWarLogNewMails++;
                     }
                     else
                     {
+                        if (!mDefenseMails.Contains(m.Id))
+                            mDefenseNewMails++;
                         AddMail(m.Id, mDefenseMails);
-                        mDefenseNewMails++;
                     }
                     MailsPop.Add(m);
                 }
@@ -432,13 +436,15 @@ public class MailSystem : KernelSystem
 
                     if (log.mode == 13)
                     {
+                        if (!mFriendAttackMail.Contains(m.Id))
+                            mFriendWarLogNewMails++;
                         AddMail(m.Id, mFriendAttackMail);
-                        mFriendWarLogNewMails++;
                     }
                     else
                     {
+                        if (!mAttackMails.Contains(m.Id))
+                            mAttackNewMails++;
                         AddMail(m.Id, mAttackMails);
-                        mAttackNewMails++;
                     }
                 }
 
@@ -457,6 +463,8 @@ public class MailSystem : KernelSystem
     /// </summary>
     public void AddMail<T>(int id, T mails) where T : List<int>
     {
+        if (mails.Contains(id))
+            return;
         mails.Add(id);
         if (mails.Count > 30)
             mails.RemoveAt(0);
