@@ -531,6 +531,7 @@ public class MainMenuController : GuiController
             List<Barracks> Barracks = currentTown.Barracks;
             if (Barracks.Count > 0)
             {
+                ButtonTrainNumber.gameObject.SetActive(true);
                 LabelTrainNumber.text = currentTown.MonsterPopula + "/" + GameApp.GameWorld.PlayerTown.MaxCapacityPopulation;
             }
 
