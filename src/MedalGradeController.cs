@@ -188,11 +188,15 @@ public class MedalGradeController : GuiController
                     MedalRewardDic.Add(i, info);
                 }
             }
-            // When no loot entry is non-zero the section is hidden; nothing here turns it back on
-            // for a later tier that has loot.
+            // When no loot entry is non-zero the section is hidden; it is shown again for a later
+            // tier that has loot.
             if (MedalRewardDic.Count == 0)
             {
                 FirstLevelToHide.SetActive(false);
+            }
+            else
+            {
+                FirstLevelToHide.SetActive(true);
             }
         }
         ResourceTable.Reposition();
