@@ -85,11 +85,15 @@ public class MedalGradeTipsController : GuiController
                     MedalRewardDic.Add(i, info);
                 }
             }
-            // Hides the loot section when every amount is zero; it is not reactivated on a later
-            // show.
+            // Hides the loot section when every amount is zero; it is reactivated on a later
+            // show that has loot.
             if (MedalRewardDic.Count == 0)
             {
                 FirstLevelToHide.SetActive(false);
+            }
+            else
+            {
+                FirstLevelToHide.SetActive(true);
             }
         }
         ResourceTable.Reposition();
