@@ -35,6 +35,7 @@ public class MistinessController : GuiController
         // Replaces any pending callback, so a Play started over an unfinished one drops the
         // earlier callback.
         actionOver = over;
+        StopAllCoroutines();
         GetSprite().color = color;
         // Coroutines cannot start on an inactive object, so it is activated first.
         if (!gameObject.activeInHierarchy)
@@ -99,9 +100,10 @@ public class MistinessController : GuiController
     {
         if (actionOver != null)
         {
-            actionOver();
-            // Cleared after the call so each Play fires its callback at most once.
+            Action action = actionOver;
+            // Cleared before the call so each Play fires its callback at most once.
             actionOver = null;
+            action();
         }
     }
 }
