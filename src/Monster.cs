@@ -596,14 +596,15 @@ public class Monster : MonoBehaviour
 	public void UpdateStand(float elapsed)
 	{
 		string defaultAct = "Stand";
-		// mTime starts at 0 from PlayStand, so the first frame already restarts Stand and then
-		// every frame after that, since mTime is never reset.
+		// mTime starts at 0 from PlayStand, so the first frame restarts Stand once; stage 2 then
+		// lets the loop play on.
 		mTime -= Time.deltaTime;
-		if (mTime <= 0f)
+		if (mTime <= 0f && mStage == 1)
 		{
 			animation.Stop();
 			animation.CrossFade(defaultAct);
 			animation.wrapMode = WrapMode.Loop;
+			mStage = 2;
 		}
 	}
 
