@@ -237,6 +237,10 @@ public class MonsterFree : MonoBehaviour
                 {
                     HeroBloodBar.gameObject.SetActive(false);
                 }
+                else if (value != 1 && HeroBloodBar.gameObject.activeSelf == false)
+                {
+                    HeroBloodBar.gameObject.SetActive(true);
+                }
             }
         }
 	}
