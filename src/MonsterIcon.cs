@@ -132,14 +132,22 @@ public class MonsterIcon : MonoBehaviour
 
     void OnEnable()
     {
-        GlobalEvent.MonsterTechChanged += UpdateTechIcon;
+        GlobalEvent.MonsterTechChanged += OnMonsterTechChanged;
 		// Refreshes on re-enable because tech changes raised while disabled were not heard.
 		UpdateTechIcon(mMonsterType);
     }
 
     void OnDisable()
     {
-        GlobalEvent.MonsterTechChanged -= UpdateTechIcon;
+        GlobalEvent.MonsterTechChanged -= OnMonsterTechChanged;
+    }
+
+    private void OnMonsterTechChanged(EMonsterType monsterType)
+    {
+        if (monsterType == mMonsterType)
+        {
+            UpdateTechIcon(mMonsterType);
+        }
     }
 
 	#endregion
