@@ -43,6 +43,7 @@ public class MonsterStationController : GuiController
         GameApp.GameGui.OpenedUI(gameObject);
         // The selected facility is assumed to be a SentryRoom; any other type throws on this cast.
         mSentryRoom = (SentryRoom)GameApp.GameGui.ChoisedFacility;
+        mIsChange = false;
         InitMyMonsterIcons();
         InitStayMonsterIcons();
     }
@@ -151,9 +152,12 @@ public class MonsterStationController : GuiController
     private void UpdateStayMonsterIcons()                                       
     {
         Dictionary<EMonsterType, int> monsters = mSentryRoom.mMonsters;
-        // Since zero-count types are skipped when building, a room holding any zero entry never
-        // matches counts and rebuilds every frame, leaving populaCount at its last value.
-        if (monsters.Count != mStayMonsterIcons.Count)                          
+        // Zero-count types are skipped when building, so only types with stationed monsters are
+        // compared against the icons.
+        int stayCount = 0;
+        foreach (int count in monsters.Values)
+            if (count > 0) stayCount++;
+        if (stayCount != mStayMonsterIcons.Count)                          
         {
             InitStayMonsterIcons();
         }
@@ -162,6 +166,7 @@ public class MonsterStationController : GuiController
             populaCount = 0;
             foreach (EMonsterType type in monsters.Keys)
             {
+                if (monsters[type] <= 0) continue;
                 mStayMonsterIcons[type].UpdateIcon(monsters[type]);
                 // Used population is the sum of per-type population times count, e.g. 2 monsters
                 // of population 3 plus 1 of population 5 gives 11.
@@ -181,6 +186,7 @@ public class MonsterStationController : GuiController
         if (isMyMonster && isMonsterIcon)                                       
         {
             mSentryRoom.SendOneMonster(template.MonsterType);
+            mIsChange = true;
             // Refreshes immediately instead of waiting for the next frame's PresentData.
             PresentData(0);
         }
@@ -191,6 +197,7 @@ public class MonsterStationController : GuiController
         else                                                                    
         {
             mSentryRoom.ReduceOneMonster(template.MonsterType);
+            mIsChange = true;
             PresentData(0);
         }
     }
