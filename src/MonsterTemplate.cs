@@ -591,8 +591,8 @@ public class  MonsterTemplate : IConfigTemplate
             }
 
             /// <summary>
-            /// Splits on ',' and casts each part. An empty PassiveSkillList makes int.Parse("")
-            /// throw. Once built, the list is cached and later changes are not picked up.
+            /// Splits on ',' and casts each part. An empty PassiveSkillList gives an empty list.
+            /// Once built, the list is cached and later changes are not picked up.
             /// </summary>
             public List<EPassiveSkillType> PassiveSkillListTypes
             {
@@ -601,7 +601,7 @@ public class  MonsterTemplate : IConfigTemplate
                     if (mPassiveSkillListTypes == null)
                     {
                         mPassiveSkillListTypes = new List<EPassiveSkillType>();
-                        string[] tArr = PassiveSkillList.Split(',');
+                        string[] tArr = PassiveSkillList.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                         foreach (var item in tArr)
                         {
                             mPassiveSkillListTypes.Add((EPassiveSkillType)int.Parse(item));
@@ -1075,9 +1075,16 @@ public class  MonsterTemplate : IConfigTemplate
 
             public static MonsterTemplate GetMonsterTemplateLevelMax(EMonsterType type)
             {
-                // Indexes by level equal to Count - 1, so it assumes levels run contiguously from
-                // 0. If levels start at 1, this misses the top level or throws.
-                return MonsterDic[type][MonsterDic[type].Count - 1];
+                // Returns the entry with the highest level key present for the type.
+                int tMaxLevel = int.MinValue;
+                foreach (int tLevel in MonsterDic[type].Keys)
+                {
+                    if (tLevel > tMaxLevel)
+                    {
+                        tMaxLevel = tLevel;
+                    }
+                }
+                return MonsterDic[type][tMaxLevel];
             }
 	
 	/// <summary>
