@@ -180,7 +180,7 @@ public class MonthCardsController : GuiController
                 m_obj_s2_card_2.SetActive(true);
                 m_obj_s3_card_2.SetActive(false);
                 m_text_s2_card_2.text = string.Format(Localization.Get(desc_card_2), temp_2.BloodCount(), temp_2.FirstDayRewardBlood, temp_2.DailyRewardBlood);
-                m_text_number_card_2.text = temp_2.DailyRewardCrystal + "";
+                m_text_number_card_2.text = temp_2.DailyRewardBlood + "";
                 m_text_dayleft_s2_card_2.text = string.Format(Localization.Get(desc_day_left), data.left_day);
             }
             else
