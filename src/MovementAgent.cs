@@ -247,6 +247,7 @@ public class MovementAgent : MonoBehaviour
                 transform.position = standPos;
             }
         }
+        mDestination = transform.position;
         GetComponent<Animation>().CrossFade("Stand");
         
         enabled = false;
@@ -276,8 +277,10 @@ public class MovementAgent : MonoBehaviour
         else
         {
             // With no room at the target, only this hero type is redirected to the palace room.
-            // Other units keep their old destination, and a missing mMonster throws here.
-            if (mMonster.Template.MonsterType == EMonsterType.Shaman && mMonster.Template.HeroType == EHeroType.JungleDrummer)
+            // Other units, including those without a Monster component, keep their old destination.
+            if (mMonster == null)
+                mMonster = GetComponent<Monster>();
+            if (mMonster != null && mMonster.Template.MonsterType == EMonsterType.Shaman && mMonster.Template.HeroType == EHeroType.JungleDrummer)
             {
                 mDestination = GameApp.GameWorld.CurrentTown.GetRoomByLocation(GameApp.GameWorld.CurrentTown.Palace.LocationRows, GameApp.GameWorld.CurrentTown.Palace.LocationColumns).Position - new Vector3(0, mStand.y, 0);
                 mDestination.y += CommonSettings.FloorBaseHeight;
@@ -556,6 +559,8 @@ public class MovementAgent : MonoBehaviour
                 {
                     mTransferStation.y += CommonSettings.FloorBaseHeight;
                 }
+                mTransferStation.z = transform.position.z;
+                mDestination = mTransferStation;
             }
             else
             {
