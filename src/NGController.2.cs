@@ -378,12 +378,12 @@ public partial class NGController : MonoBehaviour
             if (mCurrentPalaceLevel != 0)
             {
                 mIsCanShowPalaceRule = false;
-                // StopCoroutine by name only stops coroutines started by name; clearing
-                // mIsCanShowPalaceRule is what ends the retry loop of a running ShowPalaceRule.
+                // StopCoroutine by name only stops coroutines started by name, so ShowPalaceRule
+                // is started by name below and a pending one is stopped here.
                 StopCoroutine("ShowPalaceRule");
                 HiddenPalaceRule(mCurrentPalaceLevel);
             }
-            StartCoroutine(ShowPalaceRule(palaceLevel));
+            StartCoroutine("ShowPalaceRule", palaceLevel);
             mCurrentPalaceLevel = palaceLevel;
         }
     }
