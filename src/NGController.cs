@@ -233,7 +233,7 @@ public partial class NGController : MonoBehaviour
                         {
                             // ButtonFinishNow may also end the wait without a matched press, once
                             // the town holds at least 10 monsters.
-                            if(clickObject.name.Equals("ButtonFinishNow"))
+                            if(clickObject != null && clickObject.name.Equals("ButtonFinishNow"))
                             {
                                 if (GameApp.GameWorld.CurrentTown.MonsterPopula < 10)
                                 {
@@ -658,6 +658,7 @@ public partial class NGController : MonoBehaviour
                     // replay the finished one.
                     LocalSaved.Instance.LNG = mCurrentLoadNode.LoadId + 1;
                     LocalSaved.Instance.NG = 0;
+                    mCurrentLoadNode = null;
                 }
                 LocalSaved.Instance.SavedFile();
                 
@@ -695,6 +696,7 @@ public partial class NGController : MonoBehaviour
         LocalSaved.Instance.LNG = 9;
         LocalSaved.Instance.NG = 0;
         LocalSaved.Instance.SavedFile();
+        mCurrentLoadNode = null;
         // Dropping the queued message releases any step that was waiting.
         mMessage = null;
         GameObject blackObj = FindObj("NPCBlack");
