@@ -100,11 +100,8 @@ public class NetClient : IDisposable
                     ShareBuffer.SendingPack = data;
                     XEncrypt encrypt = new XEncrypt();
                     encrypt.Encrypt(data, 4);
-                    mSendSAEA.SetBuffer(data, 0, data.Length);
-                    if (!mSocket.SendAsync(mSendSAEA))
-                    {
-                        SendCompleted(this, mSendSAEA);
-                    }
+                    mSocket.Send(data, 0, data.Length, SocketFlags.None);
+                    ShareBuffer.SendingPack = null;
                     data = ShareBuffer.SendList(ShareBuffer.Operate.GetFirst, data);
                     ShareBuffer.SendList(ShareBuffer.Operate.PopFront, data);
                 }
