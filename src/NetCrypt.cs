@@ -288,13 +288,13 @@ public class RC4 {
     /// 加密数据
     /// </summary>
     public byte[] Crypt(byte[] data) {
-        byte[] tempBuf = new byte[RC4_BUFSIZE];
         int dataLen = data.Length;
+        byte[] tempBuf = new byte[dataLen];
         int cryLen = 0;
         for (cryLen = 0; cryLen < dataLen; ) {
             int curLen = dataLen - cryLen;
             curLen = curLen <= RC4_BUFSIZE ? curLen : RC4_BUFSIZE;
-            RC4_Crypt(data, ref tempBuf, cryLen, curLen);
+            RC4_Crypt(data, ref tempBuf, cryLen, cryLen + curLen);
             cryLen += curLen;
         }
         byte[] result = new byte[cryLen];                    //返回数据的长度
