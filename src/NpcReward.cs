@@ -360,8 +360,14 @@ public class NpcReward
         mMedal += reward.mMedal;
         mHeart += reward.mHeart;
         mHeroPiece += reward.mHeroPiece;
-        mHeroType = reward.mHeroType;
-        mFacilityId = reward.mFacilityId;
+        foreach (int id in reward.mHeroType)
+        {
+            AddReward(ECurrencyType.Hero, id);
+        }
+        foreach (int id in reward.mFacilityId)
+        {
+            AddReward(ECurrencyType.Building, id);
+        }
         mSpeederBuilding_1 += reward.mSpeederBuilding_1;
         mSpeederBuilding_2 += reward.mSpeederBuilding_2;
         mSpeederBuilding_3 += reward.mSpeederBuilding_3;
@@ -369,26 +375,16 @@ public class NpcReward
         mVip_Point += reward.mVip_Point;
         mActivity_Point += reward.mActivity_Point;
 
-        // The other reward's packed value is unpacked again and added here, on top of its
-        // dictionary entries merged just below.
+        // The other reward's packed value is already unpacked into its dictionary entries, which
+        // are merged just below.
         mConsumable = reward.mConsumable;
-        int templateId;
-        int num;
-        IntToItem(mConsumable, out templateId, out num);
-        AddItem(templateId, num);
         foreach (ConsumablesTemplate ct in reward.mConsumables.Keys)
         {
             AddItem(ct.TemplateID, reward.mConsumables[ct]);
         }
 
-        // The new-item packed value is handled in the same way as the consumable one above. When
-        // the packed value is 0 it unpacks to one of template 0, which is kept only if that
-        // template exists.
+        // The new-item packed value is handled in the same way as the consumable one above.
         mItem = reward.mItem;
-        int itemId = 0;
-        int num1 = 0;
-        IntToItemNew(mItem, out itemId, out num1);
-        AddItemNew(itemId, num1);
         foreach (ClientItemTemplate itemInfo in reward.mItems.Keys)
         {
             AddItemNew(itemInfo.TemplateID, reward.mItems[itemInfo]);
@@ -1024,27 +1020,27 @@ public class NpcReward
     public void ResourcesLoadToItems()
     {
         LoadToItem(ECurrencyType.Crystal, mCrystal);
-        LoadToItem(ECurrencyType.Crystal, mPlayerExp);
-        LoadToItem(ECurrencyType.Crystal, mGold);
-        LoadToItem(ECurrencyType.Crystal, mGoldAdd);
-        LoadToItem(ECurrencyType.Crystal, mMeat);
-        LoadToItem(ECurrencyType.Crystal, mMeatAdd);
-        LoadToItem(ECurrencyType.Crystal, mHeroExp);
-        LoadToItem(ECurrencyType.Crystal, mBoold_1);
-        LoadToItem(ECurrencyType.Crystal, mBoold_1Add);
-        LoadToItem(ECurrencyType.Crystal, mBoold_2);
-        LoadToItem(ECurrencyType.Crystal, mBoold_3);
-        LoadToItem(ECurrencyType.Crystal, mBoold_4);
-        LoadToItem(ECurrencyType.Crystal, mSpirit);
-        LoadToItem(ECurrencyType.Crystal, mMedal);
-        LoadToItem(ECurrencyType.Crystal, mHeart);
-        LoadToItem(ECurrencyType.Crystal, mHeroPiece);
-        LoadToItem(ECurrencyType.Crystal, mSpeederBuilding_1);
-        LoadToItem(ECurrencyType.Crystal, mSpeederBuilding_2);
-        LoadToItem(ECurrencyType.Crystal, mSpeederBuilding_3);
-        LoadToItem(ECurrencyType.Crystal, mVip_Time);
-        LoadToItem(ECurrencyType.Crystal, mVip_Point);
-        LoadToItem(ECurrencyType.Crystal, mActivity_Point);
+        LoadToItem(ECurrencyType.PlayerExp, mPlayerExp);
+        LoadToItem(ECurrencyType.Gold, mGold);
+        LoadToItem(ECurrencyType.Gold, mGoldAdd);
+        LoadToItem(ECurrencyType.Meat, mMeat);
+        LoadToItem(ECurrencyType.Meat, mMeatAdd);
+        LoadToItem(ECurrencyType.HeroExp, mHeroExp);
+        LoadToItem(ECurrencyType.Blood1, mBoold_1);
+        LoadToItem(ECurrencyType.Blood1, mBoold_1Add);
+        LoadToItem(ECurrencyType.Blood2, mBoold_2);
+        LoadToItem(ECurrencyType.Blood3, mBoold_3);
+        LoadToItem(ECurrencyType.Blood4, mBoold_4);
+        LoadToItem(ECurrencyType.Spirit, mSpirit);
+        LoadToItem(ECurrencyType.Medal, mMedal);
+        LoadToItem(ECurrencyType.Heart, mHeart);
+        LoadToItem(ECurrencyType.HeroPiece, mHeroPiece);
+        LoadToItem(ECurrencyType.SpeederBuilding1, mSpeederBuilding_1);
+        LoadToItem(ECurrencyType.SpeederBuilding2, mSpeederBuilding_2);
+        LoadToItem(ECurrencyType.SpeederBuilding3, mSpeederBuilding_3);
+        LoadToItem(ECurrencyType.VIP_Times, mVip_Time);
+        LoadToItem(ECurrencyType.VIP_Point, mVip_Point);
+        LoadToItem(ECurrencyType.Activity_Point, mActivity_Point);
     }
 
     /// <summary>
