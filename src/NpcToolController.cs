@@ -167,6 +167,10 @@ public class NpcToolController : GuiController
         {
             LevelList.items.Add(i + "");
         }
+        if (!LevelList.items.Contains(CurrentLevel.text))
+        {
+            CurrentLevel.text = LevelList.items[0];
+        }
         Face.spriteName = mNameList[CurrentMosterName.text].ExtendTemplate.Face;
     }
 
@@ -234,13 +238,26 @@ public class NpcToolController : GuiController
     {
         // Unparented before Destroy, which is deferred to the end of the frame, so Reposition does
         // not lay out the dying icon.
+        if (mTemporaryIcon == mChoiseIcon)
+        {
+            mTemporaryIcon = null;
+        }
         mChoiseIcon.transform.parent = null;
         Destroy(mChoiseIcon.gameObject);
         mIcons.Remove(mChoiseIcon);
         TableIcon.Reposition();
         // The selection falls back to the first icon, or to the temporary one if none are left.
-        // This may be null after YesAdd-free confirms.
+        // A new temporary icon is made when neither exists.
         mChoiseIcon = mIcons.Count > 0 ? mIcons[0] : mTemporaryIcon;
+        if (mChoiseIcon == null)
+        {
+            InitTemporaryIcon();
+            TableIcon.Reposition();
+        }
+        else
+        {
+            RefreshChoiseIcon();
+        }
     }
 
     void OnclickButtonImport()
@@ -253,6 +270,18 @@ public class NpcToolController : GuiController
             Destroy(icon.gameObject);
         }
         mIcons.Clear();
+        if (mChoiseIcon != mTemporaryIcon)
+        {
+            mChoiseIcon = mTemporaryIcon;
+            if (mChoiseIcon == null)
+            {
+                InitTemporaryIcon();
+            }
+            else
+            {
+                RefreshChoiseIcon();
+            }
+        }
         // Format is "id,count,start,interval" entries joined by ';'. An empty string gives one
         // entry, and int.Parse then throws on it.
         List<HandfulMonster> temp = StringToObject(InfoString.text);
@@ -288,19 +317,24 @@ public class NpcToolController : GuiController
         print(InfoString.text);
 
         PointTimeString.text = string.Empty;
-        // Only time points above 0 are kept. Every box must hold an integer, or int.Parse throws.
-        // Example: 10,0,25,0,0 gives "10,25".
-        PointTimeString.text += int.Parse(TimePoint_1.text) > 0 ? TimePoint_1.text + "," : string.Empty;
-        PointTimeString.text += int.Parse(TimePoint_2.text) > 0 ? TimePoint_2.text + "," : string.Empty;
-        PointTimeString.text += int.Parse(TimePoint_3.text) > 0 ? TimePoint_3.text + "," : string.Empty;
-        PointTimeString.text += int.Parse(TimePoint_4.text) > 0 ? TimePoint_4.text + "," : string.Empty;
-        PointTimeString.text += int.Parse(TimePoint_5.text) > 0 ? TimePoint_5.text + "," : string.Empty;
+        // Only time points above 0 are kept. An empty box counts as 0; any other box must hold an
+        // integer, or int.Parse throws. Example: 10,0,25,0,0 gives "10,25".
+        PointTimeString.text += ParseTimePoint(TimePoint_1.text) > 0 ? TimePoint_1.text + "," : string.Empty;
+        PointTimeString.text += ParseTimePoint(TimePoint_2.text) > 0 ? TimePoint_2.text + "," : string.Empty;
+        PointTimeString.text += ParseTimePoint(TimePoint_3.text) > 0 ? TimePoint_3.text + "," : string.Empty;
+        PointTimeString.text += ParseTimePoint(TimePoint_4.text) > 0 ? TimePoint_4.text + "," : string.Empty;
+        PointTimeString.text += ParseTimePoint(TimePoint_5.text) > 0 ? TimePoint_5.text + "," : string.Empty;
         // Strips the trailing comma. An empty result is left as it is.
         if (PointTimeString.text.Length > 1)
         {
             PointTimeString.text = PointTimeString.text.Substring(0, PointTimeString.text.Length - 1);
         }
         print(PointTimeString.text);
+    }
+
+    private static int ParseTimePoint(string text)
+    {
+        return string.IsNullOrEmpty(text) ? 0 : int.Parse(text);
     }
 
     private List<HandfulMonster> StringToObject(string infoStr)
