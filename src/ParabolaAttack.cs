@@ -76,10 +76,11 @@ class ParabolaAttack : AttackObject
                 // 发射
                 if (null != battleUnit)
                 {
-                    // GetFacilityByGameObject is dereferenced without a check, so this path
-                    // assumes the caster is a town facility.
-                    int temp = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(mCaster.gameObject).FacilityId;
-                    if (BufferManager.GetInstance().GetBuildingTechTemplate(temp) != null)
+                    // GetFacilityByGameObject returns null for casters that are not town
+                    // facilities, so the tech and cannon upgrades apply only to facilities.
+                    var facility = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(mCaster.gameObject);
+                    int temp = facility != null ? facility.FacilityId : 0;
+                    if (facility != null && BufferManager.GetInstance().GetBuildingTechTemplate(temp) != null)
                     {
                         this.techUseTemplate = AttackTemplate.GetTemplate(BufferManager.GetInstance().GetBuildingTechTemplate(temp).AttackID);
                     }
@@ -96,7 +97,7 @@ class ParabolaAttack : AttackObject
                     }
 
                     //处理火炮多排的情况，生成5排相同的
-                    if (BufferManager.GetInstance().CannonMoreBullet(temp))
+                    if (facility != null && BufferManager.GetInstance().CannonMoreBullet(temp))
                     {
                         for (int i = 0; i < 5; i++)
                         {
@@ -204,7 +205,7 @@ class ParabolaAttack : AttackObject
                         // stopped before BeforeHit.
                         this.mUndestroyGameObjects.Add(mFlyingEffect);
                         //根据火炮位置决定是否创建攻击对象要采用全跟随型的抛射物
-                        if (BufferManager.GetInstance().CannonFollowAttack(GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(Caster.gameObject).FacilityId))
+                        if (facility != null && BufferManager.GetInstance().CannonFollowAttack(facility.FacilityId))
                         {
                             // The follow agent keeps the target object and chases it; the plain
                             // agent gets only the fly vector and a fixed landing point.
@@ -248,7 +249,8 @@ class ParabolaAttack : AttackObject
     public override void DoFly(float elapse)
     {
         //根据火炮状态设置是否为跟随射击
-        if (BufferManager.GetInstance().CannonFollowAttack(GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(Caster.gameObject).FacilityId))
+        var facility = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(Caster.gameObject);
+        if (facility != null && BufferManager.GetInstance().CannonFollowAttack(facility.FacilityId))
         {
             this.mFlyAgent.DoFollowFly(elapse);
         }
@@ -265,7 +267,7 @@ class ParabolaAttack : AttackObject
                 GoToStage(AttackStage.BeforeHit);
                 return;
             }
-            int temp = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(mCaster.gameObject).FacilityId;
+            int temp = facility != null ? facility.FacilityId : 0;
             // Splash is centred on the agent's landing point, not on where the target is now.
             DamageOnSplashTargets(mFlyAgent.TargetPoint, Template.DamageRadius, 0);
 
