@@ -112,9 +112,8 @@ class ParabolaFlyAgent
         float c = Mathf.Sqrt(2 * a / b);
 
         mBulge = bulge;
-        // Signed, unlike a above. For a downward target this is smaller than the true drop from
-        // the apex.
-        mTotalHight = startToTarget.y + bulge;
+        // Same as a above: the full vertical travel between the apex and the lower end.
+        mTotalHight = a;
         mTimeFlyElapse = 0;
         mTotalHightFlyTime = c;
         mTotalFlyTime = totalFlyTime;
