@@ -136,11 +136,10 @@ class PenetrateAttack : AttackObject
                     {
                         // The return leg starts when the forward leg arrives. This solves d = v·t
                         // + a·t²/2 for t: t = √(2d/a + (v/a)²) − v/a. For example, d 10, v 2, a 2
-                        // gives √(10 + 1) − 1 ≈ 2.32. The subtraction on the next line has the
-                        // sign wrong, so it is (2d/a − (v/a)²), which can go negative and produce
-                        // NaN.
+                        // gives √(10 + 1) − 1 ≈ 2.32. The value under the root, (2d/a + (v/a)²),
+                        // is never negative for a positive acceleration.
                         turnBackTime = speed / acceleration;
-                        float tmp = (2.0f * diff.magnitude / acceleration) - (turnBackTime * turnBackTime);
+                        float tmp = (2.0f * diff.magnitude / acceleration) + (turnBackTime * turnBackTime);
                         forwardTime = Mathf.Sqrt(tmp) - turnBackTime;
                     }
 
