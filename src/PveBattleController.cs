@@ -216,9 +216,10 @@ public class PveBattleController : GuiController
     private void InitRules()
     {
         LocalizeRulesModel.gameObject.SetActive(false);
-        // These rule labels are destroyed without being unparented first, unlike the reward icons.
+        // These rule labels are unparented before being destroyed, like the reward icons.
         foreach (UILocalize local in mRulesList)
         {
+            local.transform.parent = null;
             Destroy(local.gameObject);
         }
         mRulesList.Clear();
@@ -227,11 +228,12 @@ public class PveBattleController : GuiController
         List<Rule> mRules = NpcManager.GetRulesDic(mTempalte.TemplateID);
         List<NpcDefenseRuleType> defenseRules = new List<NpcDefenseRuleType>();
         // On defense levels a rule type already shown is skipped, so each defense rule appears
-        // once. The SendStart type is never added to the skip list, but it is never given a text
-        // either.
+        // once. The SendStart type is skipped on defense levels, so it gets no row.
         foreach (Rule rule in mRules)
         {
             if (defenseRules.Contains(rule.DefenseRuleType))
+                continue;
+            if (mTempalte.LevelType != LevelType.PlayerAttack && rule.DefenseRuleType == NpcDefenseRuleType.SendStart)
                 continue;
             UILocalize local = GameObject.Instantiate(LocalizeRulesModel, LocalizeRulesModel.transform.position, Quaternion.identity) as UILocalize;
             local.transform.parent = LocalizeRulesModel.transform.parent;
