@@ -999,7 +999,7 @@ public class PveLevelManager : MonoBehaviour {
                             }
                             // Levels with an id beyond the current progress are refused for every
                             // type.
-                            if (selectlevel > CurrentProcess)
+                            if (CurrentProcess != 0 && selectlevel > CurrentProcess)
                             {
                                 GameApp.GameGui.AddTips(ETipsType.ProcessNotReachThisLevel);
                                 return;
