@@ -90,18 +90,18 @@ public class RG_GetPlayerFaciData:MSerialize
 		return _buff;
 	}
 	/// <summary>
-	/// Excludes the header passed to Enco; string sizes use character counts.
+	/// Excludes the header passed to Enco; string sizes use encoded byte counts.
 	/// </summary>
 	public override int EncoSize ()
 	{
 		int len=0;
 		if(Result.Length>0)
 		{
-			len+=Result.Length+4;
+			len+=ByteOfString(Result).Length+4;
 		}
 		if(Data.Length>0)
 		{
-			len+=Data.Length+4;
+			len+=ByteOfString(Data).Length+4;
 		}
 		if(NetIndex!=0)
 		{
