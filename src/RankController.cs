@@ -203,7 +203,7 @@ public class RankController : GuiController
 
         // On the first open, this records the player's country and starts the refresh timer. On
         // later opens, a changed country discards the cached home-country data so the list waits
-        // for a fresh reply. The row cache itself is not cleared.
+        // for a fresh reply, and the cached home-country rows are discarded with it.
         if (!IsFirstIn)
         {
             TempCountryFlag = GameApp.GameWorld.PlayerTown.CountryFlag;
@@ -215,11 +215,13 @@ public class RankController : GuiController
             if (TempCountryFlag != GameApp.GameWorld.PlayerTown.CountryFlag)
             {
                 GameApp.RankSystem.mRankChanel100Info = null;
+                ClearLocal100Rows();
             }
         }
         if (RefreshTime <= 0)
         {
             GameApp.RankSystem.mRankChanel100Info = null;
+            ClearLocal100Rows();
         }
         // Request 1 follows the cache reset above, so a discarded home-country list is requested
         // again.
@@ -393,6 +395,15 @@ public class RankController : GuiController
         {
             MyRankTop100.gameObject.SetActive(false);
         }
+    }
+
+    private void ClearLocal100Rows()
+    {
+        foreach (RankTop100Kid kid in mRankChanel100List.Values)
+        {
+            Destroy(kid.gameObject);
+        }
+        mRankChanel100List.Clear();
     }
 
     System.Collections.IEnumerator ShowLocal100()
@@ -775,7 +786,7 @@ public class RankController : GuiController
             yield return new WaitForSeconds(0.1f);
         }
         // The first build creates all rows. Later calls update existing rows by guild id and add
-        // new guilds. Guilds that have left the ranking keep their old rows.
+        // new guilds. Rows of guilds that have left the ranking are removed.
         if (mRankBossGuildList.Count == 0)
         {
             foreach (RankBossGuildKid rankKid in GameApp.RankSystem.mRankBossGuildInfo.mRankList)
@@ -905,6 +916,12 @@ public class RankController : GuiController
                     mRankBossGuildList.Add(rankKid.mGuildId, test);
                 }
 
+            }
+            List<int> staleIds = mRankBossGuildList.Keys.Where(id => !GameApp.RankSystem.mRankBossGuildInfo.mRankList.Any(k => k != null && k.mGuildId == id)).ToList();
+            foreach (int id in staleIds)
+            {
+                Destroy(mRankBossGuildList[id].gameObject);
+                mRankBossGuildList.Remove(id);
             }
         }
         if (GameApp.RankSystem.mRankBossGuildInfo.OwnRankBossGuildInfo == null)
