@@ -128,6 +128,10 @@ public class RankInfo
 
     private RankKid GetKid(SprotoType.stat.RankPlayer kidInfo)
     {
+        if (kidInfo == null)
+        {
+            return null;
+        }
         RankKid newkid = new RankKid();
         newkid.mRank = (int)kidInfo.rank;
         newkid.mPlayerId = (int)kidInfo.uid;
@@ -245,7 +249,8 @@ public class RankSystem : KernelSystem
     {
         Rank.request send = new Rank.request();
         send.rtype = type;
-        if (mRankTop100Info != null && mRankChanel100Info != null)
+        if (mRankTop100Info != null && mRankChanel100Info != null
+            && (type < 2 || (type == 2 ? mRankCountryPlayer100Info : mRankPlayerGrow100Info) != null))
         {
             return;
         }
@@ -323,7 +328,7 @@ public class RankSystem : KernelSystem
 
     public void QueryGuildRank(int type)
     {
-        if (mRankGuildInfo != null)
+        if (mRankGuildInfo != null && (type == 0 || mRankGuildCountryInfo != null))
         {
             return;
         }
