@@ -87,9 +87,9 @@ public class RankTop100Kid : MonoBehaviour
         {
             if (ButtonVisit != null)
             {
-                // The click handler is added on every InitKid call, so a reused row opens the
-                // visit panel once per call.
-                ButtonVisit.onClick.Add(new EventDelegate(this.OnclickVisit));
+                ButtonVisit.gameObject.SetActive(true);
+                // The click handler is added only once, even when InitKid runs again on a reused row.
+                EventDelegate.Add(ButtonVisit.onClick, this.OnclickVisit);
             }
         }
     }
