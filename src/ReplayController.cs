@@ -281,7 +281,7 @@ public class ReplayController : GuiController {
 			this.Star2.SetActive(true);
 			this.Star3.SetActive(false);
 		}
-		else if (n == 1.0f && !StarShow3) {
+		else if (n == 1.0f && !this.Star3.activeSelf) {
 			this.Star1.SetActive(true);
 			this.Star2.SetActive(true);
 			this.Star3.SetActive(true);
