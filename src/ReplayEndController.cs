@@ -37,6 +37,9 @@ public class ReplayEndController : GuiController {
 
 	public override void BeforeShow() {
 		//添加星星数量
+		this.StarShow1 = false;
+		this.StarShow2 = false;
+		this.StarShow3 = false;
 		if (GameApp.BattleSystem.Context.IsEnemyPalaceDestroyed) {
 			this.ProgressValue.text = 100 + "%";
 			this.ShowStarNum(1);
@@ -77,6 +80,7 @@ public class ReplayEndController : GuiController {
 			}
 			catch (iOSReplayException e) {
 				Debug.LogError(e.Message);
+				GameApp.GameGui.CloseUI(EUiPanel.BoxColliderWaitting);
 			}
 		}
 		else {
@@ -187,6 +191,7 @@ public class ReplayEndController : GuiController {
 			}
 			catch (iOSReplayException e) {
 				Debug.LogError(e.Message);
+				GameApp.GameGui.CloseUI(EUiPanel.BoxColliderWaitting);
 			}
 		}
 	}
