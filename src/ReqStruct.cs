@@ -87,7 +87,7 @@ public class KVString : MSerialize
 	
 	/// <summary>
 	/// Counts 4 header bytes plus the value for each field that Enco writes. For example, a KeyStr
-	/// of 3 characters and an empty ValueStr gives 3 + 4 = 7.
+	/// of 3 encoded bytes and an empty ValueStr gives 3 + 4 = 7.
 	/// </summary>
 	public override int EncoSize()
 	{
@@ -95,13 +95,13 @@ public class KVString : MSerialize
 
 		if(KeyStr.Length > 0)
 		{
-			lenAll += KeyStr.Length + 4;
+			lenAll += ByteOfString(KeyStr).Length + 4;
 		}
 
 
 		if(ValueStr.Length > 0)
 		{
-			lenAll += ValueStr.Length + 4;
+			lenAll += ByteOfString(ValueStr).Length + 4;
 		}
 
 		return lenAll;
@@ -218,7 +218,7 @@ public class LocText : MSerialize
 
 		if(LocStyle.Length > 0)
 		{
-			lenAll += LocStyle.Length + 4;
+			lenAll += ByteOfString(LocStyle).Length + 4;
 		}
 
 		foreach(KVString item in KeyParams)
@@ -348,7 +348,7 @@ public class MutliLanguageText : MSerialize
 
 		if(Text.Length > 0)
 		{
-			lenAll += Text.Length + 4;
+			lenAll += ByteOfString(Text).Length + 4;
 		}
 
 		return lenAll;
@@ -792,10 +792,9 @@ public class DBMailServerLetter : MSerialize
 		}
 		
 
-		// This counts characters, while Enco sizes the field from ByteOfString's output.
 		if(Code.Length > 0)
 		{
-			lenAll += Code.Length + 4;
+			lenAll += ByteOfString(Code).Length + 4;
 		}
 
 		return lenAll;
