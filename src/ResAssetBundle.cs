@@ -20,7 +20,7 @@ public class ResAssetBundle : Res
 
     public override bool IsUnloaded()
     {
-        return null != assetBundle;
+        return null == assetBundle;
     }
 
     public override IEnumerator Generate(WWW www)
