@@ -613,7 +613,7 @@ public class ResLoader : MonoBehaviour
                     }
                     cachePath = folderPath + "/" + name + ".tex2d";
                     //获取资源尺寸信息数据
-                    if (null == textureSizes)
+                    if (string.IsNullOrEmpty(tex2dCfgPath))
                     {
                         tex2dCfgPath = folderPath + "/tex2dCfg.txt";
                         LoadResTexturesCfg(tex2dCfgPath);
