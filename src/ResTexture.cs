@@ -24,7 +24,7 @@ public class ResTexture : Res
 
     public override bool IsUnloaded()
     {
-        return null != texture;
+        return null == texture;
     }
 
     public override T LoadRes<T>()
