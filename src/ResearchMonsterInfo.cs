@@ -122,7 +122,15 @@ public class ResearchMonsterInfo : MonoBehaviour {
 
             // Hides the research button every frame once any research is running. This covers
             // research started somewhere else; spells get no such refresh.
-            ButtonResearch.gameObject.SetActive(!GameApp.GameWorld.CurrentTown.Laboratory.IsResearching && !mIsLock);
+            bool canResearch = !GameApp.GameWorld.CurrentTown.Laboratory.IsResearching && !mIsLock;
+            if (canResearch && !ButtonResearch.gameObject.activeSelf)
+            {
+                UpdateInfo(mMonsterTemplate, mMagicTemplate, mIsLock);
+            }
+            else
+            {
+                ButtonResearch.gameObject.SetActive(canResearch);
+            }
         }
 
 	}
