@@ -232,21 +232,21 @@ public class SC_Mail : MSerialize {
     }
     /// <summary>
     /// Estimates the record bytes Enco would add after the header. Each set int adds 8. Each
-    /// non-empty string adds its Length plus 4; for example, a Title of 5 characters adds 9. The
-    /// header is not counted.
+    /// non-empty string adds the length of its encoded bytes plus 4; for example, a Title that
+    /// encodes to 5 bytes adds 9. The header is not counted.
     /// </summary>
     public override int EncoSize() {
         int protoSize = 0;
         if(IdNumber != 0) protoSize += 8;
-        if(Sender.Length > 0) protoSize += Sender.Length + 4;
-        if(Title.Length > 0) protoSize += Title.Length + 4;
-        if(Content.Length > 0) protoSize += Content.Length + 4;
+        if(Sender.Length > 0) protoSize += MSerialize.ByteOfString(Sender).Length + 4;
+        if(Title.Length > 0) protoSize += MSerialize.ByteOfString(Title).Length + 4;
+        if(Content.Length > 0) protoSize += MSerialize.ByteOfString(Content).Length + 4;
         if(Gold != 0) protoSize += 8;
         if(Meat != 0) protoSize += 8;
         if(Crystal != 0) protoSize += 8;
         if(Heart != 0) protoSize += 8;
         if(CreateTime != 0) protoSize += 8;
-        if(Monsters.Length > 0) protoSize += Monsters.Length + 4;
+        if(Monsters.Length > 0) protoSize += MSerialize.ByteOfString(Monsters).Length + 4;
         if(iRead != 0) protoSize += 8;
         if(Blood1 != 0) protoSize += 8;
         if(Blood2 != 0) protoSize += 8;
