@@ -427,15 +427,14 @@ public SC_Replay(){}
 	{
 		int rtn = 0;
 		if (Ref != 0) { rtn += 8; }
-		// Strings count Length plus a 4-byte header. This equals the encoded size only when each
-		// character encodes to one byte.
-		if (RId.Length > 0) { rtn += (RId.Length+4); }
+		// Strings count their encoded byte length plus a 4-byte header, matching what Enco writes.
+		if (RId.Length > 0) { rtn += (ByteOfString(RId).Length+4); }
 		if (BattleTime != 0) { rtn += 8; }
 		if (AId != 0) { rtn += 8; }
-		if (AttackName.Length > 0) { rtn += (AttackName.Length+4); }
+		if (AttackName.Length > 0) { rtn += (ByteOfString(AttackName).Length+4); }
 		if (AttackMedal != 0) { rtn += 8; }
 		if (DId != 0) { rtn += 8; }
-		if (DefenceName.Length > 0) { rtn += (DefenceName.Length+4); }
+		if (DefenceName.Length > 0) { rtn += (ByteOfString(DefenceName).Length+4); }
 		if (DefenceMedal != 0) { rtn += 8; }
 		if (CGGold != 0) { rtn += 8; }
 		if (CGMeat != 0) { rtn += 8; }
@@ -450,11 +449,11 @@ public SC_Replay(){}
 		if (IAW != 0) { rtn += 8; }
 		if (DefencePro != 0) { rtn += 8; }
 		if (AttackStar != 0) { rtn += 8; }
-		if (AUs.Length > 0) { rtn += (AUs.Length+4); }
+		if (AUs.Length > 0) { rtn += (ByteOfString(AUs).Length+4); }
 		if (PacketCount != 0) { rtn += 8; }
 		if (PacketNum != 0) { rtn += 8; }
-		if (RInfo.Length > 0) { rtn += (RInfo.Length+4); }
-		if (SkillInfoes.Length > 0) { rtn += (SkillInfoes.Length+4); }
+		if (RInfo.Length > 0) { rtn += (ByteOfString(RInfo).Length+4); }
+		if (SkillInfoes.Length > 0) { rtn += (ByteOfString(SkillInfoes).Length+4); }
 		return rtn;
 	}
 	/// <summary>
