@@ -119,10 +119,14 @@ public class SamHeroPreparController : GuiController
 		}
 		InitRewards();
 		InitHero(SamHeroTreasure.GetHeros());
-		// Only hides attack here; nothing in this method shows it again.
+		// Hides attack when complete; otherwise shows it while time remains.
 		if (SamHeroTreasure.IsCompleteSam())
 		{
 			this.ButtonAttack.gameObject.SetActive(false);
+		}
+		else
+		{
+			this.ButtonAttack.gameObject.SetActive(SamHeroTreasure.TimeLeft > 0);
 		}
 	}
 
