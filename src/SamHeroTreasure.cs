@@ -40,8 +40,8 @@ public class SamHeroTreasure
 	{
 		get
         {
-            // Loads from local storage on first read only; assigning the list marks nothing loaded
-            // but writes it out through Save.
+            // Loads from local storage on first read only; assigning the list marks it loaded
+            // and writes it out through Save.
             if (!bLoad)
             {
                 bLoad = true;
@@ -52,6 +52,7 @@ public class SamHeroTreasure
 		set
 		{
 			mHeroList = value;
+			bLoad = true;
 			Save();
 		}
 	}
