@@ -14,6 +14,18 @@ public class SkinnedCollider : UnityEngine.MonoBehaviour
         mMesh = new UnityEngine.Mesh();
     }
 
+    private void OnDestroy()
+    {
+        if (mMesh != null)
+        {
+            if (UnityEngine.Application.isPlaying)
+                UnityEngine.Object.Destroy(mMesh);
+            else
+                UnityEngine.Object.DestroyImmediate(mMesh);
+            mMesh = null;
+        }
+    }
+
     private void Update()
     {
         if (mRenderer != null && mCollider != null)
