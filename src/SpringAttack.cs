@@ -288,7 +288,7 @@ class SpringAttack : AttackObject
     public override void DoStop()
     {
         // Flung targets are hidden, not destroyed, when the attack stops.
-        for (int i = 0; i < mTempBounceTargets.Count; i++)
+        for (int i = 0; mTempBounceTargets != null && i < mTempBounceTargets.Count; i++)
         {
             if (mTempBounceTargets[i] != null)
             {
