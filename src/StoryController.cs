@@ -1690,11 +1690,12 @@ public class StoryController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Ends the current story early. The pending step is discarded, the coroutine is made to leave
-	/// its loop, and Update is told to run the end cleanup and callback on its next frame.
+	/// Ends the current story early. The pending step is discarded, the coroutine is stopped,
+	/// and Update is told to run the end cleanup and callback on its next frame.
 	/// </summary>
 	public void StopStory()
 	{
+		StopCoroutine("Begin");
 		mMessage = null;
 		mIsRunOver = true;
 		mIsStorying = false;
