@@ -87,12 +87,10 @@ public class SuicideAttack : AttackObject
                 if (mTarget.battleUnit.Type == BattleUnitType.Monster)
                 {
                     //如果自爆的目标技能免疫或者隐身
-                    if (mTarget.MonsterAbilityReduceDamage(mTarget.monster))
+                    if (!mTarget.MonsterAbilityReduceDamage(mTarget.monster))
                     {
-                        GoToStage(AttackStage.Hit);
-                        return;
+                        DamageOnTarget(mTarget, mCaster.transform.position);
                     }
-                    DamageOnTarget(mTarget, mCaster.transform.position);
 
                     DamageOnSplashTargets(caster.AttackPoint.transform.position, Template.DamageRadius);
                 }
