@@ -125,9 +125,9 @@ public class TarBuff : IAttributeModifer
     {
         get
         {
-            // AddBuffEffect is truncated before multiplying, so 1.5 acts as 1 and 0.9 makes the
-            // result 0.
-            return mTemplate.BuffParamXTable.Int("MonsterNumAlter") * (int)AddBuffEffect;
+            // The table value is scaled by AddBuffEffect and the product is truncated to an
+            // integer.
+            return (int)(mTemplate.BuffParamXTable.Int("MonsterNumAlter") * AddBuffEffect);
         }
     }
 
@@ -261,8 +261,8 @@ public class TarBuff : IAttributeModifer
     {
         get
         {
-            // The same truncation applies here: only the integer part of AddBuffEffect is used.
-            return mTemplate.BuffParamXTable.Int("MaxManaAlter") * (int)AddBuffEffect;
+            // The same applies here: the scaled product is truncated to an integer.
+            return (int)(mTemplate.BuffParamXTable.Int("MaxManaAlter") * AddBuffEffect);
         }
     }
 
