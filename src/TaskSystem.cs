@@ -426,7 +426,10 @@ public class TaskSystem : KernelSystem
                     int value = int.Parse(item[1]);
 
                     Task task = new Task(TemplateId, value, taskGroup);
-                    taskGroup.mTaskList.Add(task);
+                    if (task.mTemplate != null)
+                    {
+                        taskGroup.mTaskList.Add(task);
+                    }
                 }
                 mTaskGroups.Add(groupId, taskGroup);
             }
@@ -604,7 +607,10 @@ public class TaskSystem : KernelSystem
             {
                 int TemplateId = int.Parse(part);
                 Task task = new Task(TemplateId, 0, taskGroup);
-                taskGroup.mTaskList.Add(task);
+                if (task.mTemplate != null)
+                {
+                    taskGroup.mTaskList.Add(task);
+                }
             }
 
             // Checked before insertion, so goals met earlier count immediately.
