@@ -394,11 +394,13 @@ public partial class TechTemplate : IConfigTemplate
 
 
     /// <summary>
-    /// Returns -1 when the type has no default. This reads the private table directly, so it throws
-    /// if none of the lazy accessors has run InitTechDic yet.
+    /// Returns -1 when the type has no default. It runs InitTechDic first if none of the lazy
+    /// accessors has done so yet.
     /// </summary>
     public static int GetDefaultTechBuilding(EBuildingType type)
     {
+        if (!isLoad)
+            InitTechDic();
         if (mBuildingDefaultTechDic.ContainsKey(type))
             return mBuildingDefaultTechDic[type];
         else
@@ -407,11 +409,13 @@ public partial class TechTemplate : IConfigTemplate
 
 
     /// <summary>
-    /// Same contract as GetDefaultTechBuilding: -1 when there is no default, and it needs
-    /// InitTechDic to have run already.
+    /// Same contract as GetDefaultTechBuilding: -1 when there is no default, and it runs
+    /// InitTechDic first if needed.
     /// </summary>
     public static int GetDefaultTechMonster(EMonsterType type)
     {
+        if (!isLoad)
+            InitTechDic();
         if (mMonsterDefaultTechDic.ContainsKey(type))
             return mMonsterDefaultTechDic[type];
         else
