@@ -170,8 +170,8 @@ public class TipsInfo : MonoBehaviour
             case ETipsType.NotEnoughExp1:
             case ETipsType.NotEnoughExp2:
             case ETipsType.NotEnoughExp3:
-                // Sets the key without activating the label, so the text shows only if the label
-                // is already active.
+                // Activates the label and sets the key shared by all three types.
+                LocalizeRed.gameObject.SetActive(true);
                 LocalizeRed.SetKey("ResourceUI_EXPPotionNotEnough");
                 break;
             case ETipsType.ChatMessageLengthInvalid:
