@@ -75,18 +75,18 @@ public partial class Town
             {
                 if (r == toRows)
                 {
-                    GetFloorRooms(r, Stairs[r].LocationColumns, toColumns, _rooms);
+                    GetFloorRooms(r, Stairs[r - 1].LocationColumns, toColumns, _rooms);
                 }
                 else if (r == fromRows)
                 {
-                    if (Stairs[fromRows - 1].LocationColumns != fromColumns)
+                    if (Stairs[fromRows].LocationColumns != fromColumns)
                     {
-                        GetFloorRooms(r, fromColumns, Stairs[fromRows - 1].LocationColumns, _rooms);
+                        GetFloorRooms(r, fromColumns, Stairs[fromRows].LocationColumns, _rooms);
                     }
                 }
                 else
                 {
-                    GetFloorRooms(r, Stairs[r].LocationColumns, Stairs[r - 1].LocationColumns, _rooms);
+                    GetFloorRooms(r, Stairs[r - 1].LocationColumns, Stairs[r].LocationColumns, _rooms);
                 }
             }
         }
@@ -104,14 +104,14 @@ public partial class Town
     {
         if (fromColumns > toColumns)
         {
-            for (int c = toColumns; c >= fromColumns - toColumns; c--)
+            for (int c = fromColumns; c >= toColumns; c--)
             {
                 rooms.Add(GetRoomByLocation(rows, c));
             }
         }
         else if (fromColumns < toColumns)
         {
-            for (int c = fromColumns; c <= toColumns - fromColumns; c++)
+            for (int c = fromColumns; c <= toColumns; c++)
             {
                 rooms.Add(GetRoomByLocation(rows, c));
             }
