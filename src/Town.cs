@@ -1379,7 +1379,7 @@ public partial class Town
             mUpdateTimeLeft += elapsed;
             if (mUpdateTimeLeft >= 0.5f)
             {
-                foreach (Facility facility in Facilities.Values)
+                foreach (Facility facility in new List<Facility>(Facilities.Values))
                 {
                     facility.Update(mUpdateTimeLeft);
                 }
