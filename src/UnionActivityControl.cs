@@ -359,17 +359,17 @@ public class UnionActivityControl : MonoBehaviour
                     SelectObjBegin = hit.transform.gameObject;
 
                 }
-                if (hit.transform.gameObject.name != "Guildmap")
+                if (hit.transform == null || hit.transform.gameObject.name != "Guildmap")
                 {
                     FirstTime = 0;
                     SecondTime = 0;
                     Count = 0;
                 }
-                if (hit.transform.gameObject.name == "Guildmap" && Count == 1)
+                if (hit.transform != null && hit.transform.gameObject.name == "Guildmap" && Count == 1)
                 {
                     FirstTime = Time.time;
                 }
-                if (hit.transform.gameObject.name == "Guildmap" && Count == 2)
+                if (hit.transform != null && hit.transform.gameObject.name == "Guildmap" && Count == 2)
                 {
                     SecondTime = Time.time;
                     Count = 0;
@@ -812,7 +812,7 @@ public class UnionActivityControl : MonoBehaviour
         // sets the scale back to one.
         for (int i = 1; i <= 40; i++)
         {
-            if (!info.EachTownInfoDic.ContainsKey(i - 1))
+            if (!info.EachTownInfoDic.ContainsKey(i))
             {
                 UItransfromFar[i].localScale = Vector3.one * 0.001f;
                 UItransfromNear[i].localScale = Vector3.one * 0.001f;
