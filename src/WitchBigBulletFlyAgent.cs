@@ -78,11 +78,14 @@ public class WitchBigBulletFlyAgent : MonoBehaviour
         // object.
         if (ReachTarget || null == mFlyingObject)
         {
-            GameObject _Hit = GameApp.InstantiatePrefab("Effect/Prefabs/AttackFx/WitchbulletHit2");
-            _Hit.transform.position = mFlyingObject.transform.position;
-            _Hit.AddComponent<AutoDestroy>().DelayTime = 1.1f;
+            if (null != mFlyingObject)
+            {
+                GameObject _Hit = GameApp.InstantiatePrefab("Effect/Prefabs/AttackFx/WitchbulletHit2");
+                _Hit.transform.position = mFlyingObject.transform.position;
+                _Hit.AddComponent<AutoDestroy>().DelayTime = 1.1f;
+                Object.Destroy(mFlyingObject);
+            }
             StopAllCoroutines();
-            Object.Destroy(mFlyingObject);
             return;
         }
         IsChangeRoom();
@@ -128,19 +131,19 @@ public class WitchBigBulletFlyAgent : MonoBehaviour
                 GameObject _Hit = GameApp.InstantiatePrefab("Effect/Prefabs/" + mEffectName);
                 _Hit.transform.position = mFlyingObject.transform.position;
                 _Hit.AddComponent<AutoDestroy>().DelayTime = 0.7f;
+                // Damage falls by Percent% per room with a floor of Amounts[0]%; e.g. 100
+                // base, 20%, floor 30: room 2 gives 60, room 4 gives 30 rather than 20.
+                mDamage = mInitDamage * (1 - (mTechTemplate.Percent / 100f) *RoomNum);
+                if (mDamage < (mInitDamage * mTechTemplate.Amounts[0] / 100f))
+                {
+                    mDamage = (mInitDamage * mTechTemplate.Amounts[0] / 100f);
+                }
                 for (int i = 0; i < TargetList.Count; i++)
 				{
                     Damage damage = new Damage();
                     damage.PhysicalDamage = mDamage;
                     damage.DeathAnim = BattleUnitAction.Death1.ToString();
                     TargetList[i].CastDamage(damage, false, false);
-                    // Damage falls by Percent% per room with a floor of Amounts[0]%; e.g. 100
-                    // base, 20%, floor 30: room 2 gives 60, room 4 gives 30 rather than 20.
-                    mDamage = mInitDamage * (1 - (mTechTemplate.Percent / 100f) *RoomNum);
-                    if (mDamage < (mInitDamage * mTechTemplate.Amounts[0] / 100f))
-                    {
-                        mDamage = (mInitDamage * mTechTemplate.Amounts[0] / 100f);
-                    }
                 }
             }
         }
