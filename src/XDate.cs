@@ -19,7 +19,7 @@ public class XDate {
 
     public static int TimestampNow
     {
-        get { return (int)XDate.ConvertDateTimeInt(System.DateTime.Now); }
+        get { return (int)(XDate.ConvertDateTimeInt(System.DateTime.Now) / 1000); }
     }
 
     public static double TimeStampMillisecond
