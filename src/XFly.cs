@@ -86,12 +86,12 @@ public class XAbsoluteFly
 		
 		if (elapsed <= 0)
 		{
-			return startPosition;
+			return UnityEngine.Vector3.zero;
 		}
 		
 		if (elapsed >= totalTime)
 		{
-			return targetPosition;
+			return targetPosition - startPosition;
 		}
 		
 		timeRatio = elapsed / totalTime;
