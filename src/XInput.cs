@@ -424,7 +424,7 @@ public class XDoubleMoveGuestureState : XGuestureState
 
         if (t.Count > 0 && t[0].Count == 2)
         {
-            Triggered = DoubleMove(t[0][0], t[0][1]);
+            Triggered = DoubleMove(t[0][0], t[0][1]) && t.Count > 1 && t[1].Count == 2;
 
             if (Triggered)
             {
