@@ -49,6 +49,10 @@ public class XSheetRow
 		{
 			data = data.Substring(lastIndex + 2);
 		}
+		else
+		{
+			data = string.Empty;
+		}
 		return result;
 	}
 	
