@@ -203,7 +203,7 @@ public class XTable
 		str = str.Trim();		// remove blank characters on the head and tail
 		if (str != string.Empty)
 		{
-			if (str.Length > 2 && str[0] == '{' && str[str.Length - 1] == '}')
+			if (str.Length >= 2 && str[0] == '{' && str[str.Length - 1] == '}')
 			{
 				str = str.Substring(1, str.Length - 2).Trim();
 				string[] keyValues = str.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
@@ -249,7 +249,7 @@ public class XTable
 		foreach (object key in mNodes.Keys)
 		{
 			string k = key.ToString();
-			string v = mNodes[key].ToString();
+			string v = Convert.ToString(mNodes[key]);
 			str += k + ":" + v + ";";
 		}
 		str += "}";
@@ -279,7 +279,7 @@ public class XTable
 			// Every key must name a public field of T.
 			FieldInfo field = o.GetField(node.Key.ToString());
 			object value = node.Value;
-			if (field.FieldType != node.Value.GetType())
+			if (node.Value != null && field.FieldType != node.Value.GetType())
 			{
 				// Converts across types, e.g. the string "10" into an int field.
 				value = Convert.ChangeType(node.Value, field.FieldType);
