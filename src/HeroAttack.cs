@@ -1881,9 +1881,9 @@ public class HeroAttack : MonoBehaviour
             Building building = GameApp.GameWorld.CurrentTown.Buildings[i];
             if (mType == 1)
             {
-                if (building.FacilityTemplate.BuildType != EBuildingType.SpikeTrap ||
-                    building.FacilityTemplate.BuildType != EBuildingType.TarTrap ||
-                    building.FacilityTemplate.BuildType != EBuildingType.Guillotine ||
+                if (building.FacilityTemplate.BuildType != EBuildingType.SpikeTrap &&
+                    building.FacilityTemplate.BuildType != EBuildingType.TarTrap &&
+                    building.FacilityTemplate.BuildType != EBuildingType.Guillotine &&
                     building.FacilityTemplate.BuildType != EBuildingType.RollingStone)
                 {
                     targets.Add(building.GameObject.GetComponent<AttackTarget>());
