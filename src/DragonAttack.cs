@@ -446,6 +446,7 @@ public class DragonAttack : MonoBehaviour
 				GameApp.BattleSystem.Recorder.Record_ShieldShow(hostBattleUnit.HostAttackTarget, false);
 			}
 		}
+		damage = (int)((float)damage * hostBattleUnit.DamageExtra);
 		at.Health -= (float)damage;
 		if (at.Health > at.HealthMax)
 		{
