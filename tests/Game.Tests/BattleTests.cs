@@ -177,4 +177,25 @@ public class BattleTests
             GameRun.GoHome();
         }
     }
+
+    /// <summary>A hit smaller than the unit's shield (its extra health) is taken by the shield alone: health stays.</summary>
+    [Fact]
+    public void AHitSmallerThanTheShieldLeavesHealthAsItIs()
+    {
+        try
+        {
+            int mark;
+            Town town = Search(out mark);
+            AttackTarget palace = town.Palace.GameObject.GetComponent<AttackTarget>();
+            palace.Health = palace.HealthMax - 100;
+            palace.ExtraHealth = 50;
+            palace.CastDamage(new Damage { PhysicalDamage = palace.PhysicalDefense + 20, DeathAnim = "Death1" });
+            Assert.Equal(palace.HealthMax - 100, palace.Health);
+            Assert.Equal(30, palace.ExtraHealth);
+        }
+        finally
+        {
+            GameRun.GoHome();
+        }
+    }
 }

@@ -189,4 +189,29 @@ public class SocialTests
             GameApp.GameGui.CloseUI(EUiPanel.Setting);
         }
     }
+
+    // J80: the flag list's confirm follows the flag picked last: the saved flag leaves it off, another flag then turns it on.
+    [Fact]
+    public void PickingAnotherFlagAfterTheSavedOneEnablesTheConfirm()
+    {
+        SettingController setting = GameRun.OpenSettings();
+        try
+        {
+            GameRun.Click(setting.CountryFlagButton);
+            GameRun.Frame();
+            string saved = ((ECountryCode)LocalSaved.Instance.Flag).ToString();
+            string other = saved == ECountryCode.US.ToString() ? ECountryCode.FR.ToString() : ECountryCode.US.ToString();
+            GameRun.Click(setting.CountryListObj.transform.Find(saved).GetComponent<UIToggle>());
+            Assert.True(setting.WindowTwoButton.activeSelf);
+            Assert.False(setting.ComfireButton.enabled);
+            GameRun.Click(setting.CountryListObj.transform.Find(other).GetComponent<UIToggle>());
+            Assert.True(setting.ComfireButton.enabled);
+        }
+        finally
+        {
+            setting.WindowTwoButton.SetActive(false);
+            setting.CountryListObj.SetActive(false);
+            GameApp.GameGui.CloseUI(EUiPanel.Setting);
+        }
+    }
 }
