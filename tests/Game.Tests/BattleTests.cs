@@ -198,4 +198,58 @@ public class BattleTests
             GameRun.GoHome();
         }
     }
+
+    /// <summary>A heal-blocking buff (the cannon's follow-up) lasts its time: the unit can be healed again after it.</summary>
+    [Fact]
+    public void AUnitMadeUnhealableCanBeHealedAgainWhenTheBuffEnds()
+    {
+        Monster orc = null;
+        try
+        {
+            int mark;
+            Search(out mark);
+            orc = Monster.Create(GameWorld.GetMonsterTemplateByType(EMonsterType.Orc, GameApp.GameWorld.PlayerTown), BattleUnitSide.SideA, CommonSettings.MonsterPosz);
+            GameRun.Frame();
+            AttackTarget target = orc.GetComponent<AttackTarget>();
+            target.gameObject.AddComponent<LifeTimeBuff>().InitLifeTimeBuff(ELifeTimeBuff.CanNotBeCure, 1f, target);
+            Assert.False(target.battleUnit.canBeCure);
+            Assert.True(GameRun.RunUntil(() => target.battleUnit.canBeCure, 5));
+        }
+        finally
+        {
+            if (orc != null)
+                UnityEngine.Object.Destroy(orc.gameObject);
+            GameRun.GoHome();
+        }
+    }
+
+    /// <summary>A spell's hit smaller than a unit's shield is taken by the shield: the unit's health stays.</summary>
+    [Fact]
+    public void ASpellsHitSmallerThanTheShieldLeavesTheHealth()
+    {
+        Monster orc = null;
+        UnityEngine.GameObject spell = null;
+        try
+        {
+            int mark;
+            Search(out mark);
+            orc = Monster.Create(GameWorld.GetMonsterTemplateByType(EMonsterType.Orc, GameApp.GameWorld.PlayerTown), BattleUnitSide.SideB, CommonSettings.MonsterPosz);
+            GameRun.Frame();
+            AttackTarget target = orc.GetComponent<AttackTarget>();
+            target.Health = target.HealthMax - 100;
+            target.ExtraHealth = 500;
+            spell = new UnityEngine.GameObject("Spell");
+            spell.AddComponent<Magic>().CastDamage(target, 50);
+            Assert.Equal(target.HealthMax - 100, target.Health);
+            Assert.Equal(450, target.ExtraHealth);
+        }
+        finally
+        {
+            if (orc != null)
+                UnityEngine.Object.Destroy(orc.gameObject);
+            if (spell != null)
+                UnityEngine.Object.Destroy(spell);
+            GameRun.GoHome();
+        }
+    }
 }
