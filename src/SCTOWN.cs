@@ -270,15 +270,14 @@ public class SCTOWN : MSerialize
 	public override int EncoSize() {
 		int size = 0;
 		if (CastleLevel != 0) { size += 2 + 4; }
-		// String fields are counted by character count. This only equals the encoded byte count
-		// when each character encodes to one byte.
-		if (NickName.Length > 0) { size += NickName.Length + 4; }
+		// String fields are counted by their encoded byte count.
+		if (NickName.Length > 0) { size += ByteOfString(NickName).Length + 4; }
 		if (CrystalNumber != 0) { size += 4 + 4; }
 		if (Experience != 0) { size += 4 + 4; }
 		if (Level != 0) { size += 2 + 4; }
 		if (Country != 0) { size += 4 + 4; }
-		if (PveInfoes.Length > 0) { size += PveInfoes.Length + 4; }
-		if (AchievementInfo.Length > 0) { size += AchievementInfo.Length + 4; }
+		if (PveInfoes.Length > 0) { size += ByteOfString(PveInfoes).Length + 4; }
+		if (AchievementInfo.Length > 0) { size += ByteOfString(AchievementInfo).Length + 4; }
 		if (HeartNumber != 0) { size += 2 + 4; }
 		if (HeartStartTime != 0) { size += 4 + 4; }
 		if (Medal != 0) { size += 2 + 4; }
@@ -292,12 +291,12 @@ public class SCTOWN : MSerialize
 		if (Blood4 != 0) { size += 4 + 4; }
 		if (SpiritNum != 0) { size += 4 + 4; }
 		if (HeroPiece != 0) { size += 4 + 4; }
-		if (CastleStyle.Length > 0) { size += CastleStyle.Length + 4; }
+		if (CastleStyle.Length > 0) { size += ByteOfString(CastleStyle).Length + 4; }
 		if (GuildId != 0) { size += 4 + 4; }
-		if (GuildName.Length > 0) { size += GuildName.Length + 4; }
+		if (GuildName.Length > 0) { size += ByteOfString(GuildName).Length + 4; }
 		if (DailySignLastIndex != 0) { size += 2 + 4; }
 		if (DailySignLastTime != 0) { size += 4 + 4; }
-		if (TaskInfo.Length > 0) { size += TaskInfo.Length + 4; }
+		if (TaskInfo.Length > 0) { size += ByteOfString(TaskInfo).Length + 4; }
 		foreach (MonsterInformation v in Monsters) {
 			size += v.EncoSize() + 4; 
 		}
