@@ -170,11 +170,11 @@ public class DBLordwarBattleGuild : MSerialize
     }
     if (GuildName.Length > 0)
     {
-      size += GuildName.Length + 4;
+      size += ByteOfString(GuildName).Length + 4;
     }
     if (Banner.Length > 0)
     {
-      size += Banner.Length + 4;
+      size += ByteOfString(Banner).Length + 4;
     }
     if (Level != 0)
     {
