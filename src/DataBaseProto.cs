@@ -239,8 +239,8 @@ public class DBGift : MSerialize
         {
             nSize += 6;
         }
-        // Counts Res by its character count plus the 4-byte header.
-        if(Res.Length>0) {nSize += Res.Length + 4;}
+        // Counts Res by its encoded byte count plus the 4-byte header.
+        if(Res.Length>0) {nSize += ByteOfString(Res).Length + 4;}
         return nSize;
     }
     public override string ToString()
