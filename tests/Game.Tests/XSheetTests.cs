@@ -18,4 +18,13 @@ public class XSheetTests
         XSheet sheet = XSheet.ParseString("A,B,C\n1:2:3:\r\nx\n");
         Assert.Single(sheet.Rows);
     }
+
+    [Fact]
+    public void ReadsAFinalRowWithoutALineBreak()
+    {
+        System.Threading.Tasks.Task<XSheet> parse = System.Threading.Tasks.Task.Run(() => XSheet.ParseString("Id,Name\r\n1:Gold:\r\n2:Meat:"));
+        Assert.True(parse.Wait(5000));
+        Assert.Equal(2, parse.Result.Rows.Count);
+        Assert.Equal("Meat", parse.Result.Rows[1][1]);
+    }
 }
