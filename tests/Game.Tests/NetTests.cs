@@ -20,4 +20,15 @@ public class NetTests
         bool response;
         Assert.Null(SprotoMessagePacker.GenSprotoMessageData(null, 99999, out response));
     }
+
+    [Fact]
+    public void TownSaveOfANonAsciiNameComesBackWithTheFieldsAfterTheTown()
+    {
+        CS_TownSave save = new CS_TownSave();
+        save.TownChange.NickName = "Zoë";
+        save.HeroChanged = 1;
+        CS_TownSave back = new CS_TownSave(save.Enco(null));
+        Assert.Equal("Zoë", back.TownChange.NickName);
+        Assert.Equal(1, back.HeroChanged);
+    }
 }
