@@ -552,8 +552,7 @@ public partial class Town
 	}
 
 	/// <summary>
-	/// Counts the remaining build slots per template for this palace level. palaceLevel must be 1
-	/// or higher, because it indexes NumberMaxs.
+	/// Counts the remaining build slots per template for this palace level.
 	/// </summary>
 	public void UpdateBuildNews(int palaceLevel)
 	{
@@ -576,7 +575,7 @@ public partial class Town
 			// Only build cases up to 3 are counted, and building type 6 is excluded.
 			if (current2.BuildCase <= 3 && current2.BuildingType != 6)
 			{
-				int num = current2.NumberMaxs[palaceLevel - 1];
+				int num = current2.GetMaxNumber(palaceLevel);
 				int num2 = 0;
 				if (dictionary.ContainsKey((EBuildingType)current2.BuildingType))
 				{
