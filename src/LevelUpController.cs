@@ -164,7 +164,7 @@ public class LevelUpController : GuiController
         Dictionary<BuildTemplate, int> dic = new Dictionary<BuildTemplate, int>();
         foreach (BuildTemplate plate in BuildTemplate.msTemplates.Values)
         {
-            int number = plate.NumberMaxs[level - 1] - plate.NumberMaxs[level - 2];
+            int number = plate.GetMaxNumber(level) - plate.GetMaxNumber(level - 1);
             if (number > 0)
                 dic.Add(plate, number);
         }
