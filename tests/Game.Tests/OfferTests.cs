@@ -162,4 +162,33 @@ public class OfferTests
             gui.CloseUI(EUiPanel.FirstPay);
         }
     }
+
+    // J61: on a device whose decimal mark is a comma (here German), the first-pay screen shows the gift package's
+    // sheet price at half price as 3.98, not 398.
+    [Fact]
+    public void FirstPayShowsTheOriginalPriceOnACommaDecimalDevice()
+    {
+        GameGui gui = GameApp.GameGui;
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        bool menuOpen = gui.IsOpenUi(EUiPanel.MainMenu);
+        if (!menuOpen) gui.OpenUI(EUiPanel.MainMenu);
+        MainMenuController menu = (MainMenuController)gui.GetUI(EUiPanel.MainMenu);
+        try
+        {
+            GameRun.Frame();
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            GameRun.Click(menu.ButtonFirstPay);
+            FirstPayController screen = (FirstPayController)gui.GetUI(EUiPanel.FirstPay);
+            Assert.True(gui.IsOpenUi(EUiPanel.FirstPay));
+            Assert.Equal("1.99", screen.PayAmount.text);
+            Assert.Equal("-50%", screen.LabelDiscount.text);
+            Assert.Equal("3.98", screen.LabelOriginalCost.text);
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+            gui.CloseUI(EUiPanel.FirstPay);
+            if (!menuOpen) gui.CloseUI(EUiPanel.MainMenu);
+        }
+    }
 }
