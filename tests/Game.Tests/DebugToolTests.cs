@@ -124,4 +124,34 @@ public class DebugToolTests
             home.AddNpcResource(level.GetCost());
         }
     }
+
+    // J86: deleting the last groups (a plain Yes's one, then an imported one) leaves a fresh group selected, which Yes
+    // adds again; Export with empty time point boxes writes the filled ones only.
+    [Fact]
+    public void NpcWaveDeletingTheLastGroupLeavesOneToEditAndExportSkipsEmptyTimePoints()
+    {
+        GameGui gui = GameApp.GameGui;
+        GameRun.Click(Menu().ButtonNpcTools);
+        try
+        {
+            NpcToolController tool = (NpcToolController)gui.GetUI(EUiPanel.NpcTool);
+            GameRun.Frame();
+            string orcs = MonsterTemplate.MonsterDic[EMonsterType.Orc][1].TemplateID + ",1,0,1";
+            Type(tool.InfoString, orcs);
+            Type(tool.PointTimeString, "10");
+            GameRun.Click(tool.ButtonImport);
+            GameRun.Click(tool.ButtonYes);
+            GameRun.Click(tool.ButtonDelete);
+            GameRun.Click(tool.ButtonDelete);
+            GameRun.Click(tool.ButtonYes);
+            GameRun.Click(tool.ButtonExport);
+            Assert.Equal(orcs, tool.InfoString.text);
+            Assert.Equal("10", tool.PointTimeString.text);
+            GameRun.Click(tool.ButtonDelete);
+        }
+        finally
+        {
+            gui.CloseUI(EUiPanel.NpcTool);
+        }
+    }
 }
