@@ -501,4 +501,36 @@ public class GuildTests
             }
         }
     }
+
+    // J50: after a refused donation the waiting overlay closes and the next donation is sent.
+    [Fact]
+    public void ADonationAfterARefusedOneIsSentAgain()
+    {
+        Guild gone = new Guild();
+        gone.GuildBase.GuildId = 4243;
+        gone.Members.Add(PlayerTown.PlayerId, new GuildMember { PlayerId = PlayerTown.PlayerId, PositionType = EGuildPostionType.King });
+        GuildTech tech = new GuildTech(EGuildTechType.MemberNumber);
+        gone.Techs.Add(tech.GuildTechType, tech);
+        GameApp.GuildSystem.MyGuild = gone;
+        try
+        {
+            ECurrencyType cost = tech.Template.CostEType;
+            PlayerTown.AddResources(cost, tech.Template.CostValue, false);
+            GameApp.GuildSystem.TechContribute(tech.Template.TemplateID, result => { });
+            Assert.StartsWith("TechContribute_", WaitForTip());
+            Assert.False(GameApp.GameGui.IsOpenUi(EUiPanel.BoxColliderWaitting));
+            GameApp.GameGui.CloseUI(EUiPanel.GuildOneButton);
+
+            PlayerTown.AddResources(cost, tech.Template.CostValue, false);
+            int before = PlayerTown.GetResourcesNumber(cost);
+            GameApp.GuildSystem.TechContribute(tech.Template.TemplateID, result => { });
+            Assert.Equal(before - tech.Template.CostValue, PlayerTown.GetResourcesNumber(cost));
+            Assert.StartsWith("TechContribute_", WaitForTip());
+        }
+        finally
+        {
+            GameApp.GuildSystem.MyGuild = null;
+            Leave();
+        }
+    }
 }
