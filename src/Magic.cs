@@ -415,7 +415,12 @@ public class Magic : MonoBehaviour
             }
             #endregion
 
-            // Health is clamped to the range 0..HealthMax after the shield has taken its part.
+            // Health is clamped to the range 0..HealthMax after the shield has taken its part,
+            // scaled by DamageExtra for damage.
+            if (damage > 0)
+            {
+                damage = (int)(damage * bu.DamageExtra);
+            }
             at.Health = at.Health - damage;
             if (at.Health > at.HealthMax)
             {
