@@ -7,7 +7,7 @@ using UnityEngine;
 /// The screen manager. Each panel is made once from its prefab under "UI Root/UIPanel", named after
 /// its EUiPanel value, and opened and closed through its controller; the controllers report
 /// themselves with OpenedUI/ClosedUI, and the last one reported is the active panel. The town
-/// camera and the building editing are in GameGui.2.cs.
+/// camera and the building editing are in GameGui.TownCamera.cs.
 /// </summary>
 public partial class GameGui : KernelSystem
 {

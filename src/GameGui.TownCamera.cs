@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The rest of GameGui: the town camera (drag with inertia, pinch zoom) and the choosing and
+/// GameGui's town camera (drag with inertia, pinch zoom) and the choosing and
 /// moving of facilities, for the player's own town, the layout editor and a new building being
 /// placed. The town lies in the x/y plane, a room being 10 units wide and 14 high
 /// (Town.GetRoomByWorldPosition); the main camera is orthographic.

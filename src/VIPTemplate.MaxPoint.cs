@@ -1,5 +1,5 @@
 /// <summary>
-/// The rest of VIPTemplate.
+/// VIPTemplate's highest tier.
 /// </summary>
 public partial class VIPTemplate
 {
