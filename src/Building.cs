@@ -540,7 +540,7 @@ public abstract class Building : Facility
                 ubid = mTown.GetWorkerIdFromFacilityId(FacilityId),
                 speeder_type = (int)type,
                 speeder_num = number
-            }, (int)Protocol.SpeedUpgrade.Tag);
+            }, Protocol.SpeedUpgrade.Tag);
 
             // Boosting moves the start earlier instead of shortening UpgradeTime, so the total
             // length stays intact and the percent and remaining time both jump forward. E.g. 3
@@ -600,7 +600,7 @@ public abstract class Building : Facility
             {
                 req.ubid = mTown.GetWorkerIdFromFacilityId(FacilityId);
             }
-            GameApp.SendToServer(req, (int)Protocol.FinishUpgrade.Tag);
+            GameApp.SendToServer(req, Protocol.FinishUpgrade.Tag);
         }
         else
         {
@@ -608,7 +608,7 @@ public abstract class Building : Facility
             {
                 ubid = mTown.GetWorkerIdFromFacilityId(FacilityId),
                 checksum = mTown.GenResourceCheckSum()
-            }, (int)Protocol.CancelUpgrade.Tag);
+            }, Protocol.CancelUpgrade.Tag);
 
             // Cancelling the first construction of a level 0 building gives its facility id back
             // to the town.

@@ -306,7 +306,7 @@ public class DragonLair : Building
         {
             dragon_bid = FacilityId,
             name = name
-        }, (int)Protocol.SetDragonName.Tag);
+        }, Protocol.SetDragonName.Tag);
         mName = name;
         mChangeNameNum++;
         if (RenameEvent != null)
@@ -593,7 +593,7 @@ public class DragonLair : Building
         GameApp.SendToServer(new FinishHatchDragon.request()
         {
             ubid = hut == null ? 0 : hut.FacilityId
-        }, (int)Protocol.FinishHatchDragon.Tag);
+        }, Protocol.FinishHatchDragon.Tag);
         if (hut != null)
         {
             if (hut.GetWorKer() != null)

@@ -148,7 +148,7 @@ public partial class Town
             x = building.LocationRows,
             y = building.LocationColumns,
             checksum = GenResourceCheckSum()
-        }, (int)Protocol.Build.Tag);
+        }, Protocol.Build.Tag);
     }
 
     /// <summary>
@@ -303,7 +303,7 @@ public partial class Town
             {
                 ubid = hut.FacilityId,
                 dragon_bid = dragon.FacilityId
-            }, (int)Protocol.HatchDragon.Tag);
+            }, Protocol.HatchDragon.Tag);
         }
         else
         {
@@ -312,7 +312,7 @@ public partial class Town
                 ubid = hut.FacilityId,
                 working_bid = building.FacilityId,
                 checksum = GenResourceCheckSum()
-            }, (int)Protocol.Upgrade.Tag);
+            }, Protocol.Upgrade.Tag);
         }
 
         if (GameApp.GameGui.ChoisedFacility == building)
@@ -397,7 +397,7 @@ public partial class Town
             GameApp.SendToServer(new FinishnowHatchDragon.request()
             {
                 ubid = workerId
-            }, (int)Protocol.FinishnowHatchDragon.Tag);
+            }, Protocol.FinishnowHatchDragon.Tag);
         }
         else
         {
@@ -406,7 +406,7 @@ public partial class Town
                 ubid = workerId,
                 crystal = crystal,
                 checksum = GenResourceCheckSum()
-            }, (int)Protocol.FinishnowUpgrade.Tag);
+            }, Protocol.FinishnowUpgrade.Tag);
         }
         FinishUpGradeBuilding(building);
     }
