@@ -283,7 +283,7 @@ public class ActivitiesSystem : KernelSystem
             req.share_type = (int)shareType;
             req.checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum();
             req.op_id = GameWorld.NetOpId;
-            GameApp.SendToServer(req, (int)Protocol.Share.Tag);
+            GameApp.SendToServer(req, Protocol.Share.Tag);
         }
     }
 
@@ -462,7 +462,7 @@ public class ActivitiesSystem : KernelSystem
         SprotoType.RefeshVp.request req = new SprotoType.RefeshVp.request();
         req.pay_tid = mPayPackageTemplateId;
         req.pay_vp_type = 1;
-        GameApp.SendToServer(req, (int)Protocol.RefeshVp.Tag);
+        GameApp.SendToServer(req, Protocol.RefeshVp.Tag);
     }
 
     /// <summary>
@@ -541,7 +541,7 @@ public class ActivitiesSystem : KernelSystem
         {
             req.pay_vp_type = 1;
         }
-        GameApp.SendToServer(req, (int)Protocol.AdjustVp.Tag);
+        GameApp.SendToServer(req, Protocol.AdjustVp.Tag);
 
         // Runs after the server is notified, whichever package branch was taken.
         PayManager.PaySuccess(template.ProductId);
@@ -601,7 +601,7 @@ public class ActivitiesSystem : KernelSystem
         SprotoType.QueryBulletin.request req = new SprotoType.QueryBulletin.request();
 
         req.lang = LocalSaved.Instance.Language;
-        GameApp.SendToServer(req, (int)Protocol.QueryBulletin.Tag);
+        GameApp.SendToServer(req, Protocol.QueryBulletin.Tag);
     }
 
     public void OnSC_InitNotice(Sproto.SprotoTypeBase body)
@@ -753,7 +753,7 @@ public class ActivitiesSystem : KernelSystem
     /// </summary>
     public void SendQueryTencentActivity()
     {
-        GameApp.SendToServer(null, (int)Protocol.QueryTxActivity.Tag);
+        GameApp.SendToServer(null, Protocol.QueryTxActivity.Tag);
     }
 
     public void OnSC_QueryTencentActivity(Sproto.SprotoTypeBase obj)

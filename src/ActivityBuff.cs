@@ -166,6 +166,6 @@ public class ActivityBuff
     {
         ConfirmCityFactorChange.request request = new ConfirmCityFactorChange.request();
         request.session = mSessionId;
-        GameApp.SendToServer(request, (int)Protocol.ConfirmCityFactorChange.Tag);
+        GameApp.SendToServer(request, Protocol.ConfirmCityFactorChange.Tag);
     }
 }

@@ -48,7 +48,7 @@ public class ChallengeJim
     {
         mActionChallenge = action;
         var _request = new SprotoType.StartJim.request();
-        GameApp.SendToServer(_request, (int)Protocol.StartJim.Tag);
+        GameApp.SendToServer(_request, Protocol.StartJim.Tag);
         // The cost is deducted locally as soon as the request is sent, without waiting for the
         // server reply; callers should check IsEnoughCost first.
         ReductCost();
@@ -90,7 +90,7 @@ public class ChallengeJim
             op_id = GameWorld.NetOpId
         };
 
-        GameApp.SendToServer(request, (int)Protocol.EndJim.Tag);
+        GameApp.SendToServer(request, Protocol.EndJim.Tag);
     }
 
     public bool IsLocked()

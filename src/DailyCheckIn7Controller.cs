@@ -90,7 +90,7 @@ public class DailyCheckIn7Controller : GuiController
             {
                 checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum(),
             },
-            (int)Protocol.ClaimContinueSign.Tag
+            Protocol.ClaimContinueSign.Tag
         ); 
         ButtonGet.gameObject.SetActive(false);
         // The next claim opens 24 hours after RefreshTime. Example: RefreshTime 1000 and

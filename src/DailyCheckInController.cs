@@ -146,7 +146,7 @@ public class DailyCheckInController : GuiController
                     {
                         checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum(),
                     },
-                    (int)Protocol.DailySign.Tag
+                    Protocol.DailySign.Tag
                 );
                 ButtonGet.gameObject.SetActive(false);
                 TimeSlider.SetActive(true);
@@ -216,7 +216,7 @@ public class DailyCheckInController : GuiController
                     {
                         checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum(),
                     },
-                    (int)Protocol.DailySign.Tag
+                    Protocol.DailySign.Tag
                 );
                 ButtonGet.gameObject.SetActive(false);
                 TimeSlider.SetActive(true);

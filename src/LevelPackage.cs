@@ -134,7 +134,7 @@ public class LevelPackage
         {
             pay_tid = (int)payTemplate.TemplateID,
             pay_vp_type = 2,
-        }, (int)Protocol.RefeshVp.Tag);
+        }, Protocol.RefeshVp.Tag);
 
         mVpId = payTemplate.TemplateID;
         mStartTime = GameApp.GameSystemTime;
