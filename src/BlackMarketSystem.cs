@@ -129,7 +129,7 @@ public class BlackMarketSystem : KernelSystem
         {
             item_id = goods.ItemID,
             checksum = town.GenResourceCheckSum()
-        }, (int)Protocol.BuyBlackMarket.Tag);
+        }, Protocol.BuyBlackMarket.Tag);
 
         goods.BuyCount++;
         CountPrice(goods);

@@ -305,7 +305,7 @@ public class FormationSystem : KernelSystem
         GameApp.SendToServer(new UseLayout.request()
         {
             layout_id = id
-        }, (int)Protocol.UseLayout.Tag);
+        }, Protocol.UseLayout.Tag);
     }
 
     private void SendSave(int id)
@@ -324,6 +324,6 @@ public class FormationSystem : KernelSystem
         {
             layout_id = id,
             layout = layout
-        }, (int)Protocol.SaveLayout.Tag);
+        }, Protocol.SaveLayout.Tag);
     }
 }

@@ -140,7 +140,7 @@ public class MonsterTech : Tech
         {
             troop_type = (int)(this.mMonsterType),
             tech_type = techType
-        }, (int)Protocol.UseTroopTech.Tag);
+        }, Protocol.UseTroopTech.Tag);
     }
 
     /// <summary>

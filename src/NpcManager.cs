@@ -1146,7 +1146,7 @@ public class NpcManager
 	
 		startPve.sec_round = secRound;
 
-		GameApp.SendToServer(startPve, (int)Protocol.StartPve.Tag);
+		GameApp.SendToServer(startPve, Protocol.StartPve.Tag);
 	}
 
 	/// <summary>
@@ -1156,7 +1156,7 @@ public class NpcManager
 	{
 		SprotoType.EndPve.request endPve = new SprotoType.EndPve.request();
 		endPve.pve = GetProcessString();
-		GameApp.SendToServer(endPve, (int)Protocol.EndPve.Tag);
+		GameApp.SendToServer(endPve, Protocol.EndPve.Tag);
 	}
 
 	/// <summary>
@@ -1179,7 +1179,7 @@ public class NpcManager
 			refreshPve.loot = loot;
 		}
 
-		GameApp.SendToServer(refreshPve, (int)Protocol.RefeshPve.Tag);
+		GameApp.SendToServer(refreshPve, Protocol.RefeshPve.Tag);
 	}
 
 	#endregion
