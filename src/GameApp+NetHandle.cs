@@ -88,7 +88,7 @@ public partial class GameApp : MonoBehaviour
         Debug.Log("<color=green>Ping</color>");
         SprotoType.Ping.request request = new SprotoType.Ping.request();
         request.timestamp = GameSystemTime;
-        msClient.Send(request, 1000);
+        msClient.Send(request, Protocol.Ping.Tag);
     }
 
     public void ReceivePing(Sproto.SprotoTypeBase body)
@@ -101,7 +101,7 @@ public partial class GameApp : MonoBehaviour
         {
             return;
         }
-        SendToServer(body, 1012);
+        SendToServer(body, Protocol.DelayPing.Tag);
     }
 
     [Obsolete("Version 1.3.1.1 discard this API", true)]
@@ -648,7 +648,7 @@ public partial class GameApp : MonoBehaviour
             id = FBController.mMe.mFBId,
             frd_type = 1,
         };
-        GameApp.SendToServer(frdBindSend, 11);
+        GameApp.SendToServer(frdBindSend, Protocol.FriendBind.Tag);
     }
     public void OnFriendBind(Sproto.SprotoTypeBase body)
     {
@@ -728,7 +728,7 @@ public partial class GameApp : MonoBehaviour
                 //Android、iOS都换成FireBase后展示
                 device_addr = UnityEngine.PlayerPrefs.GetString("firebase_token"),
                 platform = ((int)CommonSettings.ServerType).ToString(),
-            }, 10);
+            }, Protocol.PushBind.Tag);
         }
         else
         {
@@ -736,7 +736,7 @@ public partial class GameApp : MonoBehaviour
             {
                 device_addr = string.Empty,
                 platform = ((int)CommonSettings.ServerType).ToString(),
-            }, 10);
+            }, Protocol.PushBind.Tag);
         }
     }
 
