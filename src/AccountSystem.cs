@@ -104,7 +104,7 @@ public class AccountSystem : KernelSystem
             delay.dvalue = NetConnection.ReconnectTotal;
             delays.Add(delay);
             request.delays = delays;
-            GameApp.SendToServer(request, 1011);
+            GameApp.SendToServer(request, Protocol.DelayReport.Tag);
         }
     }
 
@@ -214,7 +214,7 @@ public class AccountSystem : KernelSystem
         GameApp.GameGui.OpenUI(EUiPanel.BoxColliderWaitting);
 
         GameApp.SendToServer(new SprotoType.SetTownName.request{
-            name = mNewName}, 102);
+            name = mNewName}, Protocol.SetTownName.Tag);
     }
 
     public void OnSC_CHANGENAME(SprotoTypeBase msg)
@@ -351,7 +351,7 @@ public class AccountSystem : KernelSystem
     #region  new_login_service
     public void CreateAccount()
     {
-        GameApp.SendToServer(null, 1);
+        GameApp.SendToServer(null, Protocol.Create.Tag);
     }
 
     public void LoginAccount()
@@ -368,7 +368,7 @@ public class AccountSystem : KernelSystem
             uid = mAccountId,
             token = mToken,
             lang = LocalSaved.Instance.Language,
-        }, 2);
+        }, Protocol.Login.Tag);
     }
 
     public void DeviceLogin()
@@ -380,7 +380,7 @@ public class AccountSystem : KernelSystem
         GameApp.SendToServer(new SprotoType.FriendBind.request
         {
             id = OpenId, frd_type = 1,
-        }, 11);
+        }, Protocol.FriendBind.Tag);
     }
 
     public void OnSC_CreateAccount(SprotoTypeBase body)
@@ -892,12 +892,12 @@ public class AccountSystem : KernelSystem
         login_info.client_type = (int)CommonSettings.ServerType;
 
         mIsStartLinsenlogin = true;
-        GameApp.SendToServer(login_info, 6);
+        GameApp.SendToServer(login_info, Protocol.PlatformLogin.Tag);
     }
 
     private void CreateGuestSelf()
     {
-        GameApp.SendToServer(null, 1);
+        GameApp.SendToServer(null, Protocol.Create.Tag);
     }
 
     private void OnCreateGuestSelf(SprotoTypeBase body)
@@ -948,7 +948,7 @@ public class AccountSystem : KernelSystem
                 login_info.client_type = (int)CommonSettings.ServerType;
 
                 mIsStartLinsenlogin = true;
-                GameApp.SendToServer(login_info, 6);
+                GameApp.SendToServer(login_info, Protocol.PlatformLogin.Tag);
 
                 LocalSaved.Instance.AccountType = 1;
                 LocalSaved.Instance.LoginFB = 1;
@@ -972,7 +972,7 @@ public class AccountSystem : KernelSystem
                     account_type = 1,
                     account_id = fb_id,
                     token = string.Empty,
-                }, 21);
+                }, Protocol.Bind.Tag);
 
                 if (LocalSaved.Instance.AccountType == 0)
                 {
@@ -1006,7 +1006,7 @@ public class AccountSystem : KernelSystem
                         login_info.client_type = (int)CommonSettings.ServerType;
 
                         mIsStartLinsenlogin = true;
-                        GameApp.SendToServer(login_info, 6);
+                        GameApp.SendToServer(login_info, Protocol.PlatformLogin.Tag);
 
                         LocalSaved.Instance.AccountType = 2;
                         LocalSaved.Instance.LoginGP = 1;
@@ -1031,7 +1031,7 @@ public class AccountSystem : KernelSystem
                     account_type = 2,
                     account_id = g_id,
                     token = string.Empty,
-                }, 21);
+                }, Protocol.Bind.Tag);
 
 
                 if (LocalSaved.Instance.AccountType == 0)
@@ -1066,7 +1066,7 @@ public class AccountSystem : KernelSystem
                         login_info.client_type = (int)CommonSettings.ServerType;
 
                         mIsStartLinsenlogin = true;
-                        GameApp.SendToServer(login_info, 6);
+                        GameApp.SendToServer(login_info, Protocol.PlatformLogin.Tag);
 
                         return;
                     }
@@ -1087,7 +1087,7 @@ public class AccountSystem : KernelSystem
                     account_type = 3,
                     account_id = g_id,
                     token = string.Empty,
-                }, 21);
+                }, Protocol.Bind.Tag);
 
                 if (LocalSaved.Instance.AccountType == 0)
                 {

@@ -105,7 +105,7 @@ public class MCLog
             result = reusult,
             reason = reason,
             us_ts = (int)MCLog.GetTimesLeft(step)
-        }, 2000);
+        }, Protocol.TraceGame.Tag);
         Dictionary<string, string> dictionary = new Dictionary<string, string>();
         dictionary.Add("end", arg);
         dictionary.Add("message", message);

@@ -244,7 +244,7 @@ public class ThridManager
                 device_addr = token,
                 platform = ((int)CommonSettings.ServerType).ToString()
             },
-            10);
+            Protocol.PushBind.Tag);
         }
         else
         {
@@ -255,7 +255,7 @@ public class ThridManager
                 device_addr = string.Empty,
                 platform = ((int)CommonSettings.ServerType).ToString()
             },
-            10);
+            Protocol.PushBind.Tag);
         }
         #endregion
     }

@@ -32,7 +32,7 @@ public class WWWFileHandle : MonoBehaviour
             m_DelayInfo.dtype = 5;
             m_DelayInfo.dvalue = 1;
             request.delays.Add(m_DelayInfo);
-            GameApp.SendToServer(request, 1011);
+            GameApp.SendToServer(request, Protocol.DelayReport.Tag);
             WWW uploadAgain = new WWW(url, postForm);
             yield return uploadAgain;
         }
