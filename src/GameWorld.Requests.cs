@@ -23,7 +23,7 @@ public partial class GameWorld
             hero_type = (int)hero.mMonsterTemplate.HeroType,
             hero_piece = hero.mMonsterTemplate.ExtendTemplate.RecruitPiece,
             checksum = PlayerTown.GenResourceCheckSum()
-        }, 154);
+        }, Protocol.UnlockHero.Tag);
     }
 
     public void SendEvoluteHero(int heroType)
@@ -32,17 +32,17 @@ public partial class GameWorld
         {
             hero_type = heroType,
             checksum = PlayerTown.GenResourceCheckSum()
-        }, 156);
+        }, Protocol.EvolutionHero.Tag);
     }
 
     public void SendEvoluteHeroFinish(int heroType)
     {
-        GameApp.SendToServer(new FinishEvolution.request { hero_type = heroType }, 145);
+        GameApp.SendToServer(new FinishEvolution.request { hero_type = heroType }, Protocol.FinishEvolution.Tag);
     }
 
     public void SendEvoluteHeroFinishImmediately(int heroType)
     {
-        GameApp.SendToServer(new FinishnowEvolution.request { hero_type = heroType }, 148);
+        GameApp.SendToServer(new FinishnowEvolution.request { hero_type = heroType }, Protocol.FinishnowEvolution.Tag);
     }
 
     /// <summary>
@@ -55,7 +55,7 @@ public partial class GameWorld
             hero_type = heroType,
             type = type,
             checksum = PlayerTown.GenResourceCheckSum()
-        }, 157);
+        }, Protocol.DevourHero.Tag);
     }
 
     public void SendUpgradeSkill(int heroType, int skillId)
@@ -65,7 +65,7 @@ public partial class GameWorld
             hero_type = heroType,
             skill = skillId,
             checksum = PlayerTown.GenResourceCheckSum()
-        }, 158);
+        }, Protocol.UpgradeSkill.Tag);
     }
 
     public void SendLearnSkill(int heroType, List<int> skills)
@@ -75,7 +75,7 @@ public partial class GameWorld
         {
             skillIds.Add(skill);
         }
-        GameApp.SendToServer(new LearnSkill.request { hero_type = heroType, skills = skillIds }, 159);
+        GameApp.SendToServer(new LearnSkill.request { hero_type = heroType, skills = skillIds }, Protocol.LearnSkill.Tag);
     }
 
     /// <summary>
@@ -87,7 +87,7 @@ public partial class GameWorld
         {
             ubid = GameApp.GameGui.ChoisedFacility.FacilityId,
             hero_type = heroType
-        }, 160);
+        }, Protocol.StationedHero.Tag);
     }
 
     public void SendHeroUseSprite(int heroType)
@@ -96,7 +96,7 @@ public partial class GameWorld
         {
             hero_type = heroType,
             checksum = PlayerTown.GenResourceCheckSum()
-        }, 161);
+        }, Protocol.SpiritHero.Tag);
     }
 
     #endregion
@@ -110,17 +110,17 @@ public partial class GameWorld
             ubid = facility.FacilityId,
             x = facility.LocationRows,
             y = facility.LocationColumns
-        }, 120);
+        }, Protocol.Move.Tag);
     }
 
     public void FeedDragon(int workerId, int dragonId)
     {
-        GameApp.SendToServer(new SprotoType.FeedDragon.request { ubid = workerId, dragon_bid = dragonId }, 125);
+        GameApp.SendToServer(new SprotoType.FeedDragon.request { ubid = workerId, dragon_bid = dragonId }, Protocol.FeedDragon.Tag);
     }
 
     public void SendFinishHeart(int heartNumber, int heartStartTime)
     {
-        GameApp.SendToServer(new FinishHeart.request { point = heartNumber, start_ts = heartStartTime }, 150);
+        GameApp.SendToServer(new FinishHeart.request { point = heartNumber, start_ts = heartStartTime }, Protocol.FinishHeart.Tag);
     }
 
     public void SendBuyResource(int currencyType, int amount, int crystal)
@@ -131,7 +131,7 @@ public partial class GameWorld
             amount = amount,
             crystal = crystal,
             checksum = PlayerTown.GenResourceCheckSum()
-        }, 170);
+        }, Protocol.BuyResource.Tag);
     }
 
     public void SendExchangeRes(int shopTemplateId)
@@ -140,7 +140,7 @@ public partial class GameWorld
         {
             tid = shopTemplateId,
             checksum = PlayerTown.GenResourceCheckSum()
-        }, 172);
+        }, Protocol.ExchangeRes.Tag);
     }
 
     /// <summary>
@@ -148,7 +148,7 @@ public partial class GameWorld
     /// </summary>
     public static void AlchemyMakingItems(int facilityId, int alchemistId, int stype)
     {
-        GameApp.SendToServer(new StartSynthesis.request { bid = facilityId, tid = alchemistId, stype = stype }, 127);
+        GameApp.SendToServer(new StartSynthesis.request { bid = facilityId, tid = alchemistId, stype = stype }, Protocol.StartSynthesis.Tag);
     }
 
     /// <summary>
@@ -157,7 +157,7 @@ public partial class GameWorld
     public static void FinishAlchemyMaking(int facilityId, int alchemistId, int mode, int count)
     {
         AddAlchemyItems(alchemistId, count);
-        GameApp.SendToServer(new FinishSynthesis.request { bid = facilityId }, 128);
+        GameApp.SendToServer(new FinishSynthesis.request { bid = facilityId }, Protocol.FinishSynthesis.Tag);
     }
 
     /// <summary>
@@ -166,7 +166,7 @@ public partial class GameWorld
     public static void FinishAlchemyMakingImmediate(int facilityId, int alchemistId, int count)
     {
         AddAlchemyItems(alchemistId, count);
-        GameApp.SendToServer(new FinishnowSynthesis.request { bid = facilityId }, 129);
+        GameApp.SendToServer(new FinishnowSynthesis.request { bid = facilityId }, Protocol.FinishnowSynthesis.Tag);
     }
 
     static void AddAlchemyItems(int alchemistId, int count)
@@ -250,12 +250,12 @@ public partial class GameWorld
             troops = troops,
             replay_id = replayId,
             sec_round = secRound
-        }, 210);
+        }, Protocol.StartWar.Tag);
     }
 
     public void SendEndWar()
     {
-        GameApp.SendToServer(new EndWar.request { lid = mWarLid }, 211);
+        GameApp.SendToServer(new EndWar.request { lid = mWarLid }, Protocol.EndWar.Tag);
         mWarLid = 0;
     }
 
@@ -264,7 +264,7 @@ public partial class GameWorld
     /// </summary>
     public void SendLeaveCastle(int uid)
     {
-        GameApp.SendToServer(new LeaveCastle.request { uid = uid }, 214);
+        GameApp.SendToServer(new LeaveCastle.request { uid = uid }, Protocol.LeaveCastle.Tag);
     }
 
     public void OpenBattlePrepare(EBattlePrepareType type, int facilityId = 0)
@@ -683,7 +683,7 @@ public partial class GameWorld
     {
         msPlayingAd = true;
         GameApp.CurrentAdType = (UInt16)adType;
-        GameApp.SendToServer(new StartVideoAds.request { vtype = adType }, 318);
+        GameApp.SendToServer(new StartVideoAds.request { vtype = adType }, Protocol.StartVideoAds.Tag);
         msAdHandler = OnAdPlayed;
         zalsatra.ADController.showRewardAd("ad" + adType, delegate (bool result)
         {
@@ -700,7 +700,7 @@ public partial class GameWorld
         msPlayingAd = false;
         int adType = GameApp.CurrentAdType;
         GameApp.CurrentAdType = 0;
-        GameApp.SendToServer(new EndVideoAds.request { vtype = adType, finish = watched ? 1 : 0 }, 319);
+        GameApp.SendToServer(new EndVideoAds.request { vtype = adType, finish = watched ? 1 : 0 }, Protocol.EndVideoAds.Tag);
         if (!watched)
         {
             return;

@@ -186,7 +186,7 @@ public partial class GameWorld : KernelSystem
         request.data_ver = ConfigList.version;
         request.client_sig = UtilsProxy.GetSignature();
         request.client_type = (int)CommonSettings.ServerType;
-        GameApp.SendToServer(request, 3);
+        GameApp.SendToServer(request, Protocol.CheckVersion.Tag);
     }
 
     /// <summary>
@@ -211,7 +211,7 @@ public partial class GameWorld : KernelSystem
     {
         SprotoType.LoadTown.request request = new SprotoType.LoadTown.request();
         request.uid = GameApp.AccountSystem.mAccountId;
-        GameApp.SendToServer(request, 100);
+        GameApp.SendToServer(request, Protocol.LoadTown.Tag);
     }
 
     /// <summary>
@@ -290,7 +290,7 @@ public partial class GameWorld : KernelSystem
     public void SendSearchEnemy(Action<bool> action)
     {
         mActionEnemyTown = action;
-        GameApp.SendToServer(null, 212);
+        GameApp.SendToServer(null, Protocol.Match.Tag);
     }
 
     /// <summary>
@@ -299,7 +299,7 @@ public partial class GameWorld : KernelSystem
     public void SendSearchAttack(int uid, Action<bool> action)
     {
         mActionEnemyTown = action;
-        GameApp.SendToServer(new SprotoType.Attack.request { uid = uid }, 250);
+        GameApp.SendToServer(new SprotoType.Attack.request { uid = uid }, Protocol.Attack.Tag);
     }
 
     /// <summary>
@@ -308,7 +308,7 @@ public partial class GameWorld : KernelSystem
     public void SendRevenge(int lid, int uid, Action<bool> action)
     {
         mActionEnemyTown = action;
-        GameApp.SendToServer(new SprotoType.Revenge.request { lid = lid, uid = uid }, 213);
+        GameApp.SendToServer(new SprotoType.Revenge.request { lid = lid, uid = uid }, Protocol.Revenge.Tag);
     }
 
     /// <summary>
@@ -317,7 +317,7 @@ public partial class GameWorld : KernelSystem
     public void SendAttackFriend(int uid, Action<bool> action)
     {
         mActionEnemyTown = action;
-        GameApp.SendToServer(new SprotoType.AttackFriend.request { uid = uid }, 240);
+        GameApp.SendToServer(new SprotoType.AttackFriend.request { uid = uid }, Protocol.AttackFriend.Tag);
     }
 
     /// <summary>
@@ -326,7 +326,7 @@ public partial class GameWorld : KernelSystem
     public void SendVisitTown(int uid, Action<bool> action)
     {
         mActionEnemyTown = action;
-        GameApp.SendToServer(new SprotoType.VisitTown.request { uid = uid }, 101);
+        GameApp.SendToServer(new SprotoType.VisitTown.request { uid = uid }, Protocol.VisitTown.Tag);
     }
 
     /// <summary>
