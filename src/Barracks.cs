@@ -196,7 +196,7 @@ public class Barracks : Building
                 crl.start_ts = GetCurrentStartTime();
             else
                 crl.start_ts = 0;
-            GameApp.SendToServer(crl, 142);
+            GameApp.SendToServer(crl, Protocol.CreateSoldierList.Tag);
             mFinishCreateMonster.Clear();
         }
     }
@@ -330,7 +330,7 @@ public class Barracks : Building
         FinishnowTraining.request msg = new FinishnowTraining.request();
         msg.crystal = 0;
         msg.ubid = -FacilityId;
-        GameApp.SendToServer(msg, 146);
+        GameApp.SendToServer(msg, Protocol.FinishnowTraining.Tag);
     }
     public void FinishNow()
     {
@@ -783,7 +783,7 @@ public class Barracks : Building
         // The resource checksum goes with each queue update so the server can compare it against
         // its own resource state.
         msg.checksum = mTown.GenResourceCheckSum();
-        GameApp.SendToServer(msg, 140);
+        GameApp.SendToServer(msg, Protocol.UpdateTraining.Tag);
     }
 
     void SendMsgFinishNow(int crystal)
@@ -792,7 +792,7 @@ public class Barracks : Building
 
         msg.crystal = crystal;
         msg.ubid = FacilityId;
-        GameApp.SendToServer(msg, 146);
+        GameApp.SendToServer(msg, Protocol.FinishnowTraining.Tag);
 
     }
     #endregion

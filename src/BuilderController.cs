@@ -177,7 +177,7 @@ public class BuilderController : GuiController
             request.x = building.LocationRows;
             request.y = building.LocationColumns;
 
-            GameApp.SendToServer(request, 110);
+            GameApp.SendToServer(request, Protocol.Build.Tag);
 
             // The cards are rebuilt so the new hut shows up as a built slot.
             ClearBuilders();

@@ -333,7 +333,7 @@ public class MagicBeanSystem : KernelSystem
         GameApp.SendToServer(new UpgradeMagicBean.request
         {
             ubid = GameApp.GameWorld.PlayerTown.GetFreeWorkerHut().FacilityId
-        }, 132);
+        }, Protocol.UpgradeMagicBean.Tag);
 
         GameApp.GameWorld.PlayerTown.ReductResources(WaterCostType, WaterCostValue, "water");
     
@@ -499,7 +499,7 @@ public class MagicBeanSystem : KernelSystem
         {
             ubid = workerhut.FacilityId,
             task_id = mTempTaskID,
-        }, 133);
+        }, Protocol.StartMagicBeanTask.Tag);
 
         ECurrencyType needType = (ECurrencyType)task.Cost.type;
         int needCount = task.Cost.count;
@@ -543,7 +543,7 @@ public class MagicBeanSystem : KernelSystem
         GameApp.SendToServer(new ConfirmMagicBeanTaskNotify.request()
         {
             tid = data.tid
-        }, 136);
+        }, Protocol.ConfirmMagicBeanTaskNotify.Tag);
     }
 
     private void SureFinishMagicBeanHunt()
@@ -560,7 +560,7 @@ public class MagicBeanSystem : KernelSystem
         GameApp.SendToServer(new FinishnowMagicBeanTask.request()
         {
             ubid = mWorkerhutBID
-        }, 134);
+        }, Protocol.FinishnowMagicBeanTask.Tag);
 
         Town town = GameApp.GameWorld.CurrentTown;
         town.FinishHunt(MagicBeanBuilding, mWorkerhutBID);
@@ -612,7 +612,7 @@ public class MagicBeanSystem : KernelSystem
         GameApp.SendToServer(new ClaimMagicBeanTask.request()
         {
             ubid = mWorkerhutBID
-        }, 135);
+        }, Protocol.ClaimMagicBeanTask.Tag);
 
         town.FreeHuntAfterCollectHunt(mWorkerhutBID);
 

@@ -292,12 +292,12 @@ public class MagicRoom : Building
     #region Msg
     private void SendFinishMagic()
     {
-        GameApp.SendToServer(new SprotoType.FinishMagic.request() { point = PointNumber, start_ts = PointStartTime }, 152);
+        GameApp.SendToServer(new SprotoType.FinishMagic.request() { point = PointNumber, start_ts = PointStartTime }, Protocol.FinishMagic.Tag);
     }
 
     private void FillMagic(int crystal)
     {
-        GameApp.SendToServer(new SprotoType.FillMagic.request() { crystal = crystal,checksum=mTown.GenResourceCheckSum() }, 153);
+        GameApp.SendToServer(new SprotoType.FillMagic.request() { crystal = crystal,checksum=mTown.GenResourceCheckSum() }, Protocol.FillMagic.Tag);
     }
     #endregion
 }

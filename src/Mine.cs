@@ -253,7 +253,7 @@ public class Mine : Building
                 ubid = FacilityId,
                 amount = (int)sendCount,
                 count = num,                
-            }, 130);
+            }, Protocol.Collect.Tag);
             
         }
 

@@ -257,6 +257,6 @@ public class SentryRoom : Building
             troop.amount = mMonsters[type];
             request.troops.Add(troop);
         }
-        GameApp.SendToServer(request, 162);
+        GameApp.SendToServer(request, Protocol.StationSentry.Tag);
     }
 }

@@ -317,7 +317,7 @@ public partial class Town
                 SprotoType.UpdateCountry.request country = new SprotoType.UpdateCountry.request();
                 country.country = GameApp.GetCountryId(UtilsProxy.GetCountryCode());
                 country.update_type = 1;
-                GameApp.SendToServer(country, 175);
+                GameApp.SendToServer(country, Protocol.UpdateCountry.Tag);
 
                 LocalSaved.Instance.Flag = (int)country.country;
                 LocalSaved.Instance.SetFlag = 1;
