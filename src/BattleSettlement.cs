@@ -1236,7 +1236,7 @@ public class BattleSettlement
         // RebuildData recalculates the end-of-battle statistics. It must run just before sending
         // so the audit record matches the final state.
         warlog.sec_round_end_flow = RebuildData(warlog.sec_round_end_flow);
-        GameApp.SendToServer(warlog, 220);
+        GameApp.SendToServer(warlog, Protocol.SubmitWarLog.Tag);
 
         #region 玩家数据当前状态上传服务端
         GameApp.DailyQuestSystem.SendServerInfo();
@@ -1364,7 +1364,7 @@ public class BattleSettlement
 
         warlog.mode = (int)this.BattleType;
         warlog.sec_round_end_flow = RebuildData(warlog.sec_round_end_flow);
-        GameApp.SendToServer(warlog, 220);
+        GameApp.SendToServer(warlog, Protocol.SubmitWarLog.Tag);
 
         #region 玩家数据当前状态上传服务端
         GameApp.DailyQuestSystem.SendServerInfo();
@@ -1466,7 +1466,7 @@ public class BattleSettlement
 
         warlog.mode = (int)this.BattleType;
         warlog.sec_round_end_flow = RebuildData(warlog.sec_round_end_flow);
-        GameApp.SendToServer(warlog, 220);
+        GameApp.SendToServer(warlog, Protocol.SubmitWarLog.Tag);
 
         #region 玩家数据当前状态上传服务端
         GameApp.DailyQuestSystem.SendServerInfo();
@@ -1642,7 +1642,7 @@ public class BattleSettlement
         #endregion
 
         warlog.sec_round_end_flow = RebuildData(warlog.sec_round_end_flow);
-        GameApp.SendToServer(warlog, 220);
+        GameApp.SendToServer(warlog, Protocol.SubmitWarLog.Tag);
 
         #region 玩家数据当前状态上传服务端
         GameApp.DailyQuestSystem.SendServerInfo();

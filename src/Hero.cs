@@ -457,7 +457,7 @@ public class Hero
 				checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum(),
 				hero_exp = hpPercent,
 				crystal = crystal
-			}, 163);
+			}, Protocol.FillHeroHp.Tag);
 		}
 	}
 
@@ -785,7 +785,7 @@ public class Hero
 		{
 			hero_type = (int)this.mMonsterTemplate.HeroType,
 			count = this.mMonsterTemplate.ExtendTemplate.AddStarPiece
-		}, 165);
+		}, Protocol.UpgradeHeroStar.Tag);
 	}
 
 	public int HeroStarExpMax

@@ -149,13 +149,13 @@ public class HeroSystem : KernelSystem
             subtype = subType,
             checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum()
         };
-        GameApp.SendToServer(requestObj, 155);
+        GameApp.SendToServer(requestObj, Protocol.SummonHero.Tag);
     }
     public void QuerySummonAnimationInfo()
     {
         if (this.mSummonAnimation == null)
         {
-            GameApp.SendToServer(null, 332);
+            GameApp.SendToServer(null, Protocol.QuerySummonConf.Tag);
             return;
         }
         GameApp.GameGui.OpenUI(EUiPanel.HeroSummon);

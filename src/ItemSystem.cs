@@ -307,7 +307,7 @@ public class ItemSystem : KernelSystem
             item.count = count;
             requestObj.items.Add(item);
             requestObj.checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum();
-            GameApp.SendToServer(requestObj, 164);
+            GameApp.SendToServer(requestObj, Protocol.UseItem.Tag);
 
             return true;
         }
