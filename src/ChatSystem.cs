@@ -90,7 +90,7 @@ public class ChatSystem : KernelSystem
     public void SendWorldChat(string content)
     {
         // All chat requests share protocol tag 530; only the type field tells the channels apart.
-        GameApp.SendToServer(new SprotoType.Speak.request { type = (uint)EMessageType.World, msg = content }, 530);
+        GameApp.SendToServer(new SprotoType.Speak.request { type = (uint)EMessageType.World, msg = content }, Protocol.Speak.Tag);
     }
     /// <summary>
     /// 发送联盟聊天
@@ -101,19 +101,19 @@ public class ChatSystem : KernelSystem
     {
         if (type == EMessageType.Sys)
         {
-            GameApp.SendToServer(new SprotoType.Speak.request { type = (uint)EMessageType.Guild, msg = content }, 530);
+            GameApp.SendToServer(new SprotoType.Speak.request { type = (uint)EMessageType.Guild, msg = content }, Protocol.Speak.Tag);
         }
         else if (type == EMessageType.Share)
         {
             // A share sends param[0] as op_data with op 1 and no msg text, so at least one param
             // is required here.
-            GameApp.SendToServer(new SprotoType.Speak.request { type = (uint)EMessageType.Guild, op = 1, op_data = param[0] }, 530);
+            GameApp.SendToServer(new SprotoType.Speak.request { type = (uint)EMessageType.Guild, op = 1, op_data = param[0] }, Protocol.Speak.Tag);
         }
     }
 
     public void SendLanguageChat(string content)
     {
-        GameApp.SendToServer(new SprotoType.Speak.request { type = (uint)EMessageType.Language, msg = content }, 530);
+        GameApp.SendToServer(new SprotoType.Speak.request { type = (uint)EMessageType.Language, msg = content }, Protocol.Speak.Tag);
     }
 
     #endregion
@@ -158,7 +158,7 @@ public class ChatSystem : KernelSystem
     {
         // Requests messages newer than the last stored receive time, so an unloaded time of zero
         // asks from the start.
-        GameApp.SendToServer(new SprotoType.LoadDelayedMsg.request { timestamp = LastReceiveTime }, 531);
+        GameApp.SendToServer(new SprotoType.LoadDelayedMsg.request { timestamp = LastReceiveTime }, Protocol.LoadDelayedMsg.Tag);
     }
 
     public void OnSC_OutlineMessage(SprotoTypeBase msg)

@@ -124,7 +124,7 @@ public class DailyInfo : MonoBehaviour
 					{
 						gifts=mDaily.mReward.GetGiftRewards(),
 						checksum=GameApp.GameWorld.PlayerTown.GenResourceCheckSum()
-					},305
+					},Protocol.ClaimDailyMedal.Tag
 				);
 			mDaily.mReward.Clear();
 			GameApp.GameWorld.mDaily.mIsGet=true;

@@ -360,7 +360,7 @@ public class DailyQuestSystem : KernelSystem
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("PalaceLevel", GameApp.GameWorld.PlayerTown.PalaceLevel.ToString("00"));
         dict.Add("RewardLevel", DailyQuestTemplate.GetTemplate(reward.TemplateId).RewardsLevel.ToString("00"));
-        GameApp.SendToServer(new ClaimDailyQuest.request { gifts = reward.Reward.GetGiftRewards(), checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum(), task_num = DailyQuestTemplate.GetTemplate(reward.TemplateId).RewardsLevel, status = GetState() }, 307);
+        GameApp.SendToServer(new ClaimDailyQuest.request { gifts = reward.Reward.GetGiftRewards(), checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum(), task_num = DailyQuestTemplate.GetTemplate(reward.TemplateId).RewardsLevel, status = GetState() }, Protocol.ClaimDailyQuest.Tag);
 
         SaveFile();
         UpdatePoint();
@@ -414,7 +414,7 @@ public class DailyQuestSystem : KernelSystem
         GameApp.BlackMarketSystem.InitGoodsInfo(message.black_market);
         GameApp.SignSystem.Reset7DayInfo(message.continue_sign);
         // The server is told the reset was applied by echoing its tid.
-        GameApp.SendToServer(new ConfirmDailyTask.request { tid = message.tid }, 309);
+        GameApp.SendToServer(new ConfirmDailyTask.request { tid = message.tid }, Protocol.ConfirmDailyTask.Tag);
 
         GameApp.GameWorld.PlayerTown.DailyAttackCount = 0;
         GameApp.GameWorld.PlayerTown.DailyGivedCount = 0;
@@ -430,7 +430,7 @@ public class DailyQuestSystem : KernelSystem
     {
         // While sending is paused the change is only flagged, to be sent later by SendServerInfo.
         if (!mWaitSendServer)
-            GameApp.SendToServer(new SprotoType.RefeshDailyQuest.request { status = GetState() }, 306);
+            GameApp.SendToServer(new SprotoType.RefeshDailyQuest.request { status = GetState() }, Protocol.RefeshDailyQuest.Tag);
         else
             mHasInfoToSend = true;
     }

@@ -93,7 +93,7 @@ public class InviteFriend : MonoBehaviour
         Debug.Log("invate friend Success");
         Invite.request request = new Invite.request();
 
-        GameApp.SendToServer(request, 333);
+        GameApp.SendToServer(request, Protocol.Invite.Tag);
 
         timeTs = GameApp.GameSystemTime;
 

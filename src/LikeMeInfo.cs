@@ -43,7 +43,7 @@ public class LikeMeInfo : MonoBehaviour {
             giftList.Add(nodegift);
             mSendMSG.gifts = giftList;
             mSendMSG.checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum();
-            GameApp.SendToServer(mSendMSG, 310);
+            GameApp.SendToServer(mSendMSG, Protocol.Like.Tag);
         }
         else
         {

@@ -317,7 +317,7 @@ public class MailSystemInfo : MonoBehaviour
 			ClaimMail.request request = new ClaimMail.request();
 			request.mail_ids = new List<long>();
 			request.mail_ids.Add(mMail.Id);
-			GameApp.SendToServer(request, 351);
+			GameApp.SendToServer(request, Protocol.ClaimMail.Tag);
 		}
 		TableGift.Reposition();
 	}

@@ -902,7 +902,7 @@ public class MainMenuController : GuiController
 
     void OnClickGMCommand()
     {
-        GameApp.SendToServer(new GmDebug.request() { args = InputGMCommand.value }, 1020);
+        GameApp.SendToServer(new GmDebug.request() { args = InputGMCommand.value }, Protocol.GmDebug.Tag);
     }
 
     void OnclickPayPackage()
@@ -1300,7 +1300,7 @@ public class MainMenuController : GuiController
             guildJoinInvitation.gameObject.SetActive (false);
         GameApp.CouldRecommendGuild = false;
         GameApp.GuildSystem.JoinGuild(guildJoinInvitation.guildId, null);
-        GameApp.SendToServer (new GuildRecommendResult.request{rtype = 1},533);
+        GameApp.SendToServer (new GuildRecommendResult.request{rtype = 1},Protocol.GuildRecommendResult.Tag);
     }
 
     /// <summary>
@@ -1313,7 +1313,7 @@ public class MainMenuController : GuiController
             guildJoinInvitation.gameObject.SetActive (false);
         GameApp.CouldRecommendGuild = false;
         ++GameApp.RefuseGuildRecommendCount;
-        GameApp.SendToServer (new GuildRecommendResult.request{rtype = 2},533);
+        GameApp.SendToServer (new GuildRecommendResult.request{rtype = 2},Protocol.GuildRecommendResult.Tag);
     }
 
     void OnClickKakaoGuest() {

@@ -349,7 +349,7 @@ public class OrnamentSystem : KernelSystem
     {
         SprotoType.BuyCastleTheme.request msg = new SprotoType.BuyCastleTheme.request();
         msg.item_id = ClientItemTemplate.ItemsDic[EItemType.Ornament][mButTemplate.TemplateID].TemplateID;
-        GameApp.SendToServer(msg, 176);
+        GameApp.SendToServer(msg, Protocol.BuyCastleTheme.Tag);
     }
 
     public void SendChangeStyle(OrnamentTemplate template)
@@ -358,6 +358,6 @@ public class OrnamentSystem : KernelSystem
         // 0 for a Normal ornament, 1 for a theme one.
         msg.theme_src = template.ThemeType == EThemeType.Normal ? 0 : 1;
         msg.item_id = ClientItemTemplate.ItemsDic[EItemType.Ornament][template.TemplateID].TemplateID;
-        GameApp.SendToServer(msg, 177);
+        GameApp.SendToServer(msg, Protocol.UpdateCastleTheme.Tag);
     }
 }
