@@ -145,7 +145,7 @@ public class GAController
                 large_id = lng,
                 middle_id = bigID,
                 small_id = smallId
-            }, 174);
+            }, Protocol.UpdateBeginner.Tag);
         }
     }
 
@@ -168,7 +168,7 @@ public class GAController
             {
                 large_id = lng,
                 middle_id = bigID
-            }, 174);
+            }, Protocol.UpdateBeginner.Tag);
         }
     }
 

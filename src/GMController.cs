@@ -264,6 +264,6 @@ public class GMController : GuiController
 		GameApp.SendToServer(new SprotoType.GmDebug.request
 		{
 			args = args
-		}, 1020);
+		}, Protocol.GmDebug.Tag);
 	}
 }

@@ -72,7 +72,7 @@ public class GMSystem : KernelSystem
         GameApp.SendToServer(new SprotoType.VisitRawTown.request
         {
             uid = playerID,
-        }, 1013);
+        }, Protocol.VisitRawTown.Tag);
     }
 
     public void On_SCVisitRawTown(SprotoTypeBase message)

@@ -458,7 +458,7 @@ public class SettingController : GuiController
             // Set locally before sending, so a second change in the same session is refused by
             // OnClickCountryFlagButton.
             GameApp.GameWorld.PlayerTown.FlagChangeTime = 1;
-            GameApp.SendToServer(tmpRequest, 175);
+            GameApp.SendToServer(tmpRequest, Protocol.UpdateCountry.Tag);
             if (CountryListObj.activeSelf)
             {
                 CountryListObj.SetActive(false);
@@ -541,7 +541,7 @@ public class SettingController : GuiController
     {
         SprotoType.ClaimCdkey.request cdkeyrequest = new SprotoType.ClaimCdkey.request();
         cdkeyrequest.cdkey = Code;
-        GameApp.SendToServer(cdkeyrequest, 326);
+        GameApp.SendToServer(cdkeyrequest, Protocol.ClaimCdkey.Tag);
     }
 
     /// <summary>

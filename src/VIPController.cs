@@ -192,7 +192,7 @@ public class VIPController : GuiController
             {
                 act_type = 1,
                 checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum(),
-            }, 323);
+            }, Protocol.ActiveVip.Tag);
         }
     }
 
@@ -224,7 +224,7 @@ public class VIPController : GuiController
             {
                 act_type = 2,
                 checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum(),
-            }, 323);
+            }, Protocol.ActiveVip.Tag);
         }
     }
 
@@ -256,7 +256,7 @@ public class VIPController : GuiController
             {
                 act_type = 3,
                 checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum(),
-            }, 323);
+            }, Protocol.ActiveVip.Tag);
         }
     }
     /// <summary>

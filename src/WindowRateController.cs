@@ -93,6 +93,6 @@ public class WindowRateController : GuiController
 		SprotoType.Praise.request request = new SprotoType.Praise.request();
 		request.gifts = giftList;
 		request.checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum();
-		GameApp.SendToServer(request, 311);
+		GameApp.SendToServer(request, Protocol.Praise.Tag);
 	}
 }
