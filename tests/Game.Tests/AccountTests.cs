@@ -3,8 +3,8 @@ using SprotoType;
 using UnityEngine;
 using Xunit;
 
-// J07 a wrong saved token, J08 third-party login and account bind (Facebook, Google Play), J09 back to login / clearing the bindings (with the
-// way in to J58, the loading screen's feedback), J23 hearts and free crystals by video ad. J11 (deactivate, account
+// A wrong saved token, third-party login and account bind (Facebook, Google Play), back to login / clearing the bindings (with the
+// way in to the loading screen's feedback), hearts and free crystals by video ad. Deactivation (deactivate, account
 // lock) is unjoined: nothing sends Deactivate and nothing opens the lock screen, so it has no test.
 [Collection("game")]
 public class AccountTests
@@ -16,7 +16,7 @@ public class AccountTests
         mRun = run;
     }
 
-    // J08: the settings' Facebook and Google Play buttons sign in (the stand-ins' local user) and send Bind 21 with
+    // The settings' Facebook and Google Play buttons sign in (the stand-ins' local user) and send Bind 21 with
     // the account type and the platform id; the server's answer shows the bound tip and turns the Facebook button
     // into its logout, and a guest account takes the first bound platform as its login type.
     [Fact]
@@ -76,7 +76,7 @@ public class AccountTests
         }
     }
 
-    // J08: a Facebook account another player has bound is refused (the client's -1: Bind_Tip_2), not bound.
+    // A Facebook account another player has bound is refused (the client's -1: Bind_Tip_2), not bound.
     [Fact]
     public void AnAccountBoundToAnotherPlayerIsRefused()
     {
@@ -107,7 +107,7 @@ public class AccountTests
         }
     }
 
-    // J09 and J08: the settings' Facebook button binds the guest account (Bind 21); "back to login" then drops the
+    // The settings' Facebook button binds the guest account (Bind 21); "back to login" then drops the
     // login type and the Facebook binding (signing out of it) and starts the game again; with no login type the loading
     // screen offers the login buttons, and its Facebook button logs in as that platform account (PlatformLogin 6, type
     // 1) into the town it was bound to. The run is put back on its guest account after.
@@ -135,7 +135,7 @@ public class AccountTests
             LoadingController loading = null;
             Assert.True(GameRun.RunUntil(() => GameApp.GameWorld != world
                 && (loading = UnityEngine.Object.FindObjectOfType<LoadingController>()) != null && loading.ObjLoginSelf.activeSelf, 60));
-            // J58: waiting for the login, the loading screen's feedback label opens the feedback form, for a player
+            // Waiting for the login, the loading screen's feedback label opens the feedback form, for a player
             // with no town yet.
             GameRun.Click(loading.feedbackMail);
             Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.Feedback));
@@ -158,7 +158,7 @@ public class AccountTests
         }
     }
 
-    // J23: with ads switched on by the server (icon switch 1, pushed after the login) the crystal window offers the
+    // With ads switched on by the server (icon switch 1, pushed after the login) the crystal window offers the
     // free crystals; a tap plays the ad between StartVideoAds 318 and EndVideoAds 319, and the ad watched gives the
     // sheet's 5 crystals and counts toward the day's limit.
     [Fact]
@@ -194,7 +194,7 @@ public class AccountTests
         }
     }
 
-    // J23: below 5 hearts a heart comes back once the refill time has passed since the refill start; the town tells
+    // Below 5 hearts a heart comes back once the refill time has passed since the refill start; the town tells
     // the server the new count and start (FinishHeart 150).
     [Fact]
     public void AHeartComesBackWhenItsRefillTimeHasPassed()
@@ -218,7 +218,7 @@ public class AccountTests
         }
     }
 
-    // J07: the server takes a guest's login only with the token its Create gave: a game started with another token saved
+    // The server takes a guest's login only with the token its Create gave: a game started with another token saved
     // shows the login error window (OopsCode 1002, the wrong account code). The run is put back on its own account after.
     [Fact]
     public void AWrongSavedTokenShowsTheLoginError()

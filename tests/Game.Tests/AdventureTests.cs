@@ -3,7 +3,7 @@ using Sproto;
 using SprotoType;
 using Xunit;
 
-// J78 (the hero adventure, open as the server's HeroSamNotify 386 after the login tells: the PvE menu's button opens
+// The hero adventure (open as the server's HeroSamNotify 386 after the login tells: the PvE menu's button opens
 // its screen, its hero choice puts the chosen heroes on it, its Attack pays the level's cost and goes through the
 // Curtain, which asks for the level's castle with StartHeroSam 203; the chosen heroes fight it and the end, here the
 // fight given up, sends the stars with EndHeroSam 204).

@@ -3,7 +3,7 @@ using System.Linq;
 using SprotoType;
 using Xunit;
 
-// J24-J35: troops (train, disband, research, spell mana, sentry) and heroes (summon, unlock and station, devour,
+// Troops (train, disband, research, spell mana, sentry) and heroes (summon, unlock and station, devour,
 // evolution) in the player's town, through the buildings tapped, the screens' buttons and their own calls.
 [Collection("game")]
 public class ArmyTests
@@ -108,7 +108,7 @@ public class ArmyTests
         GameApp.GameGui.CloseUI(EUiPanel.Arrows);
     }
 
-    // J26: the laboratory tapped in the town, its Research button, the orc's icon and the research button start the
+    // The laboratory tapped in the town, its Research button, the orc's icon and the research button start the
     // orc's research for its cost (Research 143); a second one waits until the first is done.
     [Fact]
     public void ResearchStartsForItsCostAndASecondOneWaits()
@@ -178,7 +178,7 @@ public class ArmyTests
         Assert.Equal(start + room.PointRecoverTime, finish.start_ts);
     }
 
-    // J29: the sentry room tapped in the town, its Station button and the ghost's icon on the station screen move the
+    // The sentry room tapped in the town, its Station button and the ghost's icon on the station screen move the
     // ghost from the town into the room (StationSentry 162).
     [Fact]
     public void StationingAMonsterMovesItFromTheTownToTheSentryRoom()

@@ -3,8 +3,8 @@ using Sproto;
 using SprotoType;
 using Xunit;
 
-// J39 (PvP: the search pays, matches and enters the enemy town; Next leaves it for another match), J40 (the units
-// put down by taps on the battlefield fight through the stages, the settlement's result goes to the server) and J46
+// PvP (the search pays, matches and enters the enemy town; Next leaves it for another match), the fight (the units
+// put down by taps on the battlefield fight through the stages, the settlement's result goes to the server) and the record
 // (the battle's record decodes back to its kind and town).
 // The server stand-in answers Match with the player's own town, so the enemy town is the player's town loaded again.
 [Collection("game")]
@@ -66,7 +66,7 @@ public class BattleTests
         }
     }
 
-    // J28: the fight's mana is the magic room's (the combat screen's points, which a cast spends).
+    // The fight's mana is the magic room's (the combat screen's points, which a cast spends).
     [Fact]
     public void TheBattleStartsWithTheMagicRoomsMana()
     {

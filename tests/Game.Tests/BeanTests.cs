@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J73: the town's magic bean (shown from its palace level) is picked by a finger's ray as a building is: its building
+// The town's magic bean (shown from its palace level) is picked by a finger's ray as a building is: its building
 // menu offers the watering at its price, and at a hunting level the hunt, whose screen shows a bar for each hunt the
 // server pushed.
 [Collection("game")]

@@ -2,10 +2,10 @@ using System.Linq;
 using SprotoType;
 using Xunit;
 
-// J42 (a campaign level tapped on the level map: the level screen's Battle enters the level's battle through the
+// A campaign level (tapped on the level map: the level screen's Battle enters the level's battle through the
 // Curtain, StartPve goes at the start, units are put down by taps and EndPve goes with the new progress at the end,
 // the chapter's star chest next;
-// without an army or a heart it is refused; a defence level is fought in the player's town) and J41 (a consumable
+// without an army or a heart it is refused; a defence level is fought in the player's town) and a consumable (
 // used from the Combat screen's item panel: UseItem to the server, its magic points, its units sent once).
 [Collection("game")]
 public class CampaignTests

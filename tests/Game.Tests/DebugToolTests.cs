@@ -2,8 +2,8 @@ using Sproto;
 using SprotoType;
 using Xunit;
 
-// J86 the NPC wave editor (the main menu's NPC button opens it; Yes, YesAdd and Delete edit the list, Export writes
-// "tid,count,start,interval;..." and the time points above 0, Import reads the same back) and J87 the main menu's test
+// The NPC wave editor (the main menu's NPC button opens it; Yes, YesAdd and Delete edit the list, Export writes
+// "tid,count,start,interval;..." and the time points above 0, Import reads the same back) and the main menu's test
 // button (the Curtain with BattleType 9, which is the Jim treasure challenge: StartJim 207, then its battle).
 [Collection("game")]
 public class DebugToolTests
@@ -35,7 +35,7 @@ public class DebugToolTests
         Type(tool.SendIntervalTime, interval);
     }
 
-    // J86: an orc group (YesAdd) and a level 2 hero group (Yes), typed into the tool's boxes, export as two entries and
+    // An orc group (YesAdd) and a level 2 hero group (Yes), typed into the tool's boxes, export as two entries and
     // the time points 10 and 25; Delete takes the selected group out of the list; Import of the first text brings both
     // back with its time points (the boxes past them emptied), and exports alike.
     [Fact]
@@ -95,7 +95,7 @@ public class DebugToolTests
         }
     }
 
-    // J87: the test button leaves the town for the Jim challenge's castle at the level the server pushed after the
+    // The test button leaves the town for the Jim challenge's castle at the level the server pushed after the
     // login (JimNotify 385; before it there is no level 0 and no castle): StartJim goes out, the level's cost is paid,
     // and the battle is a Jim challenge in the level's castle, named after it.
     [Fact]
@@ -125,7 +125,7 @@ public class DebugToolTests
         }
     }
 
-    // J86: deleting the last groups (a plain Yes's one, then an imported one) leaves a fresh group selected, which Yes
+    // Deleting the last groups (a plain Yes's one, then an imported one) leaves a fresh group selected, which Yes
     // adds again; Export with empty time point boxes writes the filled ones only.
     [Fact]
     public void NpcWaveDeletingTheLastGroupLeavesOneToEditAndExportSkipsEmptyTimePoints()

@@ -1,7 +1,7 @@
 using SprotoType;
 using Xunit;
 
-// J31 (the dragon's egg hatched from the build-function screen's hatch button).
+// The dragon's egg hatched from the build-function screen's hatch button.
 [Collection("game")]
 public class DragonTests
 {

@@ -5,10 +5,10 @@ using SprotoType;
 using UnityEngine;
 using Xunit;
 
-// The ways in that the screens and requests had none of (issue 20): the layouts (J30), the black market (J64),
-// cancelling an upgrade (J16), the start scene from the main menu and its skip (J83, J87), the language choice (J06)
-// and the push service's token (J13). The mail list and the GM mail form (J38, J56, J57) are in MailTests and
-// VisitTests, attacking a friend (J45) in FriendTests.
+// The ways in that the screens and requests had none of: the layouts, the black market,
+// cancelling an upgrade, the start scene from the main menu and its skip, the language choice
+// and the push service's token. The mail list and the GM mail form are in MailTests and
+// VisitTests, attacking a friend in FriendTests.
 [Collection("game")]
 public class EntryTests
 {
@@ -24,7 +24,7 @@ public class EntryTests
         get { return GameApp.GameWorld.PlayerTown; }
     }
 
-    // J30: the main menu's formation button gives its place to the layouts screen. A layout not saved yet, chosen by its
+    // The main menu's formation button gives its place to the layouts screen. A layout not saved yet, chosen by its
     // icon, puts the buildings the dock holds into it (the palace keeps its place); in its edit state "finish later"
     // sends it as it stands (SaveLayout 701), and the back button brings the menu back on the town of the layout in use.
     [Fact]
@@ -65,7 +65,7 @@ public class EntryTests
         }
     }
 
-    // J64: the trader who stands in the town from palace level 3 opens the black market when tapped; it lists the
+    // The trader who stands in the town from palace level 3 opens the black market when tapped; it lists the
     // goods, and a tap on a goods bar buys it (BuyBlackMarket 330).
     [Fact]
     public void TraderOpensTheBlackMarketWhoseGoodsAreBought()
@@ -111,7 +111,7 @@ public class EntryTests
         }
     }
 
-    // J16: an upgrade under way is cancelled from the speed-up window its building's cancel button opens: asked to
+    // An upgrade under way is cancelled from the speed-up window its building's cancel button opens: asked to
     // confirm (TextCancelUp), the worker leaves it (CancelUpgrade 112 with the worker) and is free again; the
     // building stays at its level, its menu as for a building at rest.
     [Fact]
@@ -142,7 +142,7 @@ public class EntryTests
         }
     }
 
-    // J16: a building cancelled in its construction (TextCancelBuilt) is taken down: its place is free, the worker
+    // A building cancelled in its construction (TextCancelBuilt) is taken down: its place is free, the worker
     // too.
     [Fact]
     public void CancelledConstructionTakesTheBuildingDown()
@@ -216,7 +216,7 @@ public class EntryTests
         Town.AddResources(ECurrencyType.Blood1, resources[3] - Town.Blood1, false);
     }
 
-    // J87, J83: the main menu's second test button plays the start scene (the opening narration); its skip button
+    // The main menu's second test button plays the start scene (the opening narration); its skip button
     // ends it and the main menu comes back.
     [Fact]
     public void StartSceneFromTheMenuIsSkippedBackToTheMenu()
@@ -251,7 +251,7 @@ public class EntryTests
         }
     }
 
-    // J06: the settings' language button shows the languages; a tap on one saves it and the game starts again in
+    // The settings' language button shows the languages; a tap on one saves it and the game starts again in
     // it (its localization file); the same way back to English.
     [Fact]
     public void ChosenLanguageIsSavedAndTheGameStartsInIt()
@@ -284,7 +284,7 @@ public class EntryTests
         mRun.StartsAgain(() => settings.ObjLanguageRoot.GetComponentsInChildren<LanguageChange>().Single(o => o.Type == language).SendMessage("OnClick"));
     }
 
-    // J13: the push service hands the game this device's token, which the login binds (PushBind 10).
+    // The push service hands the game this device's token, which the login binds (PushBind 10).
     [Fact]
     public void PushServiceTokenIsBoundAtLogin()
     {

@@ -3,11 +3,11 @@ using Sproto;
 using SprotoType;
 using Xunit;
 
-// J76 (castle intrude: the PveMenu button opens the event's screen, Attack opens the Curtain, which asks StartChallenge
+// Castle intrude (the PveMenu button opens the event's screen, Attack opens the Curtain, which asks StartChallenge
 // 205 for the level's castle and fights in it; the end sends EndChallenge 206 with the stars and pays their rewards;
-// the fight's hero, hurt and with the experience it got, is loaded so after a relaunch, J40),
-// J77 (Jim challenge: the same with StartJim 207 / EndJim 208, the level's cost paid when the attack starts) and J79
-// (world boss: its screen asks the boss's health, a declaration starts the fight, StartBoss 216 gives the boss's
+// the fight's hero, hurt and with the experience it got, is loaded so after a relaunch),
+// Jim challenge (the same with StartJim 207 / EndJim 208, the level's cost paid when the attack starts) and the world boss
+// (its screen asks the boss's health, a declaration starts the fight, StartBoss 216 gives the boss's
 // castle, the end sends EndBoss 217 with the score). The events are open as the server pushes them after the login
 // (ChallengeNotify 383, JimNotify 385, BossNotify 388); the server answers each start with the castle of the player's
 // level (NPCCastleTemplate) and keeps the stars the end sends.
@@ -80,7 +80,7 @@ public class ExpeditionTests
             Assert.True(Gui.IsOpenUi(EUiPanel.ActivityCastleIntrude));
             GameRun.Frame();
             ActivityCastleIntrudeController screen = (ActivityCastleIntrudeController)Gui.GetUI(EUiPanel.ActivityCastleIntrude);
-            // The throne's hero goes with the army, at half health (J40).
+            // The throne's hero goes with the army, at half health.
             if (Home.HeroThrones.Count == 0) Home.AddFacilityFromMailGift(256 + (int)EBuildingType.HeroThrone);
             Assert.True(Home.HeroThrones[0].StationHero(EHeroType.Alien));
             Home.Heroes[EHeroType.Alien].mHpLife = 0.5f;

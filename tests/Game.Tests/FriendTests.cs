@@ -4,7 +4,7 @@ using SprotoType;
 using UnityEngine;
 using Xunit;
 
-// J54 friends, friend rank and hearts; J55 like, rate the app, share; J59 leaderboards and J44 a visit from them. The
+// Friends, friend rank and hearts; like, rate the app, share; leaderboards and a visit from them. The
 // other player is a client of the test's own (GameRun.Peer) logged in to the same server stand-in.
 [Collection("game")]
 public class FriendTests
@@ -39,11 +39,11 @@ public class FriendTests
         GameApp.GameGui.CloseUI(EUiPanel.WindowOneButton);
     }
 
-    // J54: the other player has bound its social network account and given this player a heart; to the network they
+    // The other player has bound its social network account and given this player a heart; to the network they
     // are friends (its stand-in's FB_FRIENDS). Signed in, the game asks the server about its friends (QueryFrdFriend
     // 313 with the friend ids) and the rank screen's friend tab (the PvE menu's friends button) lists the other
     // player; the get button adds the waiting heart and confirms it (ConfirmFrdPresent 316); the give button sends one
-    // (FriendPresent 317), which then waits for the other player. J45: the friend's battle button marks the friend attacked for the day and asks for
+    // (FriendPresent 317), which then waits for the other player. The friend's battle button marks the friend attacked for the day and asks for
     // the friend's town (AttackFriend 240 with its uid), where the battle is fought.
     [Fact]
     public void FriendTabGetsAndGivesHeartsAndItsBattleButtonAttacksTheFriend()
@@ -122,7 +122,7 @@ public class FriendTests
         }
     }
 
-    // J55: the achievement screen's like button asks for the sign-in first and gives nothing; signed in, it opens the
+    // The achievement screen's like button asks for the sign-in first and gives nothing; signed in, it opens the
     // page, gives the like crystals, sends Like 310 with them and hides itself.
     [Fact]
     public void LikeGivesItsCrystalsOnceSignedIn()
@@ -159,7 +159,7 @@ public class FriendTests
         }
     }
 
-    // J55: the rate window's rate button gives the rate crystals, sends Praise 311 with them and closes.
+    // The rate window's rate button gives the rate crystals, sends Praise 311 with them and closes.
     [Fact]
     public void RatingTheAppGivesItsCrystals()
     {
@@ -187,7 +187,7 @@ public class FriendTests
         }
     }
 
-    // J55: the achievement screen's share button shares nothing when no share is left; with one left it gives the
+    // The achievement screen's share button shares nothing when no share is left; with one left it gives the
     // share's crystals, sends Share 312 and uses the share up.
     [Fact]
     public void ShareGivesItsCrystalsWhileSharesAreLeft()
@@ -226,7 +226,7 @@ public class FriendTests
         }
     }
 
-    // J59 and J44: the main menu's rank button opens the world tab and asks for every list: Rank 340 (world, channel,
+    // The main menu's rank button opens the world tab and asks for every list: Rank 340 (world, channel,
     // country, growth), GuildRank 523 (0, 1), GuildLeagueRank 528, BossGuildRank 343 and BossUserRank 342. The server
     // lists the players there are (here with another one), the own row shows the player's place, the guild tab (from
     // palace level 4) the other player's guild, the world boss tab that guild with its member's boss score and its

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J65, J72, J82, J83: buying and applying a castle theme from the shop, the medal rank (dan) with its rank-up tips and
+// Buying and applying a castle theme from the shop, the medal rank (dan) with its rank-up tips and
 // loot bonus, the new-player guide (taken on from where the shared game has it) and a story dialogue.
 [Collection("game")]
 public class GuideTests
@@ -19,7 +19,7 @@ public class GuideTests
         get { return GameApp.GameWorld.PlayerTown; }
     }
 
-    // J65: the shop's stone castle tile (unlocked, not owned) previews the theme; its buy button, confirmed, sends
+    // The shop's stone castle tile (unlocked, not owned) previews the theme; its buy button, confirmed, sends
     // BuyCastleTheme 176, owns the ornament, applies it (UpdateCastleTheme 177) and goes back to the town.
     [Fact]
     public void CastleThemeIsBoughtFromItsPreviewAndApplied()
@@ -70,7 +70,7 @@ public class GuideTests
         }
     }
 
-    // J72: medals that reach the silver rank open the rank-up tips when the main menu shows again; the loot bonus
+    // Medals that reach the silver rank open the rank-up tips when the main menu shows again; the loot bonus
     // is then silver's loot times the destruction, and nothing below 40% destruction.
     [Fact]
     public void MedalRankRiseShowsItsTipsAndSetsTheLootBonus()
@@ -105,7 +105,7 @@ public class GuideTests
         }
     }
 
-    // J83: a story dialogue (101, as a story stage of the campaign starts it) shows the speaker with its line, waits
+    // A story dialogue (101, as a story stage of the campaign starts it) shows the speaker with its line, waits
     // for the tap on the speaker, then hides the story and calls back. The guide shares the speaker: its taps
     // are held off the button meanwhile and its speaker is put back after.
     [Fact]
@@ -149,7 +149,7 @@ public class GuideTests
         }
     }
 
-    // J82: a new player's guide, past the opening narration, talks through the story speaker; a tap gives the next
+    // A new player's guide, past the opening narration, talks through the story speaker; a tap gives the next
     // line, the second ends the step: it is saved (LNG 1, NG 2), counted to the server (UpdateBeginner 174) and the
     // guide goes on to point at the shop for a defence; the shop's tap ends the opening.
     [Fact]

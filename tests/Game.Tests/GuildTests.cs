@@ -5,8 +5,8 @@ using SprotoType;
 using UnityEngine;
 using Xunit;
 
-// J47 guild create and edit, J48 find, join and leave, J49 approve, appoint and kick, J50 tech donation, J51 guild war
-// declaration and boss scores, J52 guild internal challenge: from the main menu's guild button, against the server
+// Guild create and edit, find, join and leave, approve, appoint and kick, tech donation, guild war
+// declaration and boss scores, guild internal challenge: from the main menu's guild button, against the server
 // stand-in, with a second player over its own connection (GameRun.Peer). Each test leaves its guild at the end.
 [Collection("game")]
 public class GuildTests
@@ -106,7 +106,7 @@ public class GuildTests
         return icon;
     }
 
-    // J47: the create button's form becomes a guild with the form's fields, paid in crystals; its settings screen sends
+    // The create button's form becomes a guild with the form's fields, paid in crystals; its settings screen sends
     // only the changed fields (and the country, always).
     [Fact]
     public void ACreatedGuildHasTheFormsFieldsAndItsSettingsChangeItsDescription()
@@ -137,7 +137,7 @@ public class GuildTests
         }
     }
 
-    // J47: a name another guild has is refused, and the refused create costs nothing.
+    // A name another guild has is refused, and the refused create costs nothing.
     [Fact]
     public void ATakenNameIsRefusedAndKeepsTheCrystals()
     {
@@ -161,7 +161,7 @@ public class GuildTests
         }
     }
 
-    // J48: another player's open guild is found by a part of its name and joined at once; its members' chat lines
+    // Another player's open guild is found by a part of its name and joined at once; its members' chat lines
     // show in the guild chat; leaving from the members screen takes the player out.
     [Fact]
     public void AnOpenGuildIsFoundJoinedHeardAndLeft()
@@ -203,7 +203,7 @@ public class GuildTests
         }
     }
 
-    // J49: an application waits in the King's list until approved; the new member is appointed Lord and then kicked,
+    // An application waits in the King's list until approved; the new member is appointed Lord and then kicked,
     // and hears of both the approval and the kick.
     [Fact]
     public void TheKingApprovesAppointsAndKicksAnApplicant()
@@ -247,7 +247,7 @@ public class GuildTests
         }
     }
 
-    // J50: a tech's donate button pays the tech's price and the answer counts the point, the donor's contribution and
+    // A tech's donate button pays the tech's price and the answer counts the point, the donor's contribution and
     // the donation rank.
     [Fact]
     public void ADonationPaysTheTechsPriceAndCountsForTheDonor()
@@ -281,7 +281,7 @@ public class GuildTests
         }
     }
 
-    // J50: a donation the server refuses (here: the guild known to the client is gone) gives the price back and clears
+    // A donation the server refuses (here: the guild known to the client is gone) gives the price back and clears
     // the cooldown.
     [Fact]
     public void ARefusedDonationRefundsAndClearsTheCooldown()
@@ -311,7 +311,7 @@ public class GuildTests
         }
     }
 
-    // J51: a guild of five may declare the guild war from its activity page, which then waits; the members' world boss
+    // A guild of five may declare the guild war from its activity page, which then waits; the members' world boss
     // scores come with the guild boss query. With three other guilds kept the war starts: the four guilds take the
     // map's directions (the player's own first); the map opened from the guild screen asks for the war's info, and the
     // battle info lists each guild's fighters.
@@ -361,7 +361,7 @@ public class GuildTests
         }
     }
 
-    // J51: at a short war's end (the server's WarSeconds) the guild, outscored by a guild whose King took a guard, is told
+    // At a short war's end (the server's WarSeconds) the guild, outscored by a guild whose King took a guard, is told
     // its rank 2 with the rewards the client's config names for it; the award screen shows them and its Get adds them to
     // the town the server keeps.
     [Fact]
@@ -401,7 +401,7 @@ public class GuildTests
         }
     }
 
-    // J52: the chat's challenge button pays and posts a challenge the other members see; one takes it up, fights the
+    // The chat's challenge button pays and posts a challenge the other members see; one takes it up, fights the
     // challenger's town and ends it, and the result shows in the challenger's guild chat.
     [Fact]
     public void AChallengePostedFromTheChatIsTakenUpAndItsResultShows()
@@ -451,7 +451,7 @@ public class GuildTests
         GameApp.GameGui.CloseUI(EUiPanel.Chat);
     }
 
-    // J52: a member takes another's challenge up from the chat's accept button and fights the challenger's town; going
+    // A member takes another's challenge up from the chat's accept button and fights the challenger's town; going
     // home from the fight gives it up, sent as lost (the win flag inverted: 1), and the challenger's guild hears of the
     // defender's win.
     [Fact]

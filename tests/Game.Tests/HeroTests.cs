@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using SprotoType;
 using Xunit;
 
-// J36 (hero skills: upgrade from the hero screen, re-learn from its skill panel, heal and spirit as the throne's
-// buttons call them), J37 (star-up with hero pieces from the star screen), J31 (the dragon screen's feeding and the
-// rename dialog). J38, the attack and defence logs, is in VisitTests.
+// Hero skills (upgrade from the hero screen, re-learn from its skill panel, heal and spirit as the throne's
+// buttons call them), star-up (with hero pieces from the star screen), the dragon (the dragon screen's feeding and the
+// rename dialog). The attack and defence logs are in VisitTests.
 [Collection("game")]
 public class HeroTests
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using SprotoType;
 using Xunit;
 
-// J57 and J56: the main menu's mail button opens the GM send form; the mail typed in it (receivers, title, crystals)
+// The main menu's mail button opens the GM send form; the mail typed in it (receivers, title, crystals)
 // goes out on the legacy connection (CS_MAIL) and the server stand-in keeps it for its receivers: the player gets it
 // pushed (MailNotify 380), which shows on the main menu's new-mail badge, and the other player has it listed (LoadMail
 // 350). The badge opens the mail list, whose row of the mail claims it (ClaimMail 351) and adds the crystals. The

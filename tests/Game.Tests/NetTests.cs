@@ -1,6 +1,6 @@
 using Xunit;
 
-// J12 and every request: a message made by the game's own classes goes through the packer and comes back equal.
+// Every request: a message made by the game's own classes goes through the packer and comes back equal.
 public class NetTests
 {
     [Fact]

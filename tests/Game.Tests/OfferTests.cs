@@ -3,7 +3,7 @@ using UnityEngine.Purchasing;
 using System.Linq;
 using Xunit;
 
-// J61 first-pay, gift package and level package offers.
+// First-pay, gift package and level package offers.
 [Collection("game")]
 public class OfferTests
 {
@@ -14,7 +14,7 @@ public class OfferTests
         mRun = run;
     }
 
-    // J61: the town load hands the server's open gift package over and the game picks it by itself (RefeshVp 324).
+    // The town load hands the server's open gift package over and the game picks it by itself (RefeshVp 324).
     [Fact]
     public void GiftPackageIsPickedAtTheTownLoad()
     {
@@ -22,7 +22,7 @@ public class OfferTests
         Assert.True(GameApp.ActivitiesSystem.mPayPackageActive);
     }
 
-    // J61: the main menu's package input picks the typed gift package (its building rule holds) and tells the server
+    // The main menu's package input picks the typed gift package (its building rule holds) and tells the server
     // (RefeshVp 324, type 1); the first-pay button shows the offer at its price and discount, and its get button orders
     // it (CreatePayOrder 190). The store answers unpaid: nothing is granted and the offer stays.
     [Fact]
@@ -85,7 +85,7 @@ public class OfferTests
         }
     }
 
-    // J61: experience that lifts the player to the level package's level offers it: RefeshVp 324 (type 2) names the
+    // Experience that lifts the player to the level package's level offers it: RefeshVp 324 (type 2) names the
     // channel's level package, the offer screen opens at its price, and the main menu shows the level-pay button.
     [Fact]
     public void LevelPackageIsOfferedAtItsLevel()
@@ -133,7 +133,7 @@ public class OfferTests
         }
     }
 
-    // J61: a level package the server keeps as offered (RefeshVp 324 of an earlier session) is offered again after a
+    // A level package the server keeps as offered (RefeshVp 324 of an earlier session) is offered again after a
     // relaunch: the main menu's level-pay button opens the offer screen at the package's price.
     [Fact]
     public void KeptLevelPackageIsOfferedAfterARelaunch()
@@ -163,7 +163,7 @@ public class OfferTests
         }
     }
 
-    // J61: on a device whose decimal mark is a comma (here German), the first-pay screen shows the gift package's
+    // On a device whose decimal mark is a comma (here German), the first-pay screen shows the gift package's
     // sheet price at half price as 3.98, not 398.
     [Fact]
     public void FirstPayShowsTheOriginalPriceOnACommaDecimalDevice()

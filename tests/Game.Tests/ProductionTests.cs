@@ -2,7 +2,7 @@ using System.Linq;
 using SprotoType;
 using Xunit;
 
-// J69, J73, J74: the 30-day sign-in calendar, the magic bean's hunt (start, finish now, harvest) and the alchemy room
+// The 30-day sign-in calendar, the magic bean's hunt (start, finish now, harvest) and the alchemy room
 // crafting an item, through their screens' own buttons.
 [Collection("game")]
 public class ProductionTests
@@ -39,7 +39,7 @@ public class ProductionTests
         Town.AddResources(type, amount, false);
     }
 
-    // J69: the calendar as login joined it (nothing signed: day 1 is today's); the get button gives day 1's reward,
+    // The calendar as login joined it (nothing signed: day 1 is today's); the get button gives day 1's reward,
     // sends DailySign 304, marks day 1 taken and day 2 next and starts the cooldown, during which a claim is refused.
     [Fact]
     public void SigningInGivesTheDaysRewardAndThenWaitsForTheCooldown()
@@ -85,7 +85,7 @@ public class ProductionTests
         }
     }
 
-    // J69: day 60, the last day of a later cycle (as login joins it for a player who signed 59 days): its claim gives
+    // Day 60, the last day of a later cycle (as login joins it for a player who signed 59 days): its claim gives
     // day 30's reward and starts the calendar again, day 1 next.
     [Fact]
     public void AfterTheLastDayOfACycleTheCalendarStartsAgainAtDayOne()
@@ -117,7 +117,7 @@ public class ProductionTests
         }
     }
 
-    // J73: the bean at its first hunting level with the hunts the server pushed after the login (MagicBeanTaskNotify
+    // The bean at its first hunting level with the hunts the server pushed after the login (MagicBeanTaskNotify
     // 186, answered with ConfirmMagicBeanTaskNotify 136). The hunt bar's call sends a free worker (StartMagicBeanTask
     // 133) for the hunt's cost, the finish-now button's call (crystal window) sends FinishnowMagicBeanTask 134, and the
     // harvest button's call gives the reward, sends ClaimMagicBeanTask 135 and frees the worker; the server then pushes
@@ -204,7 +204,7 @@ public class ProductionTests
         return Town.CurrentAlchemyRoom;
     }
 
-    // J74: the alchemy room's screen shows the first recipe (and a tab only for the pages with recipes); its start
+    // The alchemy room's screen shows the first recipe (and a tab only for the pages with recipes); its start
     // button sends StartSynthesis 127, takes the materials and their rows, and finishing now (crystal window) sends
     // FinishnowSynthesis 129, gives the made item and frees the room.
     [Fact]

@@ -3,8 +3,8 @@ using SprotoType;
 using UnityEngine;
 using Xunit;
 
-// What the screens' prefabs hold that the jobs rest on: J27 the troop pane and its weapon button, J35 the hero's evolution
-// buttons, J64 the black market trader, and J08 the Google Play channel's sign-in button in the main menu.
+// What the screens' prefabs hold that the jobs rest on: the troop pane and its weapon button, the hero's evolution
+// buttons, the black market trader, and the Google Play channel's sign-in button in the main menu.
 [Collection("game")]
 public class ScreenStateTests
 {
@@ -20,7 +20,7 @@ public class ScreenStateTests
         get { return GameApp.GameWorld.PlayerTown; }
     }
 
-    // J27: the training page shows no troop pane until a troop's info button is pressed; the pane then shows that troop,
+    // The training page shows no troop pane until a troop's info button is pressed; the pane then shows that troop,
     // and from the palace level that shows tech its weapon button opens the troop's weapon screen.
     [Fact]
     public void ATroopsInfoButtonShowsItsPaneWhoseWeaponButtonOpensItsWeaponScreen()
@@ -58,7 +58,7 @@ public class ScreenStateTests
         }
     }
 
-    // J35: the hero screen shows the evolve button only while the hero can evolve and the finish-now button only while it
+    // The hero screen shows the evolve button only while the hero can evolve and the finish-now button only while it
     // evolves, so a hero below its evolution level has neither to press.
     [Fact]
     public void AHeroBelowItsEvolutionLevelHasNoEvolveOrFinishNowButton()
@@ -79,7 +79,7 @@ public class ScreenStateTests
         }
     }
 
-    // J64: the black market trader stands in the town once the palace reaches the market's level (Palace's level-up
+    // The black market trader stands in the town once the palace reaches the market's level (Palace's level-up
     // hands the level on), and its trader is hidden while the market has no goods.
     [Fact]
     public void TheTraderStandsFromTheMarketsPalaceLevelAndHidesWithoutGoods()
@@ -99,7 +99,7 @@ public class ScreenStateTests
         }
     }
 
-    // J08 on the Google Play channel (the host's --channel Self_Android): the main menu shows the Google Play sign-in
+    // On the Google Play channel (the host's --channel Self_Android): the main menu shows the Google Play sign-in
     // button while no account is signed in (on PC it stays hidden); it signs in the local user and binds it (Bind 21 with
     // the channel and account type 2), and the signed-in mark takes its place.
     [Fact]

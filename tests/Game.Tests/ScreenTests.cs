@@ -2,9 +2,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 9 (GameGui): a screen opened through OpenUI gets its controller, shows with the message it
+// GameGui: a screen opened through OpenUI gets its controller, shows with the message it
 // was opened with, runs the callback given to OpenUI and closes through CloseUI; the main menu's
-// buttons open their screens (J14, J15); the Curtain takes the player back to the town; tips show.
+// buttons open their screens; the Curtain takes the player back to the town; tips show.
 [Collection("game")]
 public class ScreenTests
 {
@@ -134,7 +134,7 @@ public class ScreenTests
         }
     }
 
-    /// <summary>Issue 24: every tip a type shows names a key that has its text, so no tip comes out as its key.</summary>
+    /// <summary>Every tip a type shows names a key that has its text, so no tip comes out as its key.</summary>
     [Fact]
     public void EveryTipTypeShowsAKeyThatHasItsText()
     {

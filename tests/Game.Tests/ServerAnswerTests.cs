@@ -3,10 +3,10 @@ using Sproto;
 using SprotoType;
 using Xunit;
 
-// What the server answers from its sheets and its own tables: J32 the hero summon (the summon button's QuerySummonConf
+// What the server answers from its sheets and its own tables: the hero summon (the summon button's QuerySummonConf
 // 332 gives the portals' pictures and prices and opens the summon screen; a summon, SummonHero 155, gives a hero of the
-// portal's), J80 gift codes (ClaimCdkey 326: a code of the server's table gives its gift once, a used or unknown code
-// is told apart), J12 the server's DelayPing 1012 after the login, which the client echoes, and a uid no one has.
+// portal's), gift codes (ClaimCdkey 326: a code of the server's table gives its gift once, a used or unknown code
+// is told apart), the server's DelayPing 1012 after the login, which the client echoes, and a uid no one has.
 [Collection("game")]
 public class ServerAnswerTests
 {

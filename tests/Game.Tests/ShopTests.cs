@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// J60-J63, J70, J71, J73: buying crystals through the store (paid only when the test itself pays the store), the
+// Buying crystals through the store (paid only when the test itself pays the store), the
 // gift package offer, VIP, the month card, the 7-day login reward, the daily medal gift and watering the magic bean.
 [Collection("game")]
 public class ShopTests
@@ -37,7 +37,7 @@ public class ShopTests
         GameApp.GameGui.CloseUI(EUiPanel.Build);
     }
 
-    // J60: the store answers unpaid (no SetPurchase): the order is made (CreatePayOrder 190), but no PayProduct
+    // The store answers unpaid (no SetPurchase): the order is made (CreatePayOrder 190), but no PayProduct
     // 191 follows, nothing is granted and the pack is not marked as bought.
     [Fact]
     public void UnpaidCrystalPurchaseCreditsNothing()
@@ -69,7 +69,7 @@ public class ShopTests
         }
     }
 
-    // J60: the test pays the store (SetPurchase): the receipt goes to the server in PayProduct 191; on its
+    // The test pays the store (SetPurchase): the receipt goes to the server in PayProduct 191; on its
     // answer (code 0) the store purchase is confirmed, the pay is reported (AdjustVp 327) and the first pay of
     // the pack is recorded.
     [Fact]
@@ -102,7 +102,7 @@ public class ShopTests
         }
     }
 
-    // J62: from palace level 2 the main menu shows the VIP icon, which opens the VIP screen; its 1-day button,
+    // From palace level 2 the main menu shows the VIP icon, which opens the VIP screen; its 1-day button,
     // confirmed, charges its crystals, adds the day of VIP time and sends ActiveVip 323 (act_type 1); a point pack,
     // confirmed, charges its price, adds its points and sends UpgradeVip 322 with the pack's id.
     [Fact]
@@ -153,7 +153,7 @@ public class ShopTests
         }
     }
 
-    // J63: the month card screen's buy button orders card 1 and, paid in the store, the card is owned for 30 days;
+    // The month card screen's buy button orders card 1 and, paid in the store, the card is owned for 30 days;
     // on a later day its get button gives the daily crystals and blood, sends GetMonthCardReward 2100 and marks
     // the day claimed.
     [Fact]
@@ -199,7 +199,7 @@ public class ShopTests
         }
     }
 
-    // J70: the 7-day track as the town loaded it, opened from its place in the settings; the claim button gives day
+    // The 7-day track as the town loaded it, opened from its place in the settings; the claim button gives day
     // 1's reward, sends ClaimContinueSign 308, counts the day signed and claimed and starts the 24 h countdown from
     // the refresh time.
     [Fact]
@@ -240,7 +240,7 @@ public class ShopTests
         }
     }
 
-    // J71: the daily medal gift the server sent (can_get 1) shows on the achievement screen the main menu opens: its
+    // The daily medal gift the server sent (can_get 1) shows on the achievement screen the main menu opens: its
     // get button adds the gift to the town, sends ClaimDailyMedal 305 with the gifts, and the gift is claimed once.
     [Fact]
     public void DailyMedalGiftIsClaimedOnce()
@@ -280,7 +280,7 @@ public class ShopTests
         }
     }
 
-    // J73: the water screen's button waters the bean with a free worker (UpgradeMagicBean 132) for the watering cost:
+    // The water screen's button waters the bean with a free worker (UpgradeMagicBean 132) for the watering cost:
     // the first watering plants the level-0 bean (level 1), the next one adds the level's growth.
     [Fact]
     public void WateringThePlantsTheBeanAndThenGrowsIt()
@@ -366,7 +366,7 @@ public class ShopTests
         }
     }
 
-    // J70: the 7-day track's countdown run out (here from its last second), a day claimed, the countdown run out again
+    // The 7-day track's countdown run out (here from its last second), a day claimed, the countdown run out again
     // and the screen opened again from the settings: the claim button shows for the next day.
     [Fact]
     public void SevenDayClaimButtonShowsAgainOnceTheCountdownRunsOut()

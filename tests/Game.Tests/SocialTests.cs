@@ -3,7 +3,7 @@ using SprotoType;
 using UnityEngine;
 using Xunit;
 
-// J10 rename, J13 push binding, J53 chat, J66 achievements, J67 main quests, J68 daily quests, J80 settings.
+// Rename, push binding, chat, achievements, main quests, daily quests, settings.
 [Collection("game")]
 public class SocialTests
 {
@@ -19,7 +19,7 @@ public class SocialTests
         get { return GameApp.GameWorld.PlayerTown; }
     }
 
-    // J10: the settings' rename button opens the name window; the name typed there goes out as SetTownName 102 and
+    // The settings' rename button opens the name window; the name typed there goes out as SetTownName 102 and
     // the reply sets the nick name.
     [Fact]
     public void RenameSendsSetTownNameAndTheReplySetsTheNickName()
@@ -45,7 +45,7 @@ public class SocialTests
         }
     }
 
-    // J53: a line typed into the chat's box goes to the language channel (Speak 530) and comes back into its list
+    // A line typed into the chat's box goes to the language channel (Speak 530) and comes back into its list
     // (MsgNotify 550); the 10 s cooldown then keeps Send off, in game time.
     [Fact]
     public void ATypedLanguageChatLineGoesToTheServerComesBackAndCoolsDownTenSeconds()
@@ -190,7 +190,7 @@ public class SocialTests
         }
     }
 
-    // J80: the flag list's confirm follows the flag picked last: the saved flag leaves it off, another flag then turns it on.
+    // The flag list's confirm follows the flag picked last: the saved flag leaves it off, another flag then turns it on.
     [Fact]
     public void PickingAnotherFlagAfterTheSavedOneEnablesTheConfirm()
     {

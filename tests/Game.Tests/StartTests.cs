@@ -1,6 +1,6 @@
 using Xunit;
 
-// J01, J05, J07, J14: the game starts, loads its sheets, creates a guest account, logs in and loads its town.
+// The game starts, loads its sheets, creates a guest account, logs in and loads its town.
 [Collection("game")]
 public class StartTests
 {

@@ -5,8 +5,8 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
-// J02 (the version check: the data list's version goes to the game server; maintenance and a forced update stop
-// there), J03 (login notices), J04 (hot update of the data files, MD5-checked), J06 (default language). GameApp asks
+// The version check (the data list's version goes to the game server; maintenance and a forced update stop
+// there), login notices, hot update of the data files (MD5-checked) and the default language. GameApp asks
 // the check-version address as the loading screen does; the server stand-in's web side answers.
 [Collection("game")]
 public class StartupTests

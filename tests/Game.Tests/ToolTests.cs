@@ -6,9 +6,9 @@ using SprotoType;
 using UnityEngine;
 using Xunit;
 
-// J75 activity notices and the events panel, J81 the hidden developer options (server address, replay by id) with J46
-// (a fight's replay uploaded and played back by its id), J84 the GM console and switches, J85 the GM dump of raw towns,
-// J58 the feedback form (its send is unjoined: only the check and the cooldown are there).
+// Activity notices and the events panel, the hidden developer options (server address, replay by id) with the replay
+// (a fight's replay uploaded and played back by its id), the GM console and switches, the GM dump of raw towns,
+// the feedback form (its send is unjoined: only the check and the cooldown are there).
 [Collection("game")]
 public class ToolTests
 {
@@ -34,7 +34,7 @@ public class ToolTests
         return GameObject.Find("UI Root/UIPanel").transform.Find("GM").GetComponent<GMController>();
     }
 
-    // J84: a GM command typed in the main menu goes out as GmDebug 1020; the server opens the GM panel with its switches
+    // A GM command typed in the main menu goes out as GmDebug 1020; the server opens the GM panel with its switches
     // and prints the command's output in its list. A switch tapped sends its toggled state ("switch_jim 0"): the server
     // closes the Jim challenge (its PvE button goes) and tapped again opens it. "close" closes the panel.
     [Fact]
@@ -70,7 +70,7 @@ public class ToolTests
         }
     }
 
-    // J85: the GM panel's (as the server opens it for a GM command) load-town button asks VisitRawTown 1013 for each id of the list in turn (the next when the
+    // The GM panel's (as the server opens it for a GM command) load-town button asks VisitRawTown 1013 for each id of the list in turn (the next when the
     // answer came) and writes each town as JSON {uid, data: Base64 of the town's bytes} to a file named by the uid.
     [Fact]
     public void GmDumpAsksEachTownInTurnAndWritesItsBytes()
@@ -108,7 +108,7 @@ public class ToolTests
         }
     }
 
-    // J58: the feedback form refuses an empty text (its tip shows); a text is taken (the input is cleared), reaches the
+    // The feedback form refuses an empty text (its tip shows); a text is taken (the input is cleared), reaches the
     // server with the player's name and id, and starts the 10 s cooldown, during which the send button takes nothing.
     [Fact]
     public void FeedbackRefusesEmptyTextAndCoolsDownAfterASend()
@@ -145,7 +145,7 @@ public class ToolTests
         }
     }
 
-    // J75: the notice query (QueryBulletin 341) carries the language; the server's answer (its bulletins) builds the
+    // The notice query (QueryBulletin 341) carries the language; the server's answer (its bulletins) builds the
     // notices, fetches their pictures from the activity image address (the server's web side: blank pictures), shows
     // the banner (whose tap opens the events board with the first notice) and the board's OK follows the notice's
     // "mc://store/..." link to the shop. A city buff change (180) is taken and confirmed with its session
@@ -199,7 +199,7 @@ public class ToolTests
         }
     }
 
-    // J81: ten taps on the settings' hidden entry show the server view; its OK drops the account and the saved
+    // Ten taps on the settings' hidden entry show the server view; its OK drops the account and the saved
     // settings, keeps the typed "ip*port*version" as LocalSaved.IP and starts the game again on that address (here a
     // second server stand-in on this machine), as a new guest. The run is put back on its server and account after.
     [Fact]
@@ -242,7 +242,7 @@ public class ToolTests
         }
     }
 
-    // J46 and J81: a fight's replay (an orc put down by a tap) goes to the server's web side when the battle ends; ten taps
+    // A fight's replay (an orc put down by a tap) goes to the server's web side when the battle ends; ten taps
     // on the settings' other hidden entry show the replay view, whose play button asks for the id typed in its box (with
     // the record version) and plays the record it gets: the recorded town becomes the current town of a replay battle
     // (an id never uploaded shows "no such replay").

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J15-J22: building, upgrading, workers, moving, the palace level-up, collecting, buying resources and the shield,
+// Building, upgrading, workers, moving, the palace level-up, collecting, buying resources and the shield,
 // in the player's town as the screens' buttons and the finger drive it.
 [Collection("game")]
 public class TownTests
@@ -19,7 +19,7 @@ public class TownTests
         get { return GameApp.GameWorld.PlayerTown; }
     }
 
-    // J15: a building chosen in the shop is placed (CreateVirtualBuilding) and its OK button builds it (ConfirmBuild):
+    // A building chosen in the shop is placed (CreateVirtualBuilding) and its OK button builds it (ConfirmBuild):
     // the price is paid, a free worker starts the construction and the server gets Build 110.
     [Fact]
     public void ConfirmedNewBuildingIsPaidBuiltByAWorkerAndSent()
@@ -54,7 +54,7 @@ public class TownTests
         Assert.Equal(0, hut.BuildingId);
     }
 
-    // J15, short of gold: the OK button offers the missing gold for crystals and builds nothing; once that is bought in
+    // Short of gold: the OK button offers the missing gold for crystals and builds nothing; once that is bought in
     // the crystal window the building is paid and built.
     [Fact]
     public void BuildingShortOfGoldIsBuiltAfterTheShortfallIsBoughtWithCrystals()
@@ -88,7 +88,7 @@ public class TownTests
         RunOutUpgradeTime(building);
     }
 
-    // J16: a free worker starts the upgrade (Upgrade 111, price paid) and finish-now ends it for crystals
+    // A free worker starts the upgrade (Upgrade 111, price paid) and finish-now ends it for crystals
     // (FinishnowUpgrade 114): the building is at the next level and the worker is free.
     [Fact]
     public void UpgradeFinishedNowCostsCrystalsAndRaisesTheLevel()
@@ -123,7 +123,7 @@ public class TownTests
         Assert.Equal(0, hut.BuildingId);
     }
 
-    // J18: a building tapped, then dragged by the finger to another free room, takes that room, leaves its old one
+    // A building tapped, then dragged by the finger to another free room, takes that room, leaves its old one
     // and the server gets Move 120. The guide, which may be on, lets the town move (its CanMoveCamera step).
     [Fact]
     public void DraggedBuildingTakesItsNewRoomAndIsSent()
@@ -167,7 +167,7 @@ public class TownTests
         }
     }
 
-    // J31's way in: a tap off the rooms picks the model under the finger: the dragon's egg on the castle's roof (shown
+    // The dragon's way in: a tap off the rooms picks the model under the finger: the dragon's egg on the castle's roof (shown
     // from palace level 3 on, here shown for the test, the view on it) is chosen and its menu offers the hatch.
     [Fact]
     public void TapOnTheEggOnTheRoofChoosesIt()
@@ -197,7 +197,7 @@ public class TownTests
         }
     }
 
-    // J21: a gold pack from the shop is confirmed in the crystal window: crystals are spent, the gold is added and the
+    // A gold pack from the shop is confirmed in the crystal window: crystals are spent, the gold is added and the
     // server gets BuyResource 170.
     [Fact]
     public void GoldBoughtWithCrystalsIsAddedAndSent()
@@ -226,7 +226,7 @@ public class TownTests
         Assert.False(GameApp.GameGui.IsOpenUi(EUiPanel.WindowUseCrystal));
     }
 
-    // J21, storage full: the crystal window refuses a purchase that does not fit in the storages and charges nothing.
+    // Storage full: the crystal window refuses a purchase that does not fit in the storages and charges nothing.
     [Fact]
     public void GoldThatDoesNotFitIsNotBought()
     {
@@ -246,7 +246,7 @@ public class TownTests
         Assert.False(GameApp.GameGui.IsOpenUi(EUiPanel.WindowUseCrystal));
     }
 
-    // J22: a shield bought for crystals protects the town for the shield's time and the server gets ExchangeRes 172.
+    // A shield bought for crystals protects the town for the shield's time and the server gets ExchangeRes 172.
     [Fact]
     public void ShieldBoughtForCrystalsProtectsTheTown()
     {

@@ -3,12 +3,12 @@ using System.Linq;
 using SprotoType;
 using Xunit;
 
-// J39 and J45 (with another player there the search matches another town; the search by id enters the town of the
-// id typed, an id of no player ends in the error window), J38 and J43 (another player's attack comes as a defence log,
+// The search (with another player there the search matches another town; the search by id enters the town of the
+// id typed, an id of no player ends in the error window), the logs (another player's attack comes as a defence log,
 // kept on the device for the defences' pop-up and a row of the mail list the main menu's new-mail badge opens, whose
 // revenge asks for the attacker's town by the log and enters the battle there; that battle's result comes back as
-// the player's attack log), J78 (the hero adventure's heal
-// pays crystals, sends FillHeroHpList and heals the chosen heroes). J79, the world boss, is in ExpeditionTests.
+// the player's attack log), the hero adventure's heal (
+// pays crystals, sends FillHeroHpList and heals the chosen heroes). The world boss is in ExpeditionTests.
 // The other player is a client of the test's own (GameRun.Peer) logged in to the same server stand-in.
 [Collection("game")]
 public class VisitTests

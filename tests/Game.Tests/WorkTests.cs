@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J17, J19, J20: buying an extra worker slot, the palace level-up and collecting a mine, as the screens drive them.
+// Buying an extra worker slot, the palace level-up and collecting a mine, as the screens drive them.
 // Each test puts the town back as it found it (the bought hut is taken out, the palace level is put back).
 [Collection("game")]
 public class WorkTests : IDisposable
@@ -31,7 +31,7 @@ public class WorkTests : IDisposable
         get { return GameApp.GameWorld.PlayerTown; }
     }
 
-    // J17: an empty card of the builder screen is bought after the confirmation: the crystals are paid, a worker hut
+    // An empty card of the builder screen is bought after the confirmation: the crystals are paid, a worker hut
     // stands in the town and the server gets Build 110 for it with worker 0.
     [Fact]
     public void BoughtWorkerSlotIsPaidAddsAHutAndIsSent()
@@ -77,7 +77,7 @@ public class WorkTests : IDisposable
         }
     }
 
-    // J19: a tap on the palace opens its building menu; its upgrade, confirmed on the building's card (Upgrade 111),
+    // A tap on the palace opens its building menu; its upgrade, confirmed on the building's card (Upgrade 111),
     // finished now for crystals, raises the town to the next palace level: the castle gets the floors of that level,
     // the level is saved, the server gets FinishUpgrade 113 and the LevelUP screen shows the new level; its Go home
     // closes it and gives back the camera. Afterwards the palace, the level, the VIP start it gave and the screens are
@@ -157,7 +157,7 @@ public class WorkTests : IDisposable
         }
     }
 
-    // J19 to the top: upgrade after upgrade, each finished now, a new player's palace rises until it has no next
+    // Up to the top: upgrade after upgrade, each finished now, a new player's palace rises until it has no next
     // level; the castle has its floors at every level, and the top is the last level the building counts run to
     // (BuildTemplate's NumberMax columns). The run's own town is loaded again after.
     [Fact]
@@ -192,7 +192,7 @@ public class WorkTests : IDisposable
         });
     }
 
-    // J20: the Collect button of a tapped gold mine moves its stock into the storages and the server gets Collect 130.
+    // The Collect button of a tapped gold mine moves its stock into the storages and the server gets Collect 130.
     [Fact]
     public void CollectedGoldMovesIntoStorageAndIsSent()
     {
@@ -210,7 +210,7 @@ public class WorkTests : IDisposable
         Assert.Equal(0f, (float)mine.GoldStock);
     }
 
-    // J20, storage full: only what fits is collected, the rest stays in the mine and the StorageFull tip shows.
+    // Storage full: only what fits is collected, the rest stays in the mine and the StorageFull tip shows.
     [Fact]
     public void GoldThatDoesNotFitStaysInTheMineWithATip()
     {

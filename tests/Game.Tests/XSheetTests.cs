@@ -1,6 +1,6 @@
 using Xunit;
 
-// J05: the config sheets are read through XSheet.ParseString.
+// The config sheets are read through XSheet.ParseString.
 public class XSheetTests
 {
     [Fact]
