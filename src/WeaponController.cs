@@ -261,12 +261,12 @@ public class WeaponController : GuiController
 		
 		LocalizeTechName.SetKey(techTemplate.NameKey);
 		SetTechInfo(LocalizeTechInfo, techTemplate);
-		int health;
 		int damage;
-		mTech.GetBaseAttribute(out health, out damage);
-        // GetBaseAttribute yields (health, damage) but SetDetailInfo takes damage before health,
-        // so the values are passed in swapped order here.
-        SetDetailInfo(Health, Damage, HealthDamageGrid, HealthValue, HealthAdd, DamageValue, DamageAdd, DamageInfo, HealInfo, techTemplate, damage, health);
+		int health;
+		mTech.GetBaseAttribute(out damage, out health);
+        // GetBaseAttribute yields (damage, health) but SetDetailInfo takes health before damage,
+        // so they are passed here as (health, damage).
+        SetDetailInfo(Health, Damage, HealthDamageGrid, HealthValue, HealthAdd, DamageValue, DamageAdd, DamageInfo, HealInfo, techTemplate, health, damage);
 
         SpriteTechIcon.atlas = techTemplate.AtlasIcon;
 		SpriteTechIcon.spriteName = techTemplate.Icon;
@@ -598,16 +598,16 @@ public class WeaponController : GuiController
         SetTechInfo(LocalizeInfoCurrentLevel, ctemplate);
 		SpriteTechIconCurrentLevel.atlas = ctemplate.AtlasIcon;
 		SpriteTechIconCurrentLevel.spriteName = ctemplate.Icon;
-		int health;
 		int damage;
-		mTech.GetBaseAttribute(out health, out damage);
-        SetDetailInfo(NowHealth, NowDamage, NowGrid, NowHealthValue, NowHealthAdd, NowDamageValue, NowDamageAdd, NowDamageInfo, NowHealInfo, ctemplate, damage, health);
+		int health;
+		mTech.GetBaseAttribute(out damage, out health);
+        SetDetailInfo(NowHealth, NowDamage, NowGrid, NowHealthValue, NowHealthAdd, NowDamageValue, NowDamageAdd, NowDamageInfo, NowHealInfo, ctemplate, health, damage);
 
         LocalizeNameNextLevel.SetKey(ntemplate.NameKey);
         SetTechInfo(LocalizeInfoNextLevel, ntemplate);
 		SpriteTechIconNextLevel.atlas = ntemplate.AtlasIcon;
 		SpriteTechIconNextLevel.spriteName = ntemplate.Icon;
-        SetDetailInfo(NextHealth, NextDamage, NextGrid, NextHealthValue, NextHealthAdd, NextDamageValue, NextDamageAdd, NextDamageInfo, NextHealInfo, ntemplate, damage, health); 
+        SetDetailInfo(NextHealth, NextDamage, NextGrid, NextHealthValue, NextHealthAdd, NextDamageValue, NextDamageAdd, NextDamageInfo, NextHealInfo, ntemplate, health, damage); 
     }
 	
 	void HiddenUpgradePanel()
