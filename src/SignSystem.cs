@@ -187,14 +187,14 @@ public class SignSystem : KernelSystem
         {
             for (int i = 1; i <= 30; i++)
             {
-                var temp = DailySignInRewardsTemplate.GetTemplate(i + 100);
-                var temp2 = new SignInfo();
-                temp2.Template = temp;
+                var template = DailySignInRewardsTemplate.GetTemplate(i + 100);
+                var info = new SignInfo();
+                info.Template = template;
                 // Rewards must have the form "type,amount-or-heroTID". Fewer than two fields, or
                 // non-numeric fields, throw here.
-                var param = temp.Rewards.Split(',');
-                temp2.ResourceType = int.Parse(param[0]);
-                temp2.NumberOrHeroTID = int.Parse(param[1]);
+                var param = template.Rewards.Split(',');
+                info.ResourceType = int.Parse(param[0]);
+                info.NumberOrHeroTID = int.Parse(param[1]);
                
                 // Wrapping the later cycles: a remainder of 0 means day 30 is claimable and days
                 // 1-29 are taken. For example, ProcessID 60 gives remainder 0.
@@ -202,67 +202,67 @@ public class SignSystem : KernelSystem
                 {
                     if (i < 30)
                     {
-                        temp2.State = IconState.Geted;
+                        info.State = IconState.Geted;
                     }
                     else
                     {
-                        temp2.State = IconState.GetAble;
+                        info.State = IconState.GetAble;
                     }
                 }
                 else if (ProcessID % 30 == 1)
                 {
                     if (i == 1)
                     {
-                        temp2.State = IconState.GetAble;
+                        info.State = IconState.GetAble;
                     }
                     else
                     {
-                        temp2.State = IconState.UnGetAble;
+                        info.State = IconState.UnGetAble;
                     }
                 }
                 else
                 {
                     if (i < ProcessID%30)
                     {
-                        temp2.State = IconState.Geted;
+                        info.State = IconState.Geted;
                     }
                     else if (i == ProcessID % 30)
                     {
-                        temp2.State = IconState.GetAble;
+                        info.State = IconState.GetAble;
                     }
                     else
                     {
-                        temp2.State = IconState.UnGetAble;
+                        info.State = IconState.UnGetAble;
                     }
                 }
                 // While on cooldown, every day shows as already taken, including today's.
                 if (!GameApp.SignSystem.CanSign)
                 {
-                    temp2.State = IconState.Geted;
+                    info.State = IconState.Geted;
                 }
-                temp2.PopInfoKey = temp.PopInfoKey;
-                temp2.PopInfoNumber = temp.PopInfoParam;
-                temp2.DayInfoKey = temp.DayNumberKey;
-                temp2.DayInfoNumber = temp.DayNumberParam;
+                info.PopInfoKey = template.PopInfoKey;
+                info.PopInfoNumber = template.PopInfoParam;
+                info.DayInfoKey = template.DayNumberKey;
+                info.DayInfoNumber = template.DayNumberParam;
 
-                temp2.RightBoardInfoKey = temp.InfoKey;
-                temp2.RightBoardInfoTitleKey = temp.InfoTitleKey;
-                temp2.RightBoardInfoTitleParam = temp.InfoTitleParam;
+                info.RightBoardInfoKey = template.InfoKey;
+                info.RightBoardInfoTitleKey = template.InfoTitleKey;
+                info.RightBoardInfoTitleParam = template.InfoTitleParam;
 
-                temp2.ColorAtlas = temp.ImageAtlas;
-                temp2.ColorInfo = temp.BGColor;
-                temp2.AlwaysColorful = temp.AlwaysColorful;
+                info.ColorAtlas = template.ImageAtlas;
+                info.ColorInfo = template.BGColor;
+                info.AlwaysColorful = template.AlwaysColorful;
 
                 
-                temp2.Day = i;
+                info.Day = i;
                 // Existing entries are overwritten so repeated calls refresh rather than throw.
                 if (!SignInfoDic.ContainsKey(i))
                 {
-                    SignInfoDic.Add(i, temp2);
+                    SignInfoDic.Add(i, info);
                 }
                 else
                 {
-                    SignInfoDic[i] = temp2;
+                    SignInfoDic[i] = info;
                 }
             }
         }
@@ -270,50 +270,50 @@ public class SignSystem : KernelSystem
         {
             for (int i = 1; i <= 30; i++)
             {
-                var temp = DailySignInRewardsTemplate.GetTemplate(i);
-                var temp2 = new SignInfo();
-                temp2.Template = temp;
-                var param = temp.Rewards.Split(',');
-                temp2.ResourceType = int.Parse(param[0]);
-                temp2.NumberOrHeroTID = int.Parse(param[1]);
+                var template = DailySignInRewardsTemplate.GetTemplate(i);
+                var info = new SignInfo();
+                info.Template = template;
+                var param = template.Rewards.Split(',');
+                info.ResourceType = int.Parse(param[0]);
+                info.NumberOrHeroTID = int.Parse(param[1]);
                 
                 if (i < ProcessID)
                 {
-                    temp2.State = IconState.Geted;
+                    info.State = IconState.Geted;
                 }
                 else if (i == ProcessID)
                 {
-                    temp2.State = IconState.GetAble;
+                    info.State = IconState.GetAble;
                 }
                 else
                 {
-                    temp2.State = IconState.UnGetAble;
+                    info.State = IconState.UnGetAble;
                 }
                 if (!GameApp.SignSystem.CanSign)
                 {
-                    temp2.State = IconState.Geted;
+                    info.State = IconState.Geted;
                 }
                 
-                temp2.PopInfoKey = temp.PopInfoKey;
-                temp2.PopInfoNumber = temp.PopInfoParam;
-                temp2.DayInfoKey = temp.DayNumberKey;
-                temp2.DayInfoNumber = temp.DayNumberParam;
+                info.PopInfoKey = template.PopInfoKey;
+                info.PopInfoNumber = template.PopInfoParam;
+                info.DayInfoKey = template.DayNumberKey;
+                info.DayInfoNumber = template.DayNumberParam;
 
-                temp2.RightBoardInfoKey = temp.InfoKey;
-                temp2.RightBoardInfoTitleKey = temp.InfoTitleKey;
-                temp2.RightBoardInfoTitleParam = temp.InfoTitleParam;
+                info.RightBoardInfoKey = template.InfoKey;
+                info.RightBoardInfoTitleKey = template.InfoTitleKey;
+                info.RightBoardInfoTitleParam = template.InfoTitleParam;
 
-                temp2.ColorAtlas = temp.ImageAtlas;
-                temp2.ColorInfo = temp.BGColor;
-                temp2.AlwaysColorful = temp.AlwaysColorful;
-                temp2.Day = i;
+                info.ColorAtlas = template.ImageAtlas;
+                info.ColorInfo = template.BGColor;
+                info.AlwaysColorful = template.AlwaysColorful;
+                info.Day = i;
                 if (!SignInfoDic.ContainsKey(i))
                 {
-                    SignInfoDic.Add(i, temp2);
+                    SignInfoDic.Add(i, info);
                 }
                 else
                 {
-                    SignInfoDic[i] = temp2;
+                    SignInfoDic[i] = info;
                 }
             }
         }
