@@ -305,8 +305,8 @@ public partial class NGController : MonoBehaviour
                 case NG.NodeType.Move:
                     obj = (string)mMessage["Str"];
                     tobj = (string)mMessage["Str2"];
-                    Vector3 vector = (Vector3)mMessage["Vector"];
-                    Vector3 vector2 = (Vector3)mMessage["Vector2"];
+                    Vector3 offset = (Vector3)mMessage["Vector"];
+                    Vector3 rotation = (Vector3)mMessage["Vector2"];
                     GameObject moveObject = FindObj(obj);
                     GameObject toObject = FindObj(tobj);
                     // The step is held until both objects exist, which lets an arrow wait for a
@@ -321,23 +321,23 @@ public partial class NGController : MonoBehaviour
                             Vector3 screenPos = PveLevelManager.Instances.mCamera.WorldToScreenPoint(toObject.transform.position);
                             var vec = GameGui.GameUICamera.ScreenToWorldPoint(screenPos);
                             Vector3 worldPos = new Vector3(vec.x, vec.y, moveObject.transform.position.z);
-                            moveObject.transform.position = worldPos + vector;
+                            moveObject.transform.position = worldPos + offset;
                         }
                         else if (toObject.layer == 8 || toObject.layer == LayerMask.NameToLayer("VIP"))
                         {
                             Vector3 screenPos = Camera.main.WorldToScreenPoint(toObject.transform.position);
                             var vec = GameGui.GameUICamera.ScreenToWorldPoint(screenPos);
                             Vector3 worldPos = new Vector3(vec.x, vec.y, moveObject.transform.position.z);
-                            moveObject.transform.position = worldPos + vector;
+                            moveObject.transform.position = worldPos + offset;
                         }
                         else
                         {
-                            moveObject.transform.position = toObject.transform.position + vector;
+                            moveObject.transform.position = toObject.transform.position + offset;
                         }
                         // Rotation is reset before Vector2 is applied, so the angle is absolute
                         // rather than added to the last step's turn.
                         moveObject.transform.localRotation = Quaternion.identity;
-					moveObject.transform.Rotate(vector2);
+					moveObject.transform.Rotate(rotation);
 					}
                     else
                     {
@@ -610,12 +610,12 @@ public partial class NGController : MonoBehaviour
                     break;
                 case NG.NodeType.Translate:
                     obj = (string)mMessage["Str"];
-                    Vector3 vector3 = (Vector3)mMessage["Vector"];
+                    Vector3 scale = (Vector3)mMessage["Vector"];
                     GameObject translateObj = FindObj(obj);
                     if (translateObj == null)
                         return;
                     // This step sets scale, not position, despite the name Translate.
-                    translateObj.transform.localScale = vector3;
+                    translateObj.transform.localScale = scale;
                     break;
                 case NG.NodeType.AlphaSprite:
                     obj = (string)mMessage["Str"];

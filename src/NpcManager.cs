@@ -310,11 +310,11 @@ public class NpcManager
 		GameApp.TaskSystem.AddPoint(ETaskType.PassPVELevel, mCurrentLevel.TemplateID, 1);
 
 		int totalStar = 0;
-		foreach (Dictionary<int ,int> temp1 in mNpcProcess.Values)
+		foreach (Dictionary<int ,int> levelStars in mNpcProcess.Values)
 		{
-			foreach (int temp2 in temp1.Values)
+			foreach (int stars in levelStars.Values)
 			{
-				totalStar += temp2;
+				totalStar += stars;
 			}
 		}
 		// mIsChanged may already be true from earlier changes, so isNewUnlock is what limits this

@@ -247,8 +247,8 @@ public class PveBattleController : GuiController
                 switch (rule.AttackRuleType)
                 {
                     case NpcAttackRuleType.NumberMax:
-                        int num = rule.Values[0];
-                        local.SetKey("OnlyUseNumber", num + string.Empty);
+                        int maxNumber = rule.Values[0];
+                        local.SetKey("OnlyUseNumber", maxNumber + string.Empty);
                         break;
                     case NpcAttackRuleType.NoMagic:
                         // The "NotUseMagic" text takes five slots, so unused slots are filled with
@@ -259,8 +259,8 @@ public class PveBattleController : GuiController
                         {
                             if (i < rule.Values.Count)
                             {
-                                int num1 = rule.Values[i];
-                                objm[i] = MagicTemplate.MagicDic[(EMagicType)num1][1].NameKey;
+                                int magicType = rule.Values[i];
+                                objm[i] = MagicTemplate.MagicDic[(EMagicType)magicType][1].NameKey;
                             }
                             else
                             {
@@ -278,8 +278,8 @@ public class PveBattleController : GuiController
                         {
                             if (i < rule.Values.Count)
                             {
-                                int num1 = rule.Values[i];
-                                objh[i] = MonsterTemplate.HeroDic[(EHeroType)num1][1].ExtendTemplate.NameKey;
+                                int heroType = rule.Values[i];
+                                objh[i] = MonsterTemplate.HeroDic[(EHeroType)heroType][1].ExtendTemplate.NameKey;
                             }
                             else
                             {
@@ -295,8 +295,8 @@ public class PveBattleController : GuiController
                         {
                             if (i < rule.Values.Count)
                             {
-                                int num1 = rule.Values[i];
-                                objms[i] = MonsterTemplate.MonsterDic[(EMonsterType)num1][1].ExtendTemplate.NameKey;
+                                int monsterType = rule.Values[i];
+                                objms[i] = MonsterTemplate.MonsterDic[(EMonsterType)monsterType][1].ExtendTemplate.NameKey;
                             }
                             else
                             {
