@@ -21,19 +21,19 @@ public class SC_FriendsInfo : MSerialize
 	/// </summary>
 	public override void Deco(byte[] buff)
 	{
-		int num = 0;
-		while (num < buff.Length)
+		int pos = 0;
+		while (pos < buff.Length)
 		{
-			keyLen keyLen = MSerialize.ParseKL(buff, num);
-			num += 4;
-			byte[] array = new byte[(int)keyLen.Vlen];
-			Array.Copy(buff, num, array, 0, (int)keyLen.Vlen);
+			keyLen keyLen = MSerialize.ParseKL(buff, pos);
+			pos += 4;
+			byte[] buf = new byte[(int)keyLen.Vlen];
+			Array.Copy(buff, pos, buf, 0, (int)keyLen.Vlen);
 			short key = keyLen.key;
 			if (key == 23454)
 			{
-				this.result = MSerialize.ParseString(array);
+				this.result = MSerialize.ParseString(buf);
 			}
-			num += (int)keyLen.Vlen;
+			pos += (int)keyLen.Vlen;
 		}
 	}
 
@@ -43,20 +43,20 @@ public class SC_FriendsInfo : MSerialize
 	public override byte[] Enco(byte[] header)
 	{
 		keyLen keyLen = default(keyLen);
-		byte[] array = new byte[0];
+		byte[] newBuf = new byte[0];
 		if (header != null && header.Length > 0)
 		{
-			array = MSerialize.AppendByte(array, header);
+			newBuf = MSerialize.AppendByte(newBuf, header);
 		}
 		if (this.result.Length > 0)
 		{
 			keyLen.key = 23454;
-			byte[] array2 = MSerialize.ByteOfString(this.result);
-			keyLen.Vlen = (short)array2.Length;
-			array = MSerialize.AppendByte(array, MSerialize.ByteOfKL(keyLen));
-			array = MSerialize.AppendByte(array, array2);
+			byte[] valueBytes = MSerialize.ByteOfString(this.result);
+			keyLen.Vlen = (short)valueBytes.Length;
+			newBuf = MSerialize.AppendByte(newBuf, MSerialize.ByteOfKL(keyLen));
+			newBuf = MSerialize.AppendByte(newBuf, valueBytes);
 		}
-		return array;
+		return newBuf;
 	}
 
 	/// <summary>
@@ -64,12 +64,12 @@ public class SC_FriendsInfo : MSerialize
 	/// </summary>
 	public override int EncoSize()
 	{
-		int num = 0;
+		int len = 0;
 		if (this.result.Length > 0)
 		{
-			num += this.result.Length + 4;
+			len += this.result.Length + 4;
 		}
-		return num;
+		return len;
 	}
 
 	public override string ToString()

@@ -21,19 +21,19 @@ public class SC_REFRESHSKILL : MSerialize
 	/// </summary>
 	public override void Deco(byte[] buff)
 	{
-		int num = 0;
-		while (num < buff.Length)
+		int pos = 0;
+		while (pos < buff.Length)
 		{
-			keyLen keyLen = MSerialize.ParseKL(buff, num);
-			num += 4;
-			byte[] array = new byte[(int)keyLen.Vlen];
-			Array.Copy(buff, num, array, 0, (int)keyLen.Vlen);
+			keyLen keyLen = MSerialize.ParseKL(buff, pos);
+			pos += 4;
+			byte[] buf = new byte[(int)keyLen.Vlen];
+			Array.Copy(buff, pos, buf, 0, (int)keyLen.Vlen);
 			short key = keyLen.key;
 			if (key == 27652)
 			{
-				this.templateId = MSerialize.ParseInt(array);
+				this.templateId = MSerialize.ParseInt(buf);
 			}
-			num += (int)keyLen.Vlen;
+			pos += (int)keyLen.Vlen;
 		}
 	}
 
@@ -43,19 +43,19 @@ public class SC_REFRESHSKILL : MSerialize
 	public override byte[] Enco(byte[] header)
 	{
 		keyLen keyLen = default(keyLen);
-		byte[] array = new byte[0];
+		byte[] newBuf = new byte[0];
 		if (header != null && header.Length > 0)
 		{
-			array = MSerialize.AppendByte(array, header);
+			newBuf = MSerialize.AppendByte(newBuf, header);
 		}
 		if (this.templateId != 0)
 		{
 			keyLen.key = 27652;
 			keyLen.Vlen = 4;
-			array = MSerialize.AppendByte(array, MSerialize.ByteOfKL(keyLen));
-			array = MSerialize.AppendByte(array, MSerialize.ByteOfInt(this.templateId));
+			newBuf = MSerialize.AppendByte(newBuf, MSerialize.ByteOfKL(keyLen));
+			newBuf = MSerialize.AppendByte(newBuf, MSerialize.ByteOfInt(this.templateId));
 		}
-		return array;
+		return newBuf;
 	}
 
 	/// <summary>
@@ -63,12 +63,12 @@ public class SC_REFRESHSKILL : MSerialize
 	/// </summary>
 	public override int EncoSize()
 	{
-		int num = 0;
+		int len = 0;
 		if (this.templateId != 0)
 		{
-			num += 8;
+			len += 8;
 		}
-		return num;
+		return len;
 	}
 
 	public override string ToString()

@@ -22,26 +22,26 @@ public class SC_SERVERINMAITAIN : MSerialize
 	/// </summary>
 	public override void Deco(byte[] buff)
 	{
-		int num = 0;
-		while (num < buff.Length)
+		int pos = 0;
+		while (pos < buff.Length)
 		{
-			keyLen keyLen = MSerialize.ParseKL(buff, num);
-			num += 4;
-			byte[] array = new byte[(int)keyLen.Vlen];
-			Array.Copy(buff, num, array, 0, (int)keyLen.Vlen);
+			keyLen keyLen = MSerialize.ParseKL(buff, pos);
+			pos += 4;
+			byte[] buf = new byte[(int)keyLen.Vlen];
+			Array.Copy(buff, pos, buf, 0, (int)keyLen.Vlen);
 			short key = keyLen.key;
 			if (key != 6759)
 			{
 				if (key == 26093)
 				{
-					this.MaitainCode = MSerialize.ParseInt(array);
+					this.MaitainCode = MSerialize.ParseInt(buf);
 				}
 			}
 			else
 			{
-				this.info = MSerialize.ParseString(array);
+				this.info = MSerialize.ParseString(buf);
 			}
-			num += (int)keyLen.Vlen;
+			pos += (int)keyLen.Vlen;
 		}
 	}
 
@@ -52,27 +52,27 @@ public class SC_SERVERINMAITAIN : MSerialize
 	public override byte[] Enco(byte[] header)
 	{
 		keyLen keyLen = default(keyLen);
-		byte[] array = new byte[0];
+		byte[] newBuf = new byte[0];
 		if (header != null && header.Length > 0)
 		{
-			array = MSerialize.AppendByte(array, header);
+			newBuf = MSerialize.AppendByte(newBuf, header);
 		}
 		if (this.MaitainCode != 0)
 		{
 			keyLen.key = 26093;
 			keyLen.Vlen = 4;
-			array = MSerialize.AppendByte(array, MSerialize.ByteOfKL(keyLen));
-			array = MSerialize.AppendByte(array, MSerialize.ByteOfInt(this.MaitainCode));
+			newBuf = MSerialize.AppendByte(newBuf, MSerialize.ByteOfKL(keyLen));
+			newBuf = MSerialize.AppendByte(newBuf, MSerialize.ByteOfInt(this.MaitainCode));
 		}
 		if (this.info.Length > 0)
 		{
 			keyLen.key = 6759;
-			byte[] array2 = MSerialize.ByteOfString(this.info);
-			keyLen.Vlen = (short)array2.Length;
-			array = MSerialize.AppendByte(array, MSerialize.ByteOfKL(keyLen));
-			array = MSerialize.AppendByte(array, array2);
+			byte[] valueBytes = MSerialize.ByteOfString(this.info);
+			keyLen.Vlen = (short)valueBytes.Length;
+			newBuf = MSerialize.AppendByte(newBuf, MSerialize.ByteOfKL(keyLen));
+			newBuf = MSerialize.AppendByte(newBuf, valueBytes);
 		}
-		return array;
+		return newBuf;
 	}
 
 	/// <summary>
@@ -80,16 +80,16 @@ public class SC_SERVERINMAITAIN : MSerialize
 	/// </summary>
 	public override int EncoSize()
 	{
-		int num = 0;
+		int len = 0;
 		if (this.MaitainCode != 0)
 		{
-			num += 8;
+			len += 8;
 		}
 		if (this.info.Length > 0)
 		{
-			num += this.info.Length + 4;
+			len += this.info.Length + 4;
 		}
-		return num;
+		return len;
 	}
 
 	public override string ToString()
