@@ -189,7 +189,7 @@ public class Mine : Building
     {
         MainMenuController mainMenu = (MainMenuController)GameApp.GameGui.GetUI(EUiPanel.MainMenu);
 
-        int num = 0;
+        int collected = 0;
         float sendCount = 0;
         Transform UITargetTrans = null;
 
@@ -209,9 +209,9 @@ public class Mine : Building
             else
                 mIsCanShowPanle = true;
 
-            // num is the amount actually moved. For example, 850 in stock with 300 returned gives
-            // num = 550.
-            num = cano - (int)GoldStock;
+            // collected is the amount actually moved. For example, 850 in stock with 300 returned gives
+            // collected = 550.
+            collected = cano - (int)GoldStock;
             sendCount = GoldStock;
 
             mainMenu.GoldValue.transform.parent.GetComponent<NumberTrance>().UpdateAnimation();
@@ -227,7 +227,7 @@ public class Mine : Building
             else
                 mIsCanShowPanle = true;
 
-            num = cano - (int)MeatStock;
+            collected = cano - (int)MeatStock;
             sendCount = MeatStock;
 
             mainMenu.MeatValue.transform.parent.GetComponent<NumberTrance>().UpdateAnimation();
@@ -235,16 +235,16 @@ public class Mine : Building
 
         // Only a collect that moved at least one unit plays effects, scores the task, records the
         // action and reports to the server.
-        if (num >= 1)
+        if (collected >= 1)
         {
             GameApp.TaskSystem.AddPoint(ETaskType.CollectResource, (int)FacilityTemplate.BuildType, 1);
 
             Vector3 postion = GameObject.transform.position;
             postion.z = -(350f);
-            CreateBezierCoin(postion, UITargetTrans, CoinNumber(num), FacilityTemplate.ProductCurrencyType);
+            CreateBezierCoin(postion, UITargetTrans, CoinNumber(collected), FacilityTemplate.ProductCurrencyType);
             // The record uses the old CollectTime, so it covers the period that just ended. The
             // time is reset right after.
-            GameApp.GameWorld.AddRecordAction(ERecordAction.Collect, FacilityId, CollectTime, num);
+            GameApp.GameWorld.AddRecordAction(ERecordAction.Collect, FacilityId, CollectTime, collected);
             CollectTime = GameApp.GameSystemTime;
             mIsChanged = true;
             
@@ -252,7 +252,7 @@ public class Mine : Building
             {
                 ubid = FacilityId,
                 amount = (int)sendCount,
-                count = num,                
+                count = collected,                
             }, Protocol.Collect.Tag);
             
         }
@@ -391,11 +391,11 @@ public class Mine : Building
     {
         // One coin effect per 100 units, at least 1 and at most 50. For example, 550 gives 5 and
         // 12000 gives 50.
-        int num = number / 100;
-        if (num > 50)
-            num = 50;
+        int coins = number / 100;
+        if (coins > 50)
+            coins = 50;
 
-        return num == 0 ? 1 : num;
+        return coins == 0 ? 1 : coins;
     }
 
     private void CreateCoin(Transform Emitter, Transform Collector, int number, ECurrencyType type)

@@ -75,27 +75,27 @@ using System.Collections.Generic;
                       {
                           foreach (MonsterTemplate item in dictionary.Keys)
                           {
-                              int num = dictionary[item];
-                              if (num <= 0)
+                              int count = dictionary[item];
+                              if (count <= 0)
                               {
                                   continue;
                               }
-                              TechTemplate value2 = null;
+                              TechTemplate techTemplate = null;
                               bool isTech = false;
                               bool isBig = false;
-                              if (BufferManager.GetInstance().DefenseMonsterTechDic.TryGetValue(item.MonsterType, out value2))
+                              if (BufferManager.GetInstance().DefenseMonsterTechDic.TryGetValue(item.MonsterType, out techTemplate))
                               {
                                   isTech = true;
-                                  isBig = Tech.IsBiggerTech(value2.TechType);
-                                  if (Tech.IsFreeCountTech(value2.TechType))
+                                  isBig = Tech.IsBiggerTech(techTemplate.TechType);
+                                  if (Tech.IsFreeCountTech(techTemplate.TechType))
                                   {
                                       // A free-count tech raises the spawn count by its percent,
                                       // rounded up. For example, 5 with 20 percent gives
                                       // CeilToInt(6.0) = 6.
-                                      num = UnityEngine.Mathf.CeilToInt(num * (1f + value2.Percent / 100f));
+                                      count = UnityEngine.Mathf.CeilToInt(count * (1f + techTemplate.Percent / 100f));
                                   }
                               }
-                              while (num > 0)
+                              while (count > 0)
                               {
                                   if (item.IsItHero)
                                   {
@@ -108,21 +108,21 @@ using System.Collections.Generic;
                                       // With a bigger tech, each spawn uses up two of the count
                                       // while at least two remain. A leftover single unit spawns
                                       // at normal size.
-                                      if (num - 2 >= 0)
+                                      if (count - 2 >= 0)
                                       {
                                           isBig = true;
-                                          num -= 2;
+                                          count -= 2;
                                       }
                                       else
                                       {
                                           isBig = false;
-                                          num--;
+                                          count--;
                                       }
                                   }
                                   else
                                   {
                                       isBig = false;
-                                      num--;
+                                      count--;
                                   }
                                   int faceId=GameApp.GameWorld.CurrentTown.SentryRooms[i].FacilityId;
                                   Monster monster = Monster.Create(item, BattleUnitSide.None, CommonSettings.MonsterPosz, row, col, faceId, 0, null, false, true, isBig, isTech);

@@ -118,7 +118,7 @@ public partial class Town
     }
     public void CountWorker()
     {
-        int num = 0;
+        int workerNumber = 0;
         int numberMax = 0;
         foreach (Facility facility in Facilities.Values)
         {
@@ -131,13 +131,13 @@ public partial class Town
                     WorkerHut _WorkerHut = (WorkerHut)facility;
                     if (_WorkerHut.BuildingId == 0)
                     {
-                        num++;
+                        workerNumber++;
                     }
                     ++numberMax;
                 }
             }
         }
-        mWorkerNumber = num;
+        mWorkerNumber = workerNumber;
         mWorkerMaxNumber = numberMax;
     }
 
