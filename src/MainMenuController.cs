@@ -869,8 +869,8 @@ public class MainMenuController : GuiController
     /// </summary>
     void OnclickSearchTarget()
     {
-        int num = GameWorld.FindMachCost(GameApp.GameWorld.PlayerTown.PalaceLevel);
-        if (GameApp.GameWorld.PlayerTown.IsEnoughCurrency(ECurrencyType.Gold, num))
+        int cost = GameWorld.FindMachCost(GameApp.GameWorld.PlayerTown.PalaceLevel);
+        if (GameApp.GameWorld.PlayerTown.IsEnoughCurrency(ECurrencyType.Gold, cost))
         {
             SureSearchTarget();
         }
@@ -878,7 +878,7 @@ public class MainMenuController : GuiController
         {
             XTable xTable = new XTable();
             xTable["Type"] = 1;
-            xTable["Gold"] = num;
+            xTable["Gold"] = cost;
             xTable["Action"] = 1;
             xTable["TemplateId"] = 0;
             GameApp.GameGui.OpenUI(EUiPanel.WindowUseCrystal, xTable, SureSearchTarget);

@@ -165,17 +165,17 @@ public class NpcManager
 				string[] each = bigLevelReward.Split(new Char[]{';'});
 				foreach (string str in each)
 				{
-					string[] array = str.Split(new Char[]{','});
+					string[] fields = str.Split(new Char[]{','});
 
-					int bigLevel = int.Parse(array[0]);
+					int bigLevel = int.Parse(fields[0]);
 
 					CollectLevel level = InitCollectLevel(bigLevel);
 
 					// In the stored form 0 means claimed and any other value means not claimed,
 					// the reverse of IsReceive. GetProcessString writes it back the same way.
-					level.IsReceive[0] = int.Parse(array[1]) == 0 ? true:false;
-					level.IsReceive[1] = int.Parse(array[2]) == 0 ? true:false;
-					level.IsReceive[2] = int.Parse(array[3]) == 0 ? true:false;
+					level.IsReceive[0] = int.Parse(fields[1]) == 0 ? true:false;
+					level.IsReceive[1] = int.Parse(fields[2]) == 0 ? true:false;
+					level.IsReceive[2] = int.Parse(fields[3]) == 0 ? true:false;
 
 					// Add throws if a chapter is listed twice in the chest section.
 					mCollectLevels.Add(bigLevel, level);

@@ -27,8 +27,8 @@ public class PveLockController : GuiController
     {
         GameApp.GameGui.OpenedUI(gameObject);
         GameApp.GuildSystem.PveLevelManager.CloseRayHit();
-        int num = Attribute.Int("templateId");
-        mLevelTemplate = LevelTemplate.GetTemplate(num);
+        int templateId = Attribute.Int("templateId");
+        mLevelTemplate = LevelTemplate.GetTemplate(templateId);
         // For this template, Data holds the required palace level as text. The value must parse as
         // an integer, or the show fails.
         int dataNum = int.Parse(mLevelTemplate.Data);

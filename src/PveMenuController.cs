@@ -123,9 +123,9 @@ public class PveMenuController : GuiController
 		if (mCurrentLevel != GameApp.GameWorld.PlayerTown.PalaceLevel)
 		{
 			mCurrentLevel = GameApp.GameWorld.PlayerTown.PalaceLevel;
-			int num = GameWorld.FindMachCost(GameApp.GameWorld.PlayerTown.PalaceLevel);
-			LabelCostValue.text = num.ToString();
-			mCostValue = num;
+			int cost = GameWorld.FindMachCost(GameApp.GameWorld.PlayerTown.PalaceLevel);
+			LabelCostValue.text = cost.ToString();
+			mCostValue = cost;
 		}
 		CheckMultiplayerVisible();
 	}
@@ -415,15 +415,15 @@ public class PveMenuController : GuiController
 			}
 			// Cost is recomputed here rather than taken from mCostValue, so it matches the current
 			// palace level.
-			int num = GameWorld.FindMachCost(GameApp.GameWorld.PlayerTown.PalaceLevel);
-			if (GameApp.GameWorld.PlayerTown.IsEnoughCurrency(ECurrencyType.Gold, num))
+			int cost = GameWorld.FindMachCost(GameApp.GameWorld.PlayerTown.PalaceLevel);
+			if (GameApp.GameWorld.PlayerTown.IsEnoughCurrency(ECurrencyType.Gold, cost))
 			{
 				SureFind();
 				return;
 			}
 			XTable xTable = new XTable();
 			xTable["Type"] = 1;
-			xTable["Gold"] = num;
+			xTable["Gold"] = cost;
 			xTable["Action"] = 1;
 			xTable["TemplateId"] = 0;
 			// Not enough gold opens the crystal exchange window, which calls SureFind on yes.
@@ -452,24 +452,24 @@ public class PveMenuController : GuiController
 	/// </summary>
 	private void CheckMultiplayerVisible()
 	{
-		bool flag = true;
+		bool visible = true;
 		int currentProcess = PveLevelManager.Instances.CurrentProcess;
 		int guidePveLevel = GameApp.msInstance.GetNGController().GetGuidePveLevel();
 		if (!NGController.mIsLoadOver)
 		{
 			if (currentProcess < guidePveLevel)
 			{
-				flag = false;
+				visible = false;
 			}
 			if (currentProcess == guidePveLevel && LocalSaved.Instance.GuidePve < currentProcess)
 			{
-				flag = false;
+				visible = false;
 			}
 		}
 		// Multiplayer is optional in the prefab, so it is null-checked.
 		if (Multiplayer != null)
 		{
-			Multiplayer.SetActive(flag);
+			Multiplayer.SetActive(visible);
 		}
 	}
 }

@@ -35,27 +35,27 @@ public class PveMonsterController : GuiController
 		GameApp.GuildSystem.PveLevelManager.CloseRayHit();
 		// The level template's Data must hold at least three comma-separated fields: kind, type
 		// id, description key; fewer fields or non-numeric ids throw.
-		int num = Attribute.Int("templateId");
-		LevelTemplate template = LevelTemplate.GetTemplate(num);
-		string[] array = template.Data.Split(',');
-		int key = int.Parse(array[0]);
-		int key2 = int.Parse(array[1]);
-		string key3 = array[2];
+		int templateId = Attribute.Int("templateId");
+		LevelTemplate template = LevelTemplate.GetTemplate(templateId);
+		string[] fields = template.Data.Split(',');
+		int kind = int.Parse(fields[0]);
+		int typeId = int.Parse(fields[1]);
+		string descriptionKey = fields[2];
 		// Kind 1 reads the monster table; any other value reads the hero table. Both use entry 1
 		// of the type.
-		if (key == 1)
+		if (kind == 1)
 		{
-			MonsterTemplate monsterTemplate = MonsterTemplate.MonsterDic[(EMonsterType)key2][1];
+			MonsterTemplate monsterTemplate = MonsterTemplate.MonsterDic[(EMonsterType)typeId][1];
 			PhotoModel = GameApp.InstantiatePrefab(monsterTemplate.Model);
 			LabelName.SetKey(monsterTemplate.ExtendTemplate.NameKey);
 			monsterType = monsterTemplate.ExtendTemplate.Type;
 		}
 		else
 		{
-			MonsterTemplate monsterTemplate2 = MonsterTemplate.HeroDic[(EHeroType)key2][1];
-			PhotoModel = GameApp.InstantiatePrefab(monsterTemplate2.Model);
-			LabelName.SetKey(monsterTemplate2.ExtendTemplate.NameKey);
-			monsterType = monsterTemplate2.ExtendTemplate.Type;
+			MonsterTemplate heroTemplate = MonsterTemplate.HeroDic[(EHeroType)typeId][1];
+			PhotoModel = GameApp.InstantiatePrefab(heroTemplate.Model);
+			LabelName.SetKey(heroTemplate.ExtendTemplate.NameKey);
+			monsterType = heroTemplate.ExtendTemplate.Type;
 		}
 		PhotoModel.transform.parent = PhotoCenter;
 		PhotoModel.transform.position = PhotoCenter.position;
@@ -66,21 +66,21 @@ public class PveMonsterController : GuiController
 		PhotoModel.GetComponent<Animation>().cullingType = AnimationCullingType.BasedOnRenderers;
 		PhotoModel.GetComponent<Animation>().wrapMode = WrapMode.Loop;
 		PhotoModel.GetComponent<Animation>().PlayQueued("Stand", QueueMode.PlayNow);
-		LabelDescript.SetKey(key3);
+		LabelDescript.SetKey(descriptionKey);
 		// Sharing is offered only when an unbattle level is set and this level is at or beyond it.
-		if (GameApp.GameWorld.PlayerTown.mNpcManager.mCurrentUnbattleLevel > 0 && num >= GameApp.GameWorld.PlayerTown.mNpcManager.mCurrentUnbattleLevel)
+		if (GameApp.GameWorld.PlayerTown.mNpcManager.mCurrentUnbattleLevel > 0 && templateId >= GameApp.GameWorld.PlayerTown.mNpcManager.mCurrentUnbattleLevel)
 		{
 			ButtonShare.gameObject.SetActive(CommonSettings.IsOpenShare);
-			ShareType = ((key == 1) ? EShareType.FindStory : EShareType.FindHeroStory);
+			ShareType = ((kind == 1) ? EShareType.FindStory : EShareType.FindHeroStory);
 			LabelShareReward.text = SocialShareTemplate.GetTemplate((int)ShareType).Crystal + string.Empty;
-			GameApp.ActivitiesSystem.SharePVEMaxId = num;
+			GameApp.ActivitiesSystem.SharePVEMaxId = templateId;
 		}
 		else
 		{
 			ButtonShare.gameObject.SetActive(false);
 		}
 		// Unlocked after the share check so the check sees the level as it was before this view.
-		GameApp.GameWorld.PlayerTown.mNpcManager.UnlockUnBattleLevel(num);
+		GameApp.GameWorld.PlayerTown.mNpcManager.UnlockUnBattleLevel(templateId);
 	}
 
 	public override void BeforeHidden()
