@@ -29,8 +29,8 @@ public class LikeMeInfo : MonoBehaviour {
         if ( FBController.isLogin )
         {
             FBController.OpenLikeUrl();
-            int num = GameWorld.GetFBLikeCrystal();
-            GameApp.GameWorld.PlayerTown.AddResources( ECurrencyType.Crystal, num, true, "facebook_like");
+            int crystal = GameWorld.GetFBLikeCrystal();
+            GameApp.GameWorld.PlayerTown.AddResources( ECurrencyType.Crystal, crystal, true, "facebook_like");
             GameApp.GameWorld.AddRecordAction(ERecordAction.LikeFB);
             GameApp.GameWorld.PlayerTown.mIsLike = true;
             gameObject.SetActive(false);
@@ -39,7 +39,7 @@ public class LikeMeInfo : MonoBehaviour {
             List<GiftReward> giftList = new List<GiftReward>();
             var nodegift = new GiftReward();
             nodegift.type = 2;
-            nodegift.amount = num;
+            nodegift.amount = crystal;
             giftList.Add(nodegift);
             mSendMSG.gifts = giftList;
             mSendMSG.checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum();

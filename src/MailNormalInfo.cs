@@ -85,7 +85,7 @@ public class MailNormalInfo : MonoBehaviour
             ECombatUnitType mUnitType = mailBattleUnit.mUnitType;
             int templateId = mailBattleUnit.GetTemplateId();
             int mFightNumber = mailBattleUnit.mFightNumber;
-            int num = mailBattleUnit.mLoseNumber;
+            int loseNumber = mailBattleUnit.mLoseNumber;
             UIAtlas atlas = null;
             string unitFace = string.Empty;
             int unitShowLevel = 0;
@@ -95,7 +95,7 @@ public class MailNormalInfo : MonoBehaviour
                 unitFace = MagicTemplate.GetTemplate(templateId).Face;
                 unitShowLevel = MagicTemplate.GetTemplate(templateId).Level;
                 // A loss count of -1 is passed for magic and items, which have no losses to show.
-                num = -1;
+                loseNumber = -1;
             }
             else if (mUnitType == ECombatUnitType.Monster)
             {
@@ -106,7 +106,7 @@ public class MailNormalInfo : MonoBehaviour
             {
                 consumablesTemplate = ConsumablesTemplate.GetTemplate(templateId);
                 unitFace = consumablesTemplate.Icon;
-                num = -1;
+                loseNumber = -1;
             }
             else if (mUnitType == ECombatUnitType.Hero)
             {
@@ -132,7 +132,7 @@ public class MailNormalInfo : MonoBehaviour
             mailArmyIcon.transform.parent = this.IconModel.transform.parent;
             mailArmyIcon.transform.localScale = this.IconModel.transform.localScale;
             mailArmyIcon.gameObject.SetActive(true);
-            mailArmyIcon.InitInfo(unitFace, mFightNumber.ToString(), num, unitShowLevel, consumablesTemplate, atlas);
+            mailArmyIcon.InitInfo(unitFace, mFightNumber.ToString(), loseNumber, unitShowLevel, consumablesTemplate, atlas);
             this.mIconList.Add(mailArmyIcon);
         }
         // The extra item icon is added only when ItemId is positive and its template exists; it

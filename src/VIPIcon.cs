@@ -62,8 +62,8 @@ public class VIPIcon : MonoBehaviour
 		}
         // The script function returns a double; it is cut to an int for display, so 12.9 shows as
         // 12.
-        double num = (double)GameApp.InvokeFunction(EClientConfig_FuncName.VIPDailyRewards.ToString(), new object[] { Level });
-		LocalizeInfo5.SetKey("VIP_DailyReward", new object[] { ((int)num).ToString() });
+        double dailyReward = (double)GameApp.InvokeFunction(EClientConfig_FuncName.VIPDailyRewards.ToString(), new object[] { Level });
+		LocalizeInfo5.SetKey("VIP_DailyReward", new object[] { ((int)dailyReward).ToString() });
 		// Sprites are appended, not replaced, so calling InitIcon twice collects each sprite
 		// twice.
 		mSprites.AddRange(LocalizeInfo1.GetComponentsInChildren<UISprite>());

@@ -121,8 +121,8 @@ public class WindowUseCrystalController : GuiController
 				{
 					int vip = Attribute.Int("VIPLevel");
 					mCrystal = Attribute.Int("Crystal");
-					int num = Attribute.Int("Time");
-					InitCommon("UpgradeVIP", vip.ToString(), mCrystal.ToString(), num.ToString());
+					int time = Attribute.Int("Time");
+					InitCommon("UpgradeVIP", vip.ToString(), mCrystal.ToString(), time.ToString());
 				}
 			break;
 			case EUseCrystalType.ActiveVIP:
@@ -135,8 +135,8 @@ public class WindowUseCrystalController : GuiController
 			case EUseCrystalType.BuyHeart:
 				{
 					mCrystal = Attribute.Int("Crystal");
-					int num = Attribute.Int("Number");
-					InitCommon("BuyHeart", mCrystal.ToString(), num.ToString());
+					int number = Attribute.Int("Number");
+					InitCommon("BuyHeart", mCrystal.ToString(), number.ToString());
 				}
 			break;
 			case EUseCrystalType.FinishGuildTech:

@@ -23,12 +23,12 @@ public class WindowUseResourcesController : GuiController
         ECurrencyType type = ECurrencyType.Crystal;
         if (Attribute.Contains("Type"))
             type = (ECurrencyType)Attribute.Int("Type");
-        int num = 0;
+        int number = 0;
         if (Attribute.Contains("Number"))
-            num = Attribute.Int("Number");
+            number = Attribute.Int("Number");
         LocalizeTips.SetKey(key);
         SpriteCostCurrent.spriteName = type.ToString();
-        LabelCostNumber.text = num.ToString();
+        LabelCostNumber.text = number.ToString();
     }
 
     public override void BeforeHidden()
