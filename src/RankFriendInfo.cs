@@ -127,16 +127,16 @@ public class RankFriendInfo
     public void Sort(int[] arr)
     {
         int i, j, t;
-        bool flag = false;
+        bool sorted = false;
         // The loop stops early once a pass makes no swap.
-        for (j = 1; j < arr.Length && !flag; j++)
+        for (j = 1; j < arr.Length && !sorted; j++)
         {
-            flag = true;
+            sorted = true;
             for (i = 0; i < arr.Length - j; i++)
             {
                 if (arr[i] < arr[i + 1])
                 {
-                    flag = false;
+                    sorted = false;
                     t = arr[i];
                     arr[i] = arr[i + 1];
                     arr[i + 1] = t;

@@ -1567,8 +1567,8 @@ public class StoryController : MonoBehaviour
 				case Story.NodeType.PlayMusic:
 				{
 					obj = (string)mMessage["Str"];
-					bool flag = (bool)mMessage["Bool"];
-					GameApp.PlayMusic(obj,flag);
+					bool loop = (bool)mMessage["Bool"];
+					GameApp.PlayMusic(obj,loop);
 				}
 				break;	
 				case Story.NodeType.PlaySound:

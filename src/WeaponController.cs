@@ -656,11 +656,11 @@ public class WeaponController : GuiController
 		
 		if (!GameApp.ItemSystem.IsEnoughItems(items))
 		{
-			bool flag = true;
-			Dictionary<ECurrencyType, int> res = GetLackRes(items, out flag);
+			bool onlyNeedGoldMeat = true;
+			Dictionary<ECurrencyType, int> res = GetLackRes(items, out onlyNeedGoldMeat);
 			// Crystals can cover the shortfall only when every lacking item is gold or meat;
 			// otherwise a needs-resources tip is shown.
-			if (res.Count > 0 && flag)
+			if (res.Count > 0 && onlyNeedGoldMeat)
 			{
 				XTable param = new XTable();
 				param["Type"] = 1;
