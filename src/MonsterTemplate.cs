@@ -956,14 +956,14 @@ public class  MonsterTemplate : IConfigTemplate
                 }
 
                 string[] tFavorOr = attackFavor.Trim().Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
-                foreach (var item1 in tFavorOr)
+                foreach (var groupStr in tFavorOr)
                 {
                     List<AttackFavorItem> tFavorAnd = new List<AttackFavorItem>();
 
-                    string[] tArr = item1.Trim().Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
-                    foreach (string item2 in tArr)
+                    string[] tArr = groupStr.Trim().Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
+                    foreach (string itemStr in tArr)
                     {
-                        string[] t = item2.Trim().Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] t = itemStr.Trim().Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
                         if (t.Length == 2)
                         {
                             string tpStr = t[0].Trim().ToLower();

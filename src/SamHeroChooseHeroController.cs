@@ -111,30 +111,30 @@ public class SamHeroChooseHeroController : GuiController
 		}
 		// 刷新英雄列表
 		ICollection<Hero> listAllHero = GameApp.GameWorld.CurrentTown.Heroes.Values;
-		List<Hero> list4 = new List<Hero>();
-		List<Hero> list5 = new List<Hero>();
-		List<Hero> list6 = new List<Hero>();
+		List<Hero> stage1Heroes = new List<Hero>();
+		List<Hero> stage2Heroes = new List<Hero>();
+		List<Hero> stage3Heroes = new List<Hero>();
 		foreach (Hero hero in listAllHero)
 		{
 			int heroStage = hero.mMonsterTemplate.ExtendTemplate.HeroStage;
 			if (heroStage == 1)
 			{
-				list4.Add(hero);
+				stage1Heroes.Add(hero);
 			}
 			if (heroStage == 2)
 			{
-				list5.Add(hero);
+				stage2Heroes.Add(hero);
 			}
 			if (heroStage == 3)
 			{
-				list6.Add(hero);
+				stage3Heroes.Add(hero);
 			}
 		}
 		// Stage 1 heroes go to grid index 2 and stage 3 to grid index 0, because InitHero uses
 		// stage - 1 as the index. Heroes of any other stage are not listed.
-		this.InitHero(list4, 3);
-		this.InitHero(list5, 2);
-		this.InitHero(list6, 1);
+		this.InitHero(stage1Heroes, 3);
+		this.InitHero(stage2Heroes, 2);
+		this.InitHero(stage3Heroes, 1);
 		StartCoroutine(Reposition());
 	}
 

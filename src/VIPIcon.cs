@@ -80,17 +80,17 @@ public class VIPIcon : MonoBehaviour
 		if (mTemplate.VIPLevel != GameApp.GameWorld.PlayerTown.VIPLevel)
 		{
 			uISprite.atlas = GameGui.AtlasToGray(uISprite.atlas);
-			foreach (UISprite item in mSprites)
+			foreach (UISprite sprite in mSprites)
 			{
-				item.atlas = GameGui.AtlasToGray(item.atlas);
+				sprite.atlas = GameGui.AtlasToGray(sprite.atlas);
 			}
 		}
 		else
 		{
 			uISprite.atlas = GameGui.AtlasBack(uISprite.atlas);
-			foreach (UISprite item2 in mSprites)
+			foreach (UISprite sprite in mSprites)
 			{
-				item2.atlas = GameGui.AtlasBack(item2.atlas);
+				sprite.atlas = GameGui.AtlasBack(sprite.atlas);
 			}
 		}
 	}
