@@ -678,35 +678,35 @@ public partial class Town
 
         bool reCount = false;
         List<Facility> removeFacility = new List<Facility>();
-        foreach (Facility facility1 in goldStocks)
+        foreach (Facility facility in goldStocks)
         {
-            switch (facility1.FacilityTemplate.Type)
+            switch (facility.FacilityTemplate.Type)
             {
                 case 1://王城
-                    if (goldNumber > facility1.FacilityTemplate.CapacityGold)
+                    if (goldNumber > facility.FacilityTemplate.CapacityGold)
                     {
-                        Palace palace = (Palace)facility1;
-                        palace.GoldStock = facility1.FacilityTemplate.CapacityGold;
+                        Palace palace = (Palace)facility;
+                        palace.GoldStock = facility.FacilityTemplate.CapacityGold;
                         totalGoldNumber -= palace.GoldStock;
-                        removeFacility.Add(facility1);
+                        removeFacility.Add(facility);
                         reCount = true;
                     }
                     break;
                 case 5://金幣庫
-                    if (goldNumber > facility1.FacilityTemplate.CapacityGold)
+                    if (goldNumber > facility.FacilityTemplate.CapacityGold)
                     {
-                        Storage gold = (Storage)facility1;
-                        gold.GoldStock = facility1.FacilityTemplate.CapacityGold;
+                        Storage gold = (Storage)facility;
+                        gold.GoldStock = facility.FacilityTemplate.CapacityGold;
                         totalGoldNumber -= gold.GoldStock;
-                        removeFacility.Add(facility1);
+                        removeFacility.Add(facility);
                         reCount = true;
                     }
                     break;
             }
         }
-        foreach (Facility facility1 in removeFacility)
+        foreach (Facility facility in removeFacility)
         {
-            goldStocks.Remove(facility1);
+            goldStocks.Remove(facility);
         }
 
         if (reCount)
@@ -719,16 +719,16 @@ public partial class Town
             // in each, while mGoldStockTotal still counts 801. So the per-building stocks can sum
             // to slightly less than the total.
             goldNumber = totalGoldNumber / goldStocks.Count;
-            foreach (Facility facility1 in goldStocks)
+            foreach (Facility facility in goldStocks)
             {
-                switch (facility1.FacilityTemplate.Type)
+                switch (facility.FacilityTemplate.Type)
                 {
                     case 1://王城
-                        Palace palace = (Palace)facility1;
+                        Palace palace = (Palace)facility;
                         palace.GoldStock = goldNumber;
                         break;
                     case 5://金幣庫
-                        Storage gold = (Storage)facility1;
+                        Storage gold = (Storage)facility;
                         gold.GoldStock = goldNumber;
                         break;
                 }
@@ -781,35 +781,35 @@ public partial class Town
 
         bool reCount = false;
         List<Facility> removeFacility = new List<Facility>();
-        foreach (Facility facility1 in meatStocks)
+        foreach (Facility facility in meatStocks)
         {
-            switch (facility1.FacilityTemplate.Type)
+            switch (facility.FacilityTemplate.Type)
             {
                 case 1://王城
-                    if (meatNumber > facility1.FacilityTemplate.CapacityMeat)
+                    if (meatNumber > facility.FacilityTemplate.CapacityMeat)
                     {
-                        Palace palace = (Palace)facility1;
-                        palace.MeatStock = facility1.FacilityTemplate.CapacityMeat;
+                        Palace palace = (Palace)facility;
+                        palace.MeatStock = facility.FacilityTemplate.CapacityMeat;
                         totalMeatNumber -= palace.MeatStock;
-                        removeFacility.Add(facility1);
+                        removeFacility.Add(facility);
                         reCount = true;
                     }
                     break;
                 case 4://城堡
-                    if (meatNumber > facility1.FacilityTemplate.CapacityMeat)
+                    if (meatNumber > facility.FacilityTemplate.CapacityMeat)
                     {
-                        Storage meat = (Storage)facility1;
-                        meat.MeatStock = facility1.FacilityTemplate.CapacityMeat;
+                        Storage meat = (Storage)facility;
+                        meat.MeatStock = facility.FacilityTemplate.CapacityMeat;
                         totalMeatNumber -= meat.MeatStock;
-                        removeFacility.Add(facility1);
+                        removeFacility.Add(facility);
                         reCount = true;
                     }
                     break;
             }
         }
-        foreach (Facility facility1 in removeFacility)
+        foreach (Facility facility in removeFacility)
         {
-            meatStocks.Remove(facility1);
+            meatStocks.Remove(facility);
         }
 
         if (reCount)
@@ -821,16 +821,16 @@ public partial class Town
             // The remainder of the division is not stored in any building, so the building stocks
             // can fall a few units short of mMeatStockTotal.
             meatNumber = totalMeatNumber / meatStocks.Count;
-            foreach (Facility facility1 in meatStocks)
+            foreach (Facility facility in meatStocks)
             {
-                switch (facility1.FacilityTemplate.Type)
+                switch (facility.FacilityTemplate.Type)
                 {
                     case 1://王城
-                        Palace palace = (Palace)facility1;
+                        Palace palace = (Palace)facility;
                         palace.MeatStock = meatNumber;
                         break;
                     case 4://城堡
-                        Storage meat = (Storage)facility1;
+                        Storage meat = (Storage)facility;
                         meat.MeatStock = meatNumber;
                         break;
                 }
