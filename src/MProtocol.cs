@@ -51,7 +51,7 @@ public class SC_NotifyPlayerJoinFailue:MSerialize
             // The value is copied into its own array so ParseInt and ParseString see only this
             // entry's bytes.
             byte[] ssbyt = new byte[kl.Vlen];
-            System.Array.Copy(buff, recv, ssbyt, 0, (int)kl.Vlen);
+            System.Array.Copy(buff, recv, ssbyt, 0, kl.Vlen);
             switch (kl.key)
             {
 				      // These key numbers are the wire identity of each field. They must match the
@@ -217,7 +217,7 @@ public class SC_NotifyGuildNewMember:MSerialize
                 break;
             }
             byte[] ssbyt = new byte[kl.Vlen];
-            System.Array.Copy(buff, recv, ssbyt, 0, (int)kl.Vlen);
+            System.Array.Copy(buff, recv, ssbyt, 0, kl.Vlen);
             switch (kl.key)
             {
 				      case 29905:  //RecvPlayerId
@@ -397,7 +397,7 @@ public class SC_NotifyGuildMemberLeave:MSerialize
                 break;
             }
             byte[] ssbyt = new byte[kl.Vlen];
-            System.Array.Copy(buff, recv, ssbyt, 0, (int)kl.Vlen);
+            System.Array.Copy(buff, recv, ssbyt, 0, kl.Vlen);
             switch (kl.key)
             {
 				      case 29905:  //RecvPlayerId
@@ -517,7 +517,7 @@ public class SC_NotifyGuildPositionChange:MSerialize
                 break;
             }
             byte[] ssbyt = new byte[kl.Vlen];
-            System.Array.Copy(buff, recv, ssbyt, 0, (int)kl.Vlen);
+            System.Array.Copy(buff, recv, ssbyt, 0, kl.Vlen);
             switch (kl.key)
             {
 				      case 29905:  //RecvPlayerId
@@ -648,7 +648,7 @@ public class SC_NotifyGuildBaseChange:MSerialize
                 break;
             }
             byte[] ssbyt = new byte[kl.Vlen];
-            System.Array.Copy(buff, recv, ssbyt, 0, (int)kl.Vlen);
+            System.Array.Copy(buff, recv, ssbyt, 0, kl.Vlen);
             // Level and Exp are handled after the strings here. Since lookup is by key, the case
             // order has no effect on decoding.
             switch (kl.key)
@@ -887,7 +887,7 @@ public class SC_NotifyGuildTechChange:MSerialize
                 break;
             }
             byte[] ssbyt = new byte[kl.Vlen];
-            System.Array.Copy(buff, recv, ssbyt, 0, (int)kl.Vlen);
+            System.Array.Copy(buff, recv, ssbyt, 0, kl.Vlen);
             switch (kl.key)
             {
 				      case 29905:  //RecvPlayerId
@@ -1007,7 +1007,7 @@ public class SS_LoadGuildData:MSerialize
                 break;
             }
             byte[] ssbyt = new byte[kl.Vlen];
-            System.Array.Copy(buff, recv, ssbyt, 0, (int)kl.Vlen);
+            System.Array.Copy(buff, recv, ssbyt, 0, kl.Vlen);
             switch (kl.key)
             {
 				      // Key 12238 is shared by every Nothing field in this file.
@@ -1100,7 +1100,7 @@ public class SS_LoadGuildActivity:MSerialize
                 break;
             }
             byte[] ssbyt = new byte[kl.Vlen];
-            System.Array.Copy(buff, recv, ssbyt, 0, (int)kl.Vlen);
+            System.Array.Copy(buff, recv, ssbyt, 0, kl.Vlen);
             switch (kl.key)
             {
 				      case 12238:  //Nothing
@@ -1187,7 +1187,7 @@ public class SS_SaveGuildData:MSerialize
                 break;
             }
             byte[] ssbyt = new byte[kl.Vlen];
-            System.Array.Copy(buff, recv, ssbyt, 0, (int)kl.Vlen);
+            System.Array.Copy(buff, recv, ssbyt, 0, kl.Vlen);
             switch (kl.key)
             {
 				      case 12238:  //Nothing
@@ -1272,7 +1272,7 @@ public class SS_GuildTopRank:MSerialize
                 break;
             }
             byte[] ssbyt = new byte[kl.Vlen];
-            System.Array.Copy(buff, recv, ssbyt, 0, (int)kl.Vlen);
+            System.Array.Copy(buff, recv, ssbyt, 0, kl.Vlen);
             switch (kl.key)
             {
                 case 12238:  //Nothing
@@ -1358,7 +1358,7 @@ public class SS_SaveGuildActivity:MSerialize
                 break;
             }
             byte[] ssbyt = new byte[kl.Vlen];
-            System.Array.Copy(buff, recv, ssbyt, 0, (int)kl.Vlen);
+            System.Array.Copy(buff, recv, ssbyt, 0, kl.Vlen);
             switch (kl.key)
             {
 				      case 12238:  //Nothing
@@ -1445,7 +1445,7 @@ public class SS_CheckActivity:MSerialize
                 break;
             }
             byte[] ssbyt = new byte[kl.Vlen];
-            System.Array.Copy(buff, recv, ssbyt, 0, (int)kl.Vlen);
+            System.Array.Copy(buff, recv, ssbyt, 0, kl.Vlen);
             switch (kl.key)
             {
 				      case 12238:  //Nothing

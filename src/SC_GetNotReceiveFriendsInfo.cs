@@ -26,14 +26,14 @@ public class SC_GetNotReceiveFriendsInfo : MSerialize
 		{
 			keyLen keyLen = MSerialize.ParseKL(buff, pos);
 			pos += 4;
-			byte[] buf = new byte[(int)keyLen.Vlen];
-			Array.Copy(buff, pos, buf, 0, (int)keyLen.Vlen);
+			byte[] buf = new byte[keyLen.Vlen];
+			Array.Copy(buff, pos, buf, 0, keyLen.Vlen);
 			short key = keyLen.key;
 			if (key == 15198)
 			{
 				this.SenderFB = MSerialize.ParseString(buf);
 			}
-			pos += (int)keyLen.Vlen;
+			pos += keyLen.Vlen;
 		}
 	}
 

@@ -27,8 +27,8 @@ public class SC_SERVERINMAITAIN : MSerialize
 		{
 			keyLen keyLen = MSerialize.ParseKL(buff, pos);
 			pos += 4;
-			byte[] buf = new byte[(int)keyLen.Vlen];
-			Array.Copy(buff, pos, buf, 0, (int)keyLen.Vlen);
+			byte[] buf = new byte[keyLen.Vlen];
+			Array.Copy(buff, pos, buf, 0, keyLen.Vlen);
 			short key = keyLen.key;
 			if (key != 6759)
 			{
@@ -41,7 +41,7 @@ public class SC_SERVERINMAITAIN : MSerialize
 			{
 				this.info = MSerialize.ParseString(buf);
 			}
-			pos += (int)keyLen.Vlen;
+			pos += keyLen.Vlen;
 		}
 	}
 

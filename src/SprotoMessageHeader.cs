@@ -134,7 +134,7 @@ public class SprotoMessagePacker
         if (data.Length != (SprotoMessageHeader.Size + header.MessageLength))
             return null;
         byte[] msg_data = new byte[header.MessageLength];
-        Buffer.BlockCopy(data, SprotoMessageHeader.Size, msg_data, 0, (int)header.MessageLength);
+        Buffer.BlockCopy(data, SprotoMessageHeader.Size, msg_data, 0, header.MessageLength);
         return msg_data;
     }
 
@@ -216,7 +216,7 @@ public class SprotoMessagePacker
         if (msg_data.Length != (SprotoMessageHeader.Size + header.MessageLength))
             return null;
         byte[] packed_content_data = new byte[header.MessageLength];
-        Buffer.BlockCopy(msg_data, SprotoMessageHeader.Size, packed_content_data, 0, (int)header.MessageLength);
+        Buffer.BlockCopy(msg_data, SprotoMessageHeader.Size, packed_content_data, 0, header.MessageLength);
 
         return GenNetMessageWithoutHeader(packed_content_data);
     }
