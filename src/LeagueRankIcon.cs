@@ -27,7 +27,7 @@ public class LeagueRankIcon : MonoBehaviour {
         {
             if (mStringArray[i] != string.Empty)
             {
-                var icon = Instantiate(Resource, Resource.transform.position, Quaternion.identity) as GuildRewardResource;
+                var icon = Instantiate(Resource, Resource.transform.position, Quaternion.identity);
                 icon.transform.parent = Resource.transform.parent;
                 icon.transform.localScale = Resource.transform.localScale;
                 icon.name = (mStringArray[i].Split(','))[0];
@@ -61,7 +61,7 @@ public class LeagueRankIcon : MonoBehaviour {
         {
             if (mStringArray[i] != string.Empty)
             {
-                var icon = Instantiate(Resource, Resource.transform.position, Quaternion.identity) as GuildRewardResource;
+                var icon = Instantiate(Resource, Resource.transform.position, Quaternion.identity);
                 icon.transform.parent = Resource.transform.parent;
                 icon.transform.localScale = Resource.transform.localScale;
                 icon.name = (mStringArray[i].Split(','))[0];

@@ -74,7 +74,7 @@ public class MailController : GuiController
 
     private T AddRow<T>(T model) where T : Component
     {
-        T row = Instantiate(model, model.transform.position, Quaternion.identity) as T;
+        T row = Instantiate(model, model.transform.position, Quaternion.identity);
         row.transform.parent = model.transform.parent;
         row.transform.localScale = model.transform.localScale;
         row.gameObject.SetActive(true);

@@ -78,7 +78,7 @@ public class PooledUIItemContainer<T> where T:PooledUIItem
 
         if(null == newItem)
         {
-            newItem = GameObject.Instantiate(m_template, m_template.transform.position, Quaternion.identity) as T;
+            newItem = GameObject.Instantiate(m_template, m_template.transform.position, Quaternion.identity);
             newItem.transform.parent = m_template.transform.parent;
             newItem.transform.localScale = m_template.transform.localScale;
         }

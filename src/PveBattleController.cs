@@ -167,7 +167,7 @@ public class PveBattleController : GuiController
     {
         if (number > 0)
         {
-            PveBattleRewardIcon reward = GameObject.Instantiate(RewardModel, RewardModel.transform.position, Quaternion.identity) as PveBattleRewardIcon;
+            PveBattleRewardIcon reward = GameObject.Instantiate(RewardModel, RewardModel.transform.position, Quaternion.identity);
             reward.transform.parent = RewardModel.transform.parent;
             reward.transform.localScale = RewardModel.transform.localScale;
 
@@ -202,7 +202,7 @@ public class PveBattleController : GuiController
     {
         if (number > 0)
         {
-            PveBattleRewardIcon reward = GameObject.Instantiate(RewardChanceModel, RewardChanceModel.transform.position, Quaternion.identity) as PveBattleRewardIcon;
+            PveBattleRewardIcon reward = GameObject.Instantiate(RewardChanceModel, RewardChanceModel.transform.position, Quaternion.identity);
             reward.transform.parent = RewardChanceModel.transform.parent;
             reward.transform.localScale = RewardChanceModel.transform.localScale;
             reward.SpriteIcon.spriteName = icons;
@@ -235,7 +235,7 @@ public class PveBattleController : GuiController
                 continue;
             if (mTempalte.LevelType != LevelType.PlayerAttack && rule.DefenseRuleType == NpcDefenseRuleType.SendStart)
                 continue;
-            UILocalize local = GameObject.Instantiate(LocalizeRulesModel, LocalizeRulesModel.transform.position, Quaternion.identity) as UILocalize;
+            UILocalize local = GameObject.Instantiate(LocalizeRulesModel, LocalizeRulesModel.transform.position, Quaternion.identity);
             local.transform.parent = LocalizeRulesModel.transform.parent;
             local.transform.localScale = LocalizeRulesModel.transform.localScale;
             local.gameObject.SetActive(true);
@@ -349,7 +349,7 @@ public class PveBattleController : GuiController
             List<Friend> friends = GameApp.FriendSystem.mLevelDic[mTempalte.TemplateID];
             foreach (Friend friend in friends)
             {
-                PveFriendIcon icon = GameObject.Instantiate(FriendIconModel, FriendIconModel.transform.position, Quaternion.identity) as PveFriendIcon;
+                PveFriendIcon icon = GameObject.Instantiate(FriendIconModel, FriendIconModel.transform.position, Quaternion.identity);
                 // On the Kakao channel the icon is created but never given a player.
                 if (CommonSettings.IsKakaoChannel)
                 {

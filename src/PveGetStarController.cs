@@ -119,7 +119,7 @@ public class PveGetStarController : GuiController
     {
         if (number > 0)
         {
-            PveBattleRewardIcon reward = GameObject.Instantiate(RewardModel, RewardModel.transform.position, Quaternion.identity) as PveBattleRewardIcon;
+            PveBattleRewardIcon reward = GameObject.Instantiate(RewardModel, RewardModel.transform.position, Quaternion.identity);
             reward.transform.parent = RewardModel.transform.parent;
             reward.transform.localScale = RewardModel.transform.localScale;
             reward.SpriteIcon.spriteName = icons;

@@ -150,7 +150,7 @@ public class PveGetStarIcon : MonoBehaviour
         // Zero or negative amounts add no icon.
         if (number > 0)
         {
-            PveBattleRewardIcon rewardIcon = GameObject.Instantiate(RewardModel, RewardModel.transform.position, Quaternion.identity) as PveBattleRewardIcon;
+            PveBattleRewardIcon rewardIcon = GameObject.Instantiate(RewardModel, RewardModel.transform.position, Quaternion.identity);
             rewardIcon.transform.parent = RewardModel.transform.parent;
             rewardIcon.transform.localScale = RewardModel.transform.localScale;
             rewardIcon.SpriteIcon.spriteName = icons;

@@ -373,7 +373,7 @@ public class RankController : GuiController
                 {
                     continue;
                 }
-                RankTop100Kid test = Instantiate(RankTop100KidModel, RankTop100KidModel.transform.position, Quaternion.identity) as RankTop100Kid;
+                RankTop100Kid test = Instantiate(RankTop100KidModel, RankTop100KidModel.transform.position, Quaternion.identity);
                 test.transform.parent = RankTop100KidModel.transform.parent;
                 test.transform.localScale = RankTop100KidModel.transform.localScale;
                 test.gameObject.SetActive(true);
@@ -428,7 +428,7 @@ public class RankController : GuiController
                     {
                         continue;
                     }
-                    RankTop100Kid test = Instantiate(RankChannel100KidModel, RankChannel100KidModel.transform.position, Quaternion.identity) as RankTop100Kid;
+                    RankTop100Kid test = Instantiate(RankChannel100KidModel, RankChannel100KidModel.transform.position, Quaternion.identity);
                     test.transform.parent = RankChannel100KidModel.transform.parent;
                     test.transform.localScale = RankChannel100KidModel.transform.localScale;
                     test.gameObject.SetActive(true);
@@ -484,7 +484,7 @@ public class RankController : GuiController
                 {
                     continue;
                 }
-                RankTop100Kid test = Instantiate(RankCountryPlayer100KidModel, RankCountryPlayer100KidModel.transform.position, Quaternion.identity) as RankTop100Kid;
+                RankTop100Kid test = Instantiate(RankCountryPlayer100KidModel, RankCountryPlayer100KidModel.transform.position, Quaternion.identity);
                 test.transform.parent = RankCountryPlayer100KidModel.transform.parent;
                 test.transform.localScale = RankCountryPlayer100KidModel.transform.localScale;
                 test.gameObject.SetActive(true);
@@ -516,7 +516,7 @@ public class RankController : GuiController
                 {
                     continue;
                 }
-                RankTop100Kid test = Instantiate(RankGrow100KidModel, RankGrow100KidModel.transform.position, Quaternion.identity) as RankTop100Kid;
+                RankTop100Kid test = Instantiate(RankGrow100KidModel, RankGrow100KidModel.transform.position, Quaternion.identity);
                 test.transform.parent = RankGrow100KidModel.transform.parent;
                 test.transform.localScale = RankGrow100KidModel.transform.localScale;
                 test.gameObject.SetActive(true);
@@ -567,7 +567,7 @@ public class RankController : GuiController
             {
                 if (!mRankFriendList.ContainsKey(rankKid.mFBId))
                 {
-                    RankFriendKidInfo test = Instantiate(RankFriendKidModel, RankFriendKidModel.transform.position, Quaternion.identity) as RankFriendKidInfo;
+                    RankFriendKidInfo test = Instantiate(RankFriendKidModel, RankFriendKidModel.transform.position, Quaternion.identity);
                     test.transform.parent = RankFriendKidModel.transform.parent;
                     test.transform.localScale = RankFriendKidModel.transform.localScale;
                     test.gameObject.SetActive(true);
@@ -600,7 +600,7 @@ public class RankController : GuiController
                 {
                     continue;
                 }
-                RankGuildKidInfo test = Instantiate(RankGuildKidModel, RankGuildKidModel.transform.position, Quaternion.identity) as RankGuildKidInfo;
+                RankGuildKidInfo test = Instantiate(RankGuildKidModel, RankGuildKidModel.transform.position, Quaternion.identity);
                 // Rows are parented to the grid itself, not beside the template as in the table
                 // lists.
                 test.transform.parent = BetterGuild.transform;
@@ -631,7 +631,7 @@ public class RankController : GuiController
                 {
                     continue;
                 }
-                RankGuildKidInfo test = Instantiate(RankCountryGuildKidModel, RankCountryGuildKidModel.transform.position, Quaternion.identity) as RankGuildKidInfo;
+                RankGuildKidInfo test = Instantiate(RankCountryGuildKidModel, RankCountryGuildKidModel.transform.position, Quaternion.identity);
                 test.transform.parent = BetterCountryGuild.transform;
                 test.transform.localScale = RankCountryGuildKidModel.transform.localScale;
                 test.gameObject.SetActive(true);
@@ -665,7 +665,7 @@ public class RankController : GuiController
             int i = int.Parse(scoreNumArr[0]);
             for (int j = 1; j <= i; j++)
             {
-                LeagueRankIcon rankInfo = Instantiate(OtherRank1, OtherRank1.transform.position, Quaternion.identity) as LeagueRankIcon;
+                LeagueRankIcon rankInfo = Instantiate(OtherRank1, OtherRank1.transform.position, Quaternion.identity);
                 rankInfo.transform.parent = OtherRank1.transform.parent;
                 rankInfo.transform.localScale = OtherRank1.transform.localScale;
                 // The base-62 suffix gives each cloned tier its own object name.
@@ -695,7 +695,7 @@ public class RankController : GuiController
             {
                 continue;
             }
-            RankLeagueGuildKidInfo test = Instantiate(RankLeagueKidModel, RankLeagueKidModel.transform.position, Quaternion.identity) as RankLeagueGuildKidInfo;
+            RankLeagueGuildKidInfo test = Instantiate(RankLeagueKidModel, RankLeagueKidModel.transform.position, Quaternion.identity);
             // The name prefix groups ranks into bands (1, 2-3, 4-10, 11-20, 21-50, and the rest),
             // and the rank minus one is appended. For example, rank 5 becomes "_304" and rank 60
             // becomes "_6059". The table orders rows by these names.
@@ -795,7 +795,7 @@ public class RankController : GuiController
                 {
                     continue;
                 }
-                RankBossGuildKidInfo test = Instantiate(RankBossGuildKidModel, RankBossGuildKidModel.transform.position, Quaternion.identity) as RankBossGuildKidInfo;
+                RankBossGuildKidInfo test = Instantiate(RankBossGuildKidModel, RankBossGuildKidModel.transform.position, Quaternion.identity);
 
                 if (rankKid.mRank == 1)
                 {
@@ -879,7 +879,7 @@ public class RankController : GuiController
                 }
                 else// 此表中无此工会四排行
                 {
-                    RankBossGuildKidInfo test = Instantiate(RankBossGuildKidModel, RankBossGuildKidModel.transform.position, Quaternion.identity) as RankBossGuildKidInfo;
+                    RankBossGuildKidInfo test = Instantiate(RankBossGuildKidModel, RankBossGuildKidModel.transform.position, Quaternion.identity);
 
                     if (rankKid.mRank == 1)
                     {
@@ -960,7 +960,7 @@ public class RankController : GuiController
             OtherRankBoss1.gameObject.SetActive(false);
             for (int j = 1; j <= i; j++)
             {
-                BossRankIcon rankInfo = Instantiate(OtherRankBoss1, OtherRankBoss1.transform.position, Quaternion.identity) as BossRankIcon;
+                BossRankIcon rankInfo = Instantiate(OtherRankBoss1, OtherRankBoss1.transform.position, Quaternion.identity);
                 rankInfo.transform.parent = OtherRankBoss1.transform.parent;
                 rankInfo.transform.localScale = OtherRankBoss1.transform.localScale;
                 rankInfo.name = "BossRankKidInfo" + Coding.To62Coding(j);
@@ -987,7 +987,7 @@ public class RankController : GuiController
                 {
                     continue;
                 }
-                RankBossPlayerKidInfo test = Instantiate(RankBossPlayerKidModel, RankBossPlayerKidModel.transform.position, Quaternion.identity) as RankBossPlayerKidInfo;
+                RankBossPlayerKidInfo test = Instantiate(RankBossPlayerKidModel, RankBossPlayerKidModel.transform.position, Quaternion.identity);
 
                 if (rankKid.Rank == 1)
                 {
@@ -1064,7 +1064,7 @@ public class RankController : GuiController
                 }
                 else
                 {
-                    RankBossPlayerKidInfo test = Instantiate(RankBossPlayerKidModel, RankBossPlayerKidModel.transform.position, Quaternion.identity) as RankBossPlayerKidInfo;
+                    RankBossPlayerKidInfo test = Instantiate(RankBossPlayerKidModel, RankBossPlayerKidModel.transform.position, Quaternion.identity);
 
                     if (rankKid.Rank == 1)
                     {

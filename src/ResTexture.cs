@@ -33,7 +33,7 @@ public class ResTexture : Res
         if (typeof(T) != typeof(Texture2D))
         {
             Debug.LogError("Invalid load type:" + typeof(T) + " Current is Texture2d");
-            return null as T;
+            return null;
         }
 
         return texture as T;
