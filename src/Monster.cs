@@ -146,8 +146,8 @@ public class Monster : MonoBehaviour
 
 
 		AttackTarget attackTarget = monster.AddComponent<AttackTarget>();
-		attackTarget.Health = (float)template.Health;
-		attackTarget.HealthMax = (float)template.Health;
+		attackTarget.Health = template.Health;
+		attackTarget.HealthMax = template.Health;
 		attackTarget.Weight = template.Weight;
 		attackTarget.PhysicalDefense = template.PhysicalDefense;
 		attackTarget.MagicalDefense = template.MagicDefense;
@@ -275,7 +275,7 @@ public class Monster : MonoBehaviour
 			// The level badge is parented under the HeroLevel panel, not the unit, so it is not
 			// destroyed with the unit and must be removed by hand, as DestroyAll, UpdateDeath,
 			// HideMonster and OnDestroy do.
-			monsterComp.mLevel = GameObject.Instantiate(h_Ctrl.mLevel) as GameObject;
+			monsterComp.mLevel = GameObject.Instantiate(h_Ctrl.mLevel);
 			monsterComp.mLevel.transform.parent = h_Ctrl.gameObject.transform;
 			monsterComp.mLevel.transform.localScale = Vector3.one;
 			monsterComp.mLevel.SetActive(true);

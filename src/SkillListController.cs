@@ -47,7 +47,7 @@ public class SkillListController : GuiController
             {
                 EHeroType eType = (EHeroType)i;
                 SkillListHeroIcon tmpIcon =
-                    (UnityEngine.GameObject.Instantiate(HeroIconModel, HeroIconModel.transform.position, Quaternion.identity) as SkillListHeroIcon);
+                    UnityEngine.GameObject.Instantiate(HeroIconModel, HeroIconModel.transform.position, Quaternion.identity);
 
                 // Parenting under the template's parent and copying its scale keeps the copies
                 // laid out like the template.
@@ -63,7 +63,7 @@ public class SkillListController : GuiController
             foreach (EPassiveSkillType i in PassiveSkillTemplate.LevelDics.Keys)
             {
                 SkillListSkillIcon tmpIcon =
-                    (UnityEngine.GameObject.Instantiate(SkillIconModel, SkillIconModel.transform.position, Quaternion.identity) as SkillListSkillIcon);
+                    UnityEngine.GameObject.Instantiate(SkillIconModel, SkillIconModel.transform.position, Quaternion.identity);
 
                 tmpIcon.transform.parent = SkillIconModel.transform.parent;
                 tmpIcon.transform.localScale = SkillIconModel.transform.localScale;

@@ -44,7 +44,7 @@ public class TaskGroupInfo : MonoBehaviour
         {
             // Clones the hidden row template under the same parent and scale, so the table lays
             // out every row alike.
-            TaskGroupKidInfo kidInfo = GameObject.Instantiate(KidInfoModel,KidInfoModel.transform.position,Quaternion.identity) as TaskGroupKidInfo;
+            TaskGroupKidInfo kidInfo = GameObject.Instantiate(KidInfoModel,KidInfoModel.transform.position,Quaternion.identity);
             kidInfo.transform.parent = KidInfoModel.transform.parent;
             kidInfo.transform.localScale = KidInfoModel.transform.localScale;
             kidInfo.gameObject.SetActive(true);
@@ -96,7 +96,7 @@ public class TaskGroupInfo : MonoBehaviour
     {
         if (number > 0)
         {
-            PveBattleRewardIcon icon = GameObject.Instantiate(RewardModel, RewardModel.transform.position, Quaternion.identity) as PveBattleRewardIcon;
+            PveBattleRewardIcon icon = GameObject.Instantiate(RewardModel, RewardModel.transform.position, Quaternion.identity);
             icon.transform.parent = RewardModel.transform.parent;
             icon.transform.localScale = RewardModel.transform.localScale;
             icon.SpriteIcon.spriteName = icons;

@@ -55,7 +55,7 @@ public class TimingController : GuiController
         {
             // Separate copy for the laboratory, kept out of mTimingBars so the per-building
             // cleanup never destroys it.
-            MonsterTimeBar = Instantiate(TimeBar, TimeBar.transform.position, Quaternion.identity) as GameObject;
+            MonsterTimeBar = Instantiate(TimeBar, TimeBar.transform.position, Quaternion.identity);
             MonsterTimeBar.transform.parent = TimeBar.transform.parent;
             MonsterTimeBar.transform.localScale = TimeBar.transform.localScale;
             MonsterTimeBar.SetActive(false);
@@ -110,7 +110,7 @@ public class TimingController : GuiController
             // into UI space; z stays the template's so the draw depth is unchanged.
             if (!mTimingBars.ContainsKey(_building))
             {
-                var _obj = Instantiate(TimeBar, TimeBar.transform.position, Quaternion.identity) as GameObject;
+                var _obj = Instantiate(TimeBar, TimeBar.transform.position, Quaternion.identity);
                 _obj.transform.parent = TimeBar.transform.parent;
                 _obj.transform.localScale = TimeBar.transform.localScale;
                 _obj.SetActive(true);
@@ -243,7 +243,7 @@ public class TimingController : GuiController
 
             // Float division gives a 0 to 1 fill, e.g. 30 of 120 points gives 0.25; a
             // PointMaxNumber of 0 yields NaN or infinity.
-            MagicPowerTimeSlider.value = (float)mr.PointNumber / (float)mr.PointMaxNumber;
+            MagicPowerTimeSlider.value = mr.PointNumber / (float)mr.PointMaxNumber;
             MagicPowerTimeLabel.text = mr.PointNumber + "/" + mr.PointMaxNumber;
         }
         else
@@ -263,7 +263,7 @@ public class TimingController : GuiController
             {
                 if (!mFreeIcons.ContainsKey(_room))
                 {
-                    var _obj = Instantiate(FreeIcon, FreeIcon.transform.position, Quaternion.identity) as GameObject;
+                    var _obj = Instantiate(FreeIcon, FreeIcon.transform.position, Quaternion.identity);
                     _obj.transform.parent = FreeIcon.transform.parent;
                     _obj.transform.localScale = FreeIcon.transform.localScale;
                     _obj.SetActive(true);
@@ -296,7 +296,7 @@ public class TimingController : GuiController
             {
                 if (!mTrainTips.ContainsKey(_barrack))
                 {
-                    var _obj = Instantiate(TrainTips, TrainTips.transform.position, Quaternion.identity) as GameObject;
+                    var _obj = Instantiate(TrainTips, TrainTips.transform.position, Quaternion.identity);
                     _obj.transform.parent = TrainTips.transform.parent;
                     _obj.transform.localScale = TrainTips.transform.localScale;
                     _obj.SetActive(true);
@@ -323,7 +323,7 @@ public class TimingController : GuiController
             {
                 if (!mTrainIcons.ContainsKey(_barrack))
                 {
-                    var _icon = Instantiate(TrainIcon, TrainIcon.transform.position, Quaternion.identity) as GameObject;
+                    var _icon = Instantiate(TrainIcon, TrainIcon.transform.position, Quaternion.identity);
                     _icon.transform.parent = TrainIcon.transform.parent;
                     _icon.transform.localScale = TrainIcon.transform.localScale;
                     _icon.transform.gameObject.SetActive(true);
@@ -337,7 +337,7 @@ public class TimingController : GuiController
 
                 if (!mTrainTimeBars.ContainsKey(_barrack))
                 {
-                    var _bar = Instantiate(TrainTimeBar, TrainTimeBar.transform.position, Quaternion.identity) as GameObject;
+                    var _bar = Instantiate(TrainTimeBar, TrainTimeBar.transform.position, Quaternion.identity);
                     _bar.transform.parent = TrainTimeBar.transform.parent;
                     _bar.transform.localScale = TrainTimeBar.transform.localScale;
                     _bar.SetActive(true);
@@ -402,7 +402,7 @@ public class TimingController : GuiController
         {
             if (!mGuideHeadTips.ContainsKey(fac))
             {
-                var _go = Instantiate(GuideHeadIcon, GuideHeadIcon.transform.position, Quaternion.identity) as GameObject;
+                var _go = Instantiate(GuideHeadIcon, GuideHeadIcon.transform.position, Quaternion.identity);
                 _go.transform.parent = GuideHeadIcon.transform.parent;
                 _go.transform.localScale = GuideHeadIcon.transform.localScale;
                 _go.transform.gameObject.SetActive(true);
@@ -426,7 +426,7 @@ public class TimingController : GuiController
         {
             if (!mGuideHeadTips.ContainsKey(magicRoom))
             {
-                var _go = Instantiate(GuideHeadIcon, GuideHeadIcon.transform.position, Quaternion.identity) as GameObject;
+                var _go = Instantiate(GuideHeadIcon, GuideHeadIcon.transform.position, Quaternion.identity);
                 _go.transform.parent = GuideHeadIcon.transform.parent;
                 _go.transform.localScale = GuideHeadIcon.transform.localScale;
                 _go.transform.gameObject.SetActive(true);
@@ -466,7 +466,7 @@ public class TimingController : GuiController
 
             // Clamped so a satiety above the maximum still reads 100%; e.g. 45 of 60 gives 0.75
             // and the label "75%".
-            float percent = Mathf.Clamp01((float)lair.Satiety/(float)lair.MaxSatiety);
+            float percent = Mathf.Clamp01(lair.Satiety/(float)lair.MaxSatiety);
             dragonHungryBar.value = percent;
             SetUILabelContent(dragonHungryLabel, (Mathf.RoundToInt(percent*100f)).ToString()+"%");
         }

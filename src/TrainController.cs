@@ -143,7 +143,7 @@ public class TrainController : MonoBehaviour
                 continue;
             }
             MonsterIcon iMonsterIcon = GameObject.Instantiate(MonsterIconModel,
-            MonsterIconModel.transform.position, Quaternion.identity) as MonsterIcon;
+            MonsterIconModel.transform.position, Quaternion.identity);
             iMonsterIcon.transform.parent = MonsterIconModel.transform.parent;
             iMonsterIcon.transform.localScale = MonsterIconModel.transform.localScale;
             iMonsterIcon.gameObject.SetActive(true);
@@ -166,7 +166,7 @@ public class TrainController : MonoBehaviour
         {
             MonsterTemplate iTemplate = GameWorld.GetMonsterTemplateByType(iProducting, mBarrack.mTown);
             TrainingIcon iTrainingIcon = GameObject.Instantiate(TrainingIconModel,
-            TrainingIconModel.transform.position, Quaternion.identity) as TrainingIcon;
+            TrainingIconModel.transform.position, Quaternion.identity);
             iTrainingIcon.transform.parent = TrainingIconModel.transform.parent;
             iTrainingIcon.transform.localScale = TrainingIconModel.transform.localScale;
             iTrainingIcon.gameObject.SetActive(true);

@@ -126,7 +126,7 @@ public class VIPController : GuiController
 
             if (GameApp.GameWorld.PlayerTown.VIPLevel != CommonSettings.VipConfig.LevelMax)
             {
-                PointProcessBar.value = (float)Current / (float)Max;
+                PointProcessBar.value = Current / (float)Max;
             }
         }
         else
@@ -271,7 +271,7 @@ public class VIPController : GuiController
             mVipPointAddDic.Clear();
             for (int i = 0; i < VIPPointProductTemplate.msTemplates.Count; i++)
             {
-                VIPPointAddInfo iVIPPointAdd = GameObject.Instantiate(Model, Model.transform.position,Quaternion.identity) as VIPPointAddInfo;
+                VIPPointAddInfo iVIPPointAdd = GameObject.Instantiate(Model, Model.transform.position,Quaternion.identity);
                 iVIPPointAdd.transform.parent = Model.transform.parent;
                 iVIPPointAdd.transform.localScale = Model.transform.localScale;
                 iVIPPointAdd.gameObject.SetActive(true);

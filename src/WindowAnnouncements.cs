@@ -56,7 +56,7 @@ public class WindowAnnouncements : MonoBehaviour
         {
             // The template stays hidden and a copy is shown, so the template can be cloned again.
             NoticeModel.gameObject.SetActive(false);
-            NoticeInfo notice = (NoticeInfo)GameObject.Instantiate(NoticeModel, NoticeModel.transform.position, Quaternion.identity);
+            NoticeInfo notice = GameObject.Instantiate(NoticeModel, NoticeModel.transform.position, Quaternion.identity);
             notice.transform.parent = NoticeModel.transform.parent;
             notice.transform.localScale = NoticeModel.transform.localScale;
             notice.InitInfo(content);

@@ -229,7 +229,7 @@ public class WorkerHut : Building
             mWorker.BackHome = () =>
             {
                 this.ShowCloseDoor();
-                GameObject gItem = GameObject.Instantiate(mWorker.gameObject, eggPosition, Quaternion.identity) as GameObject;
+                GameObject gItem = GameObject.Instantiate(mWorker.gameObject, eggPosition, Quaternion.identity);
                 m_workerCopy = gItem.GetComponent<Worker>();
                 if(null == m_workerCopy)
                 {
