@@ -641,7 +641,7 @@ public class Magic : MonoBehaviour
                         // For example, AllWightNum 200 and AliveWightNum 50 give 1 - 50/200 =
                         // 0.75. A negative alive weight would give more than 1, so the result is
                         // clamped.
-                        GameApp.BattleSystem.Context.DestoryPercent = 1 - ((float)(GameApp.BattleSystem.Context.AliveWightNum) / (float)(GameApp.BattleSystem.Context.AllWightNum));
+                        GameApp.BattleSystem.Context.DestoryPercent = 1 - (GameApp.BattleSystem.Context.AliveWightNum / (float)(GameApp.BattleSystem.Context.AllWightNum));
                         if (GameApp.BattleSystem.Context.DestoryPercent > 1)
                         {
                             GameApp.BattleSystem.Context.DestoryPercent = 1;

@@ -342,7 +342,7 @@ public class MagicBeanSystem : KernelSystem
         
         int oldLevel = Level;
         // Progress fraction before watering. A zero UpgradeEXP here would give NaN or infinity.
-        float oldValue = (float)mExp/(float)Template.UpgradeEXP;
+        float oldValue = mExp/(float)Template.UpgradeEXP;
                 
         mExp += Template.GetEXP;
         // At most one level is gained per watering, and leftover exp carries over. For example,
@@ -358,7 +358,7 @@ public class MagicBeanSystem : KernelSystem
         // zero.
         if (Template.UpgradeEXP != 0)
         {
-            newValue = (float)mExp/(float)Template.UpgradeEXP;
+            newValue = mExp/(float)Template.UpgradeEXP;
         }
         
         if (WaterDataChanged != null)

@@ -202,7 +202,7 @@ public class MagicRoom : Building
 
             // Time left is read again before the points are filled, since filling brings it to
             // zero.
-            GameApp.GameWorld.AddRecordAction(ERecordAction.FinishTaining, new int[] { (int)GetTimeLeftTotal(), 4, (0), GameApp.GameSystemTime });
+            GameApp.GameWorld.AddRecordAction(ERecordAction.FinishTaining, new int[] { GetTimeLeftTotal(), 4, (0), GameApp.GameSystemTime });
             PointNumber = PointMaxNumber;
             PointStartTime = GameApp.GameSystemTime;
             GameApp.GameGui.ReOpen(EUiPanel.BuildFunction);

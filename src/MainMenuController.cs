@@ -465,7 +465,7 @@ public class MainMenuController : GuiController
             #region Achievement
             // The achievement badge sums unclaimed achievement points, finished task points and
             // finished daily quest points.
-            int allPoints = (int)GameApp.AchievementSystem.mUnReceivePoint + (int)GameApp.TaskSystem.mFinishPoint + GameApp.DailyQuestSystem.mFinishPoint;
+            int allPoints = GameApp.AchievementSystem.mUnReceivePoint + GameApp.TaskSystem.mFinishPoint + GameApp.DailyQuestSystem.mFinishPoint;
             if (allPoints > 0)
             {
                 AchievementNew.SetActive(true);
@@ -681,7 +681,7 @@ public class MainMenuController : GuiController
             }
             else
             {
-                nt_crystal.SetLabel((int)currentTown.CrystalNumber);
+                nt_crystal.SetLabel(currentTown.CrystalNumber);
             }
 
             if (nt_blood == null)
@@ -690,7 +690,7 @@ public class MainMenuController : GuiController
             }
             else
             {
-                nt_blood.SetLabel((int)currentTown.Blood1);
+                nt_blood.SetLabel(currentTown.Blood1);
             }
             
 			if (nt_whiteIronMineral == null)
@@ -704,34 +704,34 @@ public class MainMenuController : GuiController
             
             if (nt_meat == null)
             {
-                MeatSlider.value = (float)currentTown.MeatStockTotal / (float)currentTown.MeatMax;
+                MeatSlider.value = currentTown.MeatStockTotal / (float)currentTown.MeatMax;
                 MeatValue.text = currentTown.MeatStockTotal.ToString();
             }
             else
             {
                 nt_meat.SetLabel(currentTown.MeatStockTotal);
-                nt_meat.SetSlider((float)currentTown.MeatStockTotal / (float)currentTown.MeatMax);
+                nt_meat.SetSlider(currentTown.MeatStockTotal / (float)currentTown.MeatMax);
             }
 
             if (nt_gold == null)
             {
-                GoldSlider.value = (float)currentTown.GoldStockTotal / (float)currentTown.GoldMax;
+                GoldSlider.value = currentTown.GoldStockTotal / (float)currentTown.GoldMax;
                 GoldValue.text = currentTown.GoldStockTotal.ToString();
             }
             else
             {
-                nt_gold.SetSlider((float)currentTown.GoldStockTotal / (float)currentTown.GoldMax);
+                nt_gold.SetSlider(currentTown.GoldStockTotal / (float)currentTown.GoldMax);
                 nt_gold.SetLabel(currentTown.GoldStockTotal);
             }
 
             if (nt_exp == null)
             {
-                ExpSlider.value = (float)currentTown.ExpNumber / (float)GameWorld.GetExpMaxByLevelUp(currentTown.PlayerLevel);
+                ExpSlider.value = currentTown.ExpNumber / (float)GameWorld.GetExpMaxByLevelUp(currentTown.PlayerLevel);
                 ExpValue.text = currentTown.ExpNumber.ToString();
             }
             else
             {
-                nt_exp.SetSlider((float)currentTown.ExpNumber / (float)GameWorld.GetExpMaxByLevelUp(currentTown.PlayerLevel));
+                nt_exp.SetSlider(currentTown.ExpNumber / (float)GameWorld.GetExpMaxByLevelUp(currentTown.PlayerLevel));
                 nt_exp.SetLabel(currentTown.ExpNumber);
             }
         }
@@ -755,7 +755,7 @@ public class MainMenuController : GuiController
     public override bool ReturnBack()
 	{
         XTable data = new XTable();
-        data["Type"] = (int)1;
+        data["Type"] = 1;
         GameApp.GameGui.OpenUI(EUiPanel.WindowTwoButton, data);
         return true;
     }

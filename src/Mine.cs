@@ -24,11 +24,11 @@ public class Mine : Building
         EBuildingType type = (EBuildingType)(int)(properties.bid % 256);
         if (type == EBuildingType.GoldMine)
         {
-            GoldStock = (float)properties.amount;
+            GoldStock = properties.amount;
         }
         else if (type == EBuildingType.MeatMine)
         {
-            MeatStock = (float)properties.amount;
+            MeatStock = properties.amount;
         }
         // This server timestamp is the start of the current production period, and it is sent back
         // with the next Collect record.
@@ -199,7 +199,7 @@ public class Mine : Building
             // The fractional part is left out of the request. Because the return value becomes the
             // stock, any fraction is not kept in GoldStock after collecting.
             int cano = (int)GoldStock;
-            GoldStock = (float)GameApp.GameWorld.CurrentTown.CollectGold(cano);
+            GoldStock = GameApp.GameWorld.CurrentTown.CollectGold(cano);
             UITargetTrans = GameObject.Find("UI Root/UIPanel/MainMenu/TopRight/Container_TR/Gold/Sprite").transform;
 
             // When nothing was taken, the storage is full, and the collect prompt is hidden until
@@ -219,7 +219,7 @@ public class Mine : Building
         else if (type == ECurrencyType.Meat && MeatStock > 0)
         {
             int cano = (int)MeatStock;
-            MeatStock = (float)GameApp.GameWorld.CurrentTown.CollectMeat(cano);
+            MeatStock = GameApp.GameWorld.CurrentTown.CollectMeat(cano);
             UITargetTrans = GameObject.Find("UI Root/UIPanel/MainMenu/TopRight/Container_TR/Meat/Sprite").transform;
 
             if (cano == MeatStock)
@@ -343,12 +343,12 @@ public class Mine : Building
         if (type == ECurrencyType.Gold)
         {
             storage = (float)GoldStock;
-            storageMax = (float)FacilityTemplate.CapacityGold;
+            storageMax = FacilityTemplate.CapacityGold;
         }
         else
         {
             storage = (float)MeatStock;
-            storageMax = (float)FacilityTemplate.CapacityMeat;
+            storageMax = FacilityTemplate.CapacityMeat;
         }
 
         // The fill fraction maps to sprite levels 0 to 4 at thresholds of 10%, 30%, 60% and 80%.

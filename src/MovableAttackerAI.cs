@@ -50,7 +50,7 @@ public class MovableAttackerAI : AIAgent
 		CumulateSpeedTime();
 		// Fixed 0.02 step on each update, whatever elapse is.
 		this.time -= 0.02f;
-		if ((double)this.time <= 0.0)
+		if (this.time <= 0.0)
 		{
 			// With three unequal tests joined by OR this is always true, so the attack action wait
 			// always applies.

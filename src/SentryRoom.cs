@@ -45,7 +45,7 @@ public class SentryRoom : Building
         {
             if (!mMonsters.ContainsKey((EMonsterType)temp.MonsterType) && temp.Number != 0)
             {
-                mMonsters.Add((EMonsterType)temp.MonsterType, (int)temp.Number);
+                mMonsters.Add((EMonsterType)temp.MonsterType, temp.Number);
             }
         }
         CountPopula();
