@@ -13,7 +13,7 @@ public class SplashController : MonoBehaviour
 	{
 		// The ratio decides the image. For example, 1920x1080 gives 1.7778 and picks
 		// splashIpadTexture, while 2048x1536 gives 1.333 and picks splashIphoneTexture.
-		float ratio = (float)Screen.width / (float)Screen.height;
+		float ratio = Screen.width / (float)Screen.height;
 		Texture2D tempSplashTexture = (ratio > 1.7777) ? splashIpadTexture : splashIphoneTexture;
 		splashTexture.mainTexture = tempSplashTexture;
 		

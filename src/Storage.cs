@@ -107,13 +107,13 @@ public class Storage : Building
         // A storage with a nonzero gold capacity shows gold fill. Any other storage shows meat.
         if( FacilityTemplate.CapacityGold != 0 )
         {
-            storage = (int)GoldStock;
-            storageMax = (int)FacilityTemplate.CapacityGold;
+            storage = GoldStock;
+            storageMax = FacilityTemplate.CapacityGold;
         }
         else
         {
-            storage = (int)MeatStock;
-            storageMax = (int)FacilityTemplate.CapacityMeat;
+            storage = MeatStock;
+            storageMax = FacilityTemplate.CapacityMeat;
         }
 
         // The cast to float avoids integer division. For example, 450 / 1000 gives 0.45, which is

@@ -807,7 +807,7 @@ public partial class Town
 			case EFacilityCase.Stair:
 					
 				facility = new Stair ();
-				mStairs [(int)item.RowPosition] = (Stair)facility;
+				mStairs [item.RowPosition] = (Stair)facility;
 				break;
 			}
 						
@@ -831,7 +831,7 @@ public partial class Town
 		//加载怪物
 		foreach (MonsterInformation monster in town.Monsters) {
 						
-			Monsters.Add ((EMonsterType)(int)monster.MonsterType, (int)monster.Number);
+			Monsters.Add ((EMonsterType)(int)monster.MonsterType, monster.Number);
 		}
 		
 		CountMonsterPopula ();
@@ -1081,13 +1081,13 @@ public partial class Town
 							
 				// Whole refill intervals that passed while offline; each one is worth one heart,
 				// and AddHeart caps the count at 5.
-				int fullHeartNumber = heartTimeElapsed / (int)CommonSettings.HeartTime;
+				int fullHeartNumber = heartTimeElapsed / CommonSettings.HeartTime;
 				// Remainder of the partial interval still to wait. Example: HeartTime 600, elapsed
 				// 1450 gives 2 full hearts and 600*3-1450 = 350 seconds left.
-				mHeartTimeLeft = (int)CommonSettings.HeartTime * (fullHeartNumber + 1) - heartTimeElapsed;
+				mHeartTimeLeft = CommonSettings.HeartTime * (fullHeartNumber + 1) - heartTimeElapsed;
 				// Start time moves forward by whole intervals only, so the partial interval
 				// already waited is kept for the next heart.
-				HeartStartTime += (int)CommonSettings.HeartTime * fullHeartNumber;
+				HeartStartTime += CommonSettings.HeartTime * fullHeartNumber;
 								
 				// No tip is shown and the cap applies, so a long absence never refills past 5.
 				AddHeart (fullHeartNumber, false, false);
@@ -1129,7 +1129,7 @@ public partial class Town
 					
         if (isTips)
         {
-            GameApp.GameGui.AddTips(ETipsType.GetRewards, "Heart", (string)(number + string.Empty));
+            GameApp.GameGui.AddTips(ETipsType.GetRewards, "Heart", number + string.Empty);
         }
     }
 	
@@ -1154,7 +1154,7 @@ public partial class Town
 				mHeartTimeLeft = CommonSettings.HeartTime + mHeartTimeLeft;
 				// Only one heart is granted per call, even when more than one interval has passed
 				// since the last call.
-				HeartStartTime += (int)CommonSettings.HeartTime;
+				HeartStartTime += CommonSettings.HeartTime;
 				
 				//发送消息至服务器
                 //参数: 当前体力, 体力开始时间

@@ -476,9 +476,9 @@ public partial class Town
                 // Dividing by a zero capacity gives a float infinity or NaN rather than an
                 // exception. A positive stock with zero capacity compares as true, and 0/0 is NaN,
                 // which compares as false. Types other than gold and meat always return false.
-                return (float)mGoldStockTotal / (float)mGoldMax >= precent;
+                return mGoldStockTotal / (float)mGoldMax >= precent;
             case ECurrencyType.Meat:
-                return (float)mMeatStockTotal / (float)mMeatMax >= precent;
+                return mMeatStockTotal / (float)mMeatMax >= precent;
         }
         return false;
     }

@@ -86,7 +86,7 @@ public class WindowRateController : GuiController
 		System.Collections.Generic.List<SprotoType.common.GiftReward> giftList = new System.Collections.Generic.List<SprotoType.common.GiftReward>();
 		SprotoType.common.GiftReward giftgold = new SprotoType.common.GiftReward();
 		// Gift type 2 is sent with the same truncated amount that was added locally.
-		giftgold.type = (long)2;
+		giftgold.type = 2;
 		giftgold.amount = (long)rate;
 		giftList.Add(giftgold);
 		

@@ -247,7 +247,7 @@ namespace NG
         {
             var child = new NodeChild();
             child.mType = NodeType.Wait;
-            child.mMessage.Add("WaitType", (WaitType)waitType);
+            child.mMessage.Add("WaitType", waitType);
             return child;
         }
 
@@ -260,7 +260,7 @@ namespace NG
         {
             var child = new NodeChild();
             child.mType = NodeType.Start;
-            child.mMessage.Add("StartType", (StartType)startType);
+            child.mMessage.Add("StartType", startType);
 
             if (startType == StartType.NGBattle)
             {
@@ -299,8 +299,8 @@ namespace NG
         {
             var child = new NodeChild();
             child.mType = NodeType.OCScrollView;
-            child.mMessage.Add("Str", (string)obj);
-            child.mMessage.Add("Bool", (bool)boolValue);
+            child.mMessage.Add("Str", obj);
+            child.mMessage.Add("Bool", boolValue);
             return child;
         }
 
@@ -309,7 +309,7 @@ namespace NG
         {
             var child = new NodeChild();
             child.mType = NodeType.BattlePause;
-            child.mMessage.Add("Bool", (bool)boolValue);
+            child.mMessage.Add("Bool", boolValue);
             return child;
         }
 
@@ -317,8 +317,8 @@ namespace NG
         {
             var child = new NodeChild();
             child.mType = NodeType.WaitLabel;
-            child.mMessage.Add("Str", (string)obj);
-            child.mMessage.Add("Int", (int)intValue);
+            child.mMessage.Add("Str", obj);
+            child.mMessage.Add("Int", intValue);
             return child;
         }
 
@@ -340,7 +340,7 @@ namespace NG
         {
             var child = new NodeChild();
             child.mType = NodeType.LayerUsable;
-            child.mMessage.Add("Str", (string)obj);
+            child.mMessage.Add("Str", obj);
             return child;
         }
 
@@ -348,7 +348,7 @@ namespace NG
         {
             var child = new NodeChild();
             child.mType = NodeType.LayerDisabled;
-            child.mMessage.Add("Str", (string)obj);
+            child.mMessage.Add("Str", obj);
             return child;
         }
 
@@ -360,8 +360,8 @@ namespace NG
         {
             var child = new NodeChild();
             child.mType = NodeType.Translate;
-            child.mMessage.Add("Str", (string)obj);
-            child.mMessage.Add("Vector", (Vector3)scale);
+            child.mMessage.Add("Str", obj);
+            child.mMessage.Add("Vector", scale);
             return child;
         }
 
@@ -373,9 +373,9 @@ namespace NG
         {
             var child = new NodeChild();
             child.mType = NodeType.AlphaSprite;
-            child.mMessage.Add("Str", (string)obj);
-            child.mMessage.Add("Float", (float)time);
-            child.mMessage.Add("Float2", (float)floatValue);
+            child.mMessage.Add("Str", obj);
+            child.mMessage.Add("Float", time);
+            child.mMessage.Add("Float2", floatValue);
             return child;
         }
 
@@ -383,8 +383,8 @@ namespace NG
         {
             var child = new NodeChild();
             child.mType = NodeType.PlayMusic;
-            child.mMessage.Add("Str", (string)obj);
-            child.mMessage.Add("Bool", (bool)boolValue);
+            child.mMessage.Add("Str", obj);
+            child.mMessage.Add("Bool", boolValue);
             return child;
         }
 
@@ -392,7 +392,7 @@ namespace NG
         {
             var child = new NodeChild();
             child.mType = NodeType.PlaySound;
-            child.mMessage.Add("Str", (string)obj);
+            child.mMessage.Add("Str", obj);
             return child;
         }
     }
