@@ -566,28 +566,28 @@ public class AIAgent : MonoBehaviour
     /// </summary>
     public float CalculateDis(BattleUnit A,BattleUnit me)
     {
-        Vector2 megrid = new Vector2((float)me.PosC, me.PosR *1.4f);
+        Vector2 megrid = new Vector2(me.PosC, me.PosR *1.4f);
         if (A.Type ==BattleUnitType.Building)
         {
             int width = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(A.gameObject).FacilityTemplate.Tile;
             if (width == 1)
             {
                 // For width 1, and for non-buildings, the anchor column is used as is.
-                Vector2 AGrid = new Vector2((float)A.PosC, A.PosR*1.4f);
+                Vector2 AGrid = new Vector2(A.PosC, A.PosR*1.4f);
                 return Vector2.Distance(megrid,AGrid);
             }
             else if (width ==2)
             {
                 if(A.PosC >= me.PosC)
                 {
-                    Vector2 AGrid = new Vector2((float)A.PosC,A.PosR * 1.4f);
+                    Vector2 AGrid = new Vector2(A.PosC,A.PosR * 1.4f);
                     return Vector2.Distance(megrid, AGrid);
                 }
                 else
                 {
                     // A width-2 building to the agent's left is measured from its right column,
                     // PosC+1.
-                    Vector2 AGrid = new Vector2((float)(A.PosC+width-1), A.PosR * 1.4f);
+                    Vector2 AGrid = new Vector2(A.PosC+width-1, A.PosR * 1.4f);
                     return Vector2.Distance(megrid, AGrid);
                 }
             }
@@ -596,19 +596,19 @@ public class AIAgent : MonoBehaviour
                 
                 if (A.PosC >= me.PosC)
                 {
-                    Vector2 AGrid = new Vector2((float)A.PosC,A.PosR * 1.4f);
+                    Vector2 AGrid = new Vector2(A.PosC,A.PosR * 1.4f);
                     return Vector2.Distance(megrid, AGrid);
                 }
                 else if (A.PosC+width-1<= me.PosC)
                 {
-                    Vector2 AGrid = new Vector2((float)(A.PosC+width-1), A.PosR * 1.4f);
+                    Vector2 AGrid = new Vector2(A.PosC+width-1, A.PosR * 1.4f);
                     return Vector2.Distance(megrid, AGrid);
                 }
                 else
                 {
                     // The agent stands inside the span, and for width 3 that can only be the
                     // middle column.
-                    Vector2 AGrid = new Vector2((float)(A.PosC+1), A.PosR * 1.4f);
+                    Vector2 AGrid = new Vector2(A.PosC+1, A.PosR * 1.4f);
                     return Vector2.Distance(megrid, AGrid);
                 }
             }
@@ -616,29 +616,29 @@ public class AIAgent : MonoBehaviour
             {
                 if (A.PosC >= me.PosC)
                 {
-                    Vector2 AGrid = new Vector2((float)A.PosC, A.PosR*1.4f);
+                    Vector2 AGrid = new Vector2(A.PosC, A.PosR*1.4f);
                     return Vector2.Distance(megrid, AGrid);
                 }
                 else if (A.PosC+width-1 <= me.PosC)
                 {
-                    Vector2 AGrid = new Vector2((float)(A.PosC+width-1), A.PosR *1.4f);
+                    Vector2 AGrid = new Vector2(A.PosC+width-1, A.PosR *1.4f);
                     return Vector2.Distance(megrid, AGrid);
                 }
                 else if (A.PosC+1 == me.PosC)
                 {
-                    Vector2 AGrid = new Vector2((float)( A.PosC+1), A.PosR * 1.4f);
+                    Vector2 AGrid = new Vector2(A.PosC+1, A.PosR * 1.4f);
                     return Vector2.Distance(megrid, AGrid);
                 }
                 else
                 {
-                    Vector2 AGrid = new Vector2((float)(A.PosC+2), A.PosR * 1.4f);
+                    Vector2 AGrid = new Vector2(A.PosC+2, A.PosR * 1.4f);
                     return Vector2.Distance(megrid, AGrid);
                 }
             }
         }
         else
         {
-             Vector2 AGrid = new Vector2((float)A.PosC, A.PosR * 1.4f);
+             Vector2 AGrid = new Vector2(A.PosC, A.PosR * 1.4f);
              return Vector2.Distance(megrid, AGrid);
         }
        

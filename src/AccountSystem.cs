@@ -424,7 +424,7 @@ public class AccountSystem : KernelSystem
             {
                 XTable fields = new XTable();
                 fields["Type"] = retdata.errcode;
-                fields["OopsCode"] = (int)1004;
+                fields["OopsCode"] = 1004;
                 GameApp.GameGui.OpenUI(EUiPanel.WindowOneButton, fields);
                 on_login_finish(1);
             }
@@ -612,7 +612,7 @@ public class AccountSystem : KernelSystem
                 Debug.Log("login error:" + retdata.errcode);
                 XTable fields = new XTable();
                 fields["Type"] = retdata.errcode;
-                fields["OopsCode"] = (int)1002;
+                fields["OopsCode"] = 1002;
                 GameApp.GameGui.OpenUI(EUiPanel.WindowOneButton, fields);
             }
         }
@@ -747,7 +747,7 @@ public class AccountSystem : KernelSystem
             {
                 XTable fields = new XTable();
                 fields["Type"] = retdata.errcode;
-                fields["OopsCode"] = (int)1003;
+                fields["OopsCode"] = 1003;
                 GameApp.GameGui.OpenUI(EUiPanel.WindowOneButton, fields);
                 on_login_finish(1);
 
@@ -771,7 +771,7 @@ public class AccountSystem : KernelSystem
                 Debug.Log("login error:" + retdata.errcode);
                 XTable fields = new XTable();
                 fields["Type"] = retdata.errcode;
-                fields["OopsCode"] = (int)1002;
+                fields["OopsCode"] = 1002;
                 GameApp.GameGui.OpenUI(EUiPanel.WindowOneButton, fields);
                 on_login_finish(1);
 

@@ -178,7 +178,7 @@ public class AchievementController : GuiController
             // Rows are cached by type and reused, so reopening only refreshes them.
             if (!mInfoes.ContainsKey(singleType))
             {
-                AchievementInfo tempInfo = Instantiate(AchievementModel, AchievementModel.transform.position, Quaternion.identity) as AchievementInfo;
+                AchievementInfo tempInfo = Instantiate(AchievementModel, AchievementModel.transform.position, Quaternion.identity);
                 tempInfo.transform.parent = AchievementModel.transform.parent;
                 tempInfo.transform.localScale = AchievementModel.transform.localScale;
                 tempInfo.gameObject.SetActive(true);
@@ -250,7 +250,7 @@ public class AchievementController : GuiController
             else
             {
                 TaskGroup group = GameApp.TaskSystem.mTaskGroups[singleKey];
-                TaskGroupInfo tempInfo = Instantiate(TaskGroupInfoModel, TaskGroupInfoModel.transform.position, Quaternion.identity) as TaskGroupInfo;
+                TaskGroupInfo tempInfo = Instantiate(TaskGroupInfoModel, TaskGroupInfoModel.transform.position, Quaternion.identity);
                 tempInfo.transform.parent = TaskGroupInfoModel.transform.parent;
                 tempInfo.transform.localScale = TaskGroupInfoModel.transform.localScale;
                 tempInfo.gameObject.SetActive(true);
@@ -321,7 +321,7 @@ public class AchievementController : GuiController
             LableRefreshTimeLeft.parent.gameObject.SetActive(true);
             foreach (DailyQuest single in GameApp.DailyQuestSystem.DailyQuestList.Values)
             {
-                DailyQuestInfo tempInfo = Instantiate(DailyQuestInfoModel, DailyQuestInfoModel.transform.position, Quaternion.identity) as DailyQuestInfo;
+                DailyQuestInfo tempInfo = Instantiate(DailyQuestInfoModel, DailyQuestInfoModel.transform.position, Quaternion.identity);
                 tempInfo.transform.parent = DailyQuestInfoModel.transform.parent;
                 tempInfo.transform.localScale = DailyQuestInfoModel.transform.localScale;
                 tempInfo.gameObject.SetActive(true);

@@ -67,7 +67,7 @@ public class AchievementInfo : MonoBehaviour
 					this.ProgressSlider.gameObject.SetActive(true);
 					// Example: 40 of a 100 condition gives 0.4 and "40/100"; a condition of 0
 					// would have shown the claim button instead.
-					this.ProgressSlider.value = (float)point.mPoint / (float)achievementTemplate.Condition;
+					this.ProgressSlider.value = (float)point.mPoint / achievementTemplate.Condition;
 					this.ProgressValue.text = point.mPoint + "/" + achievementTemplate.Condition;
 				}
 			}

@@ -272,10 +272,10 @@ public class ActivityCameraMoveControl : MonoBehaviour {
     {
         // Touch positions keep screen y in z; dividing by the screen size makes the spread
         // independent of resolution.
-        Vector2 firstPos = new Vector2(Input.Touches[0].Position.x / (float)Screen.width,
-                                          Input.Touches[0].Position.z / (float)Screen.height);
-        Vector2 secondPos = new Vector2(Input.Touches[1].Position.x / (float)Screen.width,
-                                           Input.Touches[1].Position.z / (float)Screen.height);
+        Vector2 firstPos = new Vector2(Input.Touches[0].Position.x / Screen.width,
+                                          Input.Touches[0].Position.z / Screen.height);
+        Vector2 secondPos = new Vector2(Input.Touches[1].Position.x / Screen.width,
+                                           Input.Touches[1].Position.z / Screen.height);
         float NewTouchesRange = Vector2.Distance(firstPos, secondPos);
         // Equal spreads return 0 and cause no zoom.
         if (mTouchesRange > NewTouchesRange)
@@ -293,10 +293,10 @@ public class ActivityCameraMoveControl : MonoBehaviour {
 
     private void OnPressDoubleDown()
     {
-        Vector2 firstPos = new Vector2(Input.Touches[0].Position.x / (float)Screen.width,
-                                          Input.Touches[0].Position.z / (float)Screen.height);
-        Vector2 secondPos = new Vector2(Input.Touches[1].Position.x / (float)Screen.width,
-                                           Input.Touches[1].Position.z / (float)Screen.height);
+        Vector2 firstPos = new Vector2(Input.Touches[0].Position.x / Screen.width,
+                                          Input.Touches[0].Position.z / Screen.height);
+        Vector2 secondPos = new Vector2(Input.Touches[1].Position.x / Screen.width,
+                                           Input.Touches[1].Position.z / Screen.height);
         mTouchesRange = Vector2.Distance(firstPos, secondPos);
     }
 
