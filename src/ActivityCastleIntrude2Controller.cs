@@ -299,7 +299,7 @@ public class ActivityCastleIntrude2Controller : GuiController
         {
             // The clone shares the template's parent and scale so the table lays it out like the
             // template.
-            PveBattleRewardIcon reward = GameObject.Instantiate(RewardIconModel, RewardIconModel.transform.position, Quaternion.identity) as PveBattleRewardIcon;
+            PveBattleRewardIcon reward = GameObject.Instantiate(RewardIconModel, RewardIconModel.transform.position, Quaternion.identity);
             reward.transform.parent = RewardIconModel.transform.parent;
             reward.transform.localScale = RewardIconModel.transform.localScale;
             reward.SpriteIcon.spriteName = icons;
@@ -319,7 +319,7 @@ public class ActivityCastleIntrude2Controller : GuiController
     {
         if (number > 0)
         {
-            PveBattleRewardIcon cost = GameObject.Instantiate(CostIconModel, CostIconModel.transform.position, Quaternion.identity) as PveBattleRewardIcon;
+            PveBattleRewardIcon cost = GameObject.Instantiate(CostIconModel, CostIconModel.transform.position, Quaternion.identity);
             cost.transform.parent = CostIconModel.transform.parent;
             cost.transform.localScale = CostIconModel.transform.localScale;
             cost.SpriteIcon.spriteName = icons;

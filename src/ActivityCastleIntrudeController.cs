@@ -139,7 +139,7 @@ public class ActivityCastleIntrudeController : GuiController
     {
         if (number > 0)
         {
-            PveBattleRewardIcon reward = GameObject.Instantiate(RewardIconModel, RewardIconModel.transform.position, Quaternion.identity) as PveBattleRewardIcon;
+            PveBattleRewardIcon reward = GameObject.Instantiate(RewardIconModel, RewardIconModel.transform.position, Quaternion.identity);
             reward.transform.parent = RewardIconModel.transform.parent;
             reward.transform.localScale = RewardIconModel.transform.localScale;
             reward.SpriteIcon.spriteName = icons;

@@ -424,7 +424,7 @@ public class AlchemyController : GuiController
 		// it's the current page.
 		if (m_alchemyRoom.MakingId == m_currentId)
 		{
-			AlchemistTemplate selectedTemplate = AlchemistTemplate.GetTemplate((int)m_currentId);
+			AlchemistTemplate selectedTemplate = AlchemistTemplate.GetTemplate(m_currentId);
 			if (null != selectedTemplate)
 			{
 				// Fills as time passes: with TimeLeftPercent at 0.25 the bar shows 0.75.
@@ -506,7 +506,7 @@ public class AlchemyController : GuiController
 	/// </summary>
 	private void OnAlchemyStartButtonClicked()
 	{
-		AlchemistTemplate selectedTemplate = AlchemistTemplate.GetTemplate((int)m_currentId);
+		AlchemistTemplate selectedTemplate = AlchemistTemplate.GetTemplate(m_currentId);
 		if (null == selectedTemplate)
 		{
 			Debug.LogError("Invalid template id when click made button in AlchemyController.");
@@ -547,7 +547,7 @@ public class AlchemyController : GuiController
 		// The server is notified before the room starts its local timer; OnMakingDone fires when
 		// the timer ends.
 		GameWorld.AlchemyMakingItems(m_alchemyRoom.FacilityId, m_currentId, 1);
-		m_alchemyRoom.StartMaking(m_currentId, (ushort)ONE_MODE, selectedTemplate.CostTime, OnMakingDone);
+		m_alchemyRoom.StartMaking(m_currentId, ONE_MODE, selectedTemplate.CostTime, OnMakingDone);
 
 		// One daily count is added per start, for both single and multi crafts.
 		if (-1 != selectedTemplate.DailyNum)
@@ -572,7 +572,7 @@ public class AlchemyController : GuiController
 	/// </summary>
 	private void OnAlchemyStart10ButtonClicked()
 	{
-		AlchemistTemplate selectedTemplate = AlchemistTemplate.GetTemplate((int)m_currentId);
+		AlchemistTemplate selectedTemplate = AlchemistTemplate.GetTemplate(m_currentId);
 		if (null == selectedTemplate)
 		{
 			Debug.LogError("Invalid template id when click multi-made button in AlchemyController.");
@@ -659,7 +659,7 @@ public class AlchemyController : GuiController
 			return;
 		}
 
-		AlchemistTemplate selectedTemplate = AlchemistTemplate.GetTemplate((int)item.id);
+		AlchemistTemplate selectedTemplate = AlchemistTemplate.GetTemplate(item.id);
 		if (null == selectedTemplate)
 		{
 			Debug.LogError("Invalid alchemy template id: " + item.id);

@@ -182,7 +182,7 @@ public class AlchemyRoom : Building
         {
             m_makingId = buildInfo.cur.HasTid ? (int)buildInfo.cur.tid : -1;
             // Any count other than 1 maps to mode 2.
-            m_makingMode = buildInfo.cur.HasCount ? (int)(buildInfo.cur.count == 1 ? 1 : 2) : 1;
+            m_makingMode = buildInfo.cur.HasCount ? (buildInfo.cur.count == 1 ? 1 : 2) : 1;
         }
 
         m_endTimeStamp = buildInfo.HasEnd_ts ? (int)buildInfo.end_ts : 0;

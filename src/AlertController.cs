@@ -40,7 +40,7 @@ public class AlertController : GuiController
     {
         // Clones the hidden template and places it under the same parent with its scale, so it
         // lands where the template sits.
-        TipsInfo tips = (TipsInfo)UnityEngine.Object.Instantiate(ModelTipsInfo, ModelTipsInfo.transform.position, UnityEngine.Quaternion.identity);
+        TipsInfo tips = UnityEngine.Object.Instantiate(ModelTipsInfo, ModelTipsInfo.transform.position, UnityEngine.Quaternion.identity);
         tips.transform.parent = ModelTipsInfo.transform.parent;
         tips.transform.localScale = ModelTipsInfo.transform.localScale;
         tips.gameObject.SetActive(true);
