@@ -152,7 +152,7 @@ public class AnimationController : MonoBehaviour
 			if (num < this.noiseProbability)
 			{
 				// Needs a child named "HeadPoint".
-				Vector3 position = ((Component)base.gameObject.transform.FindChild("HeadPoint")).transform.position;
+				Vector3 position = base.gameObject.transform.FindChild("HeadPoint").transform.position;
 				BattleUnit component = base.gameObject.GetComponent<BattleUnit>();
 				int num2 = 0;
 				if (animation.Contains("clamor") || animation.Contains("Wailing"))
@@ -186,13 +186,13 @@ public class AnimationController : MonoBehaviour
 			int num = UnityEngine.Random.Range(0, 100);
 			if (num < this.deathProbability)
 			{
-				Vector3 position = ((Component)base.gameObject.transform.FindChild("HeadPoint")).transform.position;
+				Vector3 position = base.gameObject.transform.FindChild("HeadPoint").transform.position;
 				BattleUnit component = base.gameObject.GetComponent<BattleUnit>();
 				// Suffix is 1 to 9; the effect then follows the head.
 				GameObject gameObject = EffectControl.Instance.CreatSpecialEffect(EEffectType.MonsterRoar, "noise/" + animation + UnityEngine.Random.Range(1, 10), position, component);
 				if (gameObject != null)
 				{
-					gameObject.transform.parent = ((Component)base.gameObject.transform.FindChild("HeadPoint")).transform;
+					gameObject.transform.parent = base.gameObject.transform.FindChild("HeadPoint").transform;
 				}
 			}
 		}

@@ -147,7 +147,7 @@ public class AttackObject
 	{
         // Uses the template radius, so Template must be set. A double radius is narrowed to float
         // here.
-        return SelectSplashTargets(pos, (float)Template.DamageRadius);
+        return SelectSplashTargets(pos, Template.DamageRadius);
     }
 
     /// <summary>

@@ -554,7 +554,7 @@ public class AttackTarget : MonoBehaviour {
                     GameApp.BattleSystem.Context.AliveWightNum -= GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(gameObject).FacilityTemplate.DestroyWeight;
                     // Worked example: AllWightNum 200 and AliveWightNum 150 give 1 - 150/200 =
                     // 0.25. The float casts avoid integer division.
-                    GameApp.BattleSystem.Context.DestoryPercent = 1 - (float)GameApp.BattleSystem.Context.AliveWightNum / (float)GameApp.BattleSystem.Context.AllWightNum;
+                    GameApp.BattleSystem.Context.DestoryPercent = 1 - (float)GameApp.BattleSystem.Context.AliveWightNum / GameApp.BattleSystem.Context.AllWightNum;
                     if (GameApp.BattleSystem.Context.DestoryPercent > 1)
                         GameApp.BattleSystem.Context.DestoryPercent = 1;
                 }
@@ -1046,7 +1046,7 @@ public class AttackTarget : MonoBehaviour {
 
         //用于统计摧毁百分比
         GameApp.BattleSystem.Context.AliveWightNum -= GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(gameObject).FacilityTemplate.DestroyWeight;
-        GameApp.BattleSystem.Context.DestoryPercent = 1 - (float)GameApp.BattleSystem.Context.AliveWightNum / (float)GameApp.BattleSystem.Context.AllWightNum;
+        GameApp.BattleSystem.Context.DestoryPercent = 1 - (float)GameApp.BattleSystem.Context.AliveWightNum / GameApp.BattleSystem.Context.AllWightNum;
 
         if (GameApp.BattleSystem.Context.DestoryPercent > 1)
             GameApp.BattleSystem.Context.DestoryPercent = 1;

@@ -122,7 +122,7 @@ public class Barracks : Building
         {
             mCurrentTrainFace = GameWorld.GetMonsterTemplateByType(ProductingList[0], mTown).ExtendTemplate.Face;
             mCurrentTrainTotalTime = GameWorld.GetMonsterTemplateByType(ProductingList[0], mTown).EnlistTime * (1 - GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.MonsterBuildAddition));
-            mStartTime = (int)information.ProduceStartTime;
+            mStartTime = information.ProduceStartTime;
             CurrentProductingTimeLeft = mStartTime - GameApp.GameSystemTime + mCurrentTrainTotalTime;
         }
         CountPopula();
@@ -367,7 +367,7 @@ public class Barracks : Building
         // below runs either way.
         if (GameApp.GameWorld.CurrentTown.ReductResources(ECurrencyType.Crystal, crystal, "finish_train"))
         {
-            GameApp.GameWorld.AddRecordAction(ERecordAction.FinishTaining, new int[] { toTime, (int)2, 0, GameApp.GameSystemTime });
+            GameApp.GameWorld.AddRecordAction(ERecordAction.FinishTaining, new int[] { toTime, 2, 0, GameApp.GameSystemTime });
             foreach (EMonsterType monsterType in this.MonstersProducting.Keys)
             {
                 if (!monsters.ContainsKey(monsterType))

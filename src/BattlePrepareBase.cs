@@ -97,7 +97,7 @@ public class BattlePrepareBase : MonoBehaviour
                 continue;
             }
             MonsterTemplate template = GameWorld.GetMonsterTemplateByType(type, GameApp.GameWorld.PlayerTown);
-            BattlePrepareBaseArmyFace faceItem = Instantiate(BattlePrepareBaseArmyFaceModel, BattlePrepareBaseArmyFaceModel.transform.position, Quaternion.identity) as BattlePrepareBaseArmyFace;
+            BattlePrepareBaseArmyFace faceItem = Instantiate(BattlePrepareBaseArmyFaceModel, BattlePrepareBaseArmyFaceModel.transform.position, Quaternion.identity);
             faceItem.transform.parent = BattlePrepareBaseArmyFaceModel.transform.parent;
             faceItem.transform.localScale = BattlePrepareBaseArmyFaceModel.transform.localScale;
 		    faceItem.transform.position = BattlePrepareBaseArmyFaceModel.transform.position;
@@ -126,7 +126,7 @@ public class BattlePrepareBase : MonoBehaviour
             }
             else
             {
-                BattlePrepareBaseArmyFace faceItem = Instantiate(BattlePrepareBaseArmyFaceModel, BattlePrepareBaseArmyFaceModel.transform.position, Quaternion.identity) as BattlePrepareBaseArmyFace;
+                BattlePrepareBaseArmyFace faceItem = Instantiate(BattlePrepareBaseArmyFaceModel, BattlePrepareBaseArmyFaceModel.transform.position, Quaternion.identity);
                 faceItem.transform.parent = BattlePrepareBaseArmyFaceModel.transform.parent;
                 faceItem.transform.localScale = BattlePrepareBaseArmyFaceModel.transform.localScale;
 		        faceItem.transform.position = BattlePrepareBaseArmyFaceModel.transform.position;
