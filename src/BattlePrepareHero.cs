@@ -128,7 +128,7 @@ public class BattlePrepareHero : MonoBehaviour
         ObjStarModel.SetActive(false);
         for (int i = 0; i < star; i++)
         {
-            GameObject obj = Instantiate(ObjStarModel, ObjStarModel.transform.position, Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(ObjStarModel, ObjStarModel.transform.position, Quaternion.identity);
             obj.transform.parent = ObjStarModel.transform.parent;
             obj.transform.localScale = ObjStarModel.transform.localScale;
             obj.SetActive(true);

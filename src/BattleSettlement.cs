@@ -196,7 +196,7 @@ public class BattleSettlement
 
         CombatUnit itemUnit = new CombatUnit();
         itemUnit.CombatUnitType = ECombatUnitType.Item;
-        itemUnit.Item = useItem as Item;
+        itemUnit.Item = useItem;
         // BeforeCount 1 lets GetAttackUnits and the war logs report the item as spent once Count
         // drops.
         itemUnit.BeforeCount = 1;
@@ -1740,11 +1740,11 @@ public class BattleSettlement
 
                     if (GameApp.BattleSystem.Context.Settlement.UseHeroDeathCount.ContainsKey(monster.Template.Type))
                     {
-                        GameApp.BattleSystem.Context.Settlement.UseHeroDeathCount[monster.Template.Type] = (int)(monster.AttackTargetComp.Health <= 0 ? 1 : 0);
+                        GameApp.BattleSystem.Context.Settlement.UseHeroDeathCount[monster.Template.Type] = (monster.AttackTargetComp.Health <= 0 ? 1 : 0);
                     }
                     else
                     {
-                        GameApp.BattleSystem.Context.Settlement.UseHeroDeathCount.Add(monster.Template.Type, (int)(monster.AttackTargetComp.Health <= 0 ? 1 : 0));
+                        GameApp.BattleSystem.Context.Settlement.UseHeroDeathCount.Add(monster.Template.Type, (monster.AttackTargetComp.Health <= 0 ? 1 : 0));
                     }
 
                     if (GameApp.BattleSystem.Context.Settlement.UseHeroEndHP.ContainsKey(monster.Template.Type))
@@ -2093,7 +2093,7 @@ public class BattleSettlement
         List<long> list = new List<long>();
         for (int i = 0; i < ListInt.Count; i++)
         {
-            list.Add((long)(ListInt[i]));
+            list.Add(ListInt[i]);
         }
         return list;
     }
@@ -2109,7 +2109,7 @@ public class BattleSettlement
         {
             if (HeroDic.ContainsKey(GameApp.BattleSystem.Context.Settlement.UseHeroType[i]))
             {
-                list.Add((long)(HeroDic[GameApp.BattleSystem.Context.Settlement.UseHeroType[i]]));
+                list.Add(HeroDic[GameApp.BattleSystem.Context.Settlement.UseHeroType[i]]);
             }
         }
         return list;
@@ -2124,7 +2124,7 @@ public class BattleSettlement
         {
             if (SoldiersDic.ContainsKey(GameApp.BattleSystem.Context.Settlement.UseSoldiersType[i]))
             {
-                list.Add((long)(SoldiersDic[GameApp.BattleSystem.Context.Settlement.UseSoldiersType[i]]));
+                list.Add(SoldiersDic[GameApp.BattleSystem.Context.Settlement.UseSoldiersType[i]]);
             }
         }
         return list;
@@ -2139,7 +2139,7 @@ public class BattleSettlement
         {
             if (EnemyHeroDic.ContainsKey(GameApp.BattleSystem.Context.Settlement.RandomEnemyHeroType[i]))
             {
-                list.Add((long)(EnemyHeroDic[GameApp.BattleSystem.Context.Settlement.RandomEnemyHeroType[i]]));
+                list.Add(EnemyHeroDic[GameApp.BattleSystem.Context.Settlement.RandomEnemyHeroType[i]]);
             }
         }
         return list;

@@ -30,7 +30,7 @@ public class BattlelogController : GuiController
         {
             // Rows are cloned from a hidden template and parented beside it so the table lays them
             // out.
-            BattlelogIcon icon = (BattlelogIcon) GameObject.Instantiate(BattlelogIconModel, BattlelogIconModel.transform.position, Quaternion.identity);
+            BattlelogIcon icon =  GameObject.Instantiate(BattlelogIconModel, BattlelogIconModel.transform.position, Quaternion.identity);
             icon.transform.parent = BattlelogIconModel.transform.parent;
             icon.transform.localScale = BattlelogIconModel.transform.localScale;
             icon.gameObject.SetActive(true);

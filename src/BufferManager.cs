@@ -793,7 +793,7 @@ public class BufferManager
                 string Target = skill.Targets[0];
                 if (Target.Contains("Monster") && et == EObjectType.Monster)
                 {
-                    HpAddPercent = CheckExistAndReturn(Buffbuff, HpAddPercent, Target, (int)type);
+                    HpAddPercent = CheckExistAndReturn(Buffbuff, HpAddPercent, Target, type);
 
                 }
                 // Building health bonuses add SkillHelth directly, with no per-type filter, unlike
@@ -816,7 +816,7 @@ public class BufferManager
                 string Target = skill.Targets[0];
                 if (Target.Contains("Hero") && et == EObjectType.Hero)
                 {
-                    HpAddPercent = CheckExistAndReturn(Buffbuff, HpAddPercent, Target, (int)type);
+                    HpAddPercent = CheckExistAndReturn(Buffbuff, HpAddPercent, Target, type);
                 }
             }
         }
@@ -898,7 +898,7 @@ public class BufferManager
                     string Target = skill.Targets[0];
                     if (Target.Contains("Monster") && et == EObjectType.Monster)
                     {
-                        DamageAddPercent = CheckExistAndReturnDamage(Buffbuff, DamageAddPercent, Target, (int)type);
+                        DamageAddPercent = CheckExistAndReturnDamage(Buffbuff, DamageAddPercent, Target, type);
                     }
                     if (Target.Contains("Building") && et == EObjectType.Building && Buffbuff.BuffType == (int)EBufferType.SkillMonsterDamageBuff)
                     {
@@ -928,7 +928,7 @@ public class BufferManager
                     string Target = skill.Targets[0];
                     if (Target.Contains("Hero") && et == EObjectType.Hero)
                     {
-                        DamageAddPercent = CheckExistAndReturnDamage(Buffbuff, DamageAddPercent, Target, (int)type);
+                        DamageAddPercent = CheckExistAndReturnDamage(Buffbuff, DamageAddPercent, Target, type);
                     }
                 }
             }
@@ -1025,7 +1025,7 @@ public class BufferManager
                 string Target = skill.Targets[0];
                 if (Target.Contains("Monster") && et == EObjectType.Monster)
                 {
-                    SpeedAddPercent = CheckExistAndReturnSpeed(Buffbuff, SpeedAddPercent, Target, (int)type);
+                    SpeedAddPercent = CheckExistAndReturnSpeed(Buffbuff, SpeedAddPercent, Target, type);
                 }
             }
         }
@@ -1037,7 +1037,7 @@ public class BufferManager
                 string Target = skill.Targets[0];
                 if (Target.Contains("Hero") && et == EObjectType.Hero)
                 {
-                    SpeedAddPercent = CheckExistAndReturnSpeed(Buffbuff, SpeedAddPercent, Target, (int)type);
+                    SpeedAddPercent = CheckExistAndReturnSpeed(Buffbuff, SpeedAddPercent, Target, type);
                 }
             }
         }
@@ -3584,7 +3584,7 @@ public class BufferManager
                     MonsterTemplate summonTemplate = MonsterTemplate.GetTemplate(tech.MonsterID);
                     if (randomNum <= tech.Probability && Monster.Instances[i].AttackTargetComp.Health > 0)
                     {
-                        CreatMonster(DeathTarget.battleUnit, (float)tech.Duration, summonTemplate);
+                        CreatMonster(DeathTarget.battleUnit, tech.Duration, summonTemplate);
                     }
                 }
                 break;

@@ -412,7 +412,7 @@ public class BuildController : GuiController
                     // Remaining seconds are the stored duration minus the elapsed time, truncated
                     // to whole seconds. Example: mTime 600, started at 1000, now 1250.7, so the
                     // icon shows 600 - 250 = 350.
-                    icon.UpdateShieldCD(info.mTime - (int)(GameApp.GameSystemTime - info.mStartTime));
+                    icon.UpdateShieldCD(info.mTime - (GameApp.GameSystemTime - info.mStartTime));
                 }
                 
             }
