@@ -863,7 +863,7 @@ public class BuildFunctionController : GuiController {
     public void OnclickUserBlood() {
         // The spirit is applied only inside the confirm callback, and the facility is read when
         // the callback runs.
-        GameApp.GameGui.OpenUI(EUiPanel.WindowUseHeroBlood, (XTable) null, () => {
+        GameApp.GameGui.OpenUI(EUiPanel.WindowUseHeroBlood,  null, () => {
             var hero = (HeroThrone) this.facility;
             hero.mStationHero.UseSprite();
         });

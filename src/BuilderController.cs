@@ -94,7 +94,7 @@ public class BuilderController : GuiController
             {
                 if (item.FacilityTemplate.BuildType == EBuildingType.Worker)
                 {
-                    Builder builder = (Builder)GameObject.Instantiate(BuilderModel, BuilderModel.transform.position, Quaternion.identity);
+                    Builder builder = GameObject.Instantiate(BuilderModel, BuilderModel.transform.position, Quaternion.identity);
                     // Clones go under the template's parent so that the table lays them out next
                     // to it.
                     builder.transform.parent = BuilderModel.transform.parent;
@@ -113,7 +113,7 @@ public class BuilderController : GuiController
         //尚未建造的建造屋
         for (int i = 0; i < maxNumber - count; i++)
         {
-            Builder builder = (Builder)GameObject.Instantiate(BuilderModel, BuilderModel.transform.position, Quaternion.identity);
+            Builder builder = GameObject.Instantiate(BuilderModel, BuilderModel.transform.position, Quaternion.identity);
             builder.transform.parent = BuilderModel.transform.parent;
             builder.transform.localScale = BuilderModel.transform.localScale;
 

@@ -28,8 +28,8 @@ public class CS_FriendsInfo : MSerialize
 		{
 			keyLen keyLen = MSerialize.ParseKL(buff, num);
 			num += 4;
-			byte[] array = new byte[(int)keyLen.Vlen];
-			Array.Copy(buff, num, array, 0, (int)keyLen.Vlen);
+			byte[] array = new byte[keyLen.Vlen];
+			Array.Copy(buff, num, array, 0, keyLen.Vlen);
 			switch (keyLen.key)
 			{
 			case 353:
@@ -50,7 +50,7 @@ public class CS_FriendsInfo : MSerialize
 				break;
 			}
 			// Skipping Vlen keeps the next header aligned, even for entries that were ignored.
-			num += (int)keyLen.Vlen;
+			num += keyLen.Vlen;
 		}
 	}
 

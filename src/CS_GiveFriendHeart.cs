@@ -28,8 +28,8 @@ public class CS_GiveFriendHeart : MSerialize
 		{
 			keyLen keyLen = MSerialize.ParseKL(buff, num);
 			num += 4;
-			byte[] array = new byte[(int)keyLen.Vlen];
-			Array.Copy(buff, num, array, 0, (int)keyLen.Vlen);
+			byte[] array = new byte[keyLen.Vlen];
+			Array.Copy(buff, num, array, 0, keyLen.Vlen);
 			switch (keyLen.key)
 			{
 			case 14162:
@@ -50,7 +50,7 @@ public class CS_GiveFriendHeart : MSerialize
 				break;
 			}
 			// Advancing by Vlen skips each value, including the ones for unknown keys.
-			num += (int)keyLen.Vlen;
+			num += keyLen.Vlen;
 		}
 	}
 
