@@ -25,14 +25,14 @@ public class CS_PUSHCONTROL : MSerialize
 		{
 			keyLen keyLen = MSerialize.ParseKL(buff, num);
 			num += 4;
-			byte[] array = new byte[(int)keyLen.Vlen];
-			Array.Copy(buff, num, array, 0, (int)keyLen.Vlen);
+			byte[] array = new byte[keyLen.Vlen];
+			Array.Copy(buff, num, array, 0, keyLen.Vlen);
 			short key = keyLen.key;
 			if (key == 14567)
 			{
 				this.isopen = MSerialize.ParseInt(array);
 			}
-			num += (int)keyLen.Vlen;
+			num += keyLen.Vlen;
 		}
 	}
 

@@ -28,8 +28,8 @@ public class CS_ReceiveFriendHeart : MSerialize
 		{
 			keyLen keyLen = MSerialize.ParseKL(buff, num);
 			num += 4;
-			byte[] array = new byte[(int)keyLen.Vlen];
-			Array.Copy(buff, num, array, 0, (int)keyLen.Vlen);
+			byte[] array = new byte[keyLen.Vlen];
+			Array.Copy(buff, num, array, 0, keyLen.Vlen);
 			short key = keyLen.key;
 			if (key != 15198)
 			{
@@ -42,7 +42,7 @@ public class CS_ReceiveFriendHeart : MSerialize
 			{
 				this.SenderFB = MSerialize.ParseString(array);
 			}
-			num += (int)keyLen.Vlen;
+			num += keyLen.Vlen;
 		}
 	}
 

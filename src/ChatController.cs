@@ -980,7 +980,7 @@ public class ChatController : GuiController
 		if (null == item) {
 			item = GameObject.Instantiate(template,
 			                              template.transform.position,
-			                              Quaternion.identity) as GuildInternalChallengeItem;
+			                              Quaternion.identity);
 			item.transform.parent = template.transform.parent;
 			item.transform.localScale = template.transform.localScale;
 		}
@@ -1004,7 +1004,7 @@ public class ChatController : GuiController
 		if (null == result) {
 			result = GameObject.Instantiate(template, 
 			                                template.transform.position, 
-			                                Quaternion.identity) as GuildInternalChallengeResult;
+			                                Quaternion.identity);
 			result.transform.parent = template.transform.parent;
 			result.transform.localScale = template.transform.localScale;
 		}
@@ -1077,7 +1077,7 @@ public class ChatController : GuiController
 		}
 		
 		if (null == item) {
-			item = GameObject.Instantiate(template, template.transform.position, Quaternion.identity) as ChatBattleNoticeItem;
+			item = GameObject.Instantiate(template, template.transform.position, Quaternion.identity);
 			item.transform.parent = template.transform.parent;
 			item.transform.localScale = template.transform.localScale;
 		}

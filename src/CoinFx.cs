@@ -26,7 +26,7 @@ public class CoinFx : MonoBehaviour
         transform.position = new Vector3(transform.position.x, transform.position.y, -350);
 
         // 随机生成x,y坐标偏移量
-        Vector3 offset = new Vector3((float)(Random.RandomRange(-15, 15)), (float)Random.RandomRange(2, 14), 0);
+        Vector3 offset = new Vector3(Random.RandomRange(-15, 15), Random.RandomRange(2, 14), 0);
 
         // 构建抛物线飞行器，飞到本对象的位置
         mFlyAgent = new ParabolaFlyAgent(5.5f, mTotalFlyTime, offset, offset + transform.position, gameObject, false);

@@ -76,7 +76,7 @@ public class CollectController : GuiController
 
     void AddCollectPanel(Mine mine)
     {
-        Collect collectPanel = (Collect)GameObject.Instantiate(CollectModel, CollectModel.transform.position, Quaternion.identity);
+        Collect collectPanel = GameObject.Instantiate(CollectModel, CollectModel.transform.position, Quaternion.identity);
         collectPanel.transform.parent = CollectModel.transform.parent;
         collectPanel.transform.localScale = CollectModel.transform.localScale;
         collectPanel.gameObject.SetActive(true);
