@@ -169,7 +169,7 @@ public class CombatButtonHeroIcon : MonoBehaviour
         StarList.Clear();
         for (int i = 0; i < star; i++)
         {
-            GameObject StarObj = (GameObject)Instantiate(ObjStarModel, ObjStarModel.transform.position, Quaternion.identity);
+            GameObject StarObj = Instantiate(ObjStarModel, ObjStarModel.transform.position, Quaternion.identity);
             StarObj.transform.parent = ObjStarModel.transform.parent;
             StarObj.transform.localScale = ObjStarModel.transform.localScale;
             StarObj.SetActive(true);

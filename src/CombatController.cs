@@ -868,7 +868,7 @@ public class CombatController : GuiController
         {
             if (npc.mTemplate.IsItHero == true)
             {
-                CombatDefenseHeroIcon heroIcon = (CombatDefenseHeroIcon)GameObject.Instantiate(
+                CombatDefenseHeroIcon heroIcon = GameObject.Instantiate(
                         DefenseHeroIconModel,
                         DefenseHeroIconModel.transform.position,
                         Quaternion.identity);
@@ -933,7 +933,7 @@ public class CombatController : GuiController
         {
             if (unit.CombatUnitType == ECombatUnitType.Monster)
             {
-                CombatButtonIcon icon = (CombatButtonIcon)GameObject.Instantiate(
+                CombatButtonIcon icon = GameObject.Instantiate(
                     CombatButtonIconModel,
                     CombatButtonIconModel.transform.position,
                     Quaternion.identity);
@@ -947,7 +947,7 @@ public class CombatController : GuiController
             }
             else
             {
-                CombatButtonHeroIcon icon = (CombatButtonHeroIcon)GameObject.Instantiate(
+                CombatButtonHeroIcon icon = GameObject.Instantiate(
                     CombatButtonHeroIconModel,
                     CombatButtonHeroIconModel.transform.position,
                     Quaternion.identity);
@@ -1031,7 +1031,7 @@ public class CombatController : GuiController
                 {
                     continue;
                 }
-                CombatMagicIcon icon = (CombatMagicIcon)GameObject.Instantiate(
+                CombatMagicIcon icon = GameObject.Instantiate(
                         CombatMagicIconModel,
                         CombatMagicIconModel.transform.position,
                         Quaternion.identity);

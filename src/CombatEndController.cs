@@ -505,7 +505,7 @@ public class CombatEndController : GuiController
                 CombatEndUnitIcon unitIns = UnityEngine.Object.Instantiate<CombatEndUnitIcon>(this.MonsterIconModel, this.MonsterIconModel.transform.position, Quaternion.identity);
                 unitIns.transform.parent = this.MonsterIconModel.transform.parent;
                 unitIns.transform.localScale = this.MonsterIconModel.transform.localScale;
-                unitIns.InitUnitIcon(template, (int)this.mBattleSettlement.MagicUsedCount[template]);
+                unitIns.InitUnitIcon(template, this.mBattleSettlement.MagicUsedCount[template]);
                 unitIns.gameObject.SetActive(true);
                 this.mLoseCombatUnitList.Add(unitIns);
             }
@@ -706,7 +706,7 @@ public class CombatEndController : GuiController
             foreach (ClientItemTemplate template2 in collection)
             {
                 Debug.Log("Init Reward:" + template2.TemplateID + " _ " + template2.AtlasName);
-                PveBattleRewardIcon icon23 = this.InitRewardIcon(template2.SmallIcon, (int) reward.mItems[template2], template2.Atlas);
+                PveBattleRewardIcon icon23 = this.InitRewardIcon(template2.SmallIcon,  reward.mItems[template2], template2.Atlas);
                 if (icon23 != null)
                 {
                     this.mRewardsList.Add(icon23);

@@ -69,7 +69,7 @@ public class CombatEndHeroIcon : MonoBehaviour
         else
         {
             // For example 300 experience against an UpgradeEXP of 1200 gives a bar at 0.25.
-            ExpBar.value = (float)hero.mExperience / (float)templesate.UpgradeEXP;
+            ExpBar.value = (float)hero.mExperience / templesate.UpgradeEXP;
         }
         LevelValue.text = hero.mMonsterTemplate.Level + "";
         Face.spriteName = hero.mMonsterTemplate.ExtendTemplate.Face;
@@ -96,7 +96,7 @@ public class CombatEndHeroIcon : MonoBehaviour
         StarModel.SetActive(false);
         for (int i = 0; i < number; i++)
         {
-            GameObject StarObj = (GameObject)Instantiate(StarModel, StarModel.transform.position, Quaternion.identity);
+            GameObject StarObj = Instantiate(StarModel, StarModel.transform.position, Quaternion.identity);
             StarObj.transform.parent = StarModel.transform.parent;
             StarObj.transform.localScale = StarModel.transform.localScale;
             StarObj.SetActive(true);

@@ -51,7 +51,7 @@ public class CombatUnit
 		if (this.IsFreeCountTech())
 		{
 			// The free share is rounded up, for example 10 units at 0.25 gives 3.
-			this.BeforeFreeCount = Mathf.CeilToInt((float)count * tech.GetFreeCountPercent());
+			this.BeforeFreeCount = Mathf.CeilToInt(count * tech.GetFreeCountPercent());
 			this.FreeCount = this.BeforeFreeCount;
 		}
 	}
