@@ -128,7 +128,7 @@ public class DailyCheckInController : GuiController
         // The countdown is truncated first, so any value below 1 second already allows a claim.
         if ((int)GameApp.SignSystem.CountDownTime <= 0)
         {
-            if ((int)(GameApp.SignSystem.ProcessID) <= 30)
+            if (GameApp.SignSystem.ProcessID <= 30)
             {
                 // ResourceType values above 10000 are item ids and go through ItemSystem. Smaller
                 // values are currency types.
@@ -319,7 +319,7 @@ public class DailyCheckInController : GuiController
                 GuildRewardTemplate.gameObject.SetActive(false);
                 for (int i = 1; i <= GameApp.SignSystem.SignInfoDic.Count; i++)
                 {
-                    DailyRewardInfo rewardInfoTemp = (DailyRewardInfo)Instantiate(GuildRewardTemplate, GuildRewardTemplate.transform.position, Quaternion.identity);
+                    DailyRewardInfo rewardInfoTemp = Instantiate(GuildRewardTemplate, GuildRewardTemplate.transform.position, Quaternion.identity);
                     rewardInfoTemp.transform.parent = GuildRewardTemplate.transform.parent;
                     rewardInfoTemp.transform.localScale = GuildRewardTemplate.transform.localScale;
                     rewardInfoTemp.gameObject.SetActive(true);
@@ -362,7 +362,7 @@ public class DailyCheckInController : GuiController
             GuildRewardTemplate.gameObject.SetActive(false);
             for (int i = 1; i <= GameApp.SignSystem.SignInfoDic.Count; i++)
             {
-                DailyRewardInfo rewardInfoTemp = (DailyRewardInfo)Instantiate(GuildRewardTemplate, GuildRewardTemplate.transform.position, Quaternion.identity);
+                DailyRewardInfo rewardInfoTemp = Instantiate(GuildRewardTemplate, GuildRewardTemplate.transform.position, Quaternion.identity);
                 rewardInfoTemp.transform.parent = GuildRewardTemplate.transform.parent;
                 rewardInfoTemp.transform.localScale = GuildRewardTemplate.transform.localScale;
                 rewardInfoTemp.gameObject.SetActive(true);

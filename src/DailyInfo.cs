@@ -85,7 +85,7 @@ public class DailyInfo : MonoBehaviour
 	/// </summary>
 	private UISprite CopyRewardSprite()
 	{
-		UISprite reward=GameObject.Instantiate(SpriteReward,SpriteReward.transform.position,Quaternion.identity) as UISprite;
+		UISprite reward=GameObject.Instantiate(SpriteReward,SpriteReward.transform.position,Quaternion.identity);
 		reward.transform.parent = SpriteReward.transform.parent;
 		reward.transform.localScale = SpriteReward.transform.localScale;
 		reward.gameObject.SetActive(true);

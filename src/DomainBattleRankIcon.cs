@@ -35,7 +35,7 @@ public class DomainBattleRankIcon : MonoBehaviour
 		RewardResouceModel.gameObject.SetActive(false);
 		for(int i=0;i<lwrList.Count;i++)
 		{
-			GuildRewardResource model=GameObject.Instantiate(RewardResouceModel,RewardResouceModel.transform.position,Quaternion.identity) as GuildRewardResource;
+			GuildRewardResource model=GameObject.Instantiate(RewardResouceModel,RewardResouceModel.transform.position,Quaternion.identity);
 			model.transform.parent = RewardResouceModel.transform.parent;
 			model.transform.localScale=RewardResouceModel.transform.localScale;
 			model.gameObject.SetActive(true);

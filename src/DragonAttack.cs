@@ -58,7 +58,7 @@ public class DragonAttack : MonoBehaviour
 		if (!this.IsBuildingCreat)
 		{
 			Vector3 position = base.transform.position;
-			this.EndPosition = new Vector3(position.x + (float)(GameApp.GameWorld.CurrentTown.ColumnsNumber + 1) * 10f, position.y, -550f);
+			this.EndPosition = new Vector3(position.x + (GameApp.GameWorld.CurrentTown.ColumnsNumber + 1) * 10f, position.y, -550f);
 		}
 		else
 		{
@@ -66,7 +66,7 @@ public class DragonAttack : MonoBehaviour
 			// enters from off-screen and flies left toward x = 0.
 			base.transform.localScale = new Vector3(-base.transform.localScale.x, base.transform.localScale.y, base.transform.localScale.z);
 			Vector3 position2 = base.transform.position;
-			base.transform.position = new Vector3(position2.x + (float)(GameApp.GameWorld.CurrentTown.ColumnsNumber + 4) * 10f, position2.y, -550f);
+			base.transform.position = new Vector3(position2.x + (GameApp.GameWorld.CurrentTown.ColumnsNumber + 4) * 10f, position2.y, -550f);
 			this.EndPosition = new Vector3(0f, position2.y, -350f);
 		}
 		base.StartCoroutine(this.DragonInStage());
@@ -414,12 +414,12 @@ public class DragonAttack : MonoBehaviour
 		// NumberValue is the amount reported to OnMonsterDamage statistics. It is scaled by
 		// DamageExtra and capped to the health actually removed, e.g. 300 damage against 120
 		// health reports 120.
-		int NumberValue = (int)((float)damage * hostBattleUnit.DamageExtra);
-		if (at.Health - (float)damage > at.HealthMax)
+		int NumberValue = (int)(damage * hostBattleUnit.DamageExtra);
+		if (at.Health - damage > at.HealthMax)
 		{
 			NumberValue = (int)at.HealthMax - (int)at.Health;
 		}
-		if (at.Health - (float)damage < 0f)
+		if (at.Health - damage < 0f)
 		{
 			NumberValue = (int)at.Health;
 		}
@@ -427,8 +427,8 @@ public class DragonAttack : MonoBehaviour
 		// After this, damage is whatever exceeded the extra health, and never less than zero.
 		if (at.ExtraHealth > 0f)
 		{
-			extraHealthCache = at.ExtraHealth - (float)damage;
-			damage = Mathf.Max(0, (int)((float)damage - at.ExtraHealth));
+			extraHealthCache = at.ExtraHealth - damage;
+			damage = Mathf.Max(0, (int)(damage - at.ExtraHealth));
 		}
 		if (extraHealthCache > 0f)
 		{
@@ -446,8 +446,8 @@ public class DragonAttack : MonoBehaviour
 				GameApp.BattleSystem.Recorder.Record_ShieldShow(hostBattleUnit.HostAttackTarget, false);
 			}
 		}
-		damage = (int)((float)damage * hostBattleUnit.DamageExtra);
-		at.Health -= (float)damage;
+		damage = (int)(damage * hostBattleUnit.DamageExtra);
+		at.Health -= damage;
 		if (at.Health > at.HealthMax)
 		{
 			at.Health = at.HealthMax;
@@ -619,7 +619,7 @@ public class DragonAttack : MonoBehaviour
 					// DestoryPercent = 1 - alive/all destroy weight, e.g. with 100 in total and 25
 					// left, that is 0.75. The value is capped at 1.
 					GameApp.BattleSystem.Context.AliveWightNum -= GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(at.gameObject).FacilityTemplate.DestroyWeight;
-					GameApp.BattleSystem.Context.DestoryPercent = 1f - (float)GameApp.BattleSystem.Context.AliveWightNum / (float)GameApp.BattleSystem.Context.AllWightNum;
+					GameApp.BattleSystem.Context.DestoryPercent = 1f - (float)GameApp.BattleSystem.Context.AliveWightNum / GameApp.BattleSystem.Context.AllWightNum;
 					if (GameApp.BattleSystem.Context.DestoryPercent > 1f)
 					{
 						GameApp.BattleSystem.Context.DestoryPercent = 1f;

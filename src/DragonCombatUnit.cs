@@ -101,7 +101,7 @@ public class DragonCombatUnit : CombatUnit
 		{
 			d = new Dictionary<int, CombatUnit>();
 			ExpeditionsArmy.Add(ECombatUnitType.Dragon, d);
-			d[1] = (CombatUnit)this;
+			d[1] = this;
 		}
 		CombatUnit cu = this;
 		cu.CombatUnitType = ECombatUnitType.Dragon;
