@@ -70,7 +70,7 @@ public class DragonController : GuiController
 		// Only the grown dragon has hunger, so the penalty is computed only for it.
 		if(m_dragon.IsJackieChan)
 		{
-			float satietyPate = Mathf.Clamp01 ((float)m_dragon.Satiety / (float)m_dragon.MaxSatiety);
+			float satietyPate = Mathf.Clamp01 ((float)m_dragon.Satiety / m_dragon.MaxSatiety);
 			hungrySlider.value = satietyPate;
 			
 			SetUILabelContent (hungryLabel, m_dragon.SatietyPercent.ToString () + "%");
@@ -279,8 +279,8 @@ public class DragonController : GuiController
 		SetUILabelContent (breathTimeLabel, m_dragon.BreathCountdownTime.ToString ()); 
 		SetUILabelContent (feedCostLabel, m_dragon.UpgradeCost.ToString ());
 
-		float satietyPate = Mathf.Clamp01 ((float)m_dragon.Satiety / (float)m_dragon.MaxSatiety);
-		expSlider.value = ((float)m_dragon.Experience / (float)m_dragon.UpgradeConditionExp);
+		float satietyPate = Mathf.Clamp01 ((float)m_dragon.Satiety / m_dragon.MaxSatiety);
+		expSlider.value = ((float)m_dragon.Experience / m_dragon.UpgradeConditionExp);
 		hungrySlider.value = satietyPate;
 	}
 

@@ -60,7 +60,7 @@ public class DragonEntity : MonoBehaviour
 	{
 		this.m_config = config;
 		this.m_dragonLair = dragonLair;
-		this.m_moveSpeed = (float)this.m_config.DragonSpeed;
+		this.m_moveSpeed = this.m_config.DragonSpeed;
 		// Stops any earlier loop so repeated Initialize calls never run two patrols. The string
 		// name is required because the coroutine is started by name.
 		base.StopAllCoroutines();

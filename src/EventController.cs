@@ -48,7 +48,7 @@ public class EventController : GuiController
 		// changed.
 		if (mEventIcons.Count == 0) {
 			foreach (ActivityNotice activityNotice in GameApp.ActivitiesSystem.ActivityInfo.Data) {
-				EventIcon icon = Object.Instantiate (EventIconModel, EventIconModel.transform.position, Quaternion.identity) as EventIcon;
+				EventIcon icon = Object.Instantiate (EventIconModel, EventIconModel.transform.position, Quaternion.identity);
 				icon.transform.parent = EventIconModel.transform.parent;
 				icon.transform.localScale = EventIconModel.transform.localScale;
 				icon.gameObject.SetActive (true);
@@ -144,7 +144,7 @@ public class EventController : GuiController
 		mProgress.Clear ();
 
 		foreach (ActivityProgress _progress in notice.Progress) {
-			UILocalize localize = Object.Instantiate (LocalizeProgressModel, LocalizeProgressModel.transform.position, Quaternion.identity) as UILocalize;
+			UILocalize localize = Object.Instantiate (LocalizeProgressModel, LocalizeProgressModel.transform.position, Quaternion.identity);
 			localize.transform.parent = LocalizeProgressModel.transform.parent;
 			localize.transform.localScale = LocalizeProgressModel.transform.localScale;
 			localize.gameObject.SetActive (true);

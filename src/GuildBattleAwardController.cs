@@ -70,7 +70,7 @@ public class GuildBattleAwardController : GuiController
         GuildRewardTemplate.gameObject.SetActive(false);
         for (int i = 0; i < GameApp.GuildSystem.UnionActivityControl.PlayerRewardList.Count; i++)
         {
-            GuildRewardResource guildRewardResource = UnityEngine.Object.Instantiate(GuildRewardTemplate, GuildRewardTemplate.transform.position, Quaternion.identity) as GuildRewardResource;
+            GuildRewardResource guildRewardResource = UnityEngine.Object.Instantiate(GuildRewardTemplate, GuildRewardTemplate.transform.position, Quaternion.identity);
 
             guildRewardResource.transform.parent = GuildRewardTemplate.transform.parent;
             guildRewardResource.transform.localScale = GuildRewardTemplate.transform.localScale;

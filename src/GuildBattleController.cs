@@ -249,9 +249,9 @@ public class GuildBattleController : GuiController
                 int[] temp3Array = Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.BannerArr;
 
                 //国旗
-                int flag1 =(int)Info.AllGuild[Info.OrientationIdToGuildID[1]].GuildBase.CountryFlag;
-                int flag2 =(int)Info.AllGuild[Info.OrientationIdToGuildID[2]].GuildBase.CountryFlag;
-                int flag3 = (int)Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.CountryFlag;
+                int flag1 =Info.AllGuild[Info.OrientationIdToGuildID[1]].GuildBase.CountryFlag;
+                int flag2 =Info.AllGuild[Info.OrientationIdToGuildID[2]].GuildBase.CountryFlag;
+                int flag3 = Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.CountryFlag;
 
                 ShowFlagInfo(temp1Array, temp2Array, temp3Array,flag1,flag2,flag3);                 
                 break;
@@ -270,9 +270,9 @@ public class GuildBattleController : GuiController
                  temp3Array = Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.BannerArr;
 
                 //国旗
-                flag1 =(int)Info.AllGuild[Info.OrientationIdToGuildID[0]].GuildBase.CountryFlag;
-                flag2 =(int)Info.AllGuild[Info.OrientationIdToGuildID[2]].GuildBase.CountryFlag;
-                flag3 = (int)Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.CountryFlag;
+                flag1 =Info.AllGuild[Info.OrientationIdToGuildID[0]].GuildBase.CountryFlag;
+                flag2 =Info.AllGuild[Info.OrientationIdToGuildID[2]].GuildBase.CountryFlag;
+                flag3 = Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.CountryFlag;
 
                 ShowFlagInfo(temp1Array, temp2Array, temp3Array,flag1,flag2,flag3);                 
                
@@ -290,9 +290,9 @@ public class GuildBattleController : GuiController
                  temp3Array = Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.BannerArr;
                 
                 //国旗
-                flag1 =(int)Info.AllGuild[Info.OrientationIdToGuildID[0]].GuildBase.CountryFlag;
-                flag2 =(int)Info.AllGuild[Info.OrientationIdToGuildID[1]].GuildBase.CountryFlag;
-                flag3 = (int)Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.CountryFlag;
+                flag1 =Info.AllGuild[Info.OrientationIdToGuildID[0]].GuildBase.CountryFlag;
+                flag2 =Info.AllGuild[Info.OrientationIdToGuildID[1]].GuildBase.CountryFlag;
+                flag3 = Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.CountryFlag;
 
                 ShowFlagInfo(temp1Array, temp2Array, temp3Array,flag1,flag2,flag3);                 
                  break;
@@ -309,9 +309,9 @@ public class GuildBattleController : GuiController
                 temp3Array = Info.AllGuild[Info.OrientationIdToGuildID[2]].GuildBase.BannerArr;
                 
                 //国旗
-                flag1 =(int)Info.AllGuild[Info.OrientationIdToGuildID[0]].GuildBase.CountryFlag;
-                flag2 =(int)Info.AllGuild[Info.OrientationIdToGuildID[1]].GuildBase.CountryFlag;
-                flag3 = (int)Info.AllGuild[Info.OrientationIdToGuildID[2]].GuildBase.CountryFlag;
+                flag1 =Info.AllGuild[Info.OrientationIdToGuildID[0]].GuildBase.CountryFlag;
+                flag2 =Info.AllGuild[Info.OrientationIdToGuildID[1]].GuildBase.CountryFlag;
+                flag3 = Info.AllGuild[Info.OrientationIdToGuildID[2]].GuildBase.CountryFlag;
 
                 ShowFlagInfo(temp1Array, temp2Array, temp3Array,flag1,flag2,flag3); 
                 break;
