@@ -95,7 +95,7 @@ public class GuildBattleInfoController : GuiController
 					// index; any id other than 0, 1 or 2 falls into slot 4.
 					if (Gai.GuildIDToOrientationId[Gai.OrientationIdToGuildID[i]] == 0)
 					{
-                        GBI = Instantiate(GuildBattleInfoBodyModel_1, GuildBattleInfoBodyModel_1.transform.position, Quaternion.identity) as GuildBattleInfoBody;
+                        GBI = Instantiate(GuildBattleInfoBodyModel_1, GuildBattleInfoBodyModel_1.transform.position, Quaternion.identity);
 						// Parent and scale are copied after Instantiate because the clone is
 						// created without a parent and keeps only the world position.
 						GBI.transform.parent = GuildBattleInfoBodyModel_1.transform.parent;
@@ -105,7 +105,7 @@ public class GuildBattleInfoController : GuiController
 					}
 					else if (Gai.GuildIDToOrientationId[Gai.OrientationIdToGuildID[i]] == 1)
 					{
-                        GBI = Instantiate(GuildBattleInfoBodyModel_2, GuildBattleInfoBodyModel_2.transform.position, Quaternion.identity) as GuildBattleInfoBody;
+                        GBI = Instantiate(GuildBattleInfoBodyModel_2, GuildBattleInfoBodyModel_2.transform.position, Quaternion.identity);
 						GBI.transform.parent = GuildBattleInfoBodyModel_2.transform.parent;
 						GBI.transform.localScale = GuildBattleInfoBodyModel_2.transform.localScale;
 						GBI.gameObject.SetActive(true);
@@ -113,7 +113,7 @@ public class GuildBattleInfoController : GuiController
 					}
 					else if (Gai.GuildIDToOrientationId[Gai.OrientationIdToGuildID[i]] == 2)
 					{
-                        GBI = Instantiate(GuildBattleInfoBodyModel_3, GuildBattleInfoBodyModel_3.transform.position, Quaternion.identity) as GuildBattleInfoBody;
+                        GBI = Instantiate(GuildBattleInfoBodyModel_3, GuildBattleInfoBodyModel_3.transform.position, Quaternion.identity);
 						GBI.transform.parent = GuildBattleInfoBodyModel_3.transform.parent;
 						GBI.transform.localScale = GuildBattleInfoBodyModel_3.transform.localScale;
 						GBI.gameObject.SetActive(true);
@@ -121,7 +121,7 @@ public class GuildBattleInfoController : GuiController
 					}
 					else
 					{
-                        GBI = Instantiate(GuildBattleInfoBodyModel_4, GuildBattleInfoBodyModel_4.transform.position, Quaternion.identity) as GuildBattleInfoBody;
+                        GBI = Instantiate(GuildBattleInfoBodyModel_4, GuildBattleInfoBodyModel_4.transform.position, Quaternion.identity);
 						GBI.transform.parent = GuildBattleInfoBodyModel_4.transform.parent;
 						GBI.transform.localScale = GuildBattleInfoBodyModel_4.transform.localScale;
 						GBI.gameObject.SetActive(true);

@@ -79,8 +79,8 @@ public class GuildFunction : GuiController
 
 		XTable table = new XTable();
 		table["BattleType"] = (Int32)EBattleType.VisitCity;
-		table["PlayerId"] = (Int32)mMember.PlayerId;
-		table["VisitType"] = (Int32)visitType;
+		table["PlayerId"] = mMember.PlayerId;
+		table["VisitType"] = visitType;
 		GameApp.GameGui.OpenUI(EUiPanel.Curtain, table);
 
         gameObject.SetActive(false);

@@ -378,7 +378,7 @@ public class GuildMainPanel : MonoBehaviour
                 int count=0;
                 foreach (ComparerGuildScore comparerGuildScore in guildScoreList)
                 {
-                    DomainBattleGuildIcon guildIcon = GameObject.Instantiate(DBGuildIconModel, DBGuildIconModel.transform.position, Quaternion.identity) as DomainBattleGuildIcon;
+                    DomainBattleGuildIcon guildIcon = GameObject.Instantiate(DBGuildIconModel, DBGuildIconModel.transform.position, Quaternion.identity);
                     guildIcon.transform.parent = DBGuildIconModel.transform.parent;
                     guildIcon.transform.localScale = DBGuildIconModel.transform.localScale;
                     guildIcon.gameObject.SetActive(true);
@@ -486,7 +486,7 @@ public class GuildMainPanel : MonoBehaviour
 				tech = new GuildTech(type);
 			}
 			
-			GuildTechnologyIcon GuildIcon = GameObject.Instantiate(GuildTechnologyIconModel, GuildTechnologyIconModel.transform.position, Quaternion.identity) as GuildTechnologyIcon;
+			GuildTechnologyIcon GuildIcon = GameObject.Instantiate(GuildTechnologyIconModel, GuildTechnologyIconModel.transform.position, Quaternion.identity);
 			
 			// The BloodMine icon has no level label.
 			if(type == EGuildTechType.BloodMine)
@@ -617,7 +617,7 @@ public class GuildMainPanel : MonoBehaviour
 		
 		foreach (GuildMember member in GameApp.GuildSystem.MyGuild.Members.Values)
 		{
-			GuildMemberRankIcon icon = GameObject.Instantiate(GuildMemberRankMedalModel, GuildMemberRankMedalModel.transform.position, Quaternion.identity) as GuildMemberRankIcon;
+			GuildMemberRankIcon icon = GameObject.Instantiate(GuildMemberRankMedalModel, GuildMemberRankMedalModel.transform.position, Quaternion.identity);
 			icon.transform.parent = GuildMemberRankMedalModel.transform.parent;
 			icon.transform.localScale = GuildMemberRankMedalModel.transform.localScale;
 			icon.gameObject.SetActive(true);
@@ -628,7 +628,7 @@ public class GuildMainPanel : MonoBehaviour
 			icon.OnclickIcon += OnclickFunction;
 			mMemberRankIcons.Add(icon);
 			
-			GuildMemberRankIcon contributeIcon = GameObject.Instantiate(GuildMemberRankContributeModel, GuildMemberRankContributeModel.transform.position, Quaternion.identity) as GuildMemberRankIcon;
+			GuildMemberRankIcon contributeIcon = GameObject.Instantiate(GuildMemberRankContributeModel, GuildMemberRankContributeModel.transform.position, Quaternion.identity);
 			contributeIcon.transform.parent = GuildMemberRankContributeModel.transform.parent;
 			contributeIcon.transform.localScale = GuildMemberRankContributeModel.transform.localScale;
 			contributeIcon.gameObject.SetActive(true);
@@ -637,7 +637,7 @@ public class GuildMainPanel : MonoBehaviour
 			contributeIcon.OnclickIcon += OnclickFunction;
 			mMemberRankIcons.Add(contributeIcon);
 			
-			GuildMemberRankIcon worldBossIcon = GameObject.Instantiate(GuildMemberRankWorldBossModel, GuildMemberRankWorldBossModel.transform.position, Quaternion.identity) as GuildMemberRankIcon;
+			GuildMemberRankIcon worldBossIcon = GameObject.Instantiate(GuildMemberRankWorldBossModel, GuildMemberRankWorldBossModel.transform.position, Quaternion.identity);
 			worldBossIcon.transform.parent = GuildMemberRankWorldBossModel.transform.parent;
 			worldBossIcon.transform.localScale = GuildMemberRankWorldBossModel.transform.localScale;
 			worldBossIcon.gameObject.SetActive(true);
@@ -689,7 +689,7 @@ public class GuildMainPanel : MonoBehaviour
 		
 		foreach (GuildApply apply in GameApp.GuildSystem.MyGuild.Applies)
 		{
-			GuildApplyIcon icon = GameObject.Instantiate(GuildApplyIconModel, GuildApplyIconModel.transform.position, Quaternion.identity) as GuildApplyIcon;
+			GuildApplyIcon icon = GameObject.Instantiate(GuildApplyIconModel, GuildApplyIconModel.transform.position, Quaternion.identity);
 			icon.transform.parent = GuildApplyIconModel.transform.parent;
 			icon.transform.localScale = GuildApplyIconModel.transform.localScale;
 			icon.gameObject.SetActive(true);
@@ -707,7 +707,7 @@ public class GuildMainPanel : MonoBehaviour
 	/// </summary>
 	void AddApply(GuildApply apply)
 	{
-		GuildApplyIcon icon = GameObject.Instantiate(GuildApplyIconModel, GuildApplyIconModel.transform.position, Quaternion.identity) as GuildApplyIcon;
+		GuildApplyIcon icon = GameObject.Instantiate(GuildApplyIconModel, GuildApplyIconModel.transform.position, Quaternion.identity);
 		icon.transform.parent = GuildApplyIconModel.transform.parent;
 		icon.transform.localScale = GuildApplyIconModel.transform.localScale;
 		icon.gameObject.SetActive(true);
@@ -969,7 +969,7 @@ public class GuildMainPanel : MonoBehaviour
         }
         if (null == rankInfo)
         {
-            rankInfo = GameObject.Instantiate(challengeRankInfoTemplate, challengeRankInfoTemplate.transform.position, Quaternion.identity) as GuildMemberChallengeRankInfo;
+            rankInfo = GameObject.Instantiate(challengeRankInfoTemplate, challengeRankInfoTemplate.transform.position, Quaternion.identity);
             rankInfo.CachedTransform.parent = challengeRankInfoTemplate.CachedTransform.parent;
             rankInfo.CachedTransform.localScale = challengeRankInfoTemplate.CachedTransform.localScale;
         }

@@ -160,7 +160,7 @@ public class GuildMembersController : GuiController
 
             foreach (var member in mGuild.Members.Values)
             {
-                GuildMembersIcon icon = (GuildMembersIcon)Instantiate(GuildMembersIconModel, GuildMembersIconModel.transform.position, Quaternion.identity);
+                GuildMembersIcon icon = Instantiate(GuildMembersIconModel, GuildMembersIconModel.transform.position, Quaternion.identity);
                 icon.transform.parent = GuildMembersIconModel.transform.parent;
                 icon.transform.localScale = GuildMembersIconModel.transform.localScale;
                 icon.gameObject.SetActive(true);

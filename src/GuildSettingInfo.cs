@@ -150,7 +150,7 @@ public class GuildSettingInfo : MonoBehaviour
         LabelName.GetComponent<Collider>().enabled = mIsCreateGuild;
         if (mIsCreateGuild)
         {
-            LabelInviteMedal.text = (int)(0 * CommonSettings.GuildConfigs.JoinMedalMax) + "";
+            LabelInviteMedal.text = (0 * CommonSettings.GuildConfigs.JoinMedalMax) + "";
             // The slider and label both start at 0 medals on creation.
             SliderInviteMedal.value = 0 / (float)CommonSettings.GuildConfigs.JoinMedalMax;
             LabelCreatePrice.text = CommonSettings.GuildConfigs.CreatePalaceCrystal + "";
@@ -419,7 +419,7 @@ public class GuildSettingInfo : MonoBehaviour
             GameApp.GuildSystem.GuildModifys(
                 guild.GuildBase.InviteType == GameApp.GuildSystem.MyGuild.GuildBase.InviteType ? null : (int?)guild.GuildBase.InviteType,
                 guild.GuildBase.Description.Equals(GameApp.GuildSystem.MyGuild.GuildBase.Description) ? null : guild.GuildBase.Description,
-                guild.GuildBase.MedalMin == GameApp.GuildSystem.MyGuild.GuildBase.MedalMin ? null : (int?)guild.GuildBase.MedalMin,
+                guild.GuildBase.MedalMin == GameApp.GuildSystem.MyGuild.GuildBase.MedalMin ? null : guild.GuildBase.MedalMin,
                 guild.GuildBase.BannerStr.Equals(GameApp.GuildSystem.MyGuild.GuildBase.BannerStr) ? null : guild.GuildBase.BannerStr,
                 guild.Notice.Equals(GameApp.GuildSystem.MyGuild.Notice) ? null : guild.Notice,
                 guild.ContactWay.Equals(GameApp.GuildSystem.MyGuild.ContactWay) ? null : guild.ContactWay,
