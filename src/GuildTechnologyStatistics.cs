@@ -53,7 +53,7 @@ public class GuildTechnologyStatistics : MonoBehaviour
         // own sorting is set up, not by the Rank value.
         foreach (GuildTechRank rank in GameApp.GuildSystem.Ranks.Values)
         {
-            GuildTechStatisticsIcon icon = Instantiate(GuildTechStatisticsIconModel, GuildTechStatisticsIconModel.transform.position, Quaternion.identity) as GuildTechStatisticsIcon;
+            GuildTechStatisticsIcon icon = Instantiate(GuildTechStatisticsIconModel, GuildTechStatisticsIconModel.transform.position, Quaternion.identity);
             icon.transform.parent = GuildTechStatisticsIconModel.transform.parent;
             icon.transform.localScale = GuildTechStatisticsIconModel.transform.localScale;
             icon.gameObject.SetActive(true);

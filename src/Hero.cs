@@ -194,7 +194,7 @@ public class Hero
 		{
 			// Each star adds AddFactor_f of the base. For example, Health 1000, factor 0.1 and 3
 			// stars give 1300.
-			return (int)((float)this.mMonsterTemplate.Health * (1f + CommonSettings.HeroStarConfig.AddFactor_f * (float)this.mStar));
+			return (int)(this.mMonsterTemplate.Health * (1f + CommonSettings.HeroStarConfig.AddFactor_f * this.mStar));
 		}
 	}
 
@@ -202,7 +202,7 @@ public class Hero
 	{
 		get
 		{
-			return (int)((float)this.mMonsterTemplate.Damage * (1f + CommonSettings.HeroStarConfig.AddFactor_f * (float)this.mStar));
+			return (int)(this.mMonsterTemplate.Damage * (1f + CommonSettings.HeroStarConfig.AddFactor_f * this.mStar));
 		}
 	}
 
@@ -210,7 +210,7 @@ public class Hero
 	{
 		get
 		{
-			return (int)((float)this.mMonsterTemplate.Healing * (1f + CommonSettings.HeroStarConfig.AddFactor_f * (float)this.mStar));
+			return (int)(this.mMonsterTemplate.Healing * (1f + CommonSettings.HeroStarConfig.AddFactor_f * this.mStar));
 		}
 	}
 
@@ -270,7 +270,7 @@ public class Hero
 			// Catch up the healing done since recover_start. The recover clock is then restarted
 			// so UpdateState does not count the same time again. A zero mAllLife with positive
 			// elapsed time gives +Infinity, which is clamped to 1.
-			this.pmHpLife += (float)(GameApp.GameSystemTime - info.recover_start) / (float)this.mAllLife;
+			this.pmHpLife += (float)(GameApp.GameSystemTime - info.recover_start) / this.mAllLife;
 			if (this.pmHpLife > 1f)
 			{
 				this.pmHpLife = 1f;
@@ -305,7 +305,7 @@ public class Hero
 			}
 		}
 		this.mFreeForgetSkill = info.FreeLearnSkill;
-		this.pmHpLife = (float)info.HpLife / 100f;
+		this.pmHpLife = info.HpLife / 100f;
 		this.mStar = info.StarNumber;
 		this.pmState = info.State;
 		this.pmSpiritStartTime = info.SpiritStartTime;
@@ -378,7 +378,7 @@ public class Hero
 	{
 		// This relies on the setter restarting HpRecoverStartTime, so each call adds only the time
 		// since the previous call.
-		this.mHpLife += (float)(GameApp.GameSystemTime - this.HpRecoverStartTime) / (float)this.mAllLife;
+		this.mHpLife += (float)(GameApp.GameSystemTime - this.HpRecoverStartTime) / this.mAllLife;
 	}
 
 	public List<int> GetSkillsUse()
@@ -406,7 +406,7 @@ public class Hero
 	public int GetHealTimeLeft()
 	{
 		// For example, mAllLife 600 and HP 0.25 give 450 left.
-		return (int)((float)this.mAllLife * (1f - this.mHpLife));
+		return (int)(this.mAllLife * (1f - this.mHpLife));
 	}
 
 	public int GetSpiritTimeLeft()
@@ -706,7 +706,7 @@ public class Hero
 		GameApp.GameWorld.AddRecordAction(ERecordAction.BEHAVIOUR_LEARNSKILL, new int[]
 		{
 			this.mMonsterTemplate.TemplateID,
-			(int)this.mFreeForgetSkill
+			this.mFreeForgetSkill
 		});
 		this.mFreeForgetSkill = 0;
 		GameApp.TaskSystem.AddPoint(ETaskType.ReplacePassiveSkill, 0, 1);

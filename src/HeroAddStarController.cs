@@ -123,7 +123,7 @@ public class HeroAddStarController : GuiController
             {
                 ButtonShare.gameObject.SetActive(false);
             }
-        }, ((UILabel)LocalizeHeroName.GetComponent<UILabel>()).text);
+        }, LocalizeHeroName.GetComponent<UILabel>().text);
     }
 
     private void OnClickOk()

@@ -942,7 +942,7 @@ public class HeroAttack : MonoBehaviour
                         // AllWightNum 100 and AliveWightNum 60 give 1 - 0.6 = 0.4. It is capped at
                         // 1 in case the alive weight goes negative.
                         GameApp.BattleSystem.Context.AliveWightNum -= GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(at.gameObject).FacilityTemplate.DestroyWeight;
-						GameApp.BattleSystem.Context.DestoryPercent = 1-(float)GameApp.BattleSystem.Context.AliveWightNum/(float)GameApp.BattleSystem.Context.AllWightNum;
+						GameApp.BattleSystem.Context.DestoryPercent = 1-(float)GameApp.BattleSystem.Context.AliveWightNum/GameApp.BattleSystem.Context.AllWightNum;
 						if(GameApp.BattleSystem.Context.DestoryPercent>1)
 						{
 							GameApp.BattleSystem.Context.DestoryPercent = 1;

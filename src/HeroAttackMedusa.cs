@@ -93,7 +93,7 @@ public class HeroAttackMedusa : HeroAttack
                 if (BoomUnits[i].HostAttackTarget.Health > 0f)
                 {
                     CastDamage(BoomUnits[i].HostAttackTarget, mTemplate.MonsterDamage, 0);
-                    MonsterColorChangeBuff colorBuff = BoomUnits[i].gameObject.AddComponent<MonsterColorChangeBuff>() as MonsterColorChangeBuff;
+                    MonsterColorChangeBuff colorBuff = BoomUnits[i].gameObject.AddComponent<MonsterColorChangeBuff>();
                     colorBuff.Color = EColorType.gray;
                     colorBuff.TimeStay = Template.BuffTime;
                     colorBuff.Init();
@@ -105,7 +105,7 @@ public class HeroAttackMedusa : HeroAttack
             {
                 // Non-monster units always get the tint and stone; damage needs a live
                 // HostAttackTarget, which may be null here.
-                MonsterColorChangeBuff colorBuff = BoomUnits[i].gameObject.AddComponent<MonsterColorChangeBuff>() as MonsterColorChangeBuff;
+                MonsterColorChangeBuff colorBuff = BoomUnits[i].gameObject.AddComponent<MonsterColorChangeBuff>();
                 colorBuff.Color = EColorType.gray;
                 colorBuff.TimeStay = Template.BuffTime;
                 colorBuff.Init();
