@@ -187,7 +187,7 @@ public class HeroController : GuiController
             // again on later frames.
             if (mEvolutionState == EHeroEvolutionStateType.Evolutioning)
             {
-                int evolutionTimeLeft = (int)mHero.GetEvolutionTimeLeft();
+                int evolutionTimeLeft = mHero.GetEvolutionTimeLeft();
                 if (evolutionTimeLeft > 0)
                 {
                     LabelEvolutioningTimeLeft.text = GameWorld.GetTimeString(evolutionTimeLeft);
@@ -650,7 +650,7 @@ public class HeroController : GuiController
                 ObjEvolutionTips_2.SetActive(true);
 
 
-                int timeLeft = (int)mHero.GetEvolutionTimeLeft();
+                int timeLeft = mHero.GetEvolutionTimeLeft();
                 LabelEvolutioningTimeLeft.text = GameWorld.GetTimeString(timeLeft);
                 LabelFinishEvolutioningCrystalNumber.text = GameWorld.TimeCostCrystal(timeLeft) + "";
                 break;
@@ -845,7 +845,7 @@ public class HeroController : GuiController
         {
             ButtonShare.gameObject.SetActive(CommonSettings.IsOpenShare);
 
-            LabelHeroName.text = ((UILabel)LocalizeName.transform.GetComponent<UILabel>()).text;
+            LabelHeroName.text = LocalizeName.transform.GetComponent<UILabel>().text;
             LabelShareReward.text = SocialShareTemplate.GetTemplate(9).Crystal + "";
 
             //Model
@@ -941,7 +941,7 @@ public class HeroController : GuiController
         ObjStarModel.SetActive(false);
         for (int i = 0; i < star; i++)
         {
-            GameObject starModel = GameObject.Instantiate(ObjStarModel, ObjStarModel.transform.position, Quaternion.identity) as GameObject;
+            GameObject starModel = GameObject.Instantiate(ObjStarModel, ObjStarModel.transform.position, Quaternion.identity);
             starModel.transform.parent = ObjStarModel.transform.parent;
             starModel.transform.localScale = ObjStarModel.transform.localScale;
             starModel.SetActive(true);

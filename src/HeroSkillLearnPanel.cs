@@ -81,7 +81,7 @@ public class HeroSkillLearnPanel : MonoBehaviour
 				mLastChoiseId = tempSkill.TemplateID;
 			}
 
-			HeroSkillLearnIcon icon = GameObject.Instantiate (LearnIconModel, LearnIconModel.transform.position, Quaternion.identity) as HeroSkillLearnIcon;
+			HeroSkillLearnIcon icon = GameObject.Instantiate (LearnIconModel, LearnIconModel.transform.position, Quaternion.identity);
 			icon.transform.parent = LearnIconModel.transform.parent;
 			icon.transform.localScale = LearnIconModel.transform.localScale;
 			icon.gameObject.SetActive (true);
@@ -137,7 +137,7 @@ public class HeroSkillLearnPanel : MonoBehaviour
 
 	void InsBlood (string spriteName, int number, UIAtlas atlas = null)
 	{
-		UISprite sp = GameObject.Instantiate (SpriteBloodModel, SpriteBloodModel.transform.position, Quaternion.identity) as UISprite;
+		UISprite sp = GameObject.Instantiate (SpriteBloodModel, SpriteBloodModel.transform.position, Quaternion.identity);
 		sp.transform.parent = SpriteBloodModel.transform.parent;
 		sp.transform.localScale = SpriteBloodModel.transform.localScale;
 		sp.gameObject.SetActive (true);

@@ -181,7 +181,7 @@ public class HeroThroneController : MonoBehaviour
 
                 // Each clone is placed under the same parent as its model so that the grid's
                 // Reposition lays it out; the models themselves are kept hidden.
-                HeroThroneIcon tempHeroIcon = (HeroThroneIcon)UnityEngine.Object.Instantiate(tempHeroIconModel, tempHeroIconModel.transform.position, Quaternion.identity);
+                HeroThroneIcon tempHeroIcon = UnityEngine.Object.Instantiate(tempHeroIconModel, tempHeroIconModel.transform.position, Quaternion.identity);
                 tempHeroIcon.transform.parent = tempHeroIconModel.transform.parent;
                 tempHeroIcon.transform.localScale = tempHeroIconModel.transform.localScale;
                 tempHeroIcon.gameObject.SetActive(true);

@@ -137,7 +137,7 @@ public class HeroThroneIcon : MonoBehaviour
             ExpLabel.text = hero.mExperience + "/" + hero.mMonsterTemplate.UpgradeEXP;
             // A zero UpgradeEXP here gives an infinite or NaN value; for max level the value is
             // overwritten with 1 below.
-            ExpSlider.value = (float)hero.mExperience / (float)hero.mMonsterTemplate.UpgradeEXP;
+            ExpSlider.value = (float)hero.mExperience / hero.mMonsterTemplate.UpgradeEXP;
             // UpdateTo of 0 means no further level, so the bar shows full and the numbers give way
             // to the max marker.
             if (mHero.mMonsterTemplate.UpdateTo == 0)
@@ -297,7 +297,7 @@ public class HeroThroneIcon : MonoBehaviour
         for (int i = 0; i < star; i++)
         {
             GameObject starModel = Instantiate(ObjStarModel, ObjStarModel.transform.position,
-                Quaternion.identity) as GameObject;
+                Quaternion.identity);
 
             starModel.transform.parent = ObjStarModel.transform.parent;
             starModel.transform.localScale = ObjStarModel.transform.localScale;
@@ -374,7 +374,7 @@ public class HeroThroneIcon : MonoBehaviour
         {
             XTable data = new XTable();
             data["HeroType"] = (int)mHero.mMonsterTemplate.HeroType;
-            data["IsUpgrade"] = (int)1;
+            data["IsUpgrade"] = 1;
             GameApp.GameGui.OpenUI(EUiPanel.HeroAddStarPrepare, data);
         }
     }

@@ -47,7 +47,7 @@ public class ItemIcon : MonoBehaviour
         // ButtonUse is used here without the null check Start applies, so tiles calling this need
         // the button.
         ButtonUse.gameObject.SetActive(isUse);
-        LocalizeInfo.SetKey(template.Info, (object[])template.InfoParam);
+        LocalizeInfo.SetKey(template.Info, template.InfoParam);
         SpriteFace.spriteName = template.Icon;
         LabelNumber.text = mItem.mCount.ToString();
         LocalizeName.GetComponent<UILabel>().color = template.ColorFont;
