@@ -86,7 +86,7 @@ public class KakaoFriendRewardItem : MonoBehaviour
          
             if (int.TryParse(keyString, out type))
             {
-                var icon = Instantiate(rewardIcon, rewardIcon.transform.position, Quaternion.identity) as GuildRewardResource;
+                var icon = Instantiate(rewardIcon, rewardIcon.transform.position, Quaternion.identity);
                 icon.transform.parent = rewardIcon.transform.parent;
                 icon.transform.localScale = rewardIcon.transform.localScale;
                 //采用喜悦图标显示时，在这里不需要进行显示(判断emos 是否有图片就行了)
