@@ -122,8 +122,7 @@ public class FormationController : GuiController
 			{
 				// A chosen facility that cannot move now sits on an invalid spot, so the layout is
 				// not savable yet.
-				bool flag2 = GameApp.GameGui.ChoisedFacility != null && !GameApp.GameGui.IsCanMoveNow;
-				if (flag2)
+				if (GameApp.GameGui.ChoisedFacility != null && !GameApp.GameGui.IsCanMoveNow)
 				{
 					result = false;
 				}
@@ -146,13 +145,11 @@ public class FormationController : GuiController
 		this.ButtonDetect.gameObject.SetActive(true);
 		this.ButtonNormal.gameObject.SetActive(false);
 		// Hide and Display buttons are optional in the prefab, hence the null checks.
-		bool flag = this.ButtonHide != null;
-		if (flag)
+		if (this.ButtonHide != null)
 		{
 			this.ButtonHide.gameObject.SetActive(false);
 		}
-		bool flag2 = this.ButtonDisplay != null;
-		if (flag2)
+		if (this.ButtonDisplay != null)
 		{
 			this.ButtonDisplay.gameObject.SetActive(false);
 		}
@@ -248,8 +245,7 @@ public class FormationController : GuiController
 				// Assumes every bid in BuildingClassList has a facility in the town; a missing key
 				// throws.
 				Facility facility = this.mTown.Facilities[current2];
-				bool flag = buildingProfiles.ContainsKey(current2);
-				if (flag)
+				if (buildingProfiles.ContainsKey(current2))
 				{
 					BuildingProfile buildingProfile = buildingProfiles[current2];
 					facility.GameObject.SetActive(true);
@@ -269,16 +265,14 @@ public class FormationController : GuiController
 					bool flag2 = false;
 					foreach (BuildingClass current3 in list)
 					{
-						bool flag3 = current3.type == current.type && current3.level == current.level;
-						if (flag3)
+						if (current3.type == current.type && current3.level == current.level)
 						{
 							current3.bids.Add(current2);
 							flag2 = true;
 							break;
 						}
 					}
-					bool flag4 = !flag2;
-					if (flag4)
+					if (!flag2)
 					{
 						BuildingClass buildingClass = new BuildingClass();
 						buildingClass.bids = new List<int>();
@@ -334,8 +328,7 @@ public class FormationController : GuiController
 	{
 		// Five or fewer dock icons fit without scrolling, so the view is snapped back and the
 		// background shown.
-		bool flag = this.BuildingIconSV.gameObject.activeInHierarchy && this.mBuildingDock.BuildingCount <= 5;
-		if (flag)
+		if (this.BuildingIconSV.gameObject.activeInHierarchy && this.mBuildingDock.BuildingCount <= 5)
 		{
 			this.BuildingIconSV.ResetPosition();
 			this.BuildingIconListBg.SetActive(true);
@@ -373,8 +366,7 @@ public class FormationController : GuiController
 	private void OnclickUse()
 	{
 		FormationUseState formationUseState = GameApp.FormationSystem.UseFormationState(this.mCurId);
-		bool flag = formationUseState == FormationUseState.Yes;
-		if (flag)
+		if (formationUseState == FormationUseState.Yes)
 		{
 			GameApp.GameGui.AddTips(ETipsType.Formation_BeingUsed, new object[0]);
 		}
@@ -382,8 +374,7 @@ public class FormationController : GuiController
 		{
 			// An unfinished layout cannot be put into use; the player must place all buildings
 			// first.
-			bool flag2 = formationUseState == FormationUseState.Uncomplete;
-			if (flag2)
+			if (formationUseState == FormationUseState.Uncomplete)
 			{
 				GameApp.GameGui.AddTips(ETipsType.Formation_FinishTip, new object[0]);
 			}
@@ -441,8 +432,7 @@ public class FormationController : GuiController
 	{
 		// The layout in use may not be saved unfinished, or the live town would have unplaced
 		// buildings.
-		bool flag = this.mCurId == GameApp.FormationSystem.CurrentUseID;
-		if (flag)
+		if (this.mCurId == GameApp.FormationSystem.CurrentUseID)
 		{
 			GameApp.GameGui.AddTips(ETipsType.Formation_UseTip, new object[0]);
 		}
@@ -468,13 +458,11 @@ public class FormationController : GuiController
 
 	private void ReRangeStairs()
 	{
-		bool flag = this.mCurId != GameApp.FormationSystem.CurrentUseID;
-		if (!flag)
+		if (this.mCurId == GameApp.FormationSystem.CurrentUseID)
 		{
 			foreach (Facility current in this.mTown.Facilities.Values)
 			{
-				bool flag2 = current is Stair;
-				if (flag2)
+				if (current is Stair)
 				{
 					Stair stair = current as Stair;
 					// Stairs are keyed by row; a second stair on one row replaces the first.
@@ -493,8 +481,7 @@ public class FormationController : GuiController
 		List<BuildingProfile> list = new List<BuildingProfile>();
 		foreach (Facility current in this.mTown.Facilities.Values)
 		{
-			bool flag = current.IsInClearedLocation();
-			if (!flag)
+			if (!current.IsInClearedLocation())
 			{
 				BuildingProfile buildingProfile = new BuildingProfile();
 				buildingProfile.bid = current.FacilityId;
@@ -523,16 +510,14 @@ public class FormationController : GuiController
 	public void OnClickFormationIcon(GameObject go)
 	{
 		FormationIcon component = go.GetComponent<FormationIcon>();
-		bool flag = this.mState == FormationController.EFormationState.Normal;
-		if (flag)
+		if (this.mState == FormationController.EFormationState.Normal)
 		{
 			this.ChangeTown(component.FormationId);
 			this.ChooseFormationIcon(component.FormationId);
 		}
 		else
 		{
-			bool flag2 = this.mState == FormationController.EFormationState.Copy;
-			if (flag2)
+			if (this.mState == FormationController.EFormationState.Copy)
 			{
 				this.CopyFormation(component.FormationId);
 			}
@@ -545,17 +530,14 @@ public class FormationController : GuiController
 	/// </summary>
 	private void CopyFormation(int toID)
 	{
-		bool flag = this.mCurId == toID;
-		if (!flag)
+		if (this.mCurId != toID)
 		{
-			bool flag2 = !GameApp.FormationSystem.IsUnlocked(toID);
-			if (!flag2)
+			if (GameApp.FormationSystem.IsUnlocked(toID))
 			{
 				FormationUseState formationUseState = GameApp.FormationSystem.UseFormationState(toID);
 				bool flag3 = formationUseState == FormationUseState.Yes;
 				// Blocks overwriting the layout in use with an unfinished one.
-				bool flag4 = flag3 && GameApp.FormationSystem.UseFormationState(this.mCurId) == FormationUseState.Uncomplete;
-				if (flag4)
+				if (flag3 && GameApp.FormationSystem.UseFormationState(this.mCurId) == FormationUseState.Uncomplete)
 				{
 					GameApp.GameGui.AddTips(ETipsType.Formation_CannotCopyTip, new object[0]);
 				}
@@ -594,8 +576,7 @@ public class FormationController : GuiController
 		this.ButtonCopy.gameObject.SetActive(flag);
 		this.ButtonCopyCancel.gameObject.SetActive(false);
 		// With a single unlocked layout there is nothing to copy to.
-		bool flag2 = GameApp.FormationSystem.IsUnlockedOnlyOne();
-		if (flag2)
+		if (GameApp.FormationSystem.IsUnlockedOnlyOne())
 		{
 			this.ButtonCopy.gameObject.SetActive(false);
 		}
@@ -604,11 +585,9 @@ public class FormationController : GuiController
 		// The Use sprite is greyed when the layout is already in use or unfinished.
 		bool flag3 = formationUseState != FormationUseState.Yes && formationUseState != FormationUseState.Uncomplete;
 		UISprite componentInChildren = this.ButtonUse.GetComponentInChildren<UISprite>();
-		bool flag4 = componentInChildren != null;
-		if (flag4)
+		if (componentInChildren != null)
 		{
-			bool flag5 = flag3;
-			if (flag5)
+			if (flag3)
 			{
 				componentInChildren.atlas = GameGui.AtlasBack(componentInChildren.atlas);
 			}
