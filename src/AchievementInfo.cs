@@ -41,22 +41,19 @@ public class AchievementInfo : MonoBehaviour
 	public void InitInfo(AchievementPoint point)
 	{
 		this.mPoint = point;
-		bool flag = !AchievementTemplate.AchievementDic.ContainsKey(point.mType);
-		if (!flag)
+		if (AchievementTemplate.AchievementDic.ContainsKey(point.mType))
 		{
 			AchievementTemplate achievementTemplate = null;
 			// Below 3 the next tier (mReceiveLevel + 1) is shown; at 3 the last tier is shown as
 			// complete.
-			bool flag2 = this.mPoint.mReceiveLevel < 3;
-			if (flag2)
+			if (this.mPoint.mReceiveLevel < 3)
 			{
 				this.TextComplete.SetActive(false);
 				this.TextRewards.SetActive(true);
 				achievementTemplate = AchievementTemplate.AchievementDic[point.mType][point.mReceiveLevel + 1];
 				this.Crystal.text = achievementTemplate.Crystals + string.Empty;
 				this.Exp.text = achievementTemplate.Exp + string.Empty;
-				bool flag3 = point.mPoint >= achievementTemplate.Condition;
-				if (flag3)
+				if (point.mPoint >= achievementTemplate.Condition)
 				{
 					this.ButtonGet.gameObject.SetActive(true);
 					this.ProgressSlider.gameObject.SetActive(false);
@@ -94,8 +91,7 @@ public class AchievementInfo : MonoBehaviour
 	/// </summary>
 	private void InitStar(int number)
 	{
-		bool flag = number == 3;
-		if (flag)
+		if (number == 3)
 		{
 			this.Star1.SetActive(true);
 			this.Star2.SetActive(true);
@@ -103,8 +99,7 @@ public class AchievementInfo : MonoBehaviour
 		}
 		else
 		{
-			bool flag2 = number == 2;
-			if (flag2)
+			if (number == 2)
 			{
 				this.Star1.SetActive(true);
 				this.Star2.SetActive(true);
@@ -112,8 +107,7 @@ public class AchievementInfo : MonoBehaviour
 			}
 			else
 			{
-				bool flag3 = number == 1;
-				if (flag3)
+				if (number == 1)
 				{
 					this.Star1.SetActive(true);
 					this.Star2.SetActive(false);

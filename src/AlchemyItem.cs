@@ -47,8 +47,7 @@ public class AlchemyItem : PooledUIItem
 	public override void Reset()
 	{
 		this.id = 0;
-		bool flag = this.clickHandler != null;
-		if (flag)
+		if (this.clickHandler != null)
 		{
 			this.clickHandler = null;
 		}
