@@ -46,8 +46,7 @@ public class GMController : GuiController
 		get
 		{
 			// A default color that is itself fully transparent would be reread on every access.
-			bool flag = this.m_enableColor.a == 0f;
-			if (flag)
+			if (this.m_enableColor.a == 0f)
 			{
 				this.m_enableColor = this.lightingButton.defaultColor;
 			}
@@ -65,8 +64,7 @@ public class GMController : GuiController
 		// resynced from outside.
 		set
 		{
-			bool flag = this.m_lightingEnable != value;
-			if (flag)
+			if (this.m_lightingEnable != value)
 			{
 				this.m_lightingEnable = value;
 			}
@@ -84,8 +82,7 @@ public class GMController : GuiController
 		}
 		set
 		{
-			bool flag = this.m_samChallengeEnable != value;
-			if (flag)
+			if (this.m_samChallengeEnable != value)
 			{
 				this.m_samChallengeEnable = value;
 			}
@@ -101,8 +98,7 @@ public class GMController : GuiController
 		}
 		set
 		{
-			bool flag = this.m_heroChallengeEnable != value;
-			if (flag)
+			if (this.m_heroChallengeEnable != value)
 			{
 				this.m_heroChallengeEnable = value;
 			}
@@ -118,8 +114,7 @@ public class GMController : GuiController
 		}
 		set
 		{
-			bool flag = this.m_jimChallengeEnable != value;
-			if (flag)
+			if (this.m_jimChallengeEnable != value)
 			{
 				this.m_jimChallengeEnable = value;
 			}
@@ -135,8 +130,7 @@ public class GMController : GuiController
 		}
 		set
 		{
-			bool flag = this.m_bossEnable != value;
-			if (flag)
+			if (this.m_bossEnable != value)
 			{
 				this.m_bossEnable = value;
 			}
@@ -152,8 +146,7 @@ public class GMController : GuiController
 		}
 		set
 		{
-			bool flag = this.m_guildEnable != value;
-			if (flag)
+			if (this.m_guildEnable != value)
 			{
 				this.m_guildEnable = value;
 			}
@@ -246,8 +239,7 @@ public class GMController : GuiController
 
 	private void SetButtonColor(UIButton btn, bool enable)
 	{
-		bool flag = null == btn;
-		if (!flag)
+		if (null != btn)
 		{
 			UISprite component = btn.GetComponent<UISprite>();
 			// false paints red; true restores the cached default color, also applied to hover so

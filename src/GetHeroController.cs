@@ -38,8 +38,7 @@ public class GetHeroController : GuiController
 		this.LabelShareReard.text = SocialShareTemplate.GetTemplate(8).Crystal + string.Empty;
 		this.LocalizeHeroName.SetKey(this.mHero.mMonsterTemplate.ExtendTemplate.NameKey);
 		this.PhotoModel = GameApp.InstantiatePrefab(this.mHero.mMonsterTemplate.Model);
-		bool flag = this.PhotoModel != null;
-		if (flag)
+		if (this.PhotoModel != null)
 		{
 			this.PhotoModel.transform.parent = this.PhotoCenter;
 			this.PhotoModel.transform.position = this.PhotoCenter.position;
@@ -57,8 +56,7 @@ public class GetHeroController : GuiController
 	public override void BeforeHidden()
 	{
 		GameApp.GameGui.ClosedUI(base.gameObject);
-		bool flag = this.PhotoModel != null;
-		if (flag)
+		if (this.PhotoModel != null)
 		{
 			// The model is created on every show, so it is destroyed on every hide to avoid
 			// stacking copies.
@@ -81,8 +79,7 @@ public class GetHeroController : GuiController
 		}
 		GameApp.ActivitiesSystem.Share(EShareType.HeroRecruit, this.mHero.mMonsterTemplate.ExtendTemplate.Type + string.Empty, delegate(bool result)
 		{
-			bool flag = result;
-			if (flag)
+			if (result)
 			{
 				this.ButtonShare.gameObject.SetActive(false);
 			}
@@ -96,8 +93,7 @@ public class GetHeroController : GuiController
 	{
 		GameApp.GameGui.CloseUI(EUiPanel.GetHero);
 		// Callers may pass a continuation that runs after the popup closes.
-		bool flag = this.OnClickYes != null;
-		if (flag)
+		if (this.OnClickYes != null)
 		{
 			this.OnClickYes();
 		}
