@@ -286,87 +286,87 @@ public class HeroAttackEpicMonkeyKing : HeroAttack
 	}
 
 	/// <summary>
-	/// Builds a parabola to targetPos, starting at depth -350. Horizontal distance sets num5
-	/// linearly from 1.2 up to 2 at 160 units or more; num6 is the vertical distance plus a 15 unit
-	/// rise. For dx 80, dy 0: num5 1.6, num6 15, num7 (30+30+60)/2.56 = 46.875, num8 =
+	/// Builds a parabola to targetPos, starting at depth -350. Horizontal distance sets totalFlyTime
+	/// linearly from 1.2 up to 2 at 160 units or more; totalHight is the vertical distance plus a 15 unit
+	/// rise. For dx 80, dy 0: totalFlyTime 1.6, totalHight 15, gravity (30+30+60)/2.56 = 46.875, totalHightFlyTime =
 	/// sqrt(30/46.875) = 0.8.
 	/// </summary>
 	public void MokeyFly(GameObject monster, Vector3 targetPos, bool IgnoreRotate = false)
 	{
 		Vector3 position = monster.transform.position;
 		position.z = -350f;
-		float num = 1.2f;
-		float num2 = 2f;
-		float num3 = 160f;
-		float num4 = 15f;
-		Vector3 vector = targetPos;
-		Vector3 vector2 = vector - position;
-		float num5 = 0f;
-		if (Mathf.Abs(vector2.x) > num3)
+		float minFlyTime = 1.2f;
+		float maxFlyTime = 2f;
+		float maxFlyDistance = 160f;
+		float bulge = 15f;
+		Vector3 targetPoint = targetPos;
+		Vector3 startToTarget = targetPoint - position;
+		float totalFlyTime = 0f;
+		if (Mathf.Abs(startToTarget.x) > maxFlyDistance)
 		{
-			num5 = num2;
+			totalFlyTime = maxFlyTime;
 		}
 		else
 		{
-			num5 = (num2 - num) * Mathf.Abs(vector2.x) / num3 + num;
+			totalFlyTime = (maxFlyTime - minFlyTime) * Mathf.Abs(startToTarget.x) / maxFlyDistance + minFlyTime;
 		}
-		float num6 = Mathf.Abs(vector2.y) + num4;
-		float num7 = (2f * num4 + 2f * num6 + 4f * Mathf.Sqrt(num4 * num6)) / (num5 * num5);
-		float num8 = Mathf.Sqrt(2f * num6 / num7);
+		float totalHight = Mathf.Abs(startToTarget.y) + bulge;
+		float gravity = (2f * bulge + 2f * totalHight + 4f * Mathf.Sqrt(bulge * totalHight)) / (totalFlyTime * totalFlyTime);
+		float totalHightFlyTime = Mathf.Sqrt(2f * totalHight / gravity);
 		monster.gameObject.transform.position = position;
-		mFlyAgent = new ParabolaFlyAgent(num4, num6, num8, num5, vector2, vector, monster.gameObject, IgnoreRotate: true);
+		mFlyAgent = new ParabolaFlyAgent(bulge, totalHight, totalHightFlyTime, totalFlyTime, startToTarget, targetPoint, monster.gameObject, IgnoreRotate: true);
 	}
 
 	public void MokeyFlyB(GameObject monster, Vector3 targetPos)
 	{
 		Vector3 position = monster.transform.position;
 		position.z = -350f;
-		float num = 1.2f;
-		float num2 = 2f;
-		float num3 = 160f;
-		float num4 = 15f;
-		Vector3 vector = targetPos;
-		Vector3 vector2 = vector - position;
-		float num5 = 0f;
-		if (Mathf.Abs(vector2.x) > num3)
+		float minFlyTime = 1.2f;
+		float maxFlyTime = 2f;
+		float maxFlyDistance = 160f;
+		float bulge = 15f;
+		Vector3 targetPoint = targetPos;
+		Vector3 startToTarget = targetPoint - position;
+		float totalFlyTime = 0f;
+		if (Mathf.Abs(startToTarget.x) > maxFlyDistance)
 		{
-			num5 = num2;
+			totalFlyTime = maxFlyTime;
 		}
 		else
 		{
-			num5 = (num2 - num) * Mathf.Abs(vector2.x) / num3 + num;
+			totalFlyTime = (maxFlyTime - minFlyTime) * Mathf.Abs(startToTarget.x) / maxFlyDistance + minFlyTime;
 		}
-		float num6 = Mathf.Abs(vector2.y) + num4;
-		float num7 = (2f * num4 + 2f * num6 + 4f * Mathf.Sqrt(num4 * num6)) / (num5 * num5);
-		float num8 = Mathf.Sqrt(2f * num6 / num7);
+		float totalHight = Mathf.Abs(startToTarget.y) + bulge;
+		float gravity = (2f * bulge + 2f * totalHight + 4f * Mathf.Sqrt(bulge * totalHight)) / (totalFlyTime * totalFlyTime);
+		float totalHightFlyTime = Mathf.Sqrt(2f * totalHight / gravity);
 		monster.gameObject.transform.position = position;
-		mFlyAgent1 = new ParabolaFlyAgent(num4, num6, num8, num5, vector2, vector, monster.gameObject, IgnoreRotate: true);
+		mFlyAgent1 = new ParabolaFlyAgent(bulge, totalHight, totalHightFlyTime, totalFlyTime, startToTarget, targetPoint, monster.gameObject, IgnoreRotate: true);
 	}
 
 	public void MokeyFlyC(GameObject monster, Vector3 targetPos)
 	{
 		Vector3 position = monster.transform.position;
 		position.z = -350f;
-		float num = 1.2f;
-		float num2 = 2f;
-		float num3 = 160f;
-		float num4 = 15f;
-		Vector3 vector = targetPos;
-		Vector3 vector2 = vector - position;
-		float num5 = 0f;
-		if (Mathf.Abs(vector2.x) > num3)
+		float minFlyTime = 1.2f;
+		float maxFlyTime = 2f;
+		float maxFlyDistance = 160f;
+		float bulge = 15f;
+		Vector3 targetPoint = targetPos;
+		Vector3 startToTarget = targetPoint - position;
+		float totalFlyTime = 0f;
+		if (Mathf.Abs(startToTarget.x) > maxFlyDistance)
 		{
-			num5 = num2;
+			totalFlyTime = maxFlyTime;
 		}
 		else
 		{
-			num5 = (num2 - num) * Mathf.Abs(vector2.x) / num3 + num;
+			totalFlyTime = (maxFlyTime - minFlyTime) * Mathf.Abs(startToTarget.x) / maxFlyDistance + minFlyTime;
 		}
-		float num6 = Mathf.Abs(vector2.y) + num4;
-		float num7 = (2f * num4 + 2f * num6 + 4f * Mathf.Sqrt(num4 * num6)) / (num5 * num5);
-		float num8 = Mathf.Sqrt(2f * num6 / num7);
+		float totalHight = Mathf.Abs(startToTarget.y) + bulge;
+		float gravity = (2f * bulge + 2f * totalHight + 4f * Mathf.Sqrt(bulge * totalHight)) / (totalFlyTime * totalFlyTime);
+		float totalHightFlyTime = Mathf.Sqrt(2f * totalHight / gravity);
 		monster.gameObject.transform.position = position;
-		mFlyAgent2 = new ParabolaFlyAgent(num4, num6, num8, num5, vector2, vector, monster.gameObject, IgnoreRotate: true);
+		mFlyAgent2 = new ParabolaFlyAgent(bulge, totalHight, totalHightFlyTime, totalFlyTime, startToTarget, targetPoint, monster.gameObject, IgnoreRotate: true);
 	}
 
 	/// <summary>
