@@ -249,11 +249,11 @@ public class GuildBattleController : GuiController
                 int[] temp3Array = Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.BannerArr;
 
                 //国旗
-                int flag1 =Info.AllGuild[Info.OrientationIdToGuildID[1]].GuildBase.CountryFlag;
-                int flag2 =Info.AllGuild[Info.OrientationIdToGuildID[2]].GuildBase.CountryFlag;
-                int flag3 = Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.CountryFlag;
+                int countryFlag1 =Info.AllGuild[Info.OrientationIdToGuildID[1]].GuildBase.CountryFlag;
+                int countryFlag2 =Info.AllGuild[Info.OrientationIdToGuildID[2]].GuildBase.CountryFlag;
+                int countryFlag3 = Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.CountryFlag;
 
-                ShowFlagInfo(temp1Array, temp2Array, temp3Array,flag1,flag2,flag3);                 
+                ShowFlagInfo(temp1Array, temp2Array, temp3Array,countryFlag1,countryFlag2,countryFlag3);                 
                 break;
             case EUnionOrientation.Union_B:
                  LableBeenAttackTimes1.text = Info.EachTownInfoDic[ProcessId].AttackBy0.ToString();
@@ -270,11 +270,11 @@ public class GuildBattleController : GuiController
                  temp3Array = Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.BannerArr;
 
                 //国旗
-                flag1 =Info.AllGuild[Info.OrientationIdToGuildID[0]].GuildBase.CountryFlag;
-                flag2 =Info.AllGuild[Info.OrientationIdToGuildID[2]].GuildBase.CountryFlag;
-                flag3 = Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.CountryFlag;
+                countryFlag1 =Info.AllGuild[Info.OrientationIdToGuildID[0]].GuildBase.CountryFlag;
+                countryFlag2 =Info.AllGuild[Info.OrientationIdToGuildID[2]].GuildBase.CountryFlag;
+                countryFlag3 = Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.CountryFlag;
 
-                ShowFlagInfo(temp1Array, temp2Array, temp3Array,flag1,flag2,flag3);                 
+                ShowFlagInfo(temp1Array, temp2Array, temp3Array,countryFlag1,countryFlag2,countryFlag3);                 
                
                 break;
             case EUnionOrientation.Union_C:
@@ -290,11 +290,11 @@ public class GuildBattleController : GuiController
                  temp3Array = Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.BannerArr;
                 
                 //国旗
-                flag1 =Info.AllGuild[Info.OrientationIdToGuildID[0]].GuildBase.CountryFlag;
-                flag2 =Info.AllGuild[Info.OrientationIdToGuildID[1]].GuildBase.CountryFlag;
-                flag3 = Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.CountryFlag;
+                countryFlag1 =Info.AllGuild[Info.OrientationIdToGuildID[0]].GuildBase.CountryFlag;
+                countryFlag2 =Info.AllGuild[Info.OrientationIdToGuildID[1]].GuildBase.CountryFlag;
+                countryFlag3 = Info.AllGuild[Info.OrientationIdToGuildID[3]].GuildBase.CountryFlag;
 
-                ShowFlagInfo(temp1Array, temp2Array, temp3Array,flag1,flag2,flag3);                 
+                ShowFlagInfo(temp1Array, temp2Array, temp3Array,countryFlag1,countryFlag2,countryFlag3);                 
                  break;
             case EUnionOrientation.Union_D:
                 LableBeenAttackTimes1.text = Info.EachTownInfoDic[ProcessId].AttackBy0.ToString();
@@ -309,11 +309,11 @@ public class GuildBattleController : GuiController
                 temp3Array = Info.AllGuild[Info.OrientationIdToGuildID[2]].GuildBase.BannerArr;
                 
                 //国旗
-                flag1 =Info.AllGuild[Info.OrientationIdToGuildID[0]].GuildBase.CountryFlag;
-                flag2 =Info.AllGuild[Info.OrientationIdToGuildID[1]].GuildBase.CountryFlag;
-                flag3 = Info.AllGuild[Info.OrientationIdToGuildID[2]].GuildBase.CountryFlag;
+                countryFlag1 =Info.AllGuild[Info.OrientationIdToGuildID[0]].GuildBase.CountryFlag;
+                countryFlag2 =Info.AllGuild[Info.OrientationIdToGuildID[1]].GuildBase.CountryFlag;
+                countryFlag3 = Info.AllGuild[Info.OrientationIdToGuildID[2]].GuildBase.CountryFlag;
 
-                ShowFlagInfo(temp1Array, temp2Array, temp3Array,flag1,flag2,flag3); 
+                ShowFlagInfo(temp1Array, temp2Array, temp3Array,countryFlag1,countryFlag2,countryFlag3); 
                 break;
 
         }
@@ -333,11 +333,11 @@ public class GuildBattleController : GuiController
     /// Each banner array is read at indexes 0 to 3, so one with fewer than four entries throws
     /// IndexOutOfRangeException.
     /// </summary>
-    public void ShowFlagInfo(int[] bannerArr1, int[] bannerArr2, int[] bannerArr3, int flag1,int flag2, int flag3)
+    public void ShowFlagInfo(int[] bannerArr1, int[] bannerArr2, int[] bannerArr3, int countryFlag1,int countryFlag2, int countryFlag3)
     {
         SpriteFlagEffectBG1.spriteName = GuildBannerTemplate.GetTemplate(bannerArr1[0]).Img;
         SpriteFlagEffectBG1.color = ColorTemplate.GetTemplate(bannerArr1[1]).Color;
-        SpriteCountryFlag1.spriteName = GameApp.GetCountryName(flag1);
+        SpriteCountryFlag1.spriteName = GameApp.GetCountryName(countryFlag1);
 
         SpriteFlagEffectIcon1.spriteName = GuildBannerTemplate.GetTemplate(bannerArr1[2]).Img;
         SpriteFlagEffectIcon1.color = ColorTemplate.GetTemplate(bannerArr1[3]).Color;
@@ -352,9 +352,9 @@ public class GuildBattleController : GuiController
         SpriteFlagEffectIcon3.spriteName = GuildBannerTemplate.GetTemplate(bannerArr3[2]).Img;
         SpriteFlagEffectIcon3.color = ColorTemplate.GetTemplate(bannerArr3[3]).Color;
 
-        SpriteCountryFlag1.spriteName = GameApp.GetCountryName(flag1);
-        SpriteCountryFlag2.spriteName = GameApp.GetCountryName(flag2);
-        SpriteCountryFlag3.spriteName = GameApp.GetCountryName(flag3);
+        SpriteCountryFlag1.spriteName = GameApp.GetCountryName(countryFlag1);
+        SpriteCountryFlag2.spriteName = GameApp.GetCountryName(countryFlag2);
+        SpriteCountryFlag3.spriteName = GameApp.GetCountryName(countryFlag3);
     }
 
     
