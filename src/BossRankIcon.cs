@@ -39,19 +39,19 @@ public class BossRankIcon : MonoBehaviour {
         {
             if (RankRewardInfos[i] != string.Empty)
             {
-                GuildRewardResource item1 = Instantiate(Resource, Resource.transform.position, Quaternion.identity);
-                item1.transform.parent = Resource.transform.parent;
-                item1.transform.localScale = Resource.transform.localScale;
+                GuildRewardResource rewardIcon = Instantiate(Resource, Resource.transform.position, Quaternion.identity);
+                rewardIcon.transform.parent = Resource.transform.parent;
+                rewardIcon.transform.localScale = Resource.transform.localScale;
                 // Each clone is named after its reward type.
-                item1.name = RankRewardInfos[i].Split(',')[0];
-                item1.gameObject.SetActive(true);
-                LordWarReward zglz = new LordWarReward();
-                zglz.Type = int.Parse(RankRewardInfos[i].Split(',')[0]);
+                rewardIcon.name = RankRewardInfos[i].Split(',')[0];
+                rewardIcon.gameObject.SetActive(true);
+                LordWarReward reward = new LordWarReward();
+                reward.Type = int.Parse(RankRewardInfos[i].Split(',')[0]);
                 // An entry without a comma throws IndexOutOfRangeException, and non-numeric fields
                 // throw FormatException.
-                zglz.Num = int.Parse(RankRewardInfos[i].Split(',')[1]);
+                reward.Num = int.Parse(RankRewardInfos[i].Split(',')[1]);
                 // Guild rewards pass true here, while the personal and score rewards pass false.
-                item1.Init(zglz, true);
+                rewardIcon.Init(reward, true);
             }
         }
         // Reposition after adding clones so the container lays them out. Either container may be
@@ -75,15 +75,15 @@ public class BossRankIcon : MonoBehaviour {
         {
             if (RankRewardInfos[i] != string.Empty)
             {
-                GuildRewardResource item1 = Instantiate(Resource, Resource.transform.position, Quaternion.identity);
-                item1.transform.parent = Resource.transform.parent;
-                item1.transform.localScale = Resource.transform.localScale;
-                item1.name = RankRewardInfos[i].Split(',')[0];
-                item1.gameObject.SetActive(true);
-                LordWarReward zglz = new LordWarReward();
-                zglz.Type = int.Parse(RankRewardInfos[i].Split(',')[0]);
-                zglz.Num = int.Parse(RankRewardInfos[i].Split(',')[1]);
-                item1.Init(zglz, false);
+                GuildRewardResource rewardIcon = Instantiate(Resource, Resource.transform.position, Quaternion.identity);
+                rewardIcon.transform.parent = Resource.transform.parent;
+                rewardIcon.transform.localScale = Resource.transform.localScale;
+                rewardIcon.name = RankRewardInfos[i].Split(',')[0];
+                rewardIcon.gameObject.SetActive(true);
+                LordWarReward reward = new LordWarReward();
+                reward.Type = int.Parse(RankRewardInfos[i].Split(',')[0]);
+                reward.Num = int.Parse(RankRewardInfos[i].Split(',')[1]);
+                rewardIcon.Init(reward, false);
             }
         }
         if (RankTable != null)
@@ -106,15 +106,15 @@ public class BossRankIcon : MonoBehaviour {
         {
             if (RankRewardInfos[i] != string.Empty)
             {
-                GuildRewardResource item1 = Instantiate(Resource, Resource.transform.position, Quaternion.identity);
-                item1.transform.parent = Resource.transform.parent;
-                item1.transform.localScale = Resource.transform.localScale;
-                item1.name = RankRewardInfos[i].Split(',')[0];
-                item1.gameObject.SetActive(true);
-                LordWarReward zglz = new LordWarReward();
-                zglz.Type = int.Parse(RankRewardInfos[i].Split(',')[0]);
-                zglz.Num = int.Parse(RankRewardInfos[i].Split(',')[1]);
-                item1.Init(zglz, false);
+                GuildRewardResource rewardIcon = Instantiate(Resource, Resource.transform.position, Quaternion.identity);
+                rewardIcon.transform.parent = Resource.transform.parent;
+                rewardIcon.transform.localScale = Resource.transform.localScale;
+                rewardIcon.name = RankRewardInfos[i].Split(',')[0];
+                rewardIcon.gameObject.SetActive(true);
+                LordWarReward reward = new LordWarReward();
+                reward.Type = int.Parse(RankRewardInfos[i].Split(',')[0]);
+                reward.Num = int.Parse(RankRewardInfos[i].Split(',')[1]);
+                rewardIcon.Init(reward, false);
             }
         }
         if (RankTable != null)

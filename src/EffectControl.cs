@@ -229,25 +229,25 @@ public class EffectControl : MonoBehaviour
 		}
 		// The first request for a key always instantiates, with no limit check.
 		List<GameObject> li = new List<GameObject>();
-		var go2 = GameApp.InstantiatePrefab("Effect/Prefabs", namestr, false);
-		if (go2 != null)
+		var firstEffect = GameApp.InstantiatePrefab("Effect/Prefabs", namestr, false);
+		if (firstEffect != null)
 		{
-			go2.SetActive(true);
-			go2.transform.parent = this.transform;
-			go2.transform.position = position;
-			EffectPrefab ep = go2.GetComponent<EffectPrefab>();
+			firstEffect.SetActive(true);
+			firstEffect.transform.parent = this.transform;
+			firstEffect.transform.position = position;
+			EffectPrefab ep = firstEffect.GetComponent<EffectPrefab>();
 			if (bu != null)
 			{
 				ep.Row = bu.PosR;
 				ep.Column = bu.PosC;
 			}
-			li.Add(go2);
+			li.Add(firstEffect);
 			EffectsDic.Add(temp, li);
 		}
 		else
 		{
 		}
-		return go2;
+		return firstEffect;
 	}
 
 	/// <summary>
@@ -313,20 +313,20 @@ public class EffectControl : MonoBehaviour
 			return go;
 		}
 		List<GameObject> li = new List<GameObject>();
-		var go2 = GameApp.InstantiatePrefab("Effect/Prefabs", namestr, IsAutoPlay);
-		if (go2 != null)
+		var firstEffect = GameApp.InstantiatePrefab("Effect/Prefabs", namestr, IsAutoPlay);
+		if (firstEffect != null)
 		{
-			go2.SetActive(true);
-			go2.transform.parent = this.transform;
-			go2.transform.position = position;
-			li.Add(go2);
+			firstEffect.SetActive(true);
+			firstEffect.transform.parent = this.transform;
+			firstEffect.transform.position = position;
+			li.Add(firstEffect);
 			EffectsDic.Add(temp, li);
 		}
 		else
 		{
 			Debug.Log("namestr" + namestr);
 		}
-		return go2;
+		return firstEffect;
 	}
 
 	/// <summary>
@@ -388,19 +388,19 @@ public class EffectControl : MonoBehaviour
 			return go;
 		}
 		List<GameObject> li = new List<GameObject>();
-		var go2 = GameApp.InstantiatePrefab("Effect/Prefabs", namestr, IsAutoPlay);
-		if (go2 != null)
+		var firstEffect = GameApp.InstantiatePrefab("Effect/Prefabs", namestr, IsAutoPlay);
+		if (firstEffect != null)
 		{
-			go2.SetActive(true);
-			go2.transform.parent = this.transform;
-			li.Add(go2);
+			firstEffect.SetActive(true);
+			firstEffect.transform.parent = this.transform;
+			li.Add(firstEffect);
 			EffectsDic.Add(temp, li);
 		}
 		else
 		{
 			Debug.Log("namestr" + namestr);
 		}
-		return go2;
+		return firstEffect;
 	}
 
 	/// <summary>
@@ -459,19 +459,19 @@ public class EffectControl : MonoBehaviour
 			return go;
 		}
 		List<GameObject> li = new List<GameObject>();
-		var go2 = GameApp.InstantiatePrefab("Effect/Prefabs", namestr, false);
-		if (go2 != null)
+		var firstEffect = GameApp.InstantiatePrefab("Effect/Prefabs", namestr, false);
+		if (firstEffect != null)
 		{
-			go2.SetActive(true);
-			go2.transform.parent = this.transform;
-			li.Add(go2);
+			firstEffect.SetActive(true);
+			firstEffect.transform.parent = this.transform;
+			li.Add(firstEffect);
 			EffectsDic.Add(temp, li);
 		}
 		else
 		{
 			Debug.Log("namestr" + namestr);
 		}
-		return go2;
+		return firstEffect;
 	}
 
 	/// <summary>
