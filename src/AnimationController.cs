@@ -19,13 +19,13 @@ public class AnimationController : MonoBehaviour
 		get
 		{
 			AnimationState result = null;
-			float num = -1f;
+			float maxWeight = -1f;
 			foreach (object obj in this.animation)
 			{
 				AnimationState animationState = (AnimationState)obj;
-				if (this.animation.IsPlaying(animationState.name) && animationState.enabled && animationState.weight > num)
+				if (this.animation.IsPlaying(animationState.name) && animationState.enabled && animationState.weight > maxWeight)
 				{
-					num = animationState.weight;
+					maxWeight = animationState.weight;
 					result = animationState;
 				}
 			}
@@ -148,33 +148,33 @@ public class AnimationController : MonoBehaviour
 		// Skipped entirely on one server channel.
 		if (BattleExpand.Instance.IsOptimization && CommonSettings.ServerType != EChannelType.Android_Tencent_China)
 		{
-			int num = UnityEngine.Random.Range(0, 100);
-			if (num < this.noiseProbability)
+			int roll = UnityEngine.Random.Range(0, 100);
+			if (roll < this.noiseProbability)
 			{
 				// Needs a child named "HeadPoint".
 				Vector3 position = base.gameObject.transform.FindChild("HeadPoint").transform.position;
 				BattleUnit component = base.gameObject.GetComponent<BattleUnit>();
-				int num2 = 0;
+				int suffixEnd = 0;
 				if (animation.Contains("clamor") || animation.Contains("Wailing"))
 				{
-					num2 = 13;
+					suffixEnd = 13;
 				}
 				else if (animation.Contains("noise"))
 				{
-					num2 = 5;
+					suffixEnd = 5;
 				}
 				else if (animation.Contains("Poppingsound") || animation.Contains("Sounded"))
 				{
-					num2 = 3;
+					suffixEnd = 3;
 				}
 				else
 				{
-					num2 = 1;
+					suffixEnd = 1;
 				}
 				// The upper bound is exclusive: "clamor" picks suffix 1 to 12, "noise" 1 to 4,
 				// "Poppingsound" 1 to 2.
-				int num3 = UnityEngine.Random.Range(1, num2);
-				GameObject gameObject = EffectControl.Instance.CreatSpecialEffect(EEffectType.MonsterRoar, "noise/" + animation + num3, position, component);
+				int suffix = UnityEngine.Random.Range(1, suffixEnd);
+				GameObject gameObject = EffectControl.Instance.CreatSpecialEffect(EEffectType.MonsterRoar, "noise/" + animation + suffix, position, component);
 			}
 		}
 	}
@@ -183,8 +183,8 @@ public class AnimationController : MonoBehaviour
 	{
 		if (BattleExpand.Instance.IsOptimization)
 		{
-			int num = UnityEngine.Random.Range(0, 100);
-			if (num < this.deathProbability)
+			int roll = UnityEngine.Random.Range(0, 100);
+			if (roll < this.deathProbability)
 			{
 				Vector3 position = base.gameObject.transform.FindChild("HeadPoint").transform.position;
 				BattleUnit component = base.gameObject.GetComponent<BattleUnit>();

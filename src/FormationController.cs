@@ -237,17 +237,17 @@ public class FormationController : GuiController
 	private void InitTown(Dictionary<int, BuildingProfile> buildingProfiles)
 	{
 		this.mTown.ReloadRooms();
-		List<BuildingClass> list = new List<BuildingClass>();
+		List<BuildingClass> dockClasses = new List<BuildingClass>();
 		foreach (BuildingClass current in GameApp.FormationSystem.BuildingClassList)
 		{
-			foreach (int current2 in current.bids)
+			foreach (int bid in current.bids)
 			{
 				// Assumes every bid in BuildingClassList has a facility in the town; a missing key
 				// throws.
-				Facility facility = this.mTown.Facilities[current2];
-				if (buildingProfiles.ContainsKey(current2))
+				Facility facility = this.mTown.Facilities[bid];
+				if (buildingProfiles.ContainsKey(bid))
 				{
-					BuildingProfile buildingProfile = buildingProfiles[current2];
+					BuildingProfile buildingProfile = buildingProfiles[bid];
 					facility.GameObject.SetActive(true);
 					facility.LocationRows = buildingProfile.x;
 					facility.LocationColumns = buildingProfile.y;
@@ -262,29 +262,29 @@ public class FormationController : GuiController
 				{
 					facility.GameObject.SetActive(false);
 					facility.ClearLocation();
-					bool flag2 = false;
-					foreach (BuildingClass current3 in list)
+					bool found = false;
+					foreach (BuildingClass dockClass in dockClasses)
 					{
-						if (current3.type == current.type && current3.level == current.level)
+						if (dockClass.type == current.type && dockClass.level == current.level)
 						{
-							current3.bids.Add(current2);
-							flag2 = true;
+							dockClass.bids.Add(bid);
+							found = true;
 							break;
 						}
 					}
-					if (!flag2)
+					if (!found)
 					{
 						BuildingClass buildingClass = new BuildingClass();
 						buildingClass.bids = new List<int>();
-						buildingClass.bids.Add(current2);
+						buildingClass.bids.Add(bid);
 						buildingClass.type = current.type;
 						buildingClass.level = current.level;
-						list.Add(buildingClass);
+						dockClasses.Add(buildingClass);
 					}
 				}
 			}
 		}
-		this.mBuildingDock.Init(list);
+		this.mBuildingDock.Init(dockClasses);
 		GlobalEvent.DispatchTownLayoutChanged();
 	}
 
@@ -535,9 +535,9 @@ public class FormationController : GuiController
 			if (GameApp.FormationSystem.IsUnlocked(toID))
 			{
 				FormationUseState formationUseState = GameApp.FormationSystem.UseFormationState(toID);
-				bool flag3 = formationUseState == FormationUseState.Yes;
+				bool targetInUse = formationUseState == FormationUseState.Yes;
 				// Blocks overwriting the layout in use with an unfinished one.
-				if (flag3 && GameApp.FormationSystem.UseFormationState(this.mCurId) == FormationUseState.Uncomplete)
+				if (targetInUse && GameApp.FormationSystem.UseFormationState(this.mCurId) == FormationUseState.Uncomplete)
 				{
 					GameApp.GameGui.AddTips(ETipsType.Formation_CannotCopyTip, new object[0]);
 				}
@@ -571,23 +571,23 @@ public class FormationController : GuiController
 
 	private void CheckButton()
 	{
-		bool flag = GameApp.FormationSystem.IsUnlocked(this.mCurId);
-		this.ButtonEdit.gameObject.SetActive(flag);
-		this.ButtonCopy.gameObject.SetActive(flag);
+		bool unlocked = GameApp.FormationSystem.IsUnlocked(this.mCurId);
+		this.ButtonEdit.gameObject.SetActive(unlocked);
+		this.ButtonCopy.gameObject.SetActive(unlocked);
 		this.ButtonCopyCancel.gameObject.SetActive(false);
 		// With a single unlocked layout there is nothing to copy to.
 		if (GameApp.FormationSystem.IsUnlockedOnlyOne())
 		{
 			this.ButtonCopy.gameObject.SetActive(false);
 		}
-		this.ButtonUse.gameObject.SetActive(flag);
+		this.ButtonUse.gameObject.SetActive(unlocked);
 		FormationUseState formationUseState = GameApp.FormationSystem.UseFormationState(this.mCurId);
 		// The Use sprite is greyed when the layout is already in use or unfinished.
-		bool flag3 = formationUseState != FormationUseState.Yes && formationUseState != FormationUseState.Uncomplete;
+		bool canUse = formationUseState != FormationUseState.Yes && formationUseState != FormationUseState.Uncomplete;
 		UISprite componentInChildren = this.ButtonUse.GetComponentInChildren<UISprite>();
 		if (componentInChildren != null)
 		{
-			if (flag3)
+			if (canUse)
 			{
 				componentInChildren.atlas = GameGui.AtlasBack(componentInChildren.atlas);
 			}
