@@ -303,9 +303,9 @@ public class BufferManager
                                         var gjo = new GameObjAndPercent();
                                         gjo.gameObj = go.gameObject;
                                         gjo.Percent = tarbuff[i].SkillHelth;
-                                        var list1 = new List<GameObjAndPercent>();
-                                        list1.Add(gjo);
-                                        AttackBufferAddPercentDic.Add(EBufferType.SkillHelthBuff, list1);
+                                        var percentList = new List<GameObjAndPercent>();
+                                        percentList.Add(gjo);
+                                        AttackBufferAddPercentDic.Add(EBufferType.SkillHelthBuff, percentList);
                                     }
                                     else
                                     {
@@ -322,9 +322,9 @@ public class BufferManager
                                         var gjo = new GameObjAndPercent();
                                         gjo.gameObj = go.gameObject;
                                         gjo.Percent = tarbuff[i].SkillHelth;
-                                        var list1 = new List<GameObjAndPercent>();
-                                        list1.Add(gjo);
-                                        DefenceBufferAddPercentDic.Add(EBufferType.SkillHelthBuff, list1);
+                                        var percentList = new List<GameObjAndPercent>();
+                                        percentList.Add(gjo);
+                                        DefenceBufferAddPercentDic.Add(EBufferType.SkillHelthBuff, percentList);
                                     }
                                     else
                                     {
@@ -388,9 +388,9 @@ public class BufferManager
                                         var gjo = new GameObjAndPercent();
                                         gjo.gameObj = go.gameObject;
                                         gjo.Percent = tarbuff[i].SkillDamage;
-                                        var list1 = new List<GameObjAndPercent>();
-                                        list1.Add(gjo);
-                                        AttackBufferAddPercentDic.Add(EBufferType.SkillMonsterDamageBuff, list1);
+                                        var percentList = new List<GameObjAndPercent>();
+                                        percentList.Add(gjo);
+                                        AttackBufferAddPercentDic.Add(EBufferType.SkillMonsterDamageBuff, percentList);
                                     }
                                     else
                                     {
@@ -407,9 +407,9 @@ public class BufferManager
                                         var gjo = new GameObjAndPercent();
                                         gjo.gameObj = go.gameObject;
                                         gjo.Percent = tarbuff[i].SkillDamage;
-                                        var list1 = new List<GameObjAndPercent>();
-                                        list1.Add(gjo);
-                                        DefenceBufferAddPercentDic.Add(EBufferType.SkillMonsterDamageBuff, list1);
+                                        var percentList = new List<GameObjAndPercent>();
+                                        percentList.Add(gjo);
+                                        DefenceBufferAddPercentDic.Add(EBufferType.SkillMonsterDamageBuff, percentList);
                                     }
                                     else
                                     {
@@ -434,9 +434,9 @@ public class BufferManager
                                         var gjo = new GameObjAndPercent();
                                         gjo.gameObj = go.gameObject;
                                         gjo.Percent = tarbuff[i].SkillDamage;
-                                        var list1 = new List<GameObjAndPercent>();
-                                        list1.Add(gjo);
-                                        AttackBufferAddPercentDic.Add(EBufferType.SkillBuildingDamageBuff, list1);
+                                        var percentList = new List<GameObjAndPercent>();
+                                        percentList.Add(gjo);
+                                        AttackBufferAddPercentDic.Add(EBufferType.SkillBuildingDamageBuff, percentList);
                                     }
                                     else
                                     {
@@ -453,9 +453,9 @@ public class BufferManager
                                         var gjo = new GameObjAndPercent();
                                         gjo.gameObj = go.gameObject;
                                         gjo.Percent = tarbuff[i].SkillDamage;
-                                        var list1 = new List<GameObjAndPercent>();
-                                        list1.Add(gjo);
-                                        DefenceBufferAddPercentDic.Add(EBufferType.SkillBuildingDamageBuff, list1);
+                                        var percentList = new List<GameObjAndPercent>();
+                                        percentList.Add(gjo);
+                                        DefenceBufferAddPercentDic.Add(EBufferType.SkillBuildingDamageBuff, percentList);
                                     }
                                     else
                                     {
@@ -483,9 +483,9 @@ public class BufferManager
                                         var gjo = new GameObjAndPercent();
                                         gjo.gameObj = go.gameObject;
                                         gjo.Percent = tarbuff[i].SkillDamage;
-                                        var list1 = new List<GameObjAndPercent>();
-                                        list1.Add(gjo);
-                                        AttackBufferAddPercentDic.Add(EBufferType.SkillAddDamageBuff, list1);
+                                        var percentList = new List<GameObjAndPercent>();
+                                        percentList.Add(gjo);
+                                        AttackBufferAddPercentDic.Add(EBufferType.SkillAddDamageBuff, percentList);
                                     }
                                     else
                                     {
@@ -502,9 +502,9 @@ public class BufferManager
                                         var gjo = new GameObjAndPercent();
                                         gjo.gameObj = go.gameObject;
                                         gjo.Percent = tarbuff[i].SkillDamage;
-                                        var list1 = new List<GameObjAndPercent>();
-                                        list1.Add(gjo);
-                                        DefenceBufferAddPercentDic.Add(EBufferType.SkillAddDamageBuff, list1);
+                                        var percentList = new List<GameObjAndPercent>();
+                                        percentList.Add(gjo);
+                                        DefenceBufferAddPercentDic.Add(EBufferType.SkillAddDamageBuff, percentList);
                                     }
                                     else
                                     {

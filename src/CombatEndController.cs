@@ -91,13 +91,13 @@ public class CombatEndController : GuiController
             }
         }
         this.mLoseCombatUnitList.Clear();
-        using (List<CombatEndHeroIcon>.Enumerator enumerator2 = this.mHeroList.GetEnumerator())
+        using (List<CombatEndHeroIcon>.Enumerator heroEnumerator = this.mHeroList.GetEnumerator())
         {
-            while (enumerator2.MoveNext())
+            while (heroEnumerator.MoveNext())
             {
-                CombatEndHeroIcon current2 = enumerator2.Current;
-                current2.transform.parent = null;
-                UnityEngine.Object.Destroy(current2.gameObject);
+                CombatEndHeroIcon heroIcon = heroEnumerator.Current;
+                heroIcon.transform.parent = null;
+                UnityEngine.Object.Destroy(heroIcon.gameObject);
             }
         }
         this.mHeroList.Clear();

@@ -255,7 +255,7 @@ public class HeroSystem : KernelSystem
         }
         // Non-hero rewards are added up per currency, so each currency is granted only once below.
         Dictionary<ECurrencyType, int> dictionary = new Dictionary<ECurrencyType, int>();
-        List<EHeroType> list2 = new List<EHeroType>();
+        List<EHeroType> heroTypes = new List<EHeroType>();
         foreach (SummonAward current in list)
         {
             if (current.mCurrencyType != ECurrencyType.Hero)
@@ -274,7 +274,7 @@ public class HeroSystem : KernelSystem
             }
             else
             {
-                list2.Add(current.mHeroType);
+                heroTypes.Add(current.mHeroType);
                 this.UsePortalDic.Clear();
                 this.UsePortalDic.Add("PalaceLevel", GameApp.GameWorld.PlayerTown.PalaceLevel.ToString("00"));
                 this.UsePortalDic.Add("PortalType", ((ESummonType)this.mSummonHeroType).ToString());
@@ -284,18 +284,18 @@ public class HeroSystem : KernelSystem
         // The callback is called once and then cleared, so a later reply cannot trigger it again.
         if (this.mActionSummonAward != null)
         {
-            this.mActionSummonAward(list, list2);
+            this.mActionSummonAward(list, heroTypes);
             this.mActionSummonAward = null;
         }
-        foreach (ECurrencyType current2 in dictionary.Keys)
+        foreach (ECurrencyType currencyType in dictionary.Keys)
         {
-            if (current2 == ECurrencyType.Heart)
+            if (currencyType == ECurrencyType.Heart)
             {
-                GameApp.GameWorld.PlayerTown.AddHeart(dictionary[current2], true, false);
+                GameApp.GameWorld.PlayerTown.AddHeart(dictionary[currencyType], true, false);
             }
             else
             {
-                GameApp.GameWorld.PlayerTown.AddResources(current2, dictionary[current2], false, "unknow");
+                GameApp.GameWorld.PlayerTown.AddResources(currencyType, dictionary[currencyType], false, "unknow");
             }
         }
         
