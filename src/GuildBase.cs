@@ -37,7 +37,7 @@ public class GuildBase
 	{
 		get
 		{
-			int[] array = new int[]
+			int[] banner = new int[]
 			{
 				1,
 				1,
@@ -46,16 +46,16 @@ public class GuildBase
 			};
 			if (this.BannerStr.Length > 0)
 			{
-				string[] array2 = this.BannerStr.Split(new char[]
+				string[] parts = this.BannerStr.Split(new char[]
 				{
 					','
 				});
-				for (int i = 0; i < array2.Length; i++)
+				for (int i = 0; i < parts.Length; i++)
 				{
-					array[i] = int.Parse(array2[i]);
+					banner[i] = int.Parse(parts[i]);
 				}
 			}
-			return array;
+			return banner;
 		}
 	}
 

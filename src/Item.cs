@@ -64,17 +64,17 @@ public class Item
         string[] array2 = array;
         for (int i = 0; i < array2.Length; i++)
         {
-            string text = array2[i];
+            string piece = array2[i];
             // Empty pieces from a trailing or repeated ';' are skipped.
-            if (text.Length > 0)
+            if (piece.Length > 0)
             {
-                string[] array3 = text.Split(new char[]
+                string[] idAndCount = piece.Split(new char[]
                 {
                     ','
                 });
                 // A piece without a ',' or with non-numeric parts throws.
-                int itemid = int.Parse(array3[0]);
-                int count = int.Parse(array3[1]);
+                int itemid = int.Parse(idAndCount[0]);
+                int count = int.Parse(idAndCount[1]);
                 Item item = new Item(itemid, count);
                 // Ids without a template are dropped silently.
                 if (item.mTemplate != null)

@@ -33,13 +33,13 @@ public class ItemSystem : KernelSystem
     /// </summary>
     public Item GetItem(int itemTemplateId)
     {
-        foreach (Dictionary<int, Item> current in this.mItems.Values)
+        foreach (Dictionary<int, Item> bucket in this.mItems.Values)
         {
-            foreach (Item current2 in current.Values)
+            foreach (Item item in bucket.Values)
             {
-                if (current2.mItemId == itemTemplateId)
+                if (item.mItemId == itemTemplateId)
                 {
-                    return current2;
+                    return item;
                 }
             }
         }
