@@ -502,7 +502,7 @@ public class GuildTests
         }
     }
 
-    // J50: after a refused donation the waiting overlay closes and the next donation is sent.
+    // After a refused donation the waiting overlay closes and the next donation is sent.
     [Fact]
     public void ADonationAfterARefusedOneIsSentAgain()
     {
