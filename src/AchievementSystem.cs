@@ -41,7 +41,7 @@ public class AchievementSystem : KernelSystem
             {
                 RefeshAchieve.request request = new RefeshAchieve.request();
                 request.achivement = GetDataString();
-                GameApp.SendToServer(request, 302);
+                GameApp.SendToServer(request, Protocol.RefeshAchieve.Tag);
             }
         }
     }
@@ -262,7 +262,7 @@ public class AchievementSystem : KernelSystem
                 // balance.
                 request.checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum();
                 request.ach_id = currentTemplate.TemplateID;
-                GameApp.SendToServer(request, 303);
+                GameApp.SendToServer(request, Protocol.ClaimAchieve.Tag);
             }
             else
             {

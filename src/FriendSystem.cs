@@ -72,7 +72,7 @@ public class FriendSystem : KernelSystem
             GameApp.SendToServer(new SprotoType.QueryFrdFriend.request
             {
                 friends = friendList
-            }, 313);
+            }, Protocol.QueryFrdFriend.Tag);
         }
             
     }
@@ -198,7 +198,7 @@ public class FriendSystem : KernelSystem
     public void GetCanReceiveHeart()
     {
         SprotoType.QueryFrdPresent.request request = new SprotoType.QueryFrdPresent.request();
-        GameApp.SendToServer(request, 315);
+        GameApp.SendToServer(request, Protocol.QueryFrdPresent.Tag);
     }
 
     public void OnGetCanReceiveHeart(SprotoTypeBase body)
@@ -247,7 +247,7 @@ public class FriendSystem : KernelSystem
             {
                 sender_id = friendFBId
             };
-            GameApp.SendToServer(request, 316);
+            GameApp.SendToServer(request, Protocol.ConfirmFrdPresent.Tag);
         }
     }
 
@@ -260,7 +260,7 @@ public class FriendSystem : KernelSystem
         GameApp.SendToServer(new SprotoType.FriendPresent.request
         {
             recv_frd = friendFBId
-        }, 317);
+        }, Protocol.FriendPresent.Tag);
         if (!SendTime.ContainsKey(friendFBId))
         {
             SendTime.Add(friendFBId, GameApp.GameSystemTime);
@@ -327,7 +327,7 @@ public class FriendSystem : KernelSystem
 
     public void GeInviteFriend()
     {
-        GameApp.SendToServer(null, 334);
+        GameApp.SendToServer(null, Protocol.QueryInviteList.Tag);
     }
 
     /// <summary>

@@ -447,7 +447,7 @@ public class Laboratory : Building
     private void SendMsgResearch()
     {
         // 143, 144 and 147 are the protocol tags for these requests and must match the server.
-        GameApp.SendToServer(new SprotoType.Research.request() { ubid = FacilityId, main_type = ResearchType, sub_type = ResearchSubType }, 143);
+        GameApp.SendToServer(new SprotoType.Research.request() { ubid = FacilityId, main_type = ResearchType, sub_type = ResearchSubType }, Protocol.Research.Tag);
     }
 
     /// <summary>
@@ -455,12 +455,12 @@ public class Laboratory : Building
     /// </summary>
     private void SendMsgFinishResearch(int type_1,int type_2)
     {
-        GameApp.SendToServer(new SprotoType.FinishResearch.request() { uid = FacilityId,main_type = type_1,sub_type = type_2 }, 144);
+        GameApp.SendToServer(new SprotoType.FinishResearch.request() { uid = FacilityId,main_type = type_1,sub_type = type_2 }, Protocol.FinishResearch.Tag);
     }
 
     private void SendMsgFinishNow(int type_1, int type_2, int crystal)
     {
-        GameApp.SendToServer(new SprotoType.FinishnowResearch.request() { ubid = FacilityId, main_type = type_1, sub_type = type_2, crystal = crystal }, 147);
+        GameApp.SendToServer(new SprotoType.FinishnowResearch.request() { ubid = FacilityId, main_type = type_1, sub_type = type_2, crystal = crystal }, Protocol.FinishnowResearch.Tag);
     }
 
     #endregion

@@ -272,7 +272,7 @@ public class MailSystem : KernelSystem
     public void RequestLoadMail()
     {
         // Message 350 has no body; the server answers through OnSC_Mail.
-        GameApp.SendToServer(null, 350);
+        GameApp.SendToServer(null, Protocol.LoadMail.Tag);
         SendGetAttackLog();
     }
 
@@ -342,7 +342,7 @@ public class MailSystem : KernelSystem
     public void SendGetAttackLog()
     {
         var request = new GetAttackLog.request();
-        GameApp.SendToServer(request, 231);
+        GameApp.SendToServer(request, Protocol.GetAttackLog.Tag);
     }
 
     /// <summary>
@@ -475,7 +475,7 @@ public class MailSystem : KernelSystem
         ClaimMail.request request = new ClaimMail.request();
         request.mail_ids = new List<long>();
         request.mail_ids.Add(mailId);
-        GameApp.SendToServer(request, 351);
+        GameApp.SendToServer(request, Protocol.ClaimMail.Tag);
     }
 
     /// <summary>

@@ -254,7 +254,7 @@ public class RankSystem : KernelSystem
         {
             return;
         }
-        GameApp.SendToServer(send, 340);
+        GameApp.SendToServer(send, Protocol.Rank.Tag);
     }
 
     public void OnSC_Rank(SprotoTypeBase body)
@@ -342,7 +342,7 @@ public class RankSystem : KernelSystem
         {
             send.rtype = type;
         }
-        GameApp.SendToServer(send, 523);
+        GameApp.SendToServer(send, Protocol.GuildRank.Tag);
     }
 
     public void OnSC_QueryGuildRank(SprotoTypeBase body)
@@ -389,7 +389,7 @@ public class RankSystem : KernelSystem
 
     public void QueryGuildLeagueRank()
     {
-		GameApp.SendToServer(null, 528);
+		GameApp.SendToServer(null, Protocol.GuildLeagueRank.Tag);
     }
 
     public void OnSC_QueryGuildLeagueRank(SprotoTypeBase body)
@@ -441,12 +441,12 @@ public class RankSystem : KernelSystem
 
     public void QueryBossGuildRank()
     {
-		GameApp.SendToServer(null, 343);
+		GameApp.SendToServer(null, Protocol.BossGuildRank.Tag);
     }
 
     public void QueryBossPlayerRank()
     {
-		GameApp.SendToServer(null, 342);
+		GameApp.SendToServer(null, Protocol.BossUserRank.Tag);
     }
 
     public void OnSC_QueryGuildBossRank(SprotoTypeBase body)
@@ -529,7 +529,7 @@ public class RankSystem : KernelSystem
     {
         ActivityClaimLog.request send = new ActivityClaimLog.request();
         send.act_type = type;
-        GameApp.SendToServer(send, 344);
+        GameApp.SendToServer(send, Protocol.ActivityClaimLog.Tag);
     }
 
     public void OnSC_UpdateSlefGetInfo(SprotoTypeBase body)

@@ -202,7 +202,7 @@ public class SamHeroTreasure
         mBattleLevel = mCurrentLevel;
         mActionChallenge = action;
         StartHeroSam.request request = new StartHeroSam.request();
-        GameApp.SendToServer(request, 203);
+        GameApp.SendToServer(request, Protocol.StartHeroSam.Tag);
     }
 
     public void OnSC_StartHeroSam(Sproto.SprotoTypeBase message)
@@ -238,7 +238,7 @@ public class SamHeroTreasure
             star = star,
             checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum(),
         };
-        GameApp.SendToServer(end, 204);
+        GameApp.SendToServer(end, Protocol.EndHeroSam.Tag);
     }
 
     /// <summary>
@@ -315,7 +315,7 @@ public class SamHeroTreasure
             crystal = healCost,
             heros = needHealHeros,
         };
-        GameApp.SendToServer(request, 178);
+        GameApp.SendToServer(request, Protocol.FillHeroHpList.Tag);
         GameApp.GameWorld.PlayerTown.ReductResources(ECurrencyType.Crystal, healCost, "healallhero", 1);
         foreach (var id in needHealHeros)
         {

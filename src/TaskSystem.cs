@@ -353,7 +353,7 @@ public class TaskSystem : KernelSystem
                 GameApp.SendToServer(new RefeshTask.request
                 {
                     tasks = GetMessageString()
-                }, 300);
+                }, Protocol.RefeshTask.Tag);
             }
         }
     }
@@ -585,7 +585,7 @@ public class TaskSystem : KernelSystem
             request.task = GetMessageString();
             request.checksum = GameApp.GameWorld.PlayerTown.GenResourceCheckSum();
             request.task_id = groupId;
-            GameApp.SendToServer(request, 301);
+            GameApp.SendToServer(request, Protocol.ClaimTask.Tag);
 
             mIsChange = true;
         }

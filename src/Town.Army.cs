@@ -285,7 +285,7 @@ public partial class Town
         // The server is told only when at least one known type was removed.
         if (req.soldiers.Count > 0)
         {
-            GameApp.SendToServer(req, 0x95);
+            GameApp.SendToServer(req, Protocol.DestroySoldierList.Tag);
         }
         foreach (EMonsterType type in deleteTaxpKeyList)
         {

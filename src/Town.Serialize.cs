@@ -1030,7 +1030,7 @@ public partial class Town
     public void VIPBuyPoint(int type, int point)
     {
         //type=1是指水晶购买
-        GameApp.SendToServer(new SprotoType.UpgradeVip.request { upgrade_type= type, checksum = GenResourceCheckSum() }, 322);
+        GameApp.SendToServer(new SprotoType.UpgradeVip.request { upgrade_type= type, checksum = GenResourceCheckSum() }, Protocol.UpgradeVip.Tag);
         // Points are added locally right away, without waiting for the server reply.
         AddVipPoint(point);
     }
