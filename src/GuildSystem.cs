@@ -252,7 +252,7 @@ public class GuildSystem : KernelSystem
         arg.notice = newGuild.Notice;
         arg.contact_way = newGuild.ContactWay;
         arg.country = newGuild.GuildBase.CountryFlag;
-        GameApp.SendToServer( arg, 500 );
+        GameApp.SendToServer( arg, Protocol.GuildCreate.Tag );
     }
 
     public void OnSC_GUILDCREATE( SprotoTypeBase body )
@@ -337,7 +337,7 @@ public class GuildSystem : KernelSystem
         if ( flag > 0 )
         {
             arg.flag = flag;
-            GameApp.SendToServer( arg, 501 );
+            GameApp.SendToServer( arg, Protocol.GuildModify.Tag );
         }
     }
 
@@ -403,7 +403,7 @@ public class GuildSystem : KernelSystem
     #region 退出公会
     public void QuitGuild()
     {
-        GameApp.SendToServer( null, 503 );
+        GameApp.SendToServer( null, Protocol.GuildQuit.Tag );
     }
 
     public void OnSC_GUILDEXIT( SprotoTypeBase body )
@@ -439,7 +439,7 @@ public class GuildSystem : KernelSystem
         mActionKickMember = action;
         SprotoType.GuildKick.request arg = new SprotoType.GuildKick.request();
         arg.kick_uid = playerId;
-        GameApp.SendToServer( arg, 504 );
+        GameApp.SendToServer( arg, Protocol.GuildKick.Tag );
     }
 
     public void OnSC_GUILDKICK( SprotoTypeBase body )
@@ -473,7 +473,7 @@ public class GuildSystem : KernelSystem
         mActionJoinGuild = actionResult;
         SprotoType.GuildApply.request arg = new SprotoType.GuildApply.request();
         arg.guildid = guildId;
-        GameApp.SendToServer( arg, 502 );
+        GameApp.SendToServer( arg, Protocol.GuildApply.Tag );
     }
 
     public void OnSC_JOINGUILD( SprotoTypeBase body )
@@ -524,7 +524,7 @@ public class GuildSystem : KernelSystem
         SprotoType.GuildApprove.request arg = new SprotoType.GuildApprove.request();
         arg.uid = targetId;
         arg.op = isAgree ? 1 : 0;
-        GameApp.SendToServer( arg, 506 );
+        GameApp.SendToServer( arg, Protocol.GuildApprove.Tag );
     }
 
     public void OnSC_GUILDAPPROVE( SprotoTypeBase body )
@@ -558,7 +558,7 @@ public class GuildSystem : KernelSystem
         SprotoType.ModifyPosition.request arg = new SprotoType.ModifyPosition.request();
         arg.uid = playerId;
         arg.position = ( int )type;
-        GameApp.SendToServer( arg, 507 );
+        GameApp.SendToServer( arg, Protocol.ModifyPosition.Tag );
     }
 
     public void OnSC_GUILDMODIFYPOSITION( SprotoTypeBase body )
@@ -596,7 +596,7 @@ public class GuildSystem : KernelSystem
         int guildid = GameApp.GameWorld.PlayerTown.GuildId;
         SprotoType.GuildView.request arg = new SprotoType.GuildView.request();
         arg.guildid = guildid;
-        GameApp.SendToServer( arg, 522 );
+        GameApp.SendToServer( arg, Protocol.GuildView.Tag );
 
         // Adds a JoinGuild task point on every base query, including refreshes.
         GameApp.TaskSystem.AddPoint( ETaskType.JoinGuild, 1, 1 );
@@ -730,7 +730,7 @@ public class GuildSystem : KernelSystem
         mActionQueryMember = action;
         SprotoType.GuildVistView.request arg = new SprotoType.GuildVistView.request();
         arg.guildid = guildId;
-        GameApp.SendToServer( arg, 524 );
+        GameApp.SendToServer( arg, Protocol.GuildVistView.Tag );
     }
 
     public void QueryGuildMembers( int guildId,Action<List<GuildMember>,Guild> action )
@@ -738,7 +738,7 @@ public class GuildSystem : KernelSystem
         mActionMemberGuild = action;
         SprotoType.GuildVistView.request arg = new SprotoType.GuildVistView.request();
         arg.guildid = guildId;
-        GameApp.SendToServer( arg, 524 );
+        GameApp.SendToServer( arg, Protocol.GuildVistView.Tag );
     }
 
     public void QueryGuildMembers( int guildId, Action<Guild> action )
@@ -746,7 +746,7 @@ public class GuildSystem : KernelSystem
         mActionQueryGuild = action;
         SprotoType.GuildVistView.request arg = new SprotoType.GuildVistView.request();
         arg.guildid = guildId;
-        GameApp.SendToServer( arg, 524 );
+        GameApp.SendToServer( arg, Protocol.GuildVistView.Tag );
     }
 
     public void OnSC_QUERYGUILDMEMBERS( SprotoTypeBase body )
@@ -842,7 +842,7 @@ public class GuildSystem : KernelSystem
     public void QueryGuildApply( Action actionApply )
     {
         mActionGetApply = actionApply;
-        GameApp.SendToServer( null, 505 );
+        GameApp.SendToServer( null, Protocol.QueryCandidate.Tag );
     }
 
     public void OnSC_QUERYGUILDAPPROVE( SprotoTypeBase body )
@@ -890,7 +890,7 @@ public class GuildSystem : KernelSystem
         // pending one. All of them are cleared by the next reply.
         mActionSearchGuild += callback;
 
-        GameApp.SendToServer( new SprotoType.GuildRecommend.request { rtype = 2 }, 521 );
+        GameApp.SendToServer( new SprotoType.GuildRecommend.request { rtype = 2 }, Protocol.GuildRecommend.Tag );
     }
 
     public void SearchGuild( Action<List<GuildBase>> actionResult, string guildName = "" )
@@ -900,11 +900,11 @@ public class GuildSystem : KernelSystem
         // message 520.
         if ( guildName == string.Empty )
         {
-            GameApp.SendToServer( new SprotoType.GuildRecommend.request { rtype = 1 }, 521 );
+            GameApp.SendToServer( new SprotoType.GuildRecommend.request { rtype = 1 }, Protocol.GuildRecommend.Tag );
         }
         else
         {
-            GameApp.SendToServer( new SprotoType.GuildSearch.request { name = guildName }, 520 );
+            GameApp.SendToServer( new SprotoType.GuildSearch.request { name = guildName }, Protocol.GuildSearch.Tag );
         }
     }
 
@@ -1006,7 +1006,7 @@ public class GuildSystem : KernelSystem
         {
             SprotoType.GuildViewTech.request arg = new SprotoType.GuildViewTech.request();
             arg.guildid = MyGuild.GuildBase.GuildId;
-            GameApp.SendToServer( arg, 527 );
+            GameApp.SendToServer( arg, Protocol.GuildViewTech.Tag );
         }
     }
 
@@ -1068,7 +1068,7 @@ public class GuildSystem : KernelSystem
         mActionGetTechRank = action;
         SprotoType.GuildDonateRank.request arg = new SprotoType.GuildDonateRank.request();
         arg.tech_type = ( int )type;
-        GameApp.SendToServer( arg, 512 );
+        GameApp.SendToServer( arg, Protocol.GuildDonateRank.Tag );
     }
 
     public void OnSC_QUERYGUILDTECHRANK( SprotoTypeBase body )
@@ -1145,7 +1145,7 @@ public class GuildSystem : KernelSystem
             GameApp.GameGui.OpenUI(EUiPanel.BoxColliderWaitting);
             arg.tech_type = ( int )template.GuildTechType;
             arg.tech_level = template.Level;
-            GameApp.SendToServer( arg, 510 );
+            GameApp.SendToServer( arg, Protocol.GuildDonate.Tag );
             MCLog.ReportLoginBegin(EReportLogin.GuildHelpUpgrade);
         }
         else
@@ -1272,7 +1272,7 @@ public class GuildSystem : KernelSystem
         SprotoType.FinishnowDonate.request arg = new SprotoType.FinishnowDonate.request();
         arg.tech_type = type;
         arg.tech_ts = timeLeft;
-        GameApp.SendToServer( arg, 511 );
+        GameApp.SendToServer( arg, Protocol.FinishnowDonate.Tag );
     }
     #endregion
 
@@ -1453,7 +1453,7 @@ public class GuildSystem : KernelSystem
     #region 军团积分
     public void CheckLordWarScore( int LordWarId )
     {
-        GameApp.SendToServer( new SprotoType.LordwarRank.request {lordwar_id = LordWarId}, 611);
+        GameApp.SendToServer( new SprotoType.LordwarRank.request {lordwar_id = LordWarId}, Protocol.LordwarRank.Tag);
     }
 
     public void OnSC_LordWarQueryScoreRank(Sproto.SprotoTypeBase body)
@@ -1515,7 +1515,7 @@ public class GuildSystem : KernelSystem
 	{
         Debug.Log ("进入工会地图时候初始化数据的工会ID：" + LordWarId);
         mLordWarQuery = action;
-        GameApp.SendToServer(new SprotoType.LordwarQuery.request { lordwar_id = LordWarId }, 610);
+        GameApp.SendToServer(new SprotoType.LordwarQuery.request { lordwar_id = LordWarId }, Protocol.LordwarQuery.Tag);
 
         //此处判断Action回调方法是否被调用
         if (action != null)
@@ -1528,7 +1528,7 @@ public class GuildSystem : KernelSystem
 
     public void CheckLordWarInfo(int LordWarId)
     {
-        GameApp.SendToServer(new SprotoType.LordwarQuery.request { lordwar_id = LordWarId }, 610);
+        GameApp.SendToServer(new SprotoType.LordwarQuery.request { lordwar_id = LordWarId }, Protocol.LordwarQuery.Tag);
     }
 
     public void OnSC_LordWarQuery(Sproto.SprotoTypeBase body)
@@ -1654,7 +1654,7 @@ public class GuildSystem : KernelSystem
     #region 定时刷新
     public void CheckLordWarRefresh( int LordWarId )
     {
-        GameApp.SendToServer( new SprotoType.LordwarRefresh.request { lordwar_id = LordWarId }, 612);
+        GameApp.SendToServer( new SprotoType.LordwarRefresh.request { lordwar_id = LordWarId }, Protocol.LordwarRefresh.Tag);
     }
 
     public void OnSC_LordWarRefresh(Sproto.SprotoTypeBase body)
@@ -1771,7 +1771,7 @@ public class GuildSystem : KernelSystem
     public void CheckActivityQuery(Action action)
     {
         mGuildActivityQuery = action;
-        GameApp.SendToServer(new SprotoType.GuildwarQuery.request{ guildid = GameApp.GameWorld.PlayerTown.GuildId}, 600);
+        GameApp.SendToServer(new SprotoType.GuildwarQuery.request{ guildid = GameApp.GameWorld.PlayerTown.GuildId}, Protocol.GuildwarQuery.Tag);
     }
 
     public void OnSC_GuildActivityQuery( Sproto.SprotoTypeBase body )
@@ -1964,7 +1964,7 @@ public class GuildSystem : KernelSystem
     public void CheckGuildActivityDeclare(Action<bool> action)
     {
         mLordWarDeclare = action;
-        GameApp.SendToServer(null, 601);
+        GameApp.SendToServer(null, Protocol.GuildwarDeclare.Tag);
     }
 
     public void OnSC_GuildActivityDeclare(Sproto.SprotoTypeBase body)
@@ -2017,7 +2017,7 @@ public class GuildSystem : KernelSystem
     public void SearchPlayerTown(int LordWarID, int PlayerID, Action<bool> action)
     {
         mActionSearchPlayerTown = action;
-        GameApp.SendToServer(new SprotoType.LordwarBattleStart.request { lordwar_id = LordWarID, player_id = PlayerID }, 613);
+        GameApp.SendToServer(new SprotoType.LordwarBattleStart.request { lordwar_id = LordWarID, player_id = PlayerID }, Protocol.LordwarBattleStart.Tag);
         MCLog.ReportLoginBegin(EReportLogin.GuildPVP);
     }
 
@@ -2066,7 +2066,7 @@ public class GuildSystem : KernelSystem
         }
         arg.lordwar_id = LordWarId;
         arg.op_id = GameWorld.NetOpId;
-        GameApp.SendToServer( arg, 614 );
+        GameApp.SendToServer( arg, Protocol.LordwarBattleEnd.Tag );
     }
     #endregion
 
@@ -2226,7 +2226,7 @@ public class GuildSystem : KernelSystem
 
     public void CheckGuildBossScore()
     {
-        GameApp.SendToServer(null, 529);
+        GameApp.SendToServer(null, Protocol.GuildBossInfo.Tag);
     }
 
     public void OnSC_GuildBossInfo( Sproto.SprotoTypeBase body )
@@ -2264,7 +2264,7 @@ public class GuildSystem : KernelSystem
     #region 请求军团战败回播
     public void CheckReplayListGuildInfo()
     {
-        GameApp.SendToServer(null, 616);
+        GameApp.SendToServer(null, Protocol.LordwarQueryGuildLog.Tag);
     }
 
     public void On_LordwarQueryGuildLog( Sproto.SprotoTypeBase body )
@@ -2296,7 +2296,7 @@ public class GuildSystem : KernelSystem
 
     public void CheckReplayListPlayerInfo(int guildId,int lastId = 0)
     {
-        GameApp.SendToServer(new SprotoType.LordwarQueryPlayerLog.request { guildid = guildId, last_log_id = lastId }, 615);
+        GameApp.SendToServer(new SprotoType.LordwarQueryPlayerLog.request { guildid = guildId, last_log_id = lastId }, Protocol.LordwarQueryPlayerLog.Tag);
     }
 
     public void On_LordwarQueryPlayerLog( Sproto.SprotoTypeBase body )
@@ -2397,31 +2397,31 @@ public class GuildSystem : KernelSystem
     #region Send
     public void SendGuildInternalChallenge()
     {
-        GameApp.SendToServer(null, 540);
+        GameApp.SendToServer(null, Protocol.GuildPostChallenge.Tag);
     }
 
     public void SendAcceptGuildInternalChallenge(int challengeId)
     {
         m_guildInternalChallengeId = challengeId;
-        GameApp.SendToServer(new SprotoType.GuildStartChallenge.request { challenge_id = challengeId }, 541);
+        GameApp.SendToServer(new SprotoType.GuildStartChallenge.request { challenge_id = challengeId }, Protocol.GuildStartChallenge.Tag);
     }
 
     public void SendGuildInternalChallengeEnd(bool win)
     {
         // The win flag is inverted on the wire: true is sent as 0 and false as 1. The stored
         // challenge id is cleared after sending.
-        GameApp.SendToServer(new SprotoType.GuildEndChallenge.request { challenge_id = m_guildInternalChallengeId, win = (win ? 0 : 1) }, 542);
+        GameApp.SendToServer(new SprotoType.GuildEndChallenge.request { challenge_id = m_guildInternalChallengeId, win = (win ? 0 : 1) }, Protocol.GuildEndChallenge.Tag);
         m_guildInternalChallengeId = 0;
     }
 
     public void SendQueryPlayerGuildChallengeRank(int playerId)
     {
-        GameApp.SendToServer(new SprotoType.QueryGuildChallengeScore.request { uid = playerId }, 544);
+        GameApp.SendToServer(new SprotoType.QueryGuildChallengeScore.request { uid = playerId }, Protocol.QueryGuildChallengeScore.Tag);
     }
 
     public void SendGuildChallengeRank()
     {
-        GameApp.SendToServer(null, 543);
+        GameApp.SendToServer(null, Protocol.GuildChallengeRank.Tag);
     }
     #endregion
     #region Receive
