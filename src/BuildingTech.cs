@@ -135,13 +135,13 @@ public class BuildingTech : Tech {
             { 
                 bid = mTown.GetWorkerIdFromFacilityId(mFacilityId) 
             }
-                , (int)Protocol.FinishnowBuildingTech.Tag);
+                , Protocol.FinishnowBuildingTech.Tag);
         }
         GameApp.SendToServer(new SprotoType.FinishBuildingTech.request
         {
             bid = mTown.GetWorkerIdFromFacilityId(mFacilityId)
         }
-            , (int)Protocol.FinishBuildingTech.Tag);
+            , Protocol.FinishBuildingTech.Tag);
 
         // If the upgraded building is selected, its placement is saved and the arrow and function
         // panels are closed so they do not show stale state.
@@ -190,7 +190,7 @@ public class BuildingTech : Tech {
         {
             bid = mFacilityId,
             tech_type = tech
-        }, (int)Protocol.UseBuildingTech.Tag);
+        }, Protocol.UseBuildingTech.Tag);
     }
 
     /// <summary>
@@ -251,7 +251,7 @@ public class BuildingTech : Tech {
                     bid = wh.FacilityId,
                     working_bid = f.FacilityId,
                     tech_type = techType
-                }, (int)Protocol.UpgradeBuildingTech.Tag);
+                }, Protocol.UpgradeBuildingTech.Tag);
 
                 // 更改UI状态
                 GameApp.GameGui.CloseUI(EUiPanel.Weapon);

@@ -60,7 +60,7 @@ public class CastleIntrude
 		GameApp.SendServerXtable(_msg, ECaslteProtoID.PT_CS_CHALLENGE);
 
         SprotoType.StartChallenge.request _request = new SprotoType.StartChallenge.request();
-        GameApp.SendToServer(_request, (int)Protocol.StartChallenge.Tag);
+        GameApp.SendToServer(_request, Protocol.StartChallenge.Tag);
 	}
 
     public void OnSC_CHALLENGE(Sproto.SprotoTypeBase msg)
@@ -106,7 +106,7 @@ public class CastleIntrude
             op_id = GameWorld.NetOpId
         };
 
-        GameApp.SendToServer(request, (int)Protocol.EndChallenge.Tag);
+        GameApp.SendToServer(request, Protocol.EndChallenge.Tag);
     }
 
 	/// <summary>

@@ -214,7 +214,7 @@ public class ChallengeWorldBoss
     /*向服务器发送	宣战请求*/
 	public void SendDeclareBoss()
 	{
-        GameApp.SendToServer(null, (int)Protocol.DeclareBoss.Tag);
+        GameApp.SendToServer(null, Protocol.DeclareBoss.Tag);
 		mWarEndTime = GameApp.GameSystemTime + mFightTimeLen;
 		mDeclareCoolEndTime = mWarEndTime + mDeclareCoolTimeLen;
 		mDeclareCount++;
@@ -251,7 +251,7 @@ public class ChallengeWorldBoss
 	public void SendStartBoss()
 	{
 		var msg = new SprotoType.StartBoss.request();
-		GameApp.SendToServer(msg, (int)Protocol.StartBoss.Tag);
+		GameApp.SendToServer(msg, Protocol.StartBoss.Tag);
 	}
 
     private void ReplayBuilding(SprotoType.town.Town town)
@@ -357,7 +357,7 @@ public class ChallengeWorldBoss
 		var _request = new SprotoType.EndBoss.request();
 		_request.town_id = mTownID;
 		_request.score = score;
-		GameApp.SendToServer(_request, (int)Protocol.EndBoss.Tag);
+		GameApp.SendToServer(_request, Protocol.EndBoss.Tag);
 	}
 
 	/// <summary>
@@ -419,7 +419,7 @@ public class ChallengeWorldBoss
 
 	public void SendQueryBossHp()
 	{
-		GameApp.SendToServer(null, (int)Protocol.QueryBossHp.Tag);
+		GameApp.SendToServer(null, Protocol.QueryBossHp.Tag);
 	}
 
 	public void OnQueryBossHp(Sproto.SprotoTypeBase message)
