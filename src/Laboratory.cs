@@ -286,7 +286,7 @@ public class Laboratory : Building
             LevelUpStartTime = GameApp.GameSystemTime;
             LevelUpTime = monsterTemplate.UpgradeTime;
             SetBuildingState(EBuildingState.Work);
-            GameApp.GameWorld.AddRecordAction(ERecordAction.UpgradeMonster, new int[] { (int)monsterTemplate.TemplateID });
+            GameApp.GameWorld.AddRecordAction(ERecordAction.UpgradeMonster, new int[] { monsterTemplate.TemplateID });
             SendMsgResearch();
         }
     }
@@ -413,11 +413,11 @@ public class Laboratory : Building
         {
             if (CurrentLevelUpMonster != null)
             {
-                GameApp.GameWorld.AddRecordAction(ERecordAction.FinishTaining, new int[] { (int)LevelUpTimeLeft, 3, (int)CurrentLevelUpMonster.TemplateID, GameApp.GameSystemTime });
+                GameApp.GameWorld.AddRecordAction(ERecordAction.FinishTaining, new int[] { (int)LevelUpTimeLeft, 3, CurrentLevelUpMonster.TemplateID, GameApp.GameSystemTime });
             }
             else if (CurrentLevelUpMagic != null)
             {
-                GameApp.GameWorld.AddRecordAction(ERecordAction.FinishTaining, new int[] { (int)LevelUpTimeLeft, 3, (int)CurrentLevelUpMagic.TemplateID, GameApp.GameSystemTime });
+                GameApp.GameWorld.AddRecordAction(ERecordAction.FinishTaining, new int[] { (int)LevelUpTimeLeft, 3, CurrentLevelUpMagic.TemplateID, GameApp.GameSystemTime });
             }
             // The instant-finish message is sent before LevelUpEnd, which sends its own finish
             // message and then clears the type values sent here.
@@ -438,7 +438,7 @@ public class Laboratory : Building
     {
         // Gives 0 at start and 1 when done, based on wall-clock time; while LevelUpTime is 0 the
         // result is not a number.
-        return (float)(GameApp.GameSystemTime - LevelUpStartTime) / (float)LevelUpTime;
+        return (float)(GameApp.GameSystemTime - LevelUpStartTime) / LevelUpTime;
     }
     #region Msg
     /// <summary>

@@ -142,7 +142,7 @@ public partial class Town
 	/// </summary>
 	public bool GetKakaoFriendRewardTaskState(int level)
 	{
-		return this.m_invitedTasks == null || !this.m_invitedTasks.Contains((long)level);
+		return this.m_invitedTasks == null || !this.m_invitedTasks.Contains(level);
 	}
 
 	public void UpdateKakaoInviteTaskState(int level)
@@ -151,12 +151,12 @@ public partial class Town
 		{
 			this.m_invitedTasks = new List<long>
 			{
-				(long)level
+				level
 			};
 		}
-		else if (!this.m_invitedTasks.Contains((long)level))
+		else if (!this.m_invitedTasks.Contains(level))
 		{
-			this.m_invitedTasks.Add((long)level);
+			this.m_invitedTasks.Add(level);
 		}
 	}
 
