@@ -176,7 +176,7 @@ public class LevelUpController : GuiController
         foreach (var n in dic.Keys)
         {
             FacilityTemplate ft = FacilityTemplate.GetTemplate(n.Building);
-            BuildingInfoIcon b = Instantiate(ModelIcon, ModelIcon.transform.position, Quaternion.identity) as BuildingInfoIcon;
+            BuildingInfoIcon b = Instantiate(ModelIcon, ModelIcon.transform.position, Quaternion.identity);
             b.transform.parent = ModelIcon.transform.parent;
             b.transform.localScale = ModelIcon.transform.localScale;
             b.gameObject.SetActive(true);

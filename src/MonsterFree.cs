@@ -112,7 +112,7 @@ public class MonsterFree : MonoBehaviour
         if (template.IsItHero)
         {
 			HeroLevelController mHlc =((HeroLevelController) GameApp.GameGui.GetUI(EUiPanel.HeroLevel));
-			free.mLevel = (GameObject) GameObject.Instantiate(mHlc.mLevel);
+			free.mLevel = GameObject.Instantiate(mHlc.mLevel);
 			free.mLevel.transform.parent = mHlc.gameObject.transform;
 			free.mLevel.transform.localScale = Vector3.one; 
 			free.mLevel.SetActive(true);

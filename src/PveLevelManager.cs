@@ -487,10 +487,10 @@ public class PveLevelManager : MonoBehaviour {
     public void InitFriendInfo(int templdateID,Texture2D texture)
     {
         Debug.Log("初始化头像信息+i" + templdateID);
-        GameObject tempObj = Instantiate(FriendBigHeadPrefab) as GameObject;
+        GameObject tempObj = Instantiate(FriendBigHeadPrefab);
         tempObj.transform.parent = Friends;
         tempObj.transform.localPosition = LevelList[templdateID].transform.localPosition;
-        GameObject tempObj1 = Instantiate(FriendSmallHeadPrefab) as GameObject;
+        GameObject tempObj1 = Instantiate(FriendSmallHeadPrefab);
         tempObj1.transform.parent = Friends;
         tempObj1.transform.localPosition = LevelList[templdateID].transform.localPosition;
         FriendsHeadBigList.Add(tempObj);
@@ -502,7 +502,7 @@ public class PveLevelManager : MonoBehaviour {
     public void InitAttackLevel(int i)
     {
         NpcManager npcManager = GameApp.GameWorld.PlayerTown.mNpcManager;
-        GameObject temp = Instantiate(Attack) as GameObject;
+        GameObject temp = Instantiate(Attack);
         temp.transform.parent = LevelTransform;
 
         // Uses world position because the marker is reparented under LevelTransform, not under
@@ -537,7 +537,7 @@ public class PveLevelManager : MonoBehaviour {
     public void InitDefenceLevel(int i) 
     {
         NpcManager npcManager = GameApp.GameWorld.PlayerTown.mNpcManager;
-        GameObject temp = Instantiate(Defence) as GameObject;
+        GameObject temp = Instantiate(Defence);
         temp.transform.parent = LevelTransform;
 
         temp.transform.position = objList[i - 1].transform.position;
@@ -570,7 +570,7 @@ public class PveLevelManager : MonoBehaviour {
     public void InitStroyLevel(int i) 
     {
         NpcManager npcManager = GameApp.GameWorld.PlayerTown.mNpcManager;
-        GameObject temp = Instantiate(Story) as GameObject;
+        GameObject temp = Instantiate(Story);
         temp.transform.parent = LevelTransform;
 
         temp.transform.position = objList[i - 1].transform.position;
@@ -599,7 +599,7 @@ public class PveLevelManager : MonoBehaviour {
 
     public void InitIntroduceLevel(int i)
     {
-        GameObject temp = Instantiate(Introduce) as GameObject;
+        GameObject temp = Instantiate(Introduce);
         temp.transform.parent = LevelTransform;
 
         temp.transform.position = objList[i - 1].transform.position;
@@ -612,7 +612,7 @@ public class PveLevelManager : MonoBehaviour {
 
     public void InitCollectLevel(int i)
     {
-        GameObject temp = Instantiate(Collect) as GameObject;
+        GameObject temp = Instantiate(Collect);
         temp.transform.parent = LevelTransform;
         temp.transform.position = objList[i - 1].transform.position;
 
@@ -647,7 +647,7 @@ public class PveLevelManager : MonoBehaviour {
     public void InitLockLevel(int i)
     {
         NpcManager npcManager = GameApp.GameWorld.PlayerTown.mNpcManager;
-        GameObject temp = Instantiate(Lock) as GameObject;
+        GameObject temp = Instantiate(Lock);
         temp.transform.parent = LevelTransform;
 
         temp.transform.position = objList[i - 1].transform.position;

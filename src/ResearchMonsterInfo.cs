@@ -289,21 +289,21 @@ public class ResearchMonsterInfo : MonoBehaviour {
 
             //速度
             Speed.SetActive(true);
-            (Speed.transform.FindChild("Value").GetComponent<UILocalize>() as UILocalize).SetKey(monsterTemplate.SpeedKey);
+            Speed.transform.FindChild("Value").GetComponent<UILocalize>().SetKey(monsterTemplate.SpeedKey);
 
             //距离
             Range.SetActive(true);
-            (Range.transform.FindChild("Value").GetComponent<UILocalize>() as UILocalize).SetKey(monsterTemplate.RangeKey);
+            Range.transform.FindChild("Value").GetComponent<UILocalize>().SetKey(monsterTemplate.RangeKey);
 
             //喜好
             FavoriteTarget.SetActive(true);
-            (FavoriteTarget.transform.FindChild("Value").GetComponent<UILocalize>() as UILocalize).SetKey(monsterTemplate.FavoriteTargetText);
+            FavoriteTarget.transform.FindChild("Value").GetComponent<UILocalize>().SetKey(monsterTemplate.FavoriteTargetText);
 
             
 
 
             DamageType.SetActive(true);
-            (DamageType.transform.FindChild("Value").GetComponent<UILocalize>() as UILocalize).SetKey(monsterTemplate.ExtendTemplate.AttackTypeInfoKey);
+            DamageType.transform.FindChild("Value").GetComponent<UILocalize>().SetKey(monsterTemplate.ExtendTemplate.AttackTypeInfoKey);
 
 
             if (monsterTemplate.UpdateTo != 0)
@@ -461,8 +461,8 @@ public class ResearchMonsterInfo : MonoBehaviour {
     private void SetValue(GameObject obj, string value, string addValue, bool bGood)
     {
         obj.SetActive(true);
-        UILabel valueLable = (obj.transform.FindChild("Value").GetComponent<UILabel>() as UILabel);
-        UILabel addValueLable = (obj.transform.FindChild("AddValue").GetComponent<UILabel>() as UILabel);
+        UILabel valueLable = obj.transform.FindChild("Value").GetComponent<UILabel>();
+        UILabel addValueLable = obj.transform.FindChild("AddValue").GetComponent<UILabel>();
 
         valueLable.text = value;
         addValueLable.text = addValue;

@@ -1293,11 +1293,11 @@ public partial class Town
         // Every other style looks up children whose names end in its own number.
         if (mBackGroundStyle == 101)
         {
-            mBackGround = (GameObject)GameApp.InstantiatePrefab(CommonSettings.PrefabWorldBossBg);
+            mBackGround = GameApp.InstantiatePrefab(CommonSettings.PrefabWorldBossBg);
         }
         else
         {
-            mBackGround = (GameObject)GameApp.InstantiatePrefab(CommonSettings.PrefabBackground + mBackGroundStyle);
+            mBackGround = GameApp.InstantiatePrefab(CommonSettings.PrefabBackground + mBackGroundStyle);
         }
 
         if (mBackGroundStyle == 101)

@@ -218,25 +218,25 @@ public class UnionActivityControl : MonoBehaviour
             {
                 if (id == 10)
                 {
-                    Levelobj = Instantiate(BigCastle) as GameObject;
+                    Levelobj = Instantiate(BigCastle);
                     //司库负责人
                     Levelobj.transform.Find("A11").gameObject.SetActive(true);
                 }
                 else if (id == 20)
                 {
-                    Levelobj = Instantiate(BigCastle) as GameObject;
+                    Levelobj = Instantiate(BigCastle);
                     //炼金师
                     Levelobj.transform.Find("A12").gameObject.SetActive(true);
                 }
                 else if (id == 30)
                 {
-                    Levelobj = Instantiate(BigCastle) as GameObject;
+                    Levelobj = Instantiate(BigCastle);
                     //长老
                     Levelobj.transform.Find("A13").gameObject.SetActive(true);
                 }
                 else
                 {
-                    Levelobj = Instantiate(BigCastle) as GameObject;
+                    Levelobj = Instantiate(BigCastle);
                     //副团长
                     Levelobj.transform.Find("A14").gameObject.SetActive(true);
                 }
@@ -244,7 +244,7 @@ public class UnionActivityControl : MonoBehaviour
             }
             else
             {
-                Levelobj = Instantiate(LittleCastle) as GameObject;
+                Levelobj = Instantiate(LittleCastle);
                 Levelobj.name = "LittleCastle";
             }
             Levelobj.transform.parent = ui;
@@ -255,7 +255,7 @@ public class UnionActivityControl : MonoBehaviour
 
             // The far label starts visible and the near label hidden, matching the far camera
             // stage the map opens in.
-            GameObject FarUiGameObj = Instantiate(FarUi) as GameObject;
+            GameObject FarUiGameObj = Instantiate(FarUi);
             FarUiGameObj.transform.parent = Uiparent;
             FarUiGameObj.transform.position = ui.position;
             FarUiGameObj.transform.localScale = Vector3.one;
@@ -272,7 +272,7 @@ public class UnionActivityControl : MonoBehaviour
                 UItransfromFar[id] = FarUiGameObj.transform;
             }
 
-            GameObject NearUiGameObj = Instantiate(NearUi) as GameObject;
+            GameObject NearUiGameObj = Instantiate(NearUi);
             NearUiGameObj.transform.parent = Uiparent;
             NearUiGameObj.transform.position = ui.position;
             NearUiGameObj.transform.localScale = Vector3.one;
