@@ -97,12 +97,12 @@ public partial class Town
 		int viewStartPalaceLevel = GameApp.GameWorld.GetViewStartPalaceLevel(EIconShowState.BlackMarketIcon);
 		// The trader is always created, but it stays inactive below the view level or when this
 		// town does not control animation.
-		bool flag = palaceLevel >= viewStartPalaceLevel && this.mIsControlAnimation;
+		bool isActive = palaceLevel >= viewStartPalaceLevel && this.mIsControlAnimation;
 		this.mBlackMargetGameObject = this.CreateBlackMarketGameObject();
 		// The layer is set on every child so the whole model takes part in "BlackMarket" layer
 		// checks, not only the root.
 		XUtility.SetLayerRecursively(this.mBlackMargetGameObject, "BlackMarket");
-		this.mBlackMargetGameObject.SetActive(flag);
+		this.mBlackMargetGameObject.SetActive(isActive);
 	}
 
 	private void InitDragonLairs()
@@ -112,13 +112,13 @@ public partial class Town
 			return;
 		}
 		int viewStartPalaceLevel = GameApp.GameWorld.GetViewStartPalaceLevel(EIconShowState.DragonLair);
-		bool flag = GameApp.GameWorld.CurrentTown.PalaceLevel >= viewStartPalaceLevel;
+		bool showDragons = GameApp.GameWorld.CurrentTown.PalaceLevel >= viewStartPalaceLevel;
 		// Dragons are hidden during a world boss war even when the palace level allows them.
-		flag = (flag && !GameApp.ActivitiesSystem.ChallengeWorldBoss.IsInBossWar);
+		showDragons = (showDragons && !GameApp.ActivitiesSystem.ChallengeWorldBoss.IsInBossWar);
 		for (int i = 0; i < this.m_dragonLairs.Count; i++)
 		{
 			this.m_dragonLairs[i].CreateDragon();
-			this.m_dragonLairs[i].ActiveDragon(flag);
+			this.m_dragonLairs[i].ActiveDragon(showDragons);
 			// A lair that is still hatching is tracked like an upgrading building so its progress
 			// is shown.
 			if (this.m_dragonLairs[i].IsHatchingNow)
@@ -126,7 +126,7 @@ public partial class Town
 				this.AddUpGradeBuilding(this.m_dragonLairs[i]);
 			}
 		}
-		if (flag)
+		if (showDragons)
 		{
 			GameApp.GameGui.OpenUI(EUiPanel.DragonInfo);
 		}
@@ -175,45 +175,45 @@ public partial class Town
 		}
 		if (dictionary != null)
 		{
-			foreach (SprotoType.town.BuildingTech current in dictionary.Values)
+			foreach (SprotoType.town.BuildingTech buildingTechData in dictionary.Values)
 			{
 				BuildingTech buildingTech = new BuildingTech();
-				buildingTech.InitTech(current, this);
+				buildingTech.InitTech(buildingTechData, this);
 				this.mBuildingTechs.Add(buildingTech.mFacilityId, buildingTech);
 			}
 		}
 		if (dictionary2 != null)
 		{
-			foreach (SprotoType.town.TroopTech current2 in dictionary2.Values)
+			foreach (SprotoType.town.TroopTech troopTechData in dictionary2.Values)
 			{
 				MonsterTech monsterTech = new MonsterTech();
-				monsterTech.InitTech(current2, this);
+				monsterTech.InitTech(troopTechData, this);
 				this.mMonsterTechs.Add(monsterTech.mMonsterType, monsterTech);
 			}
 		}
 		// Every monster type in the template table gets a tech, even one the server did not send.
-		foreach (EMonsterType current3 in TechTemplate.MonsterTypesDic.Keys)
+		foreach (EMonsterType monsterType in TechTemplate.MonsterTypesDic.Keys)
 		{
-			if (!this.mMonsterTechs.ContainsKey(current3))
+			if (!this.mMonsterTechs.ContainsKey(monsterType))
 			{
 				MonsterTech monsterTech2 = new MonsterTech();
-				monsterTech2.InitTech(current3, this);
-				this.mMonsterTechs.Add(current3, monsterTech2);
+				monsterTech2.InitTech(monsterType, this);
+				this.mMonsterTechs.Add(monsterType, monsterTech2);
 			}
 		}
 		if (info.HasLayout)
 		{
-			foreach (KeyValuePair<long, SprotoType.town.BuildingProfile> current4 in info.layout)
+			foreach (KeyValuePair<long, SprotoType.town.BuildingProfile> layoutEntry in info.layout)
 			{
-				SprotoType.town.BuildingProfile value = current4.Value;
+				SprotoType.town.BuildingProfile value = layoutEntry.Value;
 				// The low 8 bits of the layout key hold the building type. For example, key 515
 				// gives 515 % 256 = 3.
-				EBuildingType buildingType = (EBuildingType)(current4.Key % 256L);
-				int num = (int)value.bid;
-				if (!this.mBuildingTechs.ContainsKey(num) && TechTemplate.BuildingTypesDic.ContainsKey(buildingType))
+				EBuildingType buildingType = (EBuildingType)(layoutEntry.Key % 256L);
+				int bid = (int)value.bid;
+				if (!this.mBuildingTechs.ContainsKey(bid) && TechTemplate.BuildingTypesDic.ContainsKey(buildingType))
 				{
 					BuildingTech buildingTech2 = new BuildingTech();
-					buildingTech2.InitTech(num, buildingType, this);
+					buildingTech2.InitTech(bid, buildingType, this);
 					this.mBuildingTechs.Add(buildingTech2.mFacilityId, buildingTech2);
 				}
 			}
@@ -225,12 +225,12 @@ public partial class Town
 	/// </summary>
 	private void CheckReloadTech()
 	{
-		foreach (Facility current in this.Facilities.Values)
+		foreach (Facility facility in this.Facilities.Values)
 		{
-			if (Building.IsTrap(current.FacilityTemplate.BuildType) && !this.mBuildingTechs.ContainsKey(current.FacilityId) && TechTemplate.BuildingTypesDic.ContainsKey(current.FacilityTemplate.BuildType))
+			if (Building.IsTrap(facility.FacilityTemplate.BuildType) && !this.mBuildingTechs.ContainsKey(facility.FacilityId) && TechTemplate.BuildingTypesDic.ContainsKey(facility.FacilityTemplate.BuildType))
 			{
 				BuildingTech buildingTech = new BuildingTech();
-				buildingTech.InitTech(current.FacilityId, current.FacilityTemplate.BuildType, this);
+				buildingTech.InitTech(facility.FacilityId, facility.FacilityTemplate.BuildType, this);
 				this.mBuildingTechs.Add(buildingTech.mFacilityId, buildingTech);
 			}
 		}
@@ -316,10 +316,10 @@ public partial class Town
 		}
 		if (!tech.IsUseDefaultTech())
 		{
-			int num = tech.GetTechTemplateUse().Level;
+			int weaponLevel = tech.GetTechTemplateUse().Level;
 			// The weapon prefab exists only for levels 1 to 5, so a level of 7 loads "Weapon5".
-			num = Mathf.Clamp(num, 1, 5);
-			gameObject = GameApp.InstantiatePrefab("Facilities/Weapon/Prefabs", "Weapon" + num, false);
+			weaponLevel = Mathf.Clamp(weaponLevel, 1, 5);
+			gameObject = GameApp.InstantiatePrefab("Facilities/Weapon/Prefabs", "Weapon" + weaponLevel, false);
 			GameObject gameObject2 = XUtility.FindGameObjectInChildrenRecursively(go, "RootPoint");
 			Transform transform = (gameObject2 == null) ? go.transform : gameObject2.transform;
 			gameObject.name = "tech_level";
@@ -353,9 +353,9 @@ public partial class Town
 			skillType = MonsterSkillBuff.Normal;
 		}
 		// The sign of the x scale is taken before the model changes so the unit keeps its facing.
-		float num = Mathf.Sign(go.transform.localScale.x);
+		float xSign = Mathf.Sign(go.transform.localScale.x);
 		component.InitMonsterTechModel(skillType);
-		go.transform.localScale = new Vector3(go.transform.localScale.x * num, go.transform.localScale.y, go.transform.localScale.z);
+		go.transform.localScale = new Vector3(go.transform.localScale.x * xSign, go.transform.localScale.y, go.transform.localScale.z);
 		// Only this monster type gets the shield effect; it is created once, then reused or
 		// hidden.
 		if (monsterTyp == EMonsterType.FerventWizard)
@@ -424,27 +424,27 @@ public partial class Town
 		if (!string.IsNullOrEmpty(LocalSaved.Instance.MonsterTechTip))
 		{
 			string monsterTechTip = LocalSaved.Instance.MonsterTechTip;
-			string[] array = monsterTechTip.Split(new char[]
+			string[] monsterIds = monsterTechTip.Split(new char[]
 			{
 				','
 			});
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < monsterIds.Length; i++)
 			{
-				int item = int.Parse(array[i]);
-				this.viewedMonster.Add(item);
+				int monsterId = int.Parse(monsterIds[i]);
+				this.viewedMonster.Add(monsterId);
 			}
 		}
 		if (!string.IsNullOrEmpty(LocalSaved.Instance.BuildingTechTip))
 		{
 			string buildingTechTip = LocalSaved.Instance.BuildingTechTip;
-			string[] array2 = buildingTechTip.Split(new char[]
+			string[] buildingIds = buildingTechTip.Split(new char[]
 			{
 				','
 			});
-			for (int j = 0; j < array2.Length; j++)
+			for (int j = 0; j < buildingIds.Length; j++)
 			{
-				int item2 = int.Parse(array2[j]);
-				this.viewedBuilding.Add(item2);
+				int buildingId = int.Parse(buildingIds[j]);
+				this.viewedBuilding.Add(buildingId);
 			}
 		}
 	}
@@ -459,34 +459,34 @@ public partial class Town
 		{
 			return;
 		}
-		string text = string.Empty;
+		string monsterTechTip = string.Empty;
 		for (int i = 0; i < this.viewedMonster.Count; i++)
 		{
-			text += this.viewedMonster[i];
+			monsterTechTip += this.viewedMonster[i];
 			if (i < this.viewedMonster.Count - 1)
 			{
-				text += ",";
+				monsterTechTip += ",";
 			}
 		}
-		LocalSaved.Instance.MonsterTechTip = text;
-		string text2 = string.Empty;
+		LocalSaved.Instance.MonsterTechTip = monsterTechTip;
+		string buildingTechTip = string.Empty;
 		for (int j = 0; j < this.viewedBuilding.Count; j++)
 		{
-			text2 += this.viewedBuilding[j];
+			buildingTechTip += this.viewedBuilding[j];
 			if (j < this.viewedBuilding.Count - 1)
 			{
-				text2 += ",";
+				buildingTechTip += ",";
 			}
 		}
-		LocalSaved.Instance.BuildingTechTip = text2;
+		LocalSaved.Instance.BuildingTechTip = buildingTechTip;
 		LocalSaved.Instance.SavedFile();
 	}
 
 	public bool IsViewAllMonsterTech()
 	{
-		foreach (int num in Enum.GetValues(typeof(EMonsterType)))
+		foreach (int typeValue in Enum.GetValues(typeof(EMonsterType)))
 		{
-			EMonsterType eMonsterType = (EMonsterType)num;
+			EMonsterType eMonsterType = (EMonsterType)typeValue;
 			// These summoned or special types are never required to be viewed.
 			if (eMonsterType != EMonsterType.FlyBoom && eMonsterType != EMonsterType.Skeleton && eMonsterType != EMonsterType.Present && eMonsterType != EMonsterType.MokeySummon && eMonsterType != EMonsterType.MokeyKingSummon)
 			{
@@ -557,40 +557,40 @@ public partial class Town
 	public void UpdateBuildNews(int palaceLevel)
 	{
 		Dictionary<EBuildingType, int> dictionary = new Dictionary<EBuildingType, int>();
-		foreach (Facility current in this.Facilities.Values)
+		foreach (Facility facility in this.Facilities.Values)
 		{
-			if (current.FacilityTemplate.FacilityCase == EFacilityCase.Building)
+			if (facility.FacilityTemplate.FacilityCase == EFacilityCase.Building)
 			{
-				if (!dictionary.ContainsKey(current.FacilityTemplate.BuildType))
+				if (!dictionary.ContainsKey(facility.FacilityTemplate.BuildType))
 				{
-					dictionary.Add(current.FacilityTemplate.BuildType, 0);
+					dictionary.Add(facility.FacilityTemplate.BuildType, 0);
 				}
 				Dictionary<EBuildingType, int> dictionary2;
 				EBuildingType buildType;
-				(dictionary2 = dictionary)[buildType = current.FacilityTemplate.BuildType] = dictionary2[buildType] + 1;
+				(dictionary2 = dictionary)[buildType = facility.FacilityTemplate.BuildType] = dictionary2[buildType] + 1;
 			}
 		}
-		foreach (BuildTemplate current2 in BuildTemplate.msTemplates.Values)
+		foreach (BuildTemplate template in BuildTemplate.msTemplates.Values)
 		{
 			// Only build cases up to 3 are counted, and building type 6 is excluded.
-			if (current2.BuildCase <= 3 && current2.BuildingType != 6)
+			if (template.BuildCase <= 3 && template.BuildingType != 6)
 			{
-				int num = current2.GetMaxNumber(palaceLevel);
-				int num2 = 0;
-				if (dictionary.ContainsKey((EBuildingType)current2.BuildingType))
+				int maxNumber = template.GetMaxNumber(palaceLevel);
+				int builtNumber = 0;
+				if (dictionary.ContainsKey((EBuildingType)template.BuildingType))
 				{
-					num2 = dictionary[(EBuildingType)current2.BuildingType];
+					builtNumber = dictionary[(EBuildingType)template.BuildingType];
 				}
 				// Clamped at zero, for example a cap of 2 with 3 built gives 0. Templates with no
 				// free slot keep any earlier entry.
-				int num3 = (num - num2 >= 0) ? (num - num2) : 0;
-				if (num3 > 0)
+				int freeSlots = (maxNumber - builtNumber >= 0) ? (maxNumber - builtNumber) : 0;
+				if (freeSlots > 0)
 				{
-					if (!this.mBuildNews.ContainsKey(current2))
+					if (!this.mBuildNews.ContainsKey(template))
 					{
-						this.mBuildNews.Add(current2, 0);
+						this.mBuildNews.Add(template, 0);
 					}
-					this.mBuildNews[current2] = num3;
+					this.mBuildNews[template] = freeSlots;
 				}
 			}
 		}
@@ -622,12 +622,12 @@ public partial class Town
 
 	private void CountNews()
 	{
-		int num = 0;
-		foreach (int current in this.mBuildNews.Values)
+		int total = 0;
+		foreach (int count in this.mBuildNews.Values)
 		{
-			num += current;
+			total += count;
 		}
-		this.NewValue = num;
+		this.NewValue = total;
 	}
 
 	public int GetAlchemyDailyMadeCount(int id)
@@ -656,40 +656,40 @@ public partial class Town
 			this.DestroyMonster();
 			this.DestroyWorker();
 			this.InitWorker();
-			using (List<Barracks>.Enumerator enumerator = this.Barracks.GetEnumerator())
+			using (List<Barracks>.Enumerator barracksEnumerator = this.Barracks.GetEnumerator())
 			{
-				while (enumerator.MoveNext())
+				while (barracksEnumerator.MoveNext())
 				{
-					Barracks current = enumerator.Current;
-					current.SetMonsterVisible(visible);
+					Barracks barracks = barracksEnumerator.Current;
+					barracks.SetMonsterVisible(visible);
 				}
 			}
 			this.ResetMonstersObject();
 		}
 		else
 		{
-			using (List<Barracks>.Enumerator enumerator = this.Barracks.GetEnumerator())
+			using (List<Barracks>.Enumerator barracksEnumerator = this.Barracks.GetEnumerator())
 			{
-				while (enumerator.MoveNext())
+				while (barracksEnumerator.MoveNext())
 				{
-					Barracks current2 = enumerator.Current;
-					current2.SetMonsterVisible(visible);
+					Barracks barracks = barracksEnumerator.Current;
+					barracks.SetMonsterVisible(visible);
 				}
 			}
-			using (List<WorkerHut>.Enumerator enumerator3 = this.WorkerHuts.GetEnumerator())
+			using (List<WorkerHut>.Enumerator workerHutEnumerator = this.WorkerHuts.GetEnumerator())
 			{
-				while (enumerator3.MoveNext())
+				while (workerHutEnumerator.MoveNext())
 				{
-					WorkerHut current3 = enumerator3.Current;
-					current3.SetWorkerVisible(visible);
+					WorkerHut workerHut = workerHutEnumerator.Current;
+					workerHut.SetWorkerVisible(visible);
 				}
 			}
-			using (List<HeroThrone>.Enumerator enumerator5 = this.HeroThrones.GetEnumerator())
+			using (List<HeroThrone>.Enumerator heroThroneEnumerator = this.HeroThrones.GetEnumerator())
 			{
-				while (enumerator5.MoveNext())
+				while (heroThroneEnumerator.MoveNext())
 				{
-					HeroThrone current4 = enumerator5.Current;
-					current4.SetHeroVisible(visible);
+					HeroThrone heroThrone = heroThroneEnumerator.Current;
+					heroThrone.SetHeroVisible(visible);
 				}
 			}
 		}
