@@ -343,12 +343,12 @@ public class AchievementSystem : KernelSystem
     /// </summary>
     private void CountAchievementPoint()
     {
-        int num = 0;
+        int total = 0;
         foreach (AchievementPoint point in mAchievementPointList.Values)
         {
-            num += point.mReceiveLevel;
+            total += point.mReceiveLevel;
         }
-        mAchievementPointCount = num;
+        mAchievementPointCount = total;
     }
 
     /// <summary>
@@ -356,7 +356,7 @@ public class AchievementSystem : KernelSystem
     /// </summary>
     private void CountUnReceivePoint()
     {
-        int num = 0;
+        int readyCount = 0;
         foreach (AchievementPoint point in mAchievementPointList.Values)
         {
             AchievementTemplate nextTemplate = null;
@@ -365,10 +365,10 @@ public class AchievementSystem : KernelSystem
                 nextTemplate = AchievementTemplate.AchievementDic[point.mType][point.mReceiveLevel + 1];
                 if (point.mPoint >= nextTemplate.Condition )
                 {
-                    num += 1;
+                    readyCount += 1;
                 }
             }
         }
-        mUnReceivePoint = num;
+        mUnReceivePoint = readyCount;
     }
 }

@@ -280,18 +280,18 @@ public class NpcReward
             case ECurrencyType.Item:
                 mConsumable = number;
                 int templateId;
-                int num;
-                IntToItem(mConsumable, out templateId, out num);
-                AddItem(templateId, num);
+                int itemCount;
+                IntToItem(mConsumable, out templateId, out itemCount);
+                AddItem(templateId, itemCount);
                 break;
             // Works like the Item case above, but uses the decimal packing read by IntToItemNew.
             // The raw value goes to mItem and the unpacked count is added to mItems.
             case ECurrencyType.ItemNew:
                 mItem = number;
-                int templateId1;
-                int num1;
-                IntToItemNew(mItem, out templateId1, out num1);
-                AddItemNew(templateId1, num1);
+                int newItemTemplateId;
+                int newItemCount;
+                IntToItemNew(mItem, out newItemTemplateId, out newItemCount);
+                AddItemNew(newItemTemplateId, newItemCount);
                 break;
             case ECurrencyType.SummonKey_1:
                 m_normalKey += number;
@@ -770,8 +770,8 @@ public class NpcReward
         foreach (var item in mConsumables)
         {
             ConsumablesTemplate template = item.Key;
-            int num = item.Value;
-            reward.AddItemNew(GameApp.ItemSystem.GetItemTemplate(EItemType.Consumable, template.TemplateID).TemplateID, num);
+            int count = item.Value;
+            reward.AddItemNew(GameApp.ItemSystem.GetItemTemplate(EItemType.Consumable, template.TemplateID).TemplateID, count);
         }
         foreach (var item in mItems)
         {

@@ -291,8 +291,8 @@ public class PveLevelManager : MonoBehaviour {
                 LevelTemplate tp = LevelTemplate.GetTemplate(i);
                 int levelBigId = tp.Levels[0];
                 int levelID = tp.Levels[1];
-                int num = npcManager.GetStar(levelBigId, levelID);
-                ShowStar(num, temp);
+                int stars = npcManager.GetStar(levelBigId, levelID);
+                ShowStar(stars, temp);
                 // A locked chapter hides the marker entirely. Otherwise the marker is shown, in
                 // its locked or open look.
                 if (npcManager.IsLockBigLevel(levelBigId))
@@ -316,8 +316,8 @@ public class PveLevelManager : MonoBehaviour {
                 LevelTemplate tp = LevelTemplate.GetTemplate(i);
                 int levelBigId = tp.Levels[0];
                 int levelID = tp.Levels[1];
-                int num = npcManager.GetStar(levelBigId, levelID);
-                ShowStar(num, temp);
+                int stars = npcManager.GetStar(levelBigId, levelID);
+                ShowStar(stars, temp);
                 if (npcManager.IsLockBigLevel(levelBigId))
                 {
                     temp.SetActive(false);
@@ -350,13 +350,13 @@ public class PveLevelManager : MonoBehaviour {
             {
                 LevelTemplate tp = LevelTemplate.GetTemplate(i);
                 int levelBigId = tp.Levels[0];
-                int num = GameApp.GameWorld.PlayerTown.mNpcManager.GetStar(levelBigId);
+                int stars = GameApp.GameWorld.PlayerTown.mNpcManager.GetStar(levelBigId);
                 temp.SetActive(true);
                 CollectLevel collectLevel = GameApp.GameWorld.PlayerTown.mNpcManager.GetCollectLevel(levelBigId);
                 // Open means at least one of the three reward tiers is unclaimed and its star
                 // requirement is met. For example, with 10 stars, NeedStar {5,10,15} and only tier
                 // 0 claimed, tier 1 qualifies.
-                if ((!collectLevel.IsReceive[0] && num >= collectLevel.NeedStar[0]) || (!collectLevel.IsReceive[1] && num >= collectLevel.NeedStar[1]) || (!collectLevel.IsReceive[2] && num >= collectLevel.NeedStar[2]))
+                if ((!collectLevel.IsReceive[0] && stars >= collectLevel.NeedStar[0]) || (!collectLevel.IsReceive[1] && stars >= collectLevel.NeedStar[1]) || (!collectLevel.IsReceive[2] && stars >= collectLevel.NeedStar[2]))
                 {
                     temp.transform.Find("End").gameObject.SetActive(false);
                     temp.transform.Find("Open").gameObject.SetActive(true);
@@ -487,16 +487,16 @@ public class PveLevelManager : MonoBehaviour {
     public void InitFriendInfo(int templdateID,Texture2D texture)
     {
         Debug.Log("初始化头像信息+i" + templdateID);
-        GameObject tempObj = Instantiate(FriendBigHeadPrefab);
-        tempObj.transform.parent = Friends;
-        tempObj.transform.localPosition = LevelList[templdateID].transform.localPosition;
-        GameObject tempObj1 = Instantiate(FriendSmallHeadPrefab);
-        tempObj1.transform.parent = Friends;
-        tempObj1.transform.localPosition = LevelList[templdateID].transform.localPosition;
-        FriendsHeadBigList.Add(tempObj);
-        FriendsHeadSmallList.Add(tempObj1);
-        AddFace(texture,tempObj);
-        AddFace(texture, tempObj1);
+        GameObject bigHead = Instantiate(FriendBigHeadPrefab);
+        bigHead.transform.parent = Friends;
+        bigHead.transform.localPosition = LevelList[templdateID].transform.localPosition;
+        GameObject smallHead = Instantiate(FriendSmallHeadPrefab);
+        smallHead.transform.parent = Friends;
+        smallHead.transform.localPosition = LevelList[templdateID].transform.localPosition;
+        FriendsHeadBigList.Add(bigHead);
+        FriendsHeadSmallList.Add(smallHead);
+        AddFace(texture,bigHead);
+        AddFace(texture, smallHead);
     }
 
     public void InitAttackLevel(int i)
@@ -514,8 +514,8 @@ public class PveLevelManager : MonoBehaviour {
         LevelTemplate tp = LevelTemplate.GetTemplate(i);
         int levelBigId = tp.Levels[0];
         int levelID = tp.Levels[1];
-        int num = npcManager.GetStar(levelBigId, levelID);
-        ShowStar(num, temp);
+        int stars = npcManager.GetStar(levelBigId, levelID);
+        ShowStar(stars, temp);
         if (npcManager.IsLockBigLevel(levelBigId))
         {
             temp.SetActive(false);
@@ -547,8 +547,8 @@ public class PveLevelManager : MonoBehaviour {
         LevelTemplate tp = LevelTemplate.GetTemplate(i);
         int levelBigId = tp.Levels[0];
         int levelID = tp.Levels[1];
-        int num = npcManager.GetStar(levelBigId, levelID);
-        ShowStar(num, temp);
+        int stars = npcManager.GetStar(levelBigId, levelID);
+        ShowStar(stars, temp);
         if (npcManager.IsLockBigLevel(levelBigId))
         {
             temp.SetActive(false);
@@ -621,9 +621,9 @@ public class PveLevelManager : MonoBehaviour {
         LevelTemplate tp = LevelTemplate.GetTemplate(i);
         int levelBigId = tp.Levels[0];
         temp.SetActive(true);
-        int num = GameApp.GameWorld.PlayerTown.mNpcManager.GetStar(levelBigId);
+        int stars = GameApp.GameWorld.PlayerTown.mNpcManager.GetStar(levelBigId);
         CollectLevel collectLevel = GameApp.GameWorld.PlayerTown.mNpcManager.GetCollectLevel(levelBigId);
-        if ((!collectLevel.IsReceive[0] && num >= collectLevel.NeedStar[0]) || (!collectLevel.IsReceive[1] && num >= collectLevel.NeedStar[1]) || (!collectLevel.IsReceive[2] && num >= collectLevel.NeedStar[2]))
+        if ((!collectLevel.IsReceive[0] && stars >= collectLevel.NeedStar[0]) || (!collectLevel.IsReceive[1] && stars >= collectLevel.NeedStar[1]) || (!collectLevel.IsReceive[2] && stars >= collectLevel.NeedStar[2]))
         {
             temp.transform.Find("End").gameObject.SetActive(false);
             temp.transform.Find("Open").gameObject.SetActive(true);

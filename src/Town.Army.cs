@@ -258,7 +258,7 @@ public partial class Town
         foreach (KeyValuePair<EMonsterType, int> nav in monsterMap)
         {
             EMonsterType m_type = nav.Key;
-            int num = nav.Value;
+            int amount = nav.Value;
             if (!Monsters.ContainsKey(m_type))
             {
                 // Unknown monster types are logged and left out of the server request.
@@ -267,7 +267,7 @@ public partial class Town
             }
             // The requested amount is subtracted even if it goes below zero. A negative result is
             // only logged, and its key stays in Monsters.
-            Monsters[m_type] = Monsters[m_type] - num;
+            Monsters[m_type] = Monsters[m_type] - amount;
             if (Monsters[m_type] < 0)
             {
                 Debug.LogError(Monsters[m_type]);
@@ -279,7 +279,7 @@ public partial class Town
             }
             SprotoType.common.Soldier solditer = new SprotoType.common.Soldier();
             solditer.troop_type = (int)m_type;
-            solditer.amount = num;
+            solditer.amount = amount;
             req.soldiers.Add(solditer);
         }
         // The server is told only when at least one known type was removed.
@@ -369,7 +369,7 @@ public partial class Town
         // lairs take 1-3, 4-6 and 7-8.
         int average = (int)Math.Round((float)monsterCount / Barracks.Count, 0);
 
-        int num = 1;//计数总数
+        int monsterPosition = 1;//计数总数
         int barrackIndex = 0;
         Dictionary<EMonsterType, int> monsterdic = new Dictionary<EMonsterType, int>();
 
@@ -379,10 +379,10 @@ public partial class Town
             monsterdic.Add(key, 0);
             for (int i = 0; i < Monsters[key]; i++)
             {
-                // num is the running 1-based position across all monster types. A lair keeps
-                // taking monsters while num stays within its share: average times (barrackIndex +
+                // monsterPosition is the running 1-based position across all monster types. A lair keeps
+                // taking monsters while monsterPosition stays within its share: average times (barrackIndex +
                 // 1).
-                if (num <= average * (barrackIndex + 1))
+                if (monsterPosition <= average * (barrackIndex + 1))
                 {
                     monsterdic[key]++;
 
@@ -405,13 +405,13 @@ public partial class Town
 
                 // The final monster flushes whatever is still pending into the current lair.
                 // barrackIndex then points one past the last lair that got monsters.
-                if (num == monsterCount)
+                if (monsterPosition == monsterCount)
                 {
                     PutMonsterObjectToBarracks(monsterdic, Barracks[barrackIndex]);
                     monsterdic.Clear();
                     barrackIndex++;
                 }
-                num++;
+                monsterPosition++;
 
             }
         }
