@@ -166,25 +166,25 @@ public partial class Town
 	/// </summary>
 	public void LoadTech(SprotoType.town.Town info)
 	{
-		Dictionary<long, SprotoType.town.BuildingTech> dictionary = null;
-		Dictionary<long, SprotoType.town.TroopTech> dictionary2 = null;
+		Dictionary<long, SprotoType.town.BuildingTech> buildingTechs = null;
+		Dictionary<long, SprotoType.town.TroopTech> troopTechs = null;
 		if (info.HasProfile_ext)
 		{
-			dictionary = info.profile_ext.building_techs;
-			dictionary2 = info.profile_ext.troop_techs;
+			buildingTechs = info.profile_ext.building_techs;
+			troopTechs = info.profile_ext.troop_techs;
 		}
-		if (dictionary != null)
+		if (buildingTechs != null)
 		{
-			foreach (SprotoType.town.BuildingTech buildingTechData in dictionary.Values)
+			foreach (SprotoType.town.BuildingTech buildingTechData in buildingTechs.Values)
 			{
 				BuildingTech buildingTech = new BuildingTech();
 				buildingTech.InitTech(buildingTechData, this);
 				this.mBuildingTechs.Add(buildingTech.mFacilityId, buildingTech);
 			}
 		}
-		if (dictionary2 != null)
+		if (troopTechs != null)
 		{
-			foreach (SprotoType.town.TroopTech troopTechData in dictionary2.Values)
+			foreach (SprotoType.town.TroopTech troopTechData in troopTechs.Values)
 			{
 				MonsterTech monsterTech = new MonsterTech();
 				monsterTech.InitTech(troopTechData, this);
@@ -320,8 +320,8 @@ public partial class Town
 			// The weapon prefab exists only for levels 1 to 5, so a level of 7 loads "Weapon5".
 			weaponLevel = Mathf.Clamp(weaponLevel, 1, 5);
 			gameObject = GameApp.InstantiatePrefab("Facilities/Weapon/Prefabs", "Weapon" + weaponLevel, false);
-			GameObject gameObject2 = XUtility.FindGameObjectInChildrenRecursively(go, "RootPoint");
-			Transform transform = (gameObject2 == null) ? go.transform : gameObject2.transform;
+			GameObject rootPoint = XUtility.FindGameObjectInChildrenRecursively(go, "RootPoint");
+			Transform transform = (rootPoint == null) ? go.transform : rootPoint.transform;
 			gameObject.name = "tech_level";
 			gameObject.transform.parent = go.transform;
 			gameObject.transform.localScale = Vector3.one;
@@ -556,18 +556,18 @@ public partial class Town
 	/// </summary>
 	public void UpdateBuildNews(int palaceLevel)
 	{
-		Dictionary<EBuildingType, int> dictionary = new Dictionary<EBuildingType, int>();
+		Dictionary<EBuildingType, int> builtCounts = new Dictionary<EBuildingType, int>();
 		foreach (Facility facility in this.Facilities.Values)
 		{
 			if (facility.FacilityTemplate.FacilityCase == EFacilityCase.Building)
 			{
-				if (!dictionary.ContainsKey(facility.FacilityTemplate.BuildType))
+				if (!builtCounts.ContainsKey(facility.FacilityTemplate.BuildType))
 				{
-					dictionary.Add(facility.FacilityTemplate.BuildType, 0);
+					builtCounts.Add(facility.FacilityTemplate.BuildType, 0);
 				}
 				Dictionary<EBuildingType, int> dictionary2;
 				EBuildingType buildType;
-				(dictionary2 = dictionary)[buildType = facility.FacilityTemplate.BuildType] = dictionary2[buildType] + 1;
+				(dictionary2 = builtCounts)[buildType = facility.FacilityTemplate.BuildType] = dictionary2[buildType] + 1;
 			}
 		}
 		foreach (BuildTemplate template in BuildTemplate.msTemplates.Values)
@@ -577,9 +577,9 @@ public partial class Town
 			{
 				int maxNumber = template.GetMaxNumber(palaceLevel);
 				int builtNumber = 0;
-				if (dictionary.ContainsKey((EBuildingType)template.BuildingType))
+				if (builtCounts.ContainsKey((EBuildingType)template.BuildingType))
 				{
-					builtNumber = dictionary[(EBuildingType)template.BuildingType];
+					builtNumber = builtCounts[(EBuildingType)template.BuildingType];
 				}
 				// Clamped at zero, for example a cap of 2 with 3 built gives 0. Templates with no
 				// free slot keep any earlier entry.
