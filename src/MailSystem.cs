@@ -89,11 +89,11 @@ public class MailSystem : KernelSystem
     /// </summary>
     public void InitMail()
     {
-        string data1 = LocalSaved.Instance.Mails;
-        string data2 = LocalSaved.Instance.MailLogs;
-        if (data2.Length > 0)
+        string savedMails = LocalSaved.Instance.Mails;
+        string savedMailLogs = LocalSaved.Instance.MailLogs;
+        if (savedMailLogs.Length > 0)
         {
-            string[] logs = data2.Split(";".ToCharArray());
+            string[] logs = savedMailLogs.Split(";".ToCharArray());
             for (int i = 0; i < logs.Length; i++)
             {
                 try
@@ -140,9 +140,9 @@ public class MailSystem : KernelSystem
                 }
             }
         }
-        if (data1.Length > 0)
+        if (savedMails.Length > 0)
         {
-            var systemMails = data1.Split(";".ToCharArray());
+            var systemMails = savedMails.Split(";".ToCharArray());
             for (var i = 0; i < systemMails.Length; i++)
             {
                 try
@@ -176,43 +176,43 @@ public class MailSystem : KernelSystem
     public void SaveMails()
     {
         Debug.Log("save mail!");
-        string mailsStr1 = string.Empty;
-        string mailsStr2 = string.Empty;
+        string systemMailsText = string.Empty;
+        string mailLogsText = string.Empty;
         foreach (int id in mSystemMails)
         {
             // Every listed id must be present in its dictionary, or the indexer throws.
             Mail mail = mMails[id];
             if (!mail.Rewards.HasReward())
             {
-                mailsStr1 += mail.ToString() + ";";
+                systemMailsText += mail.ToString() + ";";
             }
         }
         foreach (int id in mDefenseMails)
         {
             MailLog log = mMailLogs[id];
-            mailsStr2 = mailsStr2 + log.ToString() + ";";
+            mailLogsText = mailLogsText + log.ToString() + ";";
         }
         foreach (int id in mAttackMails)
         {
             MailLog log = mMailLogs[id];
-            mailsStr2 = mailsStr2 + log.ToString() + ";";
+            mailLogsText = mailLogsText + log.ToString() + ";";
         }
         foreach (int id in mFriendDefenseMail)
         {
             MailLog log = mMailLogs[id];
-            mailsStr2 = mailsStr2 + log.ToString() + ";";
+            mailLogsText = mailLogsText + log.ToString() + ";";
         }
         foreach (int id in mFriendAttackMail)
         {
             MailLog log = mMailLogs[id];
-            mailsStr2 = mailsStr2 + log.ToString() + ";";
+            mailLogsText = mailLogsText + log.ToString() + ";";
         }
-        if (mailsStr1.Length > 0)
-            mailsStr1 = mailsStr1.Substring(0, mailsStr1.Length - 1);
-        if (mailsStr2.Length > 0)
-            mailsStr2 = mailsStr2.Substring(0, mailsStr2.Length - 1);
-        LocalSaved.Instance.Mails = mailsStr1;
-        LocalSaved.Instance.MailLogs = mailsStr2;
+        if (systemMailsText.Length > 0)
+            systemMailsText = systemMailsText.Substring(0, systemMailsText.Length - 1);
+        if (mailLogsText.Length > 0)
+            mailLogsText = mailLogsText.Substring(0, mailLogsText.Length - 1);
+        LocalSaved.Instance.Mails = systemMailsText;
+        LocalSaved.Instance.MailLogs = mailLogsText;
         LocalSaved.Instance.SaveMail();
     }
 

@@ -485,11 +485,11 @@ public class MonsterFree : MonoBehaviour
             mShadow.parent = null;
         }
         Vector3 vect = mMovePoints[0] - transform.position;
-        Vector3 vect1 = new Vector3(vect.x, vect.y, 0);
+        Vector3 planarDirection = new Vector3(vect.x, vect.y, 0);
         // This scales the planar direction to a length of Template.Speed units per second. For
         // example, with (30, 40) and Speed 10 the result is (6, 8).
-        Vector3 vect2 = vect1 / (vect1.magnitude / Template.Speed);
-        mMoveVector = new Vector3(vect2.x, vect2.y, 0);
+        Vector3 velocity = planarDirection / (planarDirection.magnitude / Template.Speed);
+        mMoveVector = new Vector3(velocity.x, velocity.y, 0);
         //水平坐标因为cell的位置显示在界面中间 所以 要注意缩放的位置
         if (mMoveVector.x > 0)
         {
