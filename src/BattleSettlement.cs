@@ -1892,194 +1892,194 @@ public class BattleSettlement
         {
             Data = new audit.SecRoundEndFlow();
         }
-        BattleSettlement temp = GameApp.BattleSystem.Context.Settlement;
-        temp.ClientEndTime = GameApp.BattleSystem.Context.Settlement.ClientEndTime;
+        BattleSettlement settlement = GameApp.BattleSystem.Context.Settlement;
+        settlement.ClientEndTime = GameApp.BattleSystem.Context.Settlement.ClientEndTime;
 		CalCulateResult();
-        if (temp.UseHeroType != null)
+        if (settlement.UseHeroType != null)
         {
-            Data.UseHeroType = ListIntToLong(temp.UseHeroType);
+            Data.UseHeroType = ListIntToLong(settlement.UseHeroType);
         }
-        if (temp.UseHeroSurvival != null)
+        if (settlement.UseHeroSurvival != null)
         {
-            Data.UseHeroSurvival = ListHeroDicToLong(temp.UseHeroSurvival);
+            Data.UseHeroSurvival = ListHeroDicToLong(settlement.UseHeroSurvival);
         }
-        if (temp.UseHeroDeathCount != null)
+        if (settlement.UseHeroDeathCount != null)
         {
-            Data.UseHeroDeathCount = ListHeroDicToLong(temp.UseHeroDeathCount);
+            Data.UseHeroDeathCount = ListHeroDicToLong(settlement.UseHeroDeathCount);
         }
-        if (temp.UseHeroInitHP != null)
+        if (settlement.UseHeroInitHP != null)
         {
-            Data.UseHeroInitHP = ListHeroDicToLong(temp.UseHeroInitHP);
+            Data.UseHeroInitHP = ListHeroDicToLong(settlement.UseHeroInitHP);
         }
-        if (temp.UseHeroEndHP != null)
+        if (settlement.UseHeroEndHP != null)
         {
-            Data.UseHeroEndHP = ListHeroDicToLong(temp.UseHeroEndHP);
+            Data.UseHeroEndHP = ListHeroDicToLong(settlement.UseHeroEndHP);
         }
-        if (temp.UseHeroTotalHealHP != null)
+        if (settlement.UseHeroTotalHealHP != null)
         {
-            Data.UseHeroTotalHealHP = ListHeroDicToLong(temp.UseHeroTotalHealHP);
+            Data.UseHeroTotalHealHP = ListHeroDicToLong(settlement.UseHeroTotalHealHP);
         }
-        if (temp.UseHeroDamageTotal != null)
+        if (settlement.UseHeroDamageTotal != null)
         {
-            Data.UseHeroDamageTotal = ListHeroDicToLong(temp.UseHeroDamageTotal);
+            Data.UseHeroDamageTotal = ListHeroDicToLong(settlement.UseHeroDamageTotal);
         }
-        if (temp.UseHeroAttackTotal1 != null)
+        if (settlement.UseHeroAttackTotal1 != null)
         {
-            Data.UseHeroAttackTotal1 = ListHeroDicToLong(temp.UseHeroAttackTotal1);
+            Data.UseHeroAttackTotal1 = ListHeroDicToLong(settlement.UseHeroAttackTotal1);
         }
-        if (temp.UseHeroAttackTotal2 != null)
+        if (settlement.UseHeroAttackTotal2 != null)
         {
-            Data.UseHeroAttackTotal2 = ListHeroDicToLong(temp.UseHeroAttackTotal2);
+            Data.UseHeroAttackTotal2 = ListHeroDicToLong(settlement.UseHeroAttackTotal2);
         }
-        if (temp.UseHeroAttackCount1 != null)
+        if (settlement.UseHeroAttackCount1 != null)
         {
-            Data.UseHeroAttackCount1 = ListHeroDicToLong(temp.UseHeroAttackCount1);
+            Data.UseHeroAttackCount1 = ListHeroDicToLong(settlement.UseHeroAttackCount1);
         }
-        if (temp.UseHeroAttackCount2 != null)
+        if (settlement.UseHeroAttackCount2 != null)
         {
-            Data.UseHeroAttackCount2 = ListHeroDicToLong(temp.UseHeroAttackCount2);
+            Data.UseHeroAttackCount2 = ListHeroDicToLong(settlement.UseHeroAttackCount2);
         }
-        if (temp.UseHeroAddHealthTotal != null)
+        if (settlement.UseHeroAddHealthTotal != null)
         {
-            Data.UseHeroHealthTotal = ListHeroDicToLong(temp.UseHeroAddHealthTotal);
+            Data.UseHeroHealthTotal = ListHeroDicToLong(settlement.UseHeroAddHealthTotal);
         }
-        if (temp.UseSoldiersType != null)
+        if (settlement.UseSoldiersType != null)
         {
-            Data.UseSoldiersType = ListIntToLong(temp.UseSoldiersType);
+            Data.UseSoldiersType = ListIntToLong(settlement.UseSoldiersType);
         }
-        if (temp.UseSoldiersNum != null)
+        if (settlement.UseSoldiersNum != null)
         {
-            Data.UseSoldiersNum = ListSolidersDicToLong(temp.UseSoldiersNum);
+            Data.UseSoldiersNum = ListSolidersDicToLong(settlement.UseSoldiersNum);
         }
-        if (temp.UseSoldiersSurvival != null)
+        if (settlement.UseSoldiersSurvival != null)
         {
-            Data.UseSoldiersSurvival = ListSolidersDicToLong(temp.UseSoldiersSurvival);
+            Data.UseSoldiersSurvival = ListSolidersDicToLong(settlement.UseSoldiersSurvival);
         }
-        if (temp.UseSoldiersDeathCount != null)
+        if (settlement.UseSoldiersDeathCount != null)
         {
-            Data.UseSoldiersDeathCount = ListSolidersDicToLong(temp.UseSoldiersDeathCount);
+            Data.UseSoldiersDeathCount = ListSolidersDicToLong(settlement.UseSoldiersDeathCount);
         }
-        if (temp.UseSoldiersInitHP != null)
+        if (settlement.UseSoldiersInitHP != null)
         {
-            Data.UseSoldiersInitHP = ListSolidersDicToLong(temp.UseSoldiersInitHP);
+            Data.UseSoldiersInitHP = ListSolidersDicToLong(settlement.UseSoldiersInitHP);
         }
-        if (temp.UseSoldiersEndHP != null)
+        if (settlement.UseSoldiersEndHP != null)
         {
-            Data.UseSoldiersEndHP = ListSolidersDicToLong(temp.UseSoldiersEndHP);
+            Data.UseSoldiersEndHP = ListSolidersDicToLong(settlement.UseSoldiersEndHP);
         }
-        if (temp.UseSoldiersTotalHealHP != null)
+        if (settlement.UseSoldiersTotalHealHP != null)
         {
-            Data.UseSoldiersTotalHealHP = ListSolidersDicToLong(temp.UseSoldiersTotalHealHP);
+            Data.UseSoldiersTotalHealHP = ListSolidersDicToLong(settlement.UseSoldiersTotalHealHP);
         }
-        if (temp.UseSoldiersDamageTotal != null)
+        if (settlement.UseSoldiersDamageTotal != null)
         {
-            Data.UseSoldiersDamageTotal = ListSolidersDicToLong(temp.UseSoldiersDamageTotal);
+            Data.UseSoldiersDamageTotal = ListSolidersDicToLong(settlement.UseSoldiersDamageTotal);
         }
-        if (temp.UseSoldiersAttackTotal != null)
+        if (settlement.UseSoldiersAttackTotal != null)
         {
-            Data.UseSoldiersAttackTotal = ListSolidersDicToLong(temp.UseSoldiersAttackTotal);
+            Data.UseSoldiersAttackTotal = ListSolidersDicToLong(settlement.UseSoldiersAttackTotal);
         }
-        if (temp.UseSoldiersAttackCount != null)
+        if (settlement.UseSoldiersAttackCount != null)
         {
-            Data.UseSoldiersAttackCount = ListSolidersDicToLong(temp.UseSoldiersAttackCount);
+            Data.UseSoldiersAttackCount = ListSolidersDicToLong(settlement.UseSoldiersAttackCount);
         }
-        if (temp.UseSoldiersAddHealthTotal != null)
+        if (settlement.UseSoldiersAddHealthTotal != null)
         {
-            Data.UseSoldiersHealthTotal = ListSolidersDicToLong(temp.UseSoldiersAddHealthTotal);
+            Data.UseSoldiersHealthTotal = ListSolidersDicToLong(settlement.UseSoldiersAddHealthTotal);
         }
-        Data.MagicPointUse = temp.MagicPointUse;
-        Data.UseMagicCount1 = temp.UseMagicCount1;
-        Data.UseMagicPointUse1 = temp.UseMagicPointUse1;
-        Data.UseMagicDamage1 = temp.UseMagicDamage1;
+        Data.MagicPointUse = settlement.MagicPointUse;
+        Data.UseMagicCount1 = settlement.UseMagicCount1;
+        Data.UseMagicPointUse1 = settlement.UseMagicPointUse1;
+        Data.UseMagicDamage1 = settlement.UseMagicDamage1;
 
-        Data.UseMagicCount2 = temp.UseMagicCount2;
-        Data.UseMagicPointUse2 = temp.UseMagicPointUse2;
-        Data.UseMagicTime2 = temp.UseMagicTime2;
-        Data.UseMagicCount3 = temp.UseMagicCount3;
-        Data.UseMagicPointUse3 = temp.UseMagicPointUse3;
-        Data.UseMagicTime3 = temp.UseMagicTime3;
-        Data.UseMagicCount4 = temp.UseMagicCount4;
-        Data.UseMagicPointUse4 = temp.UseMagicPointUse4;
-        Data.UseMagicNum4 = temp.UseMagicNum4;
-        Data.UseMagicCount5 = temp.UseMagicCount5;
-        Data.UseMagicPointUse5 = temp.UseMagicPointUse5;
-        Data.UseMagicNum5 = temp.UseMagicNum5;
-        Data.DestroyEnemyBuildTotal = temp.DestroyEnemyBuildTotal;
-        Data.DestroyEnemyBuildCount1 = temp.DestroyEnemyBuildCount1;
-        Data.DestroyEnemyBuildCount2 = temp.DestroyEnemyBuildCount2;
-        Data.DestroyEnemyBuildCount3 = temp.DestroyEnemyBuildCount3;
-        Data.DestroyEnemyBuildCount4 = temp.DestroyEnemyBuildCount4;
-        Data.DestroyEnemyBuildCount5 = temp.DestroyEnemyBuildCount5;
-        Data.BuildInitHP1 = temp.BuildInitHP1;
-        Data.BuildEndHP1 = temp.BuildEndHP1;
-        Data.BuildTotalDamageTotal1 = temp.BuildTotalDamageTotal1;
-        Data.BuildCount2 = temp.BuildCount2;
-        Data.BuildEndCount2 = temp.BuildEndCount2;
-        Data.BuildInitHP2 = temp.BuildInitHP2;
-        Data.BuildEndHP2 = temp.BuildEndHP2;
-        Data.BuildTotalDamageTotal2 = temp.BuildTotalDamageTotal2;
-        Data.EnemyHeroCount1 = temp.EnemyHeroCount1;
-        if (temp.RandomEnemyHeroType != null)
+        Data.UseMagicCount2 = settlement.UseMagicCount2;
+        Data.UseMagicPointUse2 = settlement.UseMagicPointUse2;
+        Data.UseMagicTime2 = settlement.UseMagicTime2;
+        Data.UseMagicCount3 = settlement.UseMagicCount3;
+        Data.UseMagicPointUse3 = settlement.UseMagicPointUse3;
+        Data.UseMagicTime3 = settlement.UseMagicTime3;
+        Data.UseMagicCount4 = settlement.UseMagicCount4;
+        Data.UseMagicPointUse4 = settlement.UseMagicPointUse4;
+        Data.UseMagicNum4 = settlement.UseMagicNum4;
+        Data.UseMagicCount5 = settlement.UseMagicCount5;
+        Data.UseMagicPointUse5 = settlement.UseMagicPointUse5;
+        Data.UseMagicNum5 = settlement.UseMagicNum5;
+        Data.DestroyEnemyBuildTotal = settlement.DestroyEnemyBuildTotal;
+        Data.DestroyEnemyBuildCount1 = settlement.DestroyEnemyBuildCount1;
+        Data.DestroyEnemyBuildCount2 = settlement.DestroyEnemyBuildCount2;
+        Data.DestroyEnemyBuildCount3 = settlement.DestroyEnemyBuildCount3;
+        Data.DestroyEnemyBuildCount4 = settlement.DestroyEnemyBuildCount4;
+        Data.DestroyEnemyBuildCount5 = settlement.DestroyEnemyBuildCount5;
+        Data.BuildInitHP1 = settlement.BuildInitHP1;
+        Data.BuildEndHP1 = settlement.BuildEndHP1;
+        Data.BuildTotalDamageTotal1 = settlement.BuildTotalDamageTotal1;
+        Data.BuildCount2 = settlement.BuildCount2;
+        Data.BuildEndCount2 = settlement.BuildEndCount2;
+        Data.BuildInitHP2 = settlement.BuildInitHP2;
+        Data.BuildEndHP2 = settlement.BuildEndHP2;
+        Data.BuildTotalDamageTotal2 = settlement.BuildTotalDamageTotal2;
+        Data.EnemyHeroCount1 = settlement.EnemyHeroCount1;
+        if (settlement.RandomEnemyHeroType != null)
         {
-            Data.RandomEnemyHeroType = ListIntToLong(temp.RandomEnemyHeroType);
+            Data.RandomEnemyHeroType = ListIntToLong(settlement.RandomEnemyHeroType);
         }
-        if (temp.EnemyHeroEndCount1 != null)
+        if (settlement.EnemyHeroEndCount1 != null)
         {
-            Data.EnemyHeroEndCount1 = ListEnemyHeroDicToLong(temp.EnemyHeroEndCount1);
+            Data.EnemyHeroEndCount1 = ListEnemyHeroDicToLong(settlement.EnemyHeroEndCount1);
         }
-        if (temp.EnemyHeroInitHP1 != null)
+        if (settlement.EnemyHeroInitHP1 != null)
         {
-            Data.EnemyHeroInitHP1 = ListEnemyHeroDicToLong(temp.EnemyHeroInitHP1);
+            Data.EnemyHeroInitHP1 = ListEnemyHeroDicToLong(settlement.EnemyHeroInitHP1);
         }
-        if (temp.EnemyHeroEndHP1 != null)
+        if (settlement.EnemyHeroEndHP1 != null)
         {
-            Data.EnemyHeroEndHP1 = ListEnemyHeroDicToLong(temp.EnemyHeroEndHP1);
+            Data.EnemyHeroEndHP1 = ListEnemyHeroDicToLong(settlement.EnemyHeroEndHP1);
         }
-        if (temp.EnemyHeroTotalHealHP1 != null)
+        if (settlement.EnemyHeroTotalHealHP1 != null)
         {
-            Data.EnemyHeroTotalHealHP1 = ListEnemyHeroDicToLong(temp.EnemyHeroTotalHealHP1);
+            Data.EnemyHeroTotalHealHP1 = ListEnemyHeroDicToLong(settlement.EnemyHeroTotalHealHP1);
         }
-        if (temp.EnemyHeroTotalDamageTotal1 != null)
+        if (settlement.EnemyHeroTotalDamageTotal1 != null)
         {
-            Data.EnemyHeroTotalDamageTotal1 = ListEnemyHeroDicToLong(temp.EnemyHeroTotalDamageTotal1);
+            Data.EnemyHeroTotalDamageTotal1 = ListEnemyHeroDicToLong(settlement.EnemyHeroTotalDamageTotal1);
         }
-        if (temp.EnemyHeroTotalDamageCount1 != null)
+        if (settlement.EnemyHeroTotalDamageCount1 != null)
         {
-            Data.EnemyHeroTotalDamageCount1 = ListEnemyHeroDicToLong(temp.EnemyHeroTotalDamageCount1);
+            Data.EnemyHeroTotalDamageCount1 = ListEnemyHeroDicToLong(settlement.EnemyHeroTotalDamageCount1);
         }
-        if (temp.EnemyHeroSkillCount1 != null)
+        if (settlement.EnemyHeroSkillCount1 != null)
         {
-            Data.EnemyHeroSkillCount1 = ListEnemyHeroDicToLong(temp.EnemyHeroSkillCount1);
+            Data.EnemyHeroSkillCount1 = ListEnemyHeroDicToLong(settlement.EnemyHeroSkillCount1);
         }
-        if(temp.UseDragonCount != null)
+        if(settlement.UseDragonCount != null)
         {
-            Data.UseDragonCount = ListEnemyHeroDicToLong(temp.UseDragonCount);
+            Data.UseDragonCount = ListEnemyHeroDicToLong(settlement.UseDragonCount);
         }
-        if(temp.UseDragonDamage != null)
+        if(settlement.UseDragonDamage != null)
         {
-            Data.UseDragonDamage = ListEnemyHeroDicToLong(temp.UseDragonDamage);
+            Data.UseDragonDamage = ListEnemyHeroDicToLong(settlement.UseDragonDamage);
         }
-        Data.EnemyBuildFloor1 = temp.EnemyBuildFloor1;
-        Data.EnemyBuildFloor2 = temp.EnemyBuildFloor2;
-        Data.EnemyBuildFloor3 = temp.EnemyBuildFloor3;
+        Data.EnemyBuildFloor1 = settlement.EnemyBuildFloor1;
+        Data.EnemyBuildFloor2 = settlement.EnemyBuildFloor2;
+        Data.EnemyBuildFloor3 = settlement.EnemyBuildFloor3;
 
-        Data.EnemyBuildPosition1 = temp.EnemyBuildPosition1;
-        Data.EnemyBuildPosition2 = temp.EnemyBuildPosition2;
-        Data.EnemyBuildPosition3 = temp.EnemyBuildPosition3;
-        Data.EnemyBuildPosition4 = temp.EnemyBuildPosition4;
-        Data.EnemyBuildPosition5 = temp.EnemyBuildPosition5;
-        Data.EnemyBuildPosition6 = temp.EnemyBuildPosition6;
+        Data.EnemyBuildPosition1 = settlement.EnemyBuildPosition1;
+        Data.EnemyBuildPosition2 = settlement.EnemyBuildPosition2;
+        Data.EnemyBuildPosition3 = settlement.EnemyBuildPosition3;
+        Data.EnemyBuildPosition4 = settlement.EnemyBuildPosition4;
+        Data.EnemyBuildPosition5 = settlement.EnemyBuildPosition5;
+        Data.EnemyBuildPosition6 = settlement.EnemyBuildPosition6;
         return Data;
     }
     /// <summary>
     /// Logs a list as comma-separated values, keeping the trailing comma.
     /// </summary>
-    public void DebugDataList(List<long> temp,string name)
+    public void DebugDataList(List<long> values,string name)
     {
         string TempStr = string.Empty;
-        for (int i = 0; i < temp.Count; i++)
+        for (int i = 0; i < values.Count; i++)
         {
-            TempStr += temp[i] + ",";
+            TempStr += values[i] + ",";
         }
         Debug.Log(name + ":" + TempStr);
     }
