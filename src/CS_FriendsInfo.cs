@@ -23,34 +23,34 @@ public class CS_FriendsInfo : MSerialize
 	/// </summary>
 	public override void Deco(byte[] buff)
 	{
-		int num = 0;
-		while (num < buff.Length)
+		int pos = 0;
+		while (pos < buff.Length)
 		{
-			keyLen keyLen = MSerialize.ParseKL(buff, num);
-			num += 4;
-			byte[] array = new byte[keyLen.Vlen];
-			Array.Copy(buff, num, array, 0, keyLen.Vlen);
+			keyLen keyLen = MSerialize.ParseKL(buff, pos);
+			pos += 4;
+			byte[] buf = new byte[keyLen.Vlen];
+			Array.Copy(buff, pos, buf, 0, keyLen.Vlen);
 			switch (keyLen.key)
 			{
 			case 353:
-				this.friendList = MSerialize.ParseString(array);
+				this.friendList = MSerialize.ParseString(buf);
 				break;
 			default:
 				if (keyLen.key != 4016)
 				{
 					if (keyLen.key == 4827)
 					{
-						this.friendAccountIdList = MSerialize.ParseString(array);
+						this.friendAccountIdList = MSerialize.ParseString(buf);
 					}
 				}
 				else
 				{
-					this.myFBId = MSerialize.ParseString(array);
+					this.myFBId = MSerialize.ParseString(buf);
 				}
 				break;
 			}
 			// Skipping Vlen keeps the next header aligned, even for entries that were ignored.
-			num += keyLen.Vlen;
+			pos += keyLen.Vlen;
 		}
 	}
 
@@ -61,38 +61,38 @@ public class CS_FriendsInfo : MSerialize
 	public override byte[] Enco(byte[] header)
 	{
 		keyLen keyLen = default(keyLen);
-		byte[] array = new byte[0];
+		byte[] newBuf = new byte[0];
 		if (header != null && header.Length > 0)
 		{
-			array = MSerialize.AppendByte(array, header);
+			newBuf = MSerialize.AppendByte(newBuf, header);
 		}
 		if (this.myFBId.Length > 0)
 		{
 			keyLen.key = 4016;
-			byte[] array2 = MSerialize.ByteOfString(this.myFBId);
+			byte[] valueBytes = MSerialize.ByteOfString(this.myFBId);
 			// The length is stored as a short. A list whose encoded bytes do not fit in a short
 			// cannot be described by this header.
-			keyLen.Vlen = (short)array2.Length;
-			array = MSerialize.AppendByte(array, MSerialize.ByteOfKL(keyLen));
-			array = MSerialize.AppendByte(array, array2);
+			keyLen.Vlen = (short)valueBytes.Length;
+			newBuf = MSerialize.AppendByte(newBuf, MSerialize.ByteOfKL(keyLen));
+			newBuf = MSerialize.AppendByte(newBuf, valueBytes);
 		}
 		if (this.friendList.Length > 0)
 		{
 			keyLen.key = 353;
-			byte[] array3 = MSerialize.ByteOfString(this.friendList);
-			keyLen.Vlen = (short)array3.Length;
-			array = MSerialize.AppendByte(array, MSerialize.ByteOfKL(keyLen));
-			array = MSerialize.AppendByte(array, array3);
+			byte[] valueBytes = MSerialize.ByteOfString(this.friendList);
+			keyLen.Vlen = (short)valueBytes.Length;
+			newBuf = MSerialize.AppendByte(newBuf, MSerialize.ByteOfKL(keyLen));
+			newBuf = MSerialize.AppendByte(newBuf, valueBytes);
 		}
 		if (this.friendAccountIdList.Length > 0)
 		{
 			keyLen.key = 4827;
-			byte[] array4 = MSerialize.ByteOfString(this.friendAccountIdList);
-			keyLen.Vlen = (short)array4.Length;
-			array = MSerialize.AppendByte(array, MSerialize.ByteOfKL(keyLen));
-			array = MSerialize.AppendByte(array, array4);
+			byte[] valueBytes = MSerialize.ByteOfString(this.friendAccountIdList);
+			keyLen.Vlen = (short)valueBytes.Length;
+			newBuf = MSerialize.AppendByte(newBuf, MSerialize.ByteOfKL(keyLen));
+			newBuf = MSerialize.AppendByte(newBuf, valueBytes);
 		}
-		return array;
+		return newBuf;
 	}
 
 	/// <summary>
@@ -101,20 +101,20 @@ public class CS_FriendsInfo : MSerialize
 	/// </summary>
 	public override int EncoSize()
 	{
-		int num = 0;
+		int len = 0;
 		if (this.myFBId.Length > 0)
 		{
-			num += this.myFBId.Length + 4;
+			len += this.myFBId.Length + 4;
 		}
 		if (this.friendList.Length > 0)
 		{
-			num += this.friendList.Length + 4;
+			len += this.friendList.Length + 4;
 		}
 		if (this.friendAccountIdList.Length > 0)
 		{
-			num += this.friendAccountIdList.Length + 4;
+			len += this.friendAccountIdList.Length + 4;
 		}
-		return num;
+		return len;
 	}
 
 	public override string ToString()

@@ -23,34 +23,34 @@ public class CS_GiveFriendHeart : MSerialize
 	/// </summary>
 	public override void Deco(byte[] buff)
 	{
-		int num = 0;
-		while (num < buff.Length)
+		int pos = 0;
+		while (pos < buff.Length)
 		{
-			keyLen keyLen = MSerialize.ParseKL(buff, num);
-			num += 4;
-			byte[] array = new byte[keyLen.Vlen];
-			Array.Copy(buff, num, array, 0, keyLen.Vlen);
+			keyLen keyLen = MSerialize.ParseKL(buff, pos);
+			pos += 4;
+			byte[] buf = new byte[keyLen.Vlen];
+			Array.Copy(buff, pos, buf, 0, keyLen.Vlen);
 			switch (keyLen.key)
 			{
 			case 14162:
-				this.RecieverAccountId = MSerialize.ParseInt(array);
+				this.RecieverAccountId = MSerialize.ParseInt(buf);
 				break;
 			default:
 				if (keyLen.key != 15198)
 				{
 					if (keyLen.key == 20092)
 					{
-						this.RecieverFB = MSerialize.ParseString(array);
+						this.RecieverFB = MSerialize.ParseString(buf);
 					}
 				}
 				else
 				{
-					this.SenderFB = MSerialize.ParseString(array);
+					this.SenderFB = MSerialize.ParseString(buf);
 				}
 				break;
 			}
 			// Advancing by Vlen skips each value, including the ones for unknown keys.
-			num += keyLen.Vlen;
+			pos += keyLen.Vlen;
 		}
 	}
 
@@ -60,35 +60,35 @@ public class CS_GiveFriendHeart : MSerialize
 	public override byte[] Enco(byte[] header)
 	{
 		keyLen keyLen = default(keyLen);
-		byte[] array = new byte[0];
+		byte[] newBuf = new byte[0];
 		if (header != null && header.Length > 0)
 		{
-			array = MSerialize.AppendByte(array, header);
+			newBuf = MSerialize.AppendByte(newBuf, header);
 		}
 		if (this.SenderFB.Length > 0)
 		{
 			keyLen.key = 15198;
-			byte[] array2 = MSerialize.ByteOfString(this.SenderFB);
-			keyLen.Vlen = (short)array2.Length;
-			array = MSerialize.AppendByte(array, MSerialize.ByteOfKL(keyLen));
-			array = MSerialize.AppendByte(array, array2);
+			byte[] valueBytes = MSerialize.ByteOfString(this.SenderFB);
+			keyLen.Vlen = (short)valueBytes.Length;
+			newBuf = MSerialize.AppendByte(newBuf, MSerialize.ByteOfKL(keyLen));
+			newBuf = MSerialize.AppendByte(newBuf, valueBytes);
 		}
 		if (this.RecieverFB.Length > 0)
 		{
 			keyLen.key = 20092;
-			byte[] array3 = MSerialize.ByteOfString(this.RecieverFB);
-			keyLen.Vlen = (short)array3.Length;
-			array = MSerialize.AppendByte(array, MSerialize.ByteOfKL(keyLen));
-			array = MSerialize.AppendByte(array, array3);
+			byte[] valueBytes = MSerialize.ByteOfString(this.RecieverFB);
+			keyLen.Vlen = (short)valueBytes.Length;
+			newBuf = MSerialize.AppendByte(newBuf, MSerialize.ByteOfKL(keyLen));
+			newBuf = MSerialize.AppendByte(newBuf, valueBytes);
 		}
 		if (this.RecieverAccountId != 0)
 		{
 			keyLen.key = 14162;
 			keyLen.Vlen = 4;
-			array = MSerialize.AppendByte(array, MSerialize.ByteOfKL(keyLen));
-			array = MSerialize.AppendByte(array, MSerialize.ByteOfInt(this.RecieverAccountId));
+			newBuf = MSerialize.AppendByte(newBuf, MSerialize.ByteOfKL(keyLen));
+			newBuf = MSerialize.AppendByte(newBuf, MSerialize.ByteOfInt(this.RecieverAccountId));
 		}
-		return array;
+		return newBuf;
 	}
 
 	/// <summary>
@@ -97,20 +97,20 @@ public class CS_GiveFriendHeart : MSerialize
 	/// </summary>
 	public override int EncoSize()
 	{
-		int num = 0;
+		int len = 0;
 		if (this.SenderFB.Length > 0)
 		{
-			num += this.SenderFB.Length + 4;
+			len += this.SenderFB.Length + 4;
 		}
 		if (this.RecieverFB.Length > 0)
 		{
-			num += this.RecieverFB.Length + 4;
+			len += this.RecieverFB.Length + 4;
 		}
 		if (this.RecieverAccountId != 0)
 		{
-			num += 8;
+			len += 8;
 		}
-		return num;
+		return len;
 	}
 
 	public override string ToString()

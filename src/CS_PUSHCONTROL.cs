@@ -20,19 +20,19 @@ public class CS_PUSHCONTROL : MSerialize
 	/// </summary>
 	public override void Deco(byte[] buff)
 	{
-		int num = 0;
-		while (num < buff.Length)
+		int pos = 0;
+		while (pos < buff.Length)
 		{
-			keyLen keyLen = MSerialize.ParseKL(buff, num);
-			num += 4;
-			byte[] array = new byte[keyLen.Vlen];
-			Array.Copy(buff, num, array, 0, keyLen.Vlen);
+			keyLen keyLen = MSerialize.ParseKL(buff, pos);
+			pos += 4;
+			byte[] buf = new byte[keyLen.Vlen];
+			Array.Copy(buff, pos, buf, 0, keyLen.Vlen);
 			short key = keyLen.key;
 			if (key == 14567)
 			{
-				this.isopen = MSerialize.ParseInt(array);
+				this.isopen = MSerialize.ParseInt(buf);
 			}
-			num += keyLen.Vlen;
+			pos += keyLen.Vlen;
 		}
 	}
 
@@ -43,19 +43,19 @@ public class CS_PUSHCONTROL : MSerialize
 	public override byte[] Enco(byte[] header)
 	{
 		keyLen keyLen = default(keyLen);
-		byte[] array = new byte[0];
+		byte[] newBuf = new byte[0];
 		if (header != null && header.Length > 0)
 		{
-			array = MSerialize.AppendByte(array, header);
+			newBuf = MSerialize.AppendByte(newBuf, header);
 		}
 		if (this.isopen != 0)
 		{
 			keyLen.key = 14567;
 			keyLen.Vlen = 4;
-			array = MSerialize.AppendByte(array, MSerialize.ByteOfKL(keyLen));
-			array = MSerialize.AppendByte(array, MSerialize.ByteOfInt(this.isopen));
+			newBuf = MSerialize.AppendByte(newBuf, MSerialize.ByteOfKL(keyLen));
+			newBuf = MSerialize.AppendByte(newBuf, MSerialize.ByteOfInt(this.isopen));
 		}
-		return array;
+		return newBuf;
 	}
 
 	/// <summary>
@@ -63,12 +63,12 @@ public class CS_PUSHCONTROL : MSerialize
 	/// </summary>
 	public override int EncoSize()
 	{
-		int num = 0;
+		int len = 0;
 		if (this.isopen != 0)
 		{
-			num += 8;
+			len += 8;
 		}
-		return num;
+		return len;
 	}
 
 	public override string ToString()
