@@ -28,49 +28,49 @@ public class SC_NotifyActivityGift : MSerialize
 	/// </summary>
 	public override void Deco(byte[] buff)
 	{
-		int count = 0;
+		int pos = 0;
 
-		while(count<buff.Length)
+		while(pos<buff.Length)
 		{
-			if(buff.Length - count < 4)
+			if(buff.Length - pos < 4)
 			{
 				break;
 			}
-			// ParseKL reads a 4-byte header at count, so count must advance by 4 before the value
+			// ParseKL reads a 4-byte header at pos, so pos must advance by 4 before the value
 			// is copied.
-			keyLen lkl = ParseKL(buff, count);
-			count += 4;
+			keyLen lkl = ParseKL(buff, pos);
+			pos += 4;
 
-			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - count)
+			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - pos)
 			{
 				break;
 			}
 			// Copying the value into its own array lets ParseInt and ParseString start at index 0
 			// for every field.
-			byte[] temp = new byte[lkl.Vlen];
-			Array.Copy(buff,count,temp,0,lkl.Vlen);
+			byte[] buf = new byte[lkl.Vlen];
+			Array.Copy(buff,pos,buf,0,lkl.Vlen);
 
 			// Unknown keys fall through the switch and are skipped by their length, so a newer
 			// peer can add fields without breaking this decoder.
 			switch(lkl.key)
 			{
-			case 29905:RecvPlayerId  = ParseInt(temp);
+			case 29905:RecvPlayerId  = ParseInt(buf);
 				break;
-			case 22474:GiftId  = ParseInt(temp);
+			case 22474:GiftId  = ParseInt(buf);
 				break;
-			case 11079:Timestamp  = ParseInt(temp);
+			case 11079:Timestamp  = ParseInt(buf);
 				break;
-			case 10275:ActivityTypeId  = ParseInt(temp);
+			case 10275:ActivityTypeId  = ParseInt(buf);
 				break;
-			case 24157:ActivityDesc  = ParseString(temp);
+			case 24157:ActivityDesc  = ParseString(buf);
 				break;
-			case 25163:Res  = ParseString(temp);
+			case 25163:Res  = ParseString(buf);
 				break;
 
 			}
 			// Advancing by the declared length rather than the bytes a parser consumed keeps the
 			// cursor on record boundaries even if a value is longer than its field needs.
-			count += lkl.Vlen;
+			pos += lkl.Vlen;
 		}
 	}
 	/// <summary>
@@ -84,60 +84,60 @@ public class SC_NotifyActivityGift : MSerialize
 		// ByteOfKL, so no value leaks from the previous field.
 		keyLen lkl = new keyLen();
 
-		// Each AppendByte returns a new array, so db must be reassigned every time.
-		byte[] db = new byte[0];
+		// Each AppendByte returns a new array, so newBuf must be reassigned every time.
+		byte[] newBuf = new byte[0];
 		if(header != null && header.Length > 0)
 		{
-			db = AppendByte(db, header);
+			newBuf = AppendByte(newBuf, header);
 		}
 		if(RecvPlayerId!=0)
 		{
 			lkl.key = 29905;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(RecvPlayerId));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(RecvPlayerId));
 		}
 		if(GiftId!=0)
 		{
 			lkl.key = 22474;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(GiftId));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(GiftId));
 		}
 		if(Timestamp!=0)
 		{
 			lkl.key = 11079;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(Timestamp));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(Timestamp));
 		}
 		if(ActivityTypeId!=0)
 		{
 			lkl.key = 10275;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(ActivityTypeId));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(ActivityTypeId));
 		}
 		// The string length is cast to short, so an encoded string over 32767 bytes gives a wrong
 		// or negative length that Deco on the other side rejects.
 		if(ActivityDesc.Length>0)
 		{
 			lkl.key = 24157;
-			byte[] temp = ByteOfString(ActivityDesc);
+			byte[] valueBytes = ByteOfString(ActivityDesc);
 			// Vlen is set from the encoded byte count, not from the character count of the string.
-			lkl.Vlen = (short)temp.Length;;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, temp);
+			lkl.Vlen = (short)valueBytes.Length;;
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, valueBytes);
 		}
 		if(Res.Length>0)
 		{
 			lkl.key = 25163;
-			byte[] temp = ByteOfString(Res);
-			lkl.Vlen = (short)temp.Length;;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, temp);
+			byte[] valueBytes = ByteOfString(Res);
+			lkl.Vlen = (short)valueBytes.Length;;
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, valueBytes);
 		}
-		return db;
+		return newBuf;
 	}
 	/// <summary>
 	/// Sums 8 per non-zero int (4-byte header plus 4-byte value) and 4 plus the character count per
@@ -224,49 +224,49 @@ public class CS_GuildCreate : MSerialize
 	/// </summary>
 	public override void Deco(byte[] buff)
 	{
-		int count = 0;
+		int pos = 0;
 
-		while(count<buff.Length)
+		while(pos<buff.Length)
 		{
-			if(buff.Length - count < 4)
+			if(buff.Length - pos < 4)
 			{
 				break;
 			}
-			keyLen lkl = ParseKL(buff, count);
-			count += 4;
+			keyLen lkl = ParseKL(buff, pos);
+			pos += 4;
 
-			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - count)
+			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - pos)
 			{
 				break;
 			}
-			byte[] temp = new byte[lkl.Vlen];
-			Array.Copy(buff,count,temp,0,lkl.Vlen);
+			byte[] buf = new byte[lkl.Vlen];
+			Array.Copy(buff,pos,buf,0,lkl.Vlen);
 
 			switch(lkl.key)
 			{
-			case 1828:Name  = ParseString(temp);
+			case 1828:Name  = ParseString(buf);
 				break;
-			case 2252:IviteType  = ParseInt(temp);
+			case 2252:IviteType  = ParseInt(buf);
 				break;
-			case 7059:Description  = ParseString(temp);
+			case 7059:Description  = ParseString(buf);
 				break;
-			case 12954:MedalMin  = ParseInt(temp);
+			case 12954:MedalMin  = ParseInt(buf);
 				break;
-			case 32749:Banner  = ParseString(temp);
+			case 32749:Banner  = ParseString(buf);
 				break;
-			case 801:Notice  = ParseString(temp);
+			case 801:Notice  = ParseString(buf);
 				break;
-			case 22304:ContactWay  = ParseString(temp);
+			case 22304:ContactWay  = ParseString(buf);
 				break;
-			case 32485:PlayerName  = ParseString(temp);
+			case 32485:PlayerName  = ParseString(buf);
 				break;
-			case 11620:PlayerLevel  = ParseInt(temp);
+			case 11620:PlayerLevel  = ParseInt(buf);
 				break;
-			case 16884:Medal  = ParseInt(temp);
+			case 16884:Medal  = ParseInt(buf);
 				break;
 
 			}
-			count += lkl.Vlen;
+			pos += lkl.Vlen;
 		}
 	}
 	/// <summary>
@@ -277,88 +277,88 @@ public class CS_GuildCreate : MSerialize
 	{
 		keyLen lkl = new keyLen();
 
-		byte[] db = new byte[0];
+		byte[] newBuf = new byte[0];
 		if(header != null && header.Length > 0)
 		{
-			db = AppendByte(db, header);
+			newBuf = AppendByte(newBuf, header);
 		}
 		if(Name.Length>0)
 		{
 			lkl.key = 1828;
-			byte[] temp = ByteOfString(Name);
-			lkl.Vlen = (short)temp.Length;;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, temp);
+			byte[] valueBytes = ByteOfString(Name);
+			lkl.Vlen = (short)valueBytes.Length;;
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, valueBytes);
 		}
 		if(IviteType!=0)
 		{
 			lkl.key = 2252;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(IviteType));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(IviteType));
 		}
 		if(Description.Length>0)
 		{
 			lkl.key = 7059;
-			byte[] temp = ByteOfString(Description);
-			lkl.Vlen = (short)temp.Length;;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, temp);
+			byte[] valueBytes = ByteOfString(Description);
+			lkl.Vlen = (short)valueBytes.Length;;
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, valueBytes);
 		}
 		if(MedalMin!=0)
 		{
 			lkl.key = 12954;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(MedalMin));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(MedalMin));
 		}
 		if(Banner.Length>0)
 		{
 			lkl.key = 32749;
-			byte[] temp = ByteOfString(Banner);
-			lkl.Vlen = (short)temp.Length;;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, temp);
+			byte[] valueBytes = ByteOfString(Banner);
+			lkl.Vlen = (short)valueBytes.Length;;
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, valueBytes);
 		}
 		if(Notice.Length>0)
 		{
 			lkl.key = 801;
-			byte[] temp = ByteOfString(Notice);
-			lkl.Vlen = (short)temp.Length;;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, temp);
+			byte[] valueBytes = ByteOfString(Notice);
+			lkl.Vlen = (short)valueBytes.Length;;
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, valueBytes);
 		}
 		if(ContactWay.Length>0)
 		{
 			lkl.key = 22304;
-			byte[] temp = ByteOfString(ContactWay);
-			lkl.Vlen = (short)temp.Length;;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, temp);
+			byte[] valueBytes = ByteOfString(ContactWay);
+			lkl.Vlen = (short)valueBytes.Length;;
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, valueBytes);
 		}
 		if(PlayerName.Length>0)
 		{
 			lkl.key = 32485;
-			byte[] temp = ByteOfString(PlayerName);
-			lkl.Vlen = (short)temp.Length;;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, temp);
+			byte[] valueBytes = ByteOfString(PlayerName);
+			lkl.Vlen = (short)valueBytes.Length;;
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, valueBytes);
 		}
 		if(PlayerLevel!=0)
 		{
 			lkl.key = 11620;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(PlayerLevel));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(PlayerLevel));
 		}
 		if(Medal!=0)
 		{
 			lkl.key = 16884;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(Medal));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(Medal));
 		}
-		return db;
+		return newBuf;
 	}
 	/// <summary>
 	/// Example: Name="ab" and Medal=3 give (2 + 4) + 8 = 14 bytes, not counting any header.
@@ -447,69 +447,69 @@ public class SC_GuildCreate : MSerialize
 	}
 	public override void Deco(byte[] buff)
 	{
-		int count = 0;
+		int pos = 0;
 
-		while(count<buff.Length)
+		while(pos<buff.Length)
 		{
-			if(buff.Length - count < 4)
+			if(buff.Length - pos < 4)
 			{
 				break;
 			}
-			keyLen lkl = ParseKL(buff, count);
-			count += 4;
+			keyLen lkl = ParseKL(buff, pos);
+			pos += 4;
 
-			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - count)
+			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - pos)
 			{
 				break;
 			}
-			byte[] temp = new byte[lkl.Vlen];
-			Array.Copy(buff,count,temp,0,lkl.Vlen);
+			byte[] buf = new byte[lkl.Vlen];
+			Array.Copy(buff,pos,buf,0,lkl.Vlen);
 
 			switch(lkl.key)
 			{
-			case 2088:Code  = ParseInt(temp);
+			case 2088:Code  = ParseInt(buf);
 				break;
-			case 12387:GuildId  = ParseInt(temp);
+			case 12387:GuildId  = ParseInt(buf);
 				break;
-			case 30421:GuildName  = ParseString(temp);
+			case 30421:GuildName  = ParseString(buf);
 				break;
 
 			}
-			count += lkl.Vlen;
+			pos += lkl.Vlen;
 		}
 	}
 	public override byte[] Enco(byte[] header)
 	{
 		keyLen lkl = new keyLen();
 
-		byte[] db = new byte[0];
+		byte[] newBuf = new byte[0];
 		if(header != null && header.Length > 0)
 		{
-			db = AppendByte(db, header);
+			newBuf = AppendByte(newBuf, header);
 		}
 		if(Code!=0)
 		{
 			lkl.key = 2088;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(Code));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(Code));
 		}
 		if(GuildId!=0)
 		{
 			lkl.key = 12387;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(GuildId));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(GuildId));
 		}
 		if(GuildName.Length>0)
 		{
 			lkl.key = 30421;
-			byte[] temp = ByteOfString(GuildName);
-			lkl.Vlen = (short)temp.Length;;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, temp);
+			byte[] valueBytes = ByteOfString(GuildName);
+			lkl.Vlen = (short)valueBytes.Length;;
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, valueBytes);
 		}
-		return db;
+		return newBuf;
 	}
 	public override int  EncoSize()
 	{
@@ -569,45 +569,45 @@ public class CS_GuildModify : MSerialize
 	/// </summary>
 	public override void Deco(byte[] buff)
 	{
-		int count = 0;
+		int pos = 0;
 
-		while(count<buff.Length)
+		while(pos<buff.Length)
 		{
-			if(buff.Length - count < 4)
+			if(buff.Length - pos < 4)
 			{
 				break;
 			}
-			keyLen lkl = ParseKL(buff, count);
-			count += 4;
+			keyLen lkl = ParseKL(buff, pos);
+			pos += 4;
 
-			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - count)
+			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - pos)
 			{
 				break;
 			}
-			byte[] temp = new byte[lkl.Vlen];
-			Array.Copy(buff,count,temp,0,lkl.Vlen);
+			byte[] buf = new byte[lkl.Vlen];
+			Array.Copy(buff,pos,buf,0,lkl.Vlen);
 
 			switch(lkl.key)
 			{
-			case 12387:GuildId  = ParseInt(temp);
+			case 12387:GuildId  = ParseInt(buf);
 				break;
-			case 9815:Flag  = ParseInt(temp);
+			case 9815:Flag  = ParseInt(buf);
 				break;
-			case 2252:IviteType  = ParseInt(temp);
+			case 2252:IviteType  = ParseInt(buf);
 				break;
-			case 7059:Description  = ParseString(temp);
+			case 7059:Description  = ParseString(buf);
 				break;
-			case 12954:MedalMin  = ParseInt(temp);
+			case 12954:MedalMin  = ParseInt(buf);
 				break;
-			case 32749:Banner  = ParseString(temp);
+			case 32749:Banner  = ParseString(buf);
 				break;
-			case 801:Notice  = ParseString(temp);
+			case 801:Notice  = ParseString(buf);
 				break;
-			case 22304:ContactWay  = ParseString(temp);
+			case 22304:ContactWay  = ParseString(buf);
 				break;
 
 			}
-			count += lkl.Vlen;
+			pos += lkl.Vlen;
 		}
 	}
 	/// <summary>
@@ -618,72 +618,72 @@ public class CS_GuildModify : MSerialize
 	{
 		keyLen lkl = new keyLen();
 
-		byte[] db = new byte[0];
+		byte[] newBuf = new byte[0];
 		if(header != null && header.Length > 0)
 		{
-			db = AppendByte(db, header);
+			newBuf = AppendByte(newBuf, header);
 		}
 		if(GuildId!=0)
 		{
 			lkl.key = 12387;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(GuildId));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(GuildId));
 		}
 		if(Flag!=0)
 		{
 			lkl.key = 9815;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(Flag));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(Flag));
 		}
 		if(IviteType!=0)
 		{
 			lkl.key = 2252;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(IviteType));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(IviteType));
 		}
 		if(Description.Length>0)
 		{
 			lkl.key = 7059;
-			byte[] temp = ByteOfString(Description);
-			lkl.Vlen = (short)temp.Length;;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, temp);
+			byte[] valueBytes = ByteOfString(Description);
+			lkl.Vlen = (short)valueBytes.Length;;
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, valueBytes);
 		}
 		if(MedalMin!=0)
 		{
 			lkl.key = 12954;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(MedalMin));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(MedalMin));
 		}
 		if(Banner.Length>0)
 		{
 			lkl.key = 32749;
-			byte[] temp = ByteOfString(Banner);
-			lkl.Vlen = (short)temp.Length;;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, temp);
+			byte[] valueBytes = ByteOfString(Banner);
+			lkl.Vlen = (short)valueBytes.Length;;
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, valueBytes);
 		}
 		if(Notice.Length>0)
 		{
 			lkl.key = 801;
-			byte[] temp = ByteOfString(Notice);
-			lkl.Vlen = (short)temp.Length;;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, temp);
+			byte[] valueBytes = ByteOfString(Notice);
+			lkl.Vlen = (short)valueBytes.Length;;
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, valueBytes);
 		}
 		if(ContactWay.Length>0)
 		{
 			lkl.key = 22304;
-			byte[] temp = ByteOfString(ContactWay);
-			lkl.Vlen = (short)temp.Length;;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, temp);
+			byte[] valueBytes = ByteOfString(ContactWay);
+			lkl.Vlen = (short)valueBytes.Length;;
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, valueBytes);
 		}
-		return db;
+		return newBuf;
 	}
 	public override int  EncoSize()
 	{
@@ -757,50 +757,50 @@ public class SC_GuildModify : MSerialize
 	}
 	public override void Deco(byte[] buff)
 	{
-		int count = 0;
+		int pos = 0;
 
-		while(count<buff.Length)
+		while(pos<buff.Length)
 		{
-			if(buff.Length - count < 4)
+			if(buff.Length - pos < 4)
 			{
 				break;
 			}
-			keyLen lkl = ParseKL(buff, count);
-			count += 4;
+			keyLen lkl = ParseKL(buff, pos);
+			pos += 4;
 
-			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - count)
+			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - pos)
 			{
 				break;
 			}
-			byte[] temp = new byte[lkl.Vlen];
-			Array.Copy(buff,count,temp,0,lkl.Vlen);
+			byte[] buf = new byte[lkl.Vlen];
+			Array.Copy(buff,pos,buf,0,lkl.Vlen);
 
 			switch(lkl.key)
 			{
-			case 2088:Code  = ParseInt(temp);
+			case 2088:Code  = ParseInt(buf);
 				break;
 
 			}
-			count += lkl.Vlen;
+			pos += lkl.Vlen;
 		}
 	}
 	public override byte[] Enco(byte[] header)
 	{
 		keyLen lkl = new keyLen();
 
-		byte[] db = new byte[0];
+		byte[] newBuf = new byte[0];
 		if(header != null && header.Length > 0)
 		{
-			db = AppendByte(db, header);
+			newBuf = AppendByte(newBuf, header);
 		}
 		if(Code!=0)
 		{
 			lkl.key = 2088;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(Code));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(Code));
 		}
-		return db;
+		return newBuf;
 	}
 	public override int  EncoSize()
 	{
@@ -839,50 +839,50 @@ public class CS_GuildExit : MSerialize
 	}
 	public override void Deco(byte[] buff)
 	{
-		int count = 0;
+		int pos = 0;
 
-		while(count<buff.Length)
+		while(pos<buff.Length)
 		{
-			if(buff.Length - count < 4)
+			if(buff.Length - pos < 4)
 			{
 				break;
 			}
-			keyLen lkl = ParseKL(buff, count);
-			count += 4;
+			keyLen lkl = ParseKL(buff, pos);
+			pos += 4;
 
-			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - count)
+			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - pos)
 			{
 				break;
 			}
-			byte[] temp = new byte[lkl.Vlen];
-			Array.Copy(buff,count,temp,0,lkl.Vlen);
+			byte[] buf = new byte[lkl.Vlen];
+			Array.Copy(buff,pos,buf,0,lkl.Vlen);
 
 			switch(lkl.key)
 			{
-			case 12238:Nothing  = ParseInt(temp);
+			case 12238:Nothing  = ParseInt(buf);
 				break;
 
 			}
-			count += lkl.Vlen;
+			pos += lkl.Vlen;
 		}
 	}
 	public override byte[] Enco(byte[] header)
 	{
 		keyLen lkl = new keyLen();
 
-		byte[] db = new byte[0];
+		byte[] newBuf = new byte[0];
 		if(header != null && header.Length > 0)
 		{
-			db = AppendByte(db, header);
+			newBuf = AppendByte(newBuf, header);
 		}
 		if(Nothing!=0)
 		{
 			lkl.key = 12238;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(Nothing));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(Nothing));
 		}
-		return db;
+		return newBuf;
 	}
 	public override int  EncoSize()
 	{
@@ -923,77 +923,77 @@ public class SC_GuildExit : MSerialize
 	}
 	public override void Deco(byte[] buff)
 	{
-		int count = 0;
+		int pos = 0;
 
-		while(count<buff.Length)
+		while(pos<buff.Length)
 		{
-			if(buff.Length - count < 4)
+			if(buff.Length - pos < 4)
 			{
 				break;
 			}
-			keyLen lkl = ParseKL(buff, count);
-			count += 4;
+			keyLen lkl = ParseKL(buff, pos);
+			pos += 4;
 
-			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - count)
+			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - pos)
 			{
 				break;
 			}
-			byte[] temp = new byte[lkl.Vlen];
-			Array.Copy(buff,count,temp,0,lkl.Vlen);
+			byte[] buf = new byte[lkl.Vlen];
+			Array.Copy(buff,pos,buf,0,lkl.Vlen);
 
 			switch(lkl.key)
 			{
-			case 2088:Code  = ParseInt(temp);
+			case 2088:Code  = ParseInt(buf);
 				break;
-			case 25750:IsDissolve  = ParseInt(temp);
+			case 25750:IsDissolve  = ParseInt(buf);
 				break;
-			case 30454:QuitPlayerId  = ParseInt(temp);
+			case 30454:QuitPlayerId  = ParseInt(buf);
 				break;
-			case 12387:GuildId  = ParseInt(temp);
+			case 12387:GuildId  = ParseInt(buf);
 				break;
 
 			}
-			count += lkl.Vlen;
+			pos += lkl.Vlen;
 		}
 	}
 	public override byte[] Enco(byte[] header)
 	{
 		keyLen lkl = new keyLen();
 
-		byte[] db = new byte[0];
+		byte[] newBuf = new byte[0];
 		if(header != null && header.Length > 0)
 		{
-			db = AppendByte(db, header);
+			newBuf = AppendByte(newBuf, header);
 		}
 		if(Code!=0)
 		{
 			lkl.key = 2088;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(Code));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(Code));
 		}
 		if(IsDissolve!=0)
 		{
 			lkl.key = 25750;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(IsDissolve));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(IsDissolve));
 		}
 		if(QuitPlayerId!=0)
 		{
 			lkl.key = 30454;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(QuitPlayerId));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(QuitPlayerId));
 		}
 		if(GuildId!=0)
 		{
 			lkl.key = 12387;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(GuildId));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(GuildId));
 		}
-		return db;
+		return newBuf;
 	}
 	/// <summary>
 	/// Every field here is an int, so the size is 8 times the number of non-zero fields, from 0 up
@@ -1051,50 +1051,50 @@ public class CS_GuildKick : MSerialize
 	}
 	public override void Deco(byte[] buff)
 	{
-		int count = 0;
+		int pos = 0;
 
-		while(count<buff.Length)
+		while(pos<buff.Length)
 		{
-			if(buff.Length - count < 4)
+			if(buff.Length - pos < 4)
 			{
 				break;
 			}
-			keyLen lkl = ParseKL(buff, count);
-			count += 4;
+			keyLen lkl = ParseKL(buff, pos);
+			pos += 4;
 
-			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - count)
+			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - pos)
 			{
 				break;
 			}
-			byte[] temp = new byte[lkl.Vlen];
-			Array.Copy(buff,count,temp,0,lkl.Vlen);
+			byte[] buf = new byte[lkl.Vlen];
+			Array.Copy(buff,pos,buf,0,lkl.Vlen);
 
 			switch(lkl.key)
 			{
-			case 27535:PlayerId  = ParseInt(temp);
+			case 27535:PlayerId  = ParseInt(buf);
 				break;
 
 			}
-			count += lkl.Vlen;
+			pos += lkl.Vlen;
 		}
 	}
 	public override byte[] Enco(byte[] header)
 	{
 		keyLen lkl = new keyLen();
 
-		byte[] db = new byte[0];
+		byte[] newBuf = new byte[0];
 		if(header != null && header.Length > 0)
 		{
-			db = AppendByte(db, header);
+			newBuf = AppendByte(newBuf, header);
 		}
 		if(PlayerId!=0)
 		{
 			lkl.key = 27535;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(PlayerId));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(PlayerId));
 		}
-		return db;
+		return newBuf;
 	}
 	public override int  EncoSize()
 	{
@@ -1137,87 +1137,87 @@ public class CS_JoinGuild : MSerialize
 	}
 	public override void Deco(byte[] buff)
 	{
-		int count = 0;
+		int pos = 0;
 
-		while(count<buff.Length)
+		while(pos<buff.Length)
 		{
-			if(buff.Length - count < 4)
+			if(buff.Length - pos < 4)
 			{
 				break;
 			}
-			keyLen lkl = ParseKL(buff, count);
-			count += 4;
+			keyLen lkl = ParseKL(buff, pos);
+			pos += 4;
 
-			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - count)
+			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - pos)
 			{
 				break;
 			}
-			byte[] temp = new byte[lkl.Vlen];
-			Array.Copy(buff,count,temp,0,lkl.Vlen);
+			byte[] buf = new byte[lkl.Vlen];
+			Array.Copy(buff,pos,buf,0,lkl.Vlen);
 
 			switch(lkl.key)
 			{
-			case 12387:GuildId  = ParseInt(temp);
+			case 12387:GuildId  = ParseInt(buf);
 				break;
-			case 27535:PlayerId  = ParseInt(temp);
+			case 27535:PlayerId  = ParseInt(buf);
 				break;
-			case 32485:PlayerName  = ParseString(temp);
+			case 32485:PlayerName  = ParseString(buf);
 				break;
-			case 16884:Medal  = ParseInt(temp);
+			case 16884:Medal  = ParseInt(buf);
 				break;
-			case 11620:PlayerLevel  = ParseInt(temp);
+			case 11620:PlayerLevel  = ParseInt(buf);
 				break;
 
 			}
-			count += lkl.Vlen;
+			pos += lkl.Vlen;
 		}
 	}
 	public override byte[] Enco(byte[] header)
 	{
 		keyLen lkl = new keyLen();
 
-		byte[] db = new byte[0];
+		byte[] newBuf = new byte[0];
 		if(header != null && header.Length > 0)
 		{
-			db = AppendByte(db, header);
+			newBuf = AppendByte(newBuf, header);
 		}
 		if(GuildId!=0)
 		{
 			lkl.key = 12387;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(GuildId));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(GuildId));
 		}
 		if(PlayerId!=0)
 		{
 			lkl.key = 27535;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(PlayerId));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(PlayerId));
 		}
 		if(PlayerName.Length>0)
 		{
 			lkl.key = 32485;
-			byte[] temp = ByteOfString(PlayerName);
-			lkl.Vlen = (short)temp.Length;;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, temp);
+			byte[] valueBytes = ByteOfString(PlayerName);
+			lkl.Vlen = (short)valueBytes.Length;;
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, valueBytes);
 		}
 		if(Medal!=0)
 		{
 			lkl.key = 16884;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(Medal));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(Medal));
 		}
 		if(PlayerLevel!=0)
 		{
 			lkl.key = 11620;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(PlayerLevel));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(PlayerLevel));
 		}
-		return db;
+		return newBuf;
 	}
 	/// <summary>
 	/// Example: GuildId=7, PlayerName="Bo", Medal=0 and PlayerLevel=12 give 8 + (2 + 4) + 8 = 22
@@ -1281,69 +1281,69 @@ public class SC_JoinGuild : MSerialize
 	}
 	public override void Deco(byte[] buff)
 	{
-		int count = 0;
+		int pos = 0;
 
-		while(count<buff.Length)
+		while(pos<buff.Length)
 		{
-			if(buff.Length - count < 4)
+			if(buff.Length - pos < 4)
 			{
 				break;
 			}
-			keyLen lkl = ParseKL(buff, count);
-			count += 4;
+			keyLen lkl = ParseKL(buff, pos);
+			pos += 4;
 
-			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - count)
+			if(lkl.Vlen < 0 || lkl.Vlen > buff.Length - pos)
 			{
 				break;
 			}
-			byte[] temp = new byte[lkl.Vlen];
-			Array.Copy(buff,count,temp,0,lkl.Vlen);
+			byte[] buf = new byte[lkl.Vlen];
+			Array.Copy(buff,pos,buf,0,lkl.Vlen);
 
 			switch(lkl.key)
 			{
-			case 2088:Code  = ParseInt(temp);
+			case 2088:Code  = ParseInt(buf);
 				break;
-			case 12387:GuildId  = ParseInt(temp);
+			case 12387:GuildId  = ParseInt(buf);
 				break;
-			case 30421:GuildName  = ParseString(temp);
+			case 30421:GuildName  = ParseString(buf);
 				break;
 
 			}
-			count += lkl.Vlen;
+			pos += lkl.Vlen;
 		}
 	}
 	public override byte[] Enco(byte[] header)
 	{
 		keyLen lkl = new keyLen();
 
-		byte[] db = new byte[0];
+		byte[] newBuf = new byte[0];
 		if(header != null && header.Length > 0)
 		{
-			db = AppendByte(db, header);
+			newBuf = AppendByte(newBuf, header);
 		}
 		if(Code!=0)
 		{
 			lkl.key = 2088;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(Code));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(Code));
 		}
 		if(GuildId!=0)
 		{
 			lkl.key = 12387;
 			lkl.Vlen = 4;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, ByteOfInt(GuildId));
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, ByteOfInt(GuildId));
 		}
 		if(GuildName.Length>0)
 		{
 			lkl.key = 30421;
-			byte[] temp = ByteOfString(GuildName);
-			lkl.Vlen = (short)temp.Length;;
-			db = AppendByte(db, ByteOfKL(lkl));
-			db = AppendByte(db, temp);
+			byte[] valueBytes = ByteOfString(GuildName);
+			lkl.Vlen = (short)valueBytes.Length;;
+			newBuf = AppendByte(newBuf, ByteOfKL(lkl));
+			newBuf = AppendByte(newBuf, valueBytes);
 		}
-		return db;
+		return newBuf;
 	}
 	public override int  EncoSize()
 	{
