@@ -130,15 +130,15 @@ public class EffectControl : MonoBehaviour
 		// The pool key is the file name after the first slash, with its last character cut off, so
 		// numbered variants such as name1 and name2 share one pool.
 		string namestr = PickRandomName(effectName);
-		string temp;
+		string poolKey;
 		var strarr = namestr.Split('/');
 		if (strarr.Length == 1)
 		{
-			temp = strarr[0];
+			poolKey = strarr[0];
 		}
 		else
 		{
-			temp = strarr[1];
+			poolKey = strarr[1];
 		}
 
 		// Hero monsters keep the full name for knife-light effects, so they use a pool of their
@@ -150,31 +150,31 @@ public class EffectControl : MonoBehaviour
 			}
 			else
 			{
-				temp = temp.Substring(0, temp.Length - 1);
+				poolKey = poolKey.Substring(0, poolKey.Length - 1);
 			}
 		}
 		else
 		{
-			temp = temp.Substring(0, temp.Length - 1);
+			poolKey = poolKey.Substring(0, poolKey.Length - 1);
 		}
 
-		if (EffectsDic.ContainsKey(temp))
+		if (EffectsDic.ContainsKey(poolKey))
 		{
-			int number = EffectsDic[temp].Count;
+			int number = EffectsDic[poolKey].Count;
 			int roomNum = 0;
-			if (EffectsDic.ContainsKey(temp))
+			if (EffectsDic.ContainsKey(poolKey))
 			{
-				for (int i = 0; i < EffectsDic[temp].Count; i++)
+				for (int i = 0; i < EffectsDic[poolKey].Count; i++)
 				{
-					if (EffectsDic[temp][i] == null)
+					if (EffectsDic[poolKey][i] == null)
 					{
-						EffectsDic[temp].Remove(EffectsDic[temp][i]);
+						EffectsDic[poolKey].Remove(EffectsDic[poolKey][i]);
 					}
 				}
 			}
 			// Counts active effects of this kind already in the unit's grid cell; with no unit the
 			// count stays 0.
-			foreach (var item in EffectsDic[temp])
+			foreach (var item in EffectsDic[poolKey])
 			{
 				if (item != null)
 				{
@@ -187,7 +187,7 @@ public class EffectControl : MonoBehaviour
 			// Reuses an inactive pooled object when the cell still has room.
 			if (CheckRoomCanCreat(et, roomNum))
 			{
-				foreach (var item in EffectsDic[temp])
+				foreach (var item in EffectsDic[poolKey])
 				{
 					if (item != null)
 					{
@@ -221,7 +221,7 @@ public class EffectControl : MonoBehaviour
 						ep.Row = bu.PosR;
 						ep.Column = bu.PosC;
 					}
-					EffectsDic[temp].Add(go);
+					EffectsDic[poolKey].Add(go);
 				}
 				return go;
 			}
@@ -242,7 +242,7 @@ public class EffectControl : MonoBehaviour
 				ep.Column = bu.PosC;
 			}
 			li.Add(firstEffect);
-			EffectsDic.Add(temp, li);
+			EffectsDic.Add(poolKey, li);
 		}
 		else
 		{
@@ -260,32 +260,32 @@ public class EffectControl : MonoBehaviour
 	public GameObject CreatNormalEffect(string effectName, Vector3 position, bool IsAutoPlay = false)
 	{
 		string namestr = PickRandomName(effectName);
-		string temp;
+		string poolKey;
 		var strarr = namestr.Split('/');
 		if (strarr.Length == 1)
 		{
-			temp = strarr[0];
+			poolKey = strarr[0];
 		}
 		else
 		{
-			temp = strarr[1];
+			poolKey = strarr[1];
 		}
 		// This overload trims the last character like CreatSpecialEffect, so both share pools; the
 		// overload without a position keeps the full name.
-		temp = temp.Substring(0, temp.Length - 1);
-		if (EffectsDic.ContainsKey(temp))
+		poolKey = poolKey.Substring(0, poolKey.Length - 1);
+		if (EffectsDic.ContainsKey(poolKey))
 		{
-			for (int i = 0; i < EffectsDic[temp].Count; i++)
+			for (int i = 0; i < EffectsDic[poolKey].Count; i++)
 			{
-				if (EffectsDic[temp][i] == null)
+				if (EffectsDic[poolKey][i] == null)
 				{
-					EffectsDic[temp].Remove(EffectsDic[temp][i]);
+					EffectsDic[poolKey].Remove(EffectsDic[poolKey][i]);
 				}
 			}
 		}
-		if (EffectsDic.ContainsKey(temp))
+		if (EffectsDic.ContainsKey(poolKey))
 		{
-			foreach (var item in EffectsDic[temp])
+			foreach (var item in EffectsDic[poolKey])
 			{
 				if (item != null)
 				{
@@ -304,7 +304,7 @@ public class EffectControl : MonoBehaviour
 				go.SetActive(true);
 				go.transform.parent = this.transform;
 				go.transform.position = position;
-				EffectsDic[temp].Add(go);
+				EffectsDic[poolKey].Add(go);
 			}
 			else
 			{
@@ -320,7 +320,7 @@ public class EffectControl : MonoBehaviour
 			firstEffect.transform.parent = this.transform;
 			firstEffect.transform.position = position;
 			li.Add(firstEffect);
-			EffectsDic.Add(temp, li);
+			EffectsDic.Add(poolKey, li);
 		}
 		else
 		{
@@ -340,30 +340,30 @@ public class EffectControl : MonoBehaviour
 		// Uses the untrimmed name as key, so these pools differ from the positioned overload's
 		// even for the same prefab.
 		string namestr = PickRandomName(effectName);
-		string temp;
+		string poolKey;
 		var strarr = namestr.Split('/');
 		if (strarr.Length == 1)
 		{
-			temp = strarr[0];
+			poolKey = strarr[0];
 		}
 		else
 		{
-			temp = strarr[1];
+			poolKey = strarr[1];
 		}
 		// Fills only the first free slot; the pool has no size limit here.
-		if (EffectsDic.ContainsKey(temp))
+		if (EffectsDic.ContainsKey(poolKey))
 		{
-			for (int i = 0; i < EffectsDic[temp].Count; i++)
+			for (int i = 0; i < EffectsDic[poolKey].Count; i++)
 			{
-				if (EffectsDic[temp][i] == null)
+				if (EffectsDic[poolKey][i] == null)
 				{
-					EffectsDic[temp].Remove(EffectsDic[temp][i]);
+					EffectsDic[poolKey].Remove(EffectsDic[poolKey][i]);
 				}
 			}
 		}
-		if (EffectsDic.ContainsKey(temp))
+		if (EffectsDic.ContainsKey(poolKey))
 		{
-			foreach (var item in EffectsDic[temp])
+			foreach (var item in EffectsDic[poolKey])
 			{
 				if (item != null)
 				{
@@ -379,7 +379,7 @@ public class EffectControl : MonoBehaviour
 			{
 				go.SetActive(true);
 				go.transform.parent = this.transform;
-				EffectsDic[temp].Add(go);
+				EffectsDic[poolKey].Add(go);
 			}
 			else
 			{
@@ -394,7 +394,7 @@ public class EffectControl : MonoBehaviour
 			firstEffect.SetActive(true);
 			firstEffect.transform.parent = this.transform;
 			li.Add(firstEffect);
-			EffectsDic.Add(temp, li);
+			EffectsDic.Add(poolKey, li);
 		}
 		else
 		{
@@ -412,29 +412,29 @@ public class EffectControl : MonoBehaviour
 	{
 		// Same pooling as the overload without a position, but never autoplays on creation.
 		string namestr = PickRandomName(effectName);
-		string temp;
+		string poolKey;
 		var strarr = namestr.Split('/');
 		if (strarr.Length == 1)
 		{
-			temp = strarr[0];
+			poolKey = strarr[0];
 		}
 		else
 		{
-			temp = strarr[1];
+			poolKey = strarr[1];
 		}
-		if (EffectsDic.ContainsKey(temp))
+		if (EffectsDic.ContainsKey(poolKey))
 		{
-			for (int i = 0; i < EffectsDic[temp].Count; i++)
+			for (int i = 0; i < EffectsDic[poolKey].Count; i++)
 			{
-				if (EffectsDic[temp][i] == null)
+				if (EffectsDic[poolKey][i] == null)
 				{
-					EffectsDic[temp].Remove(EffectsDic[temp][i]);
+					EffectsDic[poolKey].Remove(EffectsDic[poolKey][i]);
 				}
 			}
 		}
-		if (EffectsDic.ContainsKey(temp))
+		if (EffectsDic.ContainsKey(poolKey))
 		{
-			foreach (var item in EffectsDic[temp])
+			foreach (var item in EffectsDic[poolKey])
 			{
 				if (item != null)
 				{
@@ -450,7 +450,7 @@ public class EffectControl : MonoBehaviour
 			{
 				go.SetActive(true);
 				go.transform.parent = this.transform;
-				EffectsDic[temp].Add(go);
+				EffectsDic[poolKey].Add(go);
 			}
 			else
 			{
@@ -465,7 +465,7 @@ public class EffectControl : MonoBehaviour
 			firstEffect.SetActive(true);
 			firstEffect.transform.parent = this.transform;
 			li.Add(firstEffect);
-			EffectsDic.Add(temp, li);
+			EffectsDic.Add(poolKey, li);
 		}
 		else
 		{
@@ -478,53 +478,53 @@ public class EffectControl : MonoBehaviour
 	/// The CheckCanCreat
 	/// </summary>
 	/// <param name="et">The et<see cref="EEffectType"/></param>
-	/// <param name="num">The num<see cref="int"/></param>
+	/// <param name="roomNum">The roomNum<see cref="int"/></param>
 	/// <param name="number">The number<see cref="int"/></param>
 	/// <returns>The <see cref="bool"/></returns>
-	public bool CheckCanCreat(EEffectType et, int num, int number)
+	public bool CheckCanCreat(EEffectType et, int roomNum, int number)
 	{
 		// The total and per-cell limits must both hold; Normal effects are always allowed and
 		// unknown types never are.
 		switch (et)
 		{
 			case EEffectType.FacilityBeenHit:
-				if (number < mMaxEffectNum && num < FacilityBeenHitNum)
+				if (number < mMaxEffectNum && roomNum < FacilityBeenHitNum)
 				{
 					return true;
 				}
 				break;
 			case EEffectType.MonsterBeenHit:
-				if (number < mMaxEffectNum && num < MonsterBeenHitNum)
+				if (number < mMaxEffectNum && roomNum < MonsterBeenHitNum)
 				{
 					return true;
 				}
 				break;
 			case EEffectType.MonsterBlood:
-				if (number < mMaxEffectNum && num < MonsterBloodNum)
+				if (number < mMaxEffectNum && roomNum < MonsterBloodNum)
 				{
 					return true;
 				}
 				break;
 			case EEffectType.MonsterRoar:
-				if (number < mMaxEffectNum && num < MonsterRoarNum)
+				if (number < mMaxEffectNum && roomNum < MonsterRoarNum)
 				{
 					return true;
 				}
 				break;
 			case EEffectType.MonsterKnifeLight:
-				if (number < mMaxEffectNum && num < MonsterKnifeLightNum)
+				if (number < mMaxEffectNum && roomNum < MonsterKnifeLightNum)
 				{
 					return true;
 				}
 				break;
 			case EEffectType.MonsterAttack:
-				if (number < mMaxEffectNum && num < MonsterAttackNum)
+				if (number < mMaxEffectNum && roomNum < MonsterAttackNum)
 				{
 					return true;
 				}
 				break;
 			case EEffectType.FacilityAttack:
-				if (number < mMaxEffectNum && num < FacilityAttackNum)
+				if (number < mMaxEffectNum && roomNum < FacilityAttackNum)
 				{
 					return true;
 				}
