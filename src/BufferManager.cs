@@ -1402,44 +1402,44 @@ public class BufferManager
                     // against dropNum. With a crystal weight of 20, only dropNum 81 to 99 gives
                     // crystal; the next band then starts below 80.
                     int dropNum = Random.Range(1, 100);
-                    int num = 100;
+                    int bandTop = 100;
                     // Each band check also requires a subscriber on EventGetResource. With no
                     // subscriber, nothing is granted, but the band arithmetic that follows still
                     // runs.
-                    if (num > dropNum && dropNum > num - int.Parse(cry[0]) && GameApp.BattleSystem.EventGetResource != null)
+                    if (bandTop > dropNum && dropNum > bandTop - int.Parse(cry[0]) && GameApp.BattleSystem.EventGetResource != null)
                     {
                         GameApp.BattleSystem.EventGetResource(f, ECurrencyType.Crystal, Random.Range(int.Parse(cry[1]), int.Parse(cry[2])));
                     }
                     // Subtracting this weight moves the upper edge of the next band down. The
                     // order crystal, gold, meat, Blood1 to Blood4 therefore decides which resource
                     // owns which dropNum range.
-                    num = num - int.Parse(cry[0]);
-                    if (num > dropNum && dropNum > num - int.Parse(gry[0]) && GameApp.BattleSystem.EventGetResource != null)
+                    bandTop = bandTop - int.Parse(cry[0]);
+                    if (bandTop > dropNum && dropNum > bandTop - int.Parse(gry[0]) && GameApp.BattleSystem.EventGetResource != null)
                     {
                         GameApp.BattleSystem.EventGetResource(f, ECurrencyType.Gold, Random.Range(int.Parse(gry[1]), int.Parse(gry[2])));
                     }
-                    num = num - int.Parse(gry[0]);
-                    if (num > dropNum && dropNum > num - int.Parse(ml[0]) && GameApp.BattleSystem.EventGetResource != null)
+                    bandTop = bandTop - int.Parse(gry[0]);
+                    if (bandTop > dropNum && dropNum > bandTop - int.Parse(ml[0]) && GameApp.BattleSystem.EventGetResource != null)
                     {
                         GameApp.BattleSystem.EventGetResource(f, ECurrencyType.Meat, Random.Range(int.Parse(ml[1]), int.Parse(ml[2])));
                     }
-                    num = num - int.Parse(ml[0]);
-                    if (num > dropNum && dropNum > num - int.Parse(y0[0]) && GameApp.BattleSystem.EventGetResource != null)
+                    bandTop = bandTop - int.Parse(ml[0]);
+                    if (bandTop > dropNum && dropNum > bandTop - int.Parse(y0[0]) && GameApp.BattleSystem.EventGetResource != null)
                     {
                         GameApp.BattleSystem.EventGetResource(f, ECurrencyType.Blood1, Random.Range(int.Parse(y0[1]), int.Parse(y0[2])));
                     }
-                    num = num - int.Parse(y0[0]);
-                    if (num > dropNum && dropNum > num - int.Parse(y1[0]) && GameApp.BattleSystem.EventGetResource != null)
+                    bandTop = bandTop - int.Parse(y0[0]);
+                    if (bandTop > dropNum && dropNum > bandTop - int.Parse(y1[0]) && GameApp.BattleSystem.EventGetResource != null)
                     {
                         GameApp.BattleSystem.EventGetResource(f, ECurrencyType.Blood2, Random.Range(int.Parse(y1[1]), int.Parse(y1[2])));
                     }
-                    num = num - int.Parse(y1[0]);
-                    if (num > dropNum && dropNum > num - int.Parse(y2[0]) && GameApp.BattleSystem.EventGetResource != null)
+                    bandTop = bandTop - int.Parse(y1[0]);
+                    if (bandTop > dropNum && dropNum > bandTop - int.Parse(y2[0]) && GameApp.BattleSystem.EventGetResource != null)
                     {
                         GameApp.BattleSystem.EventGetResource(f, ECurrencyType.Blood3, Random.Range(int.Parse(y2[1]), int.Parse(y2[2])));
                     }
-                    num = num - int.Parse(y2[0]);
-                    if (num > dropNum && dropNum > num - int.Parse(y3[0]) && GameApp.BattleSystem.EventGetResource != null)
+                    bandTop = bandTop - int.Parse(y2[0]);
+                    if (bandTop > dropNum && dropNum > bandTop - int.Parse(y3[0]) && GameApp.BattleSystem.EventGetResource != null)
                     {
                         GameApp.BattleSystem.EventGetResource(f, ECurrencyType.Blood4, Random.Range(int.Parse(y3[1]), int.Parse(y3[2])));
                     }
@@ -1550,10 +1550,10 @@ public class BufferManager
                     GameApp.BattleSystem.Recorder.Record_AddBuffEffect(m.GetComponent<AttackTarget>(), "MISS");
                 }
                 hitmiss.transform.parent = m.transform;
-                Vector3 vector = hitmiss.transform.localPosition;
+                Vector3 localPos = hitmiss.transform.localPosition;
                 // The popup is placed at a random offset above the unit, 7 to 9 up and ±2 across,
                 // so repeated misses do not stack exactly.
-                hitmiss.transform.localPosition = new Vector3(vector.x + UnityEngine.Random.Range(-2f, 2f), vector.y + UnityEngine.Random.Range(7f, 9f), vector.z);
+                hitmiss.transform.localPosition = new Vector3(localPos.x + UnityEngine.Random.Range(-2f, 2f), localPos.y + UnityEngine.Random.Range(7f, 9f), localPos.z);
             }
             return 0;
         }
@@ -1640,8 +1640,8 @@ public class BufferManager
                 GameObject skill = CreateSelfPlayEffect("Block", m.transform.localPosition);
                 skill.transform.parent = m.transform;
                 skill.transform.localScale = new Vector3(-skill.transform.localScale.x, skill.transform.localScale.y, skill.transform.localScale.z);
-                Vector3 temp = skill.transform.localPosition;
-                skill.transform.localPosition = new Vector3(temp.x, temp.y - 2, temp.z);
+                Vector3 localPos = skill.transform.localPosition;
+                skill.transform.localPosition = new Vector3(localPos.x, localPos.y - 2, localPos.z);
             }
             if (damage - Damage <= 0)
             {
@@ -2607,8 +2607,8 @@ public class BufferManager
                 // replaces the reference.
                 ImmortalEffectObj = CreateSelfPlayEffect("Dying1", m.transform.localPosition);
                 ImmortalEffectObj.transform.parent = m.transform;
-                Vector3 temp = ImmortalEffectObj.transform.localPosition;
-                ImmortalEffectObj.transform.localPosition = new Vector3(temp.x, temp.y + 4, temp.z);
+                Vector3 localPos = ImmortalEffectObj.transform.localPosition;
+                ImmortalEffectObj.transform.localPosition = new Vector3(localPos.x, localPos.y + 4, localPos.z);
             }
             return true;
         }

@@ -30,9 +30,9 @@ public class Guild
 			if (this.mPositionDic == null)
 			{
 				this.mPositionDic = new Dictionary<EGuildPostionType, List<int>>();
-				foreach (int num in Enum.GetValues(typeof(EGuildPostionType)))
+				foreach (int typeValue in Enum.GetValues(typeof(EGuildPostionType)))
 				{
-					EGuildPostionType key = (EGuildPostionType)num;
+					EGuildPostionType key = (EGuildPostionType)typeValue;
 					this.mPositionDic.Add(key, new List<int>());
 				}
 				foreach (GuildMember current in this.Members.Values)
@@ -95,14 +95,14 @@ public class Guild
 
 	public void RefreshMembersMedal()
 	{
-		int num = 0;
+		int medalTotal = 0;
 		foreach (GuildMember current in this.Members.Values)
 		{
-			num += current.Medal;
+			medalTotal += current.Medal;
 		}
 		this.GuildBase.MedalTotal = string.Concat(new object[]
 		{
-			num,
+			medalTotal,
 			string.Empty
 		});
 	}
@@ -170,30 +170,30 @@ public class Guild
 
 	public int GetPositionCount(EGuildPostionType type)
 	{
-		int num = 0;
+		int techBonus = 0;
 		switch (type)
 		{
 		case EGuildPostionType.Lord:
 			if (this.Techs.ContainsKey(EGuildTechType.LordNumber))
 			{
-				num = this.Techs[EGuildTechType.LordNumber].Template.AddMemberNumber;
+				techBonus = this.Techs[EGuildTechType.LordNumber].Template.AddMemberNumber;
 			}
 			break;
 		case EGuildPostionType.Sentinel:
 			if (this.Techs.ContainsKey(EGuildTechType.SentinelNumber))
 			{
-				num = this.Techs[EGuildTechType.SentinelNumber].Template.AddMemberNumber;
+				techBonus = this.Techs[EGuildTechType.SentinelNumber].Template.AddMemberNumber;
 			}
 			break;
 		case EGuildPostionType.Squire:
 			if (this.Techs.ContainsKey(EGuildTechType.SquireNumber))
 			{
-				num = this.Techs[EGuildTechType.SquireNumber].Template.AddMemberNumber;
+				techBonus = this.Techs[EGuildTechType.SquireNumber].Template.AddMemberNumber;
 			}
 			break;
 		}
 		// The base cap from the template plus any bonus from the matching tech.
-		return GuildPositionTemplate.PositionDic[type].MembersCelling + num;
+		return GuildPositionTemplate.PositionDic[type].MembersCelling + techBonus;
 	}
 
 	public void HandleApply(bool result, GuildApply apply)
@@ -203,14 +203,14 @@ public class Guild
 	public void AddTechPoint(GuildTech tech)
 	{
 		this.GuildBase.Exp += tech.Template.AddContribute;
-		double num = (double)GameApp.InvokeFunction(EClientConfig_FuncName.GetGuildExp.ToString(), new object[]
+		double levelExp = (double)GameApp.InvokeFunction(EClientConfig_FuncName.GetGuildExp.ToString(), new object[]
 		{
 			this.GuildBase.Level
 		});
 		// Only one level is gained per call, and the leftover exp carries over.
-		if (this.GuildBase.Exp >= (int)num)
+		if (this.GuildBase.Exp >= (int)levelExp)
 		{
-			this.GuildBase.Exp -= (int)num;
+			this.GuildBase.Exp -= (int)levelExp;
 			this.GuildBase.Level++;
 		}
 		if (tech.Template.CanBeUpgrade == 1)

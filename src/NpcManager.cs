@@ -88,14 +88,14 @@ public class NpcManager
 		// "maxBig,maxSmall+big,small,star;...+big,r1,r2,r3;...+unbattleLevel". Only the first
 		// section is required; a missing section is simply skipped, but a malformed number makes
 		// int.Parse throw.
-		string[] temp = process.Split("+".ToCharArray());
-		string starStr = temp[0];
+		string[] sections = process.Split("+".ToCharArray());
+		string starStr = sections[0];
 		//----进度----
 		Dictionary<int, Dictionary<int,int>> starDic = new Dictionary<int,Dictionary<int,int>>();
 
-		if (temp.Length > 1 && temp[1].Length > 0)
+		if (sections.Length > 1 && sections[1].Length > 0)
 		{
-			string[] each = temp[1].Split(";".ToCharArray());
+			string[] each = sections[1].Split(";".ToCharArray());
 			for (int i = 0; i < each.Length; i++)
 			{
 				string[] star = each[i].Split(",".ToCharArray());//大关，小关，星级
@@ -157,9 +157,9 @@ public class NpcManager
 		}
 
 		//----领取大关摸箱子----
-		if (temp.Length > 2)
+		if (sections.Length > 2)
 		{
-			string bigLevelReward = temp[2];
+			string bigLevelReward = sections[2];
 			if (bigLevelReward.Length > 0)
 			{
 				string[] each = bigLevelReward.Split(new Char[]{';'});
@@ -184,9 +184,9 @@ public class NpcManager
 		}
 
 		//----限时不战斗----
-		if (temp.Length > 3)
+		if (sections.Length > 3)
 		{
-			mCurrentUnbattleLevel = int.Parse(temp[3]);
+			mCurrentUnbattleLevel = int.Parse(sections[3]);
 			LevelTemplate levelTemplate = LevelTemplate.GetTemplate(mCurrentUnbattleLevel);
 			if (levelTemplate != null)
 			{
@@ -688,10 +688,10 @@ public class NpcManager
 		// Groups are merged by template, so the same monster in several troop entries becomes one
 		// unit with the summed count.
 		Dictionary<MonsterTemplate, int> heroDic = new Dictionary<MonsterTemplate, int>();
-		foreach (HandfulNpc temp in mHandfulNpcs)
+		foreach (HandfulNpc handful in mHandfulNpcs)
 		{
-			MonsterTemplate template = temp.mTemplate;
-			int count = temp.mNumbers;
+			MonsterTemplate template = handful.mTemplate;
+			int count = handful.mNumbers;
 			if (template.IsItHero)
 			{
 				if (!heroDic.ContainsKey(template))
@@ -771,10 +771,10 @@ public class NpcManager
 		mHandfulNpcs = GetNpcMonsters(levelTemplate);
 		//种类，当前数量
 		Dictionary<MonsterTemplate, int> monsterDic = new Dictionary<MonsterTemplate, int>();
-		foreach (HandfulNpc temp in mHandfulNpcs)
+		foreach (HandfulNpc handful in mHandfulNpcs)
 		{
-			MonsterTemplate template = temp.mTemplate;
-			int count = temp.mNumbers;
+			MonsterTemplate template = handful.mTemplate;
+			int count = handful.mNumbers;
 			if (!template.IsItHero)//NG中没有英雄作战
 			{				
 				if (!monsterDic.ContainsKey(template))
@@ -1058,9 +1058,9 @@ public class NpcManager
 				{
 					// Attack rule: "type,values...".
 					string[] ruleAry = rules.Split(';');
-					foreach (string temp in ruleAry)
+					foreach (string ruleStr in ruleAry)
 					{
-						string[] ruleContent = temp.Split(',');
+						string[] ruleContent = ruleStr.Split(',');
 						Rule rule = new Rule();
 						rule.IsAttack = true;
 						rule.AttackRuleType = (NpcAttackRuleType)(int.Parse(ruleContent[0]));
@@ -1080,9 +1080,9 @@ public class NpcManager
 					// Defense rule: "triggerTime,type,values...". Values stays unset when there
 					// are only two fields.
 					string[] ruleAry = rules.Split(';');
-					foreach (string temp in ruleAry)
+					foreach (string ruleStr in ruleAry)
 					{
-						string[] ruleContent = temp.Split(',');
+						string[] ruleContent = ruleStr.Split(',');
 						Rule rule = new Rule();
 						rule.IsAttack = false;
 						rule.TriggerTime = int.Parse(ruleContent[0]);

@@ -347,47 +347,47 @@ public partial class TechTemplate : IConfigTemplate
         mBuildingTypesDic = new Dictionary<EBuildingType, List<int>>();
         mBuildingDefaultTechDic = new Dictionary<EBuildingType, int>();
         mMonsterDefaultTechDic = new Dictionary<EMonsterType, int>();
-        foreach (TechTemplate temp in msTemplates.Values)
+        foreach (TechTemplate template in msTemplates.Values)
         {
             // Rows whose Condition is false never enter any lookup, so IsMaxLevel and
             // NextLevelTemplate cannot find their tech type.
-            if (!temp.Condition)
+            if (!template.Condition)
                 continue;
             // Only Monster goes to the monster table and everything else goes to the building
             // table; this is the reverse of the test in IsMaxLevel, so both tests agree only while
             // the object types are Monster and Building.
-            Dictionary<int, Dictionary<int, TechTemplate>> useDic = temp.ObjectType == EObjectType.Monster ? mMonsterTechDic : mBuildingTechDic;
-            if (!useDic.ContainsKey(temp.TechType))
-                useDic.Add(temp.TechType, new Dictionary<int, TechTemplate>());
+            Dictionary<int, Dictionary<int, TechTemplate>> useDic = template.ObjectType == EObjectType.Monster ? mMonsterTechDic : mBuildingTechDic;
+            if (!useDic.ContainsKey(template.TechType))
+                useDic.Add(template.TechType, new Dictionary<int, TechTemplate>());
             // A repeated level within one tech type throws here.
-            useDic[temp.TechType].Add(temp.Level, temp);
+            useDic[template.TechType].Add(template.Level, template);
 
-            if (temp.ObjectType == EObjectType.Monster)
+            if (template.ObjectType == EObjectType.Monster)
             {
                 // TargetTypeId is read as a monster type here but as a building type in the else
                 // branch, depending on ObjectType.
-                EMonsterType monsterType = (EMonsterType)temp.TargetTypeId;
+                EMonsterType monsterType = (EMonsterType)template.TargetTypeId;
 
                 if (!mMonsterTypesDic.ContainsKey(monsterType))
                     mMonsterTypesDic.Add(monsterType, new List<int>());
                 // Contains keeps each tech type listed once per target type, however many levels
                 // that tech type has.
-                if (!mMonsterTypesDic[monsterType].Contains(temp.TechType))
-                    mMonsterTypesDic[monsterType].Add(temp.TechType);
+                if (!mMonsterTypesDic[monsterType].Contains(template.TechType))
+                    mMonsterTypesDic[monsterType].Add(template.TechType);
                 // The row with SequenceID 0 marks the default tech; if several qualify for one
                 // type, the last one visited wins.
-                if (temp.SequenceID == 0)
-                    mMonsterDefaultTechDic[monsterType] = temp.TechType;
+                if (template.SequenceID == 0)
+                    mMonsterDefaultTechDic[monsterType] = template.TechType;
             }
             else
             {
-                EBuildingType buildingType = (EBuildingType)temp.TargetTypeId;
+                EBuildingType buildingType = (EBuildingType)template.TargetTypeId;
                 if (!mBuildingTypesDic.ContainsKey(buildingType))
                     mBuildingTypesDic.Add(buildingType, new List<int>());
-                if (!mBuildingTypesDic[buildingType].Contains(temp.TechType))
-                    mBuildingTypesDic[buildingType].Add(temp.TechType);
-                if (temp.SequenceID == 0)
-                    mBuildingDefaultTechDic[buildingType] = temp.TechType;
+                if (!mBuildingTypesDic[buildingType].Contains(template.TechType))
+                    mBuildingTypesDic[buildingType].Add(template.TechType);
+                if (template.SequenceID == 0)
+                    mBuildingDefaultTechDic[buildingType] = template.TechType;
             }
         }
     }
