@@ -75,8 +75,8 @@ public class BlackMarketGoodsBar : MonoBehaviour
         }
 
         
-        ClientItemTemplate temp = ClientItemTemplate.GetTemplate((int)mGoodsID);
-        if (temp == null)
+        ClientItemTemplate itemTemplate = ClientItemTemplate.GetTemplate((int)mGoodsID);
+        if (itemTemplate == null)
         {
             Debug.Log("cant find template " + mGoodsID);
             return;
@@ -88,10 +88,10 @@ public class BlackMarketGoodsBar : MonoBehaviour
         {
             child.gameObject.SetActive(false);
         }
-        switch (temp.ItemType)
+        switch (itemTemplate.ItemType)
         {
             case EItemType.Consumable:
-                    ConsumablesTemplate ct = temp.ConsumablesTemplate;
+                    ConsumablesTemplate ct = itemTemplate.ConsumablesTemplate;
                     if (ct == null)
                     {
                         Debug.Log("cant find consumeTemplate " + mGoodsID);
@@ -112,7 +112,7 @@ public class BlackMarketGoodsBar : MonoBehaviour
                 {
                     // Name and face come from the entry at key 1 of this hero type's template
                     // table.
-                    MonsterExtendTemplate met = MonsterTemplate.HeroDic[(EHeroType)temp.CSubTypeID][1].ExtendTemplate;
+                    MonsterExtendTemplate met = MonsterTemplate.HeroDic[(EHeroType)itemTemplate.CSubTypeID][1].ExtendTemplate;
                     Name.SetKey(met.NameKey);
                     HeroIcon.spriteName = met.Face;
                     HeroIcon.gameObject.SetActive(true);
@@ -120,7 +120,7 @@ public class BlackMarketGoodsBar : MonoBehaviour
                 break;
             case EItemType.Ornament:
                 {
-                    var ot = (temp).OrnamentTemplate;
+                    var ot = (itemTemplate).OrnamentTemplate;
                     if (ot == null)
                     {
                         Debug.Log("ornamentTemplate is null " + mGoodsID);
@@ -145,16 +145,16 @@ public class BlackMarketGoodsBar : MonoBehaviour
                 break;
             case EItemType.Resource:
                 {
-                    ECurrencyType et = (ECurrencyType)temp.CSubTypeID;
-                    Name.SetKey(temp.ItemName);
-                    this.ItemIcon.spriteName = temp.SmallIcon;
-                    this.ItemIcon.atlas = temp.Atlas;
+                    ECurrencyType et = (ECurrencyType)itemTemplate.CSubTypeID;
+                    Name.SetKey(itemTemplate.ItemName);
+                    this.ItemIcon.spriteName = itemTemplate.SmallIcon;
+                    this.ItemIcon.atlas = itemTemplate.Atlas;
                     this.ItemIcon.gameObject.SetActive(true);
                 }
 
                 break;
             default:
-                Debug.Log("没做的类型: " + temp.ItemType);
+                Debug.Log("没做的类型: " + itemTemplate.ItemType);
                 break;
         }
         SetNameColor(Name);
@@ -162,7 +162,7 @@ public class BlackMarketGoodsBar : MonoBehaviour
         BoughtNode.gameObject.SetActive(false);
         // An ornament the player already owns shows the bought marker and hides its price.
         // Sold-out goods are only grayed.
-        if (temp.ItemType == EItemType.Ornament && GameApp.ItemSystem.HasOrnamentByItemId((int)mGoodsID))
+        if (itemTemplate.ItemType == EItemType.Ornament && GameApp.ItemSystem.HasOrnamentByItemId((int)mGoodsID))
         {
             gray = true;
             BoughtNode.gameObject.SetActive(true);

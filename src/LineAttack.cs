@@ -61,10 +61,10 @@ public class LineAttack : AttackObject
         {
             // Z is zeroed so the aim stays in the screen plane. Using -forward as the up vector
             // keeps the turret from rolling around the aim axis.
-            Vector3 vector = Target.transform.position - RotationObj.transform.position;
-            vector.z = 0;
+            Vector3 toTarget = Target.transform.position - RotationObj.transform.position;
+            toTarget.z = 0;
             Vector3 forward = Caster.transform.forward;
-            RotationObj.transform.rotation = Quaternion.LookRotation(vector, -forward); 
+            RotationObj.transform.rotation = Quaternion.LookRotation(toTarget, -forward); 
         }
 
         if(Caster.HostAttackTarget!=null &&Caster.HostAttackTarget.battleUnit!=null ){
@@ -111,10 +111,10 @@ public class LineAttack : AttackObject
         // The aim is refreshed here because the target may have moved since BeforeReady.
         if (RotationObj != null)
         {
-            Vector3 vector = Target.transform.position - RotationObj.transform.position;
-            vector.z = 0;
+            Vector3 toTarget = Target.transform.position - RotationObj.transform.position;
+            toTarget.z = 0;
             Vector3 forward = Caster.transform.forward;
-            RotationObj.transform.rotation = Quaternion.LookRotation(vector, -forward);
+            RotationObj.transform.rotation = Quaternion.LookRotation(toTarget, -forward);
         }
         
         // 判断动画名称
@@ -443,10 +443,10 @@ public class LineAttack : AttackObject
         GameObject RotationObj = XUtility.FindGameObjectInChildrenRecursively(mCaster.gameObject, "Rotation");
         if (RotationObj != null)
         {
-            Vector3 vector = Target.transform.position - RotationObj.transform.position;
-            vector.z = 0;
+            Vector3 toTarget = Target.transform.position - RotationObj.transform.position;
+            toTarget.z = 0;
             Vector3 forward = Caster.transform.forward;
-            RotationObj.transform.rotation = Quaternion.LookRotation(vector, -forward); 
+            RotationObj.transform.rotation = Quaternion.LookRotation(toTarget, -forward); 
         }
         mFlyAgent.DoFly(elapse);
 

@@ -90,13 +90,13 @@ public class Palace : Building
         // in every case.
         if (isLevelUp)
         {
-            GameGui temp = GameApp.GameGui;
+            GameGui gui = GameApp.GameGui;
 
             //如果升级的时候 还在主堡界面的话
-            if(temp.IsOpenUi(EUiPanel.PveMenu))
+            if(gui.IsOpenUi(EUiPanel.PveMenu))
             {
-                temp.CloseUI(EUiPanel.PveMenu);
-                temp.OpenUI(EUiPanel.MainMenu);
+                gui.CloseUI(EUiPanel.PveMenu);
+                gui.OpenUI(EUiPanel.MainMenu);
 
                 GameApp.GuildSystem.PveLevelManager.HidePveLevel();
                 GameApp.GameGui.OpenDynamicPanel();
@@ -112,17 +112,17 @@ public class Palace : Building
             GameApp.GameWorld.CurrentTown.PalaceLevelupProcess(FacilityTemplate.Level);
 
             //事件系统：建造界面
-            if (temp.IsOpenUi(EUiPanel.Build))
+            if (gui.IsOpenUi(EUiPanel.Build))
             {
-                temp.CloseUI(EUiPanel.Build);
+                gui.CloseUI(EUiPanel.Build);
             }
-            if (temp.IsOpenUi(EUiPanel.Achievement))
+            if (gui.IsOpenUi(EUiPanel.Achievement))
             {
-                temp.CloseUI(EUiPanel.Achievement);
+                gui.CloseUI(EUiPanel.Achievement);
             }
-            if (temp.IsOpenUi(EUiPanel.Rank))
+            if (gui.IsOpenUi(EUiPanel.Rank))
             {
-                temp.CloseUI(EUiPanel.Rank);
+                gui.CloseUI(EUiPanel.Rank);
             }
             //事件系统：建造界面
             GameApp.GameWorld.CurrentTown.UpdateBuildNews(FacilityTemplate.Level);
