@@ -81,13 +81,13 @@ public class CombatEndController : GuiController
     /// </summary>
     private void ClearIcons()
     {
-        using (List<CombatEndUnitIcon>.Enumerator enumerator = this.mLoseCombatUnitList.GetEnumerator())
+        using (List<CombatEndUnitIcon>.Enumerator lostEnumerator = this.mLoseCombatUnitList.GetEnumerator())
         {
-            while (enumerator.MoveNext())
+            while (lostEnumerator.MoveNext())
             {
-                CombatEndUnitIcon current = enumerator.Current;
-                current.transform.parent = null;
-                UnityEngine.Object.Destroy(current.gameObject);
+                CombatEndUnitIcon lostIcon = lostEnumerator.Current;
+                lostIcon.transform.parent = null;
+                UnityEngine.Object.Destroy(lostIcon.gameObject);
             }
         }
         this.mLoseCombatUnitList.Clear();
@@ -213,17 +213,17 @@ public class CombatEndController : GuiController
         this.mLevelUpList.Clear();
         if (this.mBattleSettlement.BattleType == EBattleType.NpcDefense)
         {
-            using (List<CombatUnit>.Enumerator enumerator = GameApp.GameWorld.PlayerTown.DefenseArmy.GetEnumerator())
+            using (List<CombatUnit>.Enumerator defenseEnumerator = GameApp.GameWorld.PlayerTown.DefenseArmy.GetEnumerator())
             {
-                while (enumerator.MoveNext())
+                while (defenseEnumerator.MoveNext())
                 {
                     CombatEndHeroIcon ins;
-                    CombatUnit current = enumerator.Current;
-                    if (current.CombatUnitType != ECombatUnitType.Hero)
+                    CombatUnit defender = defenseEnumerator.Current;
+                    if (defender.CombatUnitType != ECombatUnitType.Hero)
                     {
                         continue;
                     }
-                    if (!GameApp.GameWorld.PlayerTown.Heroes.ContainsKey(current.MonsterTemplate.HeroType))
+                    if (!GameApp.GameWorld.PlayerTown.Heroes.ContainsKey(defender.MonsterTemplate.HeroType))
                     {
                         continue;
                     }
@@ -232,9 +232,9 @@ public class CombatEndController : GuiController
                     ins.transform.localScale = this.HeroIconModel.transform.localScale;
                     // InitHeroIcon returns true when the hero levelled up. That hero's template is
                     // queued for the level-up preview.
-                    if (ins.InitHeroIcon(current))
+                    if (ins.InitHeroIcon(defender))
                     {
-                        this.mLevelUpList.Add(current.MonsterTemplate);
+                        this.mLevelUpList.Add(defender.MonsterTemplate);
                     }
                     ins.gameObject.SetActive(true);
                     this.mHeroList.Add(ins);
@@ -316,43 +316,43 @@ public class CombatEndController : GuiController
             this.CombatProgress.text = ((int)(this.mBattleSettlement.BattleCompleteness * 10000f)) / 100 + "%";
             this.TextAttackTroops.SetActive(true);
             this.TextDefenseTroops.SetActive(false);
-            NpcReward reward2 = new NpcReward();
-            reward2.mGold = this.mBattleSettlement.AcquireGold;
+            NpcReward attackReward = new NpcReward();
+            attackReward.mGold = this.mBattleSettlement.AcquireGold;
             if (this.mBattleSettlement.BattleType == EBattleType.Online)
             {
                 // Completeness is cut to two decimals before it is passed on. For example, 0.4567
                 // * 100 = 45.67 becomes 45, then 0.45. Only Online battles get these medal-rank
                 // bonus amounts. NGAttack leaves the Add fields at zero.
-                reward2.mGoldAdd = GameApp.MedalDanSystem.GetResourceAdd(ECurrencyType.Gold, ((int)(this.mBattleSettlement.BattleCompleteness * 100f) / 100.0f));
+                attackReward.mGoldAdd = GameApp.MedalDanSystem.GetResourceAdd(ECurrencyType.Gold, ((int)(this.mBattleSettlement.BattleCompleteness * 100f) / 100.0f));
             }
-            reward2.mMeat = this.mBattleSettlement.AcquireMeat;
+            attackReward.mMeat = this.mBattleSettlement.AcquireMeat;
             if (this.mBattleSettlement.BattleType == EBattleType.Online)
             {
-                reward2.mMeatAdd = GameApp.MedalDanSystem.GetResourceAdd(ECurrencyType.Meat, ((int)(this.mBattleSettlement.BattleCompleteness * 100f) / 100.0f));
+                attackReward.mMeatAdd = GameApp.MedalDanSystem.GetResourceAdd(ECurrencyType.Meat, ((int)(this.mBattleSettlement.BattleCompleteness * 100f) / 100.0f));
             }
-            reward2.mMedal = this.mBattleSettlement.AttackMedal;
-            reward2.mBoold_1 = this.mBattleSettlement.AttackBlood1;
+            attackReward.mMedal = this.mBattleSettlement.AttackMedal;
+            attackReward.mBoold_1 = this.mBattleSettlement.AttackBlood1;
             if (this.mBattleSettlement.BattleType == EBattleType.Online)
             {
-                reward2.mBoold_1Add = GameApp.MedalDanSystem.GetResourceAdd(ECurrencyType.Blood1, ((int)(this.mBattleSettlement.BattleCompleteness * 100f) / 100.0f));
+                attackReward.mBoold_1Add = GameApp.MedalDanSystem.GetResourceAdd(ECurrencyType.Blood1, ((int)(this.mBattleSettlement.BattleCompleteness * 100f) / 100.0f));
             }
-            reward2.mBoold_2 = this.mBattleSettlement.AttackBlood2;
-            reward2.mBoold_3 = this.mBattleSettlement.AttackBlood3;
-            reward2.mBoold_4 = this.mBattleSettlement.AttackBlood4;
-            reward2.mSpirit = this.mBattleSettlement.AttackSpirite;
-            reward2.mActivity_Point = this.mBattleSettlement.AttackActivityPoint;
+            attackReward.mBoold_2 = this.mBattleSettlement.AttackBlood2;
+            attackReward.mBoold_3 = this.mBattleSettlement.AttackBlood3;
+            attackReward.mBoold_4 = this.mBattleSettlement.AttackBlood4;
+            attackReward.mSpirit = this.mBattleSettlement.AttackSpirite;
+            attackReward.mActivity_Point = this.mBattleSettlement.AttackActivityPoint;
             if (this.mBattleSettlement.mLootItems.Count > 0)
             {
-                using (Dictionary<int, int>.KeyCollection.Enumerator enumerator = this.mBattleSettlement.mLootItems.Keys.GetEnumerator())
+                using (Dictionary<int, int>.KeyCollection.Enumerator lootEnumerator = this.mBattleSettlement.mLootItems.Keys.GetEnumerator())
                 {
-                    while (enumerator.MoveNext())
+                    while (lootEnumerator.MoveNext())
                     {
-                        int current = enumerator.Current;
-                        reward2.AddItemNew(current, this.mBattleSettlement.mLootItems[current]);
+                        int itemId = lootEnumerator.Current;
+                        attackReward.AddItemNew(itemId, this.mBattleSettlement.mLootItems[itemId]);
                     }
                 }
             }
-            this.InitReward(reward2, -1);
+            this.InitReward(attackReward, -1);
         }
         else if (((this.mBattleSettlement.BattleType == EBattleType.CastleIntrude) || (this.mBattleSettlement.BattleType == EBattleType.ChallengeJim)) || (this.mBattleSettlement.BattleType == EBattleType.ChallengeHeroSam))
         {
@@ -531,185 +531,185 @@ public class CombatEndController : GuiController
         // A zero amount makes no icon, so negative amounts would still be shown.
         if (reward.mCrystal != 0)
         {
-            PveBattleRewardIcon icon2 = this.InitRewardIcon("Crystal", reward.mCrystal, null);
-            if (icon2 != null)
+            PveBattleRewardIcon crystalIcon = this.InitRewardIcon("Crystal", reward.mCrystal, null);
+            if (crystalIcon != null)
             {
-                this.mRewardsList.Add(icon2);
+                this.mRewardsList.Add(crystalIcon);
             }
         }
         if (reward.mGold != 0)
         {
-            PveBattleRewardIcon icon3 = this.InitRewardIcon("Gold", reward.mGold, null);
-            if (icon3 != null)
+            PveBattleRewardIcon goldIcon = this.InitRewardIcon("Gold", reward.mGold, null);
+            if (goldIcon != null)
             {
-                this.mRewardsList.Add(icon3);
+                this.mRewardsList.Add(goldIcon);
             }
         }
         if (reward.mGoldAdd != 0)
         {
-            PveBattleRewardIcon icon4 = this.InitRewardIconAdd("Gold", reward.mGoldAdd);
-            if (icon4 != null)
+            PveBattleRewardIcon goldAddIcon = this.InitRewardIconAdd("Gold", reward.mGoldAdd);
+            if (goldAddIcon != null)
             {
-                this.mRewardsList.Add(icon4);
+                this.mRewardsList.Add(goldAddIcon);
             }
         }
         if (reward.mMeat != 0)
         {
-            PveBattleRewardIcon icon5 = this.InitRewardIcon("Meat", reward.mMeat, null);
-            if (icon5 != null)
+            PveBattleRewardIcon meatIcon = this.InitRewardIcon("Meat", reward.mMeat, null);
+            if (meatIcon != null)
             {
-                this.mRewardsList.Add(icon5);
+                this.mRewardsList.Add(meatIcon);
             }
         }
         if (reward.mMeatAdd != 0)
         {
-            PveBattleRewardIcon icon6 = this.InitRewardIconAdd("Meat", reward.mMeatAdd);
-            if (icon6 != null)
+            PveBattleRewardIcon meatAddIcon = this.InitRewardIconAdd("Meat", reward.mMeatAdd);
+            if (meatAddIcon != null)
             {
-                this.mRewardsList.Add(icon6);
+                this.mRewardsList.Add(meatAddIcon);
             }
         }
         if (reward.mPlayerExp != 0)
         {
-            PveBattleRewardIcon icon7 = this.InitRewardIcon("Level", reward.mPlayerExp, null);
-            if (icon7 != null)
+            PveBattleRewardIcon expIcon = this.InitRewardIcon("Level", reward.mPlayerExp, null);
+            if (expIcon != null)
             {
-                this.mRewardsList.Add(icon7);
+                this.mRewardsList.Add(expIcon);
             }
         }
         if (reward.mHeroExp != 0)
         {
-            PveBattleRewardIcon icon8 = this.InitRewardIcon("HeroExp", reward.mHeroExp, null);
-            if (icon8 != null)
+            PveBattleRewardIcon heroExpIcon = this.InitRewardIcon("HeroExp", reward.mHeroExp, null);
+            if (heroExpIcon != null)
             {
-                this.mRewardsList.Add(icon8);
+                this.mRewardsList.Add(heroExpIcon);
             }
         }
         if (reward.mBoold_1 != 0)
         {
-            PveBattleRewardIcon icon9 = this.InitRewardIcon("Blood1", reward.mBoold_1, null);
-            if (icon9 != null)
+            PveBattleRewardIcon blood1Icon = this.InitRewardIcon("Blood1", reward.mBoold_1, null);
+            if (blood1Icon != null)
             {
-                this.mRewardsList.Add(icon9);
+                this.mRewardsList.Add(blood1Icon);
             }
         }
         if (reward.mBoold_1Add != 0)
         {
-            PveBattleRewardIcon icon10 = this.InitRewardIconAdd("Blood1", reward.mBoold_1Add);
-            if (icon10 != null)
+            PveBattleRewardIcon blood1AddIcon = this.InitRewardIconAdd("Blood1", reward.mBoold_1Add);
+            if (blood1AddIcon != null)
             {
-                this.mRewardsList.Add(icon10);
+                this.mRewardsList.Add(blood1AddIcon);
             }
         }
         if (reward.mBoold_2 != 0)
         {
-            PveBattleRewardIcon icon11 = this.InitRewardIcon("Blood2", reward.mBoold_2, null);
-            if (icon11 != null)
+            PveBattleRewardIcon blood2Icon = this.InitRewardIcon("Blood2", reward.mBoold_2, null);
+            if (blood2Icon != null)
             {
-                this.mRewardsList.Add(icon11);
+                this.mRewardsList.Add(blood2Icon);
             }
         }
         if (reward.mBoold_3 != 0)
         {
-            PveBattleRewardIcon icon12 = this.InitRewardIcon("Blood3", reward.mBoold_3, null);
-            if (icon12 != null)
+            PveBattleRewardIcon blood3Icon = this.InitRewardIcon("Blood3", reward.mBoold_3, null);
+            if (blood3Icon != null)
             {
-                this.mRewardsList.Add(icon12);
+                this.mRewardsList.Add(blood3Icon);
             }
         }
         if (reward.mBoold_4 != 0)
         {
-            PveBattleRewardIcon icon13 = this.InitRewardIcon("Blood4", reward.mBoold_4, null);
-            if (icon13 != null)
+            PveBattleRewardIcon blood4Icon = this.InitRewardIcon("Blood4", reward.mBoold_4, null);
+            if (blood4Icon != null)
             {
-                this.mRewardsList.Add(icon13);
+                this.mRewardsList.Add(blood4Icon);
             }
         }
         if (reward.mSpirit != 0)
         {
-            PveBattleRewardIcon icon14 = this.InitRewardIcon("Spirit", reward.mSpirit, null);
-            if (icon14 != null)
+            PveBattleRewardIcon spiritIcon = this.InitRewardIcon("Spirit", reward.mSpirit, null);
+            if (spiritIcon != null)
             {
-                this.mRewardsList.Add(icon14);
+                this.mRewardsList.Add(spiritIcon);
             }
         }
         if (reward.mMedal != 0)
         {
-            PveBattleRewardIcon icon15 = this.InitRewardIcon("medal", reward.mMedal, null);
-            if (icon15 != null)
+            PveBattleRewardIcon medalIcon = this.InitRewardIcon("medal", reward.mMedal, null);
+            if (medalIcon != null)
             {
-                this.mRewardsList.Add(icon15);
+                this.mRewardsList.Add(medalIcon);
             }
         }
         if (reward.mHeroPiece != 0)
         {
-            PveBattleRewardIcon icon16 = this.InitRewardIcon("HeroPiece", reward.mHeroPiece, null);
-            if (icon16 != null)
+            PveBattleRewardIcon heroPieceIcon = this.InitRewardIcon("HeroPiece", reward.mHeroPiece, null);
+            if (heroPieceIcon != null)
             {
-                this.mRewardsList.Add(icon16);
+                this.mRewardsList.Add(heroPieceIcon);
             }
         }
         if (reward.mActivity_Point != 0)
         {
             ClientItemTemplate template = GameApp.ItemSystem.GetResourceTemplate(ECurrencyType.Activity_Point);
-            PveBattleRewardIcon icon22 = this.InitRewardIcon(template.SmallIcon, reward.mActivity_Point, template.Atlas);
-            if (icon22 != null)
+            PveBattleRewardIcon activityPointIcon = this.InitRewardIcon(template.SmallIcon, reward.mActivity_Point, template.Atlas);
+            if (activityPointIcon != null)
             {
-                this.mRewardsList.Add(icon22);
+                this.mRewardsList.Add(activityPointIcon);
             }
         }
         // The world boss score uses the sentinel value -1. A real score of -1 would never be
         // shown.
         if (bossScore != -1)
         {
-            PveBattleRewardIcon icon17 = this.InitRewardIcon("WorldBossPoint", bossScore, GameGui.GetAtlas(7));
-            if (icon17 != null)
+            PveBattleRewardIcon bossScoreIcon = this.InitRewardIcon("WorldBossPoint", bossScore, GameGui.GetAtlas(7));
+            if (bossScoreIcon != null)
             {
-                this.mRewardsList.Add(icon17);
+                this.mRewardsList.Add(bossScoreIcon);
             }
         }
         if (reward.mSpeederBuilding_1 != 0)
         {
-            PveBattleRewardIcon icon18 = this.InitRewardIcon("BuildSpeedy_1", reward.mSpeederBuilding_1, GameGui.GetAtlas(5));
-            if (icon18 != null)
+            PveBattleRewardIcon speedup1Icon = this.InitRewardIcon("BuildSpeedy_1", reward.mSpeederBuilding_1, GameGui.GetAtlas(5));
+            if (speedup1Icon != null)
             {
-                this.mRewardsList.Add(icon18);
+                this.mRewardsList.Add(speedup1Icon);
             }
         }
         if (reward.mSpeederBuilding_2 != 0)
         {
-            PveBattleRewardIcon icon19 = this.InitRewardIcon("BuildSpeedy_2", reward.mSpeederBuilding_2, GameGui.GetAtlas(5));
-            if (icon19 != null)
+            PveBattleRewardIcon speedup2Icon = this.InitRewardIcon("BuildSpeedy_2", reward.mSpeederBuilding_2, GameGui.GetAtlas(5));
+            if (speedup2Icon != null)
             {
-                this.mRewardsList.Add(icon19);
+                this.mRewardsList.Add(speedup2Icon);
             }
         }
         if (reward.mSpeederBuilding_3 != 0)
         {
-            PveBattleRewardIcon icon20 = this.InitRewardIcon("BuildSpeedy_3", reward.mSpeederBuilding_3, GameGui.GetAtlas(5));
-            if (icon20 != null)
+            PveBattleRewardIcon speedup3Icon = this.InitRewardIcon("BuildSpeedy_3", reward.mSpeederBuilding_3, GameGui.GetAtlas(5));
+            if (speedup3Icon != null)
             {
-                this.mRewardsList.Add(icon20);
+                this.mRewardsList.Add(speedup3Icon);
             }
         }
         if (reward.mHeart != 0)
         {
-            PveBattleRewardIcon icon21 = this.InitRewardIcon("Heart", reward.mHeart, null);
-            if (icon21 != null)
+            PveBattleRewardIcon heartIcon = this.InitRewardIcon("Heart", reward.mHeart, null);
+            if (heartIcon != null)
             {
-                this.mRewardsList.Add(icon21);
+                this.mRewardsList.Add(heartIcon);
             }
         }
         if (reward.mItems.Count > 0)
         {
             Dictionary<ClientItemTemplate, int>.KeyCollection collection = reward.mItems.Keys;
-            foreach (ClientItemTemplate template2 in collection)
+            foreach (ClientItemTemplate itemTemplate in collection)
             {
-                Debug.Log("Init Reward:" + template2.TemplateID + " _ " + template2.AtlasName);
-                PveBattleRewardIcon icon23 = this.InitRewardIcon(template2.SmallIcon,  reward.mItems[template2], template2.Atlas);
-                if (icon23 != null)
+                Debug.Log("Init Reward:" + itemTemplate.TemplateID + " _ " + itemTemplate.AtlasName);
+                PveBattleRewardIcon itemIcon = this.InitRewardIcon(itemTemplate.SmallIcon,  reward.mItems[itemTemplate], itemTemplate.Atlas);
+                if (itemIcon != null)
                 {
-                    this.mRewardsList.Add(icon23);
+                    this.mRewardsList.Add(itemIcon);
                 }
             }
         }
