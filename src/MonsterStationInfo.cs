@@ -189,8 +189,8 @@ public class MonsterStationInfo : MonoBehaviour
     private void SetValue(GameObject obj, string value,string addHeroValue)
     {
         obj.SetActive(true);
-        UILabel num = obj.transform.FindChild("Value").GetComponent<UILabel>();
-        num.text = value;
+        UILabel valueLabel = obj.transform.FindChild("Value").GetComponent<UILabel>();
+        valueLabel.text = value;
 
         // Rows without an AddValue child never show a bonus but still get the normal colour.
         Transform addValueTrans = obj.transform.FindChild("Value/AddValue");
@@ -199,17 +199,17 @@ public class MonsterStationInfo : MonoBehaviour
             if (addHeroValue.Length > 0)
             {
                 addValueTrans.GetComponent<UILabel>().text = "+" + addHeroValue;
-                num.color = AttrColor.GoodColor;
+                valueLabel.color = AttrColor.GoodColor;
             }
             else
             {
                 addValueTrans.GetComponent<UILabel>().text = string.Empty;
-                num.color = AttrColor.NormalColor;
+                valueLabel.color = AttrColor.NormalColor;
             }
         }
         else
         {
-            num.color = AttrColor.NormalColor;
+            valueLabel.color = AttrColor.NormalColor;
         }
     }
     
@@ -248,8 +248,8 @@ public class MonsterStationInfo : MonoBehaviour
         }
         
         Tech tech = GameApp.GameWorld.PlayerTown.mMonsterTechs[mMonsterTemplate.MonsterType];
-        TechTemplate temp = tech.GetTechTemplateUse();
-        this.WeaponIcon.atlas = temp.AtlasIcon;
-        this.WeaponIcon.spriteName = temp.Icon;
+        TechTemplate techTemplate = tech.GetTechTemplateUse();
+        this.WeaponIcon.atlas = techTemplate.AtlasIcon;
+        this.WeaponIcon.spriteName = techTemplate.Icon;
 	}
 }

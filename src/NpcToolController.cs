@@ -194,17 +194,17 @@ public class NpcToolController : GuiController
     void OnclickButtonYes()
     {
         HandfulMonster monster = mChoiseIcon.mMonster;
-        MonsterTemplate temp = mNameList[CurrentMosterName.text];
+        MonsterTemplate baseTemplate = mNameList[CurrentMosterName.text];
         // The level is read from the label text and must be a valid key in the type's dictionary.
         int level = int.Parse(CurrentLevel.text);
         MonsterTemplate choiseTemp = null;
-        if (temp.IsItHero)
+        if (baseTemplate.IsItHero)
         {
-            choiseTemp = MonsterTemplate.HeroDic[temp.HeroType][level];
+            choiseTemp = MonsterTemplate.HeroDic[baseTemplate.HeroType][level];
         }
         else
         {
-            choiseTemp = MonsterTemplate.MonsterDic[temp.MonsterType][level];
+            choiseTemp = MonsterTemplate.MonsterDic[baseTemplate.MonsterType][level];
 
         }
         monster.mTemplate = choiseTemp;
@@ -284,8 +284,8 @@ public class NpcToolController : GuiController
         }
         // Format is "id,count,start,interval" entries joined by ';'. An empty string gives one
         // entry, and int.Parse then throws on it.
-        List<HandfulMonster> temp = StringToObject(InfoString.text);
-        foreach (HandfulMonster monster in temp)
+        List<HandfulMonster> monsters = StringToObject(InfoString.text);
+        foreach (HandfulMonster monster in monsters)
         {
             NpcToolIcon icon = Instantiate(IconModel, IconModel.transform.position, Quaternion.identity);
             icon.transform.parent = IconModel.transform.parent;
@@ -308,12 +308,12 @@ public class NpcToolController : GuiController
 
     void OnclickButtonExport()
     {
-        List<HandfulMonster> temp = new List<HandfulMonster>();
+        List<HandfulMonster> monsters = new List<HandfulMonster>();
         foreach (NpcToolIcon icon in mIcons)
         {
-            temp.Add(icon.mMonster);
+            monsters.Add(icon.mMonster);
         }
-        InfoString.text = ObjectToString(temp);
+        InfoString.text = ObjectToString(monsters);
         print(InfoString.text);
 
         PointTimeString.text = string.Empty;

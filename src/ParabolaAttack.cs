@@ -79,10 +79,10 @@ class ParabolaAttack : AttackObject
                     // GetFacilityByGameObject returns null for casters that are not town
                     // facilities, so the tech and cannon upgrades apply only to facilities.
                     var facility = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(mCaster.gameObject);
-                    int temp = facility != null ? facility.FacilityId : 0;
-                    if (facility != null && BufferManager.GetInstance().GetBuildingTechTemplate(temp) != null)
+                    int facilityId = facility != null ? facility.FacilityId : 0;
+                    if (facility != null && BufferManager.GetInstance().GetBuildingTechTemplate(facilityId) != null)
                     {
-                        this.techUseTemplate = AttackTemplate.GetTemplate(BufferManager.GetInstance().GetBuildingTechTemplate(temp).AttackID);
+                        this.techUseTemplate = AttackTemplate.GetTemplate(BufferManager.GetInstance().GetBuildingTechTemplate(facilityId).AttackID);
                     }
                     // 根据火炮位置产生子弹
                     if (this.techUseTemplate == null)
@@ -97,7 +97,7 @@ class ParabolaAttack : AttackObject
                     }
 
                     //处理火炮多排的情况，生成5排相同的
-                    if (facility != null && BufferManager.GetInstance().CannonMoreBullet(temp))
+                    if (facility != null && BufferManager.GetInstance().CannonMoreBullet(facilityId))
                     {
                         for (int i = 0; i < 5; i++)
                         {
@@ -154,7 +154,7 @@ class ParabolaAttack : AttackObject
                             itemFly.battleunit = battleUnit;
                             // This reads the tech template without a null check, so the
                             // multi-shell upgrade assumes a tech template exists for the facility.
-                            float firetech = BufferManager.GetInstance().GetBuildingTechTemplate(temp).AddAOEDamage + BufferManager.GetInstance().GetBuildingTechTemplate(temp).AddDamage;
+                            float firetech = BufferManager.GetInstance().GetBuildingTechTemplate(facilityId).AddAOEDamage + BufferManager.GetInstance().GetBuildingTechTemplate(facilityId).AddDamage;
                             // Each shell uses the tech bonus plus the facility's base splash
                             // damage, unless the caster's own physical damage is already higher.
                             if (mCaster.PhysicalDamage <= firetech)
@@ -165,7 +165,7 @@ class ParabolaAttack : AttackObject
                             {
                                 itemFly.CannonDamage = Caster.PhysicalDamage;
                             }
-                            itemFly.Range = BufferManager.GetInstance().GetBuildingTechTemplate(temp).AOERange;
+                            itemFly.Range = BufferManager.GetInstance().GetBuildingTechTemplate(facilityId).AOERange;
 
                         }
                         // The extra shells fly and land on their own, so this attack moves
@@ -267,7 +267,7 @@ class ParabolaAttack : AttackObject
                 GoToStage(AttackStage.BeforeHit);
                 return;
             }
-            int temp = facility != null ? facility.FacilityId : 0;
+            int facilityId = facility != null ? facility.FacilityId : 0;
             // Splash is centred on the agent's landing point, not on where the target is now.
             DamageOnSplashTargets(mFlyAgent.TargetPoint, Template.DamageRadius, 0);
 

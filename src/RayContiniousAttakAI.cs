@@ -578,14 +578,14 @@ public class RayContiniousAttakAI : AIAgent
         string[] Range = levelRangeString.Split(new char[] { ';' });
         for (int i = 0; i < Range.Length; i++)
         {
-            string[] temp = Range[i].Split(new char[] { ',' });
+            string[] values = Range[i].Split(new char[] { ',' });
             RayRange ray = new RayRange();
-            ray.GowMinRange = CommonSettings.ToFloat(temp[0]);
-            ray.GowMaxRange = CommonSettings.ToFloat(temp[1]);
-            ray.LaserMinRange = CommonSettings.ToFloat(temp[2]);
-            ray.LaserMaxRange = CommonSettings.ToFloat(temp[3]);
-            ray.LaserHitMinRange = CommonSettings.ToFloat(temp[4]);
-            ray.LaserHitMaxRange = CommonSettings.ToFloat(temp[5]);
+            ray.GowMinRange = CommonSettings.ToFloat(values[0]);
+            ray.GowMaxRange = CommonSettings.ToFloat(values[1]);
+            ray.LaserMinRange = CommonSettings.ToFloat(values[2]);
+            ray.LaserMaxRange = CommonSettings.ToFloat(values[3]);
+            ray.LaserHitMinRange = CommonSettings.ToFloat(values[4]);
+            ray.LaserHitMaxRange = CommonSettings.ToFloat(values[5]);
             // Keys start at 1 to match RayLevel.
             LevelRangeDic.Add(i+1, ray);
         }
