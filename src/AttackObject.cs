@@ -607,7 +607,7 @@ public class AttackObject
         return bulletPosition;
     }
 
-    public Vector3 MoreBulletTargetPos(AttackTarget target, int num) {
+    public Vector3 MoreBulletTargetPos(AttackTarget target, int bulletIndex) {
         var cb = target.gameObject.GetComponent<BattleUnit>();
 
         float x = UnityEngine.Random.Range(cb.LeftTopPoint.transform.position.x, cb.RightBottomPoint.transform.position.x);
@@ -632,22 +632,22 @@ public class AttackObject
         // the random point.
         if (target.transform.position.x <= 25f)
         {
-            return GetPos(new Vector3(0f, y - 5f, -350), num);
+            return GetPos(new Vector3(0f, y - 5f, -350), bulletIndex);
         }
         else if (target.transform.position.x >= x1)
         {
-            return GetPos(new Vector3((x1 - 25f), y - 5f, -350), num);
+            return GetPos(new Vector3((x1 - 25f), y - 5f, -350), bulletIndex);
         }
         else
         {
-            return GetPos(new Vector3((x - 25f), y - 5f, -350), num);
+            return GetPos(new Vector3((x - 25f), y - 5f, -350), bulletIndex);
         }
     }
 
-    public Vector3 GetPos(Vector3 startpos, int num) {
+    public Vector3 GetPos(Vector3 startpos, int bulletIndex) {
         // Spreads bullets 10 units apart. Index 0 lands at -5 from the start, index 1 at +5, and
         // so on.
-        return new Vector3(startpos.x + num * 10f - 5f, startpos.y, startpos.z);
+        return new Vector3(startpos.x + bulletIndex * 10f - 5f, startpos.y, startpos.z);
     }
 
     /// <summary>

@@ -300,10 +300,10 @@ public class DailyCheckInController : GuiController
                 ShowPicture.spriteName = signInfo.Template.Image;
                 DayInfo.SetKey(signInfo.RightBoardInfoTitleKey, signInfo.RightBoardInfoTitleParam);
                 LocalizeInfo.SetKey(signInfo.RightBoardInfoKey);
-                string[] array = signInfo.ColorInfo.Split(',');
+                string[] rgb = signInfo.ColorInfo.Split(',');
                 // ColorInfo is expected as "r,g,b" with values from 0 to 255. Example: "255,128,0"
                 // gives (1.0, 0.50, 0.0).
-                RightBoardColor.color = new Color(float.Parse(array[0]) / 255, float.Parse(array[1]) / 255, float.Parse(array[2]) / 255);
+                RightBoardColor.color = new Color(float.Parse(rgb[0]) / 255, float.Parse(rgb[1]) / 255, float.Parse(rgb[2]) / 255);
 
 
                 for (int i = 0; i < DailyRewardInfoList.Count; i++)
@@ -350,8 +350,8 @@ public class DailyCheckInController : GuiController
             ShowPicture.spriteName = signInfo.Template.Image;
             DayInfo.SetKey(signInfo.RightBoardInfoTitleKey, signInfo.RightBoardInfoTitleParam);
             LocalizeInfo.SetKey(signInfo.RightBoardInfoKey);
-            string[] array = signInfo.ColorInfo.Split(',');
-            RightBoardColor.color = new Color(float.Parse(array[0]) / 255, float.Parse(array[1]) / 255, float.Parse(array[2]) / 255);
+            string[] rgb = signInfo.ColorInfo.Split(',');
+            RightBoardColor.color = new Color(float.Parse(rgb[0]) / 255, float.Parse(rgb[1]) / 255, float.Parse(rgb[2]) / 255);
 
             for (int i = 0; i < DailyRewardInfoList.Count; i++)
             {
@@ -414,8 +414,8 @@ public class DailyCheckInController : GuiController
                 ShowPicture.spriteName = signInfo.Template.Image;
                 DayInfo.SetKey(signInfo.RightBoardInfoTitleKey, signInfo.RightBoardInfoTitleParam);
                 LocalizeInfo.SetKey(signInfo.RightBoardInfoKey);
-                string[] array = signInfo.ColorInfo.Split(',');
-                RightBoardColor.color = new Color(float.Parse(array[0]) / 255, float.Parse(array[1]) / 255, float.Parse(array[2]) / 255);
+                string[] rgb = signInfo.ColorInfo.Split(',');
+                RightBoardColor.color = new Color(float.Parse(rgb[0]) / 255, float.Parse(rgb[1]) / 255, float.Parse(rgb[2]) / 255);
 
 
                 for (int i = 0; i < GameApp.SignSystem.SignInfoDic.Count; i++)
@@ -439,8 +439,8 @@ public class DailyCheckInController : GuiController
             ShowPicture.spriteName = signInfo.Template.Image;
             DayInfo.SetKey(signInfo.RightBoardInfoTitleKey, signInfo.RightBoardInfoTitleParam);
             LocalizeInfo.SetKey(signInfo.RightBoardInfoKey);
-            string[] array = signInfo.ColorInfo.Split(',');
-            RightBoardColor.color = new Color(float.Parse(array[0]) / 255, float.Parse(array[1]) / 255, float.Parse(array[2]) / 255);
+            string[] rgb = signInfo.ColorInfo.Split(',');
+            RightBoardColor.color = new Color(float.Parse(rgb[0]) / 255, float.Parse(rgb[1]) / 255, float.Parse(rgb[2]) / 255);
 
             for (int i = 0; i < GameApp.SignSystem.SignInfoDic.Count; i++)
             {

@@ -1522,15 +1522,15 @@ public class HeroAttack : MonoBehaviour
                 // A building is dropped only when all six of its sample points lie outside range.
                 // Any one point inside keeps it.
                 List<Vector2> listP = Building6AngerPos((Vector2)target.transform.position, GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(target.gameObject).FacilityTemplate.Tile);
-                int num = 0;
+                int outsideCount = 0;
                 for (int i = 0; i < listP.Count; i++)
                 {
                     if (Vector2.Distance(pos, listP[i]) > range)
                     {
-                        num++;
+                        outsideCount++;
                     }
                 }
-                if (num >= 6)
+                if (outsideCount >= 6)
                 {
                     return true;
                 }
@@ -1556,15 +1556,15 @@ public class HeroAttack : MonoBehaviour
             else
             {
                 List<Vector2> listP = Building6AngerPos((Vector2)target.transform.position, GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(target.gameObject).FacilityTemplate.Tile);
-                int num = 0;
+                int outsideCount = 0;
                 for (int i = 0; i < listP.Count; i++)
                 {
                     if (Vector2.Distance(pos, listP[i]) > range)
                     {
-                        num++;
+                        outsideCount++;
                     }
                 }
-                if (num >= 6)
+                if (outsideCount >= 6)
                 {
                     return true;
                 }

@@ -151,12 +151,12 @@ public class HeroAttackTaunt : HeroAttack
 			}
 			if(target.GetComponent<BattleUnit>().Type == BattleUnitType.Building)
 			{
-				Facility temp=GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(target.gameObject);
+				Facility facility=GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(target.gameObject);
 				// Only these turret types are redirected; other buildings are ignored.
-				if(temp.FacilityTemplate.BuildType==EBuildingType.Autoballista||
-				   temp.FacilityTemplate.BuildType==EBuildingType.Cannon||
-				   temp.FacilityTemplate.BuildType==EBuildingType.MagicStand||
-				   temp.FacilityTemplate.BuildType==EBuildingType.SwingingMace)
+				if(facility.FacilityTemplate.BuildType==EBuildingType.Autoballista||
+				   facility.FacilityTemplate.BuildType==EBuildingType.Cannon||
+				   facility.FacilityTemplate.BuildType==EBuildingType.MagicStand||
+				   facility.FacilityTemplate.BuildType==EBuildingType.SwingingMace)
 				{
 					for(int i=0;i<target.GetComponent<AIAgent>().AttackTargets.Count;i++)
 					{
@@ -165,9 +165,9 @@ public class HeroAttackTaunt : HeroAttack
 					target.GetComponent<AIAgent>().AttackTargets.Clear();
 					target.GetComponent<AIAgent>().AttackTargets.Insert(0,this.GetComponent<AttackTarget>());
 					// Only the SwingingMace target change is recorded.
-					if(GameApp.BattleSystem.Context.Settlement!=null&&temp.FacilityTemplate.BuildType==EBuildingType.SwingingMace&&GameApp.BattleSystem.Context.Settlement.BattleType != EBattleType.Replay)
+					if(GameApp.BattleSystem.Context.Settlement!=null&&facility.FacilityTemplate.BuildType==EBuildingType.SwingingMace&&GameApp.BattleSystem.Context.Settlement.BattleType != EBattleType.Replay)
 					{
-						GameApp.BattleSystem.Recorder.Record_RayHitChange(temp.GameObject.GetComponent<AttackTarget>(),this.GetComponent<AttackTarget>());
+						GameApp.BattleSystem.Recorder.Record_RayHitChange(facility.GameObject.GetComponent<AttackTarget>(),this.GetComponent<AttackTarget>());
 					}
 				}
 			}

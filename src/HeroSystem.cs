@@ -54,12 +54,12 @@ public class HeroSystem : KernelSystem
         get
         {
             // Example: base 10 + buff 2 - used 15 gives -3, which is returned as 0.
-            int num = CommonSettings.HeroConfigs.ExpForBloodCount + (int)GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpAddCount) - this.UsedHeroUpgradeCount;
-            if (num < 0)
+            int unusedCount = CommonSettings.HeroConfigs.ExpForBloodCount + (int)GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpAddCount) - this.UsedHeroUpgradeCount;
+            if (unusedCount < 0)
             {
                 return 0;
             }
-            return num;
+            return unusedCount;
         }
     }
     public bool Init()
@@ -223,31 +223,31 @@ public class HeroSystem : KernelSystem
         }
         // free_ts is the time of the next free summon. Taking the cooldown away from it gives the
         // start time that the TimeLeft getters expect.
-        int num = response.HasFree_ts ? ((int)response.free_ts) : -1;
+        int nextFreeTime = response.HasFree_ts ? ((int)response.free_ts) : -1;
         if (this.mSummonHeroSubType == 2)
         {
             if (this.mSummonHeroType == 1)
             {
-                this.mFreeNormalStartTime = num - CommonSettings.HeroSummons[ESummonType.Normal].CoolDownTime;
+                this.mFreeNormalStartTime = nextFreeTime - CommonSettings.HeroSummons[ESummonType.Normal].CoolDownTime;
             }
             else
             {
                 if (this.mSummonHeroType == 2)
                 {
-                    this.mFreeHigherStartTime = num - CommonSettings.HeroSummons[ESummonType.Higher].CoolDownTime;
+                    this.mFreeHigherStartTime = nextFreeTime - CommonSettings.HeroSummons[ESummonType.Higher].CoolDownTime;
                 }
                 else
                 {
                     if (this.mSummonHeroType == 3)
                     {
-                        this.mFreeMaterStartTime = num - CommonSettings.HeroSummons[ESummonType.Master].CoolDownTime;
+                        this.mFreeMaterStartTime = nextFreeTime - CommonSettings.HeroSummons[ESummonType.Master].CoolDownTime;
                     }
                     else
                     {
                         if (this.mSummonHeroType == 4)
                         {
                             // Type 4 writes the master start time but uses the Activity cooldown.
-                            this.mFreeMaterStartTime = num - CommonSettings.HeroSummons[ESummonType.Activity].CoolDownTime;
+                            this.mFreeMaterStartTime = nextFreeTime - CommonSettings.HeroSummons[ESummonType.Activity].CoolDownTime;
                         }
                     }
                 }

@@ -213,21 +213,21 @@ public class MonsterTech : Tech
     {
         base.GetBaseAttribute(out damage, out health);
 
-        MonsterTemplate temp = GameWorld.GetMonsterTemplateByType(this.mMonsterType, this.mTown);
-        if (temp == null)
+        MonsterTemplate template = GameWorld.GetMonsterTemplateByType(this.mMonsterType, this.mTown);
+        if (template == null)
         {
             return;
         }
         // 根据导表得到属性
-        health = temp.Health;
+        health = template.Health;
         // The shaman's healing value is reported in the damage slot.
-        if (temp.MonsterType == EMonsterType.Shaman)
+        if (template.MonsterType == EMonsterType.Shaman)
         {
-            damage = temp.Healing;
+            damage = template.Healing;
         }
         else
         {
-            damage = temp.Damage;
+            damage = template.Damage;
         }
     }
 
