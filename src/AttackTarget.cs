@@ -1275,14 +1275,14 @@ public class AttackTarget : MonoBehaviour {
     /// <summary>
     /// The value is clamped to 0..1. For example, 1.3 becomes 1 and -0.2 becomes 0.
     /// </summary>
-    public void SetHeroEnergy(float num)
+    public void SetHeroEnergy(float energy)
     {
-        if (num >= 1f)
+        if (energy >= 1f)
             Energy = 1f;
-        else if (num <= 0f)
+        else if (energy <= 0f)
             Energy = 0f; 
         else
-            Energy = num;
+            Energy = energy;
     }
 
     public float GetHeroEnergy()

@@ -281,17 +281,17 @@ public class Barracks : Building
         foreach (EMonsterType monsterType in ProductingList)
         {
             MonsterTemplate template = GameWorld.GetMonsterTemplateByType(monsterType, mTown);
-            int num = MonstersProducting[monsterType];
+            int queued = MonstersProducting[monsterType];
             // Only the head type's first soldier is partly trained, so it counts the live
-            // countdown plus (num - 1) full times; every other type counts num full times. Each
+            // countdown plus (queued - 1) full times; every other type counts queued full times. Each
             // int cast rounds down, so the total can be a few seconds under the real time.
             if (monsterType == ProductingList[0])
             {
                 toTime += (int)CurrentProductingTimeLeft;
-                toTime += (int)((num - 1) * template.EnlistTime * (1 - GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.MonsterBuildAddition)));
+                toTime += (int)((queued - 1) * template.EnlistTime * (1 - GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.MonsterBuildAddition)));
             }
             else
-                toTime += (int)(num * template.EnlistTime * (1 - GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.MonsterBuildAddition)));
+                toTime += (int)(queued * template.EnlistTime * (1 - GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.MonsterBuildAddition)));
         }
         return toTime;
     }

@@ -92,9 +92,9 @@ public class CollectController : GuiController
         // The marker lives on the UI camera, so the mine's world point goes to screen space
         // through the main camera and back out through the UI camera. The panel keeps its own z so
         // its depth in the UI layer is unchanged.
-        Vector3 temp = GameGui.GameUICamera.ScreenToWorldPoint(screenPosition);
-        Vector3 v3_1 = new Vector3(temp.x, temp.y, collectPanel.transform.position.z);
-        collectPanel.transform.position = v3_1;
+        Vector3 uiWorldPos = GameGui.GameUICamera.ScreenToWorldPoint(screenPosition);
+        Vector3 panelPos = new Vector3(uiWorldPos.x, uiWorldPos.y, collectPanel.transform.position.z);
+        collectPanel.transform.position = panelPos;
         //播放动画
         collectPanel.GetComponent<Animation>().PlayQueued("Collect", QueueMode.CompleteOthers);
     }
@@ -156,9 +156,9 @@ public class CollectController : GuiController
 
             //计算屏幕坐标
             Vector3 screenPosition = Camera.main.WorldToScreenPoint(mine.GetFacilityCenterPostion());
-            Vector3 temp = GameGui.GameUICamera.ScreenToWorldPoint(screenPosition);
-            Vector3 v3_1 = new Vector3(temp.x, temp.y, collectPanel.transform.position.z);
-            collectPanel.transform.position = v3_1;
+            Vector3 uiWorldPos = GameGui.GameUICamera.ScreenToWorldPoint(screenPosition);
+            Vector3 panelPos = new Vector3(uiWorldPos.x, uiWorldPos.y, collectPanel.transform.position.z);
+            collectPanel.transform.position = panelPos;
             collectPanel.gameObject.SetActive(true);
             //播放动画
             collectPanel.GetComponent<Animation>().PlayQueued("TimingAnimationOut", QueueMode.PlayNow);

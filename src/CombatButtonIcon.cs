@@ -85,10 +85,10 @@ public class CombatButtonIcon : MonoBehaviour
             // type.
             if (techUse != null && !techUse.isUseDefaultTech())
             {
-                TechTemplate temp = techUse.GetTechTemplateUse();
-                TechIcon.spriteName = temp.Icon.ToString();
-                TechIcon.atlas = GameGui.GetAtlas(temp.IconAtlas);
-                TechLevel.spriteName = "TechLevel" + temp.Level;
+                TechTemplate techTemplate = techUse.GetTechTemplateUse();
+                TechIcon.spriteName = techTemplate.Icon.ToString();
+                TechIcon.atlas = GameGui.GetAtlas(techTemplate.IconAtlas);
+                TechLevel.spriteName = "TechLevel" + techTemplate.Level;
                 TechIcon.gameObject.SetActive(true);
                 TechLevel.gameObject.SetActive(true);
             }

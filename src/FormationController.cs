@@ -112,9 +112,9 @@ public class FormationController : GuiController
 	{
 		get
 		{
-			bool flag = !this.mBuildingDock.IsPlacedAllBuilding();
+			bool notAllPlaced = !this.mBuildingDock.IsPlacedAllBuilding();
 			bool result;
-			if (flag)
+			if (notAllPlaced)
 			{
 				result = false;
 			}
@@ -608,7 +608,7 @@ public class FormationController : GuiController
 
 	private void RefreshFormationIconColor(int id)
 	{
-		bool flag = GameApp.FormationSystem.IsUnlocked(id);
-		this.FormationIcons[id].SetColor(!flag);
+		bool unlocked = GameApp.FormationSystem.IsUnlocked(id);
+		this.FormationIcons[id].SetColor(!unlocked);
 	}
 }

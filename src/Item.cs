@@ -57,11 +57,11 @@ public class Item
         {
             return list;
         }
-        string[] array = itemStr.Split(new char[]
+        string[] pieces = itemStr.Split(new char[]
         {
             ';'
         });
-        string[] array2 = array;
+        string[] array2 = pieces;
         for (int i = 0; i < array2.Length; i++)
         {
             string piece = array2[i];

@@ -93,10 +93,10 @@ public class KakaoFriendRewardItem : MonoBehaviour
                 icon.ResourceIcon.cachedGameObject.SetActive(!isEmoji);
                 icon.Num.cachedGameObject.SetActive(!isEmoji);
                 
-                var temp = ClientItemTemplate.GetTemplate(type);
-                if (null == temp) continue;
-                icon.ResourceIcon.atlas = temp.Atlas;
-                icon.ResourceIcon.spriteName = temp.SmallIcon;
+                var template = ClientItemTemplate.GetTemplate(type);
+                if (null == template) continue;
+                icon.ResourceIcon.atlas = template.Atlas;
+                icon.ResourceIcon.spriteName = template.SmallIcon;
                 icon.Num.text = table.Nodes[key].ToString();
                 icon.gameObject.SetActive(true);
                 m_rewardIconList.Add(icon);

@@ -373,14 +373,14 @@ public class Mine : Building
             // active.
             for (int i = 0; i < mLevelObject.transform.childCount; i++)
             {
-                Transform temp = mLevelObject.transform.GetChild(i);
-                if (temp.name.Equals(newLevel + ""))
+                Transform child = mLevelObject.transform.GetChild(i);
+                if (child.name.Equals(newLevel + ""))
                 {
-                    temp.gameObject.SetActive(true);
+                    child.gameObject.SetActive(true);
                 }
                 else
                 {
-                    temp.gameObject.SetActive(false);
+                    child.gameObject.SetActive(false);
                 }
             }
             mLevel = newLevel;

@@ -41,11 +41,11 @@ public class SentryRoom : Building
 
     public override void LoadBuildingInfo(FacilityInformation information)
     {
-        foreach (MonsterInformation temp in information.Monsters)
+        foreach (MonsterInformation monsterInfo in information.Monsters)
         {
-            if (!mMonsters.ContainsKey((EMonsterType)temp.MonsterType) && temp.Number != 0)
+            if (!mMonsters.ContainsKey((EMonsterType)monsterInfo.MonsterType) && monsterInfo.Number != 0)
             {
-                mMonsters.Add((EMonsterType)temp.MonsterType, temp.Number);
+                mMonsters.Add((EMonsterType)monsterInfo.MonsterType, monsterInfo.Number);
             }
         }
         CountPopula();
@@ -213,8 +213,8 @@ public class SentryRoom : Building
         {
             foreach (EMonsterType type in mMonsters.Keys)
             {
-                MonsterTemplate temp = GameWorld.GetMonsterTemplateByType(type, mTown);
-                list.Add(temp, mMonsters[type]);
+                MonsterTemplate template = GameWorld.GetMonsterTemplateByType(type, mTown);
+                list.Add(template, mMonsters[type]);
             }
             mIsStart = true;
         }

@@ -136,14 +136,14 @@ public class Storage : Building
             }
             for (int i = 0; i < mLevelObject.transform.childCount; i++)
             {
-                Transform temp = mLevelObject.transform.GetChild(i);
-                if (!temp.name.Equals(newLevel+""))
+                Transform child = mLevelObject.transform.GetChild(i);
+                if (!child.name.Equals(newLevel+""))
                 {
-                    temp.gameObject.SetActive(false);
+                    child.gameObject.SetActive(false);
                 }
                 else
                 {
-                    temp.gameObject.SetActive(true);
+                    child.gameObject.SetActive(true);
                 }
             }
 

@@ -157,17 +157,17 @@ public class UILocalize : MonoBehaviour
 
 				for (int i = 0; i < args.Length; ++i)
 				{
-					object temp = mParam[i];
+					object param = mParam[i];
 					// Parameters that are themselves localization keys get translated first; any
 					// other value, including an empty string or non-string, is passed to the
 					// format unchanged.
-					if (temp is string && ((string)temp).Length > 0 && Localization.Exists((string)temp))
+					if (param is string && ((string)param).Length > 0 && Localization.Exists((string)param))
 					{
-						args[i] = Localization.Get((string)temp);
+						args[i] = Localization.Get((string)param);
 					}
 					else
 					{
-						args[i] = temp;
+						args[i] = param;
 					}
 				}
 				var sb = new StringBuilder();
