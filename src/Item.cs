@@ -61,10 +61,9 @@ public class Item
         {
             ';'
         });
-        string[] array2 = pieces;
-        for (int i = 0; i < array2.Length; i++)
+        for (int i = 0; i < pieces.Length; i++)
         {
-            string piece = array2[i];
+            string piece = pieces[i];
             // Empty pieces from a trailing or repeated ';' are skipped.
             if (piece.Length > 0)
             {
