@@ -192,11 +192,11 @@ public class AlchemyRoom : Building
 
         if (m_makingId != -1)
         {
-            AlchemistTemplate temp = AlchemistTemplate.GetTemplate(m_makingId);
-            if (temp != null)
+            AlchemistTemplate template = AlchemistTemplate.GetTemplate(m_makingId);
+            if (template != null)
             {
                 // An unknown id leaves the previous total in place.
-                m_makingTimeTotal = temp.CostTime;
+                m_makingTimeTotal = template.CostTime;
             }
         }
 

@@ -199,8 +199,8 @@ public class BattleExpand : MonoBehaviour
                     if ((int)GameApp.ActivitiesSystem.ChallengeWorldBoss.BossRule.troops[i].start_ts / 100f < BossValueTime)
                     {
                         Debug.Log("^^^^^^^^^^" + (int)GameApp.ActivitiesSystem.ChallengeWorldBoss.BossRule.troops[i].start_ts / 100f + "BossValueTime:" + BossValueTime);
-                        double temp = (double)GameApp.InvokeFunction(EClientConfig_FuncName.WorldBossUnitLevel.ToString(), (int)GameApp.ActivitiesSystem.ChallengeWorldBoss.BossRule.troops[i].troop_type, GameApp.GameWorld.PlayerTown.PalaceLevel);
-                        int res = (int)temp;
+                        double unitLevel = (double)GameApp.InvokeFunction(EClientConfig_FuncName.WorldBossUnitLevel.ToString(), (int)GameApp.ActivitiesSystem.ChallengeWorldBoss.BossRule.troops[i].troop_type, GameApp.GameWorld.PlayerTown.PalaceLevel);
+                        int res = (int)unitLevel;
                         if (res != -1)
                         {
                             StartCoroutine(BossCreateMonster(GameApp.ActivitiesSystem.ChallengeWorldBoss.BossRule.troops[i]));

@@ -213,11 +213,11 @@ public class BuildTemplate : IConfigTemplate
             if (mBuildDic == null)
             {
                 mBuildDic = new Dictionary<EBuildingType, BuildTemplate>();
-                foreach (var temp in BuildTemplate.msTemplates.Values)
+                foreach (var template in BuildTemplate.msTemplates.Values)
                 {
                     // Add throws if two rows share a BuildingType, so each building type may
                     // appear only once.
-                    mBuildDic.Add((EBuildingType)temp.BuildingType, temp);
+                    mBuildDic.Add((EBuildingType)template.BuildingType, template);
                 }
             }
             return mBuildDic;

@@ -103,10 +103,10 @@ public class Builder : MonoBehaviour
             ObjHasNot.SetActive(true);
 
             var number = GameApp.GameWorld.PlayerTown.WorkerMaxNumber;
-            var temp = BuildTemplate.BuildDic[EBuildingType.Worker];
+            var workerTemplate = BuildTemplate.BuildDic[EBuildingType.Worker];
             // The hire price comes from the client config, using the current worker maximum and
             // the base worker price, and is truncated to int.
-            double value = (double)GameApp.InvokeFunction(EClientConfig_FuncName.WorkerHurtCrystal.ToString(), number, temp.Price);
+            double value = (double)GameApp.InvokeFunction(EClientConfig_FuncName.WorkerHurtCrystal.ToString(), number, workerTemplate.Price);
             LabelValue.text = (int)value + "";
             ActionBuy = action2;
         }

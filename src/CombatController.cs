@@ -709,12 +709,12 @@ public class CombatController : GuiController
         //Get the automatic firing list
         if (Attribute.Contains("AutoSender"))
         {
-            string temp = Attribute.String("AutoSender", new object[0]);
-            if (temp.Length > 0)
+            string autoSender = Attribute.String("AutoSender", new object[0]);
+            if (autoSender.Length > 0)
             {
                 mHandfulNpcs = new List<HandfulNpc>();
                 // Each ';'-separated entry becomes one scripted wave.
-                string[] ss = temp.Split(";".ToCharArray());
+                string[] ss = autoSender.Split(";".ToCharArray());
                 for (var i = 0; i < ss.Length; i++)
                 {
                     HandfulNpc npc = new HandfulNpc(ss[i],null);

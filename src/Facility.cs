@@ -215,9 +215,9 @@ public class Facility
         Room room = GameApp.GameWorld.CurrentTown.GetRoomByLocation(LocationRows, LocationColumns);
         if (room != null)
         {
-            Vector3 vector = room.Position;
+            Vector3 roomPos = room.Position;
             // The room's x and y are used, keeping the z from the RootPoint.
-            SetPosition(new Vector3(vector.x, vector.y, Position.position.z));
+            SetPosition(new Vector3(roomPos.x, roomPos.y, Position.position.z));
         }
 
         if (GameObject != null)

@@ -111,8 +111,8 @@ public class GMSystem : KernelSystem
         TownData data = new TownData();
         data.uid = sc.town.uid;
         data.data = System.Convert.ToBase64String(townBinary, Base64FormattingOptions.None);
-        string temp = LitJson.JsonMapper.ToJson(data);
-        tw.Write(temp);
+        string json = LitJson.JsonMapper.ToJson(data);
+        tw.Write(json);
         tw.Close();
         
     }

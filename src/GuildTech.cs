@@ -83,12 +83,12 @@ public class GuildTech
         UnityEngine.Debug.Log("FinishNow");
         // The crystal price is taken from the remaining time before the cooldown is cleared. A
         // zero or negative price returns early and charges nothing.
-        int num = GameWorld.TimeCostCrystal(this.CDTimeLeft, false, 0);
-        if (num <= 0)
+        int crystalCost = GameWorld.TimeCostCrystal(this.CDTimeLeft, false, 0);
+        if (crystalCost <= 0)
         {
             return;
         }
-        if (GameApp.GameWorld.PlayerTown.ReductResources(ECurrencyType.Crystal, num, "unknow", 1))
+        if (GameApp.GameWorld.PlayerTown.ReductResources(ECurrencyType.Crystal, crystalCost, "unknow", 1))
         {
             // The server call takes CDTimeLeft before CDStartTime is reset below, because
             // resetting first would change the value sent.

@@ -76,12 +76,12 @@ public class HeroAttackForestElven : HeroAttack
 			// position.
 			Room r = GameApp.GameWorld.CurrentTown.GetRoomByWorldPosition(base.transform.position);
 			List<AttackTarget> targetList = SelectSameFloorTargets(r);
-			for (int num = 0; num < targetList.Count; num++)
+			for (int index = 0; index < targetList.Count; index++)
 			{
 				// Dead targets are skipped, so the heal never touches a unit at zero health.
-				if (targetList[num].Health > 0f)
+				if (targetList[index].Health > 0f)
 				{
-					TreatMentTarget(SelectSameFloorTargets(r)[num], mTemplate.AoeTreatment);
+					TreatMentTarget(SelectSameFloorTargets(r)[index], mTemplate.AoeTreatment);
 				}
 			}
 			yield return new WaitForSeconds(0.8f);

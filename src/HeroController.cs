@@ -168,8 +168,8 @@ public class HeroController : GuiController
         {
             for (int i = 0; i < componentsInChildren.Length; i++)
             {
-                bool flag = string.Equals("ToggleInfo", componentsInChildren[i].name);
-                componentsInChildren[i].Set(flag);
+                bool isInfoToggle = string.Equals("ToggleInfo", componentsInChildren[i].name);
+                componentsInChildren[i].Set(isInfoToggle);
                 UIEventListener.Get(componentsInChildren[i].gameObject).onClick =
                     delegate(GameObject go)
                     {

@@ -273,17 +273,17 @@ public class ItemSystem : KernelSystem
     }
     public void AddItems(Dictionary<ClientItemTemplate, int> items)
     {
-        foreach (ClientItemTemplate current in items.Keys)
+        foreach (ClientItemTemplate itemTemplate in items.Keys)
         {
-            int num = items[current];
+            int count = items[itemTemplate];
             // Sub-type 5 goes to AddHeart instead of AddItem.
-            if (current.CSubTypeID == 5)
+            if (itemTemplate.CSubTypeID == 5)
             {
-                GameApp.GameWorld.PlayerTown.AddHeart(num, true, true);
+                GameApp.GameWorld.PlayerTown.AddHeart(count, true, true);
             }
             else
             {
-                this.AddItem(current.TemplateID, num, true);
+                this.AddItem(itemTemplate.TemplateID, count, true);
             }
         }
     }

@@ -82,10 +82,10 @@ public class SamHeroPreparController : GuiController
 				}
 				item.SetActive(true);
 				UISprite icon = item.GetComponentInChildren<UISprite>();
-				UILabel num = item.GetComponentInChildren<UILabel>();
-				ClientItemTemplate template2 = pair.Key;
+				UILabel countLabel = item.GetComponentInChildren<UILabel>();
+				ClientItemTemplate itemTemplate = pair.Key;
 				int count = pair.Value;
-				icon.spriteName = template2.SmallIcon;
+				icon.spriteName = itemTemplate.SmallIcon;
 				// Any HeroExp icon is swapped for a fixed sprite chosen by language.
 				if (icon.spriteName.Contains("HeroExp"))
 				{
@@ -98,8 +98,8 @@ public class SamHeroPreparController : GuiController
 						icon.spriteName = "HeroExp";
 					}
 				}
-				icon.atlas = GameGui.GetAtlas(template2.AtlasName);
-				num.text = count.ToString();
+				icon.atlas = GameGui.GetAtlas(itemTemplate.AtlasName);
+				countLabel.text = count.ToString();
 				index++;
 			}
 		}

@@ -161,8 +161,8 @@ public class TestSecure : MonoBehaviour
 		float d = 1.1111f;
 		this.mFloat = d;
 		Debug.Log("1:" + this.mFloat);
-		float num = this.mFloat + 1.1f;
-		Debug.Log("2:" + num);
+		float sum = this.mFloat + 1.1f;
+		Debug.Log("2:" + sum);
 		this.mFloat += 2.2f;
 		Debug.Log("3:" + this.mFloat);
 		this.mFloat = 3.3f;

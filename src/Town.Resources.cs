@@ -82,9 +82,9 @@ public partial class Town
                 {
                     bool check = false;
                     List<WorkerHut> huts = WorkerHuts;
-                    foreach (WorkerHut temp in huts)
+                    foreach (WorkerHut hut in huts)
                     {
-                        if (temp.BuildingId == building.FacilityId)
+                        if (hut.BuildingId == building.FacilityId)
                         {
                             check = true;
                             break;
