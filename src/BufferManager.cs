@@ -800,10 +800,10 @@ public class BufferManager
                 // the monster and hero paths that go through CheckExistAndReturn.
                 if (Target.Contains("Building") && et == EObjectType.Building && Buffbuff.BuffType == (int)EBufferType.SkillHelthBuff)
                 {
-                    TarBuff b1 = new TarBuff(Buffbuff, 1);
+                    TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                     if (Buffbuff != null)
                     {
-                        HpAddPercent += b1.SkillHelth;
+                        HpAddPercent += tarBuff.SkillHelth;
                     }
                 }
             }
@@ -844,10 +844,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillHpChangeToDamage)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            qiangli += b1.SkillHpChangeToDamage;
+                            qiangli += tarBuff.SkillHpChangeToDamage;
                         }
                     }
                 }
@@ -870,10 +870,10 @@ public class BufferManager
             // also matches a target that lists 11.
             if (str.Contains(et.ToString()) || (str.Contains("0") && str.Contains("Hero")))
             {
-                TarBuff b1 = new TarBuff(template, 1);
+                TarBuff tarBuff = new TarBuff(template, 1);
                 if (template != null)
                 {
-                    HpAddPercent += b1.SkillHelth;
+                    HpAddPercent += tarBuff.SkillHelth;
                 }
             }
         }
@@ -902,10 +902,10 @@ public class BufferManager
                     }
                     if (Target.Contains("Building") && et == EObjectType.Building && Buffbuff.BuffType == (int)EBufferType.SkillMonsterDamageBuff)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            DamageAddPercent += b1.SkillDamage;
+                            DamageAddPercent += tarBuff.SkillDamage;
                         }
                     }
                 }
@@ -955,10 +955,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillBuildingDamageBuff)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            DamageAddPercent += b1.SkillDamage;
+                            DamageAddPercent += tarBuff.SkillDamage;
                         }
                     }
                 }
@@ -982,10 +982,10 @@ public class BufferManager
         {
             if (str.Contains(type.ToString()) || (str.Contains("0") && str.Contains("Hero")))
             {
-                TarBuff b1 = new TarBuff(template, 1);
+                TarBuff tarBuff = new TarBuff(template, 1);
                 if (template != null)
                 {
-                    DamageAddPercent += b1.SkillDamage;
+                    DamageAddPercent += tarBuff.SkillDamage;
                 }
             }
         }
@@ -993,10 +993,10 @@ public class BufferManager
         {
             if (str.Contains(type.ToString()) || (str.Contains("0") && str.Contains("Hero")))
             {
-                TarBuff b1 = new TarBuff(template, 1);
+                TarBuff tarBuff = new TarBuff(template, 1);
                 if (template != null)
                 {
-                    DamageAddPercent += b1.SkillHeroDamage;
+                    DamageAddPercent += tarBuff.SkillHeroDamage;
                 }
             }
         }
@@ -1059,10 +1059,10 @@ public class BufferManager
         {
             if (str.Contains(type.ToString()) || (str.Contains("0") && str.Contains("Hero")))
             {
-                TarBuff b1 = new TarBuff(template, 1);
+                TarBuff tarBuff = new TarBuff(template, 1);
                 if (template != null)
                 {
-                    SpeedAddPercent += b1.SpeedAlter;
+                    SpeedAddPercent += tarBuff.SpeedAlter;
                 }
             }
         }
@@ -1082,10 +1082,10 @@ public class BufferManager
                 BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                 if (Buffbuff.BuffType == (int)EBufferType.SkillGlodAdd)
                 {
-                    TarBuff b1 = new TarBuff(Buffbuff, 1);
+                    TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                     if (Buffbuff != null)
                     {
-                        glodAddPercent += b1.SkillGlodAdd;
+                        glodAddPercent += tarBuff.SkillGlodAdd;
                     }
                 }
                 // The same first effect is looked up a second time to test for the all-resource
@@ -1096,10 +1096,10 @@ public class BufferManager
                 {
                     if (Buffbuff1.BuffType == (int)EBufferType.SkillAddAllResource)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff1, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff1, 1);
                         if (Buffbuff1 != null)
                         {
-                            glodAddPercent += b1.SkillAddAllResource;
+                            glodAddPercent += tarBuff.SkillAddAllResource;
                         }
                     }
                 }
@@ -1126,10 +1126,10 @@ public class BufferManager
                 BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                 if (Buffbuff.BuffType == (int)EBufferType.SkillMeatAdd)
                 {
-                    TarBuff b1 = new TarBuff(Buffbuff, 1);
+                    TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                     if (Buffbuff != null)
                     {
-                        meatAddPercent += b1.SkillMeatAdd;
+                        meatAddPercent += tarBuff.SkillMeatAdd;
                     }
                 }
                 BuffTemplate Buffbuff1 = BuffTemplate.GetTemplate(skill.Effects[0]);
@@ -1137,10 +1137,10 @@ public class BufferManager
                 {
                     if (Buffbuff1.BuffType == (int)EBufferType.SkillAddAllResource)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff1, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff1, 1);
                         if (Buffbuff1 != null)
                         {
-                            meatAddPercent += b1.SkillAddAllResource;
+                            meatAddPercent += tarBuff.SkillAddAllResource;
                         }
                     }
                 }
@@ -1174,12 +1174,12 @@ public class BufferManager
                         BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                         if (Buffbuff.BuffType == (int)EBufferType.SkillCoolDownTime)
                         {
-                            TarBuff b1 = new TarBuff(Buffbuff, 1);
+                            TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                             if (Buffbuff != null)
                             {
                                 // The cooldown is assigned, not summed, so when several skills
                                 // carry this type, the last one in list order wins.
-                                coolDown = b1.SkillCoolDownTime;
+                                coolDown = tarBuff.SkillCoolDownTime;
                             }
                         }
                     }
@@ -1197,10 +1197,10 @@ public class BufferManager
                         BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                         if (Buffbuff.BuffType == (int)EBufferType.SkillCoolDownTime)
                         {
-                            TarBuff b1 = new TarBuff(Buffbuff, 1);
+                            TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                             if (Buffbuff != null)
                             {
-                                coolDown = b1.SkillCoolDownTime;
+                                coolDown = tarBuff.SkillCoolDownTime;
                             }
                         }
                     }
@@ -1225,10 +1225,10 @@ public class BufferManager
                 BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                 if (Buffbuff.BuffType == (int)EBufferType.SkillMaxManaNum)
                 {
-                    TarBuff b1 = new TarBuff(Buffbuff, 1);
+                    TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                     if (Buffbuff != null)
                     {
-                        return b1.SkillMaxMana;
+                        return tarBuff.SkillMaxMana;
                     }
                 }
             }
@@ -1253,10 +1253,10 @@ public class BufferManager
                         BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                         if (Buffbuff.BuffType == (int)EBufferType.SkillExperience)
                         {
-                            TarBuff b1 = new TarBuff(Buffbuff, 1);
+                            TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                             if (Buffbuff != null)
                             {
-                                ExpAdd += b1.SkillExperience;
+                                ExpAdd += tarBuff.SkillExperience;
                             }
                         }
                     }
@@ -1271,11 +1271,11 @@ public class BufferManager
                 {
                     if (Buffbuff.BuffType == (int)EBufferType.SkillAddAllHeroExp)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            ExpAdd += b1.SkillAddAllHeroExp;
-                            OneHeroAdd += b1.SkillAddAllHeroExp;
+                            ExpAdd += tarBuff.SkillAddAllHeroExp;
+                            OneHeroAdd += tarBuff.SkillAddAllHeroExp;
                         }
                     }
                 }
@@ -1303,10 +1303,10 @@ public class BufferManager
                         BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                         if (Buffbuff.BuffType == (int)EBufferType.SkillExperience)
                         {
-                            TarBuff b1 = new TarBuff(Buffbuff, 1);
+                            TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                             if (Buffbuff != null)
                             {
-                                ExpAdd += b1.SkillExperience;
+                                ExpAdd += tarBuff.SkillExperience;
                             }
                         }
                     }
@@ -1319,11 +1319,11 @@ public class BufferManager
                 {
                     if (Buffbuff.BuffType == (int)EBufferType.SkillAddAllHeroExp)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            ExpAdd += b1.SkillAddAllHeroExp;
-                            OneHeroAdd += b1.SkillAddAllHeroExp;
+                            ExpAdd += tarBuff.SkillAddAllHeroExp;
+                            OneHeroAdd += tarBuff.SkillAddAllHeroExp;
                         }
                     }
                 }
@@ -1350,10 +1350,10 @@ public class BufferManager
                 BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                 if (Buffbuff.BuffType == (int)EBufferType.SkillResourceAdd)
                 {
-                    TarBuff b1 = new TarBuff(Buffbuff, 1);
+                    TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                     if (Buffbuff != null)
                     {
-                        ResourceUp += b1.SkillResourceAdd;
+                        ResourceUp += tarBuff.SkillResourceAdd;
                     }
                 }
             }
@@ -1502,10 +1502,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillIgnoreDamagePercent)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            IgnoreDamagePercent += b1.SkillIgnoreDamage;
+                            IgnoreDamagePercent += tarBuff.SkillIgnoreDamage;
                         }
                     }
                 }
@@ -1520,10 +1520,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillIgnoreDamagePercent)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            IgnoreDamagePercent += b1.SkillIgnoreDamage;
+                            IgnoreDamagePercent += tarBuff.SkillIgnoreDamage;
                         }
                     }
                 }
@@ -1577,10 +1577,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillIgnoreDamagePercentN)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            IgnoreDamagePercentN += b1.SkillIgnoreDamagePercentN;
+                            IgnoreDamagePercentN += tarBuff.SkillIgnoreDamagePercentN;
                         }
                     }
                     // The second effect slot is read only when non-zero. An id of 0 marks an empty
@@ -1590,10 +1590,10 @@ public class BufferManager
                         BuffTemplate Buffbuff1 = BuffTemplate.GetTemplate(skill.Effects[1]);
                         if (Buffbuff1 != null && Buffbuff1.BuffType == (int)EBufferType.SkillIgnoreDamagePercentM)
                         {
-                            TarBuff b1 = new TarBuff(Buffbuff1, 1);
+                            TarBuff tarBuff = new TarBuff(Buffbuff1, 1);
                             if (Buffbuff1 != null)
                             {
-                                IgnoreDamagePercentM += b1.SkillIgnoreDamagePercentM;
+                                IgnoreDamagePercentM += tarBuff.SkillIgnoreDamagePercentM;
                             }
                         }
                     }
@@ -1609,10 +1609,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillIgnoreDamagePercentN)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            IgnoreDamagePercentN += b1.SkillIgnoreDamagePercentN;
+                            IgnoreDamagePercentN += tarBuff.SkillIgnoreDamagePercentN;
                         }
                     }
                     if (skill.Effects[1] != 0)
@@ -1620,10 +1620,10 @@ public class BufferManager
                         BuffTemplate Buffbuff1 = BuffTemplate.GetTemplate(skill.Effects[1]);
                         if (Buffbuff1 != null && Buffbuff1.BuffType == (int)EBufferType.SkillIgnoreDamagePercentM)
                         {
-                            TarBuff b1 = new TarBuff(Buffbuff1, 1);
+                            TarBuff tarBuff = new TarBuff(Buffbuff1, 1);
                             if (Buffbuff1 != null)
                             {
-                                IgnoreDamagePercentM += b1.SkillIgnoreDamagePercentM;
+                                IgnoreDamagePercentM += tarBuff.SkillIgnoreDamagePercentM;
                             }
                         }
                     }
@@ -1673,10 +1673,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillSplashIngoreDamagePercent)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            IgnoreDamagePercent += b1.SkillReduceDamagePercent;
+                            IgnoreDamagePercent += tarBuff.SkillReduceDamagePercent;
                         }
                     }
                 }
@@ -1691,10 +1691,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillSplashIngoreDamagePercent)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            IgnoreDamagePercent += b1.SkillReduceDamagePercent;
+                            IgnoreDamagePercent += tarBuff.SkillReduceDamagePercent;
                         }
                     }
                 }
@@ -1724,10 +1724,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillHpChangeToDamage)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            HeroHelthToPhysicDamagePercent += b1.SkillHpChangeToDamage;
+                            HeroHelthToPhysicDamagePercent += tarBuff.SkillHpChangeToDamage;
                         }
                     }
                 }
@@ -1742,10 +1742,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillHpChangeToDamage)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            HeroHelthToPhysicDamagePercent += b1.SkillHpChangeToDamage;
+                            HeroHelthToPhysicDamagePercent += tarBuff.SkillHpChangeToDamage;
                         }
                     }
                 }
@@ -1783,10 +1783,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillCounterattackPercent)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            CounterattackPercent += b1.SkillCounterattackPercent;
+                            CounterattackPercent += tarBuff.SkillCounterattackPercent;
                         }
                     }
                     if (skill.Effects[1] != 0)
@@ -1794,10 +1794,10 @@ public class BufferManager
                         BuffTemplate Buffbuff1 = BuffTemplate.GetTemplate(skill.Effects[1]);
                         if (Buffbuff1 != null && Buffbuff1.BuffType == (int)EBufferType.SkillCounterattackDamagePercent)
                         {
-                            TarBuff b1 = new TarBuff(Buffbuff1, 1);
+                            TarBuff tarBuff = new TarBuff(Buffbuff1, 1);
                             if (Buffbuff1 != null)
                             {
-                                CounterattackDamagePercent += b1.SkillCounterattackDamagePercent;
+                                CounterattackDamagePercent += tarBuff.SkillCounterattackDamagePercent;
                             }
                         }
                     }
@@ -1813,10 +1813,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillCounterattackPercent)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            CounterattackPercent += b1.SkillCounterattackPercent;
+                            CounterattackPercent += tarBuff.SkillCounterattackPercent;
                         }
                     }
                     if (skill.Effects[1] != 0)
@@ -1824,10 +1824,10 @@ public class BufferManager
                         BuffTemplate Buffbuff1 = BuffTemplate.GetTemplate(skill.Effects[1]);
                         if (Buffbuff1 != null && Buffbuff1.BuffType == (int)EBufferType.SkillCounterattackDamagePercent)
                         {
-                            TarBuff b1 = new TarBuff(Buffbuff1, 1);
+                            TarBuff tarBuff = new TarBuff(Buffbuff1, 1);
                             if (Buffbuff1 != null)
                             {
-                                CounterattackDamagePercent += b1.SkillCounterattackDamagePercent;
+                                CounterattackDamagePercent += tarBuff.SkillCounterattackDamagePercent;
                             }
                         }
                     }
@@ -1896,10 +1896,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillDoubleDamagePercent)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            DoubleDamagePercent += b1.SkillDoubleDamagePercent;
+                            DoubleDamagePercent += tarBuff.SkillDoubleDamagePercent;
                         }
                     }
                 }
@@ -1914,10 +1914,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillDoubleDamagePercent)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            DoubleDamagePercent += b1.SkillDoubleDamagePercent;
+                            DoubleDamagePercent += tarBuff.SkillDoubleDamagePercent;
                         }
                     }
                 }
@@ -1962,10 +1962,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillAttackSpeedStillPercent)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            helthToDamagePercent += b1.SkillAttackSpeedStillPercent;
+                            helthToDamagePercent += tarBuff.SkillAttackSpeedStillPercent;
                         }
                     }
                 }
@@ -1980,10 +1980,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillAttackSpeedStillPercent)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            helthToDamagePercent += b1.SkillAttackSpeedStillPercent;
+                            helthToDamagePercent += tarBuff.SkillAttackSpeedStillPercent;
                         }
                     }
                 }
@@ -2008,10 +2008,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillTreatPercent)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            TreatmentPercent += b1.SkillTreatPercent;
+                            TreatmentPercent += tarBuff.SkillTreatPercent;
                         }
                     }
                 }
@@ -2026,10 +2026,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillTreatPercent)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            TreatmentPercent += b1.SkillTreatPercent;
+                            TreatmentPercent += tarBuff.SkillTreatPercent;
                         }
                     }
                 }
@@ -2080,10 +2080,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillTreatRangePercent)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            TreatmentRangePercent += b1.SkillTreatRangePercent;
+                            TreatmentRangePercent += tarBuff.SkillTreatRangePercent;
                         }
                     }
                     if (skill.Effects[1] != 0)
@@ -2091,10 +2091,10 @@ public class BufferManager
                         BuffTemplate Buffbuff1 = BuffTemplate.GetTemplate(skill.Effects[1]);
                         if (Buffbuff1 != null && Buffbuff1.BuffType == (int)EBufferType.SkillTreatRangeHelth)
                         {
-                            TarBuff b1 = new TarBuff(Buffbuff1, 1);
+                            TarBuff tarBuff = new TarBuff(Buffbuff1, 1);
                             if (Buffbuff1 != null)
                             {
-                                TreatmentRangeHelthPercent += b1.SkillTreatRangeHelth;
+                                TreatmentRangeHelthPercent += tarBuff.SkillTreatRangeHelth;
                             }
                         }
                     }
@@ -2110,10 +2110,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillTreatRangePercent)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            TreatmentRangePercent += b1.SkillTreatRangePercent;
+                            TreatmentRangePercent += tarBuff.SkillTreatRangePercent;
                         }
                     }
                     if (skill.Effects[1] != 0)
@@ -2121,10 +2121,10 @@ public class BufferManager
                         BuffTemplate Buffbuff1 = BuffTemplate.GetTemplate(skill.Effects[1]);
                         if (Buffbuff1 != null && Buffbuff1.BuffType == (int)EBufferType.SkillTreatRangeHelth)
                         {
-                            TarBuff b1 = new TarBuff(Buffbuff1, 1);
+                            TarBuff tarBuff = new TarBuff(Buffbuff1, 1);
                             if (Buffbuff1 != null)
                             {
-                                TreatmentRangeHelthPercent += b1.SkillTreatRangeHelth;
+                                TreatmentRangeHelthPercent += tarBuff.SkillTreatRangeHelth;
                             }
                         }
                     }
@@ -2198,10 +2198,10 @@ public class BufferManager
                         BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                         if (Buffbuff.BuffType == (int)EBufferType.SkillDeathDamage)
                         {
-                            TarBuff b1 = new TarBuff(Buffbuff, 1);
+                            TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                             if (Buffbuff != null)
                             {
-                                DeathPercent += b1.SkillDeathDamage;
+                                DeathPercent += tarBuff.SkillDeathDamage;
                                 GameApp.BattleSystem.HeroDeathAttackA = true;
                             }
                         }
@@ -2217,10 +2217,10 @@ public class BufferManager
                         BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                         if (Buffbuff.BuffType == (int)EBufferType.SkillDeathDamage)
                         {
-                            TarBuff b1 = new TarBuff(Buffbuff, 1);
+                            TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                             if (Buffbuff != null)
                             {
-                                DeathPercent += b1.SkillDeathDamage;
+                                DeathPercent += tarBuff.SkillDeathDamage;
                                 GameApp.BattleSystem.HeroDeathAttackD = true;
                             }
                         }
@@ -2282,10 +2282,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillLifeSteal)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            AttackPercent += b1.SkillLifeSteal;
+                            AttackPercent += tarBuff.SkillLifeSteal;
                         }
                     }
                 }
@@ -2300,10 +2300,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillLifeSteal)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            AttackPercent += b1.SkillLifeSteal;
+                            AttackPercent += tarBuff.SkillLifeSteal;
                         }
                     }
                 }
@@ -2355,10 +2355,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillHeroDamageBuff)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            IncreaseHeroDamagePercent += b1.SkillHeroDamage;
+                            IncreaseHeroDamagePercent += tarBuff.SkillHeroDamage;
                         }
                     }
                 }
@@ -2373,10 +2373,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillHeroDamageBuff)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            IncreaseHeroDamagePercent += b1.SkillHeroDamage;
+                            IncreaseHeroDamagePercent += tarBuff.SkillHeroDamage;
                         }
                     }
                 }
@@ -2415,10 +2415,10 @@ public class BufferManager
                             BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                             if (Buffbuff.BuffType == (int)EBufferType.SkillDeathForHelth)
                             {
-                                TarBuff b1 = new TarBuff(Buffbuff, 1);
+                                TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                                 if (Buffbuff != null)
                                 {
-                                    AddMonsterHelthToHeroPercent += b1.SkillDeathForHelth;
+                                    AddMonsterHelthToHeroPercent += tarBuff.SkillDeathForHelth;
                                     toAddMonster = Monster.Instances[i];
                                 }
                             }
@@ -2434,10 +2434,10 @@ public class BufferManager
                             BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                             if (Buffbuff.BuffType == (int)EBufferType.SkillDeathForHelth)
                             {
-                                TarBuff b1 = new TarBuff(Buffbuff, 1);
+                                TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                                 if (Buffbuff != null)
                                 {
-                                    AddMonsterHelthToHeroPercent += b1.SkillDeathForHelth;
+                                    AddMonsterHelthToHeroPercent += tarBuff.SkillDeathForHelth;
                                     toAddMonster = Monster.Instances[i];
                                 }
                             }
@@ -2504,10 +2504,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillResumeHelth)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            resumeHelthPercent += b1.SkillResumeHelth;
+                            resumeHelthPercent += tarBuff.SkillResumeHelth;
                         }
                     }
                 }
@@ -2522,10 +2522,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillResumeHelth)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            resumeHelthPercent += b1.SkillResumeHelth;
+                            resumeHelthPercent += tarBuff.SkillResumeHelth;
                         }
                     }
                 }
@@ -2560,10 +2560,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillInvincibleTime)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            ImmortalPercent += b1.SkillInvincibleTime;
+                            ImmortalPercent += tarBuff.SkillInvincibleTime;
                         }
                     }
                 }
@@ -2578,10 +2578,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillInvincibleTime)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            ImmortalPercent += b1.SkillInvincibleTime;
+                            ImmortalPercent += tarBuff.SkillInvincibleTime;
                         }
                     }
                 }
@@ -2632,10 +2632,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillExtraHitTime)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            ExtraHitPercent += b1.SkillExtraHitTime;
+                            ExtraHitPercent += tarBuff.SkillExtraHitTime;
                         }
                     }
                     if (skill.Effects[1] != 0)
@@ -2643,10 +2643,10 @@ public class BufferManager
                         BuffTemplate Buffbuff1 = BuffTemplate.GetTemplate(skill.Effects[1]);
                         if (Buffbuff1 != null && Buffbuff1.BuffType == (int)EBufferType.SkillExtraHitDamage)
                         {
-                            TarBuff b1 = new TarBuff(Buffbuff1, 1);
+                            TarBuff tarBuff = new TarBuff(Buffbuff1, 1);
                             if (Buffbuff1 != null)
                             {
-                                ExtraHitDamagePercent += b1.SkillExtraHitDamage;
+                                ExtraHitDamagePercent += tarBuff.SkillExtraHitDamage;
                             }
                         }
                     }
@@ -2662,10 +2662,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillExtraHitTime)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            ExtraHitPercent += b1.SkillExtraHitTime;
+                            ExtraHitPercent += tarBuff.SkillExtraHitTime;
                         }
                     }
                     if (skill.Effects[1] != 0)
@@ -2673,10 +2673,10 @@ public class BufferManager
                         BuffTemplate Buffbuff1 = BuffTemplate.GetTemplate(skill.Effects[1]);
                         if (Buffbuff1 != null && Buffbuff1.BuffType == (int)EBufferType.SkillExtraHitDamage)
                         {
-                            TarBuff b1 = new TarBuff(Buffbuff1, 1);
+                            TarBuff tarBuff = new TarBuff(Buffbuff1, 1);
                             if (Buffbuff1 != null)
                             {
-                                ExtraHitDamagePercent += b1.SkillExtraHitDamage;
+                                ExtraHitDamagePercent += tarBuff.SkillExtraHitDamage;
                             }
                         }
                     }
@@ -2752,10 +2752,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillSplashRange)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            SplashRange += b1.SkillSplashRange;
+                            SplashRange += tarBuff.SkillSplashRange;
                         }
                     }
                 }
@@ -2770,10 +2770,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[0]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillSplashRange)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            SplashRange += b1.SkillSplashRange;
+                            SplashRange += tarBuff.SkillSplashRange;
                         }
                     }
                 }
@@ -2816,10 +2816,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[1]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillSplashDamagePercent)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            SplashDamage += b1.SkillSplashDamagePercent;
+                            SplashDamage += tarBuff.SkillSplashDamagePercent;
                         }
                     }
                 }
@@ -2834,10 +2834,10 @@ public class BufferManager
                     BuffTemplate Buffbuff = BuffTemplate.GetTemplate(skill.Effects[1]);
                     if (Buffbuff.BuffType == (int)EBufferType.SkillSplashDamagePercent)
                     {
-                        TarBuff b1 = new TarBuff(Buffbuff, 1);
+                        TarBuff tarBuff = new TarBuff(Buffbuff, 1);
                         if (Buffbuff != null)
                         {
-                            SplashDamage += b1.SkillSplashDamagePercent;
+                            SplashDamage += tarBuff.SkillSplashDamagePercent;
                         }
                     }
                 }
