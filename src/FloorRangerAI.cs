@@ -22,18 +22,18 @@ public class FloorRangerAI : AIAgent
 			{
 				return;
 			}
-			BattleUnit component = (o != null) ? o.GetComponent<BattleUnit>() : null;
-			AttackTarget component2 = (o != null) ? o.GetComponent<AttackTarget>() : null;
-			if (component != null && component2 != null && component.Side != base.GetComponent<BattleUnit>().Side)
+			BattleUnit doorUnit = (o != null) ? o.GetComponent<BattleUnit>() : null;
+			AttackTarget doorTarget = (o != null) ? o.GetComponent<AttackTarget>() : null;
+			if (doorUnit != null && doorTarget != null && doorUnit.Side != base.GetComponent<BattleUnit>().Side)
 			{
 				// The door is put first so it is attacked before any unit, and the last target is
 				// dropped to keep the list within TargetCount.
-				AttackTargets.Insert(0, component2);
+				AttackTargets.Insert(0, doorTarget);
 				if (AttackTargets.Count > TargetCount)
 				{
 					AttackTargets.RemoveAt(AttackTargets.Count - 1);
 				}
-				mDoor = component2;
+				mDoor = doorTarget;
 				StopMove();
 			}
 		};

@@ -298,10 +298,10 @@ public class Hero
 		}
 		foreach (int unlearnedId in info.UnLearnSkills)
 		{
-			PassiveSkillTemplate template2 = PassiveSkillTemplate.GetTemplate(unlearnedId);
-			if (template2.Level > 1 && !this.mPassiveSkillAll.ContainsKey(template2.SkillType))
+			PassiveSkillTemplate unlearnedTemplate = PassiveSkillTemplate.GetTemplate(unlearnedId);
+			if (unlearnedTemplate.Level > 1 && !this.mPassiveSkillAll.ContainsKey(unlearnedTemplate.SkillType))
 			{
-				this.mPassiveSkillAll.Add(template2.SkillType, template2.Level);
+				this.mPassiveSkillAll.Add(unlearnedTemplate.SkillType, unlearnedTemplate.Level);
 			}
 		}
 		this.mFreeForgetSkill = info.FreeLearnSkill;

@@ -169,13 +169,13 @@ public class HeroAttackWereWolf : HeroAttack
 							}
 						}
 						
-						GameObject b1 = GameApp.InstantiatePrefab("Effect/Prefabs", "Fear1", false);
-						b1.transform.SetParent(v.transform);
-						b1.transform.localPosition = Vector3.zero;
-						b1.AddComponent<LifeTimeBuff>().InitLifeTimeBuff(ELifeTimeBuff.EffectShow, mTemplate.BuffTime, v, 0f, b1);
+						GameObject fearEffect = GameApp.InstantiatePrefab("Effect/Prefabs", "Fear1", false);
+						fearEffect.transform.SetParent(v.transform);
+						fearEffect.transform.localPosition = Vector3.zero;
+						fearEffect.AddComponent<LifeTimeBuff>().InitLifeTimeBuff(ELifeTimeBuff.EffectShow, mTemplate.BuffTime, v, 0f, fearEffect);
 						// The fear effect outlives the buff by 1.5 s so it can finish before the
 						// object is removed.
-						b1.AddComponent<AutoDestroy>().DelayTime = mTemplate.BuffTime + 1.5f;
+						fearEffect.AddComponent<AutoDestroy>().DelayTime = mTemplate.BuffTime + 1.5f;
 					}
 				}
 				if (v.GetComponent<BattleUnit>().Type == BattleUnitType.Building)
@@ -205,11 +205,11 @@ public class HeroAttackWereWolf : HeroAttack
 							GameApp.BattleSystem.Recorder.Record_RayHitChange(facility.GameObject.GetComponent<AttackTarget>(),GetComponent<AttackTarget>());
 						}
 						
-						GameObject b1 = GameApp.InstantiatePrefab("Effect/Prefabs", "Fear1", false);
-						b1.transform.SetParent(v.transform);
-						b1.transform.localPosition = Vector3.zero;
-						b1.AddComponent<LifeTimeBuff>().InitLifeTimeBuff(ELifeTimeBuff.EffectShow, mTemplate.BuffTime, v, 0f, b1);
-						b1.AddComponent<AutoDestroy>().DelayTime = mTemplate.BuffTime + 1.5f;
+						GameObject fearEffect = GameApp.InstantiatePrefab("Effect/Prefabs", "Fear1", false);
+						fearEffect.transform.SetParent(v.transform);
+						fearEffect.transform.localPosition = Vector3.zero;
+						fearEffect.AddComponent<LifeTimeBuff>().InitLifeTimeBuff(ELifeTimeBuff.EffectShow, mTemplate.BuffTime, v, 0f, fearEffect);
+						fearEffect.AddComponent<AutoDestroy>().DelayTime = mTemplate.BuffTime + 1.5f;
 					}
 				}
 			}

@@ -662,8 +662,8 @@ public class Monster : MonoBehaviour
 			string[] s = sr.Split('/');
 			if (s.Length >= 2)
 			{
-				string s1 = s[1];
-				GameApp.PlaySound(s1 + "_" + mDeathAnim);
+				string modelName = s[1];
+				GameApp.PlaySound(modelName + "_" + mDeathAnim);
 			}
 
 			animation.wrapMode = WrapMode.ClampForever;

@@ -95,22 +95,22 @@ public class PveGetStarController : GuiController
         mRewardsList.Clear();
 
         // Unlike the battle panel, this list has no exp, hero piece or speed-up icons.
-        PveBattleRewardIcon icons = InitRewardIcon("Crystal", reward.mCrystal);
-        if (icons != null) mRewardsList.Add(icons);
-        PveBattleRewardIcon icong = InitRewardIcon("Gold", reward.mGold);
-        if (icong != null) mRewardsList.Add(icong);
-        PveBattleRewardIcon iconm = InitRewardIcon("Meat", reward.mMeat);
-        if (iconm != null) mRewardsList.Add(iconm);
-        PveBattleRewardIcon icon1 = InitRewardIcon("Blood1", reward.mBoold_1);
-        if (icon1 != null) mRewardsList.Add(icon1);
-        PveBattleRewardIcon icon2 = InitRewardIcon("Blood2", reward.mBoold_2);
-        if (icon2 != null) mRewardsList.Add(icon2);
-        PveBattleRewardIcon icon3 = InitRewardIcon("Blood3", reward.mBoold_3);
-        if (icon3 != null) mRewardsList.Add(icon3);
-        PveBattleRewardIcon icon4 = InitRewardIcon("Blood4", reward.mBoold_4);
-        if (icon4 != null) mRewardsList.Add(icon4);
-        PveBattleRewardIcon icons1 = InitRewardIcon("Spirit", reward.mSpirit);
-        if (icons1 != null) mRewardsList.Add(icons1);
+        PveBattleRewardIcon crystalIcon = InitRewardIcon("Crystal", reward.mCrystal);
+        if (crystalIcon != null) mRewardsList.Add(crystalIcon);
+        PveBattleRewardIcon goldIcon = InitRewardIcon("Gold", reward.mGold);
+        if (goldIcon != null) mRewardsList.Add(goldIcon);
+        PveBattleRewardIcon meatIcon = InitRewardIcon("Meat", reward.mMeat);
+        if (meatIcon != null) mRewardsList.Add(meatIcon);
+        PveBattleRewardIcon blood1Icon = InitRewardIcon("Blood1", reward.mBoold_1);
+        if (blood1Icon != null) mRewardsList.Add(blood1Icon);
+        PveBattleRewardIcon blood2Icon = InitRewardIcon("Blood2", reward.mBoold_2);
+        if (blood2Icon != null) mRewardsList.Add(blood2Icon);
+        PveBattleRewardIcon blood3Icon = InitRewardIcon("Blood3", reward.mBoold_3);
+        if (blood3Icon != null) mRewardsList.Add(blood3Icon);
+        PveBattleRewardIcon blood4Icon = InitRewardIcon("Blood4", reward.mBoold_4);
+        if (blood4Icon != null) mRewardsList.Add(blood4Icon);
+        PveBattleRewardIcon spiritIcon = InitRewardIcon("Spirit", reward.mSpirit);
+        if (spiritIcon != null) mRewardsList.Add(spiritIcon);
 
         TableRewards.Reposition();
 
