@@ -370,15 +370,13 @@ public class MailSystem : KernelSystem
                 mMailLogs.Add(m.Id, m);
                 if (log.mode == 13)
                 {
-                    if (!mFriendDefenseMail.Contains(m.Id))
+                    if (AddMail(m.Id, mFriendDefenseMail))
                         mFriendWarLogNewMails++;
-                    AddMail(m.Id, mFriendDefenseMail);
                 }
                 else
                 {
-                    if (!mDefenseMails.Contains(m.Id))
+                    if (AddMail(m.Id, mDefenseMails))
                         mDefenseNewMails++;
-                    AddMail(m.Id, mDefenseMails);
                 }
                 MailsPop.Add(m);
             }
@@ -413,15 +411,13 @@ public class MailSystem : KernelSystem
                     mMailLogs.Add(m.Id, m);
                     if (log.mode == 13)
                     {
-                        if (!mFriendDefenseMail.Contains(m.Id))
+                        if (AddMail(m.Id, mFriendDefenseMail))
                             mFriendWarLogNewMails++;
-                        AddMail(m.Id, mFriendDefenseMail);
                     }
                     else
                     {
-                        if (!mDefenseMails.Contains(m.Id))
+                        if (AddMail(m.Id, mDefenseMails))
                             mDefenseNewMails++;
-                        AddMail(m.Id, mDefenseMails);
                     }
                     MailsPop.Add(m);
                 }
@@ -436,15 +432,13 @@ public class MailSystem : KernelSystem
 
                     if (log.mode == 13)
                     {
-                        if (!mFriendAttackMail.Contains(m.Id))
+                        if (AddMail(m.Id, mFriendAttackMail))
                             mFriendWarLogNewMails++;
-                        AddMail(m.Id, mFriendAttackMail);
                     }
                     else
                     {
-                        if (!mAttackMails.Contains(m.Id))
+                        if (AddMail(m.Id, mAttackMails))
                             mAttackNewMails++;
-                        AddMail(m.Id, mAttackMails);
                     }
                 }
 
@@ -459,15 +453,16 @@ public class MailSystem : KernelSystem
 
     /// <summary>
     /// Appends and keeps at most the newest 30 ids by dropping the oldest. The log stays in
-    /// mMailLogs.
+    /// mMailLogs. An id already listed is not added again, and false is returned.
     /// </summary>
-    public void AddMail<T>(int id, T mails) where T : List<int>
+    public bool AddMail<T>(int id, T mails) where T : List<int>
     {
         if (mails.Contains(id))
-            return;
+            return false;
         mails.Add(id);
         if (mails.Count > 30)
             mails.RemoveAt(0);
+        return true;
     }
 
     public void ReceiveSystemMail(int mailId)
