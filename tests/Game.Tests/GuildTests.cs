@@ -282,7 +282,7 @@ public class GuildTests
     }
 
     // A donation the server refuses (here: the guild known to the client is gone) gives the price back and clears
-    // the cooldown.
+    // the cooldown; one that waited for its result also closes the waiting overlay and leaves the next donation free.
     [Fact]
     public void ARefusedDonationRefundsAndClearsTheCooldown()
     {
@@ -303,6 +303,20 @@ public class GuildTests
             Assert.StartsWith("TechContribute_", WaitForTip());
             Assert.Equal(Math.Min(paid + tech.Template.CostValue, PlayerTown.GoldMax), PlayerTown.GetResourcesNumber(cost));
             Assert.Equal(0, tech.CDStartTime);
+            GameApp.GameGui.CloseUI(EUiPanel.GuildOneButton);
+
+            // After a refused donation that waited for its result, the waiting overlay is closed and the next
+            // donation is charged and sent.
+            PlayerTown.AddResources(cost, tech.Template.CostValue, false);
+            GameApp.GuildSystem.TechContribute(tech.Template.TemplateID, result => { });
+            Assert.StartsWith("TechContribute_", WaitForTip());
+            Assert.False(GameApp.GameGui.IsOpenUi(EUiPanel.BoxColliderWaitting));
+            GameApp.GameGui.CloseUI(EUiPanel.GuildOneButton);
+            PlayerTown.AddResources(cost, tech.Template.CostValue, false);
+            int before = PlayerTown.GetResourcesNumber(cost);
+            GameApp.GuildSystem.TechContribute(tech.Template.TemplateID, result => { });
+            Assert.Equal(before - tech.Template.CostValue, PlayerTown.GetResourcesNumber(cost));
+            Assert.StartsWith("TechContribute_", WaitForTip());
         }
         finally
         {
@@ -499,38 +513,6 @@ public class GuildTests
                 CloseChat();
                 Leave();
             }
-        }
-    }
-
-    // After a refused donation the waiting overlay closes and the next donation is sent.
-    [Fact]
-    public void ADonationAfterARefusedOneIsSentAgain()
-    {
-        Guild gone = new Guild();
-        gone.GuildBase.GuildId = 4243;
-        gone.Members.Add(PlayerTown.PlayerId, new GuildMember { PlayerId = PlayerTown.PlayerId, PositionType = EGuildPostionType.King });
-        GuildTech tech = new GuildTech(EGuildTechType.MemberNumber);
-        gone.Techs.Add(tech.GuildTechType, tech);
-        GameApp.GuildSystem.MyGuild = gone;
-        try
-        {
-            ECurrencyType cost = tech.Template.CostEType;
-            PlayerTown.AddResources(cost, tech.Template.CostValue, false);
-            GameApp.GuildSystem.TechContribute(tech.Template.TemplateID, result => { });
-            Assert.StartsWith("TechContribute_", WaitForTip());
-            Assert.False(GameApp.GameGui.IsOpenUi(EUiPanel.BoxColliderWaitting));
-            GameApp.GameGui.CloseUI(EUiPanel.GuildOneButton);
-
-            PlayerTown.AddResources(cost, tech.Template.CostValue, false);
-            int before = PlayerTown.GetResourcesNumber(cost);
-            GameApp.GuildSystem.TechContribute(tech.Template.TemplateID, result => { });
-            Assert.Equal(before - tech.Template.CostValue, PlayerTown.GetResourcesNumber(cost));
-            Assert.StartsWith("TechContribute_", WaitForTip());
-        }
-        finally
-        {
-            GameApp.GuildSystem.MyGuild = null;
-            Leave();
         }
     }
 }

@@ -201,7 +201,8 @@ public class ShopTests
 
     // The 7-day track as the town loaded it, opened from its place in the settings; the claim button gives day
     // 1's reward, sends ClaimContinueSign 308, counts the day signed and claimed and starts the 24 h countdown from
-    // the refresh time.
+    // the refresh time; once the countdown has run out (here from its last second), the screen opened again shows the
+    // claim button for the next day.
     [Fact]
     public void SevenDayLoginRewardIsClaimedForTheDay()
     {
@@ -209,7 +210,8 @@ public class ShopTests
         SignSystem sign = GameApp.SignSystem;
         try
         {
-            GameRun.Click(GameRun.OpenSettings().Sign7DayObj.GetComponent<UIButton>());
+            SettingController settings = GameRun.OpenSettings();
+            GameRun.Click(settings.Sign7DayObj.GetComponent<UIButton>());
             Assert.True(gui.IsOpenUi(EUiPanel.DailyCheckIn7));
             DailyCheckIn7Controller screen = (DailyCheckIn7Controller)gui.GetUI(EUiPanel.DailyCheckIn7);
             if (screen.Sign7InfoList.Count == 0) // the screen's seven day slots, as its prefab holds them
@@ -232,6 +234,13 @@ public class ShopTests
             Assert.Equal(1, sign.ProcessSignID7Day);
             Assert.InRange(sign.CountDown7DayTime, sign.RefreshTime + 86400 - GameApp.GameSystemTime - 2, sign.RefreshTime + 86400 - GameApp.GameSystemTime);
             Assert.False(screen.ButtonGet.gameObject.activeSelf);
+            gui.CloseUI(EUiPanel.DailyCheckIn7);
+
+            sign.CountDown7DayTime = 1;
+            Assert.True(GameRun.RunUntil(() => sign.CountDown7DayTime <= 0, 10));
+            GameRun.Click(settings.Sign7DayObj.GetComponent<UIButton>());
+            Assert.True(gui.IsOpenUi(EUiPanel.DailyCheckIn7));
+            Assert.True(screen.ButtonGet.gameObject.activeSelf);
         }
         finally
         {
@@ -363,44 +372,6 @@ public class ShopTests
         public void Dispose()
         {
             mServer.Received -= OnReceived;
-        }
-    }
-
-    // The 7-day track's countdown run out (here from its last second), a day claimed, the countdown run out again
-    // and the screen opened again from the settings: the claim button shows for the next day.
-    [Fact]
-    public void SevenDayClaimButtonShowsAgainOnceTheCountdownRunsOut()
-    {
-        GameGui gui = GameApp.GameGui;
-        SignSystem sign = GameApp.SignSystem;
-        try
-        {
-            sign.CountDown7DayTime = 1;
-            Assert.True(GameRun.RunUntil(() => sign.CountDown7DayTime <= 0, 10));
-            SettingController settings = GameRun.OpenSettings();
-            GameRun.Click(settings.Sign7DayObj.GetComponent<UIButton>());
-            DailyCheckIn7Controller screen = (DailyCheckIn7Controller)gui.GetUI(EUiPanel.DailyCheckIn7);
-            if (screen.Sign7InfoList.Count == 0) // the screen's seven day slots, as its prefab holds them
-                for (int i = 1; i <= 7; i++)
-                    screen.Sign7InfoList.Add(screen.transform.Find("Day" + i).GetComponent<Sign7Info>());
-            EngineLoop.RunFrame();
-            sign.InitSign7DayInfo(Town.Sign7DayIndex, Town.GetSign7DayIndex, Town.Sign7DayLastTime);
-            int m = mRun.Mark();
-            screen.ButtonGet.gameObject.SendMessage("OnClick");
-            mRun.WaitForRequest<SprotoType.ClaimContinueSign.request>(308, m);
-            Assert.False(screen.ButtonGet.gameObject.activeSelf);
-            gui.CloseUI(EUiPanel.DailyCheckIn7);
-
-            sign.CountDown7DayTime = 1;
-            Assert.True(GameRun.RunUntil(() => sign.CountDown7DayTime <= 0, 10));
-            GameRun.Click(settings.Sign7DayObj.GetComponent<UIButton>());
-            Assert.True(gui.IsOpenUi(EUiPanel.DailyCheckIn7));
-            Assert.True(screen.ButtonGet.gameObject.activeSelf);
-        }
-        finally
-        {
-            gui.CloseUI(EUiPanel.DailyCheckIn7);
-            gui.CloseUI(EUiPanel.Setting);
         }
     }
 }
