@@ -223,9 +223,8 @@ public class WWWFileHandle : MonoBehaviour
                             {
                                 ResponseMessage(string.Empty, table);
                             }
-
+                            this.ResponseMessage = null;
                         }
-                        this.ResponseMessage = null;
                     }
                 }
                 else

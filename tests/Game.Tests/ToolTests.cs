@@ -290,6 +290,21 @@ public class ToolTests
             Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.GuildOneButton), 10));
             Assert.Equal("NoReplayExist", ((GuildOneButtonController)gui.GetUI(EUiPanel.GuildOneButton)).LocalizeTips.key);
             gui.CloseUI(EUiPanel.GuildOneButton);
+            // A download the server answers with its failure mark ("-1") ends the wait too, and the next play asks again.
+            string download = CommonSettings.ReplayDownloadURL, failing;
+            System.Net.HttpListener web = GameRun.Web(context => context.Response.OutputStream.Write(new byte[] { (byte)'-', (byte)'1' }, 0, 2), out failing);
+            CommonSettings.ReplayDownloadURL = failing;
+            try
+            {
+                GameRun.Click(screen.ClickPlay);
+                Assert.True(gui.IsOpenUi(EUiPanel.BoxColliderWaitting));
+                Assert.True(GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.BoxColliderWaitting), 10), "still waiting for the replay");
+            }
+            finally
+            {
+                CommonSettings.ReplayDownloadURL = download;
+                web.Close();
+            }
             GameRun.Type(screen.ReplayId.transform.parent.gameObject, id);
             GameRun.Click(screen.ClickPlay);
 
