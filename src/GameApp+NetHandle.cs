@@ -240,7 +240,8 @@ public partial class GameApp : MonoBehaviour
         {
             yield return new WaitForSeconds(0.5f);
         }
-        if (request.State == HTTPRequestStates.Finished)
+        // A failed answer goes to actionError when the caller gave one; the others get an empty text.
+        if (request.State == HTTPRequestStates.Finished && (request.Response.IsSuccess || actionError == null))
         {
             string text = string.Empty;
             if (request.Response.IsSuccess)
@@ -262,9 +263,10 @@ public partial class GameApp : MonoBehaviour
                 customAction = null;
             }
         }
-        else if (actionError != null && request.Response != null)
+        else if (actionError != null)
         {
-            actionError(request.Response.StatusCode, request.Response.Message);
+            // A request that got no answer (a connection error, a time-out) has no response: its state says why.
+            actionError(request.Response != null ? request.Response.StatusCode : -1, request.Response != null ? request.Response.Message : request.State.ToString());
         }
     }
 

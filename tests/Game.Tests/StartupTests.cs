@@ -6,8 +6,9 @@ using UnityEngine;
 using Xunit;
 
 // The version check (the data list's version goes to the game server; maintenance and a forced update stop
-// there), login notices, hot update of the data files (MD5-checked) and the default language. GameApp asks
-// the check-version address as the loading screen does; the server stand-in's web side answers.
+// there; a failed check or data list is asked again), login notices, hot update of the data files (MD5-checked)
+// and the default language. GameApp asks the check-version address as the loading screen does; the server
+// stand-in's web side answers.
 [Collection("game")]
 public class StartupTests
 {
@@ -164,6 +165,41 @@ public class StartupTests
             web.Stop();
             File.Delete(kept);
             Directory.Delete(folder, true);
+        }
+    }
+
+    // A web side of the test's own: the version address busy once (503), and the data list it names at an address not
+    // up at first (the connection refused), then passed on to the stand-in's list; each is asked again and the check
+    // goes on to the game server with the list's version.
+    [Fact]
+    public void ABusyVersionCheckAndAnUnreachableDataListAreAskedAgain()
+    {
+        string web = CommonSettings.CheckVersionUrl.Replace("check_version", ""), root, later = null;
+        int versions = 0;
+        System.Net.HttpListener flaky = GameRun.Web(context =>
+        {
+            byte[] body = Encoding.UTF8.GetBytes("{\"code\":0,\"data_ver\":\"1\",\"data_list_url\":\"" + later + "data_list\",\"data_root_url\":\"" + web + "data/\"}");
+            if (context.Request.Url.AbsolutePath != "/check_version") context.Response.Redirect(web + "data_list");
+            else if (versions++ == 0) context.Response.StatusCode = 503;
+            else context.Response.OutputStream.Write(body, 0, body.Length);
+        }, out root);
+        later = "http://127.0.0.1:" + GameRun.FreePort() + "/";
+        int mark = mRun.Mark();
+        try
+        {
+            CheckVersion(root + "check_version", () =>
+            {
+                Assert.True(GameRun.RunUntil(() => versions == 2, 20), "the version check was not asked again");
+                GameRun.RunUntil(() => false, 1); // the data list asked while its address is not up
+                flaky.Prefixes.Add(later);
+                string version = mRun.WaitForRequest<SprotoType.CheckVersion.request>(3, mark, 20).data_ver;
+                Assert.NotEqual("0", version);
+                Assert.Equal(version, GameApp.GameWorld.ConfigList.version);
+            });
+        }
+        finally
+        {
+            flaky.Close();
         }
     }
 
