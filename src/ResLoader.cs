@@ -365,8 +365,9 @@ public class ResLoader : MonoBehaviour
                 else
                 {
                     // The file is written to the Temp folder only when its MD5 matches, so a bad
-                    // download is never saved to disk.
-                    if (GameWorld.GetFileMD5(updateWWW.bytes).Equals(kv.Value.Md5))
+                    // download is never saved to disk; an entry of the server's checksum lists
+                    // (SetServerConfigInfo) has no MD5 to match and takes the file as it comes.
+                    if (kv.Value.Md5 == null || GameWorld.GetFileMD5(updateWWW.bytes).Equals(kv.Value.Md5))
                     {
                         Debug.Log("Ceate Assset：" + kv.Value.Md5);
                         XFile.CreateStreamingAssetsTempFile(kv.Key, updateWWW.bytes, kv.Value.AssetType);
