@@ -32,8 +32,7 @@ public class GAController
    
     bool mIsShowLogo;
     /// <summary>
-    /// Setting the flag to true saves only if a step change is pending, since SaveFile writes only
-    /// when mIsChanged is set.
+    /// Setting the flag to true marks a change and saves the file, as each flag below does.
     /// </summary>
     public bool IsShowLogo
     {
@@ -46,6 +45,7 @@ public class GAController
             mIsShowLogo = value;
             if (mIsShowLogo)
             {
+                mIsChanged = true;
                 SaveFile();
             }
         }
@@ -63,6 +63,7 @@ public class GAController
             mIsStartLoading = value;
             if (mIsStartLoading)
             {
+                mIsChanged = true;
                 SaveFile();
             }
         }
@@ -80,6 +81,7 @@ public class GAController
             mIsEndLoading = value;
             if (mIsEndLoading)
             {
+                mIsChanged = true;
                 SaveFile();
             }
         }
@@ -97,6 +99,7 @@ public class GAController
             mIsStartMakeName = value;
             if (mIsStartMakeName)
             {
+                mIsChanged = true;
                 SaveFile();
             }
         }
@@ -114,6 +117,7 @@ public class GAController
             mIsEndMakeName = value;
             if (mIsEndMakeName)
             {
+                mIsChanged = true;
                 SaveFile();
             }
         }
@@ -177,8 +181,7 @@ public class GAController
 
 
     /// <summary>
-    /// Writes nothing unless a step changed since the last save or load, so flag changes alone are
-    /// not persisted.
+    /// Writes nothing unless a step or a flag changed since the last save or load.
     /// </summary>
     public void SaveFile()
     {

@@ -19,6 +19,11 @@ public class StartTests
         Assert.NotNull(town);
         Assert.Equal(GameApp.AccountSystem.mAccountId, town.PlayerId);
         Assert.NotEmpty(town.Facilities);
+        // The start's progress (the logo shown, the loading begun and ended) is saved for the next start.
+        XTable progress = XDataExchange.Lua.GetTable(XFile.LoadPersisitentFile("Account/GA.data"));
+        Assert.NotNull(progress);
+        Assert.Equal(1, progress.Int("IsShowLogo"));
+        Assert.Equal(1, progress.Int("IsEndLoading"));
     }
 
     [Fact]
