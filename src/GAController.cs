@@ -155,12 +155,16 @@ public class GAController
 
     /// <summary>
     /// Unlike the three-part version, an equal (large, middle) pair is accepted and sent again, and
-    /// mNGSmall is left unchanged.
+    /// mNGSmall is left unchanged; a later pair starts mNGSmall again from 0.
     /// </summary>
     public void CountNG(int lng, int bigID)
     {
         if ((lng == mLNGBig && bigID == mNGBig) || (lng == mLNGBig && bigID > mNGBig) || lng > mLNGBig)
         {
+            if (lng != mLNGBig || bigID != mNGBig)
+            {
+                mNGSmall = 0;
+            }
             mLNGBig = lng;
             mNGBig = bigID;
             mIsChanged = true;
