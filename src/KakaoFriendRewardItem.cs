@@ -107,7 +107,7 @@ public class KakaoFriendRewardItem : MonoBehaviour
         {
             m_maxCount = table.Int("High");
             string s = isEmoji ? "Kakao_yqxghy2" : "Kakao_yqxghy";
-            infoLabel.text = string.Format(s, m_maxCount);
+            infoLabel.text = string.Format(Localization.Get(s), m_maxCount);
         }
 
         if (null != iconTable)
