@@ -549,7 +549,7 @@ public class AlchemyController : GuiController
 		GameWorld.AlchemyMakingItems(m_alchemyRoom.FacilityId, m_currentId, 1);
 		m_alchemyRoom.StartMaking(m_currentId, ONE_MODE, selectedTemplate.CostTime, OnMakingDone);
 
-		// One daily count is added per start, for both single and multi crafts.
+		// One daily count is added per craft: one here, the multi count for a multi craft.
 		if (-1 != selectedTemplate.DailyNum)
 		{
 			m_alchemyRoom.AddAlchemyDailyMadeCount(m_currentId);
@@ -615,7 +615,7 @@ public class AlchemyController : GuiController
 
 		if (-1 != selectedTemplate.DailyNum)
 		{
-			m_alchemyRoom.AddAlchemyDailyMadeCount(m_currentId);
+			m_alchemyRoom.AddAlchemyDailyMadeCount(m_currentId, m_multiMadeCount);
 		}
 
 		// With NumA 3 and a count of 10, 30 of material A are taken.

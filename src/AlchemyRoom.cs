@@ -388,14 +388,14 @@ public class AlchemyRoom : Building
         }
     }
 
-    public void AddAlchemyDailyMadeCount(int id)
+    public void AddAlchemyDailyMadeCount(int id, int count = 1)
     {
         if (!m_alchemyDailyMadeCounts.ContainsKey(id))
         {
             m_alchemyDailyMadeCounts.Add(id, 0);
         }
-        // Counts one craft per call, whatever the mode.
-        m_alchemyDailyMadeCounts[id]++;
+        // Counts the crafts of one start: one for a single craft, the multi count for a multi one.
+        m_alchemyDailyMadeCounts[id] += count;
     }
 
     #endregion

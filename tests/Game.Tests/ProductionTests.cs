@@ -206,7 +206,7 @@ public class ProductionTests
 
     // The alchemy room's screen shows the first recipe (and a tab only for the pages with recipes); its start
     // button sends StartSynthesis 127, takes the materials and their rows, and finishing now (crystal window) sends
-    // FinishnowSynthesis 129, gives the made item and frees the room.
+    // FinishnowSynthesis 129, gives the made item and frees the room; a multi craft then counts all its crafts for the day.
     [Fact]
     public void TheAlchemyRoomMakesAnItemAndFinishesItForCrystals()
     {
@@ -251,6 +251,18 @@ public class ProductionTests
             Assert.False(room.IsMaking);
             Assert.Equal(made + recipe.ItemNum, items.GetItemCount(recipe.ItemType));
             Assert.True(Town.CrystalNumber < before);
+
+            // The multi button's craft counts each of its crafts against the day's limit.
+            int multi = AlchemyRoom.MultiMadeCount;
+            items.AddItem(recipe.MaterialTypeA, recipe.MaterialNumA * multi);
+            SetResource(ECurrencyType.Gold, recipe.MaterialNumB * multi);
+            m = mRun.Mark();
+            Tap(screen.alchemyStart10Button);
+            Assert.Equal(2, mRun.WaitForRequest<StartSynthesis.request>(127, m).stype);
+            Assert.Equal(1 + multi, room.GetAlchemyDailyMadeCount(recipe.TemplateID));
+            Tap(screen.finishNowButton);
+            ConfirmCrystal();
+            Assert.False(room.IsMaking);
         }
         finally
         {
