@@ -237,10 +237,8 @@ public class OrnamentSystem : KernelSystem
             mobj["TemplateId"] = ornamentId;
             GameApp.GameGui.OpenUI(EUiPanel.CastleTheme, mobj);
             OrnamentTemplate ornamentsTemplate = OrnamentTemplate.GetTemplate(ornamentId);
-            // Theme skins are turned off on both copies so the chosen ornament can be seen.
-            mStyleTheme.UseThemeCastle = 0;
-            mStyleTheme.UseThemeBackground = 0;
-
+            // Theme skins are turned off on the preview copy so the chosen ornament can be seen; the
+            // applied style keeps its flags for BackPreview.
             mPreviewStyleTheme.UseThemeCastle = 0;
             mPreviewStyleTheme.UseThemeBackground = 0;
             if (ornamentsTemplate.TargetType == EOrnamentTargetType.Castle)

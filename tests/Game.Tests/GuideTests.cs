@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Buying and applying a castle theme from the shop, the medal rank (dan) with its rank-up tips and
-// loot bonus, the new-player guide (taken on from where the shared game has it) and a story dialogue.
+// Buying and applying a castle theme from the shop (and leaving its preview), the medal rank (dan) with its rank-up
+// tips and loot bonus, the new-player guide (taken on from where the shared game has it) and a story dialogue.
 [Collection("game")]
 public class GuideTests
 {
@@ -64,6 +64,45 @@ public class GuideTests
             Town.mStyleTheme = before;
             GameApp.GameWorld.SetCurrentTown(Town);
             gui.CloseUI(EUiPanel.WindowTwoButton);
+            gui.CloseUI(EUiPanel.CastleTheme);
+            gui.CloseUI(EUiPanel.Build);
+            if (!gui.IsOpenUi(EUiPanel.MainMenu)) gui.OpenUI(EUiPanel.MainMenu);
+        }
+    }
+
+    // A town showing the festival theme (its style's theme flags on) previews the stone castle and leaves the
+    // preview by its cancel button: the applied style, and the town, keep the theme on.
+    [Fact]
+    public void LeavingAThemePreviewKeepsTheFestivalThemeOn()
+    {
+        GameGui gui = GameApp.GameGui;
+        OrnamentSystem ornaments = GameApp.OrnamentSystem;
+        OrnamentStyle before = Town.mStyleTheme.Clone();
+        OrnamentStyle themed = before.Clone();
+        themed.UseThemeCastle = themed.UseThemeBackground = 1;
+        try
+        {
+            ornaments.InitStyle(themed);
+            Town.mStyleTheme = themed;
+            GameObject shop = gui.OpenUI(EUiPanel.Build);
+            GameRun.Frame();
+            ShopThemeIcon tile = shop.GetComponentsInChildren<ShopThemeIcon>(true)
+                .First(i => i.gameObject.activeSelf && i.SpriteIcon.spriteName == OrnamentTemplate.GetTemplate(1).Icon);
+            GameRun.Click(tile.ButtonFace);
+            Assert.True(GameRun.RunUntil(() => gui.IsOpenUi(EUiPanel.CastleTheme), 5));
+            Assert.Equal(0, Town.mStyleTheme.UseThemeCastle); // the preview shows the ornament
+            CastleThemeController preview = (CastleThemeController)gui.GetUI(EUiPanel.CastleTheme);
+            GameRun.Frame();
+            GameRun.Click(preview.ButtonCancel);
+            Assert.True(GameRun.RunUntil(() => !gui.IsOpenUi(EUiPanel.CastleTheme), 5));
+            Assert.Equal(1, Town.mStyleTheme.UseThemeCastle);
+            Assert.Equal(1, Town.mStyleTheme.UseThemeBackground);
+        }
+        finally
+        {
+            ornaments.InitStyle(before);
+            Town.mStyleTheme = before;
+            GameApp.GameWorld.SetCurrentTown(Town);
             gui.CloseUI(EUiPanel.CastleTheme);
             gui.CloseUI(EUiPanel.Build);
             if (!gui.IsOpenUi(EUiPanel.MainMenu)) gui.OpenUI(EUiPanel.MainMenu);
