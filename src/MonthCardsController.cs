@@ -250,8 +250,9 @@ public class MonthCardsController : GuiController
         // claiming.
         if(data!=null)
         {
-            // This handler does not refresh the panels after Receive.
+            // The panels are redrawn after Receive, so the claimed card shows its countdown.
             data.Receive();
+            RefreshStatus();
         }
         else
         {
@@ -272,6 +273,7 @@ public class MonthCardsController : GuiController
         if (data != null)
         {
             data.Receive();
+            RefreshStatus();
         }
         else
         {

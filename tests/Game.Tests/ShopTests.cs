@@ -154,8 +154,8 @@ public class ShopTests
     }
 
     // The month card screen's buy button orders card 1 and, paid in the store, the card is owned for 30 days;
-    // on a later day its get button gives the daily crystals and blood, sends GetMonthCardReward 2100 and marks
-    // the day claimed.
+    // on a later day its get button gives the daily crystals and blood, sends GetMonthCardReward 2100, marks
+    // the day claimed and shows the card's countdown in place of the button.
     [Fact]
     public void MonthCardIsBoughtAndItsDailyRewardClaimed()
     {
@@ -191,6 +191,8 @@ public class ShopTests
             Assert.Equal(card.MonthCardId, claim.type);
             Assert.Equal(crystals + reward.DailyRewardCrystal, Town.CrystalNumber);
             Assert.True(owned.is_receive_today);
+            Assert.False(screen.m_obj_s2_card_1.activeSelf); // the get button goes; the countdown shows
+            Assert.True(screen.m_obj_s3_card_1.activeSelf);
         }
         finally
         {
