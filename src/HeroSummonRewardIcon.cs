@@ -42,7 +42,7 @@ public class HeroSummonRewardIcon : MonoBehaviour
 				ItemObj.SetActive (false);
 				SpriteHero.gameObject.SetActive (true);
 				SpriteIcon.gameObject.SetActive (false);
-				SpriteHero.spriteName = MonsterTemplate.HeroDic [award.mHeroType] [EHeroLevel.One].ExtendTemplate.Face;
+				SpriteHero.spriteName = MonsterTemplate.HeroDic [cit.HeroType] [EHeroLevel.One].ExtendTemplate.Face;
 			} else {
 				ItemObj.SetActive (false);
 				SpriteIcon.gameObject.SetActive (true);
