@@ -166,8 +166,7 @@ public class Monster : MonoBehaviour
 			attackTarget.PhysicalDefense += attackTarget.PhysicalDefense * levleTemplate.PhysicalDefense;
 
 			attackCaster.PhysicalDamage += attackCaster.PhysicalDamage * levleTemplate.PhysicalDamage;
-			// Magical damage is scaled by the level's MagicDefense factor, not by a damage factor.
-			attackCaster.MagicalDamage += attackCaster.MagicalDamage * levleTemplate.MagicDefense;
+			attackCaster.MagicalDamage += attackCaster.MagicalDamage * levleTemplate.MagicDamage;
 		}
 
 		// Side B Shamans that are not heroes, and side B JungleDrummer heroes, get
