@@ -103,6 +103,11 @@ public class HeroAttackMissile : HeroAttack
     {
         // The 1.8 s wait matches the wind-up before missiles launch.
         yield return new WaitForSeconds(1.8f);
+        // A hero that died during the wind-up stays stopped and fires nothing.
+        if (GetComponent<AttackTarget>().Health <= 0)
+        {
+            yield break;
+        }
 
         List<AttackTarget> tempList = new List<AttackTarget>();
         GetComponent<MovementAgent>().enabled = true;

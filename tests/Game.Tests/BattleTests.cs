@@ -178,6 +178,36 @@ public class BattleTests
         }
     }
 
+    /// <summary>A hero killed during its skill's wind-up (the missile hero's 1.8 s) stays stopped: its AI and movement are
+    /// not turned back on when the wind-up ends.</summary>
+    [Fact]
+    public void AHeroKilledDuringItsSkillsWindUpStaysStopped()
+    {
+        Monster hero = null;
+        try
+        {
+            int mark;
+            Search(out mark);
+            hero = Monster.Create(new List<MonsterTemplate>(MonsterTemplate.HeroDic[EHeroType.Teddy].Values)[0], BattleUnitSide.SideB, CommonSettings.MonsterPosz);
+            GameRun.Frame();
+            GameApp.BattleSystem.CheckSkillTypeAndAddSkill(hero, 2);
+            float cast = UnityEngine.Time.time;
+            GameRun.RunUntil(() => UnityEngine.Time.time - cast > 1.2f, 10);
+            AttackTarget target = hero.AttackTargetComp;
+            target.CastDamage(new Damage { PhysicalDamage = target.Health + target.PhysicalDefense + 1000, DeathAnim = "Death1" });
+            Assert.True(target.Health <= 0);
+            GameRun.RunUntil(() => UnityEngine.Time.time - cast > 2f, 10);
+            Assert.False(hero.AIAgentComp.enabled);
+            Assert.False(hero.MovementAgentComp.enabled);
+        }
+        finally
+        {
+            if (hero != null)
+                UnityEngine.Object.Destroy(hero.gameObject);
+            GameRun.GoHome();
+        }
+    }
+
     /// <summary>A hit smaller than the unit's shield (its extra health) is taken by the shield alone: health stays.</summary>
     [Fact]
     public void AHitSmallerThanTheShieldLeavesHealthAsItIs()
