@@ -488,7 +488,11 @@ public class DragonAttack : MonoBehaviour
 		{
 			Facility mFacility = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(hostBattleUnit.gameObject);
 			Building mBuilding = mFacility as Building;
-			GameApp.BattleSystem.Context.Settlement.AddDestoryBuilding(mBuilding);
+			// Other buildings are added to the destroyed list once, by the normal kill path below.
+			if (mFacility.FacilityTemplate.BuildType == EBuildingType.Palace)
+			{
+				GameApp.BattleSystem.Context.Settlement.AddDestoryBuilding(mBuilding);
+			}
 			if (GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss)
 			{
 				GameApp.BattleSystem.AddWorldBossResource_Score(mFacility);

@@ -768,13 +768,17 @@ public class HeroAttack : MonoBehaviour
 
             if(GameApp.BattleSystem.Context.Settlement != null && bu.Type == BattleUnitType.Building)
             {
-                // In WorldBoss battles a building at zero health is counted as destroyed and
-                // scored right here.
+                // In WorldBoss battles a building at zero health is scored right here, and the
+                // palace, which never reaches the death handling, is counted as destroyed here.
                 if (GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss && at.Health <= 0)
                 {
                     Facility f = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(bu.gameObject);
                     Building destoryBuilding = f as Building;
-                    GameApp.BattleSystem.Context.Settlement.AddDestoryBuilding(destoryBuilding);
+                    // Other buildings are counted once, by the death handling below.
+                    if (f.FacilityTemplate.BuildType == EBuildingType.Palace)
+                    {
+                        GameApp.BattleSystem.Context.Settlement.AddDestoryBuilding(destoryBuilding);
+                    }
                     GameApp.BattleSystem.AddWorldBossResource_Score(f);
                     if (GameApp.BattleSystem.Context.Settlement != null && f.FacilityTemplate.BuildType == EBuildingType.Palace &&
                         GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss)
