@@ -227,14 +227,19 @@ public class AttackTarget : MonoBehaviour {
             {
                 if (GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss)
                 {
-                    // In world boss battles a building that reaches zero health is counted as
-                    // destroyed and scored here, before the general death handling.
+                    // In world boss battles a building that reaches zero health is scored here, before
+                    // the general death handling; the palace, which never reaches it, is counted as
+                    // destroyed here too.
                     if (Health <= 0)
                     {
                         Facility tmp_facility = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(battleUnit.gameObject);
                         Building tmp_building = tmp_facility as Building;
                         //将摧毁的建筑添加到摧毁列表
-                        GameApp.BattleSystem.Context.Settlement.AddDestoryBuilding(tmp_building);
+                        // Other buildings are counted once, by the general death handling below.
+                        if (tmp_facility.FacilityTemplate.BuildType == EBuildingType.Palace)
+                        {
+                            GameApp.BattleSystem.Context.Settlement.AddDestoryBuilding(tmp_building);
+                        }
                         GameApp.BattleSystem.AddWorldBossResource_Score(tmp_facility);
                         if (GameApp.BattleSystem.Context.Settlement != null && tmp_facility.FacilityTemplate.BuildType == EBuildingType.Palace && GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss)
                         {

@@ -466,7 +466,11 @@ public class Magic : MonoBehaviour
                 var f = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(bu.gameObject);
                 Building b = f as Building;
 
-                GameApp.BattleSystem.Context.Settlement.AddDestoryBuilding(b);
+                // Only the palace, which never reaches the death handling, is counted as destroyed here.
+                if (f.FacilityTemplate.BuildType == EBuildingType.Palace)
+                {
+                    GameApp.BattleSystem.Context.Settlement.AddDestoryBuilding(b);
+                }
                 GameApp.BattleSystem.AddWorldBossResource_Score(f);
                 //新添代码 完成世界宝座的指定
                 if (GameApp.BattleSystem.Context.Settlement != null && (f.FacilityTemplate.BuildType == EBuildingType.Palace) && (GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss))

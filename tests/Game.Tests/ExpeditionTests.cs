@@ -204,8 +204,8 @@ public class ExpeditionTests
             Assert.Equal(EBattleType.WorldBoss, GameApp.BattleSystem.Context.Settlement.BattleType);
             Assert.True(castle.PalaceLevel > 3);   // the boss's castle, bigger than a player's
 
-            // A dragon's breath razes one of its buildings (not the palace), a hero's skill another: the war log counts
-            // each destroyed once.
+            // A dragon's breath razes one of its buildings (not the palace), a hero's skill another, a unit's blow and a
+            // spell two more: the war log counts each destroyed once.
             GameRun.Frame();
             System.Collections.Generic.List<Building> razed = castle.Buildings.FindAll(b => b.FacilityTemplate.BuildType != EBuildingType.Palace && b.GameObject.GetComponent<AttackTarget>() != null);
             AttackTarget target = razed[0].GameObject.GetComponent<AttackTarget>();
@@ -218,12 +218,20 @@ public class ExpeditionTests
             hero.GetComponent<HeroAttack>().CastDamage(target, (target.HealthMax + target.ExtraHealth + target.PhysicalDefense) * 10, 0);
             UnityEngine.Object.Destroy(hero.gameObject);
             Assert.True(target.Health <= 0);
+            target = razed[2].GameObject.GetComponent<AttackTarget>();
+            target.CastDamage(new Damage { PhysicalDamage = (target.HealthMax + target.ExtraHealth + target.PhysicalDefense) * 10, DeathAnim = "Death1" });
+            Assert.True(target.Health <= 0);
+            UnityEngine.GameObject spell = new UnityEngine.GameObject("Spell");
+            target = razed[3].GameObject.GetComponent<AttackTarget>();
+            spell.AddComponent<Magic>().CastDamage(target, (int)(target.HealthMax + target.ExtraHealth + target.MagicalDefense) * 10);
+            UnityEngine.Object.Destroy(spell);
+            Assert.True(target.Health <= 0);
 
             GiveUp();
             EndBoss.request end = mRun.WaitForRequest<EndBoss.request>(Protocol.EndBoss.Tag, mark);
             SubmitWarLog.request log = mRun.WaitForRequest<SubmitWarLog.request>(Protocol.SubmitWarLog.Tag, mark, l => l.ruined_town != null && l.ruined_town.ruined_buildings != null);
-            Assert.Equal(1, log.ruined_town.ruined_buildings.Single(b => b.ubid == razed[0].FacilityId).count);
-            Assert.Equal(1, log.ruined_town.ruined_buildings.Single(b => b.ubid == razed[1].FacilityId).count);
+            for (int i = 0; i < 4; i++)
+                Assert.Equal(1, log.ruined_town.ruined_buildings.Single(b => b.ubid == razed[i].FacilityId).count);
             GameRun.GoHome();
             mark = mRun.Mark();
             boss.SendQueryBossHp();
