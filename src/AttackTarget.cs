@@ -228,18 +228,11 @@ public class AttackTarget : MonoBehaviour {
                 if (GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss)
                 {
                     // In world boss battles a building that reaches zero health is scored here, before
-                    // the general death handling; the palace, which never reaches it, is counted as
-                    // destroyed here too.
+                    // the general death handling, which counts it as destroyed.
                     if (Health <= 0)
                     {
                         Facility tmp_facility = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(battleUnit.gameObject);
                         Building tmp_building = tmp_facility as Building;
-                        //将摧毁的建筑添加到摧毁列表
-                        // Other buildings are counted once, by the general death handling below.
-                        if (tmp_facility.FacilityTemplate.BuildType == EBuildingType.Palace)
-                        {
-                            GameApp.BattleSystem.Context.Settlement.AddDestoryBuilding(tmp_building);
-                        }
                         GameApp.BattleSystem.AddWorldBossResource_Score(tmp_facility);
                         if (GameApp.BattleSystem.Context.Settlement != null && tmp_facility.FacilityTemplate.BuildType == EBuildingType.Palace && GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss)
                         {
@@ -259,9 +252,11 @@ public class AttackTarget : MonoBehaviour {
                         }
                         if (tmp_facility.FacilityTemplate.BuildType == EBuildingType.Palace)
                         {
-                            // The world boss palace is refilled to full health and the method
-                            // returns. The general death handling below never runs for it, so it
-                            // is never destroyed.
+                            // The world boss palace is counted as destroyed here, refilled to full
+                            // health and the method returns. The general death handling below never
+                            // runs for it, so it is never destroyed.
+                            //将摧毁的建筑添加到摧毁列表
+                            GameApp.BattleSystem.Context.Settlement.AddDestoryBuilding(tmp_building);
                             Health = HealthMax;
                             GameApp.BattleSystem.Recorder.Record_ObjHealth(this, (int)HealthMax);
                             GlobalEvent.DispatchPalaceDestoryed();

@@ -488,11 +488,6 @@ public class DragonAttack : MonoBehaviour
 		{
 			Facility mFacility = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(hostBattleUnit.gameObject);
 			Building mBuilding = mFacility as Building;
-			// Other buildings are added to the destroyed list once, by the normal kill path below.
-			if (mFacility.FacilityTemplate.BuildType == EBuildingType.Palace)
-			{
-				GameApp.BattleSystem.Context.Settlement.AddDestoryBuilding(mBuilding);
-			}
 			if (GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss)
 			{
 				GameApp.BattleSystem.AddWorldBossResource_Score(mFacility);
@@ -517,6 +512,8 @@ public class DragonAttack : MonoBehaviour
 			}
 			if (mFacility.FacilityTemplate.BuildType == EBuildingType.Palace)
 			{
+				// Other buildings are added to the destroyed list once, by the normal kill path below.
+				GameApp.BattleSystem.Context.Settlement.AddDestoryBuilding(mBuilding);
 				at.Health = at.HealthMax;
 				GameApp.BattleSystem.Recorder.Record_ObjHealth(at, (int)at.HealthMax);
 				GlobalEvent.DispatchPalaceDestoryed();

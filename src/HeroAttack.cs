@@ -774,11 +774,6 @@ public class HeroAttack : MonoBehaviour
                 {
                     Facility f = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(bu.gameObject);
                     Building destoryBuilding = f as Building;
-                    // Other buildings are counted once, by the death handling below.
-                    if (f.FacilityTemplate.BuildType == EBuildingType.Palace)
-                    {
-                        GameApp.BattleSystem.Context.Settlement.AddDestoryBuilding(destoryBuilding);
-                    }
                     GameApp.BattleSystem.AddWorldBossResource_Score(f);
                     if (GameApp.BattleSystem.Context.Settlement != null && f.FacilityTemplate.BuildType == EBuildingType.Palace &&
                         GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss)
@@ -804,6 +799,7 @@ public class HeroAttack : MonoBehaviour
                     // destroyed and scored again.
                     if (f.FacilityTemplate.BuildType == EBuildingType.Palace)
                     {
+                        GameApp.BattleSystem.Context.Settlement.AddDestoryBuilding(destoryBuilding);
                         at.Health = at.HealthMax;
                         GameApp.BattleSystem.Recorder.Record_ObjHealth(at,(int)at.HealthMax);
                         GlobalEvent.DispatchPalaceDestoryed();

@@ -466,11 +466,6 @@ public class Magic : MonoBehaviour
                 var f = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(bu.gameObject);
                 Building b = f as Building;
 
-                // Only the palace, which never reaches the death handling, is counted as destroyed here.
-                if (f.FacilityTemplate.BuildType == EBuildingType.Palace)
-                {
-                    GameApp.BattleSystem.Context.Settlement.AddDestoryBuilding(b);
-                }
                 GameApp.BattleSystem.AddWorldBossResource_Score(f);
                 //新添代码 完成世界宝座的指定
                 if (GameApp.BattleSystem.Context.Settlement != null && (f.FacilityTemplate.BuildType == EBuildingType.Palace) && (GameApp.BattleSystem.Context.Settlement.BattleType == EBattleType.WorldBoss))
@@ -493,8 +488,10 @@ public class Magic : MonoBehaviour
                     }
                 }
                 //世界boss宝座被摧毁后恢复满血
+                // Only the palace, which never reaches the death handling, is counted as destroyed here.
                 if (f.FacilityTemplate.BuildType == EBuildingType.Palace)
                 {
+                    GameApp.BattleSystem.Context.Settlement.AddDestoryBuilding(b);
                     at.Health = at.HealthMax;
                     GameApp.BattleSystem.Recorder.Record_ObjHealth(at, (int)at.HealthMax);
                     GlobalEvent.DispatchPalaceDestoryed();
